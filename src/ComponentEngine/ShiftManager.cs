@@ -1,0 +1,12 @@
+using UnityEngine;
+using Global;
+
+using Xls;
+
+namespace ComponentEngine
+{
+	/// <summary>
+	/// Receives the unit whose shift has ended.
+	/// </summary>
+	public delegate void ShiftEndDelegate(DomeUnitCore unit);
+}

@@ -1,0 +1,10 @@
+namespace FlatBuffers
+{
+	public static class FlatBufferConstants
+	{
+		/// <summary>
+		/// FlatBuffers file identifiers are four bytes long.
+		/// </summary>
+		public const int FileIdentifierLength = 4;
+	}
+}

@@ -1,0 +1,23 @@
+/// <summary>
+/// 英雄魂激活确认
+/// </summary>
+public class HeroSoulActivateQuestion : IGUIEvent
+{
+    private int suit_id;
+    public HeroSoulActivateQuestion(int suit_id)
+    {
+        this.suit_id = suit_id;
+    }
+
+    public void ProcessOK()
+    {
+        // Activates the suit, then closes dialog 2.
+        Control.heroSoulManager.ACTIVATE(true, suit_id);
+        Control.guiManager.CloseGUI(2);
+    }
+
+    public void ProcessCancel()
+    {
+        Control.guiManager.CloseGUI(2);
+    }
+}

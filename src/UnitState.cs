@@ -1,0 +1,7 @@
+/// <summary>
+/// Holds no members, so it carries no state or behavior.
+/// </summary>
+public class UnitState
+{
+
+}

@@ -1,0 +1,14 @@
+public class WeeklySaleEvent : EventTimer
+{
+    public WeeklySaleEvent(int endTime, bool isRemove)
+            : base(endTime, isRemove)
+    {
+    }
+
+    /// <summary>
+    /// Expiry has no effect.
+    /// </summary>
+    public override void OnTimeUp()
+    {
+    }
+}
