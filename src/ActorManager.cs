@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
-using ProtobufProtocol;
-using ProtoErrorCode;
 using ComponentEngine;
 /// <summary>
 ///场景中的角色管理器

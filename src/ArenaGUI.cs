@@ -1,4 +1,3 @@
-using Amib.Threading;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using ComponentEngine;
-using Amib.Threading;
 
 public class SignUpLeiTaiQuestion : IGUIEvent
 {

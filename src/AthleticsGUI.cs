@@ -95,11 +95,11 @@ public class AthleticsGUI : IGUI
 		infoSlide = new SliderControl(new Rect((float)levelGuiRes.rects[59].x + (float)gdata.x, (float)levelGuiRes.rects[59].y + (float)gdata.y, (float)levelGuiRes.rects[59].width, (float)levelGuiRes.rects[59].height), Control.inputManager, gdata, levelGuiRes.rects[62].width, 0);
 		if (AthleticsTeamManager.isHadGetInfo)
 		{
-			Control.athleticsTeamManager.HandleGetArenaInfo(sendServer: true, 1, null);
+			Control.athleticsTeamManager.HandleGetArenaInfo(true, 1, null);
 		}
 		else
 		{
-			Control.athleticsTeamManager.HandleGetArenaInfo(sendServer: true, 0, null);
+			Control.athleticsTeamManager.HandleGetArenaInfo(true, 0, null);
 		}
 		if (staticInfo != null && staticInfo.duanweiInfos != null)
 		{
@@ -197,11 +197,11 @@ public class AthleticsGUI : IGUI
 			reRequest = true;
 			if (AthleticsTeamManager.isHadGetInfo)
 			{
-				Control.athleticsTeamManager.HandleGetArenaInfo(sendServer: true, 1, null);
+				Control.athleticsTeamManager.HandleGetArenaInfo(true, 1, null);
 			}
 			else
 			{
-				Control.athleticsTeamManager.HandleGetArenaInfo(sendServer: true, 0, null);
+				Control.athleticsTeamManager.HandleGetArenaInfo(true, 0, null);
 			}
 		}
 		if (gdata == null || !gdata.isShow || !gdata.isFocus)
@@ -598,7 +598,7 @@ public class AthleticsGUI : IGUI
 			break;
 		}
 		case 4:
-			Control.athleticsTeamManager.HandleMatchArena(sendServer: true, 0);
+			Control.athleticsTeamManager.HandleMatchArena(true, 0);
 			break;
 		case 5:
 			Control.guiManager.CloseGUI(451);
@@ -611,7 +611,7 @@ public class AthleticsGUI : IGUI
 			if (Control.athleticsTeamManager.IsLocalPlayerLeader())
 			{
 				Debuger.Log("取消匹配");
-				Control.athleticsTeamManager.HandleMatchArena(sendServer: true, 1);
+				Control.athleticsTeamManager.HandleMatchArena(true, 1);
 			}
 			else
 			{
@@ -672,7 +672,7 @@ public class AthleticsGUI : IGUI
 		}
 		else if (Utils.CheckAthleticsName(name))
 		{
-			Control.athleticsTeamManager.HandleCreateArena(sendServer: true, name);
+			Control.athleticsTeamManager.HandleCreateArena(true, name);
 		}
 		else
 		{
@@ -686,16 +686,16 @@ public class AthleticsGUI : IGUI
 		switch (item)
 		{
 		case SocialMenuItem.checkPlayer:
-			Control.playerManager.RequestOtherPlayerData(sendServer: true, member.id);
+			Control.playerManager.RequestOtherPlayerData(true, member.id);
 			break;
 		case SocialMenuItem.chat:
 			ChatSystemGUI.SetToPrivateChat(member.id, member.name, (byte)member.zhiye);
 			break;
 		case SocialMenuItem.addFriend:
-			SocialManager.Add(sendServer: true, member.name, member.id, 1);
+			SocialManager.Add(true, member.name, member.id, 1);
 			break;
 		case SocialMenuItem.blackList:
-			SocialManager.Add(sendServer: true, member.name, member.id, 2);
+			SocialManager.Add(true, member.name, member.id, 2);
 			break;
 		case SocialMenuItem.mail:
 			SocialGUI.WriteMailToPlayer(member.id, member.name);
@@ -737,7 +737,7 @@ public class AthleticsGUI : IGUI
 			// pending state is cleared either way, except when the target is already in the team.
 			if (isInviting && iSelectedFriend != 0)
 			{
-				Control.athleticsTeamManager.HandleInviteArena(sendServer: true, iSelectedFriend);
+				Control.athleticsTeamManager.HandleInviteArena(true, iSelectedFriend);
 			}
 			isInviting = false;
 		}

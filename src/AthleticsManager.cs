@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ComponentMirovan.NPlayer;
-using ComponentMirovan.NBattle;
-using ComponentMirovan.Network;
 
 public class AthleticsTeam
 {

@@ -133,7 +133,7 @@ public class AthleticsTeamManager
     /// On success the reply still carries a team id and a name, and both are read even though
     /// unused, so the cursor stays aligned with the server's layout.
     /// </summary>
-    public void HandleCreateArena(bool isReq, string name, Message reMsg)
+    public void HandleCreateArena(bool isReq, string name, Message reMsg = null)
     {
         if (isReq)
         {
@@ -257,7 +257,7 @@ public class AthleticsTeamManager
     /// A reply with result 0 is an incoming invitation, not an acknowledgement: it carries the
     /// inviter and team, and opens a yes/no prompt that will answer with (teamID, roleID).
     /// </summary>
-    public void HandleInviteArena(bool isReq, int joinID, Message reMsg)
+    public void HandleInviteArena(bool isReq, int joinID, Message reMsg = null)
     {
         if (isReq)
         {
@@ -527,7 +527,7 @@ public class AthleticsTeamManager
         }
     }
 
-    public void HandleMatchArena(bool isReq, byte flag, Message reMsg)
+    public void HandleMatchArena(bool isReq, byte flag, Message reMsg = null)
     {
         if (isReq)
         {

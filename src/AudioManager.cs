@@ -4,7 +4,6 @@ using System.Collections;
 using UnityEngine;
 
 using ComponentEngine;
-using ComponentEngine.Extension;
 
 /// <summary>
 /// Plays sound effects on a fixed pool of 32 sources, plus one music source and one voice source.

@@ -28,7 +28,7 @@ public class BaseElem
 	{
 		return new BaseElem(this);
 	}
-	public virtual ElemImplement CreateImplemention (uint begin_frameo, DomeUnitCore attacker, DomeUnitCore target, SkillHelper skill, Bullet bullet)
+	public virtual ElemImplement CreateImplemention (uint begin_frameo, DomeUnitCore attacker, DomeUnitCore target, SkillHelper skill = null, Bullet bullet = null)
 	{
 		// The base effect builds no runtime effect.
 		return null;

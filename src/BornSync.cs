@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using ComponentEngine;
-using flatmsg.sharemsg;
-using flatmsg.syncmsg;
-using flatmsg.addmsg;
-using flatmsg.netmsg;
 
 public class MilitaryBornSync : BornSync
 {

@@ -311,7 +311,7 @@ public class BusinessManager
     /// </summary>
     /// <param name="iBianHao"></param>
     /// <param name="iFenShu"></param>
-    public void BuyFromNPC(bool isReq, int iBianHao, int iFenShu, long guid, Message reMsg)
+    public void BuyFromNPC(bool isReq, int iBianHao, int iFenShu, long guid, Message reMsg = null)
     {
         if (isReq)
         {
@@ -426,7 +426,7 @@ public class BusinessManager
     /// 出售列表 ret : 0->成功, 1->失败 
     /// </summary>
     /// <param name="isReq"></param> 
-    public void SoldToNPC(bool isReq, long guid, List<long> listRemove, Message reMsg)
+    public void SoldToNPC(bool isReq, long guid, List<long> listRemove, Message reMsg = null)
     {
         if (isReq)
         {
@@ -537,7 +537,7 @@ public class BusinessManager
     //商城
     public static Dictionary<EnumStoreType, List<Props>> StoreSellList = new Dictionary<EnumStoreType, List<Props>>();
 
-    public void RequestStoreSellList(bool isReq, EnumStoreType iSellType, Message reMsg)
+    public void RequestStoreSellList(bool isReq, EnumStoreType iSellType, Message reMsg = null)
     {
         if (isReq)
         {
@@ -697,7 +697,7 @@ public class BusinessManager
         }
     }
 
-    public void BuyFromStore(bool isReq, int iBianHao, int iFenShu, Message reMsg)
+    public void BuyFromStore(bool isReq, int iBianHao, int iFenShu, Message reMsg = null)
     {
         if (isReq)
         {
@@ -835,7 +835,7 @@ public class BusinessManager
     public static Dictionary<int, Props> AuctionSellList = new Dictionary<int, Props>();
     public static Dictionary<int, Props> MyAuctionList = new Dictionary<int, Props>();
 
-    public void InitAuctionCanShu(bool isReq, Message reMsg)
+    public void InitAuctionCanShu(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1100,7 +1100,7 @@ public class BusinessManager
     /// <param name="name">装备关键字</param>
     /// <param name="minCount">起始条数</param>
     /// <param name="maxCount">结束条数</param>
-    public void RequestAuctionList(bool isReq, int bigType, int secondType, int thirdType, int pinzhi, int level, string name, int minCount, int maxCount, Message reMsg)
+    public void RequestAuctionList(bool isReq, int bigType, int secondType, int thirdType, int pinzhi, int level, string name, int minCount, int maxCount, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1431,7 +1431,7 @@ public class BusinessManager
         }
     }
 
-    public void BuyFromAuction(bool isReq, int iBianHao, Message reMsg)
+    public void BuyFromAuction(bool isReq, int iBianHao, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1508,7 +1508,7 @@ public class BusinessManager
     /// <summary>
     /// 请求 我寄售的物品列表
     /// </summary>
-    public void RequestMyAuctionList(bool isReq, Message reMsg)
+    public void RequestMyAuctionList(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1599,7 +1599,7 @@ public class BusinessManager
         }
     }
 
-    public void ViewAuctionProps(bool isReq, int iID, Message reMsg)
+    public void ViewAuctionProps(bool isReq, int iID, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1686,7 +1686,7 @@ public class BusinessManager
     public static LuckyStoreData luckyStoreBaseData = null;
     public static List<Props> LuckyStoreProps;
 
-    public void InitLuckyLotteryData(bool isReq, Message reMsg)
+    public void InitLuckyLotteryData(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1990,7 +1990,7 @@ public class BusinessManager
     /// 星界宝库日志
     /// </summary>
     /// <param name="isReq"></param>
-    public void GetLuckyLogs(bool isReq, Message reMsg)
+    public void GetLuckyLogs(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {

@@ -476,8 +476,8 @@ public static class ChatSystemGUI
     /// </summary>
     public static MessageView GenerateMessageView(
         ChatMessage chatMessage, float rowWidth, 
-        bool attachChannel, bool indentation, bool attachName, 
-        string player_title, GUIStyle text_style = null)
+        bool attachChannel = false, bool indentation = false, bool attachName = false, 
+        string player_title = null, GUIStyle text_style = null)
     {
         if (chatMessage == null)
         {

@@ -351,7 +351,7 @@ public static class ChatSystemManager
 	
 	#region 快捷短语协议
 	
-	public static void GetPhrases( bool isReq, Message reMsg )
+	public static void GetPhrases( bool isReq = true, Message reMsg = null )
 	{
 		if (isReq)
 		{
@@ -496,7 +496,7 @@ public static class ChatSystemManager
 		ChatSystemGUI.AddMessage(msg);
 	}
 
-	public static void HandleLoaclMessage(string sMsg, ChatMessageChannel channel, byte billBoardLevel = 0)
+	public static void HandleLoaclMessage(string sMsg, ChatMessageChannel channel = ChatMessageChannel.System, byte billBoardLevel = 0)
 	{
 		ChatMessage msg = new ChatMessage();
 		msg.channel = channel;
@@ -953,7 +953,7 @@ public static class ChatSystemManager
     // 发送语音消息
     private static int voice_counter = 0;
     private static Dictionary<int, VoiceManager.VoiceData> voice_cache = new Dictionary<int, VoiceManager.VoiceData>();
-    public static bool SendVoiceMessage(bool isReq, VoiceManager.VoiceData voice_data, ChatMessageChannel channel, long targetID, string targetName, Message msg, SendMessageFailedDelegate on_sent_failed)
+    public static bool SendVoiceMessage(bool isReq, VoiceManager.VoiceData voice_data, ChatMessageChannel channel, long targetID, string targetName, Message msg = null, SendMessageFailedDelegate on_sent_failed = null)
 	{
 		if (isReq)
 		{

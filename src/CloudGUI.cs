@@ -33,7 +33,7 @@ public class CloudGUI {
     /// The shared frame, textures and rects are built only by the first instance, because Init
     /// checks the static gdata; later instances reuse them and only get their own currRects.
     /// </summary>
-    public CloudGUI(int show_type, FinishCloudMove move = null)
+    public CloudGUI(int show_type = ONLY_OPEN, FinishCloudMove move = null)
     {
         this.iShowType = show_type;
         this.finishMove = move;

@@ -1,8 +1,6 @@
 using UnityEngine;
 using ComponentEngine;
-using ComponentEngine.Helper;
-using ComponentEngine.Common;
-using EnumManager;
+using static EnumManager;
 
 /// <summary>
 /// 区域采集管理器

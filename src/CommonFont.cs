@@ -15,7 +15,7 @@ public class CommonFont
 	public static int Size16 = 16;
 	public static int Size14 = 14;
 
-	public static void Load(bool isLoad)
+	public static void Load(bool isLoad = true)
 	{
 		if(isLoad)
 		{

@@ -1067,7 +1067,7 @@ public class CommonStyle
 	/// other calls are independent of each other's order. Calling with true again rebuilds every
 	/// style and reloads each texture through Resource.LoadUI.
 	/// </summary>
-	public static void Load(bool isLoad)
+	public static void Load(bool isLoad = true)
 	{
 		LoadButtonStyle (isLoad);
 		LoadButtonStyle1 (isLoad);

@@ -26,6 +26,17 @@ public class CommonText
         PuTongPetTitle
     }
 
+    // Indexes into textColors and the strNNxxxStyles arrays.
+    public enum TipsInfoColor { Green = 1, Red = 7 }
+    public enum StrColors { WHITE = 0, BLUE = 2, RED = 7, GRAY = 9, BROWN = 16 }
+    public enum str18left { GREEN1 = 1, BLUE1 = 2, RED1 = 7, HUANG2 = 12 }
+    public enum str24middle { YELLOW = 5, BTN_DISABLE = 9 }
+    public enum str30middle { WHITE = 0 }
+    public enum str24upperleft { WHITE = 0 }
+    public enum strsub22middle { YELLOW = 5 }
+    // Indexes into outLineColors: red and yellow buttons take the orange outline.
+    public enum OutLinerColors { RED = 2, YELLOW = 2 }
+
     /// <summary>
     /// Index is the colour id; each strNNxxxStyles array uses the same index, so a style's colour
     /// is textColors at that position.
@@ -52,7 +63,7 @@ public class CommonText
     /// Must run after CommonFont is set up, because every style takes CommonFont.commonFont and its
     /// size constants. The isLoad argument is not read.
     /// </summary>
-    public static void Load(bool isLoad)
+    public static void Load(bool isLoad = true)
     {
         //文字颜色
         textColors = new Color[20];

@@ -1201,7 +1201,7 @@ public class CommonTexture2
 	/// The argument is not read, so this call always loads. Each call adds one user to every
 	/// counted texture, and the uncounted ones are read again.
 	/// </summary>
-	public static void Load(bool isLoad)
+	public static void Load(bool isLoad = true)
 	{
 		// Makes clear_texture a transparent pixel. Apply uploads the change so the hidden VIP
 		// icons draw as nothing.

@@ -1,8 +1,4 @@
 using UnityEngine;
-using Engine.Utility;
-using Engine;
-using Module.Log;
-using Module.Pattern;
 /// <summary>
 /// 消费有礼
 /// </summary>

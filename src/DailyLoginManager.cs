@@ -833,7 +833,7 @@ public class DailyLoginManager
     /// Today's sign-in. The day byte follows the result in every reply, so it is read before the
     /// switch.
     /// </summary>
-    public void HandleSign(bool isReq, Message reMsg)
+    public void HandleSign(bool isReq, Message reMsg = null)
     {
         if (isReq == true)
         {
@@ -1121,7 +1121,7 @@ public class DailyLoginManager
     }
 
     //领取月登陆奖励
-    public void GetMonthLoginReward(bool isReq, byte bDays, Message reMsg)
+    public void GetMonthLoginReward(bool isReq, byte bDays, Message reMsg = null)
     {
         if (isReq == true)
         {
@@ -1206,7 +1206,7 @@ public class DailyLoginManager
     }
 
     //领取每日登陆奖励
-    public void GetDailyLoginReward(bool isReq, byte bDays, Message reMsg)
+    public void GetDailyLoginReward(bool isReq, byte bDays, Message reMsg = null)
     {
         if (isReq == true)
         {
@@ -1668,7 +1668,7 @@ public class DailyLoginManager
     }
 
     //发送激活码获得奖励
-    public void SendCDKeyGetRewards(bool isReq, string strCDKey, Message reMsg)
+    public void SendCDKeyGetRewards(bool isReq, string strCDKey, Message reMsg = null)
     {
         if (isReq == true)
         {
@@ -1764,7 +1764,7 @@ public class DailyLoginManager
         }
     }
 
-    public void GetRewardsShowInfo(bool isReq, int flag, int iRewardId, Message reMsg)
+    public void GetRewardsShowInfo(bool isReq, int flag, int iRewardId, Message reMsg = null)
     {
         if (isReq == true)
         {

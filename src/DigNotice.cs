@@ -1,5 +1,4 @@
 using System;
-using FastBuilder;
 
 public class DigNotice
 {

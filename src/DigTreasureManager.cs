@@ -1,6 +1,4 @@
 using UnityEngine;
-using Engine.Utility;
-using Engine;
 
 /// <summary>
 /// 挖宝管理器

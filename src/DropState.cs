@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using Engine;
-using Engine.Utility;
 
 /// <summary>
 /// Loot that arcs to a spot on the ground, shows its name, then flies to the local player and is

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Engine.Utility;
 
 /// <summary>
 /// Carries character controllers inside its trigger up and down with the lift.

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Engine;
-using Engine.Utility;
 using ComponentEngine;
 
 /// <summary>

@@ -1494,7 +1494,7 @@ public class EquipStrengthenGUI : IGUI
 				obj3.SetData(targetEquip.iPosition, iFengLingHole);
 				// The dialog defaults to "no" because accepting replaces the attribute already in
 				// the hole.
-				QuestionGUI open3 = new QuestionGUI(content3, obj3, deFaultYes: false);
+				QuestionGUI open3 = new QuestionGUI(content3, obj3, false);
 				Control.guiManager.OpenGUI(open3);
 			}
 			else
@@ -1637,7 +1637,7 @@ public class EquipStrengthenGUI : IGUI
 		{
 			if (fullGUI != null && composeGUI != null)
 			{
-				composeGUI.SetStones(aPackageStones[iSelectStoneIndex], autoBuy: true, isForPackage: true);
+				composeGUI.SetStones(aPackageStones[iSelectStoneIndex], true, true);
 			}
 		}
 		else
@@ -1649,7 +1649,7 @@ public class EquipStrengthenGUI : IGUI
 			}
 			if (eventType == 501)
 			{
-				Control.packageManager.InitSelectProps(PackageManager.EnumInitPropsType.ViewProps, fixShow: true, -1L, iCurSelectFixComposePropID);
+				Control.packageManager.InitSelectProps(PackageManager.EnumInitPropsType.ViewProps, true, -1L, iCurSelectFixComposePropID);
 				return;
 			}
 			if (eventType == 502)
@@ -2026,7 +2026,7 @@ public class EquipStrengthenGUI : IGUI
 			// refreshed in place.
 			if (iHitStarCostPropsId != hitStarCostProps.iPropsId)
 			{
-				Control.packageManager.InitSelectProps(PackageManager.EnumInitPropsType.HitStarCost, fixShow: true, -1L, iHitStarCostPropsId);
+				Control.packageManager.InitSelectProps(PackageManager.EnumInitPropsType.HitStarCost, true, -1L, iHitStarCostPropsId);
 			}
 			else
 			{

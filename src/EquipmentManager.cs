@@ -207,7 +207,7 @@ public class EquipmentManager
 	/**
 	 * 换装和卸装请求
 	 * */
-	public void ChangeEquipment(bool isReq, int pos, long guid, Message reMsg)
+	public void ChangeEquipment(bool isReq, int pos, long guid, Message reMsg = null)
 	{
 		// Request and reply share this method; the reply path ignores pos and guid and reads
 		// everything from reMsg.
@@ -425,7 +425,7 @@ public class EquipmentManager
 	/**
 	 * 装备强化请求
 	 * */
-	public void StrengthenEquipment(bool isReq, int position, Message reMsg)
+	public void StrengthenEquipment(bool isReq, int position, Message reMsg = null)
 	{
 		if (isReq)
 		{
@@ -523,7 +523,7 @@ public class EquipmentManager
 	/**
 	 * 装备烙星请求
 	 * */
-	public void HitStars(bool isReq, int position, Message reMsg)
+	public void HitStars(bool isReq, int position, Message reMsg = null)
 	{
 		if (isReq)
 		{
@@ -673,7 +673,7 @@ public class EquipmentManager
 	/**
 	 * 插入宝石请求
 	 * */	
-	public void InsertStones(bool isReq, int iPosition, int iHole, long guid, Message reMsg)
+	public void InsertStones(bool isReq, int iPosition, int iHole, long guid, Message reMsg = null)
 	{
 		if (isReq)
 		{
@@ -766,7 +766,7 @@ public class EquipmentManager
 	/**
 	 * 摘除宝石
 	 * */
-	public void StonesRemoved(bool isReq, int iPosition, int iHole, Message reMsg){
+	public void StonesRemoved(bool isReq, int iPosition, int iHole, Message reMsg = null){
 		
 		if (isReq)
 		{
@@ -1046,7 +1046,7 @@ public class EquipmentManager
 	
 
 	//装备聚灵
-	public void EquipJuLing(bool isReq, int position, Message reMsg)
+	public void EquipJuLing(bool isReq, int position, Message reMsg = null)
 	{
 		if (isReq)
 		{	//部位
@@ -1183,7 +1183,7 @@ public class EquipmentManager
 	}
 	
 	//装备灵气提炼
-	public void EquipLingQiTiLian(bool isReq, int position, Message reMsg)
+	public void EquipLingQiTiLian(bool isReq, int position, Message reMsg = null)
 	{
 		if (isReq)
 		{	//部位
@@ -1277,7 +1277,7 @@ public class EquipmentManager
 	}
 	
 	//装备封灵
-	public void EquipFengLing(bool isReq, int position, int iHole, Message reMsg)
+	public void EquipFengLing(bool isReq, int position, int iHole, Message reMsg = null)
 	{
 		if (isReq)
 		{	//部位
@@ -1384,7 +1384,7 @@ public class EquipmentManager
 	}
 	
 	//提升装备灵性属性
-	public void LevelUpLingXing(bool isReq, int position, int iHole, Message reMsg)
+	public void LevelUpLingXing(bool isReq, int position, int iHole, Message reMsg = null)
 	{
 		if (isReq)
 		{	//部位
@@ -1483,7 +1483,7 @@ public class EquipmentManager
 	}
 	
 	//修复道具合成	
-	public void FixPropsCompose(bool isReq, int iBianHao, Message reMsg)
+	public void FixPropsCompose(bool isReq, int iBianHao, Message reMsg = null)
 	{
 		if (isReq)
 		{	//合成编号
@@ -1559,7 +1559,7 @@ public class EquipmentManager
 	/// <param name="position"></param>
 	/// <param name="fixCount"></param>
 	/// <param name="reMsg"></param>
-	public void FixEquip(bool isReq, int position, int fixCount, Message reMsg)
+	public void FixEquip(bool isReq, int position, int fixCount, Message reMsg = null)
 	{
 		if (isReq)
 		{

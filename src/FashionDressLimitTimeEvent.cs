@@ -2,7 +2,7 @@ public class FashionDressLimitTimeEvent : EventTimer
 {
     private int fashionID;//对应时装效果buwei之下的fashid
     private int buwei;//时装对应的部位
-    public FashionDressLimitTimeEvent(int endTime, bool isRemove)
+    public FashionDressLimitTimeEvent(int endTime, bool isRemove = true)
         : base(endTime, isRemove)
     {
     }

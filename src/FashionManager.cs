@@ -230,7 +230,7 @@ public class FashionManager
         CalculateTotalAttr();
     }
 
-    public void HandleGetFashionInfo(bool isReq, Message reMsg)
+    public void HandleGetFashionInfo(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {
@@ -404,7 +404,7 @@ public class FashionManager
     /// Sends compose request 1701. On success, the reply updates the position's active level and
     /// attributes and marks the composed fashion as owned.
     /// </summary>
-    public void HandleCompositeFashion(bool isReq, int id, Message reMsg)
+    public void HandleCompositeFashion(bool isReq, int id, Message reMsg = null)
     {
         if (isReq)
         {
@@ -500,7 +500,7 @@ public class FashionManager
     /// Sends upgrade request 1702 for a position byte. On success, the reply gives the new level,
     /// new attributes and the cost of the next step.
     /// </summary>
-    public void HandleStrengthenFashion(bool isReq, byte buwei, Message reMsg)
+    public void HandleStrengthenFashion(bool isReq, byte buwei, Message reMsg = null)
     {
         if (isReq)
         {
@@ -643,7 +643,7 @@ public class FashionManager
     /// Sends swap request 1703. On success, it either puts on the returned fashion or reverts the
     /// slot to its base model.
     /// </summary>
-    public void HandleChangeFashion(bool isReq, byte buwei, int id, Message reMsg)
+    public void HandleChangeFashion(bool isReq, byte buwei, int id, Message reMsg = null)
     {
         if (isReq)
         {
@@ -831,7 +831,7 @@ public class FashionManager
     /// Sends delete request 1704. On success, the fashion is removed from the position's list and,
     /// if it was worn, the slot is emptied.
     /// </summary>
-    public void HandleDeleteFashion(bool isReq, byte buwei, int id, Message reMsg)
+    public void HandleDeleteFashion(bool isReq, byte buwei, int id, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1175,7 +1175,7 @@ public class FashionManager
     /// <summary>
     /// Sends break-down request 1706 with an item guid. Only failures produce a tip here.
     /// </summary>
-    public void HandleSplitFashion(bool isReq, long guid, Message reMsg)
+    public void HandleSplitFashion(bool isReq, long guid, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1224,7 +1224,7 @@ public class FashionManager
     /// Sends request 1707 to load appraisal data. On success, each slot is filled, then the score
     /// and badge count are recalculated.
     /// </summary>
-    public void InitIdentifData(bool isReq, Message reMsg)
+    public void InitIdentifData(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1357,7 +1357,7 @@ public class FashionManager
     /// Sends appraise request 1708 with a position and appraisal type. On success, the position's
     /// appraisal attributes are replaced.
     /// </summary>
-    public void FashionIdentif(bool isReq, int iPosition, int iType, Message reMsg)
+    public void FashionIdentif(bool isReq, int iPosition, int iType, Message reMsg = null)
     {
         if (isReq)
         {

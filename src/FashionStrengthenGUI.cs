@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using Carriage.CommandHandlerSpace;
 
 /// <summary>
 /// Cosmetic outfit screen with four tab modes: exchange, festival, appraise and strengthen. Drawing

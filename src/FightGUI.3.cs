@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using ComponentEngine;
-using Spine;
 
 /// <summary>
 /// 战斗界面管理类

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using MyCommons;
 using Newtonsoft.Json;
 
 // 需要取缓存数据和玩家角色数据

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyCommons;
 
 public class FirstChargeGUI : IGUI {
     private GUIResource guiRes;

@@ -1301,7 +1301,7 @@ public class FubenManager
         }
     }
 
-    public static void HandleLoginCheckpoint(bool isReq, int id, Message reMsg)
+    public static void HandleLoginCheckpoint(bool isReq, int id, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1366,7 +1366,7 @@ public class FubenManager
         }
     }
 
-    public static void HandleExitCheckpoint(bool isReq, Message reMsg)
+    public static void HandleExitCheckpoint(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1377,7 +1377,7 @@ public class FubenManager
         }
     }
 
-    public static void HandleRelive(bool isReq, byte type, Message reMsg)
+    public static void HandleRelive(bool isReq, byte type, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1461,7 +1461,7 @@ public class FubenManager
         }
     }
 
-    public static void HandleMopUp(bool isReq, int checkpoint, byte type, Message reMsg)
+    public static void HandleMopUp(bool isReq, int checkpoint, byte type = 1, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1522,7 +1522,7 @@ public class FubenManager
         }
     }
 
-    public static void HandleBuyEnterTime(bool isReq, ESceneType type, int scene, Message reMsg)
+    public static void HandleBuyEnterTime(bool isReq, ESceneType type, int scene, Message reMsg = null)
     {
         if (isReq)
         {

@@ -22,7 +22,7 @@ public class GMSystemManager
     /// 判断是否为GM调试信息，以及是否满足GM基础命令格式
     /// </summary>
     /// <returns></returns>
-    public bool IsGMInfo(string str, bool sepFlag)
+    public bool IsGMInfo(string str, bool sepFlag = false)
     {
         bool isTrue = false;
         char sep = sepFlag ? ' ' : '\u001F';

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Debuger;
-using DataTable;
 
 public class GM_Modify_LocalData : IGUI
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// These are the identifiers for every game window, grouped by feature. Most groups begin one past

@@ -871,7 +871,7 @@ public class GUIManager : MonoBehaviour
     /// </summary>
     /// <param name="id"></param>
     /// <returns></returns>
-    public IGUI GetGUIFromID(int id, string parm, string parm2=null)
+    public IGUI GetGUIFromID(int id, string parm = "0", string parm2=null)
     {        
         switch (id)
         {

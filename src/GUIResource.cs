@@ -31,7 +31,7 @@ public class GUIResource
     /// </summary>
     private bool isNeedSet = false;		// 是否需要调整
 
-	public GUIResource(string file,bool auto,int x,int y)
+	public GUIResource(string file,bool auto,int x = -1,int y = -1)
 	{
         Load(file, auto, x, y);
 	}

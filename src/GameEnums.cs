@@ -267,6 +267,16 @@ public enum GuildDutyType : byte
     JiaLi = 8,
     ChengYuan = 9,
     XinChengYuan = 10,
+    // Second spellings used by GuildManager. QianJinHuiHuan matches no duty the server sends, so
+    // the cancel menu entry (SocialMenuItem 31) finds no duty and sends -1.
+    ZhangLao = ZongJiaoTou,
+    JingYing = WuZhe,
+    XinShou = ZhiDuoXing,
+    RongYuHuiYuan = MoKe,
+    ZiShenHuiYuan = TianHouGong,
+    PuTongHuiYuan = JiaLi,
+    JianXiHuiYuan = ChengYuan,
+    QianJinHuiHuan = 11,
 }
 
 public enum GuildFacilityType
@@ -453,6 +463,56 @@ public enum SocialMenuItem : byte
     wildTeamKickout = 33,
     wildTeamExit = 34,
     wildInviteJoin = 35,
+    // The names below are second spellings of the values above, used by SocialStaticInfo,
+    // GuildManager and the chat name menu.
+    CHAKANWANJIA = checkPlayer,
+    CHATING = chat,
+    BIAOQING = mail,
+    TIANJIA = addFriend,
+    SHANCHU = delFriend,
+    HEIMINGDAN = blackList,
+    FUZHIMINGCHENG = copyName,
+    YIKAI = moveEnemy,
+    YAOQINGRUHUI = inviteJoin,
+    unionInvite = inviteJoin,
+    SONGHUA = sendFlower,
+    JINGJIE = kickout,
+    CHAKANCHONGWU = checkPet,
+    YISONGCHUANWEI = changeCaptain,
+    JINGJIE_1 = kickoutAthletic,
+    CHAKANCHENGYUAN = checkMember,
+    TONGZHI = changeJob,
+    KAICHU = fireMember,
+    GAM = changeChairman,
+    CHAKANWANJIA_1 = UnKnow,
+    HUIZHANG = HuiZhang,
+    FU_HUIZHANG = FuHuiZhang,
+    ZONGJIAOTOU = ZongJiaoTou,
+    WUZHE = WuZhe,
+    ZHIDUOXING = ZhiDuoXing,
+    MOKE = MoKe,
+    TIANHOUGONG = TianHouGong,
+    JIALI = JiaLi,
+    CHENGYUAN = ChengYuan,
+    XUEWEN = XinChengYuan,
+    GAM_1 = cutPosition,
+    cancel = cutPosition,
+    GAM_DUIZHANG = wildTeamChangeCaptain,
+    JINGJIE_2 = wildTeamKickout,
+    LIKAIDUIWU = wildTeamExit,
+    YAOQINGZUDUI = wildInviteJoin,
+    // 20 plus the GuildDutyType member of the same name.
+    ZhangLao = 23,
+    JingYing = 24,
+    XinShou = 25,
+    RongYuHuiYuan = 26,
+    ZiShenHuiYuan = 27,
+    PuTongHuiYuan = 28,
+    JianXiHuiYuan = 29,
+    XinChengyuan = XinChengYuan,
+    QianJinHuiHuan = 31,
+    // Key of the stranger menu in SocialStaticInfo.AllSocialMenuItemLists.
+    nameMenu = 1,
 }
 
 public enum SocialType : byte
@@ -465,6 +525,18 @@ public enum SocialType : byte
     Teammate = 5,
     Apply = 6,
     Nearby = 7,
+    // Len is the slot after Apply; Nearby uses it.
+    Len = 7,
+    None = UnKnow,
+    STRANGERS = UnKnow,
+    FRIEND = Friend,
+    BlackList = Black,
+    BLACKLIST = Black,
+    ENEMY = Enemy,
+    RECENT = Contact,
+    RECENT_TEAM = Teammate,
+    REQUEST = Apply,
+    NEARBY = Nearby,
 }
 
 public enum StoryToggleType

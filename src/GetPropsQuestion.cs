@@ -1,5 +1,4 @@
 using UnityEngine;
-using Ui_Namespace;
 
 public class GetPropsQuestion : IGUIEvent
 {

@@ -374,7 +374,7 @@ public class Graphics
   /// sprite riding at the fill edge. A max_value of 0 divides by zero, so callers must pass a
   /// positive maximum.
   /// </summary>
-  public static void DrawProcessingBar(Rect rectBG, Rect rectBar, Rect rectSpirit, float now_value, float max_value)
+  public static void DrawProcessingBar(Rect rectBG, Rect rectBar, Rect rectSpirit, float now_value, float max_value = 100f)
   {
     if ((double) now_value > (double) max_value)
       now_value = max_value;

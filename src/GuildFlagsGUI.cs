@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using manager;
 
 public class GuildFlagsGUI : IGUI
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using manager;
 
 public class GuildHomeRoberGUI : IGUI
 {

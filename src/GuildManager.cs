@@ -1497,7 +1497,7 @@ public static class GuildManager
 	/// <summary>
 	/// 获取申请列表;
 	/// </summary>
-	public static void GetGuildApplys( bool isReq , Message msg )
+	public static void GetGuildApplys( bool isReq , Message msg = null )
 	{
 		if( isReq )
 		{
@@ -1551,7 +1551,7 @@ public static class GuildManager
 	/// <summary>
 	/// 邀请玩家入会;
 	/// </summary>
-	public static void InvitePlayerJoinGuild( bool isReq , int player_id , Message msg)
+	public static void InvitePlayerJoinGuild( bool isReq , int player_id , Message msg = null)
 	{
 		if( isReq )
 		{
@@ -1985,7 +1985,7 @@ public static class GuildManager
 	/// <summary>
 	/// 获取公会战旗;
 	/// </summary>
-	public static void GetGuildFlags( bool isReq , Message msg )
+	public static void GetGuildFlags( bool isReq = true , Message msg = null )
 	{
 		if( isReq )
 		{
@@ -2403,7 +2403,7 @@ public static class GuildManager
 	/// <summary>
 	/// 进入公会温泉(原家园温泉);
 	/// </summary>
-	public static void EnjoyGuildSPA( bool isReq , byte flag , Message msg )
+	public static void EnjoyGuildSPA( bool isReq , byte flag , Message msg = null )
 	{
 		if( isReq )
 		{
@@ -2940,7 +2940,7 @@ public static class GuildManager
 	/// <summary>
 	/// 公会活动栏开启家园BOSS;
 	/// </summary>
-	public static void OpenGuildHomeBoss( bool isReq , Message msg )
+	public static void OpenGuildHomeBoss( bool isReq , Message msg = null )
 	{
 		if( isReq )
 		{
@@ -3099,7 +3099,7 @@ public static class GuildManager
 	/// <summary>
 	/// 获取公会家园BOSS数据;
 	/// </summary>
-	public static void GetGuildHomeBossData( bool isReq , Message msg )
+	public static void GetGuildHomeBossData( bool isReq = true , Message msg = null )
 	{
 		if( isReq )
 		{
@@ -3158,7 +3158,7 @@ public static class GuildManager
 	/// <summary>
 	/// 获取公会家园强盗数据;
 	/// </summary>
-	public static void GetGuildHomeRobberData( bool isReq , Message msg )
+	public static void GetGuildHomeRobberData( bool isReq = true , Message msg = null )
 	{
 		if( isReq )
 		{
@@ -3504,7 +3504,7 @@ public static class GuildManager
 	/// <summary>
 	/// 获取公会对战信息;
 	/// </summary>
-	public static void GetGuildMatchInfo( bool isReq , Message msg )
+	public static void GetGuildMatchInfo( bool isReq , Message msg = null )
 	{
 		if( isReq )
 		{
@@ -3635,7 +3635,7 @@ public static class GuildManager
 	/// <summary>
 	/// 参与公会投注;
 	/// </summary>
-	public static void BetGuildMatch( bool isReq , long guild_id , int bet_gold , Message msg )
+	public static void BetGuildMatch( bool isReq , long guild_id , int bet_gold , Message msg = null )
 	{
 		if( isReq )
 		{
@@ -3703,7 +3703,7 @@ public static class GuildManager
 	/// <summary>
 	/// 领取竞猜结果;
 	/// </summary>
-	public static void PickBetReward( bool isReq , Message msg )
+	public static void PickBetReward( bool isReq , Message msg = null )
 	{
 		if( isReq )
 		{
@@ -3812,7 +3812,7 @@ public static class GuildManager
 	/// <summary>
 	/// 获取战场信息;
 	/// </summary>
-	public static void GetGuildTeamInfo( bool isReq , GuildActivityType activity_type , Message msg )
+	public static void GetGuildTeamInfo( bool isReq , GuildActivityType activity_type , Message msg = null )
 	{
 		if( isReq )
 		{
@@ -3992,7 +3992,7 @@ public static class GuildManager
 	/// <summary>
 	/// 停止同步战场信息;
 	/// </summary>
-	public static void StopGuildTeamInfo( bool isReq , GuildActivityType activity_type , Message msg )
+	public static void StopGuildTeamInfo( bool isReq , GuildActivityType activity_type , Message msg = null )
 	{
 		if( isReq )
 		{
@@ -4036,7 +4036,7 @@ public static class GuildManager
 	/// <summary>
 	/// 加入公会队伍;
 	/// </summary>
-	public static void JoinGuildTeam( bool isReq , GuildActivityType activity_type , Message msg )
+	public static void JoinGuildTeam( bool isReq , GuildActivityType activity_type , Message msg = null )
 	{
 		if( isReq )
 		{
@@ -4093,7 +4093,7 @@ public static class GuildManager
 	/// <summary>
 	/// 离开公会队伍;
 	/// </summary>
-	public static void LeaveGuildTeam( bool isReq , GuildActivityType activity_type , Message msg )
+	public static void LeaveGuildTeam( bool isReq , GuildActivityType activity_type , Message msg = null )
 	{
 		if( isReq )
 		{
@@ -4133,7 +4133,7 @@ public static class GuildManager
 	/// <summary>
 	/// 请出队伍;
 	/// </summary>
-	public static void KickGuildTeam( bool isReq , GuildActivityType activity_type , int player_id , Message msg )
+	public static void KickGuildTeam( bool isReq , GuildActivityType activity_type , int player_id , Message msg = null )
 	{
 		if( isReq )
 		{

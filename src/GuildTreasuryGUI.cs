@@ -1,8 +1,5 @@
 using System;
 using UnityEngine;
-using Engine;
-using Engine.Utility;
-using Engine.Maths;
 
 public class GuildTreasuryGUI : IGUI 
 {

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Engine;
-using Engine.Utility;
-using Engine.Maths;
 
 public class GuildViewGUI : IGUI 
 {

@@ -1,9 +1,5 @@
 using System;
 using UnityEngine;
-using Engine;
-using Engine.Utility;
-using Engine.Maths;
-using Engine.Network;
 
 public class HangUpGUI : IGUI
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Pathfinding.Serialization.JsonFx;
 using System;
 /// <summary>
 /// Combat quick-action panel. The button list is built once in Init from the current scene's

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Pathfinding.Serialization.JsonFx;
 using System;
 /// <summary>
 /// Tabbed helper window. It owns the four tab panels, creates and frees them with itself, and runs

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using S = StringManager;
 
 public class HeroSoulGUI : IGUI
 {

@@ -32,7 +32,7 @@ public class HeroSoulManager  {
     /// Reopens the window from the cache once loaded. Before that, a request sends
     /// HERO_SOUL_INIT_REQ, and a reply with code 0 rebuilds every collection from scratch.
     /// </summary>
-    public void Init(bool isReq, Message reMsg)
+    public void Init(bool isReq, Message reMsg = null)
     {
         // Only a request short-circuits once isInit is set. A reply arriving after init still
         // rebuilds everything, so the server can force a refresh.
@@ -200,7 +200,7 @@ public class HeroSoulManager  {
     #endregion
 
     #region 灵魂分配
-    public void CHANGE_VALUE(bool isReq, byte slot_id, byte type, Message reMsg)
+    public void CHANGE_VALUE(bool isReq, byte slot_id, byte type, Message reMsg = null)
     {
         if (isReq == true)
         {
@@ -255,7 +255,7 @@ public class HeroSoulManager  {
     #endregion
 
     #region 拖放技能到技能槽
-    public void DRAG_SKILL(bool isReq, int skill_id, byte slot_id, Message reMsg)
+    public void DRAG_SKILL(bool isReq, int skill_id, byte slot_id, Message reMsg = null)
     {
         if (isReq == true)
         {
@@ -406,7 +406,7 @@ public class HeroSoulManager  {
     #endregion
 
     #region 激活套装
-    public void ACTIVATE(bool isReq, int suit_id, Message reMsg)
+    public void ACTIVATE(bool isReq, int suit_id, Message reMsg = null)
     {
         if (isReq == true)
         {

@@ -35,8 +35,8 @@ public class HonorShowGUI : IGUI
 		guiData.y = (int)guiRes.oy;
 		guiData.width = guiRes.width;
 		guiData.height = guiRes.height;
-		honors_slide = new Slide (OffsetRect (guiRes.rects [10], (float)guiData.x, (float)guiData.y), Control.inputManager, slideId: -1,
-			type: SlideType.UpDown, maxLength: 1000);
+		honors_slide = new Slide (OffsetRect (guiRes.rects [10], (float)guiData.x, (float)guiData.y), Control.inputManager, -1,
+			SlideType.UpDown, 1000);
 	}
 
 	public void Open ()

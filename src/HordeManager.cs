@@ -332,7 +332,7 @@ public class HordeManager
     /// <summary>
     /// 加入阵营
     /// </summary>
-    public void HandleJoinHorde(bool isReq, short id, Message reMsg)
+    public void HandleJoinHorde(bool isReq, short id, Message reMsg = null)
     {
         if (isReq)
         {
@@ -864,7 +864,7 @@ public class HordeManager
     /// <summary>
     /// 阵营活动初始化
     /// </summary>
-    public void HandleHordeActivityInit(bool isReq, Message reMsg)
+    public void HandleHordeActivityInit(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {

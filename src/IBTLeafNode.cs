@@ -1,3 +1,5 @@
+using ComponentEngine;
+
 /// <summary>
 /// Implementations update the node status themselves after execute and abort.
 /// </summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Messenger_Protocol;
 
 /// <summary>
 /// Only OnNetworkError and OnLoginActive return a value, so each implementer must choose the bool

@@ -928,7 +928,7 @@ public class LuckyStoreGUI : IGUI
         }
     }
 
-    public void UpdateLuckyLottery(bool isSuccess, float fYuanNengCrit)
+    public void UpdateLuckyLottery(bool isSuccess, float fYuanNengCrit = 1f)
     {
         this.isProtocolSuccess = isSuccess;
         this.fGetYuanNengCrit = fYuanNengCrit;

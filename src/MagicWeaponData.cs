@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// One wearable slot as sent by the server.
 /// </summary>
-public class MagicWeaponSlot
+public partial class MagicWeaponSlot
 {
 	/// <summary>
 	/// 栏位ID
@@ -21,7 +21,7 @@ public class MagicWeaponSlot
 	/// <summary>
 	/// 法宝ID  -1表示该栏位为空
 	/// </summary>
-	public int magic_weapon_id;
+	public int magic_weapon_id = -1;
 }
 
 public class MagicWeapon
@@ -80,7 +80,7 @@ public class MagicWeapon
 	public int activated_attis;
 }
 
-public class MagicWeaponPiece
+public partial class MagicWeaponPiece
 {
 	/// <summary>
 	/// 栏位 取值范围1~3
@@ -108,7 +108,7 @@ public class MagicWeaponPiece
 	public int max_need;
 }
 
-public class MagicWeaponAtti
+public partial class MagicWeaponAtti
 {
     /// <summary>
     /// 栏位ID 取值范围1~6
@@ -136,7 +136,7 @@ public class MagicWeaponAtti
 	public byte max_quality;
 }
 
-public class MonsterManual
+public partial class MonsterManual
 {
 	/// <summary>
 	/// 技能魂魄ID
@@ -146,10 +146,6 @@ public class MonsterManual
 	/// 技能魂魄名称
 	/// </summary>
 	public string name;
-	/// <summary>
-	/// 技能魂魄图标
-	/// </summary>
-	public string icon_file;
 	/// <summary>
 	/// 激活技能魂魄所需的角色等级
 	/// </summary>
@@ -196,7 +192,7 @@ public class MagicWeaponSkill
     public int upgrade_prop_count;
 }
 
-public class BaptizeReq
+public partial class BaptizeReq
 {
     /// <summary>
     /// 血炼所需道具锁定数

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Config;
 using ComponentEngine;
 
 /// <summary>
@@ -68,7 +67,7 @@ public class MagicWeaponManager : MonoBehaviour
 	/// </summary>
 	/// <param name="msg">服务器返回的数据</param>
 	/// <param name="isReq">是否是请求数据</param>
-	public static void Init( bool isReq, Message msg)
+	public static void Init( bool isReq, Message msg = null)
 	{
 		// Request path: skips sending while weapons are cached, so refreshing requires Reset
 		// first.
@@ -228,7 +227,7 @@ public class MagicWeaponManager : MonoBehaviour
 	/// <param name="magic_weapon_id">是哪个法宝进行血炼</param>
 	/// <param name="locked_slot">锁定的属性槽ID列表</param>
 	/// <param name="msg">服务器返回的数据</param>
-	public static void Baptize(bool isReq, int magic_weapon_id, byte[] locked_slot, Message msg)
+	public static void Baptize(bool isReq, int magic_weapon_id, byte[] locked_slot, Message msg = null)
 	{
 		// Request: the locked slot ids are sent as a short count followed by one byte each.
 		if( isReq ) 
@@ -403,7 +402,7 @@ public class MagicWeaponManager : MonoBehaviour
 	/// <param name="weapon_id">法宝ID</param>
 	/// <param name="op">召唤或收回 0为收回 1为召唤</param>
 	/// <param name="msg">服务器返回的数据</param>
-	public static void Summon( bool isReq, int weapon_id, byte op, Message msg)
+	public static void Summon( bool isReq, int weapon_id, byte op, Message msg = null)
 	{
 		if( isReq ) 
 		{
@@ -477,7 +476,7 @@ public class MagicWeaponManager : MonoBehaviour
 	/// <param name="slot_id">栏位ID</param>
 	/// <param name="piece_count">碎片数量</param>
 	/// <param name="msg">服务器返回的数据</param>
-	public static void Feed( bool isReq, int magic_weapon_id, byte slot_id,int piece_count, Message msg)
+	public static void Feed( bool isReq, int magic_weapon_id, byte slot_id,int piece_count, Message msg = null)
 	{
 		if( isReq ) 
 		{
@@ -979,7 +978,7 @@ public class MagicWeaponManager : MonoBehaviour
         iEnterFuBenTime = 0;
     }
 
-	public static void InitMagicWeaponSkills( bool isReq, Message msg)
+	public static void InitMagicWeaponSkills( bool isReq, Message msg = null)
 	{
 		if( isReq ) 
 		{         
@@ -1058,7 +1057,7 @@ public class MagicWeaponManager : MonoBehaviour
         }
 	}
 
-    public static void UpgradeMagicWeaponSkill(bool isReq, int skill_id, Message msg)
+    public static void UpgradeMagicWeaponSkill(bool isReq, int skill_id, Message msg = null)
     {
         if (isReq)
         {
@@ -1119,7 +1118,7 @@ public class MagicWeaponManager : MonoBehaviour
         }
     }
 
-    public static void EquipSkill(bool isReq, int skill_id, Message msg)
+    public static void EquipSkill(bool isReq, int skill_id, Message msg = null)
     {
         if (isReq)
         {

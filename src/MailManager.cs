@@ -1,8 +1,5 @@
 using UnityEngine;
-using Net.Share;
 using System.Collections.Generic;
-using Net.System;
-using Net.Client;
 using System;
 
 /// <summary>
@@ -45,7 +42,7 @@ public static class MailManager
         MailManager.NewMailCount = 0;
     }
 
-    public static void SendMail(bool isReq, Mail mail, Message msg)
+    public static void SendMail(bool isReq, Mail mail, Message msg = null)
     {
         if (isReq)
         {
@@ -99,7 +96,7 @@ public static class MailManager
         }
     }
 
-    public static void GetMailList(bool isReq, byte mailbox_type, Message msg)
+    public static void GetMailList(bool isReq, byte mailbox_type, Message msg = null)
     {
         if (isReq)
         {
@@ -186,7 +183,7 @@ public static class MailManager
         }
     }
 
-    public static void GetMailContent(bool isReq, long mail_id, Message msg)
+    public static void GetMailContent(bool isReq, long mail_id, Message msg = null)
     {
         if (isReq)
         {
@@ -306,7 +303,7 @@ public static class MailManager
         }
     }
 
-    public static void PickAttachment(bool isReq, long mail_id, Message msg)
+    public static void PickAttachment(bool isReq, long mail_id, Message msg = null)
     {
         if (isReq)
         {

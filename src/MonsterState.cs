@@ -1,7 +1,5 @@
 using UnityEngine;
-using XGame.WorldData;
 using System;
-using XGame.vo;
 
 public class MonsterState : MilitaryState
 {

@@ -138,7 +138,7 @@ public class MopUpGUI : IGUI
         LoadIcon();
     }
 
-    public static MopUpGUI Instance(CheckpointData check)
+    public static MopUpGUI Instance(CheckpointData check = null)
     {
         if (onhookGUI == null)
         {

@@ -614,7 +614,7 @@ public class MountManager
     /// </summary>
     /// <param name="isReq"></param>
     /// <param name="reMsg"></param>
-    public void HandleInitMountInfo(bool isReq, Message reMsg)
+    public void HandleInitMountInfo(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {
@@ -752,7 +752,7 @@ public class MountManager
     /// </summary>
     /// <param name="isReq"></param>
     /// <param name="reMsg"></param>
-    public void HandleEvolution(bool isReq, int propid, int guid, byte level, Message reMsg)
+    public void HandleEvolution(bool isReq, int propid, int guid, byte level, Message reMsg = null)
     {
         if (isReq)
         {
@@ -831,7 +831,7 @@ public class MountManager
             }
         }
     }
-    public void HandleSummon(bool isReq, int guid, int level, byte type, Message reMsg)
+    public void HandleSummon(bool isReq, int guid, int level, byte type, Message reMsg = null)
     {
         if (isReq)
         {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using NSpeex;
 
-using XGame.WorldData;
-using XGame.Net;
 /// <summary>
 /// Other players get no per-frame behaviour here, so only what MilitaryState itself does applies to
 /// them.

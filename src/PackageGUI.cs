@@ -544,7 +544,7 @@ public class PackageGUI : IGUI
 		}
 	}
 
-	public void UpdatePackageShow(bool isNeedUpdateWhole)
+	public void UpdatePackageShow(bool isNeedUpdateWhole = true)
 	{
 		// A partial update leaves the "other" tab as it is and refreshes the other tabs.
 		if (!isNeedUpdateWhole && this.iStoreSelectGrid == 2)

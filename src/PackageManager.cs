@@ -553,7 +553,7 @@ public class PackageManager
 	/// <param name="iPackage">1包裹  2仓库</param>
 	/// <param name="iWeiZhi">扩容至的格子</param>
 	/// <param name="iType">消耗类型</param>
-	public void ExpandPackage(bool isReq, int iPackage, int iWeiZhi, int iType, Message reMsg)
+	public void ExpandPackage(bool isReq, int iPackage, int iWeiZhi, int iType, Message reMsg = null)
 	{
 		if (isReq)
 		{
@@ -839,7 +839,7 @@ public class PackageManager
 	}
 	
 	// 铜钱、铜锭、金锭数量	
-	public int GetPropsMoneyCountByID(int iPropsID, int type)	
+	public int GetPropsMoneyCountByID(int iPropsID, int type = 1)	
 	{
 		// NOTICE（1）先判断金钱类型
 		int iCount = 0;
@@ -2072,7 +2072,7 @@ public class PackageManager
 	/// <summary>
 	/// 血药补给：使用血药;
 	/// </summary>
-	public void UseHpMedicine(bool isReq, int level, Message reMsg, long lGuid = -1)
+	public void UseHpMedicine(bool isReq, int level, Message reMsg = null, long lGuid = -1)
 	{
 		if (isReq)
 		{
@@ -2250,7 +2250,7 @@ public class PackageManager
 	/// 请求初始化包裹or仓库数据
 	/// </summary>
 	/// <param name="iPackage">1包裹  2仓库</param>
-	public void InitPackageData(bool isReq, int iPackage, Message reMsg)
+	public void InitPackageData(bool isReq, int iPackage, Message reMsg = null)
 	{
 		if (isReq)
 		{
@@ -2768,7 +2768,7 @@ public class PackageManager
 	/// <summary>
 	/// 请求初始化选中物品信息, isReq使用枚举参数
 	/// </summary>
-	public void InitSelectProps(EnumInitPropsType initType,bool isReq, long guid, int id, int juese, Message reMsg, params EnumMenu[] enumBtns)
+	public void InitSelectProps(EnumInitPropsType initType,bool isReq, long guid, int id, int juese = -1, Message reMsg = null, params EnumMenu[] enumBtns)
 	{
 		if (isReq)
 		{
@@ -3029,7 +3029,7 @@ public class PackageManager
 	/// 一键整理
 	/// </summary>
 	/// <param name="iArrangeType">整理类型，1包裹，2仓库</param>
-	public void ArrangePackage(bool isReq, int iArrangeType, Message reMsg)
+	public void ArrangePackage(bool isReq, int iArrangeType, Message reMsg = null)
 	{
 		if (isReq)
 		{
@@ -3138,7 +3138,7 @@ public class PackageManager
 	/// <summary>
 	/// 询问背包内可提炼的装备
 	/// </summary>
-	public void PropsExtract(bool isReq, long guid, List<long>listRemove, Message reMsg)
+	public void PropsExtract(bool isReq, long guid, List<long>listRemove = null, Message reMsg = null)
 	{
 		if (isReq)
 		{
@@ -3321,7 +3321,7 @@ public class PackageManager
 	/// 道具过期：
 	/// </summary>
 	/// <param name="guid"></param>
-	public void PropsTimeOut(bool isReq, long guid, Message reMsg)
+	public void PropsTimeOut(bool isReq, long guid, Message reMsg = null)
 	{
 		if (isReq)
 		{

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using S = VELLANEXUtils.StringUtils;
 
 /// <summary>
 /// Pop-up listing the stat bonuses from lit pets; a single instance is kept until Free clears it,

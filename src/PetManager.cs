@@ -740,7 +740,7 @@ public class PetManager
     /// <summary>
     /// 处理获取所有宠物
     /// </summary>
-    public void HandleGetAllPet(bool isReq, Message reMsg)
+    public void HandleGetAllPet(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1073,7 +1073,7 @@ public class PetManager
     /// <summary>
     /// 处理改名
     /// </summary>
-    public void HandleChangeName(bool isReq, int guid, string newName, Message reMsg)
+    public void HandleChangeName(bool isReq, int guid, string newName, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1247,7 +1247,7 @@ public class PetManager
     /// <summary>
     /// 处理资质洗炼
     /// </summary>
-    public void HandleResetAptitude(bool isReq, int guid, Message reMsg)
+    public void HandleResetAptitude(bool isReq, int guid, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1338,7 +1338,7 @@ public class PetManager
     /// <summary>
     /// 处理技能洗炼
     /// </summary>
-    public void HandleResetSkill(bool isReq, int guid, Message reMsg)
+    public void HandleResetSkill(bool isReq, int guid, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1436,7 +1436,7 @@ public class PetManager
     /// <summary>
     /// 处理设置状态
     /// </summary>
-    public void HandleSetState(bool isReq, int guid, byte battle, Message reMsg)
+    public void HandleSetState(bool isReq, int guid, byte battle, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1612,7 +1612,7 @@ public class PetManager
     /// <summary>
     /// 处理点亮宠物
     /// </summary>
-    public void HandleLightUp(bool isReq, int guid, byte type, Message reMsg)
+    public void HandleLightUp(bool isReq, int guid, byte type, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1794,7 +1794,7 @@ public class PetManager
     /// <summary>
     /// 宠物使用道具
     /// </summary>
-    public void HandleUseProp(bool isReq, int guid, int propid, short number, Message reMsg)
+    public void HandleUseProp(bool isReq, int guid, int propid, short number, Message reMsg = null)
     {
         if (isReq)
         {
@@ -2100,7 +2100,7 @@ public class PetManager
     /// <summary>
     /// 查看宠物接口
     /// </summary>
-    public void HandleCheckPet(bool isReq, int role, int guid, Message reMsg)
+    public void HandleCheckPet(bool isReq, int role, int guid, Message reMsg = null)
     {
         if (isReq)
         {
@@ -2221,7 +2221,7 @@ public class PetManager
     /// <summary>
     /// 宠物学习技能
     /// </summary>
-    public void HandleLearnSkill(bool isReq, int guid, int skill, Message reMsg)
+    public void HandleLearnSkill(bool isReq, int guid, int skill, Message reMsg = null)
     {
         if (isReq)
         {
@@ -2339,7 +2339,7 @@ public class PetManager
     /// <summary>
     /// 宠物合成
     /// </summary>
-    public void HandleComposePet(bool isReq, int guid, int otherGuid, int lock_id, Message reMsg)
+    public void HandleComposePet(bool isReq, int guid, int otherGuid, int lock_id, Message reMsg = null)
     {
         if (isReq)
         {
@@ -2426,7 +2426,7 @@ public class PetManager
     /// <summary>
     /// 宠物升级装备
     /// </summary>
-    public void HandleLevelUpEquipment(bool isReq, byte type, Message reMsg)
+    public void HandleLevelUpEquipment(bool isReq, byte type, Message reMsg = null)
     {
         if (isReq)
         {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using S = VELLANEXUtils.StringUtils;
 
 /// <summary>
 /// Pet viewer pop-up. Some state is static so that Instance(pet) can swap the pet before Init runs,

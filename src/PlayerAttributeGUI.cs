@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using ComponentEngine;
-using Client;
 
 public class PlayerAttributeGUI : IGUI
 {

@@ -32,7 +32,7 @@ public class PlayerEquipGUI : IGUI
     private ModelView modelView;
 
     public static GameObject player;
-    public PlayerEquipGUI(int x, int y)
+    public PlayerEquipGUI(int x = 0, int y = 0)
     {
         startX = x;
         startY = y;

@@ -183,7 +183,7 @@ public class PlayerManager
     }
 
     // 请求/反馈初始化创建和待创建角色列表
-    public void InitRoleList(bool isReq, Message reMsg)
+    public void InitRoleList(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {
@@ -410,7 +410,7 @@ public class PlayerManager
         }
     }
 
-    public void ChangeModelToShow(string unShowPrefeb, string beShowPrefeb, Dictionary<string, CharacterElement> elements)
+    public void ChangeModelToShow(string unShowPrefeb, string beShowPrefeb, Dictionary<string, CharacterElement> elements = null)
     {
         Debuger.Log("【unShowPrefeb】:" + unShowPrefeb + ",【beShowPrefeb】:" + beShowPrefeb);
 
@@ -652,7 +652,7 @@ public class PlayerManager
     }
 
     // 请求/反馈删除角色
-    public void DeleteRole(bool isReq, int roleID, Message reMsg)
+    public void DeleteRole(bool isReq, int roleID, Message reMsg = null)
     {
         if (isReq)
         {
@@ -799,7 +799,7 @@ public class PlayerManager
     }
 
     // 请求/反馈游戏初始化
-    public void InitGame(bool isReq, Message reMsg)
+    public void InitGame(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1372,7 +1372,7 @@ public class PlayerManager
         }
     }
     // 请求/反馈 修改角色昵称
-    public void ModifyRoleName(bool isReq, string strName, Message reMsg)
+    public void ModifyRoleName(bool isReq, string strName, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1438,7 +1438,7 @@ public class PlayerManager
     }
 
     // 角色退出游戏，返回角色选择界面
-    public void RoleExitGame(bool isReq, Message reMsg)
+    public void RoleExitGame(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1557,7 +1557,7 @@ public class PlayerManager
     }
     /////////////////////////////////////////////////////////-BEG-请求其他玩家数据用-BEG---
     // 请求/反馈某个玩家的数据
-    public void RequestOtherPlayerData(bool isReq, int playerID, Message reMsg)
+    public void RequestOtherPlayerData(bool isReq, int playerID, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1811,7 +1811,7 @@ public class PlayerManager
     }
 
     // 刷新体力
-    public void HandleRefreshTili(bool isReq, Message reMsg)
+    public void HandleRefreshTili(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1852,7 +1852,7 @@ public class PlayerManager
     public static Dictionary<EnumManager.EnumEconomicValue, BuyShuZhiInfo> dicBuyShuZhiInfo = null;
 
     // 获取购买数值信息
-    public void HandleGetBuyShuZhiInfo(bool isReq, Message reMsg)
+    public void HandleGetBuyShuZhiInfo(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {
@@ -1904,7 +1904,7 @@ public class PlayerManager
     }
 
     // 购买数值
-    public void HandleBuyShuZhi(bool isReq, byte shuzhiTypeReq, Message reMsg)
+    public void HandleBuyShuZhi(bool isReq, byte shuzhiTypeReq, Message reMsg = null)
     {
         if (isReq)
         {
@@ -2959,7 +2959,7 @@ public class PlayerManager
     }
 
     //脱离卡死
-    public void HandleDivorceStuck(bool isReq, Message reMsg)
+    public void HandleDivorceStuck(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {

@@ -1,6 +1,5 @@
 using NSpeex;
 using UnityEngine;
-using XGame.WorldData;
 public class PlayerState : MilitaryState
 {    
     //============================================================================================

@@ -396,7 +396,7 @@ public class PrerogativeActivityManager
     /// type values are 0 for the party, 1 for monster kills and 2 for collection. The reply echoes
     /// this type back, and the reply value is the one that picks the branch.
     /// </summary>
-    public void HandleGetAwards(bool isReq,byte type,int id,Message reMsg)//type 0酒会 1杀怪 2收集
+    public void HandleGetAwards(bool isReq,byte type,int id,Message reMsg = null)//type 0酒会 1杀怪 2收集
     {
         if(isReq)
         {
@@ -763,7 +763,7 @@ public class PrerogativeActivityManager
             }
         }
     }
-    public void HandleKillMonstersInit(bool isReq,Message reMsg)
+    public void HandleKillMonstersInit(bool isReq,Message reMsg = null)
     {
         if(isReq)
         {
@@ -886,7 +886,7 @@ public class PrerogativeActivityManager
             }
         }
     }
-    public void HandleCollectionInit(bool isReq,Message reMsg)
+    public void HandleCollectionInit(bool isReq,Message reMsg = null)
     {
         if(isReq)
         {

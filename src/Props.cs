@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Module;
-using Module.Log;
-using Module.ResourceLoader;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Config;
 
 /// <summary>
 /// Yes/no prompt that forwards its answer to an IGUIEvent. It can count down and auto-answer, and

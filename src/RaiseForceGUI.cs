@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Config;
-using UnityEngine.EventSystems;
 
 /// <summary>
 /// Power-boost menu with six tiles: gear, outfit, skill, pet, mount and artifact. A positive count

@@ -136,7 +136,7 @@ public class RankBoardGUI : IGUI
                 }
                 // The menu is built with new RankTwoLevelBtnEvent(this) as its click handler, so
                 // its button clicks update this window's selected board and sub-board.
-                drawTwoLevelBtnList = new DrawTwoLevelBtnList(this, guiRes.rects[6], guiRes.rects[3], new RankTwoLevelBtnEvent(this), listTwoLevelBtn, defaultImg: null, isOnlySelect: true);
+                drawTwoLevelBtnList = new DrawTwoLevelBtnList(this, guiRes.rects[6], guiRes.rects[3], new RankTwoLevelBtnEvent(this), listTwoLevelBtn, isAutoRunSonBtnEvent: false);
             }
             else
             {

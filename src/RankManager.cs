@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Dornevex;
 using UnityEngine;
 
 public static class RankManager
@@ -41,7 +40,7 @@ public static class RankManager
 	/// With isReq true only request 2600 goes out; the reply comes back through the same method
 	/// with isReq false and msg holding the server data.
 	/// </summary>
-	public static void InitRankBoards (bool isReq, Message msg)
+	public static void InitRankBoards (bool isReq, Message msg = null)
 	{
 		if (isReq) {
 			msg = new Message ((short)2600);
@@ -97,7 +96,7 @@ public static class RankManager
 	}
 	
 	
-	public static void GetRankData (bool isReq, int id, Message msg)
+	public static void GetRankData (bool isReq, int id, Message msg = null)
 	{
 		if (isReq) {
 			// An id already in the dictionary is never requested again, so each board is fetched
@@ -159,7 +158,7 @@ public static class RankManager
 		}
 	}
 	
-	public static void InitRankActivity (bool isReq, Message msg)
+	public static void InitRankActivity (bool isReq, Message msg = null)
 	{
 		if (isReq) {
 			msg = new Message ((short)2602);
@@ -231,7 +230,7 @@ public static class RankManager
 		}
 	}
 	
-	public static void CollectActivityReward (bool isReq, int acitvity_id, Message msg)
+	public static void CollectActivityReward (bool isReq, int acitvity_id, Message msg = null)
 	{
 		if (isReq) {
 			msg = new Message ((short)2603);

@@ -56,7 +56,7 @@ public class RechargeAwardsManager
 	/// flag 1 always asks for activity type 1 and opens the first-charge window. A negative
 	/// act_type means the first button in the sorted list is used.
 	/// </summary>
-	public void Init(bool isReq, int act_type, int flag, Message msg){
+	public void Init(bool isReq, int act_type, int flag = 0, Message msg = null){
 		if(isReq){
 			int tempActType = act_type;
 			tempFlag = flag;
@@ -266,7 +266,7 @@ public class RechargeAwardsManager
 		}
 	}
 
-	public void GetAwards(bool isReq, int act_id, int pack_id, int set_id, Message msg){
+	public void GetAwards(bool isReq, int act_id, int pack_id, int set_id, Message msg = null){
 		if(isReq){
 			Message request = new Message((short)4901);
 			request.PutInt(act_id);
@@ -438,7 +438,7 @@ public class RechargeAwardsManager
 		return ss;
 	}
 
-	public void Notify(bool isReq, Message msg){
+	public void Notify(bool isReq, Message msg = null){
 		if(isReq){
 			Message request = new Message((short)4902);
 			request.Send();
@@ -603,7 +603,7 @@ public class RechargeAwardsManager
 		}
 	}
 
-	public void Consume(bool isReq, int act_type, Message msg){
+	public void Consume(bool isReq, int act_type, Message msg = null){
 		if(isReq){
 			Message request = new Message((short)4905);
 			request.PutByte((byte)act_type);

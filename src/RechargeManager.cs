@@ -91,7 +91,7 @@ public class RechargeManager
 		rechargeItems.Clear();
 	}
 	
-	public void GetRechargeList(bool isReq,string area,Message msg)
+	public void GetRechargeList(bool isReq,string area,Message msg = null)
 	{
 		if (isReq) 
 		{

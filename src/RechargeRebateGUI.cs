@@ -1,11 +1,5 @@
 using System;
 using UnityEngine;
-using Engine;
-using Engine.Utility;
-using Engine.Database;
-using GameProtocol;
-using BusinessManager;
-using FantasyEngine;
 using System.Runtime.InteropServices;
 
 ///奖励回馈GUI

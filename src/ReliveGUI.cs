@@ -1,12 +1,5 @@
 using System;
 using UnityEngine;
-using Engine;
-using GameProtocol;
-using Engine.Utility;
-using Engine.Database;
-using GameLogic;
-using BusinessManager;
-using FantasyEngine;
 using System.Runtime.InteropServices;
 
 

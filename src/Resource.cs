@@ -113,7 +113,7 @@ public class Resource
     /// This tries the folder for the current language first, then the shared UI folder. It returns
     /// null when neither holds the name.
     /// </summary>
-    public static Texture2D LoadUI(string strName, Type systemTypeInstance)
+    public static Texture2D LoadUI(string strName, Type systemTypeInstance = null)
     {
 
         Texture2D texture = null;
@@ -163,7 +163,7 @@ public class Resource
     }
 
     //载入NPC任务
-    public static void LoadTaskFlagTexture(bool load)
+    public static void LoadTaskFlagTexture(bool load = true)
     {
         if (load == false)
         {
@@ -182,7 +182,7 @@ public class Resource
     }
 
     //载入延时动画贴图
-    public static void LoadDelayAniTexturn(bool load)
+    public static void LoadDelayAniTexturn(bool load = true)
     {
         if (load)
         {
@@ -199,7 +199,7 @@ public class Resource
         }
     }
 
-    public static void LoadGameLevelTexture(bool load)
+    public static void LoadGameLevelTexture(bool load = true)
     {
         if (load)
         {
@@ -212,7 +212,7 @@ public class Resource
     }
 
     //载入UI基类贴图
-    public static void LoadUIBaseTexture(bool load)
+    public static void LoadUIBaseTexture(bool load = true)
     {
         if (load)
         {
@@ -316,7 +316,7 @@ public class Resource
         return string.Empty;
     }
 
-    public static Texture2D GetIcon(string id, int w, int h, bool minmip = false, bool istexture = false)
+    public static Texture2D GetIcon(string id, int w = 1, int h = 1, bool minmip = false, bool istexture = false)
     {
         // Null, empty and "-1" ids all map to the shared "_icon" entry.
         if (id == null || id == string.Empty || id == "-1")
@@ -475,7 +475,7 @@ public class Resource
         return image;
     }
 
-    public static FileIO ReadTable(String file, bool ok)
+    public static FileIO ReadTable(String file, bool ok = true)
     {
         FileIO fk = new FileIO(file, true);
         // The table counts as unavailable, and null is returned, when CheckFile fails for the

@@ -1,4 +1,3 @@
-using Module;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -145,7 +145,7 @@ public class S
     }
 
     // 翻译函数
-    public static string _(string key)
+    public static string _(string key, string context = null)
     {
         if( key == null )
             return key;
@@ -159,6 +159,9 @@ public class S
  
 		return key;
     }
-    
- 
+
+    public static string get(string key)
+    {
+        return _(key);
+    }
 }

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using ComponentEngine;
 using UnityEngine;
 using flatmsg;
-using flatbuffers;
 using flatmsg.battlemsg;
-using flatmsg.sharemsg;
 
 /// <summary>
 /// 场景管理器类
@@ -1648,7 +1646,7 @@ public class SceneManager : MonoBehaviour
     }
 
     //场景加载完成后，再慢动作全屏
-    public void DisplaySlowMotion(bool finish)
+    public void DisplaySlowMotion(bool finish = true)
     {
         FubenSlowMotionTimer fstTimer = new FubenSlowMotionTimer(finish, 4, true);
         Control.eventTimerManager.Add(fstTimer);

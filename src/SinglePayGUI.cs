@@ -1,8 +1,5 @@
 using System;
 using UnityEngine;
-using Engine.Utility;
-using Engine;
-using Utils = Utility.Utils;
 using SObject = System.Object;
 using Object = UnityEngine.Object;
 

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Utils = Utility.Utils;
-using Engine;
 
 /// <summary>
 /// Touch-drag scroller with momentum. Position 0 is the top or left edge, and positions go negative

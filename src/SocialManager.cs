@@ -264,7 +264,7 @@ public static class SocialManager {
     /// 添加
     /// </summary>
     /// <param name="msg"></param>
-    public static void Add(bool isReq, string role_name, int role_id, byte social_type, Message msg) {
+    public static void Add(bool isReq, string role_name, int role_id, byte social_type, Message msg = null) {
         // On the request path, an enemy, contact or teammate already in its local list is skipped
         // without sending anything. Friend and black requests are always sent, and the server
         // reports duplicates as ALREADY_EXISTED.
@@ -429,7 +429,7 @@ public static class SocialManager {
     /// 删除
     /// </summary>
     /// <param name="msg"></param>
-    public static void Del(bool isReq, int role_id, byte social_type, Message msg) {
+    public static void Del(bool isReq, int role_id, byte social_type, Message msg = null) {
         if (isReq) {
             msg = new Message(MessageID.REMOVESOCIALBODY);
             msg.PutInt(role_id);
@@ -540,7 +540,7 @@ public static class SocialManager {
     /// 请求列表
     /// </summary>
     /// <param name="msg"></param>
-    public static void GetList(bool isReq, byte page_id, byte counter_per_page, byte social_type, Message msg) {
+    public static void GetList(bool isReq, byte page_id, byte counter_per_page, byte social_type, Message msg = null) {
         // GetList requests one page of one list type. current_getting_type records the type still
         // pending until a reply arrives, and 0 means none is pending.
         if (isReq) {
@@ -660,7 +660,7 @@ public static class SocialManager {
     #endregion
 
     #region 社交类型数量
-    public static void GetCount(bool isReq, Message msg) {
+    public static void GetCount(bool isReq = true, Message msg = null) {
         if (isReq) {
             msg = new Message(MessageID.REQSOCIALCOUNT);
             msg.Send();
@@ -739,7 +739,7 @@ public static class SocialManager {
     /// 发送祝福
     /// </summary>
     /// <param name="msg"></param>
-    public static void SendBless(bool isReq, int role_id, Message msg) {
+    public static void SendBless(bool isReq, int role_id, Message msg = null) {
         if (isReq) {
             msg = new Message(MessageID.SENDBLESSING);
             msg.PutInt(role_id);
@@ -825,7 +825,7 @@ public static class SocialManager {
     /// 初始化宝藏
     /// </summary>
     /// <param name="msg"></param>
-    public static void InitPrecious(bool isReq, Message msg) {
+    public static void InitPrecious(bool isReq = true, Message msg = null) {
         if (isReq) {
             msg = new Message(MessageID.INITPRECIOUS);
             msg.Send();
@@ -857,7 +857,7 @@ public static class SocialManager {
     /// 收集宝藏
     /// </summary>
     /// <param name="msg"></param>
-    public static void CollectPrecious(bool isReq, Message msg) {
+    public static void CollectPrecious(bool isReq, Message msg = null) {
         if (isReq) {
             msg = new Message(MessageID.PICKPRECIOUS);
             msg.Send();
@@ -959,7 +959,7 @@ public static class SocialManager {
     /// 赠送鲜花
     /// </summary>
     /// <param name="msg"></param>
-    public static void SendFlower(bool isReq, int role_id, short flower_count, Message msg) {
+    public static void SendFlower(bool isReq, int role_id, short flower_count, Message msg = null) {
         if (isReq) {
             msg = new Message(MessageID.SENDFLOWER);
             msg.PutInt(role_id);
@@ -1037,7 +1037,7 @@ public static class SocialManager {
     }
     #endregion
 
-    public static void GetRoleProfession(bool isReq, int player_id, Message msg) {
+    public static void GetRoleProfession(bool isReq, int player_id, Message msg = null) {
         if (isReq) {
             msg = new Message(MessageID.GETPROFESSION);
             msg.PutInt(player_id);

@@ -637,7 +637,7 @@ public class StonesComposeGUI : IGUI
 			this.AutoFoundComposeStones(true);
 		}
 	}
-	public void SetMainStone(Props stone, int iPosition, int iHole)
+	public void SetMainStone(Props stone, int iPosition = 0, int iHole = 0)
 	{
 		// Helpers of a different level than the new main gem are dropped first.
 		if (this.stone_two != null && this.stone_two.iPropsLevel != stone.iPropsLevel)

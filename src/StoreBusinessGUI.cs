@@ -3,7 +3,6 @@ using System.Linq;
 using UnityEngine;
 using System.Collections.Generic;
 using ComponentEngine;
-using Common;
 
 public class StoreBusinessGUI : IGUI
 {

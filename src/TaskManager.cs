@@ -1244,7 +1244,7 @@ public class TaskManager
         }
     }
 
-    public void AcceptTask(bool isReq, int task_id, Message msg)
+    public void AcceptTask(bool isReq, int task_id, Message msg = null)
     {
         if (isReq)
         {
@@ -1489,7 +1489,7 @@ public class TaskManager
     /// <summary>
     /// 完成任务
     /// </summary>
-    public void FinishTask(bool isReq, int task_id, byte pay, Message msg)
+    public void FinishTask(bool isReq, int task_id, byte pay, Message msg = null)
     {
         if (isReq)
         {

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using ComponentEngine;
 using UnityEngine;
-using ControlEngine;
-using flatbuffers;
-using flatmsg.sharemsg;
 
 /// <summary>
 /// Party state for one team type. Slots in members are filled from index 0 with no gaps, and

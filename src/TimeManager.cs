@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using flatmsg.sharemsg;
 
 /// <summary>
 /// Tracks the server's day phase from one snapshot and counts down locally using Time.time.

@@ -56,7 +56,7 @@ public class TowerManager
     /// When isReq is true this only sends request 2014 and reMsg is ignored; the reply comes back
     /// through the same method with isReq false.
     /// </summary>
-    public void GetAllTowerInfoDate(bool isReq, Message reMsg)
+    public void GetAllTowerInfoDate(bool isReq, Message reMsg = null)
     {
         if (isReq)
         {

@@ -39,7 +39,7 @@ public class TrackBaoZangGUI : IGUI
     {
 
     }
-    public void SetTrackData(int iPropsId,int iType)
+    public void SetTrackData(int iPropsId,int iType = 0)
     {
         iCurPropsID = iPropsId;
         iCurType = iType;

@@ -250,7 +250,7 @@ public static class TransmitManager
     /// Only links whose source is a flight point in the current scene are considered, and a link
     /// must match both the chosen target and the point the player stands at.
     /// </summary>
-    public static void Flight(int selectedTransmitPoint, int currentTransmitPoint, int line_id)
+    public static void Flight(int selectedTransmitPoint, int currentTransmitPoint, int line_id = -1)
     {
         // target is dereferenced later without a null check; an id absent from the table will
         // throw once a link list is non-empty.

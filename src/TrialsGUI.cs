@@ -1,4 +1,5 @@
 using UnityEngine;
+using ComponentEngine;
 using System;
 using System.Collections.Generic;
 using ENUM_TASK_TYPE = TaskPanel2.ENUM_TASK_TYPE;

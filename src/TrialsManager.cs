@@ -54,7 +54,7 @@ public class TrialsManager
         }
     }
 
-    public static void RefeshTrialsTask(bool isReq, Message reMsg)
+    public static void RefeshTrialsTask(bool isReq = true, Message reMsg = null)
     {
         if (isReq)
         {
@@ -127,7 +127,7 @@ public class TrialsManager
         GUI.Label(tipRect, string.Format(S._("试炼进度:{0}/{1}"), iHadKillCount, iKillCount), CommonText.str24middleStyles[12]);
     }
 
-    public static void StartTrial(bool isReq, int task_id, Message reMsg)
+    public static void StartTrial(bool isReq, int task_id, Message reMsg = null)
     {
         if (isReq)
         {

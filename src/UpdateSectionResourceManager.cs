@@ -399,7 +399,7 @@ public class UpdateSectionResourceManager : MonoBehaviour
 		}
 	}
 
-	public void ReceiveReward(bool isReq, int reward_id, Message msg)
+	public void ReceiveReward(bool isReq, int reward_id, Message msg = null)
 	{
 		if (isReq)
 		{

@@ -33,7 +33,7 @@ public class VIPManager
     {
     }
     /**初始VIP特权数据*/
-    public void InitVipPermission(bool isReq, Message reMsg)
+    public void InitVipPermission(bool isReq = true, Message reMsg = null)
     {
         if (isReq)
         {
@@ -125,7 +125,7 @@ public class VIPManager
         }
     }
     /**初始VIP奖励数据*/
-    public void InitVipRewardData(bool isReq, Message reMsg)
+    public void InitVipRewardData(bool isReq = true, Message reMsg = null)
     {
         if (isReq)
         {
@@ -276,7 +276,7 @@ public class VIPManager
         }
     }
     /**领取奖励, 0:每日奖励，其他：对应VIP等级的奖励*/
-    public void GetVipReward(bool isReq, int type, Message reMsg)
+    public void GetVipReward(bool isReq, int type, Message reMsg = null)
     {
         if (isReq)
         {

@@ -150,7 +150,7 @@ public class WelfareManager
     }
 
     // 进入战斗领域
-    public void LoginZone(bool isReq, Byte ltype, Byte wtype, Int32 level, Message resMsg)
+    public void LoginZone(bool isReq, Byte ltype, Byte wtype, Int32 level, Message resMsg = null)
     {
         if (isReq)
         {
@@ -218,7 +218,7 @@ public class WelfareManager
     }
 
     // 获取福利关卡信息
-    public void InitWelfareInfo(bool isReq, Message resMsg)
+    public void InitWelfareInfo(bool isReq, Message resMsg = null)
     {
         // Lists are cleared both on request and on reply, so the UI sees empty data while the
         // reply is pending.

@@ -693,7 +693,7 @@ namespace ComponentEngine
                 // While the last travel action has not reached its expected frame, this returns
                 // false to hold the queue. After that frame, the action is dropped and true is
                 // returned.
-                if ((ulong)currAction.iExpectedFrameno >= DomeSceneCore.Instance.iCurrSelfFrameNumber)
+                if (currAction.iExpectedFrameno >= (uint)DomeSceneCore.Instance.iCurrSelfFrameNumber)
                     return false;
                 currAction = null;
                 return true;
@@ -724,7 +724,7 @@ namespace ComponentEngine
         {
             if (currAction != null && currAction is TravelAction)
             {
-                if ((ulong)currAction.iExpectedFrameno >= DomeSceneCore.Instance.iCurrSelfFrameNumber)
+                if (currAction.iExpectedFrameno >= (uint)DomeSceneCore.Instance.iCurrSelfFrameNumber)
                     return false;
                 currAction = null;
                 return true;
@@ -752,7 +752,7 @@ namespace ComponentEngine
         {
             if (currAction != null && currAction is TravelAction)
             {
-                if ((ulong)currAction.iExpectedFrameno >= DomeSceneCore.Instance.iCurrSelfFrameNumber)
+                if (currAction.iExpectedFrameno >= (uint)DomeSceneCore.Instance.iCurrSelfFrameNumber)
                     return false;
                 currAction = null;
                 return true;
@@ -872,7 +872,7 @@ namespace ComponentEngine
         {
             if (currAction != null && currAction is TravelAction)
             {
-                if ((ulong)currAction.iExpectedFrameno >= DomeSceneCore.Instance.iCurrSelfFrameNumber)
+                if (currAction.iExpectedFrameno >= (uint)DomeSceneCore.Instance.iCurrSelfFrameNumber)
                     return false;
                 currAction = null;
                 return true;
@@ -907,7 +907,7 @@ namespace ComponentEngine
         {
             if (currAction != null && currAction is TravelAction)
             {
-                if ((ulong)currAction.iExpectedFrameno >= DomeSceneCore.Instance.iCurrSelfFrameNumber)
+                if (currAction.iExpectedFrameno >= (uint)DomeSceneCore.Instance.iCurrSelfFrameNumber)
                     return false;
                 currAction = null;
                 return true;

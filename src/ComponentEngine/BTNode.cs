@@ -1,6 +1,5 @@
 using System;
 
-using Xls;
 using ComponentEngine;
 
 namespace ComponentEngine

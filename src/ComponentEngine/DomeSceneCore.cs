@@ -297,7 +297,7 @@ namespace ComponentEngine
             }
         }
 
-        public bool ModifyMountStatus(int keyId, float speed, UnityEngine.GameObject model, string skinTex)
+        public bool ModifyMountStatus(int keyId, float speed, UnityEngine.GameObject model, string skinTex = null)
         {
             DomeUnitCore role = this.GetUnitByRefid(keyId);
             if (role != null)

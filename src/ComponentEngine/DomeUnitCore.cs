@@ -2,18 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
-using Util.Log;
-using Module;
-using app_base;
-using GCApp;
-using gcloud;
-using GameConfigs.Client;
-using Joystick;
-using MarkMapping;
-using RC;
-using ServiceProtocol;
-using Jalnomex.Encrypt;
-using PriceTable;
 
 namespace ComponentEngine
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Ixvovio;
 
 namespace ComponentEngine
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using ComponentEngine;
 using System;
-using synchronize;
 namespace ComponentEngine
 {
     /// <summary>

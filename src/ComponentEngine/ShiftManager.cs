@@ -1,7 +1,5 @@
 using UnityEngine;
-using Global;
 
-using Xls;
 
 namespace ComponentEngine
 {

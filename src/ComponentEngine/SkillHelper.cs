@@ -1,8 +1,6 @@
 using UnityEngine;
 
-using Global;
 
-using Xls;
 
 namespace ComponentEngine
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using synchronize;
 
 namespace ComponentEngine {
 	/// <summary>

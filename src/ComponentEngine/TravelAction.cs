@@ -1,11 +1,9 @@
 using System;
 using Vector3 = UnityEngine.Vector3;
 using Mathf = UnityEngine.Mathf;
-using Debuger = Ixvovio.Debuger;
 using Object = UnityEngine.Object;
 using Transform = UnityEngine.Transform;
 using GameObject = UnityEngine.GameObject;
-using Ixvovio;
 
 namespace ComponentEngine
 {

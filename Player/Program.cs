@@ -1,0 +1,107 @@
+// The host program: creates the first scene's Control, runs the player loop at about 30 frames a second
+// and carries out commands read from standard input, one a line.
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+
+static class Program
+{
+	const double FrameSeconds = 1.0 / 30;
+	const int FramesBetweenCommands = 3;
+	static readonly Stopwatch clock = Stopwatch.StartNew();
+	static double nextFrame;
+
+	static int Main()
+	{
+		new GameObject("Control").AddComponent<Control>();
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0) continue;
+			Frames(FramesBetweenCommands);
+			string error = Run(line);
+			if (error != null)
+			{
+				Console.Error.WriteLine(error);
+				return 1;
+			}
+		}
+		Frames(FramesBetweenCommands);
+		Application.Quit();
+		return 0;
+	}
+
+	// Carries out one command; gives an error message when it fails.
+	static string Run(string line)
+	{
+		int space = line.IndexOf(' ');
+		string cmd = space < 0 ? line : line.Substring(0, space);
+		string arg = space < 0 ? "" : line.Substring(space + 1).Trim();
+		string[] words = arg.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		switch (cmd)
+		{
+			case "screen":
+				foreach (DrawnControl c in GUIHost.LastRepaint)
+					Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}\t{1:0},{2:0},{3:0},{4:0}\t{5}",
+						c.Kind, c.Rect.x, c.Rect.y, c.Rect.width, c.Rect.height, (c.Text ?? "").Replace("\n", "\\n")));
+				return null;
+			case "click":
+				if (words.Length == 2 && float.TryParse(words[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+					&& float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
+				{
+					EngineHost.Click(x, y);
+					return null;
+				}
+				DrawnControl target = GUIHost.LastRepaint.LastOrDefault(c => c.Text != null && c.Text.Contains(arg));
+				if (target == null) return "click: nothing drawn with text \"" + arg + "\"";
+				EngineHost.Click(target.Rect.center.x, target.Rect.center.y);
+				return null;
+			case "type":
+				EngineHost.TypeText(arg);
+				return null;
+			case "key":
+				if (!Enum.TryParse(arg, true, out KeyCode key)) return "key: no KeyCode named \"" + arg + "\"";
+				EngineHost.Key(key);
+				return null;
+			case "wait":
+				float seconds = 10;
+				string text = arg;
+				if (words.Length > 1 && float.TryParse(words[words.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out float s))
+				{
+					seconds = s;
+					text = arg.Substring(0, arg.LastIndexOf(' ')).Trim();
+				}
+				double until = clock.Elapsed.TotalSeconds + seconds;
+				while (!GUIHost.LastRepaint.Any(c => c.Text != null && c.Text.Contains(text)))
+				{
+					if (clock.Elapsed.TotalSeconds > until) return "wait: \"" + text + "\" not drawn within " + seconds + " s";
+					Frames(1);
+				}
+				return null;
+			case "frames":
+				if (!int.TryParse(arg, out int n)) return "frames: not a number: " + arg;
+				Frames(n);
+				return null;
+			case "quit":
+				Application.Quit();
+				return null;
+			default:
+				return "unknown command: " + line;
+		}
+	}
+
+	static void Frames(int count)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			double wait = nextFrame - clock.Elapsed.TotalSeconds;
+			if (wait > 0) Thread.Sleep(TimeSpan.FromSeconds(wait));
+			nextFrame = Math.Max(nextFrame, clock.Elapsed.TotalSeconds) + FrameSeconds;
+			EngineHost.Frame();
+		}
+	}
+}

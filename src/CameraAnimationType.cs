@@ -1,0 +1,5 @@
+public enum CameraAnimationType
+{
+	CAT_BASE = 0,
+	CAT_ROAM = 1,
+}

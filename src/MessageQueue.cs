@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Brings what SocketManager's threads receive onto the main thread. Each Update passes the queued
+/// items on in arrival order: a Message to NetManager.HandlerMessage, an HTTP reply (string) to
+/// HandlerHttpMessage, and an error code (int) to MessageHandler.OnNetworkError when it is
+/// NETWORK_LOST, otherwise to OnSocketError.
+/// </summary>
+public class MessageQueue : MonoBehaviour
+{
+	public const int NETWORK_LOST = -1;
+
+	private NetManager netManager;
+	private Queue<object> queue = new Queue<object>();
+
+	void Awake()
+	{
+		DontDestroyOnLoad(this);
+	}
+
+	public void SetNetManager(NetManager netManager)
+	{
+		this.netManager = netManager;
+	}
+
+	public void Add(object item)
+	{
+		lock (queue)
+		{
+			queue.Enqueue(item);
+		}
+	}
+
+	void Update()
+	{
+		while (true)
+		{
+			object item;
+			lock (queue)
+			{
+				if (queue.Count == 0)
+				{
+					return;
+				}
+				item = queue.Dequeue();
+			}
+			if (item is Message)
+			{
+				netManager.HandlerMessage((Message)item);
+			}
+			else if (item is string)
+			{
+				netManager.HandlerHttpMessage((string)item);
+			}
+			else if ((int)item == NETWORK_LOST)
+			{
+				netManager.messageHandler.OnNetworkError();
+			}
+			else
+			{
+				netManager.messageHandler.OnSocketError((int)item);
+			}
+		}
+	}
+}

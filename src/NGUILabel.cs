@@ -1,0 +1,10 @@
+public static class NGUILabel
+{
+	/// <summary>
+	/// Index into the CommonText style arrays.
+	/// </summary>
+	public enum PerfixAndContentColor
+	{
+		White = 0,
+	}
+}

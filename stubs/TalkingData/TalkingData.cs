@@ -1,0 +1,40 @@
+// Stand-in for the TalkingData game analytics SDK: every call is accepted and nothing is recorded or sent.
+using System.Collections.Generic;
+
+public static class TalkingDataGA
+{
+	public static void OnStart(string appId, string channelId) { }
+	public static void OnEnd() { }
+	public static void OnKill() { }
+	public static void OnEvent(string actionId, Dictionary<string, object> parameters) { }
+}
+
+public class TDGAAccount
+{
+	public static TDGAAccount SetAccount(string accountId) { return new TDGAAccount(); }
+	// The game's own AccountType enum (src/GameEnums.cs) is passed here.
+	public void SetAccountType(System.Enum type) { }
+	public void SetAccountName(string accountName) { }
+	public void SetGameServer(string gameServer) { }
+	public void SetLevel(int level) { }
+}
+
+public static class TDGAVirtualCurrency
+{
+	public static void OnChargeRequest(string orderId, string iapId, double currencyAmount, string currencyType, double virtualCurrencyAmount, string paymentType) { }
+	public static void OnChargeSuccess(string orderId) { }
+	public static void OnReward(double virtualCurrencyAmount, string reason) { }
+}
+
+public static class TDGAItem
+{
+	public static void OnPurchase(string item, int itemNumber, double priceInVirtualCurrency) { }
+	public static void OnUse(string item, int itemNumber) { }
+}
+
+public static class TDGAMission
+{
+	public static void OnBegin(string missionId) { }
+	public static void OnCompleted(string missionId) { }
+	public static void OnFailed(string missionId, string cause) { }
+}

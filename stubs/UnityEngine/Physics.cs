@@ -1,0 +1,105 @@
+// Stand-in for the Unity engine: physics and navigation; scenes have no geometry, so casts hit nothing.
+namespace UnityEngine
+{
+	public static class Physics
+	{
+		public const int DefaultRaycastLayers = -5;
+		public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+		{
+			hitInfo = default;
+			return false;
+		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
+			Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
+
+		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers) =>
+			Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask);
+
+		public static bool CapsuleCast(Vector3 point1, Vector3 point2, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
+			Raycast(point1, direction, out hitInfo, maxDistance, layerMask);
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled { get; set; } = true;
+		public bool isTrigger { get; set; }
+		public Bounds bounds => new Bounds(transform.position, Vector3.zero);
+	}
+
+	public class CapsuleCollider : Collider
+	{
+		public Vector3 center { get; set; }
+		public float radius { get; set; } = 0.5f;
+		public float height { get; set; } = 2f;
+	}
+
+	public class MeshCollider : Collider
+	{
+		public Mesh sharedMesh { get; set; }
+	}
+
+	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+
+	public class CharacterController : Collider
+	{
+		public Vector3 center { get; set; }
+		public float radius { get; set; } = 0.5f;
+		public float height { get; set; } = 2f;
+		public float slopeLimit { get; set; } = 45f;
+		public float stepOffset { get; set; } = 0.3f;
+		public bool isGrounded { get; private set; }
+
+		// Nothing to collide with: the move is made in full.
+		public CollisionFlags Move(Vector3 motion)
+		{
+			transform.position += motion;
+			return CollisionFlags.None;
+		}
+	}
+
+	public class Rigidbody : Component
+	{
+		public bool isKinematic { get; set; }
+		public bool useGravity { get; set; } = true;
+	}
+
+	public struct NavMeshHit
+	{
+		public Vector3 position { get; set; }
+		public bool hit { get; set; }
+	}
+
+	public sealed class NavMeshPath
+	{
+		public Vector3[] corners { get; internal set; } = new Vector3[0];
+	}
+
+	public static class NavMesh
+	{
+		// There is no mesh: nothing is found, and a hit's position is infinite as in Unity.
+		static readonly Vector3 none = new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
+
+		public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
+		{
+			hit = new NavMeshHit { position = none };
+			return false;
+		}
+
+		public static bool FindClosestEdge(Vector3 sourcePosition, out NavMeshHit hit, int areaMask) => SamplePosition(sourcePosition, out hit, 0, areaMask);
+
+		public static bool CalculatePath(Vector3 sourcePosition, Vector3 targetPosition, int areaMask, NavMeshPath path)
+		{
+			path.corners = new Vector3[0];
+			return false;
+		}
+	}
+
+	public class NavMeshAgent : Behaviour
+	{
+		public float angularSpeed { get; set; } = 120f;
+		public void Stop() { }
+	}
+}
