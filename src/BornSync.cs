@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using ComponentEngine;
+using flatmsg.sharemsg;
 
 public class MilitaryBornSync : BornSync
 {

@@ -15,6 +15,7 @@ public class BusinessManager
         Limit = 0, //限购(即商城购买)
         DaoJu = 1, //道具
         BaoShi = 2, //宝石
+        StoneStore = BaoShi,
         ChongWu = 3, //宠物
         ZuoJi = 4, //坐骑
         ShiZhuang = 5, //时装

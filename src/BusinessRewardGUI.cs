@@ -340,7 +340,7 @@ public class BusinessRewardGUI: IGUI
 				if(GUI.Button(rect, "", GUIStyle.none) && sliderControl2.IsClick)
 				{
 					GUIManager.PropsNumber propsNumber = showTask.jiangli[i];
-					CommonItem item = Control.packageManager.GetPropsByID(propsNumber.id);
+					Props item = Control.packageManager.GetPropsByID(propsNumber.id);
 					Control.guiManager.OpenGUI(new PropsInfoGUI(item));
 				}
 				

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using flatmsg;
+using ComponentEngine;
 
 /// <summary>
 /// One function button. It orders by sort_id only, so buttons with equal sort_id keep no defined

@@ -18,7 +18,7 @@ public class ChatMainGUI : IGUI
         ChatMessageChannel.EMSGTYPE_NATIVE,
         ChatMessageChannel.EMSGTYPE_TEAM,
         ChatMessageChannel.EMSGTYPE_GUILD,
-        ChatMessageChannel.EMSGTYPE_CAMP,
+        ChatMessageChannel.EMSGTYPE_SECT,
         ChatMessageChannel.EMSGTYPE_SYSTEM,
     };
 
@@ -168,7 +168,7 @@ public class ChatMainGUI : IGUI
         {
             Rect rect = OffsetRect(guiRes.rects[2], i * guiRes.rects[2].width, 0);
             GUIStyle style = i == select_tab ? CommonStyle.selectionGridDownStyle : CommonStyle.selectionGridUpStyle;
-            if (GUI.Button(rect, ChatSystemGUI.ChatChannelTitle[tabs[i]], style) && i != select_tab)
+            if (GUI.Button(rect, ChannelTitle(tabs[i]), style) && i != select_tab)
             {
                 Control.audioManager.PlaySound("yx_ui_tabqiehuan");
                 select_tab = i;
@@ -195,7 +195,7 @@ public class ChatMainGUI : IGUI
         slide.DrawSlideBar(guiRes.rects[3], 10);
         GUI.EndGroup();
 
-        GUI.Label(guiRes.rects[8], string.Format(S._("发送到:{0}"), ChatSystemGUI.ChatChannelTitle[send_channel]), CommonText.str20leftStyles[0]);
+        GUI.Label(guiRes.rects[8], string.Format(S._("发送到:{0}"), ChannelTitle(send_channel)), CommonText.str20leftStyles[0]);
         GUI.DrawTexture(guiRes.rects[4], guiRes.images[4]);
         if (input_content.Length <= 0)
         {
@@ -233,6 +233,13 @@ public class ChatMainGUI : IGUI
         {
             GUIEvent(7);
         }
+    }
+
+    private string ChannelTitle(ChatMessageChannel channel)
+    {
+        string title;
+        ChatSystemGUI.ChatChannelTitle.TryGetValue(channel, out title);
+        return title;
     }
 
     private MessageViewList CurrentList()

@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 using UnityEngine;
 using NSpeex;
 using ICSharpCode.SharpZipLib.Zip; 
+using ComponentEngine;
 
 public class DailyLoginManager
 {

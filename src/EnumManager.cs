@@ -169,6 +169,10 @@ public class EnumManager
         fSpeedReduce,           // 移动速度减少
 
         fZhanLiCanShu,          // 战力补偿参数
+
+        suit_attr,              // 套装属性, shown in its own section
+
+        ZhanLiCanShu = fZhanLiCanShu,
     }
     #endregion
 
@@ -192,6 +196,8 @@ public class EnumManager
         JinBi, 		     //金币
         YinBi, 		     //银币
         XingBi, 		 //星币
+        EJingJiJiFen = JingJiJF,
+        TICKET_UNBIND = Diamond,
     };
     #endregion
 
@@ -212,6 +218,42 @@ public class EnumManager
         NPCGetBack,// NPC回购
     };
     #endregion
+
+    // 商品购买条件 (BusinessAttr.iNeedLevelType); 0 means no condition.
+    public enum EnumCondition { NONE = 0, PlayerLevel, VIPLevel, HuangZuan, ShengWang, HorderTitle }
+
+    // Item ids of the single-purpose props handled by GameMenuItem.UseDuLiProps.
+    public enum EnumDuLiProps
+    {
+        WeaponEffect = 30100001,        // 强化武器卡
+        MagicWeaponBaptize = 30100002,  // 法宝洗练卡
+        ChangeRoleName = 30100003,      // 更改角色名卡
+        LockCavalry = 30100004,         // 锁马卡
+        MagicWeaponSkill = 30100005,    // 法宝技能卡
+        LuckyCoin = 30100006,           // 幸运币
+        ClothesEffect = 30100007,       // 强化时装卡
+    }
+
+    // Indexes into CommonText.textColors and the style arrays.
+    public enum EnumTextColor { White = 0, Blue = 2, Yellow = 5, Red = 7, ResultRed = 7 }
+
+    // Fashion slot of the shards 30300001 to 30300005, in that order.
+    public enum FashionType { JinYi = 0, KuaSu, QieGe, XianJuShi, XingMeng }
+
+    // FeedbackGUI.feedbackType: 1 bug, 2 complaint, 3 suggestion, 4 other.
+    public enum FEEDBACK_TYPE { FEEDBACK_BUG = 1, FEEDBACK_COMPLAINT, FEEDBACK_SUGGESTION, FEEDBACK_QUESTION, FEEDBACK_CDKEY }
+
+    // 图标等级(暴击): 0 normal, 1 X2, 2 X5, 3 X10.
+    public enum EnumIconLevel { BaojiX5 = 2, BaojiX10 = 3 }
+
+    // Keys of iEnumEquipPosition.
+    public enum EnumPosition { EquipWeapon = 6 }
+
+    // Tab of EquipStrengthenGUI to open (EquipStrengthenGUI.EnumEquipStrengGrid.QiangHua).
+    public enum EnumWhichTargetEquip { WuQi = 4 }
+
+    // Passed as the tipsType of Player.AddOrReduceEconomicValue: 1 puts the gain in chat.
+    public enum OperanType { Add = 1 }
     //===============================================================
 
     public EnumManager()

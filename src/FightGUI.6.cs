@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using NSpeex;
 using System.Text;
+using ComponentEngine;
 
 
 /// <summary>

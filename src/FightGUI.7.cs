@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Newtonsoft.Json;
+using ComponentEngine;
 
 // 需要取缓存数据和玩家角色数据
 /// <summary>

@@ -298,6 +298,7 @@ public enum GuildManageType : byte
     RefuseApply = 3,
     IgnoreApplys = 4,
     AdjustDuty = 5,
+    LicenceChange = AdjustDuty,
     ChangeNotice = 6,
     ChangeCamp = 7,
     ResponseChangeCamp = 8,
@@ -402,6 +403,8 @@ public enum SceneLoadMode
 {
     Once = 0,
     BaseArea = 1,
+    SELECT = 2,
+    SCENE = 3,
 }
 
 internal enum ShowArea

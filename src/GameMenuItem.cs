@@ -1,4 +1,5 @@
 using UnityEngine;
+using ComponentEngine;
 
 /// <summary>
 /// Runs one inventory menu action on targetProps. The action is chosen by the numeric menu id

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using ComponentEngine;
 
 /// <summary>
 /// Client-side cache of soul-power state. Each public handler takes isReq: true sends the request,

@@ -78,6 +78,34 @@ public class MagicWeapon
 	/// 已激活的属性数
 	/// </summary>
 	public int activated_attis;
+
+	Texture icon_tex;
+	bool loaded_icon;
+	/// <summary>
+	/// Loaded once from icon_file, like MagicWeaponPiece.icon; Free releases it.
+	/// </summary>
+	public Texture icon
+	{
+		get
+		{
+			if (icon_tex == null && !loaded_icon && icon_file != null && icon_file.Length > 0)
+			{
+				icon_tex = Resource.GetIcon(icon_file);
+				loaded_icon = true;
+			}
+			return icon_tex;
+		}
+	}
+
+	public void Free()
+	{
+		if (icon_tex != null && loaded_icon)
+		{
+			Resource.FreeIcon(icon_file);
+			icon_tex = null;
+			loaded_icon = false;
+		}
+	}
 }
 
 public partial class MagicWeaponPiece
@@ -160,7 +188,7 @@ public partial class MonsterManual
 /// Keyed by id in the manager's skill pool; real_id and real_level describe the skill placed on the
 /// skill bar.
 /// </summary>
-public class MagicWeaponSkill
+public class MagicWeaponSkill : IconObject
 {
 	//血蛊ID
 	public int id;
@@ -172,8 +200,6 @@ public class MagicWeaponSkill
 	public int real_level;
 	//血蛊名称
 	public string name;
-	//血蛊图标
-	public string icon_file;
     //升级需要的玩家等级
     public int upgrade_req_level;
     //当前等级技能效果
@@ -190,6 +216,33 @@ public class MagicWeaponSkill
     public byte upgrade_prop_quality;
     //升级需求道具数量
     public int upgrade_prop_count;
+
+    // The skill icon (icon_file) comes from IconObject; the upgrade prop icon is cached here the
+    // same way and freed with it.
+    private Texture2D prop_icon;
+    private bool prop_icon_loaded;
+    public Texture2D PropIcon
+    {
+        get
+        {
+            if (!prop_icon_loaded)
+            {
+                prop_icon = Resource.GetIcon(upgrade_prop_icon, 0, 0, false, false);
+                prop_icon_loaded = true;
+            }
+            return prop_icon;
+        }
+    }
+
+    public override void FreeIcon()
+    {
+        base.FreeIcon();
+        if (prop_icon_loaded)
+        {
+            Resource.FreeIcon(upgrade_prop_icon);
+            prop_icon_loaded = false;
+        }
+    }
 }
 
 public partial class BaptizeReq

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using ComponentEngine;
 
 /// <summary>
 /// Client-side mailbox cache and handlers for the mail and feedback protocol. Each handler has two

@@ -1,4 +1,5 @@
 using UnityEngine;
+using ComponentEngine;
 
 #region 开启新功能提示
 public class OpenNewSystemGUI : IGUI

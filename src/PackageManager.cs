@@ -44,11 +44,16 @@ public class PackageManager
 	private UseMedicineTimeEvent useMedicineTimeEvent = null;	// 使用药品时的计时器;
 
 	
+	public const int C_WARE_HOUSE = 2;		// 仓库 (EnumManager.iEnumPackage[2])
+	public enum SelfRemainSpace { EQUIP = 3 }	// 进副本前背包至少要空出的格子数
+	public enum EnumPackage { Item = 2 }		// Reward.iType of an item
+
 	// ==================【物品dropInfo】
 	public static Dictionary<int , List<DropInfo> >dicPropsDropInfo=null;// <物品id ,dropinfo>
 	public enum DropType
 	{
 		Store,			// 商城
+		Business = Store,
 		NPC,			// npc
 		JiShou,			// 系统寄售
 		FuBen,			// 副本

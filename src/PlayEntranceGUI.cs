@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using ComponentEngine;
 
 public class PlayEntranceGUI : IGUI
 {
@@ -424,7 +425,7 @@ public class PlayEntranceGUI : IGUI
 		playEntrance.texIcon = Resource.GetIcon(playEntrance.strIcon, 1, 1, false, false);
 		playEntrance.iNeedLevel = Control.fightGUI.kfs[101].kaifang_dengji;
 		playEntrance.func = BtnFunc.zuduifuben;
-		playEntrance.btnItem = Control.fightGUI.allBtns[(int)playEntrance.func];
+		playEntrance.btnItem = Control.fightGUI.allBtns[playEntrance.func];
 		playEntrance.strDes = Control.fightGUI.kfs[101].str_des;
 		playEntrance.rewardDes = Control.fightGUI.kfs[101].str_jiangli_des;
 		playEntrance.aRewards = null;
@@ -436,7 +437,7 @@ public class PlayEntranceGUI : IGUI
 		playEntrance2.texIcon = Resource.GetIcon(playEntrance2.strIcon, 1, 1, false, false);
 		playEntrance2.iNeedLevel = Control.fightGUI.kfs[105].kaifang_dengji;
 		playEntrance2.func = BtnFunc.quanminleitai;
-		playEntrance2.btnItem = Control.fightGUI.allBtns[(int)playEntrance2.func];
+		playEntrance2.btnItem = Control.fightGUI.allBtns[playEntrance2.func];
 		playEntrance2.strDes = Control.fightGUI.kfs[105].str_des;
 		playEntrance2.rewardDes = Control.fightGUI.kfs[105].str_jiangli_des;
 		playEntrance2.aRewards = null;
@@ -448,7 +449,7 @@ public class PlayEntranceGUI : IGUI
 		playEntrance3.texIcon = Resource.GetIcon(playEntrance3.strIcon, 1, 1, false, false);
 		playEntrance3.iNeedLevel = Control.fightGUI.kfs[103].kaifang_dengji;
 		playEntrance3.func = BtnFunc.jiqingtafang;
-		playEntrance3.btnItem = Control.fightGUI.allBtns[(int)playEntrance3.func];
+		playEntrance3.btnItem = Control.fightGUI.allBtns[playEntrance3.func];
 		playEntrance3.strDes = Control.fightGUI.kfs[103].str_des;
 		playEntrance3.rewardDes = Control.fightGUI.kfs[103].str_jiangli_des;
 		playEntrance3.aRewards = null;
@@ -460,7 +461,7 @@ public class PlayEntranceGUI : IGUI
 		playEntrance4.texIcon = Resource.GetIcon(playEntrance4.strIcon, 1, 1, false, false);
 		playEntrance4.iNeedLevel = Control.fightGUI.kfs[104].kaifang_dengji;
 		playEntrance4.func = BtnFunc.baguazhenfa;
-		playEntrance4.btnItem = Control.fightGUI.allBtns[(int)playEntrance4.func];
+		playEntrance4.btnItem = Control.fightGUI.allBtns[playEntrance4.func];
 		playEntrance4.strDes = Control.fightGUI.kfs[104].str_des;
 		playEntrance4.rewardDes = Control.fightGUI.kfs[104].str_jiangli_des;
 		playEntrance4.aRewards = null;
@@ -472,7 +473,7 @@ public class PlayEntranceGUI : IGUI
 		playEntrance5.texIcon = Resource.GetIcon(playEntrance5.strIcon, 1, 1, false, false);
 		playEntrance5.iNeedLevel = Control.fightGUI.kfs[106].kaifang_dengji;
 		playEntrance5.func = BtnFunc.zhanduijingji;
-		playEntrance5.btnItem = Control.fightGUI.allBtns[(int)playEntrance5.func];
+		playEntrance5.btnItem = Control.fightGUI.allBtns[playEntrance5.func];
 		playEntrance5.strDes = Control.fightGUI.kfs[106].str_des;
 		playEntrance5.rewardDes = Control.fightGUI.kfs[106].str_jiangli_des;
 		playEntrance5.aRewards = null;
@@ -484,7 +485,7 @@ public class PlayEntranceGUI : IGUI
 		playEntrance6.texIcon = Resource.GetIcon(playEntrance6.strIcon, 1, 1, false, false);
 		playEntrance6.iNeedLevel = Control.fightGUI.kfs[102].kaifang_dengji;
 		playEntrance6.func = BtnFunc.yongzheshilian;
-		playEntrance6.btnItem = Control.fightGUI.allBtns[(int)playEntrance6.func];
+		playEntrance6.btnItem = Control.fightGUI.allBtns[playEntrance6.func];
 		playEntrance6.strDes = Control.fightGUI.kfs[102].str_des;
 		playEntrance6.rewardDes = Control.fightGUI.kfs[102].str_jiangli_des;
 		playEntrance6.aRewards = null;
@@ -496,7 +497,7 @@ public class PlayEntranceGUI : IGUI
 		playEntrance7.texIcon = Resource.GetIcon(playEntrance7.strIcon, 1, 1, false, false);
 		playEntrance7.iNeedLevel = Control.fightGUI.kfs[107].kaifang_dengji;
 		playEntrance7.func = BtnFunc.wuziyayun;
-		playEntrance7.btnItem = Control.fightGUI.allBtns[(int)playEntrance7.func];
+		playEntrance7.btnItem = Control.fightGUI.allBtns[playEntrance7.func];
 		playEntrance7.strDes = Control.fightGUI.kfs[107].str_des;
 		playEntrance7.rewardDes = Control.fightGUI.kfs[107].str_jiangli_des;
 		playEntrance7.aRewards = null;
@@ -508,7 +509,7 @@ public class PlayEntranceGUI : IGUI
 		playEntrance8.texIcon = Resource.GetIcon(playEntrance8.strIcon, 1, 1, false, false);
 		playEntrance8.iNeedLevel = Control.fightGUI.kfs[108].kaifang_dengji;
 		playEntrance8.func = BtnFunc.shijieboss;
-		playEntrance8.btnItem = Control.fightGUI.allBtns[(int)playEntrance8.func];
+		playEntrance8.btnItem = Control.fightGUI.allBtns[playEntrance8.func];
 		playEntrance8.strDes = Control.fightGUI.kfs[108].str_des;
 		playEntrance8.rewardDes = Control.fightGUI.kfs[108].str_jiangli_des;
 		playEntrance8.aRewards = null;
@@ -520,7 +521,7 @@ public class PlayEntranceGUI : IGUI
 		playEntrance9.texIcon = Resource.GetIcon(playEntrance9.strIcon, 1, 1, false, false);
 		playEntrance9.iNeedLevel = Control.fightGUI.kfs[109].kaifang_dengji;
 		playEntrance9.func = BtnFunc.jiejiuzuoqi;
-		playEntrance9.btnItem = Control.fightGUI.allBtns[(int)playEntrance9.func];
+		playEntrance9.btnItem = Control.fightGUI.allBtns[playEntrance9.func];
 		playEntrance9.strDes = Control.fightGUI.kfs[109].str_des;
 		playEntrance9.rewardDes = Control.fightGUI.kfs[109].str_jiangli_des;
 		playEntrance9.aRewards = null;
@@ -532,7 +533,7 @@ public class PlayEntranceGUI : IGUI
 		playEntrance10.texIcon = Resource.GetIcon(playEntrance10.strIcon, 1, 1, false, false);
 		playEntrance10.iNeedLevel = Control.fightGUI.kfs[110].kaifang_dengji;
 		playEntrance10.func = BtnFunc.diaoyudasai;
-		playEntrance10.btnItem = Control.fightGUI.allBtns[(int)playEntrance10.func];
+		playEntrance10.btnItem = Control.fightGUI.allBtns[playEntrance10.func];
 		playEntrance10.strDes = Control.fightGUI.kfs[110].str_des;
 		playEntrance10.rewardDes = Control.fightGUI.kfs[110].str_jiangli_des;
 		playEntrance10.aRewards = null;
@@ -544,7 +545,7 @@ public class PlayEntranceGUI : IGUI
 		playEntrance11.texIcon = Resource.GetIcon(playEntrance11.strIcon, 1, 1, false, false);
 		playEntrance11.iNeedLevel = Control.fightGUI.kfs[111].kaifang_dengji;
 		playEntrance11.func = BtnFunc.cangbaotu;
-		playEntrance11.btnItem = Control.fightGUI.allBtns[(int)playEntrance11.func];
+		playEntrance11.btnItem = Control.fightGUI.allBtns[playEntrance11.func];
 		playEntrance11.strDes = Control.fightGUI.kfs[111].str_des;
 		playEntrance11.rewardDes = Control.fightGUI.kfs[111].str_jiangli_des;
 		playEntrance11.aRewards = null;
@@ -556,7 +557,7 @@ public class PlayEntranceGUI : IGUI
 		playEntrance12.texIcon = Resource.GetIcon(playEntrance12.strIcon, 1, 1, false, false);
 		playEntrance12.iNeedLevel = Control.fightGUI.kfs[112].kaifang_dengji;
 		playEntrance12.func = BtnFunc.gonghuihuodong;
-		playEntrance12.btnItem = Control.fightGUI.allBtns[(int)playEntrance12.func];
+		playEntrance12.btnItem = Control.fightGUI.allBtns[playEntrance12.func];
 		playEntrance12.strDes = Control.fightGUI.kfs[112].str_des;
 		playEntrance12.rewardDes = Control.fightGUI.kfs[112].str_jiangli_des;
 		playEntrance12.aRewards = null;
@@ -568,7 +569,7 @@ public class PlayEntranceGUI : IGUI
 		playEntrance13.texIcon = Resource.GetIcon(playEntrance13.strIcon, 1, 1, false, false);
 		playEntrance13.iNeedLevel = Control.fightGUI.kfs[113].kaifang_dengji;
 		playEntrance13.func = BtnFunc.zhenyinghuodong;
-		playEntrance13.btnItem = Control.fightGUI.allBtns[(int)playEntrance13.func];
+		playEntrance13.btnItem = Control.fightGUI.allBtns[playEntrance13.func];
 		playEntrance13.strDes = Control.fightGUI.kfs[113].str_des;
 		playEntrance13.rewardDes = Control.fightGUI.kfs[113].str_jiangli_des;
 		playEntrance13.aRewards = null;
@@ -580,7 +581,7 @@ public class PlayEntranceGUI : IGUI
 		playEntrance14.texIcon = Resource.GetIcon(playEntrance14.strIcon, 1, 1, false, false);
 		playEntrance14.iNeedLevel = Control.fightGUI.kfs[114].kaifang_dengji;
 		playEntrance14.func = BtnFunc.fulifuben;
-		playEntrance14.btnItem = Control.fightGUI.allBtns[(int)playEntrance14.func];
+		playEntrance14.btnItem = Control.fightGUI.allBtns[playEntrance14.func];
 		playEntrance14.strDes = Control.fightGUI.kfs[114].str_des;
 		playEntrance14.rewardDes = Control.fightGUI.kfs[114].str_jiangli_des;
 		playEntrance14.aRewards = null;

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using ComponentEngine;
 
 /// <summary>
 /// Power-boost menu with six tiles: gear, outfit, skill, pet, mount and artifact. A positive count

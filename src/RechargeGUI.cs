@@ -1,4 +1,5 @@
 using UnityEngine;
+using ComponentEngine;
 
 /// <summary>
 /// Recharge window: a scrollable three-column grid of purchase packages, with premium-level

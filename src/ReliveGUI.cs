@@ -326,7 +326,7 @@ public class ReliveGUI : IGUI
             case 2:
                 /**************回城******************/
                 isNeedHandleShowFightGUIReliveBtn = false;
-                BusinessManager.FubenManager.HandleExitCheckpoint(true);
+                FubenManager.HandleExitCheckpoint(true);
                 break;
             case 3:
                 /**************灵魂复活******************/

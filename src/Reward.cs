@@ -4,6 +4,9 @@ using UnityEngine;
 /// 奖品数据结构。
 /// </summary>
 public class Reward {
+    // Values of iType (see PackageManager.ViewReward).
+    public enum type { Type_Reward = 1, Type_Props = 2 }
+
     public int id;
     public int iNum;
     public int iType;

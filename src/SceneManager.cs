@@ -5,6 +5,7 @@ using ComponentEngine;
 using UnityEngine;
 using flatmsg;
 using flatmsg.battlemsg;
+using flatmsg.sharemsg;
 
 /// <summary>
 /// 场景管理器类

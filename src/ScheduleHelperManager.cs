@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using ComponentEngine;
 
 /// <summary>
 /// Holds the daily schedule table rows plus the latest attempt counts and event time windows sent

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using ComponentEngine;
 
 public class SocialGUI: IGUI {
     public const int EVENT_CLOSE = 0;						//关闭社交界面

@@ -6,6 +6,9 @@ using System.Collections.Generic;
 /// </summary>
 public class Statistics
 {
+    // Passed as the tipsType of Player.AddOrReduceEconomicValue: 1 puts the gain in chat.
+    public enum FlowType { Product = 1 }
+
     private static bool isEnable = true;
     public static void OnEnable(bool ok)
     {

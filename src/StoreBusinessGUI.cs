@@ -6,6 +6,11 @@ using ComponentEngine;
 
 public class StoreBusinessGUI : IGUI
 {
+	// iFlag of RemoveAndFlyString.
+	public enum OPTType { Success = 0, Saleout = 1, SaleRemove = 2, MaximumPurchase = 3 }
+	// Store page for pet items (BusinessManager.EnumStoreType.ChongWu).
+	public enum storeType : byte { DBP = 3 }
+
 	// 一些变量标识
 	#region
 		private GUIResource guiRes;                // 绘画资源类

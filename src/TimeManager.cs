@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using flatmsg.sharemsg;
 
 /// <summary>
 /// Tracks the server's day phase from one snapshot and counts down locally using Time.time.

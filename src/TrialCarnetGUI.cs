@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using ENUM_TASK_TYPE = TaskPanel2.ENUM_TASK_TYPE;
 
 /// <summary>
 /// Result screen that raises the earned stars over a row of seven reward slots, reading the task

@@ -2,7 +2,6 @@ using UnityEngine;
 using ComponentEngine;
 using System;
 using System.Collections.Generic;
-using ENUM_TASK_TYPE = TaskPanel2.ENUM_TASK_TYPE;
 
 /// <summary>
 /// Trial list screen; the task list and attempt counters are static so the result screen and

@@ -19,6 +19,10 @@ public class Utils
     public static float fightGUIScale;
     private static Rect InputingStringRect;
     public static string currScreenPrintName;
+    // Separators of the saved account list (see Config.SaveUserNameAndPasswordInList): name and
+    // password are split by specialCHar1, and each entry ends with specialCHar2.
+    public const char specialCHar1 = '\x1E';
+    public const char specialCHar2 = '\x1D';
     private static int iScreenPrintCount = 0;
     private static string phonenumberRule = @"^1\d{10}$";
     private static string usernameRule = @"^[A-Za-z0-9]+$";

@@ -234,10 +234,11 @@ namespace ComponentEngine
 				h.iAttackNumber = data.iAttackNumber;
 				skill.action_list.AddLast(h);
 			}
-			skill.current_action_pointer = skill.action_list.First;
+			LinkedListNode<ActionHelper> node = skill.action_list.First;
 			for (int i = 0; i < data.iActionIndex; i++)
-				skill.current_action_pointer = skill.current_action_pointer.Next;
-			playingHelper = skill.current_action_pointer.Value;
+				node = node.Next;
+			skill.current_action_pointer = node.Value;
+			playingHelper = skill.current_action_pointer;
 			toEmit.Clear();
 			toEmit.AddRange(act.bullet_suits);
 			Play(act.anim, data.fSpeed > 0 && data.fSpeed < 1 ? 1f / data.fSpeed : 1f, EActionType.EAttack);

@@ -38,6 +38,7 @@ public class Skill : ScriptableObject
 /// </summary>
 public class Action
 {
+	public int baseid;
 	public string anim;
 	public float time;
 	public bool can_move;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 
 
@@ -31,4 +32,16 @@ namespace ComponentEngine
 	/// Takes no arguments and is raised when a specified animation ends.
 	/// </summary>
 	public delegate void PlaySpecifiedAnimationEndDelegate();
+
+	/// <summary>
+	/// A skill being played: its caster, its attack number and its actions, with the one now playing.
+	/// </summary>
+	public class SkillHelper
+	{
+		public DomeUnitCore master;
+		public int skill_id;
+		public int attack_id;
+		public LinkedList<ActionHelper> action_list;
+		public ActionHelper current_action_pointer;
+	}
 }

@@ -10,8 +10,6 @@ namespace UnityEngine
 	public sealed class AnimationEvent
 	{
 		public string functionName { get; set; }
-		public string stringParameter { get; set; }
-		public float floatParameter { get; set; }
 		public int intParameter { get; set; }
 		public float time { get; set; }
 	}
@@ -20,7 +18,6 @@ namespace UnityEngine
 	{
 		internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
 		public float length { get; set; }
-		public WrapMode wrapMode { get; set; }
 		public void AddEvent(AnimationEvent evt) => events.Add(evt);
 	}
 
@@ -41,6 +38,7 @@ namespace UnityEngine
 		readonly List<AnimationState> states = new List<AnimationState>();
 
 		bool playing;
+		public WrapMode wrapMode { get; set; }
 		public AnimationCullingType cullingType { get; set; }
 
 		public AnimationState this[string name] => states.Find(s => s.name == name);

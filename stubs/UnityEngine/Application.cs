@@ -86,7 +86,7 @@ namespace UnityEngine
 		public static float timeScale { get; set; } = 1f;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float fixedTime { get; internal set; }
-		public static float maximumDeltaTime { get; set; } = 1f / 3f;
+		const float maximumDeltaTime = 1f / 3f;
 
 		internal static void Advance()
 		{
@@ -147,8 +147,7 @@ namespace UnityEngine
 	public static class QualitySettings
 	{
 		public static int vSyncCount { get; set; }
-		public static int qualityLevel { get; private set; }
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { qualityLevel = index; }
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { }
 	}
 
 	public static class Handheld

@@ -111,7 +111,7 @@ namespace UnityEngine
 			float room = width - padding.horizontal;
 			int count = 0;
 			foreach (string line in Lines(content))
-				count += wordWrap && room > 0f ? Math.Max(1, (int)Math.Ceiling(Width(line) / room)) : 1;
+				count += wordWrap && room > 0f ? Math.Max(1, (int)Math.Ceiling(Width(line) / room - 0.001f)) : 1;
 			return count * Size * 1.2f + padding.vertical;
 		}
 	}

@@ -109,9 +109,6 @@ namespace UnityEngine
 		public static GameObject FindWithTag(string tag) =>
 			PlayerLoop.objects.FirstOrDefault(g => g && g.tag == tag && g.activeInHierarchy);
 
-		public static GameObject Find(string name) =>
-			PlayerLoop.objects.FirstOrDefault(g => g && g.name == name && g.activeInHierarchy);
-
 		// Unity 4 shortcuts to common components.
 		public Renderer renderer => GetComponent<Renderer>();
 		public Collider collider => GetComponent<Collider>();
@@ -244,7 +241,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get => m_pos; set => m_pos = value; }
 		public Quaternion localRotation { get => m_rot; set => m_rot = value; }
 		public Vector3 localScale { get => m_scale; set => m_scale = value; }
-		public Vector3 localEulerAngles { get => m_rot.eulerAngles; set => m_rot = Quaternion.Euler(value); }
 		public Vector3 lossyScale => m_parent == null ? m_scale : Vector3.Scale(m_parent.lossyScale, m_scale);
 
 		public Vector3 position
@@ -262,7 +258,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
 		public Vector3 right => rotation * Vector3.right;
-		public Vector3 up => rotation * Vector3.up;
 
 		public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
@@ -278,7 +273,6 @@ namespace UnityEngine
 			if (d.sqrMagnitude > 0) rotation = Quaternion.LookRotation(d);
 		}
 
-		public void LookAt(Transform target) => LookAt(target.position);
 		public void Rotate(Vector3 axis, float angle) => m_rot = m_rot * Quaternion.AngleAxis(angle, axis);
 
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
@@ -287,7 +281,5 @@ namespace UnityEngine
 			position = point + q * (position - point);
 			rotation = q * rotation;
 		}
-
-		public void Translate(Vector3 v) => position += rotation * v;
 	}
 }

@@ -20,8 +20,6 @@ namespace UnityEngine
 				(this as MonoBehaviour)?.Refresh();
 			}
 		}
-
-		public bool isActiveAndEnabled => m_enabled && m_go != null && m_go.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -59,8 +57,6 @@ namespace UnityEngine
 		public void StopCoroutine(IEnumerator routine) => PlayerLoop.StopCoroutines(this, c => c.routine == routine);
 		public void StopCoroutine(Coroutine routine) => PlayerLoop.StopCoroutines(this, c => c == routine);
 		public void StopAllCoroutines() => PlayerLoop.StopCoroutines(this, c => true);
-
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	// Unity's script messages: found by name on the script's class or its bases, any access level.

@@ -14,7 +14,6 @@ namespace UnityEngine
 
 		public virtual string name { get => m_name; set => m_name = value; }
 		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() => RuntimeHelpers.GetHashCode(this);
 
 		static bool IsNull(Object o) => (object)o == null || o.m_destroyed;
 		public static implicit operator bool(Object o) => !IsNull(o);

@@ -50,7 +50,6 @@ namespace UnityEngine
 		public float height { get; set; } = 2f;
 		public float slopeLimit { get; set; } = 45f;
 		public float stepOffset { get; set; } = 0.3f;
-		public bool isGrounded { get; private set; }
 
 		// Nothing to collide with: the move is made in full.
 		public CollisionFlags Move(Vector3 motion)

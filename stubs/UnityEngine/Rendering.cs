@@ -28,7 +28,6 @@ namespace UnityEngine
 
 		public bool HasProperty(string propertyName) => props.ContainsKey(propertyName);
 		public void SetFloat(string propertyName, float value) => props[propertyName] = value;
-		public float GetFloat(string propertyName) => props.TryGetValue(propertyName, out object v) && v is float f ? f : 0f;
 		public void SetColor(string propertyName, Color value) => props[propertyName] = value;
 		public Color GetColor(string propertyName) => props.TryGetValue(propertyName, out object v) && v is Color c ? c : default;
 		public void SetVector(string propertyName, Vector4 value) => props[propertyName] = value;
@@ -83,8 +82,6 @@ namespace UnityEngine
 			set { m_materials = new[] { value }; instanced = false; }
 		}
 
-		public Material[] sharedMaterials { get => m_materials; set { m_materials = value; instanced = false; } }
-
 		// As in Unity, reaching material(s) gives this renderer its own copies.
 		public Material[] materials
 		{
@@ -118,7 +115,6 @@ namespace UnityEngine
 	{
 		public struct Particle
 		{
-			public Vector3 position { get; set; }
 			public Vector3 velocity { get; set; }
 			public float size { get; set; }
 		}
@@ -140,13 +136,11 @@ namespace UnityEngine
 		public static Camera main => PlayerLoop.LiveComponents().OfType<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera");
 
 		public float fieldOfView { get; set; } = 60f;
-		public float nearClipPlane { get; set; } = 0.3f;
 		public float farClipPlane { get; set; } = 1000f;
 		public float depth { get; set; }
 		public int cullingMask { get; set; } = -1;
 		public Color backgroundColor { get; set; }
 		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
 		public Rect pixelRect { get; set; }
 		public RenderTexture targetTexture { get; set; }
 		public void Render() { }
@@ -179,8 +173,6 @@ namespace UnityEngine
 	public class Light : Behaviour
 	{
 		public LightShadows shadows { get; set; }
-		public Color color { get; set; } = Color.white;
-		public float intensity { get; set; } = 1f;
 	}
 
 	public enum FogMode { Linear = 1, Exponential = 2, ExponentialSquared = 3 }

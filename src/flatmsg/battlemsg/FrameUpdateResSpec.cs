@@ -1,6 +1,5 @@
 // FlatBuffers tables of the server's frame updates, in the form flatc --csharp gives them.
 using Google.FlatBuffers;
-using flatmsg.sharemsg;
 
 namespace flatmsg.battlemsg
 {
