@@ -339,7 +339,7 @@ public class BusinessRewardGUI: IGUI
 				// scrolling over a reward does not open its details.
 				if(GUI.Button(rect, "", GUIStyle.none) && sliderControl2.IsClick)
 				{
-					GUIManager.PropsNumber propsNumber = showTask.jiangli[i];
+					Reward propsNumber = showTask.jiangli[i];
 					Props item = Control.packageManager.GetPropsByID(propsNumber.id);
 					Control.guiManager.OpenGUI(new PropsInfoGUI(item));
 				}

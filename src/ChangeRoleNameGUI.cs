@@ -130,7 +130,7 @@ public class ChangeRoleNameGUI : IGUI
             GUIEvent((int)EventType.Random);
         }
 
-        PropsMsg prop = PlayerManager.modifyPlayerNameCost;
+        Props prop = PlayerManager.modifyPlayerNameCost;
         if(prop != null)
         {
             GUI.Label(guiRes.rects[6], S._("需求："), CommonText.str22rightStyles[16]);

@@ -34,6 +34,7 @@ public class Config
     public static string[] SYSTEM_LANGUAGES = new string[] { "Chinese", "English", "Thai" };
 
     public static int CHANNEL_HUANJIA_HAIWAI = 38;    // 渠道号，主要用于裂变赠送
+    public static int CHANNEL_EVMEDEX_HAIWAI = 38;    // 海外渠道号，宝石合成不自动找副宝石
     public static int CHANNEL_ID;
     public static string CHANNEL_NAME = string.Empty;
 

@@ -5,6 +5,12 @@ using ComponentEngine;
 
 public partial class FightGUI : MonoBehaviour
 {
+    // SwitchModule event numbers of the feature screens.
+    public enum Modules { Pet = 2, Mount = 3 }
+    // HideAllUI and DisableAttack are counters; NONE is the cleared value.
+    public enum HIDEUIFLAG { NONE = 0 }
+    public enum DISABLEATTACKTYPE { NONE = 0 }
+
     private GuiData gdata;
 
     #region UI fix

@@ -111,6 +111,7 @@ public enum EmitShape
 public enum EnumMenu
 {
     Null = 0,
+    NULL = Null,
     UseBox = 160,
     UsePackage = 161,
     UseMedicines = 162,
@@ -422,6 +423,7 @@ public enum SlideType
 {
     LeftRight = 0,
     UpDown = 1,
+    RightLeft = LeftRight,
 }
 
 public enum SocialMenuItem : byte
@@ -585,6 +587,7 @@ public enum TransmitType : byte
 {
     Flight = 0,
     Jump = 1,
+    FLIGHT = Flight,
 }
 
 public enum ViewBlockType

@@ -575,6 +575,11 @@ public class Graphics
     Graphics.DrawTexture(rect, texture, new Rect(0.0f, 0.0f, rect.width, rect.height), Graphics.gray_texture_material);
   }
 
+  public static void DrawTexture(Rect screenRect, Texture texture, Material mat)
+  {
+    Graphics.DrawTexture(screenRect, texture, new Rect(0.0f, 0.0f, screenRect.width, screenRect.height), mat);
+  }
+
   public static void DrawTexture(Rect screenRect, Texture texture, Rect picPosition)
   {
     Graphics.DrawTexture(screenRect, texture, picPosition, (Material) null);

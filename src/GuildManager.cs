@@ -1806,7 +1806,7 @@ public static class GuildManager
 				//修改公会成员缓存;
 				if( player_guild != null && guilds_member_cache.ContainsKey(player_guild.id) )
 				{
-					guilds_member_cache[player_guild.id].RemoveAll(item => item.id == player_id);
+					guilds_member_cache[player_guild.id].RemoveAll(m => m.id == player_id);
 					if( operator_id != PlayerManager.player.id )
 					{
 						player_guild.current_members_num -=1;

@@ -5,6 +5,7 @@ using UnityEngine;
 /// </summary>
 public class HordeChooseGUI : IGUI
 {
+	public const int _ID = 1255;
 	public HordeChooseGUI()
 	{
 		

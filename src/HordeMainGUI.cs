@@ -8,6 +8,7 @@ using UnityEngine;
 /// </summary>
 public class HordeMainGUI : IGUI
 {
+	public const int _ID = (int)GUIID.HordeMainGUI;
 	private GUIResource guiRes;
 	
 	private GuiData gdata;

@@ -6,6 +6,7 @@ using UnityEngine;
 /// </summary>
 public class HordeOverViewGUI : IGUI
 {
+	public const int _ID = 1254;
 	#region
 	/// <summary>
 	/// Layout source for the whole screen; every rect and image below is looked up in it by index,

@@ -3,6 +3,7 @@ using UnityEngine;
 
 public class HordeTreasureGUI : IGUI
 {
+	public const int _ID = 1257;
 	private GUIResource guiRes;
 
 	private GuiData gdata;

@@ -7,6 +7,7 @@ using UnityEngine;
 /// </summary>
 public class HordeVoteGUI : IGUI
 {
+	public const int _ID = 1256;
 	private GUIResource guiRes;
 
 	private GuiData gdata;

@@ -2,10 +2,6 @@ using System.Collections.Generic;
 using ComponentEngine;
 using UnityEngine;
 
-public partial class MagicWeaponSlot
-{
-}
-
 public partial class MagicWeaponPiece
 {
     /// <summary>

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// One wearable slot as sent by the server.
 /// </summary>
-public partial class MagicWeaponSlot
+public class MagicWeaponSlot
 {
 	/// <summary>
 	/// 栏位ID
@@ -95,6 +95,14 @@ public class MagicWeapon
 			}
 			return icon_tex;
 		}
+	}
+
+	/// <summary>
+	/// Lets callers write if (weapon) as a null check.
+	/// </summary>
+	public static implicit operator bool(MagicWeapon exists)
+	{
+		return exists != null;
 	}
 
 	public void Free()
@@ -232,6 +240,14 @@ public class MagicWeaponSkill : IconObject
             }
             return prop_icon;
         }
+    }
+
+    /// <summary>
+    /// Lets callers write if (skill) as a null check.
+    /// </summary>
+    public static implicit operator bool(MagicWeaponSkill exists)
+    {
+        return exists != null;
     }
 
     public override void FreeIcon()

@@ -314,7 +314,7 @@ public class MagicWeaponManager : MonoBehaviour
 	/// <param name="slot_id">第几个栏位,从1开始</param>
 	/// <param name="weapon_id">法宝ID 当操作类型为卸下时此参数不需要设置</param>
 	/// <param name="msg">服务器返回的数据</param>
-	public static void Equip( bool isReq, byte op, byte slot_id, int weapon_id, Message msg)
+	public static void Equip( bool isReq, byte op, byte slot_id, int weapon_id, Message msg = null)
 	{
 		if( isReq ) 
 		{

@@ -265,7 +265,7 @@ partial class NoviceGuideManager
         {
             return false;
         }
-        if (getProp.iBinDing != 0 && getProp.iBinDing != p.iBinDing)
+        if (getProp.iBinDing != 0 && getProp.iBinDing != (byte)p.iBinDing)
         {
             return false;
         }

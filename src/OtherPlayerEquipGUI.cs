@@ -71,7 +71,7 @@ public class OtherPlayerEquipGUI : IGUI
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
 		this.gdata.id = 0x9d;
-		this.guiRes = new GUIResource("OtherPlayerEquipGUI", true, (float)this.startX, (float)this.startY);
+		this.guiRes = new GUIResource("OtherPlayerEquipGUI", true, this.startX, this.startY);
 		this.gdata.x = (int)this.guiRes.ox;
 		this.gdata.y = (int)this.guiRes.oy;
 		this.gdata.width = (int)this.guiRes.width;

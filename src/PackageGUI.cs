@@ -86,7 +86,7 @@ public class PackageGUI : IGUI
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
 		this.gdata.id = 101;
-		this.guiRes = new GUIResource("PackageGUI", true, (float)this.startpositionX, (float)this.startpositionY);
+		this.guiRes = new GUIResource("PackageGUI", true, this.startpositionX, this.startpositionY);
 		this.gdata.x = (int)this.guiRes.ox;
 		this.gdata.y = (int)this.guiRes.oy;
 		this.gdata.width = this.guiRes.width;

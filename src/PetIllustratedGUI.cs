@@ -110,7 +110,7 @@ public class PetIllustratedGUI : IGUI
                         fileio.GetInt();//usetime
                         fileio.GetInt();//cdtime
                         fileio.GetString();//multiskillname
-                        ps.Quality = (Quality)fileio.GetByte();//quality
+                        ps.Quality = fileio.GetByte();//quality
                         ps.strName = fileio.GetString();
                         ps.strIcon = Resource.GetResourceName(fileio.GetInt());//icon
                         ps.strDes = fileio.GetString();

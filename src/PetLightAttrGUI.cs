@@ -8,6 +8,11 @@ using UnityEngine;
 /// </summary>
 public class PetLightAttrGUI : IGUI
 {
+    private enum EventType
+    {
+        BUTTON0 = 0,
+    }
+
     private Slide slide;
     private GuiData guiData;
     private GUIResource guiRes;

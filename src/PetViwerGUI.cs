@@ -7,6 +7,12 @@ using UnityEngine;
 /// </summary>
 public class PetViwerGUI : IGUI
 {
+    private enum EventType
+    {
+        BUTTON0 = 0,
+        BUTTON1 = 1,
+    }
+
     private ModelView modelView;			//模型
     private GuiData guiData;
     private GUIResource guiRes;

@@ -8,6 +8,9 @@ using UnityEngine;
 /// </summary>
 public class PlayerSkill
 {
+    // Values of iCurrState: 1 locked, 3 learned and usable.
+    public enum State { Enable = 3 }
+
     public string strName;
 
     public string strIcon;

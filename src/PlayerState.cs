@@ -159,9 +159,9 @@ public class PlayerState : MilitaryState
         Vector3 neededPos = new Vector3(pos.x, pos.y, pos.z);
         // Starting at 400, weight-500 candidates (far and off-angle) can never win.
         float minWeight = 400;
-        bool findEnemy = (targetType == (byte)SkillConfig.ETargetType.ETargetEnemy);
+        bool findEnemy = (targetType == (byte)ETargetType.EEnemy);
         //法术以及范围攻击自动寻找
-        if (targetType != (byte)SkillConfig.ETargetType.ESelfSingle)
+        if (targetType != (byte)ETargetType.ESelf)
         {
             foreach (MilitaryState actor in ActorManager.allMilitaryActor.Values)
             {

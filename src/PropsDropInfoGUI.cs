@@ -8,6 +8,9 @@ using ComponentEngine;
 /// </summary>
 public class PropsDropInfoGUI : IGUI
 {
+        // Indexes into CommonText.textColors and the style arrays.
+        private enum fontColorIndex { 白字 = 0, 新手黄26 = 5 }
+
         /** 道具配置表UI */
         private GuiData gdata;
         /// 界面GUI资源 */

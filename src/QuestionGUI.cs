@@ -58,7 +58,7 @@ public class QuestionGUI : IGUI
         gdata.isShow = false;
         gdata.id = (int)GUIType.QUESTION;
         // A suppressed prompt never shows, so it skips the dark backdrop.
-        if (guievent != null && Config.Config.listWithOutQuestion.Contains(guievent.ToString()))
+        if (guievent != null && Config.listWithOutQuestion.Contains(guievent.ToString()))
         {
             gdata.isShowBlack = false;
         }
@@ -86,7 +86,7 @@ public class QuestionGUI : IGUI
         // Events already in listWithOutQuestion are answered OK at once, and the window is never
         // shown. Matching uses guievent.ToString(), so two events that share a type name share the
         // suppression.
-        if (guievent != null && Config.Config.listWithOutQuestion.Contains(guievent.ToString()))
+        if (guievent != null && Config.listWithOutQuestion.Contains(guievent.ToString()))
         {
             guievent.ProcessOK();
             return;
@@ -232,9 +232,9 @@ public class QuestionGUI : IGUI
                 if (isSelectWithOutQuestion)
                 {
                     string eventName = guievent.ToString();
-                    if (!Config.Config.listWithOutQuestion.Contains(eventName))
+                    if (!Config.listWithOutQuestion.Contains(eventName))
                     {
-                        Config.Config.listWithOutQuestion.Add(eventName);
+                        Config.listWithOutQuestion.Add(eventName);
                     }
                 }
             }

@@ -544,7 +544,7 @@ public class SceneManager : MonoBehaviour
 
 
         DomeUnitCore unit = null;
-        List<DomeComponentManager> units = sceneCore.GetAllUnits();
+        List<DomeComponentManager> units = new List<DomeComponentManager>(sceneCore.GetAllUnits());
         foreach (DomeComponentManager unitManager in units)
         {
             unit = (DomeUnitCore)unitManager;
@@ -786,7 +786,7 @@ public class SceneManager : MonoBehaviour
         playerUnit.elements = PlayerManager.player.element;
         playerUnit.iRealId = sceneCore.LocalPlayerId;
         playerUnit.iBaseId = (int)PlayerManager.player.id;
-        playerUnit.iCamp = iCamp;
+        playerUnit.iCamp = (short)iCamp;
         playerUnit.iTeamId = lTeamId;
 
         playerUnit.combatPart = new CombatPartComponent();
@@ -2623,7 +2623,7 @@ public class SceneManager : MonoBehaviour
     /// On the role-selection map the camera gets only a fade and white ambient light. Game maps
     /// also get the field of view, a far clip of 500, a follow script and dimmer ambient light.
     /// </summary>
-    public void GetCamera()
+    public Camera GetCamera()
     {
         cameraGameObject = GameObject.FindWithTag("MainCamera");
         if (cameraGameObject != null)
@@ -2645,6 +2645,7 @@ public class SceneManager : MonoBehaviour
                 RenderSettings.ambientLight = Color.white;
             }
         }
+        return mainCamera;
     }
 
     public void FadeInOut(bool isin)

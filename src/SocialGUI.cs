@@ -620,7 +620,7 @@ public class SocialGUI: IGUI {
                 if (count > 0)
                 {
                     Props p = Control.packageManager.GetPropsByID(SocialManager.FlowerPropID);
-                    Control.guiManager.OpenGUI(new NumberPadGUI(new FlowerNumPadEvent(select_pai), string.Format(S._("拥有{0}数量:{1}"), p.strName, count), -1, -1));
+                    Control.guiManager.OpenGUI(new NumberPadGUI(new FlowerNumPadEvent(select_pai), string.Format(S._("拥有{0}数量:{1}"), p.strName, count)));
                 }
                 else
                 {

@@ -397,7 +397,7 @@ public class StonesComposeGUI : IGUI
 		// The level scan starts at 1, so gems of level 0 or below are never picked as the main
 		// gem.
 		int maxLevel = 1;
-		using (List<Props>.Enumerator enumerator = PackageManager.PackageProps.GetEnumerator())
+		using (IEnumerator<Props> enumerator = ((IEnumerable<Props>)PackageManager.PackageProps).GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{

@@ -671,7 +671,7 @@ public class TeamFubenGUI : IGUI
             checkpointData.iMopUpApp = (int)reMsg.GetByte();
             checkpointData.strFinish = reMsg.GetString();
             checkpointData.strDes = reMsg.GetString();
-            checkpointData.bTyprForBuy = (int)reMsg.GetByte();
+            checkpointData.bTyprForBuy = reMsg.GetByte();
             checkpointData.iValueForBuy = reMsg.GetInt();
             // Each count is a short, and an empty array is valid; the draw code checks Length > 0
             // before showing rewards.

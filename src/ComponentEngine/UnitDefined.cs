@@ -42,7 +42,12 @@ namespace ComponentEngine
 		ENormal = 1,	//普通怪物
 		EElite = 2,		//精英怪物
 		EBoss = 3,		//BOSS
-		EWorldBoss = 4	//世界BOSS
+		EWorldBoss = 4,	//世界BOSS
+		// Second spellings used for the quality frames of CommonTexture2.
+		MALE_MELEE_CAREER = ENormal,
+		MALE_MAGIC_CAREER = EElite,
+		FEMALE_MELEE_CAREER = EBoss,
+		FEMALE_MAGIC_CAREER = EWorldBoss
 	}
 
 	/// <summary>
