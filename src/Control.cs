@@ -144,8 +144,8 @@ public class Control : MonoBehaviour
 	void LoadStart()
 	{
 		///////////////////////////////////加载公共数据///////////////////////////////////
-		UpdateUtil.SetupDir();				//首次解压完整包
 		Resource.CheckDir();
+		UpdateUtil.SetupDir();				//首次解压完整包
 		Resource.ReadConfig();
 		Resource.ReadLanguageString();
 		

@@ -197,7 +197,7 @@ public class InputManager : MonoBehaviour {
     /// 角色模型被左键点击回调
     /// </summary>
     private void CharacterClick() {
-        if (!isEnable) {
+        if (!isEnable || Camera.main == null) {
             return;
         }
 

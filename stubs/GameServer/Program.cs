@@ -3,9 +3,11 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.Json;
 using System.Text.RegularExpressions;
 using System.Threading;
 
@@ -13,7 +15,7 @@ static class Program
 {
 	static int tcpPort, httpPort;
 	static string filesDir;
-	static Dictionary<string, string> httpReplies = new Dictionary<string, string>();
+	static List<(string method, string[] parameters, string json)> httpReplies = new List<(string, string[], string)>();
 	static Dictionary<short, List<string[]>> replies = new Dictionary<short, List<string[]>>();
 	static Dictionary<short, List<string[]>> pushes = new Dictionary<short, List<string[]>>();
 	static object printLock = new object();
@@ -36,7 +38,10 @@ static class Program
 				case "tcp": tcpPort = int.Parse(words[1]); break;
 				case "http": httpPort = int.Parse(words[1]); break;
 				case "files": filesDir = words[1]; break;
-				case "http-reply": httpReplies[words[1]] = Rest(line, 2); break;
+				case "http-reply":
+					int json = line.IndexOf('{');
+					httpReplies.Add((words[1], Split(line.Substring(0, json))[2..], line.Substring(json).Trim()));
+					break;
 				case "on": Add(replies, short.Parse(words[1]), words[2..]); break;
 				case "after": Add(pushes, short.Parse(words[1]), words[3..]); break;
 				default: throw new FormatException("unknown script line: " + raw);
@@ -97,12 +102,6 @@ static class Program
 		foreach (Match m in Regex.Matches(line, "(?:[^\\s\"]|\"[^\"]*\")+"))
 			words.Add(m.Value.Replace("\"", ""));
 		return words.ToArray();
-	}
-
-	// The line after its first n words, as written (the JSON of http-reply).
-	static string Rest(string line, int n)
-	{
-		return Regex.Match(line, "^\\s*(?:\\S+\\s+){" + n + "}(.*)$").Groups[1].Value.Trim();
 	}
 
 	// TYPE field... as the client's Message, framed as SocketManager sends it.
@@ -198,6 +197,15 @@ static class Program
 		}
 	}
 
+	// The first http-reply for the call's method whose words are all among the call's params.
+	static string HttpReply(JsonElement call)
+	{
+		string method = call.GetProperty("method").GetString();
+		JsonElement list;
+		string[] sent = call.TryGetProperty("params", out list) ? list.EnumerateArray().Select(p => p.ToString()).ToArray() : new string[0];
+		return httpReplies.Where(r => r.method == method && r.parameters.All(sent.Contains)).Select(r => r.json).FirstOrDefault();
+	}
+
 	static void ServeHttp(HttpListener http)
 	{
 		while (true)
@@ -207,9 +215,8 @@ static class Program
 			string body = new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd();
 			Print("http " + request.HttpMethod + " " + request.Url.AbsolutePath + (body.Length > 0 ? " " + body : ""));
 			byte[] answer = null;
-			Match method = Regex.Match(body, "\"method\"\\s*:\\s*\"([^\"]*)\"");
-			string json;
-			if (method.Success && httpReplies.TryGetValue(method.Groups[1].Value, out json))
+			string json = body.Length > 0 ? HttpReply(JsonDocument.Parse(body).RootElement) : null;
+			if (json != null)
 			{
 				answer = Encoding.UTF8.GetBytes(json);
 				context.Response.ContentType = "application/json";

@@ -16,6 +16,7 @@ namespace UnityEngine
 		static readonly string[] imageExts = { ".png" };
 		static readonly string[] audioExts = { ".ogg", ".wav", ".mp3" };
 		static readonly string[] fontExts = { ".ttf", ".otf" };
+		static readonly string[] prefabExts = { ".prefab" };
 
 		public static Object Load(string path) => Load(path, typeof(Object));
 
@@ -23,7 +24,7 @@ namespace UnityEngine
 		public static Object Load(string path, Type type)
 		{
 			string file = Path.Combine(EngineHost.ResourcesPath, path);
-			foreach (string ext in textExts.Concat(imageExts).Concat(audioExts).Concat(fontExts))
+			foreach (string ext in textExts.Concat(imageExts).Concat(audioExts).Concat(fontExts).Concat(prefabExts))
 			{
 				if (!File.Exists(file + ext)) continue;
 				Object o = FromFile(file + ext, type);
@@ -39,9 +40,18 @@ namespace UnityEngine
 			if (textExts.Contains(ext)) { if (type.IsAssignableFrom(typeof(TextAsset))) o = new TextAsset(File.ReadAllBytes(file)); }
 			else if (imageExts.Contains(ext)) { if (type.IsAssignableFrom(typeof(Texture2D))) o = Texture2D.FromPng(File.ReadAllBytes(file)); }
 			else if (audioExts.Contains(ext)) { if (type.IsAssignableFrom(typeof(AudioClip))) o = new AudioClip(); }
+			else if (prefabExts.Contains(ext)) { if (type.IsAssignableFrom(typeof(GameObject))) o = Prefab(); }
 			else if (type.IsAssignableFrom(typeof(Font))) o = new Font();
 			if (o != null) o.name = Path.GetFileNameWithoutExtension(file);
 			return o;
+		}
+
+		// A prefab is an empty GameObject kept out of the scene; Instantiate puts copies in it.
+		static GameObject Prefab()
+		{
+			GameObject g = new GameObject();
+			PlayerLoop.objects.Remove(g);
+			return g;
 		}
 
 		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
@@ -244,7 +254,7 @@ namespace UnityEngine
 				try
 				{
 					if (url.StartsWith("file:", StringComparison.OrdinalIgnoreCase))
-						data = System.IO.File.ReadAllBytes(new Uri(url).LocalPath);
+						data = System.IO.File.ReadAllBytes(url.Substring(url.StartsWith("file://") ? 7 : 5));
 					else
 					{
 						using (HttpResponseMessage r = await http.GetAsync(url))

@@ -1,0 +1,147 @@
+// The one client every test shares (its state is global): put [Collection("client")] on the class and take
+// ClientFixture c in the constructor. The fixture boots Control as Player does, runs frames until the login
+// screen (install done, UserLoginGUI open) and connects the client to c.Server (FakeServer, 127.0.0.1): it
+// answers the time sync (501 -> 10501) and turns down the server selection that follows (500 -> 10500 -1)
+// so no request is pending, and closes the tip that shows. Application.Quit (QuitGame) ends the test
+// process: avoid it.
+//   c.Expect(type)            runs frames until the client sent a request of that type; returns it, read
+//                             position at its first field; requests received before it are dropped
+//   c.Reply(msgs)             sends replies (or unprompted pushes) and runs the frames that handle them
+//   ClientFixture.Msg(type, fields...)  a Message with fields put by their C# type: byte, short, int, long,
+//                             float, string, byte[] (PutArray)
+//   c.Frames(n), c.Drawn(text), c.Click(text)   run frames; the last Repaint drew text; click the
+//                             last-drawn control with exactly that text (else containing it) and run
+//                             the frames the click takes
+//   c.Server.Write(bytes), c.Server.Drop(reset), c.Handle(n)   raw bytes; close the connection;
+//                             wait until n items reached the client's MessageQueue and run them
+//   c.CloseTips()             closes the tips (TipsInfoGUI) still showing; call it in the test class's
+//                             constructor when a test looks for tip text, so an earlier test's tip won't do
+//   c.Connect()               connects again (after a test dropped the connection)
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+[CollectionDefinition("client")]
+public class ClientCollection : ICollectionFixture<ClientFixture>
+{
+}
+
+public class ClientFixture
+{
+	public readonly FakeServer Server = new FakeServer();
+
+	public ClientFixture()
+	{
+		EngineHost.DataPath = Path.Combine(AppContext.BaseDirectory, "PlayerData");
+		if (Directory.Exists(EngineHost.DataPath))
+			Directory.Delete(EngineHost.DataPath, true);
+		new GameObject("Control").AddComponent<Control>();
+		var clock = Stopwatch.StartNew();
+		while (Control.gameStatus != Control.STATUS_LOGO && Control.gameStatus != Control.STATUS_LOGIN)
+		{
+			Assert.True(clock.Elapsed.TotalSeconds < 60, "client stuck at status " + Control.gameStatus);
+			EngineHost.Frame();
+		}
+		Connect();
+	}
+
+	public void Connect()
+	{
+		Control.netManager.ConnectServer("127.0.0.1", Server.Port);
+		Expect(MessageHandler.C2S_TIME_SYN);
+		Reply(Msg(MessageHandler.S2C_TIME_SYN, (short)0, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()));
+		Expect(MessageHandler.C2S_SELECT_SERVER);
+		Reply(Msg(MessageHandler.S2C_SELECT_SERVER, (short)-1));
+		CloseTips();
+	}
+
+	public void CloseTips()
+	{
+		var tips = (LinkedList<IGUI>)typeof(GUIManager).GetField("tipsInfoGUIs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Control.guiManager);
+		while (tips.Count > 0)
+			Control.guiManager.CloseGUI((int)EnumGUIID.SysTipsCommon);
+		Frames(1);
+	}
+
+	public static Message Msg(int type, params object[] fields)
+	{
+		var m = new Message(type);
+		foreach (object f in fields)
+		{
+			switch (f)
+			{
+				case byte b: m.PutByte(b); break;
+				case short s: m.PutShort(s); break;
+				case int i: m.PutInt(i); break;
+				case long l: m.PutLong(l); break;
+				case float x: m.PutFloat(x); break;
+				case string s: m.PutString(s); break;
+				case byte[] a: m.PutArray(a); break;
+				default: throw new ArgumentException("no Put for " + f.GetType());
+			}
+		}
+		return m;
+	}
+
+	public Message Expect(int type, int maxFrames = 300)
+	{
+		Message m;
+		for (int i = 0; (m = Server.Take(type, 10)) == null; i++)
+		{
+			Assert.True(i < maxFrames, "the client sent no request " + type);
+			EngineHost.Frame();
+		}
+		return m;
+	}
+
+	public void Reply(params Message[] replies)
+	{
+		foreach (Message m in replies)
+			Server.Write(m.ToBytes());
+		Handle(replies.Length);
+	}
+
+	// Waits until the client's socket thread queued n items (messages or errors), then runs the frames that handle them and draw what they open.
+	public void Handle(int n)
+	{
+		var queue = (Queue<object>)typeof(MessageQueue).GetField("queue", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Control.messageQueue);
+		var clock = Stopwatch.StartNew();
+		while (true)
+		{
+			lock (queue)
+			{
+				if (queue.Count >= n)
+					break;
+			}
+			Assert.True(clock.Elapsed.TotalSeconds < 5, "the client did not receive what was sent");
+			System.Threading.Thread.Sleep(1);
+		}
+		Frames(2);
+	}
+
+	public void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+			EngineHost.Frame();
+	}
+
+	public bool Drawn(string text)
+	{
+		return GUIHost.LastRepaint.Any(c => c.Text.Contains(text));
+	}
+
+	public void Click(string text)
+	{
+		DrawnControl target = GUIHost.LastRepaint.LastOrDefault(c => c.Text == text) ?? GUIHost.LastRepaint.LastOrDefault(c => c.Text.Contains(text));
+		Assert.True(target != null, "nothing drawn with text " + text);
+		EngineHost.Click(target.Rect.center.x, target.Rect.center.y);
+		Frames(3);
+	}
+}
