@@ -57,6 +57,12 @@ static class Program
 					return null;
 				}
 				DrawnControl target = GUIHost.LastRepaint.LastOrDefault(c => c.Text != null && c.Text.Contains(arg));
+				// A blinking text is waited for through one blink (half a second).
+				for (int i = 0; target == null && i < 15; i++)
+				{
+					Frames(1);
+					target = GUIHost.LastRepaint.LastOrDefault(c => c.Text != null && c.Text.Contains(arg));
+				}
 				if (target == null) return "click: nothing drawn with text \"" + arg + "\"";
 				EngineHost.Click(target.Rect.center.x, target.Rect.center.y);
 				return null;

@@ -366,9 +366,9 @@ public class Control : MonoBehaviour
 		}
 		else if(gameStatus == STATUS_LOGO)
 		{
-			// isLoginReturn keeps DoLogin from firing again every frame while a channel login
+			// isLoginReturn keeps a tap from starting another login while a channel login
 			// answer is pending.
-			if(!isLoginReturn && guiManager.IsHaveOpenGUI() == false)
+			if(!isLoginReturn && guiManager.IsHaveOpenGUI() == false && inputManager.GetMouseButtonUp(0))
 			{
 				DoLogin();
 			}

@@ -662,9 +662,8 @@ public class MessageEvents : IMessageEvent
 			case Protocol.TEAM_AI_INFO:
 				TeamManager.HandleGetAiTeamInfo( false, msg );
 				break;
-			// This case passes null, not msg, so the handler gets no message data.
 			case Protocol.TEAM_SET_LEADER:
-				TeamManager.HandleShiftLeader( false, 1, 1, null );
+				TeamManager.HandleShiftLeader( false, 1, 1, msg );
 				break;
 			case Protocol.DIVORCE_STUCK_REQ:
 				Control.playerManager.HandleDivorceStuck( false, msg );

@@ -49,6 +49,9 @@ public class ClientFixture
 			Assert.True(clock.Elapsed.TotalSeconds < 60, "client stuck at status " + Control.gameStatus);
 			EngineHost.Frame();
 		}
+		EngineHost.Click(640, 360); // the logo's 点击屏幕继续 covers the screen: a tap opens the login window
+		while (Control.gameStatus == Control.STATUS_LOGO)
+			EngineHost.Frame();
 		Connect();
 	}
 
@@ -60,6 +63,48 @@ public class ClientFixture
 		Expect(MessageHandler.C2S_SELECT_SERVER);
 		Reply(Msg(MessageHandler.S2C_SELECT_SERVER, (short)-1));
 		CloseTips();
+	}
+
+	public void EnterGame()
+	{
+		if (Control.gameStatus == Control.STATUS_GAMELOOP)
+			return;
+		Reply(Msg(MessageHandler.S2C_LOGIN, (short)0, 1, (short)0, (short)1, 1, "Local", "127.0.0.1", (short)Server.Port, (byte)0, (byte)0, "", "", "", 0));
+		Control.netManager.ConnectServer("127.0.0.1", Server.Port);
+		Expect(MessageHandler.C2S_TIME_SYN);
+		Reply(Msg(MessageHandler.S2C_TIME_SYN, (short)0, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()));
+		Expect(MessageHandler.C2S_SELECT_SERVER);
+		Reply(Msg(MessageHandler.S2C_SELECT_SERVER, (short)0, "SelectRole", 0f, 0f, 0f, 0f, 0f, 1f, 0f));
+		Expect(MessageHandler.C2S_CHANNEL_SERVER);
+		Reply(Msg(MessageHandler.S2C_CHANNEL_SERVER, (short)0, "http://127.0.0.1/"));
+		Expect((int)OP.InitRoleList);
+		Reply(Msg(Protocol.ROLE_INIT, (short)0, 7, (byte)3, (short)1, 1, (byte)0, "Warrior", "", "", "null", "", "", "", "", "", "", "", "", "", "", "0,0,0", "0,0,1",
+			(short)1, 7, "Hero", (short)10, 1, (short)0, (short)0, (short)0));
+		Until(() => !NetworkReqGUI.isShow);
+		var g = (SelectRoleGUI)Control.guiManager.FindGUI(54);
+		Console.Error.WriteLine("IDX " + Control.sceneManager.isLoadingScene() + Control.actorManager.createRoleQueue.Count + " st " + Control.gameStatus + " req " + MessageHandler.GetReqProtocol() + " http " + typeof(MessageHandler).GetField("currentHttpReq", BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance)?.GetValue(Control.messageHandler));
+		Click("开始");
+		Expect((int)OP.InitGame);
+		Reply(Msg(Protocol.GAME_INIT, (short)0, 1001L, 7, (byte)1, (short)0,
+			100, 1000, 5000, 0, 0, 0, 0, 0, 0, 0, (short)1, "", 50, 100, 100, 6,
+			(short)10, 0, 1000, (short)0, 0, 100, (short)2, (byte)1, 500, (byte)4, 500,
+			(short)0, (short)0, 0, (short)0, (short)0, 42L));
+		Expect(MessageID.GetSceneReqMessageID);
+		Reply(Msg(Protocol.SCENE_LOGIN, (short)0, 70, 1001, 5L, (short)1, 0L, 0, 0, "Town", (byte)1, (byte)0, "Town", 10f, 0f, 10f,
+			100, 100, 0f, 45f, 10f, (byte)0, (short)0, "", "", ""));
+		Console.Error.WriteLine("SCREEN: " + Control.gameStatus + string.Join(" | ", GUIHost.LastRepaint.Select(d => d.Kind + ":" + d.Text)));
+		Expect(2012);
+		Console.Error.WriteLine("SCREEN: " + Control.gameStatus + string.Join(" | ", GUIHost.LastRepaint.Select(d => d.Kind + ":" + d.Text)));
+	}
+
+	void Until(Func<bool> done)
+	{
+		var clock = Stopwatch.StartNew();
+		while (!done())
+		{
+			Assert.True(clock.Elapsed.TotalSeconds < 10, "client stuck at status " + Control.gameStatus);
+			EngineHost.Frame();
+		}
 	}
 
 	public void CloseTips()

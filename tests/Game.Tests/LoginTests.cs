@@ -28,7 +28,7 @@ public class LoginTests
 			player = Start(work, Path.Combine(dir, "Player.dll"));
 			var errors = player.StandardError.ReadToEndAsync();
 			player.StandardInput.Write(string.Join("\n",
-				"wait 点击输入账号 60", "click 点击输入账号", "type test",
+				"wait 点击屏幕继续 60", "click 点击屏幕继续", "click 点击输入账号", "type test",
 				"click 点击输入密码", "type 654321", "key Return", "click 登录", "wait 账号或密码错误",
 				"click 点击输入密码", "type 123456", "key Return", "click 登录", "wait 确定",
 				"click 确定", "click 进入游戏", "wait 新建角色 30", ""));

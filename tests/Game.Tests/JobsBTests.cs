@@ -1,0 +1,114 @@
+using System;
+using System.Linq;
+using Xunit;
+
+// Character and item jobs: bag, equipment, attributes, fashion, pets, mounts, magic weapon, hero soul, stamina.
+[Collection("client")]
+public class JobsBTests
+{
+	readonly ClientFixture c;
+
+	public JobsBTests(ClientFixture c)
+	{
+		this.c = c;
+		Control.guiManager.CloseAllGUI();
+		c.CloseTips();
+	}
+
+	// One bag item record as PackageManager.ReadPropsFromMsg reads it.
+	static object[] Item(short slot, string name)
+	{
+		return new object[] { slot, 900L + slot, 2001, name, (byte)1, "", "", "", (short)3, (short)0, (short)0, (short)0, (short)1, 0, 0,
+			(short)0, (short)0, (short)1, (short)0, 0, (byte)0, (short)2, (short)99, 10, 0, (short)0, -1 };
+	}
+
+	[Fact]
+	public void BagShowsItemsAndArranges()
+	{
+		c.EnterGame();
+		c.Reply(ClientFixture.Msg(Protocol.PROPS_INIT_BAG, new object[] { (short)0, (byte)1, (short)30, (short)30, (short)1 }.Concat(Item(4, "止血草")).ToArray()));
+		Control.guiManager.OpenGUI(new FullScreenGUI(new PlayerEquipGUI(0, 0), new PackageGUI(true, 0)));
+		c.Frames(2);
+		Assert.Equal("止血草", PackageManager.PackageProps[3].strName);
+		c.Click("整理");
+		Assert.Equal(1, c.Expect(1304).GetByte());
+		c.Reply(ClientFixture.Msg(Protocol.PROPS_SORT, (short)0, (byte)1),
+			ClientFixture.Msg(Protocol.PROPS_INIT_BAG, new object[] { (short)0, (byte)1, (short)30, (short)30, (short)1 }.Concat(Item(1, "止血草")).ToArray()));
+		Assert.Equal("止血草", PackageManager.PackageProps[0].strName);
+		Assert.False(c.Drawn("整理"));
+	}
+
+	[Fact]
+	public void StrengthenEquipmentPaysSilver()
+	{
+		c.EnterGame();
+		int silver = PlayerManager.player.GetEconomicValue(EnumManager.EnumEconomicValue.YinBi);
+		Control.equipmentManager.StrengthenEquipment(true, 3);
+		Assert.Equal(3, c.Expect(1101).GetByte());
+		c.Reply(ClientFixture.Msg(Protocol.EQUIP_QIANGHUA, (short)0, (byte)3, (short)1, 100));
+		Assert.Equal(silver - 100, PlayerManager.player.GetEconomicValue(EnumManager.EnumEconomicValue.YinBi));
+	}
+
+	[Theory]
+	[InlineData(-3, "提升角色等级，才能继续强化！")]
+	[InlineData(-4, "已强化至满级！")]
+	[InlineData(-6, "该部位未佩戴装备无法进行强化！")]
+	public void StrengthenEquipmentRefusalShowsWhy(short result, string tip)
+	{
+		Control.equipmentManager.StrengthenEquipment(true, 3);
+		c.Expect(1101);
+		c.Reply(ClientFixture.Msg(Protocol.EQUIP_QIANGHUA, result));
+		Assert.True(c.Drawn(tip));
+	}
+
+	[Fact]
+	public void MountWindowShowsMounts()
+	{
+		c.EnterGame();
+		Control.guiManager.OpenGUI(MountGUI.Instance(0));
+		c.Expect(MsgID.LoadMountInfo_Req);
+		c.Reply(ClientFixture.Msg(Protocol.MOUNT_INFO, (short)0, (short)1, 31, 5001, 5001, (byte)0, "追风马", (byte)2, "", 0f, 0f, 0f, "", (byte)0,
+			120, 0, 0, (byte)0, (short)0, 120));
+		Assert.True(c.Drawn("追风马"));
+	}
+
+	[Fact]
+	public void MagicWeaponWindowShowsWeapon()
+	{
+		c.EnterGame();
+		MagicWeaponManager.Init(true);
+		c.Expect(1800);
+		c.Reply(ClientFixture.Msg(Protocol.BAGUA_INIT, (short)0, (short)1, (byte)1, (byte)0, (short)1, 61, 0,
+			(short)1, 61, "乾坤镜", "", "", "", (short)1, (short)10, 30, (byte)1, (short)0, (short)0, (short)0, (short)0));
+		Control.guiManager.OpenGUI(new MagicWeaponGUI(MagicWeaponGUITag.Baptize));
+		c.Frames(2);
+		Assert.True(c.Drawn("乾坤镜"));
+	}
+
+	[Fact]
+	public void HeroSoulWindowShowsSoulPoints()
+	{
+		c.EnterGame();
+		Control.heroSoulManager.Init(true);
+		c.Expect(MessageID.HERO_SOUL_INIT_REQ);
+		c.Reply(ClientFixture.Msg(Protocol.HERO_SOUL_INIT, (short)0, 12, 1, 1, 10, 20, 10, 20,
+			(short)1, (byte)1, (short)1, (byte)0, -1, (short)0, (short)5, "", "", (short)0));
+		Assert.True(c.Drawn("武魂点:12"));
+	}
+
+	[Fact]
+	public void BuyStaminaAddsItAndCountsDown()
+	{
+		c.EnterGame();
+		Control.playerManager.HandleAddTiLi();
+		c.Expect((int)OP.GetBuyShuZhiCfg);
+		c.Reply(ClientFixture.Msg(Protocol.PLAYER_BUY_QUERY1, (short)0, (short)1, (byte)10, 60, (byte)11, 20, (short)3, (short)5));
+		Assert.True(c.Drawn("剩余次数：3/5"));
+		int tili = PlayerManager.player.iTiLi;
+		c.Click("补充体力");
+		Assert.Equal(10, c.Expect((int)OP.BuyNum).GetByte());
+		c.Reply(ClientFixture.Msg(Protocol.PLAYER_BUY_1605, (short)0, (byte)10, 60, 60, 1f, (byte)11, 20, (byte)11, 30, 60, (byte)0));
+		Assert.Equal(tili + 60, PlayerManager.player.iTiLi);
+		Assert.True(c.Drawn("剩余次数：2/5"));
+	}
+}

@@ -1,0 +1,151 @@
+using UnityEngine;
+using Xunit;
+
+// Social jobs (JOBS.md §2.D): chat, voice chat, friends, mail, feedback, team, guild, guild war, camp.
+[Collection("client")]
+public class JobsCTests
+{
+	readonly ClientFixture c;
+
+	public JobsCTests(ClientFixture c)
+	{
+		this.c = c;
+		c.EnterGame();
+		Control.guiManager.CloseAllGUI();
+		c.CloseTips();
+	}
+
+	static Message Msg(int type, params object[] fields)
+	{
+		return ClientFixture.Msg(type, fields);
+	}
+
+	// Types a line into the chat window's input (the on-screen keyboard) and presses its send button.
+	void ChatSend(string tab, string text)
+	{
+		c.Click(tab);
+		c.Click("输入消息");
+		EngineHost.TypeText(text);
+		EngineHost.Key(KeyCode.Return);
+		c.Frames(2);
+		c.Click("发送");
+	}
+
+	// Job 28: the HUD's chat button opens the chat window; a line sent on the world channel comes back and shows.
+	[Fact]
+	public void ChatSendsALineOnTheWorldChannel()
+	{
+		Control.fightGUI.GUIEvent(202);
+		c.Frames(2);
+		ChatSend("世界", "hello all");
+		Message m = c.Expect(3003);
+		Assert.Equal((short)ChatMessageChannel.EMSGTYPE_WORLD, m.GetShort());
+		m.GetLong();
+		m.GetString();
+		Assert.Equal("hello all", m.GetString());
+		c.Reply(Msg(Protocol.CHAT_CONTENT, (short)0, (short)ChatMessageChannel.EMSGTYPE_WORLD, 0L, "", 7L, 0, "hello all"));
+		Assert.True(c.Drawn("hello all"));
+		Assert.True(c.Drawn("输入消息"));
+	}
+
+	// A refused line shows the server's reason and comes back into the input line to be sent again.
+	[Theory]
+	[InlineData(-4, "您当前没有队伍")]
+	[InlineData(-100, "您发送消息过于频繁")]
+	[InlineData(-103, "您已被禁言")]
+	public void ChatRefusedLineShowsReasonAndIsKept(short result, string tip)
+	{
+		Control.fightGUI.GUIEvent(202);
+		c.Frames(2);
+		ChatSend("队伍", "team up");
+		c.Expect(3003);
+		c.Reply(Msg(Protocol.CHAT_CONTENT, result, (short)ChatMessageChannel.EMSGTYPE_TEAM, 0L, "", 7L, 0, "team up"));
+		Assert.True(c.Drawn(tip));
+		Assert.True(c.Drawn("team up"));
+		Assert.False(ChatSystemManager.IsSendingMessage);
+	}
+
+	// Job 32: the HUD's feedback button opens the window; the typed suggestion goes to the GM and the thanks show.
+	[Fact]
+	public void FeedbackSendsASuggestion()
+	{
+		Control.fightGUI.GUIEvent(300);
+		c.Frames(2);
+		c.Click("游戏建议");
+		c.Click("内容");
+		EngineHost.TypeText("the map lags");
+		c.Frames(2);
+		c.Click("发送");
+		Message m = c.Expect(MessageType.FEEDBACK_REQ);
+		Assert.Equal((short)EnumManager.FEEDBACK_TYPE.FEEDBACK_SUGGESTION, m.GetShort());
+		Assert.Equal("the map lags", m.GetString());
+		c.Reply(Msg(Protocol.FEEDBACK_SEND_REQ, (short)0, (short)EnumManager.FEEDBACK_TYPE.FEEDBACK_SUGGESTION));
+		Assert.True(c.Drawn("您的问题已提交成功"));
+	}
+
+	// Job 33: the HUD's create-team button asks for a team; the team the server sends shows on the HUD.
+	[Fact]
+	public void TeamCreatedShowsOnTheHud()
+	{
+		Control.fightGUI.GUIEvent(228);
+		Assert.Equal(-1, c.Expect(2021).GetInt());
+		c.Reply(Msg(Protocol.TEAM_CREATE, (short)0),
+			Msg(Protocol.TEAM_LIST, (short)0, "", 0, "", 9, TeamManager.FIELD_TEAM, 7, (short)1, 7, "Hero", (byte)10, 1, 100, 500, 100, (byte)0, (short)1));
+		Control.fightGUI.GUIEvent(226);
+		c.Frames(2);
+		Assert.True(c.Drawn("LV10 Hero"));
+	}
+
+	// A failed leader change shows its tip.
+	[Fact]
+	public void TeamLeaderChangeRefusedShowsTip()
+	{
+		c.Reply(Msg(Protocol.TEAM_SET_LEADER, (short)-1));
+		Assert.True(c.Drawn("转移队长失败"));
+	}
+
+	// Job 36: the camp choice joins the chosen camp and asks for the camp's data.
+	[Fact]
+	public void CampChoiceJoinsTheCamp()
+	{
+		Control.guiManager.OpenGUI(Control.guiManager.GetGUIFromID(HordeChooseGUI._ID, "0"));
+		c.Frames(2);
+		c.Click("加入我们");
+		Assert.Equal(2, c.Expect(MessageID.CS_JOIN_CAMP_MSGID).GetShort());
+		c.Reply(Msg(Protocol.HORDE_JOIN, (short)0, (short)2));
+		Assert.Equal(2, PlayerManager.player.bCamp);
+		Assert.True(c.Drawn("成功加入"));
+		Assert.Null(Control.guiManager.FindGUI(HordeChooseGUI._ID));
+		c.Expect(MessageID.CS_GET_CAMPINFO_MSGID);
+	}
+
+	// Job 34: without a guild the HUD's guild button opens the guild ranks; applying to a guild of the player's camp marks it applied.
+	[Fact]
+	public void GuildApplyFromTheRanks()
+	{
+		PlayerManager.player.bCamp = 1;
+		Control.fightGUI.GUIEvent(8);
+		c.Expect(MessageID.GetGuildsRanksReq);
+		c.Reply(Msg(Protocol.GUILD_RANK, (short)0, (short)1, 41L, "Iron Wolves", (short)3, (short)30, (short)12, 9000, (byte)0, (short)0));
+		Assert.True(c.Drawn("Iron Wolves"));
+		c.Click("申请");
+		Assert.Equal(41L, c.Expect(MessageID.ApplyJoinGuildReq).GetLong());
+		c.Reply(Msg(Protocol.GUILD_APPLY, (short)0, 41L, 7, "Hero"));
+		Assert.True(c.Drawn("已申请") && c.Drawn("加入申请已提交"));
+	}
+
+	// Job 29: a voice line from a team mate shows in the chat window with its length and plays when clicked.
+	[Fact]
+	public void VoiceLineShowsAndPlays()
+	{
+		Control.fightGUI.GUIEvent(202);
+		c.Frames(2);
+		c.Click("综合");
+		byte[] pcm = new byte[16000];
+		pcm[0] = 1;
+		c.Reply(Msg(Protocol.CHAT_VOICE_MSG, (short)ChatMessageChannel.EMSGTYPE_TEAM, 7L, 9L, "Mate", (byte)1, 0, 1, 8000, 8000, pcm));
+		c.Click("1.0s");
+		Assert.Equal(8000, ViewBlock.playing_voice_data.data.Length);
+		Assert.Equal(1f / short.MaxValue, ViewBlock.playing_voice_data.data[0]);
+	}
+}

@@ -1,0 +1,132 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Economy and PvE jobs: shops, store, auction, mystery shop, dungeons, tower, trials, entrances, dig treasure.
+[Collection("client")]
+public class JobsDTests
+{
+	readonly ClientFixture c;
+
+	public JobsDTests(ClientFixture c)
+	{
+		this.c = c;
+		c.CloseTips();
+	}
+
+	[Fact]
+	public void TrialStartsAndCountsKills()
+	{
+		TrialsManager.StartTrial(true, 7);
+		Assert.Equal(7, c.Expect(1403).GetInt());
+		c.Reply(ClientFixture.Msg(Protocol.TRIALS_START, (short)0, "击杀山贼", (byte)1, 10));
+		Assert.Equal("击杀山贼", TrialsManager.tips);
+		Assert.Equal(1, TrialsManager.iCurrType);
+		Assert.Equal(10, TrialsManager.iKillCount);
+	}
+
+	[Theory]
+	[InlineData(-6, "轮次不匹配", true)]
+	[InlineData(-8, "宝物数量不足", false)]
+	public void DigTreasureFailureShowsTipAndResyncsRound(short code, string tip, bool resync)
+	{
+		Control.digTreasureManager.HandleDig(true, 3, 1, null);
+		Message m = c.Expect(2702);
+		Assert.Equal(3, m.GetInt());
+		c.Reply(ClientFixture.Msg(Protocol.TIANJIANG_DIG, code));
+		Assert.True(c.Drawn(tip));
+		Assert.False(PackageManager.isNextPackChangeNotPost);
+		Assert.Equal(resync, c.Server.Take(2700, 100) != null);
+	}
+
+	[Theory]
+	[InlineData(1, 0, 1, null)]
+	[InlineData(2, 0, 1, "该关卡还未开启!")]
+	[InlineData(1, 1, 1, "进入该关卡的次数已经用完!")]
+	public void TowerInfoGatesEntry(byte state, byte entered, byte bought, string tip)
+	{
+		Control.towerManager.GetAllTowerInfoDate(true);
+		c.Expect(2014);
+		c.Reply(ClientFixture.Msg(Protocol.TASK_TOWER_INFO, (short)0, entered, bought, (byte)1, 20, (short)1,
+			31, "寒冰塔", "", (short)10, state, 0, 0, "", (short)0, "守住基地", (short)0));
+		Assert.Equal(tip == null, TowerGUI.CanEnterCrossing(31, true));
+		c.Frames(2);
+		Assert.Equal(tip != null, tip != null && c.Drawn(tip));
+	}
+
+	[Fact]
+	public void WelfareZoneEntryCountsTheRun()
+	{
+		Control.welfareManager.InitWelfareInfo(true);
+		c.Expect(6500);
+		c.Reply(ClientFixture.Msg(Protocol.WELFARE_INIT, (short)0, (short)1, (byte)1, 20, 5001, "金币副本", "",
+			(short)1, 20, (byte)1, 3600, (short)0, 1500, (byte)1, (byte)3));
+		Control.welfareManager.LoginZone(true, 0, 1, 20);
+		Message m = c.Expect(6501);
+		Assert.Equal(new[] { 0, 1, 20 }, new[] { m.GetByte(), m.GetByte(), m.GetInt() });
+		c.Reply(ClientFixture.Msg(Protocol.WELFARE_LOGIN, (short)0, (byte)0, (byte)1, 20));
+		Assert.Equal(2, Control.welfareManager.GetCurSelectZoneInfo().count);
+	}
+
+	[Fact]
+	public void NpcShopListOpensQuickBuyAndBuysForSilver()
+	{
+		c.EnterGame();
+		Control.businessManager.RequestNPCSellList(true, 5, null);
+		Assert.Equal(5, c.Expect(3300).GetInt());
+		c.Reply(ClientFixture.Msg(Protocol.NPC_INFO, (short)0, 9, (short)1, 11, 2001, "", "小还丹", (byte)1, (short)1, (short)0, "回复生命",
+			(short)0, (short)5, (short)99, (byte)EnumManager.EnumEconomicValue.YinBi, 100, 0, 0, "", "", (byte)0, (byte)0, (short)0, (short)0, 0, 0, (short)0));
+		Assert.True(c.Drawn("快捷购买"));
+		Rect price = GUIHost.LastRepaint.Last(d => d.Text == "100").Rect;
+		EngineHost.Click(price.center.x - 20, price.center.y + 48);
+		c.Frames(3);
+		Message m = c.Expect(3301);
+		Assert.Equal((11, 1), (m.GetInt(), m.GetShort()));
+		int silver = PlayerManager.player.GetEconomicValue(EnumManager.EnumEconomicValue.YinBi);
+		c.Reply(ClientFixture.Msg(Protocol.NPC_BUY, (short)0, 11, (short)1, 77L, (byte)EnumManager.EnumEconomicValue.YinBi, 100));
+		Assert.Equal(silver - 100, PlayerManager.player.GetEconomicValue(EnumManager.EnumEconomicValue.YinBi));
+		Control.guiManager.CloseGUI(606);
+	}
+
+	[Fact]
+	public void BaGuaSweepUsesAnEntry()
+	{
+		MagicWeaponManager.iEnterFuBenTime = 2;
+		MagicWeaponManager.SweepBaGuaFuBen(true, null);
+		c.Expect(1806);
+		c.Reply(ClientFixture.Msg(Protocol.BAGUA_QINGYUN_SAODANG, (short)0, (byte)0, 0));
+		Assert.Equal(1, MagicWeaponManager.iEnterFuBenTime);
+		Assert.True(c.Drawn("恭喜少侠，闯阵成功！"));
+	}
+
+	[Fact]
+	public void MopUpRefusedShowsTipAndReleasesBagNotice()
+	{
+		FubenManager.HandleMopUp(true, 101);
+		Message m = c.Expect(1405);
+		Assert.Equal((1, 101), (m.GetByte(), m.GetInt()));
+		c.Reply(ClientFixture.Msg(Protocol.FUBEN_SAODANG, (short)-6));
+		Assert.True(c.Drawn("进入次数不足，无法进行扫荡"));
+		Assert.False(PackageManager.isNextPackChangeNotPost);
+	}
+
+	[Fact]
+	public void TeamDungeonListAllowsEntryWithBoughtRun()
+	{
+		FubenManager.HandleInitTeamzoneInfo(true, null);
+		c.Expect(2016);
+		c.Reply(ClientFixture.Msg(Protocol.TEAM_ZONE_INIT, (short)0, (byte)0, (byte)1, (byte)11, 10,
+			(short)1, 201, "狼王巢穴", "", "", 0, (byte)0, "三人同行", (short)0));
+		Assert.True(TeamFubenGUI.CanEnterCrossing(201, true));
+		Assert.False(TeamFubenGUI.CanEnterCrossing(202, true));
+	}
+
+	[Fact]
+	public void MysteryShopInfoArrives()
+	{
+		Control.mysteryShopManager.Init(true, null);
+		c.Expect(6400);
+		c.Reply(ClientFixture.Msg(Protocol.MYSTERY_SHOP_INIT, (short)0, 3600, 1, 5, (byte)11, 20, 2, (byte)11, 10, "每小时上新"));
+		Assert.Equal((1, 5, 20, "每小时上新"), (MysteryShopManager.curRefreshCount, MysteryShopManager.refreshCount, MysteryShopManager.costCount, MysteryShopManager.desc));
+	}
+}

@@ -1,0 +1,138 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using LitJson;
+using UnityEngine;
+using Xunit;
+
+// The login screen's jobs: register (with the service terms), quick register / quick enter, set language.
+// The login server's HTTP calls go to a listener of this class, NetworkConfig.LOGIN_SERVER_HTTP pointing at it.
+[Collection("client")]
+public class JobsLTests : IDisposable
+{
+	readonly ClientFixture c;
+	readonly HttpListener http = new HttpListener();
+	readonly string configured = NetworkConfig.LOGIN_SERVER_HTTP;
+
+	public JobsLTests(ClientFixture c)
+	{
+		this.c = c;
+		var free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		NetworkConfig.LOGIN_SERVER_HTTP = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
+		free.Stop();
+		http.Prefixes.Add(NetworkConfig.LOGIN_SERVER_HTTP);
+		http.Start();
+		c.CloseTips();
+	}
+
+	public void Dispose()
+	{
+		http.Close();
+		NetworkConfig.LOGIN_SERVER_HTTP = configured;
+	}
+
+	// Runs frames until the client's next JSON call, answers it with reply and runs the frames that handle it.
+	JsonData Post(string reply)
+	{
+		var call = http.GetContextAsync();
+		for (int i = 0; !call.Wait(10); i++)
+		{
+			Assert.True(i < 300, "the client made no HTTP call");
+			c.Frames(1);
+		}
+		string body = new StreamReader(call.Result.Request.InputStream).ReadToEnd();
+		byte[] answer = Encoding.UTF8.GetBytes(reply);
+		call.Result.Response.OutputStream.Write(answer, 0, answer.Length);
+		call.Result.Response.Close();
+		c.Handle(1);
+		return JsonMapper.ToObject(body);
+	}
+
+	void Type(string field, string text)
+	{
+		c.Click(field);
+		EngineHost.TypeText(text);
+		EngineHost.Key(KeyCode.Return);
+		c.Frames(5);
+	}
+
+	[Fact]
+	public void RegisterShowsTermsSendsAccountAndReturnsToLogin()
+	{
+		c.Click("注册");
+		c.Click("《游戏服务条款》");
+		Assert.True(c.Drawn("注册账号即表示您同意本条款"));
+		c.Click("确定");
+		Type("6-12位英文或数字", "newuser1");
+		Type("6-12位英文或数字", "123456");
+		Type("请再次输入密码.", "123456");
+		c.Click("确定注册");
+		JsonData call = Post("{\"method\":\"register\",\"result\":0}");
+		Assert.Equal("register", (string)call["method"]);
+		Assert.Equal("newuser1", (string)call["params"][1]);
+		Assert.Equal(Utils.SimpleEncrypt("123456"), (string)call["params"][2]);
+		Assert.True(c.Drawn("恭喜您！注册成功！"));
+		c.Click("确定");
+		Assert.NotNull(Control.guiManager.FindGUI((int)GUIDefine.USERLOGINGUI));
+		Assert.True(c.Drawn("newuser1"));
+	}
+
+	[Fact]
+	public void QuickRegisterMakesAnAccountAndLogsInWithIt()
+	{
+		c.Click("快速进入");
+		Type("请输入密码.", "123456");
+		c.Click("完成注册");
+		Assert.True(c.Drawn("注册成功"));
+		c.Click("登录");
+		JsonData call = Post("{\"method\":\"register\",\"result\":0}");
+		string account = (string)call["params"][1];
+		Assert.Matches("^" + DateTime.Now.ToString("yyMMdd") + "[A-Z][0-9]{4}$", account);
+		call = Post("{\"method\":\"login\",\"result\":-3,\"user_id\":0,\"session\":0,\"last_server\":0,\"login_servers\":[],\"servers\":[]}");
+		Assert.Equal("login", (string)call["method"]);
+		Assert.Equal(account, (string)call["params"][1]);
+		Assert.Equal(Utils.SimpleEncrypt("123456"), (string)call["params"][2]);
+		Assert.True(c.Drawn("账号或密码错误"));
+	}
+
+	// Set language ends in a restart (QuitGame), so it runs in the Player: the choice is kept for the next
+	// start, where English is already the language and choosing it again asks for no restart.
+	[Fact]
+	public void SetLanguageKeepsTheChoiceForTheNextStart()
+	{
+		string work = Directory.CreateTempSubdirectory().FullName;
+		try
+		{
+			string[] open = { "wait 点击屏幕继续 60", "click 点击屏幕继续", "click 设置", "click 设置语言", "click English", "click 确定" };
+			Player(work, open, "wait 重启游戏设置语言？", "click 确定", "wait nothing 10");
+			string second = Player(work, open, "screen");
+			Assert.Contains("温馨提示：设置语言，需要重启游戏", second);
+			Assert.DoesNotContain("重启游戏设置语言？", second);
+		}
+		finally
+		{
+			Directory.Delete(work, true);
+		}
+	}
+
+	static string Player(string work, string[] commands, params string[] more)
+	{
+		var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Player.dll"));
+		start.WorkingDirectory = work;
+		start.RedirectStandardInput = start.RedirectStandardOutput = start.RedirectStandardError = true;
+		using (Process player = Process.Start(start))
+		{
+			var errors = player.StandardError.ReadToEndAsync();
+			player.StandardInput.Write(string.Join("\n", commands) + "\n" + string.Join("\n", more) + "\n");
+			player.StandardInput.Close();
+			string screen = player.StandardOutput.ReadToEnd();
+			Assert.True(player.WaitForExit(60000), "the Player did not end");
+			Assert.True(player.ExitCode == 0, errors.Result);
+			return screen;
+		}
+	}
+}
