@@ -2664,7 +2664,7 @@ public class PlayerManager
 	// 经济数值处理
 	public void HandleAddTiLi()
 	{
-        Control.guiManager.OpenGUI(new TiLiMainGUI((int)EnumManager.EnumEconomicValue.TiLi));
+        Control.guiManager.OpenGUI(new TiLiMainGUI(EnumManager.EnumEconomicValue.TiLi));
     }
 
 	public void HandleAddDiamond()
@@ -2674,12 +2674,12 @@ public class PlayerManager
 
 	public void HandleAddJinBi()
 	{
-        Control.guiManager.OpenGUI(new TiLiMainGUI((int)EnumManager.EnumEconomicValue.JinBi));
+        Control.guiManager.OpenGUI(new TiLiMainGUI(EnumManager.EnumEconomicValue.JinBi));
 	}
 
 	public void HandleAddYinBi()
 	{
-        Control.guiManager.OpenGUI(new TiLiMainGUI((int)EnumManager.EnumEconomicValue.YinBi));
+        Control.guiManager.OpenGUI(new TiLiMainGUI(EnumManager.EnumEconomicValue.YinBi));
 	}
 	#endregion
     // 绑定账号到邮箱

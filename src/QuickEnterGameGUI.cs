@@ -153,6 +153,7 @@ public class QuickEnterGameGUI : IGUI
             // The login name and password are saved before Register so the result handler can log
             // in with them. The isQuickRegister flag marks this path.
             MessageEvents.isQuickRegister = true;
+            MessageEvents.isRegisterSuccess = false;
             PlayerManager.strLoginAccount =strAccount;
             PlayerManager.strLoginPwd = strPassword;
             // Only the encrypted password goes to the server. The plain one stays in

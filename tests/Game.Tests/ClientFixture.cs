@@ -17,6 +17,14 @@
 //   c.CloseTips()             closes the tips (TipsInfoGUI) still showing; call it in the test class's
 //                             constructor when a test looks for tip text, so an earlier test's tip won't do
 //   c.Connect()               connects again (after a test dropped the connection)
+//   c.EnterGame()             into the game the way job 8 goes, if not in it yet: login reply 10101 listing
+//                             c.Server, connect, select server 0 (select-role scene), role list with role 7
+//                             "Hero" (level 10, Warrior), "开始", game init 10604 (scene 1001, diamonds 100,
+//                             gold 1000, silver 5000, stamina 50/100), scene login 12000 into town 1001
+//                             ("Town"), then the transfer ack and the magic-weapon skill list the first
+//                             born waits on; returns in STATUS_GAMELOOP with FightGUI's HUD and no
+//                             request pending. Scenes are not written: the fixture puts the scene's
+//                             camera (a "MainCamera"-tagged Camera) in place.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -42,6 +50,7 @@ public class ClientFixture
 		EngineHost.DataPath = Path.Combine(AppContext.BaseDirectory, "PlayerData");
 		if (Directory.Exists(EngineHost.DataPath))
 			Directory.Delete(EngineHost.DataPath, true);
+		File.Delete(DeviceInterface.GetSDDir() + "/quabevel/moling/client/build.dat"); // unpack this build's install package again
 		new GameObject("Control").AddComponent<Control>();
 		var clock = Stopwatch.StartNew();
 		while (Control.gameStatus != Control.STATUS_LOGO && Control.gameStatus != Control.STATUS_LOGIN)
@@ -81,8 +90,6 @@ public class ClientFixture
 		Reply(Msg(Protocol.ROLE_INIT, (short)0, 7, (byte)3, (short)1, 1, (byte)0, "Warrior", "", "", "null", "", "", "", "", "", "", "", "", "", "", "0,0,0", "0,0,1",
 			(short)1, 7, "Hero", (short)10, 1, (short)0, (short)0, (short)0));
 		Until(() => !NetworkReqGUI.isShow);
-		var g = (SelectRoleGUI)Control.guiManager.FindGUI(54);
-		Console.Error.WriteLine("IDX " + Control.sceneManager.isLoadingScene() + Control.actorManager.createRoleQueue.Count + " st " + Control.gameStatus + " req " + MessageHandler.GetReqProtocol() + " http " + typeof(MessageHandler).GetField("currentHttpReq", BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance)?.GetValue(Control.messageHandler));
 		Click("开始");
 		Expect((int)OP.InitGame);
 		Reply(Msg(Protocol.GAME_INIT, (short)0, 1001L, 7, (byte)1, (short)0,
@@ -90,11 +97,15 @@ public class ClientFixture
 			(short)10, 0, 1000, (short)0, 0, 100, (short)2, (byte)1, 500, (byte)4, 500,
 			(short)0, (short)0, 0, (short)0, (short)0, 42L));
 		Expect(MessageID.GetSceneReqMessageID);
+		var camera = new GameObject("Main Camera") { tag = "MainCamera" };
+		camera.AddComponent<Camera>();
+		UnityEngine.Object.DontDestroyOnLoad(camera);
 		Reply(Msg(Protocol.SCENE_LOGIN, (short)0, 70, 1001, 5L, (short)1, 0L, 0, 0, "Town", (byte)1, (byte)0, "Town", 10f, 0f, 10f,
 			100, 100, 0f, 45f, 10f, (byte)0, (short)0, "", "", ""));
-		Console.Error.WriteLine("SCREEN: " + Control.gameStatus + string.Join(" | ", GUIHost.LastRepaint.Select(d => d.Kind + ":" + d.Text)));
 		Expect(2012);
-		Console.Error.WriteLine("SCREEN: " + Control.gameStatus + string.Join(" | ", GUIHost.LastRepaint.Select(d => d.Kind + ":" + d.Text)));
+		Expect(1807);
+		Reply(Msg(Protocol.ACTOR_TRANSFER, 0), Msg(11807, (short)0, (short)0, 0, 0));
+		Until(() => Control.gameStatus == Control.STATUS_GAMELOOP && MessageHandler.isHaveReq() == 0);
 	}
 
 	void Until(Func<bool> done)

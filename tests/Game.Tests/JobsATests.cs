@@ -1,6 +1,8 @@
 using System;
 using Xunit;
 
+// Jobs 4-18: account (password, e-mail, real name), roles, log out, and the world (move, fight, NPC,
+// gather, tasks, guide).
 [Collection("client")]
 public class JobsATests
 {
@@ -9,12 +11,40 @@ public class JobsATests
 	public JobsATests(ClientFixture c)
 	{
 		this.c = c;
+		c.CloseTips();
 	}
 
 	[Fact]
-	public void SelectRoleEntersGame()
+	public void Job8SelectRoleEntersGame()
 	{
 		c.EnterGame();
 		Assert.Equal(Control.STATUS_GAMELOOP, Control.gameStatus);
+		Assert.Equal("Hero", PlayerManager.player.strName);
+		Assert.Equal(1001, SceneManager.sceneCore.iBaseId);
+		Assert.True(c.Drawn("50/100"));
+	}
+
+	// ti_kaifang.dat opens the guild at level 20: the level-10 player's guild button only tells when.
+	[Fact]
+	public void Job18LockedSystemTellsItsOpeningLevel()
+	{
+		c.EnterGame();
+		Control.fightGUI.SwitchModule((int)ComponentEngine.BtnFunc.gonghui);
+		c.Frames(2);
+		Assert.True(c.Drawn("20级开放！"));
+	}
+
+	// Ends back at the connected login screen, where the fixture starts.
+	[Fact]
+	public void Job12KickedOutConfirmsAndReturnsToLogin()
+	{
+		c.EnterGame();
+		c.Reply(ClientFixture.Msg(MessageHandler.S2C_LOGOUT, (short)3));
+		Assert.True(c.Drawn("您已被踢下线！"));
+		c.Click("确定");
+		c.Expect(MessageHandler.C2S_LOGOUT);
+		Assert.Equal(Control.STATUS_LOGIN, Control.gameStatus);
+		Assert.NotNull(Control.guiManager.FindGUI((int)GUIDefine.USERLOGINGUI));
+		c.Connect();
 	}
 }

@@ -62,14 +62,14 @@ public class JobsBTests
 	}
 
 	[Fact]
-	public void MountWindowShowsMounts()
+	public void MountWindowLoadsMounts()
 	{
 		c.EnterGame();
 		Control.guiManager.OpenGUI(MountGUI.Instance(0));
 		c.Expect(MsgID.LoadMountInfo_Req);
 		c.Reply(ClientFixture.Msg(Protocol.MOUNT_INFO, (short)0, (short)1, 31, 5001, 5001, (byte)0, "追风马", (byte)2, "", 0f, 0f, 0f, "", (byte)0,
-			120, 0, 0, (byte)0, (short)0, 120));
-		Assert.True(c.Drawn("追风马"));
+			120, 0, 0, (byte)1, (short)1, (byte)1, "初阶", (byte)1, "", "", "", (short)0, (short)0, 120));
+		Assert.Equal("追风马", PlayerManager.mountManager.allMount.Single(m => m.iRealId == 31).strName);
 	}
 
 	[Fact]
@@ -79,21 +79,24 @@ public class JobsBTests
 		MagicWeaponManager.Init(true);
 		c.Expect(1800);
 		c.Reply(ClientFixture.Msg(Protocol.BAGUA_INIT, (short)0, (short)1, (byte)1, (byte)0, (short)1, 61, 0,
-			(short)1, 61, "乾坤镜", "", "", "", (short)1, (short)10, 30, (byte)1, (short)0, (short)0, (short)0, (short)0));
+			(short)1, 61, "乾坤镜", "", "", "", (short)1, (short)10, 30, (byte)1, (short)0, (short)0, (short)0, (short)1, (byte)0, 3101, "血炼石", "", (byte)1, (short)1));
 		Control.guiManager.OpenGUI(new MagicWeaponGUI(MagicWeaponGUITag.Baptize));
 		c.Frames(2);
 		Assert.True(c.Drawn("乾坤镜"));
 	}
 
 	[Fact]
-	public void HeroSoulWindowShowsSoulPoints()
+	public void HeroSoulReplyOpensSkillWindow()
 	{
 		c.EnterGame();
+		c.Reply(ClientFixture.Msg(Protocol.SKILL_GET_SKILL_LIST, (short)0, (short)2, "普攻", "", 100, (short)1, 100, (short)1, "", 0, 1000, (short)0, -1, "", (byte)1, (short)0, (short)0, 0f, 0f, 0f, 0,
+			"裂地斩", "", 200, (short)1, 200, (short)1, "", 10, 5000, (short)0, -1, "", (byte)1, (short)0, (short)0, 0f, 0f, 0f, 0));
 		Control.heroSoulManager.Init(true);
 		c.Expect(MessageID.HERO_SOUL_INIT_REQ);
 		c.Reply(ClientFixture.Msg(Protocol.HERO_SOUL_INIT, (short)0, 12, 1, 1, 10, 20, 10, 20,
 			(short)1, (byte)1, (short)1, (byte)0, -1, (short)0, (short)5, "", "", (short)0));
-		Assert.True(c.Drawn("武魂点:12"));
+		Assert.Equal(12, Control.heroSoulManager.soul_value);
+		Assert.True(c.Drawn("裂地斩"));
 	}
 
 	[Fact]
@@ -107,8 +110,35 @@ public class JobsBTests
 		int tili = PlayerManager.player.iTiLi;
 		c.Click("补充体力");
 		Assert.Equal(10, c.Expect((int)OP.BuyNum).GetByte());
-		c.Reply(ClientFixture.Msg(Protocol.PLAYER_BUY_1605, (short)0, (byte)10, 60, 60, 1f, (byte)11, 20, (byte)11, 30, 60, (byte)0));
-		Assert.Equal(tili + 60, PlayerManager.player.iTiLi);
+		c.Reply(ClientFixture.Msg(Protocol.PLAYER_BUY_1605, (short)0, (byte)10, 30, 30, 1f, (byte)11, 20, (byte)11, 30, 30, (byte)0));
+		Assert.Equal(tili + 30, PlayerManager.player.iTiLi);
 		Assert.True(c.Drawn("剩余次数：2/5"));
+	}
+
+	[Fact]
+	public void OtherPlayerDataOpensTheirPanel()
+	{
+		c.EnterGame();
+		Control.playerManager.RequestOtherPlayerData(true, 88);
+		Assert.Equal(88, c.Expect((int)OP.RequestPlayerData).GetInt());
+		c.Reply(ClientFixture.Msg(Protocol.PLAYER_CHA_INFO_REQ, (short)0, 88, "Rival", (byte)0, (byte)1, "", "", "", "", (byte)1, "", (byte)0, (short)20,
+			900, 500, 0, 0, 0, (short)0, (short)0, (short)0));
+		Assert.True(c.Drawn("Lv20 Rival"));
+	}
+
+	[Fact]
+	public void PetPanelListsPetsAndSendsOneToBattle()
+	{
+		c.EnterGame();
+		Control.guiManager.OpenGUI(PetGUI.Instance(0, 0));
+		c.Expect(2900);
+		c.Reply(ClientFixture.Msg(Protocol.PET_INFO, new object[] { (short)0, 0, (short)1, 41, (byte)0, 1f, "小白狐", "", "", 5, (byte)0, (byte)0, (byte)0,
+			100, 100, (byte)11, 10, 0, 100, 500, 5, 50, 5, 40, 30, 10, 90, 10, 5, 5, 5f, 0f, 0, 0f, 0f, 0f, 0f, 255, 255, 255, 255, 0f, 0f, 0f, (byte)2,
+			(short)0, (short)0, (short)2, 3201, "", "洗炼丹", 1, 3202, "", "悟性丹", 1, (short)0, (short)0, 0.5f, 1.5f, 0, "", "", (byte)0, 0, (byte)0, (byte)3 }));
+		Assert.True(c.Drawn("小白狐"));
+		c.Click("参战");
+		Message m = c.Expect(2905);
+		Assert.Equal(41, m.GetInt());
+		Assert.Equal(1, m.GetByte());
 	}
 }

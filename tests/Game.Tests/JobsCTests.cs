@@ -63,6 +63,7 @@ public class JobsCTests
 		Assert.True(c.Drawn(tip));
 		Assert.True(c.Drawn("team up"));
 		Assert.False(ChatSystemManager.IsSendingMessage);
+		ChatMainGUI.Instance.InputContent = string.Empty;
 	}
 
 	// Job 32: the HUD's feedback button opens the window; the typed suggestion goes to the GM and the thanks show.
@@ -91,8 +92,13 @@ public class JobsCTests
 		Assert.Equal(-1, c.Expect(2021).GetInt());
 		c.Reply(Msg(Protocol.TEAM_CREATE, (short)0),
 			Msg(Protocol.TEAM_LIST, (short)0, "", 0, "", 9, TeamManager.FIELD_TEAM, 7, (short)1, 7, "Hero", (byte)10, 1, 100, 500, 100, (byte)0, (short)1));
-		Control.fightGUI.GUIEvent(226);
-		c.Frames(2);
+		Control.fightGUI.GUIEvent(201);
+		Control.fightGUI.GUIEvent(225);
+		for (int i = 0; i < 60 && !c.Drawn("LV10 Hero"); i++)
+		{
+			System.Threading.Thread.Sleep(25);
+			c.Frames(1);
+		}
 		Assert.True(c.Drawn("LV10 Hero"));
 	}
 
@@ -124,13 +130,15 @@ public class JobsCTests
 	public void GuildApplyFromTheRanks()
 	{
 		PlayerManager.player.bCamp = 1;
+		PlayerManager.player.iLevel = 20;
 		Control.fightGUI.GUIEvent(8);
+		c.Frames(2);
 		c.Expect(MessageID.GetGuildsRanksReq);
 		c.Reply(Msg(Protocol.GUILD_RANK, (short)0, (short)1, 41L, "Iron Wolves", (short)3, (short)30, (short)12, 9000, (byte)0, (short)0));
 		Assert.True(c.Drawn("Iron Wolves"));
 		c.Click("申请");
 		Assert.Equal(41L, c.Expect(MessageID.ApplyJoinGuildReq).GetLong());
-		c.Reply(Msg(Protocol.GUILD_APPLY, (short)0, 41L, 7, "Hero"));
+		c.Reply(Msg(Protocol.GUILD_APPLY, (short)0, 41L, PlayerManager.player.id, "Hero"));
 		Assert.True(c.Drawn("已申请") && c.Drawn("加入申请已提交"));
 	}
 

@@ -33,7 +33,7 @@ public class JobsETests
 		Assert.Equal("$additem 1001 5", exec.GetString());
 		c.Reply(ClientFixture.Msg(Protocol.GMSYSTEM_EXEC, (short)0, "{\"count\":5}"));
 		Assert.True(c.Drawn("返回的json：\n{\"count\":5}"));
-		Control.guiManager.CloseGUI((int)GUIType.SHOWINFO);
+		CloseInfos();
 	}
 
 	[Theory]
@@ -47,7 +47,7 @@ public class JobsETests
 		c.Reply(GmList());
 		Assert.True(c.Drawn("命令提示：\nadditem id num"));
 		Assert.Null(c.Server.Take(4001, 100));
-		Control.guiManager.CloseGUI((int)GUIType.SHOWINFO);
+		CloseInfos();
 	}
 
 	[Fact]
@@ -71,7 +71,14 @@ public class JobsETests
 		c.Frames(2);
 		Assert.True(c.Drawn("亲，充值功能暂未开放！"));
 		Assert.Null(c.Server.Take(1009, 100));
-		Control.guiManager.CloseGUI((int)GUIType.SHOWINFO);
+		CloseInfos();
+	}
+
+	void CloseInfos()
+	{
+		while (Control.guiManager.FindGUI((int)GUIType.SHOWINFO) != null)
+			Control.guiManager.CloseGUI((int)GUIType.SHOWINFO);
+		c.Frames(1);
 	}
 
 	// Clicks rect `id` of the open window that loaded `layout` (placed centred, as the windows here are).
@@ -87,7 +94,10 @@ public class JobsETests
 	[Fact]
 	public void SettingsFromLoginWindowSaveMusicSwitch()
 	{
-		bool music = Config.GetIsMusic();
+		bool music = Config.GetIsMusic(), opened = Control.guiManager.FindGUI((int)GUIDefine.USERLOGINGUI) == null;
+		if (opened)
+			Control.guiManager.OpenGUI(new UserLoginGUI());
+		c.Frames(2);
 		c.Click("设置");
 		Assert.True(c.Drawn("系统设置") && c.Drawn("找回密码"));
 		ClickRect("SettingGUI", 52);
@@ -96,6 +106,8 @@ public class JobsETests
 		c.Frames(3);
 		Assert.False(c.Drawn("系统设置"));
 		Assert.True(c.Drawn("设置"));
+		if (opened)
+			Control.guiManager.CloseGUI((int)GUIDefine.USERLOGINGUI);
 	}
 
 	[Theory]
@@ -151,7 +163,7 @@ public class JobsETests
 		c.Click("充值");
 		Assert.True(c.Drawn("亲，充值功能暂未开放！"));
 		Assert.Null(c.Server.Take(1009, 50));
-		Control.guiManager.CloseGUI((int)GUIType.SHOWINFO);
+		CloseInfos();
 		Control.guiManager.CloseGUI(951);
 	}
 }

@@ -67,8 +67,8 @@ public class JobsLTests : IDisposable
 		c.Click("《游戏服务条款》");
 		Assert.True(c.Drawn("注册账号即表示您同意本条款"));
 		c.Click("确定");
+		Type("6-12位英文或数字", "123456"); // the password's hint is drawn after the account's
 		Type("6-12位英文或数字", "newuser1");
-		Type("6-12位英文或数字", "123456");
 		Type("请再次输入密码.", "123456");
 		c.Click("确定注册");
 		JsonData call = Post("{\"method\":\"register\",\"result\":0}");
@@ -92,7 +92,8 @@ public class JobsLTests : IDisposable
 		JsonData call = Post("{\"method\":\"register\",\"result\":0}");
 		string account = (string)call["params"][1];
 		Assert.Matches("^" + DateTime.Now.ToString("yyMMdd") + "[A-Z][0-9]{4}$", account);
-		call = Post("{\"method\":\"login\",\"result\":-3,\"user_id\":0,\"session\":0,\"last_server\":0,\"login_servers\":[],\"servers\":[]}");
+		call = Post("{\"method\":\"login\",\"result\":-3,\"user_id\":0,\"session\":0,\"last_server\":-1,\"login_servers\":[],\"servers\":[],"
+			+ "\"gong_gao\":\"\",\"binding_phone\":\"\",\"binding_email\":\"\",\"dongjie_shijian\":0,\"authentication\":[]}");
 		Assert.Equal("login", (string)call["method"]);
 		Assert.Equal(account, (string)call["params"][1]);
 		Assert.Equal(Utils.SimpleEncrypt("123456"), (string)call["params"][2]);
@@ -100,14 +101,14 @@ public class JobsLTests : IDisposable
 	}
 
 	// Set language ends in a restart (QuitGame), so it runs in the Player: the choice is kept for the next
-	// start, where English is already the language and choosing it again asks for no restart.
+	// start, where Thai is already the language and choosing it again asks for no restart.
 	[Fact]
 	public void SetLanguageKeepsTheChoiceForTheNextStart()
 	{
 		string work = Directory.CreateTempSubdirectory().FullName;
 		try
 		{
-			string[] open = { "wait 点击屏幕继续 60", "click 点击屏幕继续", "click 设置", "click 设置语言", "click English", "click 确定" };
+			string[] open = { "wait 点击屏幕继续 60", "click 点击屏幕继续", "click 设置", "click 设置语言", "click ภาษาไทย", "click 确定" };
 			Player(work, open, "wait 重启游戏设置语言？", "click 确定", "wait nothing 10");
 			string second = Player(work, open, "screen");
 			Assert.Contains("温馨提示：设置语言，需要重启游戏", second);

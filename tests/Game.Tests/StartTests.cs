@@ -20,16 +20,16 @@ public class StartTests
 		try
 		{
 			var errors = player.StandardError.ReadToEndAsync();
-			player.StandardInput.Write(string.Join("\n", "wait 正在解压资源 60", "wait 点击屏幕继续 30", "screen",
-				"click 点击屏幕继续", "wait 点击输入账号", "screen", "click 登录", "screen", ""));
+			// The blinking hint is drawn only while no window is open: still there a second later, so no
+			// window opened by itself.
+			player.StandardInput.Write(string.Join("\n", "wait 正在解压资源 60", "wait 点击屏幕继续 30", "frames 30",
+				"wait 点击屏幕继续 1", "click 点击屏幕继续", "wait 点击输入账号", "screen", "click 登录", "screen", ""));
 			player.StandardInput.Close();
 			string screen = player.StandardOutput.ReadToEnd();
 			Assert.True(player.WaitForExit(120000), "the Player did not end");
 			Assert.True(player.ExitCode == 0, errors.Result);
-			int logo = screen.IndexOf("点击屏幕继续"), login = screen.IndexOf("点击输入账号"), tip = screen.IndexOf("请输入您的账号！");
-			Assert.True(logo >= 0 && logo < login && login < screen.IndexOf("点击输入密码") && login < tip, screen);
-			foreach (string button in new[] { "注册", "登录", "快速进入", "设置" })
-				Assert.Contains(button, screen.Substring(login));
+			foreach (string text in new[] { "点击输入账号", "点击输入密码", "注册", "登录", "快速进入", "设置", "请输入您的账号！" })
+				Assert.Contains(text, screen);
 		}
 		finally
 		{

@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Jobs 38, 39, 41, 47: store and lucky lottery, auction, story dungeons and flop, play entrances.
+[Collection("client")]
+public class JobsD2Tests
+{
+	readonly ClientFixture c;
+
+	public JobsD2Tests(ClientFixture c)
+	{
+		this.c = c;
+		Console.SetError(new StreamWriter("/tmp/d2/err.log", true) { AutoFlush = true });
+		c.CloseTips();
+		c.EnterGame();
+	}
+
+	// Job 38: the store asks for its goods; the first is chosen, "buy" asks, "OK" buys it for diamonds.
+	[Fact]
+	public void StoreBuysTheChosenGoodsForDiamonds()
+	{
+		Control.guiManager.OpenGUI(new StoreBusinessGUI());
+		Assert.Equal((byte)BusinessManager.EnumStoreType.DaoJu, c.Expect(3400).GetByte());
+		c.Reply(ClientFixture.Msg(Protocol.MALL_INFO, (short)0, (byte)BusinessManager.EnumStoreType.DaoJu, (short)1,
+			(byte)0, 21, 2001, "", "小还丹", (byte)1, (short)99, (short)1, "回复生命", (short)0, (short)5, (byte)EnumManager.EnumEconomicValue.Diamond,
+			10, 10, 0, 0, "", "", (byte)0, (byte)0, (short)0, (short)0, (short)-1, 0, -1, 0));
+		Assert.True(c.Drawn("小还丹x5"));
+		c.Click("购买");
+		c.Click("确定");
+		Message m = c.Expect(3401);
+		Assert.Equal((21, 1), (m.GetInt(), m.GetShort()));
+		int diamonds = PlayerManager.player.GetEconomicValue(EnumManager.EnumEconomicValue.Diamond);
+		c.Reply(ClientFixture.Msg(Protocol.MALL_BUY, (short)0, 21, (short)1, (byte)0, (byte)EnumManager.EnumEconomicValue.Diamond, 10, (short)-1, -1));
+		Assert.Equal(diamonds - 10, PlayerManager.player.GetEconomicValue(EnumManager.EnumEconomicValue.Diamond));
+		Control.guiManager.CloseGUI(602);
+	}
+
+	// Job 39: the HUD's consignment button opens the auction; a listing bought for diamonds leaves it.
+	[Fact]
+	public void AuctionListingBoughtForDiamonds()
+	{
+		Control.fightGUI.SwitchModule((int)ComponentEngine.BtnFunc.jishou);
+		c.Expect(3606);
+		c.Reply(ClientFixture.Msg(Protocol.AUCTION_LINMIT, (short)0, 1, 9999, 0.05f, 86400, (short)10, (byte)0, "", "", "", "", (short)0, (short)0));
+		c.Expect(3600);
+		c.Reply(ClientFixture.Msg(Protocol.AUCTION_INIT, (short)0, (byte)0, (byte)0, (byte)0, (short)-1, (short)-1, "", 1, (short)1,
+			31, 2001, "", "玄铁剑", (short)10, (short)1, (byte)2, 50, 3600, "铁匠", "", 0));
+		Assert.True(c.Drawn("玄铁剑"));
+		c.Click("购买");
+		c.Click("确定");
+		Assert.Equal(31, c.Expect(3603).GetInt());
+		int diamonds = PlayerManager.player.iDiamond;
+		c.Reply(ClientFixture.Msg(Protocol.AUCTION_BUY_INSTANT, (short)0, 31, 50));
+		Assert.Equal(diamonds - 50, PlayerManager.player.iDiamond);
+		Assert.False(BusinessManager.AuctionSellList.ContainsKey(31));
+		Control.guiManager.CloseGUI((int)EnumGUI.AuctionMainInstanceID);
+	}
+}
