@@ -224,6 +224,12 @@ public class MessageHandler
             case 10507:
                 Control.playerManager.HandleCheckNetwrok(false, msg);
                 break;
+            case 10510:
+                Control.playerManager.BindingAccount(false, null, null, msg);
+                break;
+            case 10511:
+                Control.playerManager.UnBindingAccount(false, null, msg);
+                break;
             case 10100:
                 messageEvent.OnRegister(msg);
                 break;

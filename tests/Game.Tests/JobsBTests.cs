@@ -62,14 +62,43 @@ public class JobsBTests
 	}
 
 	[Fact]
-	public void MountWindowLoadsMounts()
+	public void FashionPanelListsFashionsAndTakesOneOff()
+	{
+		c.EnterGame();
+		Control.guiManager.OpenGUI(new FullScreenGUI(new PlayerEquipGUI(0, 0), new PackageGUI(true, 0)));
+		c.Frames(2);
+		c.Click("时装");
+		c.Expect(1700);
+		c.Expect(1707);
+		c.Reply(ClientFixture.Msg(Protocol.FASHION_QUERY, (short)0, (short)1, (byte)1, (short)0, (short)10, (short)1, (byte)0, 0, (short)1,
+			3001, (byte)1, (byte)1, "", (byte)2, "霓裳羽衣", "", 0f, (short)0, (short)2, 1, "", 0, (short)0, "", (byte)0),
+			ClientFixture.Msg(Protocol.FASHION_IDENTIF_INIT, (short)0, (short)0, (byte)4));
+		Assert.True(c.Drawn("霓裳羽衣"));
+		c.Click("卸下");
+		Message m = c.Expect(1703);
+		Assert.Equal(1, m.GetByte());
+		Assert.Equal(-1, m.GetInt());
+		c.Reply(ClientFixture.Msg(Protocol.FASHION_CHANGE, (short)0, (byte)1, -1));
+		Assert.Equal(-1, FashionManager.DressFashion[0].dress.id);
+		Assert.False(c.Drawn("卸下"));
+	}
+
+	[Fact]
+	public void MountWindowShowsMountsAndRidesOne()
 	{
 		c.EnterGame();
 		Control.guiManager.OpenGUI(MountGUI.Instance(0));
 		c.Expect(MsgID.LoadMountInfo_Req);
 		c.Reply(ClientFixture.Msg(Protocol.MOUNT_INFO, (short)0, (short)1, 31, 5001, 5001, (byte)0, "追风马", (byte)2, "", 0f, 0f, 0f, "", (byte)0,
 			120, 0, 0, (byte)1, (short)1, (byte)1, "初阶", (byte)1, "", "", "", (short)0, (short)0, 120));
-		Assert.Equal("追风马", PlayerManager.mountManager.allMount.Single(m => m.iRealId == 31).strName);
+		Assert.True(c.Drawn("追风马"));
+		c.Click("骑乘");
+		Message m = c.Expect(MsgID.MountSummon_Req);
+		Assert.Equal(31, m.GetInt());
+		Assert.Equal(1, m.GetInt());
+		Assert.Equal(1, m.GetByte());
+		c.Reply(ClientFixture.Msg(Protocol.MOUNT_SUMMON, (short)0, (byte)1, 7, 31, "", 5f, "", "", (short)0, (byte)1));
+		Assert.True(c.Drawn("休息"));
 	}
 
 	[Fact]

@@ -1,10 +1,7 @@
-using System;
-using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 38, 39, 41, 47: store and lucky lottery, auction, story dungeons and flop, play entrances.
+// Jobs 38, 39, 41: store, auction, story dungeons.
 [Collection("client")]
 public class JobsD2Tests
 {
@@ -13,7 +10,6 @@ public class JobsD2Tests
 	public JobsD2Tests(ClientFixture c)
 	{
 		this.c = c;
-		Console.SetError(new StreamWriter("/tmp/d2/err.log", true) { AutoFlush = true });
 		c.CloseTips();
 		c.EnterGame();
 	}
@@ -57,5 +53,23 @@ public class JobsD2Tests
 		Assert.Equal(diamonds - 50, PlayerManager.player.iDiamond);
 		Assert.False(BusinessManager.AuctionSellList.ContainsKey(31));
 		Control.guiManager.CloseGUI((int)EnumGUI.AuctionMainInstanceID);
+	}
+
+	// Job 41: the HUD's dungeon button loads the chapters; a stage tapped on the chapter map asks for its details.
+	[Fact]
+	public void StoryChapterShowsAndStageAsksForItsDetails()
+	{
+		FubenManager.ClearFubenInfo();
+		Control.fightGUI.SwitchModule((int)ComponentEngine.BtnFunc.fuben);
+		c.Expect(2013);
+		c.Reply(ClientFixture.Msg(Protocol.CHECKPOINT_INIT, (short)0, (short)0,
+			(short)1, "山贼营地", 101, "", "", (byte)0, "400,300", "", "", 0, "",
+			(short)1, 1, "第一章", "", (short)1, (byte)1, "", "101", (short)0));
+		c.Frames(5);
+		Assert.True(c.Drawn("山贼营地"));
+		for (float t = Time.time + 0.8f; Time.time < t;) // the clouds part first
+			c.Frames(1);
+		EngineHost.Click(410 * GUIManager.scaleUIX, 310 * GUIManager.scaleUIY);
+		Assert.Equal(101, c.Expect(2015, 600).GetInt());
 	}
 }

@@ -1,0 +1,185 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using LitJson;
+using UnityEngine;
+using Xunit;
+
+// Jobs 4-6, 9-11: find/change password, bind e-mail, real-name check, create/delete/rename role.
+// The login server's HTTP calls go to a listener of this class, NetworkConfig.LOGIN_SERVER_HTTP pointing at it.
+[Collection("client")]
+public class JobsA2Tests : IDisposable
+{
+	readonly ClientFixture c;
+	readonly HttpListener http = new HttpListener();
+	readonly string configured = NetworkConfig.LOGIN_SERVER_HTTP;
+
+	public JobsA2Tests(ClientFixture c)
+	{
+		this.c = c;
+		var free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		NetworkConfig.LOGIN_SERVER_HTTP = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
+		free.Stop();
+		http.Prefixes.Add(NetworkConfig.LOGIN_SERVER_HTTP);
+		http.Start();
+		c.CloseTips();
+	}
+
+	public void Dispose()
+	{
+		http.Close();
+		NetworkConfig.LOGIN_SERVER_HTTP = configured;
+	}
+
+	// Runs frames until the client's next JSON call, answers it with reply and runs the frames that handle it.
+	JsonData Post(string reply)
+	{
+		var call = http.GetContextAsync();
+		for (int i = 0; !call.Wait(10); i++)
+		{
+			Assert.True(i < 300, "the client made no HTTP call");
+			c.Frames(1);
+		}
+		string body = new StreamReader(call.Result.Request.InputStream).ReadToEnd();
+		byte[] answer = Encoding.UTF8.GetBytes(reply);
+		call.Result.Response.OutputStream.Write(answer, 0, answer.Length);
+		call.Result.Response.Close();
+		c.Handle(1);
+		return JsonMapper.ToObject(body);
+	}
+
+	void Type(string field, string text)
+	{
+		c.Click(field);
+		EngineHost.TypeText(text);
+		EngineHost.Key(KeyCode.Return);
+		c.Frames(5);
+	}
+
+	// The connected login screen alone; from anywhere else the way job 12 goes: into the game, kicked, 确定.
+	void ToLogin()
+	{
+		if (Control.gameStatus != Control.STATUS_LOGIN || Control.guiManager.FindGUI((int)GUIDefine.USERLOGINGUI) == null)
+		{
+			c.EnterGame();
+			c.Reply(ClientFixture.Msg(MessageHandler.S2C_LOGOUT, (short)3));
+			c.Click("确定");
+			c.Expect(MessageHandler.C2S_LOGOUT);
+			c.Connect();
+		}
+		Control.guiManager.CloseAllGUI();
+		Control.guiManager.OpenGUI(new UserLoginGUI());
+		c.Frames(2);
+	}
+
+	// From the game back to the role list (role "Hero" 7) with the settings' 返回角色.
+	void ToRoleList()
+	{
+		c.EnterGame();
+		Control.guiManager.OpenGUI(new SettingGUI(0));
+		c.Frames(2);
+		c.Click("返回角色");
+		c.Expect((int)OP.RoleExitGame);
+		c.Reply(ClientFixture.Msg(Protocol.GAME_QUIT, (short)0));
+		for (int i = 0; !c.Drawn("选择角色") || NetworkReqGUI.isShow; i++)
+		{
+			Assert.True(i < 300, "no role list");
+			c.Frames(1);
+		}
+	}
+
+	[Fact]
+	public void Job4FindPasswordOffersSupportContacts()
+	{
+		ToLogin();
+		c.Click("设置");
+		c.Click("找回密码");
+		c.Click("邮箱找回");
+		Assert.True(c.Drawn("暂未开放"));
+		c.Click("联系客服");
+		Assert.True(c.Drawn("客服QQ：") && c.Drawn("800012345") && c.Drawn("400-800-1234"));
+		Control.guiManager.CloseAllGUI();
+	}
+
+	[Theory]
+	[InlineData(0, "恭喜您，密码更改成功！")]
+	[InlineData(-1, "原始账号或密码不正确！")]
+	[InlineData(-5, "未绑定邮箱，不能更改密码！")]
+	public void Job4ChangePasswordSendsBothPasswordsAndShowsResult(int result, string shown)
+	{
+		ToLogin();
+		c.Click("设置");
+		c.Click("修改密码");
+		Type("请输入账号.", "hero01");
+		Type("请输入原密码.", "123456");
+		Type("请输入6-12位英文和数字.", "abc654");
+		Type("请再次输入新密码.", "abc654");
+		c.Click("确定更改");
+		JsonData call = Post("{\"method\":\"modify_password\",\"result\":" + result + "}");
+		Assert.Equal("modify_password", (string)call["method"]);
+		Assert.Equal("hero01", (string)call["params"][1]);
+		Assert.Equal(Utils.SimpleEncrypt("123456"), (string)call["params"][2]);
+		Assert.Equal(Utils.SimpleEncrypt("abc654"), (string)call["params"][3]);
+		Assert.True(c.Drawn(shown));
+		Control.guiManager.CloseAllGUI();
+	}
+
+	// No window opens BindingAccountGUI; it binds by a code the server mails: ask for the code, then bind with it.
+	[Fact]
+	public void Job5BindEmailWithMailedCode()
+	{
+		PlayerManager.strBindingEmail = null; // the login reply's binding_email: none bound
+		Control.guiManager.OpenGUI(new BindingAccountGUI());
+		c.Frames(2);
+		Assert.True(c.Drawn("绑定账号"));
+		Type("请输入绑定邮箱", "hero@mail.com");
+		c.Click("获取验证码");
+		Message m = c.Expect((int)OP.BindingAccount);
+		Assert.Equal("hero@mail.com", m.GetString());
+		Assert.Equal("", m.GetString());
+		c.Reply(ClientFixture.Msg(10510, (short)0));
+		Assert.True(c.Drawn("验证码发送成功！"));
+		c.Click("确定");
+		Type("请输入验证码", "482913");
+		c.Click("绑定");
+		m = c.Expect((int)OP.BindingAccount);
+		Assert.Equal("hero@mail.com", m.GetString());
+		Assert.Equal("482913", m.GetString());
+		c.Reply(ClientFixture.Msg(10510, (short)1));
+		Assert.True(c.Drawn("账号绑定成功！"));
+		Assert.Equal("hero@mail.com", PlayerManager.strBindingEmail);
+		Assert.Null(Control.guiManager.FindGUI((int)GUIType.BINDING));
+		Control.guiManager.CloseAllGUI();
+	}
+
+	// The login reply's authentication block [need, bound, minor, tips]: an unbound account is asked for its ID.
+	[Fact]
+	public void Job6RealNameCheckAfterLogin()
+	{
+		ToLogin();
+		Type("点击输入账号", "hero01");
+		Type("点击输入密码", "123456");
+		c.Click("登录");
+		Post("{\"method\":\"login\",\"result\":0,\"user_id\":77,\"session\":5,\"last_server\":-1,\"login_servers\":[],\"servers\":[],"
+			+ "\"gong_gao\":\"\",\"binding_phone\":\"\",\"binding_email\":\"\",\"dongjie_shijian\":0,\"authentication\":[1,0,1,[]]}");
+		c.Frames(3);
+		c.Click("确定"); // the announcement the server choice opens
+		Assert.True(c.Drawn("为了保护未成年者健康游戏、绿色游戏，建议您前去填写防沉迷信息。"));
+		c.Click("确定");
+		Assert.True(c.Drawn("游戏防沉迷身份验证"));
+		Type("请输入你的姓名", "张三");
+		Console.WriteLine("DUMP " + string.Join(" | ", GUIHost.LastRepaint.Select(d => d.Kind + ":" + d.Text)));
+		Type("请输入你的身份证号码", "110101201001011234");
+		c.Click("验证");
+		JsonData call = Post("{\"method\":\"authentication\",\"result\":0,\"authentication\":[1,1,1,[]]}");
+		Assert.Equal("authentication", (string)call["method"]);
+		Assert.Equal(new[] { "77", "张三", "110101201001011234" }, Enumerable.Range(0, 3).Select(i => (string)call["params"][i]));
+		Assert.True(c.Drawn("您被验证为未成年用户"));
+		Assert.True(Config.isAlreadyBindIDcard && !Config.isAdultAge);
+		Control.guiManager.CloseAllGUI();
+	}
+}

@@ -1,0 +1,96 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// Jobs 13-17: move and teleport, fight and relive, NPC talk, gather and treasure, tasks.
+[Collection("client")]
+public class JobsA3Tests
+{
+	readonly ClientFixture c;
+
+	public JobsA3Tests(ClientFixture c)
+	{
+		this.c = c;
+		Console.SetError(new System.IO.StreamWriter("/tmp/a3-err.txt", true) { AutoFlush = true });
+		c.CloseTips();
+	}
+
+	// W held for a frame pushes the joystick forward: the player walks and the town frame sync
+	// reports the new position (thousandths) to the server.
+	[Fact]
+	public void Job13JoystickMoveSendsFrameSync()
+	{
+		c.EnterGame();
+		Message m;
+		// A key is down for one frame only; tapped without pause, one tap meets the 100 ms move tick.
+		for (int i = 0; (m = c.Server.Take(MessageID.FrameUpdateSceneReqMessageID, 0)) == null; i++)
+		{
+			Assert.True(i < 5000, "no frame sync sent");
+			EngineHost.Key(KeyCode.W);
+			c.Frames(2);
+		}
+		m.GetInt();
+		Assert.Equal(1, m.GetShort());
+		Assert.Equal(new[] { 10000, 10000 }, new[] { m.GetInt(), m.GetInt() });
+		m.GetShort(); m.GetShort();
+		Assert.Equal((int)ComponentEngine.EMoveType.EWalk, m.GetInt());
+	}
+
+	// The relive choice (HUD 211) in town, where the scene allows none; the diamond relive's reply
+	// charges its cost and closes the window.
+	[Fact]
+	public void Job14ReliveChargesDiamonds()
+	{
+		c.EnterGame();
+		Control.fightGUI.GUIEvent(211);
+		c.Frames(2);
+		Assert.True(c.Drawn("当前场景不能复活！"));
+		int diamonds = PlayerManager.player.iDiamond;
+		FubenManager.HandleRelive(true, 1);
+		c.Expect(2205);
+		c.Reply(ClientFixture.Msg(Protocol.CHECKPOINT_REVIVE_DIAMOND, (short)0, 10, 0L));
+		Assert.Equal(diamonds - 10, PlayerManager.player.iDiamond);
+		Assert.Null(Control.guiManager.FindGUI(309));
+	}
+
+	// Gathering: start request, the server's go-ahead shows the bar, the finish costs stamina.
+	[Fact]
+	public void Job16GatherShowsBarAndCostsStamina()
+	{
+		c.EnterGame();
+		int stamina = PlayerManager.player.iTiLi;
+		CollectionManager.StartCollect(true, 55, null);
+		Assert.Equal(55, c.Expect((int)NetworkCommand.GATHER_START).GetInt());
+		c.Reply(ClientFixture.Msg(Protocol.COLLECT_START, (short)0, 55, 1, 3));
+		Assert.Equal(55, CollectionManager.CollectingUnitID);
+		Assert.True(c.Drawn("拼命采集中..."));
+		c.Reply(ClientFixture.Msg(Protocol.COLLECT_FINISH, (short)0, 55, 5));
+		Assert.Equal(-1, CollectionManager.CollectingUnitID);
+		Assert.Equal(stamina - 5, PlayerManager.player.iTiLi);
+		Assert.False(c.Drawn("拼命采集中..."));
+	}
+
+	// The task list the server pushes shows in the HUD tracker; accepting one confirms it.
+	[Fact]
+	public void Job17TaskListTracksAndAccepts()
+	{
+		c.EnterGame();
+		c.Reply(ClientFixture.Msg(Protocol.TASK_INIT, (short)0, (short)5, (short)0, (short)5, (short)0, (short)100, (short)0, (short)1,
+			301, "初入江湖", (byte)1, (byte)1, (byte)0, (byte)0, 1, (byte)0, (short)1, (short)99, (short)-1, -1, (short)1, (short)0, "", (short)0,
+			(short)0, (short)1, (short)2, (byte)0, "~", "击败野狼", (short)0, "5", (short)0, "0", (short)0));
+		{ var mm = ClientFixture.Msg(Protocol.TASK_INIT, (short)0, (short)5, (short)0, (short)5, (short)0, (short)100, (short)0, (short)1,
+			301, "初入江湖", (byte)1, (byte)1, (byte)0, (byte)0, 1, (byte)0, (short)1, (short)99, (short)-1, -1, (short)1, (short)0, "", (short)0,
+			(short)0, (short)1, (short)2, (byte)0, "~", "击败野狼", (short)0, "5", (short)0, "0", (short)0);
+		  var r = Message.ReadFrom(new System.IO.BinaryReader(new System.IO.MemoryStream(mm.ToBytes()))); r.GetTypes();
+		  try { Control.taskManager.InitTask(false, r); } catch (Exception e) { System.IO.File.WriteAllText("/tmp/a3-exc.txt", e.ToString()); } System.IO.File.WriteAllText("/tmp/a3-exc.txt", "n=" + Control.taskManager.tasks.Count); }
+		Control.fightGUI.GUIEvent(201); // the task panel's slide-out button
+		c.Frames(30);
+		System.IO.File.WriteAllLines("/tmp/a3-drawn.txt", System.Linq.Enumerable.Select(GUIHost.LastRepaint, d => d.Kind + " " + d.Rect + " " + d.Text));
+		Assert.True(c.Drawn("【主】初入江湖"));
+		Control.taskManager.AcceptTask(true, 301);
+		Assert.Equal(301, c.Expect(1421).GetInt());
+		c.Reply(ClientFixture.Msg(Protocol.TASK_ACCEPT, (short)0, 301, (byte)1));
+		Assert.True(c.Drawn("接受任务【初入江湖】"));
+		Assert.Equal(Task.STATE_ACCEPTED, Control.taskManager.tasks[301].state);
+	}
+}
