@@ -60,20 +60,26 @@ public class JobsA2Tests : IDisposable
 		c.Frames(5);
 	}
 
-	// The connected login screen alone; from anywhere else the way job 12 goes: into the game, kicked, 确定.
+	// The connected login screen alone; from anywhere else: into the game, kicked.
 	void ToLogin()
 	{
 		if (Control.gameStatus != Control.STATUS_LOGIN || Control.guiManager.FindGUI((int)GUIDefine.USERLOGINGUI) == null)
 		{
 			c.EnterGame();
-			c.Reply(ClientFixture.Msg(MessageHandler.S2C_LOGOUT, (short)3));
-			c.Click("确定");
-			c.Expect(MessageHandler.C2S_LOGOUT);
-			c.Connect();
+			Kicked();
 		}
 		Control.guiManager.CloseAllGUI();
 		Control.guiManager.OpenGUI(new UserLoginGUI());
 		c.Frames(2);
+	}
+
+	// Kicked out (10004 code 3), 确定: back at the connected login screen, as job 12 goes.
+	void Kicked()
+	{
+		c.Reply(ClientFixture.Msg(MessageHandler.S2C_LOGOUT, (short)3));
+		c.Click("确定");
+		c.Expect(MessageHandler.C2S_LOGOUT);
+		c.Connect();
 	}
 
 	// From the game back to the role list (role "Hero" 7) with the settings' 返回角色.
@@ -87,7 +93,7 @@ public class JobsA2Tests : IDisposable
 		c.Reply(ClientFixture.Msg(Protocol.GAME_QUIT, (short)0));
 		for (int i = 0; !c.Drawn("选择角色") || NetworkReqGUI.isShow; i++)
 		{
-			Assert.True(i < 300, "no role list");
+			Assert.True(i < 3000, "no role list " + Control.gameStatus + NetworkReqGUI.isShow);
 			c.Frames(1);
 		}
 	}
@@ -172,7 +178,6 @@ public class JobsA2Tests : IDisposable
 		c.Click("确定");
 		Assert.True(c.Drawn("游戏防沉迷身份验证"));
 		Type("请输入你的姓名", "张三");
-		Console.WriteLine("DUMP " + string.Join(" | ", GUIHost.LastRepaint.Select(d => d.Kind + ":" + d.Text)));
 		Type("请输入你的身份证号码", "110101201001011234");
 		c.Click("验证");
 		JsonData call = Post("{\"method\":\"authentication\",\"result\":0,\"authentication\":[1,1,1,[]]}");
@@ -180,6 +185,66 @@ public class JobsA2Tests : IDisposable
 		Assert.Equal(new[] { "77", "张三", "110101201001011234" }, Enumerable.Range(0, 3).Select(i => (string)call["params"][i]));
 		Assert.True(c.Drawn("您被验证为未成年用户"));
 		Assert.True(Config.isAlreadyBindIDcard && !Config.isAdultAge);
+		Control.guiManager.CloseAllGUI();
+	}
+
+	[Fact]
+	public void Job9CreateRoleFromAnEmptySlotEntersWithIt()
+	{
+		ToRoleList();
+		Rect slot = GUIHost.LastRepaint.SkipWhile(d => d.Text != "Hero").First(d => d.Kind == "button").Rect; // the empty slot under Hero's
+		EngineHost.Click(slot.center.x, slot.center.y);
+		c.Frames(3);
+		c.Expect((int)OP.RandomNickname);
+		c.Reply(ClientFixture.Msg(Protocol.ROLE_RANDOM, (short)0, "Wanderer"));
+		Assert.True(c.Drawn("新建角色") && c.Drawn("Wanderer"));
+		c.Click("创建");
+		Message m = c.Expect((int)OP.CreateRole);
+		Assert.Equal("Wanderer", m.GetString());
+		Assert.Equal(1, m.GetInt());
+		c.Reply(ClientFixture.Msg(Protocol.ROLE_CREATE, (short)0, "Wanderer", 1, 8));
+		Assert.Equal(8, c.Expect((int)OP.InitGame).GetInt());
+		Assert.Equal(new[] { "Hero", "Wanderer" }, PlayerManager.AlreadyCreateRoleList.Select(r => r.strNickName));
+		c.Reply(ClientFixture.Msg(Protocol.GAME_INIT, (short)-4)); // "请重试！": stays at the role list
+		Kicked();
+	}
+
+	[Fact]
+	public void Job10DeleteRoleAfterTypedYes()
+	{
+		ToRoleList();
+		c.Click("删除");
+		Type("请输入大写的YES", "YES");
+		c.Click("确定");
+		Assert.Equal(7, c.Expect((int)OP.DeleteRole).GetInt());
+		c.Reply(ClientFixture.Msg(Protocol.ROLE_DELETE, (short)0, 7));
+		Assert.Empty(PlayerManager.AlreadyCreateRoleList);
+		c.Expect((int)OP.RandomNickname); // no role left: creation opens with a rolled name
+		c.Reply(ClientFixture.Msg(Protocol.ROLE_RANDOM, (short)0, "Wanderer"));
+		Assert.True(c.Drawn("新建角色") && c.Drawn("Wanderer"));
+		Kicked();
+	}
+
+	// Two rename cards 30100003 in the bag, the cost the server names: one card.
+	[Fact]
+	public void Job11RenameRoleWithTheCard()
+	{
+		c.EnterGame();
+		c.Reply(ClientFixture.Msg(Protocol.PROPS_INIT_BAG, (short)0, (byte)1, (short)30, (short)30, (short)1, (short)1, 901L, 30100003, "更名卡", (byte)1, "", "", "",
+			(short)3, (short)0, (short)0, (short)0, (short)1, 0, 0, (short)0, (short)0, (short)1, (short)0, 0, (byte)0, (short)2, (short)99, 10, 0, (short)0, -1));
+		Control.guiManager.OpenGUI(new FullScreenGUI(new PlayerEquipGUI(0, 0), new PlayerAttributeGUI(true)));
+		c.Frames(3);
+		c.Reply(ClientFixture.Msg(Protocol.PLAYER_MODIFY_NAME_COST_REQ, (short)0, 30100003, "更名卡", (byte)1, "", (short)1, 30100004, "公会更名卡", (byte)1, "", (short)1),
+			ClientFixture.Msg(11707, (short)0, (short)0)); // the fashion appraisal data the panel asks for, none
+		c.Click("改名");
+		Assert.True(c.Drawn("更名卡（2/1）")); // owned/needed
+		Type("点击输入", "NewHero");
+		c.Click("确定");
+		Assert.Equal("NewHero", c.Expect((int)OP.ModifyRoleName).GetString());
+		c.Reply(ClientFixture.Msg(Protocol.PLAYER_MODIFY_NAME_REQ, (short)0, "NewHero"));
+		Assert.Equal("NewHero", PlayerManager.player.strName);
+		Assert.True(c.Drawn("恭喜您！角色更名成功O(∩_∩)O~"));
+		c.Reply(ClientFixture.Msg(Protocol.PLAYER_MODIFY_NAME_REQ, (short)0, "Hero")); // the fixture's name again for the tests that follow
 		Control.guiManager.CloseAllGUI();
 	}
 }

@@ -11,12 +11,11 @@ public class JobsA3Tests
 	public JobsA3Tests(ClientFixture c)
 	{
 		this.c = c;
-		Console.SetError(new System.IO.StreamWriter("/tmp/a3-err.txt", true) { AutoFlush = true });
 		c.CloseTips();
 	}
 
-	// W held for a frame pushes the joystick forward: the player walks and the town frame sync
-	// reports the new position (thousandths) to the server.
+	// W pushes the joystick forward: the move tick starts a walk from the born point (10, 10) and
+	// the town frame sync reports it (position in thousandths) to the server.
 	[Fact]
 	public void Job13JoystickMoveSendsFrameSync()
 	{
@@ -70,27 +69,30 @@ public class JobsA3Tests
 		Assert.False(c.Drawn("拼命采集中..."));
 	}
 
-	// The task list the server pushes shows in the HUD tracker; accepting one confirms it.
+	// The task list the server pushes shows in the HUD tracker (slid out by its button); accepting
+	// the task confirms it.
 	[Fact]
 	public void Job17TaskListTracksAndAccepts()
 	{
 		c.EnterGame();
 		c.Reply(ClientFixture.Msg(Protocol.TASK_INIT, (short)0, (short)5, (short)0, (short)5, (short)0, (short)100, (short)0, (short)1,
 			301, "初入江湖", (byte)1, (byte)1, (byte)0, (byte)0, 1, (byte)0, (short)1, (short)99, (short)-1, -1, (short)1, (short)0, "", (short)0,
-			(short)0, (short)1, (short)2, (byte)0, "~", "击败野狼", (short)0, "5", (short)0, "0", (short)0));
-		{ var mm = ClientFixture.Msg(Protocol.TASK_INIT, (short)0, (short)5, (short)0, (short)5, (short)0, (short)100, (short)0, (short)1,
-			301, "初入江湖", (byte)1, (byte)1, (byte)0, (byte)0, 1, (byte)0, (short)1, (short)99, (short)-1, -1, (short)1, (short)0, "", (short)0,
-			(short)0, (short)1, (short)2, (byte)0, "~", "击败野狼", (short)0, "5", (short)0, "0", (short)0);
-		  var r = Message.ReadFrom(new System.IO.BinaryReader(new System.IO.MemoryStream(mm.ToBytes()))); r.GetTypes();
-		  try { Control.taskManager.InitTask(false, r); } catch (Exception e) { System.IO.File.WriteAllText("/tmp/a3-exc.txt", e.ToString()); } System.IO.File.WriteAllText("/tmp/a3-exc.txt", "n=" + Control.taskManager.tasks.Count); }
-		Control.fightGUI.GUIEvent(201); // the task panel's slide-out button
-		c.Frames(30);
-		System.IO.File.WriteAllLines("/tmp/a3-drawn.txt", System.Linq.Enumerable.Select(GUIHost.LastRepaint, d => d.Kind + " " + d.Rect + " " + d.Text));
-		Assert.True(c.Drawn("【主】初入江湖"));
+			(short)0, (short)1, (short)2, (byte)0, "~", "收集狼皮", (short)1, 9001, "狼皮", 5, (byte)1, (byte)1, "5", (short)0, "0", (short)0));
+		Control.fightGUI.GUIEvent(201);
+		Assert.True(Shows("【主】初入江湖 (Lv.1)"));
 		Control.taskManager.AcceptTask(true, 301);
 		Assert.Equal(301, c.Expect(1421).GetInt());
 		c.Reply(ClientFixture.Msg(Protocol.TASK_ACCEPT, (short)0, 301, (byte)1));
 		Assert.True(c.Drawn("接受任务【初入江湖】"));
 		Assert.Equal(Task.STATE_ACCEPTED, Control.taskManager.tasks[301].state);
+	}
+
+	// Runs frames (up to 2 s) until text is drawn: sliding panels move with the clock.
+	bool Shows(string text)
+	{
+		var clock = System.Diagnostics.Stopwatch.StartNew();
+		while (!c.Drawn(text) && clock.Elapsed.TotalSeconds < 2)
+			c.Frames(1);
+		return c.Drawn(text);
 	}
 }

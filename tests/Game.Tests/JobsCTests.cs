@@ -3,7 +3,7 @@ using Xunit;
 
 // Social jobs (JOBS.md §2.D): chat, voice chat, friends, mail, feedback, team, guild, guild war, camp.
 [Collection("client")]
-public class JobsCTests
+public class JobsCTests : System.IDisposable
 {
 	readonly ClientFixture c;
 
@@ -11,6 +11,12 @@ public class JobsCTests
 	{
 		this.c = c;
 		c.EnterGame();
+		Control.guiManager.CloseAllGUI();
+		c.CloseTips();
+	}
+
+	public void Dispose()
+	{
 		Control.guiManager.CloseAllGUI();
 		c.CloseTips();
 	}
@@ -100,6 +106,8 @@ public class JobsCTests
 			c.Frames(1);
 		}
 		Assert.True(c.Drawn("LV10 Hero"));
+		Control.fightGUI.GUIEvent(226);
+		Control.fightGUI.GUIEvent(201);
 	}
 
 	// A failed leader change shows its tip.
@@ -114,6 +122,7 @@ public class JobsCTests
 	[Fact]
 	public void CampChoiceJoinsTheCamp()
 	{
+		byte camp = PlayerManager.player.bCamp;
 		Control.guiManager.OpenGUI(Control.guiManager.GetGUIFromID(HordeChooseGUI._ID, "0"));
 		c.Frames(2);
 		c.Click("加入我们");
@@ -123,12 +132,16 @@ public class JobsCTests
 		Assert.True(c.Drawn("成功加入"));
 		Assert.Null(Control.guiManager.FindGUI(HordeChooseGUI._ID));
 		c.Expect(MessageID.CS_GET_CAMPINFO_MSGID);
+		c.Reply(Msg(Protocol.HORDE_INIT, (short)0, "", 0, (short)0, 0, (short)0));
+		PlayerManager.player.bCamp = camp;
 	}
 
 	// Job 34: without a guild the HUD's guild button opens the guild ranks; applying to a guild of the player's camp marks it applied.
 	[Fact]
 	public void GuildApplyFromTheRanks()
 	{
+		byte camp = PlayerManager.player.bCamp;
+		var level = PlayerManager.player.iLevel;
 		PlayerManager.player.bCamp = 1;
 		PlayerManager.player.iLevel = 20;
 		Control.fightGUI.GUIEvent(8);
@@ -140,6 +153,8 @@ public class JobsCTests
 		Assert.Equal(41L, c.Expect(MessageID.ApplyJoinGuildReq).GetLong());
 		c.Reply(Msg(Protocol.GUILD_APPLY, (short)0, 41L, PlayerManager.player.id, "Hero"));
 		Assert.True(c.Drawn("已申请") && c.Drawn("加入申请已提交"));
+		PlayerManager.player.bCamp = camp;
+		PlayerManager.player.iLevel = level;
 	}
 
 	// Job 29: a voice line from a team mate shows in the chat window with its length and plays when clicked.
