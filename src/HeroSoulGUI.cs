@@ -28,6 +28,7 @@ public class HeroSoulGUI : IGUI
     private Texture2D twinkleTex;
 
     private List<int> keyList;
+    private List<MySuits> suitList_fangyu, suitList_gongji; // the lists whose icons this window loaded; the manager may drop its own (Reset) before the window closes
 
     private float moveStep = 0.15f;
 
@@ -98,14 +99,14 @@ public class HeroSoulGUI : IGUI
 
     private void LoadSuitEquipRes()
     {
-        foreach (MySuits suits in Control.heroSoulManager.suitList_fangyu)
+        foreach (MySuits suits in this.suitList_fangyu = Control.heroSoulManager.suitList_fangyu)
         {
             foreach (MyEquip equip in suits.equip)
             {
                 equip.iconTex = Resource.GetIcon(equip.icon, 60, 60, false, false);
             }
         }
-        foreach (MySuits suits2 in Control.heroSoulManager.suitList_gongji)
+        foreach (MySuits suits2 in this.suitList_gongji = Control.heroSoulManager.suitList_gongji)
         {
             foreach (MyEquip equip in suits2.equip)
             {
@@ -116,7 +117,7 @@ public class HeroSoulGUI : IGUI
 
     private void FreeSuitEquipRes()
     {
-        foreach (MySuits suits in Control.heroSoulManager.suitList_fangyu)
+        foreach (MySuits suits in this.suitList_fangyu)
         {
             foreach (MyEquip equip in suits.equip)
             {
@@ -124,7 +125,7 @@ public class HeroSoulGUI : IGUI
                 equip.iconTex = null;
             }
         }
-        foreach (MySuits suits2 in Control.heroSoulManager.suitList_gongji)
+        foreach (MySuits suits2 in this.suitList_gongji)
         {
             foreach (MyEquip equip in suits2.equip)
             {

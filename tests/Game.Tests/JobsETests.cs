@@ -2,8 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Group E: PvP, rewards, payments, system jobs (arena, athletics, sign-in, recharge, pay activities,
-// month card, prerogative, spirit bless, multiple rewards, rank boards, settings, GM, reconnect).
+// Group E: GM tools, error report, recharge gate, settings, rank boards, activity centre / spirit bless.
 [Collection("client")]
 public class JobsETests
 {
@@ -76,9 +75,11 @@ public class JobsETests
 
 	void CloseInfos()
 	{
-		while (Control.guiManager.FindGUI((int)GUIType.SHOWINFO) != null)
+		for (int i = 0; i < 5 && Control.guiManager.FindGUI((int)GUIType.SHOWINFO) != null; i++)
+		{
 			Control.guiManager.CloseGUI((int)GUIType.SHOWINFO);
-		c.Frames(1);
+			c.Frames(1);
+		}
 	}
 
 	// Clicks rect `id` of the open window that loaded `layout` (placed centred, as the windows here are).
