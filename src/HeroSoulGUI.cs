@@ -28,7 +28,7 @@ public class HeroSoulGUI : IGUI
     private Texture2D twinkleTex;
 
     private List<int> keyList;
-    private List<MySuits> suitList_fangyu, suitList_gongji; // the lists whose icons this window loaded; the manager may drop its own (Reset) before the window closes
+    private List<MySuits> suitList_fangyu, suitList_gongji; // the suits whose icons this window holds: HeroSoulManager.Reset drops its lists before a queued Close
 
     private float moveStep = 0.15f;
 

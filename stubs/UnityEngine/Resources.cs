@@ -17,6 +17,7 @@ namespace UnityEngine
 		static readonly string[] audioExts = { ".ogg", ".wav", ".mp3" };
 		static readonly string[] fontExts = { ".ttf", ".otf" };
 		static readonly string[] prefabExts = { ".prefab" };
+		static readonly string[] materialExts = { ".mat" };
 
 		public static Object Load(string path) => Load(path, typeof(Object));
 
@@ -24,7 +25,7 @@ namespace UnityEngine
 		public static Object Load(string path, Type type)
 		{
 			string file = Path.Combine(EngineHost.ResourcesPath, path);
-			foreach (string ext in textExts.Concat(imageExts).Concat(audioExts).Concat(fontExts).Concat(prefabExts))
+			foreach (string ext in textExts.Concat(imageExts).Concat(audioExts).Concat(fontExts).Concat(prefabExts).Concat(materialExts))
 			{
 				if (!File.Exists(file + ext)) continue;
 				Object o = FromFile(file + ext, type);
@@ -41,6 +42,7 @@ namespace UnityEngine
 			else if (imageExts.Contains(ext)) { if (type.IsAssignableFrom(typeof(Texture2D))) o = Texture2D.FromPng(File.ReadAllBytes(file)); }
 			else if (audioExts.Contains(ext)) { if (type.IsAssignableFrom(typeof(AudioClip))) o = new AudioClip(); }
 			else if (prefabExts.Contains(ext)) { if (type.IsAssignableFrom(typeof(GameObject))) o = Prefab(); }
+			else if (materialExts.Contains(ext)) { if (type.IsAssignableFrom(typeof(Material))) o = new Material((Shader)null); }
 			else if (type.IsAssignableFrom(typeof(Font))) o = new Font();
 			if (o != null) o.name = Path.GetFileNameWithoutExtension(file);
 			return o;

@@ -93,7 +93,7 @@ public class JobsA2Tests : IDisposable
 		c.Reply(ClientFixture.Msg(Protocol.GAME_QUIT, (short)0));
 		for (int i = 0; !c.Drawn("选择角色") || NetworkReqGUI.isShow; i++)
 		{
-			Assert.True(i < 3000, "no role list " + Control.gameStatus + NetworkReqGUI.isShow);
+			Assert.True(i < 3000, "no role list");
 			c.Frames(1);
 		}
 	}
@@ -167,8 +167,9 @@ public class JobsA2Tests : IDisposable
 	public void Job6RealNameCheckAfterLogin()
 	{
 		ToLogin();
-		Type("点击输入账号", "hero01");
-		Type("点击输入密码", "123456");
+		var login = (UserLoginGUI)Control.guiManager.FindGUI((int)GUIDefine.USERLOGINGUI);
+		login.SetUserName("hero01"); // as a remembered account fills it
+		login.SetPassWord("123456");
 		c.Click("登录");
 		Post("{\"method\":\"login\",\"result\":0,\"user_id\":77,\"session\":5,\"last_server\":-1,\"login_servers\":[],\"servers\":[],"
 			+ "\"gong_gao\":\"\",\"binding_phone\":\"\",\"binding_email\":\"\",\"dongjie_shijian\":0,\"authentication\":[1,0,1,[]]}");

@@ -47,8 +47,65 @@ public class JobsC2Tests : System.IDisposable
 		Assert.True(c.Drawn("Buddy") && c.Drawn("1/1"));
 		c.Click("祝福");
 		Assert.Equal(9, c.Expect(MessageID.SENDBLESSING).GetInt());
-		c.Reply(Msg(Protocol.FRIEND_GIVE_PRAY, (short)0, (short)0, PlayerManager.player.id, 9));
+		c.Reply(Msg(Protocol.FRIEND_GIVE_PRAY, (short)0, (short)0, (int)PlayerManager.player.id, 9));
 		Assert.True(c.Drawn("祝福成功") && c.Drawn("已祝福"));
 		SocialManager.Reset();
+	}
+
+	// Job 31: the social window's mail tab lists the new mail; opening one shows its content, and its attachment goes into the player's purse.
+	[Fact]
+	public void MailAttachmentCollected()
+	{
+		int silver = PlayerManager.player.iYinBi;
+		OpenSocial(0);
+		c.Click("邮件");
+		Assert.Equal(0, c.Expect(MessageType.MAIL_LIST_REQ).GetByte());
+		c.Reply(Msg(Protocol.MAIL_LIST, (short)0, (byte)0, (short)1, (byte)0, 77L, "Mate", "Gift", (byte)0, (byte)1, 1000, 3600));
+		Assert.True(c.Drawn("主题:Gift") && c.Drawn("来自:Mate"));
+		UnityEngine.EngineHost.Click(620, 200);
+		c.Frames(3);
+		Assert.Equal(77L, c.Expect(MessageType.MAIL_CONTENT_REQ).GetLong());
+		c.Reply(Msg(Protocol.MAIL, (short)0, 77L, 8, "  Here you go", (short)1,
+			(byte)1, (int)EnumManager.EnumEconomicValue.YinBi, 500, "银币", "", (byte)1, (short)1, "", (byte)0));
+		Assert.True(c.Drawn("Here you go"));
+		c.Click("收取");
+		Assert.Equal(77L, c.Expect(MessageType.MAIL_PICK_ATTACHMENT_REQ).GetLong());
+		c.Reply(Msg(Protocol.MAIL_PRIZE, (short)0, 77L, (short)1, (byte)EnumManager.EnumEconomicValue.YinBi, 500));
+		Assert.True(c.Drawn("提取附件成功") && c.Drawn("已收取"));
+		Assert.Equal(silver + 500, PlayerManager.player.iYinBi);
+		Assert.Empty(MailManager.NewMailList);
+		MailManager.Reset();
+		PlayerManager.player.iYinBi = silver;
+	}
+
+	// Job 35: in a guild, the HUD's guild activity button lists the guild war; its bracket takes a bet on a guild, paid in gold.
+	[Fact]
+	public void GuildWarBetOnTheBracket()
+	{
+		int gold = PlayerManager.player.iJinBi;
+		c.Reply(Msg(Protocol.GUILD_BASE_INFO, (short)0, (short)20, (byte)0, 0, (byte)0, 0f, (short)20, (byte)7, (byte)0, 0, "",
+			(short)1, (byte)GuildDutyType.HuiZhang, "会长", "", (byte)1, (byte)EnumManager.EnumEconomicValue.JinBi, 1.5f, 0.5f, (short)1, (short)1, 100));
+		c.Reply(Msg(Protocol.GUILD_INIT, (short)0, 41L, "Iron Wolves", (byte)1, 7, "Hero", (short)3, 0, (short)30, (short)12, 0, 100, 0, 0, 9000, "",
+			(short)1, (short)0, (short)0, (short)7, (short)0, 0, "", "", (byte)0, (byte)0, 0, 0, 0, (short)0, (byte)0, (byte)GuildDutyType.HuiZhang, 10));
+		c.Expect(MessageID.GetGuildActivitiesDataReq);
+		c.Reply(Msg(Protocol.GUILD_ACTIVITY_TYPE, (short)0, (short)1, (int)GuildActivityType.Arena, "龙虎战", "", (short)1, (byte)0, "20:00", "Guild war", "", (byte)1, (short)0));
+		Control.fightGUI.GUIEvent(112);
+		c.Frames(2);
+		Assert.True(c.Drawn("Guild war"));
+		c.Click("查看");
+		c.Expect(MessageID.GetGuildMatchInfoReq);
+		c.Reply(Msg(Protocol.GUILD_MATCH_INFO, (short)0, (byte)MatchState.Biding, (byte)2, (short)2, 41L, "Iron Wolves", 9000, 7, "Hero", (byte)1,
+			42L, "Red Hawks", 8000, 8, "Hawk", (byte)2, (short)3, -1L, (byte)0, 41L, (byte)0, 42L, (byte)0, -1L, 0, (byte)0));
+		Assert.True(c.Drawn("Red Hawks"));
+		c.Click("竞猜");
+		c.Click("Red Hawks");
+		c.Click("确定竞猜");
+		Message m = c.Expect(MessageID.BetGuildMatchReq);
+		Assert.Equal(42L, m.GetLong());
+		Assert.Equal(100, m.GetInt());
+		c.Reply(Msg(Protocol.GUILD_MATCH_BET, (short)0, 42L, 100));
+		Assert.True(c.Drawn("竞猜成功") && c.Drawn("已竞猜"));
+		Assert.Equal(gold - 100, PlayerManager.player.iJinBi);
+		PlayerManager.player.iJinBi = gold;
 	}
 }

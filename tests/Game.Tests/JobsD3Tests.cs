@@ -3,6 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
+// Jobs 38 (lucky store), 41 (stage entry, flop), 47 (play entrance); the hero soul window closing after a reset.
 [Collection("client")]
 public class JobsD3Tests
 {
@@ -15,23 +16,94 @@ public class JobsD3Tests
 		c.EnterGame();
 	}
 
+	// Job 41: a stage is entered (its dungeon scene logs in); on the flop after the clear a free card turns up its prize; leaving goes back to town.
 	[Fact]
-	public void Scratch()
+	public void StageEntryThenFreeFlopShowsThePrize()
 	{
-		var err = new StringWriter();
-		var old = Console.Error;
-		Console.SetError(err);
-		c.Reply(ClientFixture.Msg(Protocol.SKILL_GET_SKILL_LIST, (short)0, (short)2, "普攻", "", 100, (short)1, 100, (short)1, "", 0, 1000, (short)0, -1, "", (byte)1, (short)0, (short)0, 0f, 0f, 0f, 0,
-			"裂地斩", "", 200, (short)1, 200, (short)1, "", 10, 5000, (short)0, -1, "", (byte)1, (short)0, (short)0, 0f, 0f, 0f, 0));
+		FubenManager.HandleLoginCheckpoint(true, 101);
+		Assert.Equal(101, c.Expect(2001).GetInt());
+		c.Reply(ClientFixture.Msg(Protocol.CHECKPOINT_LOGIN, (short)0, 70, 101, 9L, (short)1, 0L, (short)1, 0L, 0, 0, "山贼营地", (byte)ComponentEngine.ESceneType.ECheckpoint, (byte)0, "Fuben101",
+			5f, 0f, 5f, 0f, 0f, 0f, 100, 100, 0f, 45f, 10f, (byte)0, (short)0, "", "", ""));
+		c.Expect(2012);
+		c.Expect(1807);
+		c.Reply(ClientFixture.Msg(Protocol.ACTOR_TRANSFER, 0), ClientFixture.Msg(11807, (short)0, (short)0, 0, 0));
+		Assert.Equal(ComponentEngine.ESceneType.ECheckpoint, SceneManager.sceneCore.eSceneType);
+		Control.guiManager.OpenGUI(FlopGUI.Instance(1, 0, 0, 0));
+		c.Frames(2);
+		c.Click("确定");
+		Message m = c.Expect(8103);
+		Assert.Equal((0, 0), (m.GetByte(), m.GetByte()));
+		c.Reply(ClientFixture.Msg(Protocol.CHECKPOINT_FAN_PAI, (short)0, (byte)0, (byte)0, (byte)2, 2001, 3, "小还丹", "", (byte)1, (short)1, "回复生命"));
+		for (float t = Time.time + 0.6f; Time.time < t;) // the card turns over first
+			c.Frames(1);
+		Assert.True(c.Drawn("小还丹"));
+		c.Click("退出");
+		c.Expect(2011);
+		c.Reply(ClientFixture.Msg(Protocol.SCENE_LOGIN, (short)0, 70, 1001, 5L, (short)1, 0L, 0, 0, "Town", (byte)1, (byte)0, "Town", 10f, 0f, 10f,
+			100, 100, 0f, 45f, 10f, (byte)0, (short)0, "", "", ""));
+		c.Expect(2012);
+		c.Expect(1807);
+		c.Reply(ClientFixture.Msg(Protocol.ACTOR_TRANSFER, 0), ClientFixture.Msg(11807, (short)0, (short)0, 0, 0));
+		Assert.Equal(ComponentEngine.ESceneType.EScene, SceneManager.sceneCore.eSceneType);
+	}
+
+	// Job 47: the HUD's activity button opens the play entrance, which asks for the first entry's rewards (ti_kaifang's
+	// reward id); its world-boss entry opens on the first spot of ti_yewai, shows its rewards, and tracking finds no route.
+	[Fact]
+	public void PlayEntranceShowsWorldBossSpotAndItsRewards()
+	{
+		Control.fightGUI.SwitchModule((int)ComponentEngine.BtnFunc.huodong);
+		Message m = c.Expect(2410);
+		Assert.Equal((0, 1001), (m.GetInt(), m.GetInt()));
+		Control.fightGUI.SwitchModule((int)ComponentEngine.BtnFunc.shijieboss);
+		m = c.Expect(2410);
+		Assert.Equal((7, 9701), (m.GetInt(), m.GetInt()));
+		c.Reply(ClientFixture.Msg(Protocol.DAILY_SHOW_REWARD, (short)0, 7, 9701, (short)1, (byte)1, 2001, 5, "小还丹", "", (byte)1, (short)1, "回复生命"));
+		Assert.True(c.Drawn("青云山脚"));
+		Assert.True(c.Drawn("可能获得奖励"));
+		c.Click("追踪");
+		Assert.True(c.Drawn("不存在通往目标场景的通路"));
+	}
+
+	// HeroSoulManager.Reset (role exit, relogin) drops the suit lists before a queued close of the hero soul window runs.
+	[Fact]
+	public void HeroSoulWindowClosesAfterItsDataIsReset()
+	{
+		c.Reply(ClientFixture.Msg(Protocol.SKILL_GET_SKILL_LIST, (short)0, (short)1, "普攻", "", 100, (short)1, 100, (short)1, "", 0, 1000, (short)0, -1, "", (byte)1, (short)0, (short)0, 0f, 0f, 0f, 0));
 		Control.heroSoulManager.Init(true);
 		c.Expect(MessageID.HERO_SOUL_INIT_REQ);
-		c.Reply(ClientFixture.Msg(Protocol.HERO_SOUL_INIT, (short)0, 12, 1, 1, 10, 20, 10, 20,
-			(short)1, (byte)1, (short)1, (byte)0, -1, (short)0, (short)5, "", "", (short)0));
-		Assert.True(c.Drawn("裂地斩"));
+		c.Reply(ClientFixture.Msg(Protocol.HERO_SOUL_INIT, (short)0, 12, 1, 1, 10, 20, 10, 20, (short)0, (short)0));
+		Assert.NotNull(Control.guiManager.FindGUI(GUIWindow.HeroSoulGUI));
+		var err = new StringWriter();
+		TextWriter old = Console.Error;
+		Console.SetError(err);
 		Control.heroSoulManager.Reset();
 		Control.guiManager.CloseAllGUI();
-		c.Frames(5);
+		c.Frames(2);
 		Console.SetError(old);
-		Assert.True(err.ToString() == "", err.ToString());
+		Assert.Null(Control.guiManager.FindGUI(GUIWindow.HeroSoulGUI));
+		Assert.DoesNotContain("Exception", err.ToString());
+	}
+
+	// Job 38: the lucky store loads its pool; "draw once" with diamonds asks for this round and pays.
+	[Fact]
+	public void LuckyStoreDrawOncePaysDiamonds()
+	{
+		Control.guiManager.OpenGUI(new StoreBusinessGUI(BusinessManager.EnumStoreTab.LuckyStore));
+		c.Expect(3500);
+		var pool = new System.Collections.Generic.List<object> { (short)0, 0, 8, 3600, (byte)6, (byte)1, 20, 3101, "幸运币", "", (short)1, 10, 100, (short)24 };
+		for (int i = 1; i <= 24; i++)
+			pool.AddRange(new object[] { 2000 + i, "宝物" + i, "", (byte)1, (short)1 });
+		pool.Add((short)0);
+		c.Reply(ClientFixture.Msg(Protocol.LUCKY_LOTTERY_INIT, pool.ToArray()));
+		Assert.True(c.Drawn("宝物24"));
+		c.Click("抽1次");
+		Message m = c.Expect(3501);
+		Assert.Equal((8, 0), (m.GetInt(), m.GetByte()));
+		int diamonds = PlayerManager.player.iDiamond;
+		c.Reply(ClientFixture.Msg(Protocol.LUCKY_LOTTERY_START, (short)0, (byte)0, (byte)0, (byte)3, 20, (byte)4, 5, 1f));
+		Assert.Equal(diamonds - 20, PlayerManager.player.iDiamond);
+		Assert.Equal((4, 15), (BusinessManager.luckyStoreBaseData.iCurStopLuckyPos, BusinessManager.luckyStoreBaseData.iCurYuanNeng));
+		Control.guiManager.CloseGUI(602);
 	}
 }

@@ -1,0 +1,92 @@
+using UnityEngine;
+using Xunit;
+
+// Group E2: daily sign-in, arena, athletics, month card & invest, prerogative activities, multiple rewards.
+[Collection("client")]
+public class JobsE2Tests : System.IDisposable
+{
+	readonly ClientFixture c;
+
+	public JobsE2Tests(ClientFixture c)
+	{
+		this.c = c;
+		c.EnterGame();
+		Control.guiManager.CloseAllGUI();
+		c.CloseTips();
+	}
+
+	public void Dispose()
+	{
+		Control.guiManager.CloseAllGUI();
+		c.CloseTips();
+	}
+
+	static Message Msg(int type, params object[] fields)
+	{
+		return ClientFixture.Msg(type, fields);
+	}
+
+	// Job 51: the server's sign-in calendar (day 3 of 30, day 1 signed); the HUD's reward button opens the
+	// sign-in tab, its button signs today in and the day shows signed.
+	[Fact]
+	public void DailySignInSignsToday()
+	{
+		c.Reply(Msg(Protocol.DAILY_LOGIN_DATE, (short)0, (byte)6, (byte)30, (byte)1, (byte)3, "1", "", (byte)1, (short)0, (short)0,
+			(short)1, (byte)5, (byte)1, (short)0, (short)0, (short)0, 0, (short)0, (short)0, (short)0, ""));
+		Assert.Equal(2, DailyLoginManager.aMonthLoginRewards[0].iFlag);
+		Control.fightGUI.GUIEvent(19);
+		c.Frames(2);
+		Assert.True(c.Drawn("本月累计签到<color=") && c.Drawn("奖励"));
+		c.Click("签到");
+		c.Expect(2401);
+		c.Reply(Msg(12401, (short)0, (byte)3, (byte)0));
+		Assert.True(c.Drawn("签到成功！") && c.Drawn("已签到"));
+		Assert.True(DailyLoginManager.aLoginDays[2].isSign);
+		Assert.Equal(2, DailyLoginManager.iTotalSignDays);
+		Control.dailyLoginManager.Reset();
+	}
+
+	// Job 49: the HUD's arena button opens the arena, which asks the leitai state; in the sign-up time its
+	// button signs the player up and turns to "已报名".
+	[Fact]
+	public void ArenaSignsUpForLeitai()
+	{
+		Control.fightGUI.GUIEvent(105);
+		c.Expect((int)OpCode.ArenaGetLeiTaiInfo_Req);
+		c.Reply(Msg(Protocol.LEITAI_QUERY, (short)0, (byte)1, (byte)0));
+		Assert.True(c.Drawn("擂台") && c.Drawn("获胜场数：0") && c.Drawn("个人战报"));
+		c.Click("报名");
+		c.Expect((int)OpCode.ArenaSignupLeiTai_Req);
+		c.Reply(Msg(Protocol.LEITAI_SIGN_UP, (short)0));
+		Assert.True(c.Drawn("已报名"));
+		Control.arenaManager.Reset();
+	}
+
+	// Job 54: the activity centre opens on the month card tab; a bought card's daily reward is claimed and
+	// credited, while buying a card meets the closed recharge.
+	[Fact]
+	public void MonthCardClaimsDailyDiamondsAndBuyingStaysClosed()
+	{
+		Control.rechargeAwardsManager.ResetActBtns();
+		c.Reply(Msg(Protocol.ACTIVITY_SERVERLOGINREWARD_NOTIFY, (short)0, (short)1, (byte)35, "月卡", (byte)0, "", (short)0));
+		Control.fightGUI.GUIEvent(18);
+		c.Expect(MessageID.C2R_INIT_MONTH_CARD_REQ);
+		c.Reply(Msg(Protocol.MONTH_CARD_QUERY, (short)0, "说明", (short)2,
+			1, "", (byte)1, 300, (short)30, (byte)1, (byte)1, (short)20, (short)0,
+			2, "", (byte)2, 980, (short)0, (byte)0, (byte)0, (short)0, (short)0));
+		System.Console.Error.WriteLine("DUMP2 " + (Control.monthCardManager.monthCardActivity != null) + " " + (Control.guiManager.FindGUI(951) != null));
+		System.Console.Error.WriteLine("DUMP " + string.Join(" | ", System.Linq.Enumerable.Select(GUIHost.LastRepaint, x => x.Kind + ":" + x.Rect + ":" + x.Text)));
+		Assert.True(c.Drawn("充值300钻石购买，连续30天， 每天可领取：") && c.Drawn("剩余领取天数：20天"));
+		int diamonds = PlayerManager.player.iDiamond;
+		c.Click("领取");
+		Assert.Equal(1, c.Expect(MessageID.C2R_GET_MONTH_CARD_REWARD_REQ).GetInt());
+		c.Reply(Msg(Protocol.MONTH_CARD_REWARD, (short)0, 1, (short)1, (byte)EnumManager.EnumEconomicValue.Diamond, 100));
+		Assert.Equal(diamonds + 100, PlayerManager.player.iDiamond);
+		Assert.True(c.Drawn("已领取") && c.Drawn("剩余领取天数：19天"));
+		c.Click("立即购买");
+		Assert.True(c.Drawn("亲，充值功能暂未开放！"));
+		Assert.Null(c.Server.Take(1009, 50));
+		PlayerManager.player.iDiamond = diamonds;
+		Control.rechargeAwardsManager.ResetActBtns();
+	}
+}
