@@ -17,6 +17,7 @@ public class JobsC2Tests : System.IDisposable
 	public void Dispose()
 	{
 		Control.guiManager.CloseAllGUI();
+		c.Frames(3); // a window closes a frame
 		c.CloseTips();
 	}
 
@@ -78,11 +79,10 @@ public class JobsC2Tests : System.IDisposable
 		PlayerManager.player.iYinBi = silver;
 	}
 
-	// Job 35: in a guild, the HUD's guild activity button lists the guild war; its bracket takes a bet on a guild, paid in gold.
-	[Fact]
-	public void GuildWarBetOnTheBracket()
+	// Puts the player in guild 41 through the guild replies, opens the guild activity tab from the HUD, the
+	// guild war's bracket (41 against 42, bets open) and its bet window with guild 42 chosen.
+	void OpenGuildBet()
 	{
-		int gold = PlayerManager.player.iJinBi;
 		c.Reply(Msg(Protocol.GUILD_BASE_INFO, (short)0, (short)20, (byte)0, 0, (byte)0, 0f, (short)20, (byte)7, (byte)0, 0, "",
 			(short)1, (byte)GuildDutyType.HuiZhang, "会长", "", (byte)1, (byte)EnumManager.EnumEconomicValue.JinBi, 1.5f, 0.5f, (short)1, (short)1, 100));
 		c.Reply(Msg(Protocol.GUILD_INIT, (short)0, 41L, "Iron Wolves", (byte)1, 7, "Hero", (short)3, 0, (short)30, (short)12, 0, 100, 0, 0, 9000, "",
@@ -103,9 +103,33 @@ public class JobsC2Tests : System.IDisposable
 		Message m = c.Expect(MessageID.BetGuildMatchReq);
 		Assert.Equal(42L, m.GetLong());
 		Assert.Equal(100, m.GetInt());
+	}
+
+	// Job 35: in a guild, the HUD's guild activity button lists the guild war; its bracket takes a bet on a guild, paid in gold.
+	[Fact]
+	public void GuildWarBetOnTheBracket()
+	{
+		int gold = PlayerManager.player.iJinBi;
+		OpenGuildBet();
 		c.Reply(Msg(Protocol.GUILD_MATCH_BET, (short)0, 42L, 100));
 		Assert.True(c.Drawn("竞猜成功") && c.Drawn("已竞猜"));
 		Assert.Equal(gold - 100, PlayerManager.player.iJinBi);
 		PlayerManager.player.iJinBi = gold;
+		GuildManager.Reset();
+	}
+
+	// A refused bet shows the server's reason, takes no gold and leaves the bet to be placed again.
+	[Theory]
+	[InlineData(-3, "尚未进入竞猜阶段")]
+	[InlineData(-4, "您已参与竞猜")]
+	[InlineData(-5, "您的资金不足")]
+	public void GuildWarBetRefused(short result, string tip)
+	{
+		int gold = PlayerManager.player.iJinBi;
+		OpenGuildBet();
+		c.Reply(Msg(Protocol.GUILD_MATCH_BET, result));
+		Assert.True(c.Drawn(tip) && c.Drawn("确定竞猜"));
+		Assert.Equal(gold, PlayerManager.player.iJinBi);
+		GuildManager.Reset();
 	}
 }

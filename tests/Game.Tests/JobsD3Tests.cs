@@ -63,6 +63,7 @@ public class JobsD3Tests
 		Assert.True(c.Drawn("可能获得奖励"));
 		c.Click("追踪");
 		Assert.True(c.Drawn("不存在通往目标场景的通路"));
+		Control.guiManager.CloseGUI(32);
 	}
 
 	// HeroSoulManager.Reset (role exit, relogin) drops the suit lists before a queued close of the hero soul window runs.

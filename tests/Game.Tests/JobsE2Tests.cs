@@ -71,11 +71,10 @@ public class JobsE2Tests : System.IDisposable
 		c.Reply(Msg(Protocol.ACTIVITY_SERVERLOGINREWARD_NOTIFY, (short)0, (short)1, (byte)35, "月卡", (byte)0, "", (short)0));
 		Control.fightGUI.GUIEvent(18);
 		c.Expect(MessageID.C2R_INIT_MONTH_CARD_REQ);
+		c.Frames(1); // the window opens on the next frame, before a real reply could come
 		c.Reply(Msg(Protocol.MONTH_CARD_QUERY, (short)0, "说明", (short)2,
-			1, "", (byte)1, 300, (short)30, (byte)1, (byte)1, (short)20, (short)0,
-			2, "", (byte)2, 980, (short)0, (byte)0, (byte)0, (short)0, (short)0));
-		System.Console.Error.WriteLine("DUMP2 " + (Control.monthCardManager.monthCardActivity != null) + " " + (Control.guiManager.FindGUI(951) != null));
-		System.Console.Error.WriteLine("DUMP " + string.Join(" | ", System.Linq.Enumerable.Select(GUIHost.LastRepaint, x => x.Kind + ":" + x.Rect + ":" + x.Text)));
+			1, "", (byte)1, 300, (short)30, (byte)1, (byte)1, (short)20, (short)1, (byte)1, 0, 100, "钻石", "", (byte)1, (short)0, "",
+			2, "", (byte)2, 980, (short)0, (byte)0, (byte)0, (short)0, (short)1, (byte)1, 0, 200, "钻石", "", (byte)1, (short)0, ""));
 		Assert.True(c.Drawn("充值300钻石购买，连续30天， 每天可领取：") && c.Drawn("剩余领取天数：20天"));
 		int diamonds = PlayerManager.player.iDiamond;
 		c.Click("领取");
@@ -87,6 +86,8 @@ public class JobsE2Tests : System.IDisposable
 		Assert.True(c.Drawn("亲，充值功能暂未开放！"));
 		Assert.Null(c.Server.Take(1009, 50));
 		PlayerManager.player.iDiamond = diamonds;
+		Control.guiManager.CloseAllGUI();
+		c.Frames(1);
 		Control.rechargeAwardsManager.ResetActBtns();
 	}
 }
