@@ -957,7 +957,7 @@ public static class ChatSystemManager
 	{
 		if (isReq)
 		{
-            if (voice_data == null)
+            if (voice_data == null || voice_data.samples == 0)
             {
                 return false;
             }

@@ -52,12 +52,19 @@ namespace UnityEngine
 
 	public class AudioListener : Behaviour { }
 
+	// One microphone that records silence in real time.
 	public static class Microphone
 	{
-		public static string[] devices => new string[0];
-		public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency) =>
-			AudioClip.Create("Microphone", lengthSec * frequency, 1, frequency, false, false);
-		public static void End(string deviceName) { }
-		public static int GetPosition(string deviceName) => 0;
+		static AudioClip clip;
+		static float started;
+		public static string[] devices => new[] { "Microphone" };
+		public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency)
+		{
+			started = Time.realtimeSinceStartup;
+			return clip = AudioClip.Create("Microphone", lengthSec * frequency, 1, frequency, false, false);
+		}
+		public static void End(string deviceName) { clip = null; }
+		public static int GetPosition(string deviceName) =>
+			clip == null ? 0 : Mathf.Min((int)((Time.realtimeSinceStartup - started) * clip.frequency), clip.samples);
 	}
 }

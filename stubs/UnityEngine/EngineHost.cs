@@ -21,6 +21,11 @@ namespace UnityEngine
 			input.Enqueue(new InputStep { mouse = 2, point = p });
 		}
 
+		// Holds the mouse button down at a point until Release lets it go there.
+		static Vector2 pressedAt;
+		public static void Press(float x, float y) => input.Enqueue(new InputStep { mouse = 1, point = pressedAt = new Vector2(x, y) });
+		public static void Release() => input.Enqueue(new InputStep { mouse = 2, point = pressedAt });
+
 		public static void TypeText(string text) => input.Enqueue(new InputStep { text = text });
 
 		public static void Key(KeyCode key)

@@ -171,4 +171,34 @@ public class JobsCTests : System.IDisposable
 		Assert.Equal(8000, ViewBlock.playing_voice_data.data.Length);
 		Assert.Equal(1f / short.MaxValue, ViewBlock.playing_voice_data.data[0]);
 	}
+
+	// Job 29: holding the voice button in a private chat records (a sound 1.5 s in); releasing it sends the clip cut to whole seconds.
+	[Fact]
+	public void VoiceLineRecordsAndSends()
+	{
+		bool voice = ChatSystemManager.EnableVoiceChat;
+		c.Reply(Msg(Protocol.CHAT_INIT, (short)0, (short)0, (byte)1, -1));
+		ChatSystemGUI.SetToPrivateChat(9, "Mate", 1);
+		c.Frames(2);
+		Rect button = GUIHost.LastRepaint.FindLast(d => d.Kind == "repeatbutton").Rect;
+		EngineHost.Press(button.center.x, button.center.y);
+		c.Frames(3);
+		Assert.True(c.Drawn("9s"));
+		Control.voiceManager.RecordingAudioClip.SetData(new[] { 0.5f }, 12000);
+		EngineHost.Release();
+		c.Frames(2);
+		Assert.False(c.Drawn("9s"));
+		Message m = c.Expect(3090);
+		Assert.Equal((short)ChatMessageChannel.EMSGTYPE_PRIVATE, m.GetShort());
+		Assert.Equal(9L, m.GetLong());
+		Assert.Equal("Mate", m.GetString());
+		int id = m.GetInt();
+		Assert.Equal(new[] { 1, 8000, 16000 }, new[] { m.GetInt(), m.GetInt(), m.GetInt() });
+		Assert.Equal(32000, m.GetArray().Length);
+		c.Reply(Msg(Protocol.CHAT_VOICE, (short)0, (short)ChatMessageChannel.EMSGTYPE_PRIVATE, 9L, "Mate", 7L, 0, id));
+		Assert.True(c.Drawn("2.0s"));
+		Assert.Equal("Mate", c.Expect(MessageID.ADDSOCIALBODY).GetString());
+		ChatRoomGUI.Instance.RemoveChatMember(9);
+		c.Reply(Msg(Protocol.CHAT_INIT, (short)0, (short)0, (byte)(voice ? 1 : 0), -1));
+	}
 }

@@ -90,4 +90,35 @@ public class JobsE2Tests : System.IDisposable
 		c.Frames(1);
 		Control.rechargeAwardsManager.ResetActBtns();
 	}
+
+	// Job 55: the activity centre opens on the privilege dungeon tab; a dungeon within the player's VIP
+	// level is entered (the server turns it down, no entries left); one above it offers the recharge,
+	// which stays closed.
+	[Fact]
+	public void PrerogativeDungeonEntersWithinVipAndOffersClosedRechargeBelow()
+	{
+		Control.rechargeAwardsManager.ResetActBtns();
+		c.Reply(Msg(Protocol.ACTIVITY_SERVERLOGINREWARD_NOTIFY, (short)0, (short)1, (byte)31, "特权副本", (byte)0, "", (short)0));
+		Control.fightGUI.GUIEvent(18);
+		c.Expect(MessageID.PrerogativeFubenInitMsgID);
+		c.Frames(1);
+		int vip = VIPManager.iPlayerVIPLevel;
+		c.Reply(Msg(Protocol.ACTIVITY_DANBEN, (short)0, "全天", 3600, "VIP专享", (short)2,
+			11, 9001, "甲", "甲副本", vip, vip + 1, 2, 2, "", (short)0, 12, 9002, "乙", "乙副本", vip + 1, vip + 1, 2, 2, "", (short)0));
+		Assert.True(c.Drawn("活动时间：全天") && c.Drawn("乙副本") && c.Drawn("剩余次数："));
+		Rect first = System.Linq.Enumerable.First(GUIHost.LastRepaint, x => x.Text == "进入").Rect;
+		EngineHost.Click(first.center.x, first.center.y);
+		c.Frames(3);
+		Assert.Equal(11, c.Expect(MessageID.PrerogativeFubenLoginMsgID).GetInt());
+		c.Reply(Msg(Protocol.ACTIVITY_DANBEN_LOGIN, (short)-4));
+		Assert.True(c.Drawn("次数已用完"));
+		c.Click("进入");
+		Assert.True(c.Drawn("是否马上充值提升VIP？"));
+		c.Click("确定");
+		Assert.True(c.Drawn("亲，充值功能暂未开放！"));
+		Assert.Null(c.Server.Take(MessageID.PrerogativeFubenLoginMsgID, 50));
+		Control.guiManager.CloseAllGUI();
+		c.Frames(1);
+		Control.rechargeAwardsManager.ResetActBtns();
+	}
 }
