@@ -121,4 +121,25 @@ public class JobsE2Tests : System.IDisposable
 		c.Frames(1);
 		Control.rechargeAwardsManager.ResetActBtns();
 	}
+
+	// Job 50: the HUD's athletics button opens the window, which asks the athletics info; the reply brings
+	// the grades and the player's team in the ranked period, and the leader's "匹配" queues the team.
+	[Fact]
+	public void AthleticsLeaderQueuesTeamForMatch()
+	{
+		PlayerManager.player.iJingJiDuanWei = 1; // the window looks the grade up among the grades 1..n; the fixture's role has 0
+		Control.fightGUI.GUIEvent(106);
+		c.Expect(1500);
+		c.Reply(Msg(Protocol.ARENA_INFO, (short)0, (byte)0, (short)1, (short)10, (byte)1, 100, (byte)3, "周六", "20:00",
+			(short)2, (byte)1, "青铜", "", (short)1, 1000, 500, (byte)2, "白银", "", (short)1, 2000, 800,
+			(byte)1, 3600, (short)1, 9L, "飞龙队", 7, 7, 5, 2, (byte)0, 3, 5, 120, (short)1, 7, "Hero", 1, (short)10, 5, 2, (byte)1));
+		Assert.True(c.Drawn("飞龙队") && c.Drawn("3胜-2负") && c.Drawn("青铜") && c.Drawn("本周获得：120"));
+		c.Click("匹配");
+		Assert.Equal(0, c.Expect(1508).GetByte());
+		c.Reply(Msg(Protocol.ARENA_MATCH_REQ, (short)0, (byte)0));
+		Assert.True(c.Drawn("成功加入匹配队列，请等待！") && c.Drawn("取消匹配"));
+		PlayerManager.player.iJingJiDuanWei = 0;
+		AthleticsGUI.teamState = 0;
+		Control.athleticsTeamManager.Reset();
+	}
 }
