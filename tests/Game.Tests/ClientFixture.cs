@@ -14,9 +14,13 @@
 //                             the frames the click takes
 //   c.Server.Write(bytes), c.Server.Drop(reset), c.Handle(n)   raw bytes; close the connection;
 //                             wait until n items reached the client's MessageQueue and run them
+//   c.Type(field, text)       clicks the field drawn with that text, types text, Return
 //   c.CloseTips()             closes the tips (TipsInfoGUI) still showing; call it in the test class's
 //                             constructor when a test looks for tip text, so an earlier test's tip won't do
 //   c.Connect()               connects again (after a test dropped the connection)
+//   c.ToLogin()               to the connected login screen with only a fresh login window: from anywhere
+//                             else into the game and kicked out first (c.Kicked(), as job 12 goes)
+//   c.CloseAll()              closes every window (one a frame) and the tips
 //   c.EnterGame()             into the game the way job 8 goes, if not in it yet: login reply 10101 listing
 //                             c.Server, connect, select server 0 (select-role scene), role list with role 7
 //                             "Hero" (level 10, Warrior), "开始", game init 10604 (scene 1001, diamonds 100,
@@ -107,6 +111,34 @@ public class ClientFixture
 		Expect(1807);
 		Reply(Msg(Protocol.ACTOR_TRANSFER, 0), Msg(11807, (short)0, (short)0, 0, 0));
 		Until(() => Control.gameStatus == Control.STATUS_GAMELOOP && MessageHandler.isHaveReq() == 0);
+	}
+
+	public void ToLogin()
+	{
+		if (Control.gameStatus != Control.STATUS_LOGIN || Control.guiManager.FindGUI((int)GUIDefine.USERLOGINGUI) == null)
+		{
+			EnterGame();
+			Kicked();
+		}
+		CloseAll();
+		Control.guiManager.OpenGUI(new UserLoginGUI());
+		Frames(2);
+	}
+
+	// Kicked out (10004 code 3), 确定: back at the connected login screen.
+	public void Kicked()
+	{
+		Reply(Msg(MessageHandler.S2C_LOGOUT, (short)3));
+		Click("确定");
+		Expect(MessageHandler.C2S_LOGOUT);
+		Connect();
+	}
+
+	public void CloseAll()
+	{
+		Control.guiManager.CloseAllGUI();
+		Until(() => Control.guiManager.GetCurrentGUI() == null);
+		CloseTips();
 	}
 
 	void Until(Func<bool> done)
@@ -200,5 +232,13 @@ public class ClientFixture
 		Assert.True(target != null, "nothing drawn with text " + text);
 		EngineHost.Click(target.Rect.center.x, target.Rect.center.y);
 		Frames(3);
+	}
+
+	public void Type(string field, string text)
+	{
+		Click(field);
+		EngineHost.TypeText(text);
+		EngineHost.Key(KeyCode.Return);
+		Frames(5);
 	}
 }

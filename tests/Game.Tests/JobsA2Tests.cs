@@ -1,85 +1,27 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
 using LitJson;
 using UnityEngine;
 using Xunit;
 
 // Jobs 4-6, 9-11: find/change password, bind e-mail, real-name check, create/delete/rename role.
-// The login server's HTTP calls go to a listener of this class, NetworkConfig.LOGIN_SERVER_HTTP pointing at it.
+// The login server's HTTP calls go to a LoginHttp of this class.
 [Collection("client")]
 public class JobsA2Tests : IDisposable
 {
 	readonly ClientFixture c;
-	readonly HttpListener http = new HttpListener();
-	readonly string configured = NetworkConfig.LOGIN_SERVER_HTTP;
+	readonly LoginHttp http;
 
 	public JobsA2Tests(ClientFixture c)
 	{
 		this.c = c;
-		var free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		NetworkConfig.LOGIN_SERVER_HTTP = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
-		free.Stop();
-		http.Prefixes.Add(NetworkConfig.LOGIN_SERVER_HTTP);
-		http.Start();
+		http = new LoginHttp(c);
 		c.CloseTips();
 	}
 
 	public void Dispose()
 	{
-		http.Close();
-		NetworkConfig.LOGIN_SERVER_HTTP = configured;
-	}
-
-	// Runs frames until the client's next JSON call, answers it with reply and runs the frames that handle it.
-	JsonData Post(string reply)
-	{
-		var call = http.GetContextAsync();
-		for (int i = 0; !call.Wait(10); i++)
-		{
-			Assert.True(i < 300, "the client made no HTTP call");
-			c.Frames(1);
-		}
-		string body = new StreamReader(call.Result.Request.InputStream).ReadToEnd();
-		byte[] answer = Encoding.UTF8.GetBytes(reply);
-		call.Result.Response.OutputStream.Write(answer, 0, answer.Length);
-		call.Result.Response.Close();
-		c.Handle(1);
-		return JsonMapper.ToObject(body);
-	}
-
-	void Type(string field, string text)
-	{
-		c.Click(field);
-		EngineHost.TypeText(text);
-		EngineHost.Key(KeyCode.Return);
-		c.Frames(5);
-	}
-
-	// The connected login screen alone; from anywhere else: into the game, kicked.
-	void ToLogin()
-	{
-		if (Control.gameStatus != Control.STATUS_LOGIN || Control.guiManager.FindGUI((int)GUIDefine.USERLOGINGUI) == null)
-		{
-			c.EnterGame();
-			Kicked();
-		}
-		Control.guiManager.CloseAllGUI();
-		Control.guiManager.OpenGUI(new UserLoginGUI());
-		c.Frames(2);
-	}
-
-	// Kicked out (10004 code 3), 确定: back at the connected login screen, as job 12 goes.
-	void Kicked()
-	{
-		c.Reply(ClientFixture.Msg(MessageHandler.S2C_LOGOUT, (short)3));
-		c.Click("确定");
-		c.Expect(MessageHandler.C2S_LOGOUT);
-		c.Connect();
+		http.Dispose();
 	}
 
 	// From the game back to the role list (role "Hero" 7) with the settings' 返回角色.
@@ -101,7 +43,7 @@ public class JobsA2Tests : IDisposable
 	[Fact]
 	public void Job4FindPasswordOffersSupportContacts()
 	{
-		ToLogin();
+		c.ToLogin();
 		c.Click("设置");
 		c.Click("找回密码");
 		c.Click("邮箱找回");
@@ -117,15 +59,15 @@ public class JobsA2Tests : IDisposable
 	[InlineData(-5, "未绑定邮箱，不能更改密码！")]
 	public void Job4ChangePasswordSendsBothPasswordsAndShowsResult(int result, string shown)
 	{
-		ToLogin();
+		c.ToLogin();
 		c.Click("设置");
 		c.Click("修改密码");
-		Type("请输入账号.", "hero01");
-		Type("请输入原密码.", "123456");
-		Type("请输入6-12位英文和数字.", "abc654");
-		Type("请再次输入新密码.", "abc654");
+		c.Type("请输入账号.", "hero01");
+		c.Type("请输入原密码.", "123456");
+		c.Type("请输入6-12位英文和数字.", "abc654");
+		c.Type("请再次输入新密码.", "abc654");
 		c.Click("确定更改");
-		JsonData call = Post("{\"method\":\"modify_password\",\"result\":" + result + "}");
+		JsonData call = http.Post("{\"method\":\"modify_password\",\"result\":" + result + "}");
 		Assert.Equal("modify_password", (string)call["method"]);
 		Assert.Equal("hero01", (string)call["params"][1]);
 		Assert.Equal(Utils.SimpleEncrypt("123456"), (string)call["params"][2]);
@@ -142,7 +84,7 @@ public class JobsA2Tests : IDisposable
 		Control.guiManager.OpenGUI(new BindingAccountGUI());
 		c.Frames(2);
 		Assert.True(c.Drawn("绑定账号"));
-		Type("请输入绑定邮箱", "hero@mail.com");
+		c.Type("请输入绑定邮箱", "hero@mail.com");
 		c.Click("获取验证码");
 		Message m = c.Expect((int)OP.BindingAccount);
 		Assert.Equal("hero@mail.com", m.GetString());
@@ -150,7 +92,7 @@ public class JobsA2Tests : IDisposable
 		c.Reply(ClientFixture.Msg(10510, (short)0));
 		Assert.True(c.Drawn("验证码发送成功！"));
 		c.Click("确定");
-		Type("请输入验证码", "482913");
+		c.Type("请输入验证码", "482913");
 		c.Click("绑定");
 		m = c.Expect((int)OP.BindingAccount);
 		Assert.Equal("hero@mail.com", m.GetString());
@@ -166,22 +108,22 @@ public class JobsA2Tests : IDisposable
 	[Fact]
 	public void Job6RealNameCheckAfterLogin()
 	{
-		ToLogin();
+		c.ToLogin();
 		var login = (UserLoginGUI)Control.guiManager.FindGUI((int)GUIDefine.USERLOGINGUI);
 		login.SetUserName("hero01"); // as a remembered account fills it
 		login.SetPassWord("123456");
 		c.Click("登录");
-		Post("{\"method\":\"login\",\"result\":0,\"user_id\":77,\"session\":5,\"last_server\":-1,\"login_servers\":[],\"servers\":[],"
+		http.Post("{\"method\":\"login\",\"result\":0,\"user_id\":77,\"session\":5,\"last_server\":-1,\"login_servers\":[],\"servers\":[],"
 			+ "\"gong_gao\":\"\",\"binding_phone\":\"\",\"binding_email\":\"\",\"dongjie_shijian\":0,\"authentication\":[1,0,1,[]]}");
 		c.Frames(3);
 		c.Click("确定"); // the announcement the server choice opens
 		Assert.True(c.Drawn("为了保护未成年者健康游戏、绿色游戏，建议您前去填写防沉迷信息。"));
 		c.Click("确定");
 		Assert.True(c.Drawn("游戏防沉迷身份验证"));
-		Type("请输入你的姓名", "张三");
-		Type("请输入你的身份证号码", "110101201001011234");
+		c.Type("请输入你的姓名", "张三");
+		c.Type("请输入你的身份证号码", "110101201001011234");
 		c.Click("验证");
-		JsonData call = Post("{\"method\":\"authentication\",\"result\":0,\"authentication\":[1,1,1,[]]}");
+		JsonData call = http.Post("{\"method\":\"authentication\",\"result\":0,\"authentication\":[1,1,1,[]]}");
 		Assert.Equal("authentication", (string)call["method"]);
 		Assert.Equal(new[] { "77", "张三", "110101201001011234" }, Enumerable.Range(0, 3).Select(i => (string)call["params"][i]));
 		Assert.True(c.Drawn("您被验证为未成年用户"));
@@ -207,7 +149,7 @@ public class JobsA2Tests : IDisposable
 		Assert.Equal(8, c.Expect((int)OP.InitGame).GetInt());
 		Assert.Equal(new[] { "Hero", "Wanderer" }, PlayerManager.AlreadyCreateRoleList.Select(r => r.strNickName));
 		c.Reply(ClientFixture.Msg(Protocol.GAME_INIT, (short)-4)); // "请重试！": stays at the role list
-		Kicked();
+		c.Kicked();
 	}
 
 	[Fact]
@@ -215,7 +157,7 @@ public class JobsA2Tests : IDisposable
 	{
 		ToRoleList();
 		c.Click("删除");
-		Type("请输入大写的YES", "YES");
+		c.Type("请输入大写的YES", "YES");
 		c.Click("确定");
 		Assert.Equal(7, c.Expect((int)OP.DeleteRole).GetInt());
 		c.Reply(ClientFixture.Msg(Protocol.ROLE_DELETE, (short)0, 7));
@@ -223,7 +165,7 @@ public class JobsA2Tests : IDisposable
 		c.Expect((int)OP.RandomNickname); // no role left: creation opens with a rolled name
 		c.Reply(ClientFixture.Msg(Protocol.ROLE_RANDOM, (short)0, "Wanderer"));
 		Assert.True(c.Drawn("新建角色") && c.Drawn("Wanderer"));
-		Kicked();
+		c.Kicked();
 	}
 
 	// Two rename cards 30100003 in the bag, the cost the server names: one card.
@@ -239,7 +181,7 @@ public class JobsA2Tests : IDisposable
 			ClientFixture.Msg(11707, (short)0, (short)0)); // the fashion appraisal data the panel asks for, none
 		c.Click("改名");
 		Assert.True(c.Drawn("更名卡（2/1）")); // owned/needed
-		Type("点击输入", "NewHero");
+		c.Type("点击输入", "NewHero");
 		c.Click("确定");
 		Assert.Equal("NewHero", c.Expect((int)OP.ModifyRoleName).GetString());
 		c.Reply(ClientFixture.Msg(Protocol.PLAYER_MODIFY_NAME_REQ, (short)0, "NewHero"));

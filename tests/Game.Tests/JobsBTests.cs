@@ -112,6 +112,8 @@ public class JobsBTests
 		Control.guiManager.OpenGUI(new MagicWeaponGUI(MagicWeaponGUITag.Baptize));
 		c.Frames(2);
 		Assert.True(c.Drawn("乾坤镜"));
+		c.Expect(1807);
+		c.Reply(ClientFixture.Msg(Protocol.BAGUA_SKILL_INIT, (short)0, (short)0, 0, 0)); // the skills the window asks for, none
 	}
 
 	[Fact]
@@ -153,6 +155,8 @@ public class JobsBTests
 		c.Reply(ClientFixture.Msg(Protocol.PLAYER_CHA_INFO_REQ, (short)0, 88, "Rival", (byte)0, (byte)1, "", "", "", "", (byte)1, "", (byte)0, (short)20,
 			900, 500, 0, 0, 0, (short)0, (short)0, (short)0));
 		Assert.True(c.Drawn("Lv20 Rival"));
+		c.Expect(1707);
+		c.Reply(ClientFixture.Msg(Protocol.FASHION_IDENTIF_INIT, (short)0, (short)0)); // the appraisal data the panel asks for, none
 	}
 
 	[Fact]

@@ -37,6 +37,8 @@ public class JobsDTests
 		Assert.True(c.Drawn(tip));
 		Assert.False(PackageManager.isNextPackChangeNotPost);
 		Assert.Equal(resync, c.Server.Take(2700, 100) != null);
+		if (resync)
+			c.Reply(ClientFixture.Msg(Protocol.TIANJIANG_CHECK, (short)0)); // the round asked again, for no open window
 	}
 
 	[Theory]

@@ -1,77 +1,42 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
 using LitJson;
-using UnityEngine;
 using Xunit;
 
 // The login screen's jobs: register (with the service terms), quick register / quick enter, set language.
-// The login server's HTTP calls go to a listener of this class, NetworkConfig.LOGIN_SERVER_HTTP pointing at it.
+// The login server's HTTP calls go to a LoginHttp of this class.
 [Collection("client")]
 public class JobsLTests : IDisposable
 {
 	readonly ClientFixture c;
-	readonly HttpListener http = new HttpListener();
-	readonly string configured = NetworkConfig.LOGIN_SERVER_HTTP;
+	readonly LoginHttp http;
 
 	public JobsLTests(ClientFixture c)
 	{
 		this.c = c;
-		var free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		NetworkConfig.LOGIN_SERVER_HTTP = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
-		free.Stop();
-		http.Prefixes.Add(NetworkConfig.LOGIN_SERVER_HTTP);
-		http.Start();
+		http = new LoginHttp(c);
 		c.CloseTips();
 	}
 
 	public void Dispose()
 	{
-		http.Close();
-		NetworkConfig.LOGIN_SERVER_HTTP = configured;
-	}
-
-	// Runs frames until the client's next JSON call, answers it with reply and runs the frames that handle it.
-	JsonData Post(string reply)
-	{
-		var call = http.GetContextAsync();
-		for (int i = 0; !call.Wait(10); i++)
-		{
-			Assert.True(i < 300, "the client made no HTTP call");
-			c.Frames(1);
-		}
-		string body = new StreamReader(call.Result.Request.InputStream).ReadToEnd();
-		byte[] answer = Encoding.UTF8.GetBytes(reply);
-		call.Result.Response.OutputStream.Write(answer, 0, answer.Length);
-		call.Result.Response.Close();
-		c.Handle(1);
-		return JsonMapper.ToObject(body);
-	}
-
-	void Type(string field, string text)
-	{
-		c.Click(field);
-		EngineHost.TypeText(text);
-		EngineHost.Key(KeyCode.Return);
-		c.Frames(5);
+		http.Dispose();
 	}
 
 	[Fact]
 	public void RegisterShowsTermsSendsAccountAndReturnsToLogin()
 	{
+		c.ToLogin();
 		c.Click("注册");
 		c.Click("《游戏服务条款》");
 		Assert.True(c.Drawn("注册账号即表示您同意本条款"));
 		c.Click("确定");
-		Type("6-12位英文或数字", "123456"); // the password's hint is drawn after the account's
-		Type("6-12位英文或数字", "newuser1");
-		Type("请再次输入密码.", "123456");
+		c.Type("6-12位英文或数字", "123456"); // the password's hint is drawn after the account's
+		c.Type("6-12位英文或数字", "newuser1");
+		c.Type("请再次输入密码.", "123456");
 		c.Click("确定注册");
-		JsonData call = Post("{\"method\":\"register\",\"result\":0}");
+		JsonData call = http.Post("{\"method\":\"register\",\"result\":0}");
 		Assert.Equal("register", (string)call["method"]);
 		Assert.Equal("newuser1", (string)call["params"][1]);
 		Assert.Equal(Utils.SimpleEncrypt("123456"), (string)call["params"][2]);
@@ -84,15 +49,16 @@ public class JobsLTests : IDisposable
 	[Fact]
 	public void QuickRegisterMakesAnAccountAndLogsInWithIt()
 	{
+		c.ToLogin();
 		c.Click("快速进入");
-		Type("请输入密码.", "123456");
+		c.Type("请输入密码.", "123456");
 		c.Click("完成注册");
 		Assert.True(c.Drawn("注册成功"));
 		c.Click("登录");
-		JsonData call = Post("{\"method\":\"register\",\"result\":0}");
+		JsonData call = http.Post("{\"method\":\"register\",\"result\":0}");
 		string account = (string)call["params"][1];
 		Assert.Matches("^" + DateTime.Now.ToString("yyMMdd") + "[A-Z][0-9]{4}$", account);
-		call = Post("{\"method\":\"login\",\"result\":-3,\"user_id\":0,\"session\":0,\"last_server\":-1,\"login_servers\":[],\"servers\":[],"
+		call = http.Post("{\"method\":\"login\",\"result\":-3,\"user_id\":0,\"session\":0,\"last_server\":-1,\"login_servers\":[],\"servers\":[],"
 			+ "\"gong_gao\":\"\",\"binding_phone\":\"\",\"binding_email\":\"\",\"dongjie_shijian\":0,\"authentication\":[]}");
 		Assert.Equal("login", (string)call["method"]);
 		Assert.Equal(account, (string)call["params"][1]);
@@ -127,13 +93,20 @@ public class JobsLTests : IDisposable
 		start.RedirectStandardInput = start.RedirectStandardOutput = start.RedirectStandardError = true;
 		using (Process player = Process.Start(start))
 		{
-			var errors = player.StandardError.ReadToEndAsync();
-			player.StandardInput.Write(string.Join("\n", commands) + "\n" + string.Join("\n", more) + "\n");
-			player.StandardInput.Close();
-			string screen = player.StandardOutput.ReadToEnd();
-			Assert.True(player.WaitForExit(60000), "the Player did not end");
-			Assert.True(player.ExitCode == 0, errors.Result);
-			return screen;
+			try
+			{
+				var errors = player.StandardError.ReadToEndAsync();
+				var screen = player.StandardOutput.ReadToEndAsync();
+				player.StandardInput.Write(string.Join("\n", commands) + "\n" + string.Join("\n", more) + "\n");
+				player.StandardInput.Close();
+				Assert.True(player.WaitForExit(60000), "the Player did not end");
+				Assert.True(player.ExitCode == 0, errors.Result);
+				return screen.Result;
+			}
+			finally
+			{
+				player.Kill();
+			}
 		}
 	}
 }

@@ -71,6 +71,7 @@ public class NetworkTests
 	[InlineData(false, false)]
 	public void LostConnectionAtLoginShowsTipOnlyOnSocketError(bool reset, bool tip)
 	{
+		c.ToLogin();
 		c.Server.Drop(reset);
 		c.Handle(1);
 		Assert.False(Control.netManager.GetConnectStatus());

@@ -25,11 +25,11 @@ public class StartTests
 			player.StandardInput.Write(string.Join("\n", "wait 正在解压资源 60", "wait 点击屏幕继续 30", "frames 30",
 				"wait 点击屏幕继续 1", "click 点击屏幕继续", "wait 点击输入账号", "screen", "click 登录", "screen", ""));
 			player.StandardInput.Close();
-			string screen = player.StandardOutput.ReadToEnd();
+			var screen = player.StandardOutput.ReadToEndAsync();
 			Assert.True(player.WaitForExit(120000), "the Player did not end");
 			Assert.True(player.ExitCode == 0, errors.Result);
 			foreach (string text in new[] { "点击输入账号", "点击输入密码", "注册", "登录", "快速进入", "设置", "请输入您的账号！" })
-				Assert.Contains(text, screen);
+				Assert.Contains(text, screen.Result);
 		}
 		finally
 		{
