@@ -221,8 +221,8 @@ namespace UnityEngine
 
 	public static class Graphics
 	{
-		public static void DrawTexture(Rect screenRect, Texture texture, Material mat) { }
-		public static void DrawTexture(Rect screenRect, Texture texture, Rect sourceRect, int leftBorder, int rightBorder, int topBorder, int bottomBorder, Material mat) { }
+		public static void DrawTexture(Rect screenRect, Texture texture, Material mat) { if (texture != null) GUIHost.Record("texture", screenRect, ""); }
+		public static void DrawTexture(Rect screenRect, Texture texture, Rect sourceRect, int leftBorder, int rightBorder, int topBorder, int bottomBorder, Material mat) { if (texture != null) GUIHost.Record("texture", screenRect, ""); }
 	}
 
 	public class GUIElement : Behaviour { }

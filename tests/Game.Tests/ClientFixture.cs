@@ -21,8 +21,8 @@
 //   c.ToLogin()               to the connected login screen with only a fresh login window: from anywhere
 //                             else into the game and kicked out first (c.Kicked(), as job 12 goes)
 //   c.CloseAll()              closes every window (one a frame) and the tips
-//   c.EnterGame()             into the game the way job 8 goes, if not in it yet: login reply 10101 listing
-//                             c.Server, connect, select server 0 (select-role scene), role list with role 7
+//   c.EnterGame()             into the game the way job 8 goes, if not in it yet (in it: closes its windows):
+//                             login reply 10101 listing c.Server, connect, select server 0 (select-role scene), role list with role 7
 //                             "Hero" (level 10, Warrior), "开始", game init 10604 (scene 1001, diamonds 100,
 //                             gold 1000, silver 5000, stamina 50/100, fashion 3001 worn
 //                             at position 1), scene login 12000 into town 1001
@@ -82,7 +82,10 @@ public class ClientFixture
 	public void EnterGame()
 	{
 		if (Control.gameStatus == Control.STATUS_GAMELOOP)
+		{
+			CloseAll();
 			return;
+		}
 		Reply(Msg(MessageHandler.S2C_LOGIN, (short)0, 1, (short)0, (short)1, 1, "Local", "127.0.0.1", (short)Server.Port, (byte)0, (byte)0, "", "", "", 0));
 		Control.netManager.ConnectServer("127.0.0.1", Server.Port);
 		Expect(MessageHandler.C2S_TIME_SYN);

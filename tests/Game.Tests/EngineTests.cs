@@ -4,15 +4,18 @@ using ComponentEngine;
 using UnityEngine;
 using Xunit;
 
+// A scene core takes the engine's statics (DomeSceneCore.Instance, its FightManager) from the game's scene: these
+// tests run out of the game, so the next game entry builds its own scene again.
 [Collection("client")]
 public class EngineTests : IDisposable
 {
-
-	readonly DomeSceneCore scene = new DomeSceneCore(false);
+	readonly DomeSceneCore scene;
 	readonly DomeUnitCore unit;
 
-	public EngineTests()
+	public EngineTests(ClientFixture c)
 	{
+		c.ToLogin();
+		scene = new DomeSceneCore(false);
 		unit = DomeUnitBuilder.BuildUnit(7, 0, EUnitType.EMonster, 2, new GameObject("unit7"), 0);
 	}
 

@@ -17,6 +17,7 @@ public class JobsATests
 	[Fact]
 	public void Job8SelectRoleEntersGame()
 	{
+		c.ToLogin();
 		c.EnterGame();
 		Assert.Equal(Control.STATUS_GAMELOOP, Control.gameStatus);
 		Assert.Equal("Hero", PlayerManager.player.strName);
