@@ -64,8 +64,7 @@ public class ClientFixture
 			EngineHost.Frame();
 		}
 		EngineHost.Click(640, 360); // the logo's 点击屏幕继续 covers the screen: a tap opens the login window
-		while (Control.gameStatus == Control.STATUS_LOGO)
-			EngineHost.Frame();
+		Until(() => Control.gameStatus != Control.STATUS_LOGO);
 		Connect();
 	}
 

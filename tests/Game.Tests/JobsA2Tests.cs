@@ -178,7 +178,7 @@ public class JobsA2Tests : IDisposable
 		Control.guiManager.OpenGUI(new FullScreenGUI(new PlayerEquipGUI(0, 0), new PlayerAttributeGUI(true)));
 		c.Frames(3);
 		c.Reply(ClientFixture.Msg(Protocol.PLAYER_MODIFY_NAME_COST_REQ, (short)0, 30100003, "更名卡", (byte)1, "", (short)1, 30100004, "公会更名卡", (byte)1, "", (short)1),
-			ClientFixture.Msg(11707, (short)0, (short)0)); // the fashion appraisal data the panel asks for, none
+			ClientFixture.Msg(11707, (short)0, (short)0, (byte)4)); // the fashion appraisal data the panel asks for, none
 		c.Click("改名");
 		Assert.True(c.Drawn("更名卡（2/1）")); // owned/needed
 		c.Type("点击输入", "NewHero");

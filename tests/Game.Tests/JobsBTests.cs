@@ -156,7 +156,7 @@ public class JobsBTests
 			900, 500, 0, 0, 0, (short)0, (short)0, (short)0));
 		Assert.True(c.Drawn("Lv20 Rival"));
 		c.Expect(1707);
-		c.Reply(ClientFixture.Msg(Protocol.FASHION_IDENTIF_INIT, (short)0, (short)0)); // the appraisal data the panel asks for, none
+		c.Reply(ClientFixture.Msg(Protocol.FASHION_IDENTIF_INIT, (short)0, (short)0, (byte)4)); // the appraisal data the panel asks for, none
 	}
 
 	[Fact]

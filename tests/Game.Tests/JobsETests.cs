@@ -95,10 +95,8 @@ public class JobsETests
 	[Fact]
 	public void SettingsFromLoginWindowSaveMusicSwitch()
 	{
-		bool music = Config.GetIsMusic(), opened = Control.guiManager.FindGUI((int)GUIDefine.USERLOGINGUI) == null;
-		if (opened)
-			Control.guiManager.OpenGUI(new UserLoginGUI());
-		c.Frames(2);
+		c.ToLogin();
+		bool music = Config.GetIsMusic();
 		c.Click("设置");
 		Assert.True(c.Drawn("系统设置") && c.Drawn("找回密码"));
 		ClickRect("SettingGUI", 52);
@@ -107,8 +105,6 @@ public class JobsETests
 		c.Frames(3);
 		Assert.False(c.Drawn("系统设置"));
 		Assert.True(c.Drawn("设置"));
-		if (opened)
-			Control.guiManager.CloseGUI((int)GUIDefine.USERLOGINGUI);
 	}
 
 	[Theory]
