@@ -44,6 +44,7 @@ public class JobsA4Tests
 		Assert.Null(Control.guiManager.FindGUI(61));
 		c.Reply(ClientFixture.Msg(Protocol.TASK_STATUS, (short)0), ClientFixture.Msg(Protocol.TASK_STATUS_SYNC, (short)0, 302, (short)1, (byte)1, (byte)2, ""));
 		Assert.Equal(302, c.Expect(1424).GetInt());
+		c.Reply(ClientFixture.Msg(Protocol.TASK_COMPLETE, (short)-1)); // answered, so no request stays pending
 		// The HUD swallows taps for 0.5 s after a talk closes: let that pass for the tests that follow.
 		for (int i = 0; GameStoryGUI.isJustCloseNPCTalkGUI && i < 100; i++)
 		{
