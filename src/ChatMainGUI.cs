@@ -47,7 +47,7 @@ public class ChatMainGUI : IGUI
         guiData.y = (int)guiRes.oy;
         guiData.width = guiRes.width;
         guiData.height = guiRes.height;
-        slide = new Slide(OffsetRect(guiRes.rects[3], guiData.x, guiData.y), Control.inputManager, -1, SlideType.UpDown, 1000);
+        slide = new Slide(Utils.OffsetRect(guiRes.rects[3], guiData.x, guiData.y), Control.inputManager, -1, SlideType.UpDown, 1000);
         Reset();
     }
 
@@ -166,7 +166,7 @@ public class ChatMainGUI : IGUI
 
         for (int i = 0; i < tabs.Length; i++)
         {
-            Rect rect = OffsetRect(guiRes.rects[2], i * guiRes.rects[2].width, 0);
+            Rect rect = Utils.OffsetRect(guiRes.rects[2], i * guiRes.rects[2].width, 0);
             GUIStyle style = i == select_tab ? CommonStyle.selectionGridDownStyle : CommonStyle.selectionGridUpStyle;
             if (GUI.Button(rect, ChannelTitle(tabs[i]), style) && i != select_tab)
             {
@@ -295,12 +295,6 @@ public class ChatMainGUI : IGUI
         InputContent += content;
     }
 
-    private Rect OffsetRect(Rect src, float x, float y)
-    {
-        src.x += x;
-        src.y += y;
-        return src;
-    }
 
     public int CurrentClickButton()
     {

@@ -128,7 +128,7 @@ public class CompleteFubenGUI : IGUI
         GUI.Label(guiRes.rects[2], string.Format(S._("通关时间:{0}"), Utils.TimeFormate(iUseTime)), CommonText.str20leftStyles[0]);
         for (int i = 0; i < STAR_COUNT; i++)
         {
-            Rect rect = OffsetRect(guiRes.rects[3], i * guiRes.rects[3].width, 0);
+            Rect rect = Utils.OffsetRect(guiRes.rects[3], i * guiRes.rects[3].width, 0);
             if (i < bStar)
             {
                 GUI.DrawTexture(rect, guiRes.images[3]);
@@ -142,7 +142,7 @@ public class CompleteFubenGUI : IGUI
         GUI.Label(guiRes.rects[5], string.Format(S._("金币:{0}"), iMoney), CommonText.str20leftStyles[0]);
         for (int i = 0; i < rewards.Length; i++)
         {
-            Graphics.DrawRewardInfo(OffsetRect(guiRes.rects[6], i * guiRes.rects[6].width, 0), rewards[i], false);
+            Graphics.DrawRewardInfo(Utils.OffsetRect(guiRes.rects[6], i * guiRes.rects[6].width, 0), rewards[i], false);
         }
         if (MyGUI.Button(guiRes.rects[7], S._("继续"), CommonStyle.buttonStyle, CommonText.outLineColors[1]))
         {
@@ -150,12 +150,6 @@ public class CompleteFubenGUI : IGUI
         }
     }
 
-    private Rect OffsetRect(Rect src, float x, float y)
-    {
-        src.x += x;
-        src.y += y;
-        return src;
-    }
 
     public int CurrentClickButton()
     {

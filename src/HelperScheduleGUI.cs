@@ -88,15 +88,15 @@ public class HelperScheduleGUI : IGUI
         for (int i = 0; i < schedules.Count; i++)
         {
             ScheduleHelperManager.ScheduleP p = schedules[i];
-            Graphics.DrawTextureWithPixBorder(OffsetRect(guiRes.rects[2], ox, oy), guiRes.images[2], 10);
+            Graphics.DrawTextureWithPixBorder(Utils.OffsetRect(guiRes.rects[2], ox, oy), guiRes.images[2], 10);
             if (p.iconTex != null)
             {
-                GUI.DrawTexture(OffsetRect(guiRes.rects[3], ox, oy), p.iconTex);
+                GUI.DrawTexture(Utils.OffsetRect(guiRes.rects[3], ox, oy), p.iconTex);
             }
-            GUI.Label(OffsetRect(guiRes.rects[4], ox, oy), p.name, CommonText.str20leftStyles[0]);
-            GUI.Label(OffsetRect(guiRes.rects[5], ox, oy), string.Format("{0} {1}-{2}", p.huodongDate, p.startTime, p.endTime), CommonText.str16leftStyles[0]);
-            GUI.Label(OffsetRect(guiRes.rects[6], ox, oy), StateText(p), CommonText.str16leftStyles[0]);
-            GUI.Label(OffsetRect(guiRes.rects[7], ox, oy), p.des, CommonText.str16leftStyles[0]);
+            GUI.Label(Utils.OffsetRect(guiRes.rects[4], ox, oy), p.name, CommonText.str20leftStyles[0]);
+            GUI.Label(Utils.OffsetRect(guiRes.rects[5], ox, oy), string.Format("{0} {1}-{2}", p.huodongDate, p.startTime, p.endTime), CommonText.str16leftStyles[0]);
+            GUI.Label(Utils.OffsetRect(guiRes.rects[6], ox, oy), StateText(p), CommonText.str16leftStyles[0]);
+            GUI.Label(Utils.OffsetRect(guiRes.rects[7], ox, oy), p.des, CommonText.str16leftStyles[0]);
             oy += guiRes.rects[2].height;
         }
         GUI.EndGroup();
@@ -116,12 +116,6 @@ public class HelperScheduleGUI : IGUI
         return string.Format(S._("剩余次数:{0}"), c.shengyu_cishu);
     }
 
-    private Rect OffsetRect(Rect src, float x, float y)
-    {
-        src.x += x;
-        src.y += y;
-        return src;
-    }
 
     public int CurrentClickButton()
     {

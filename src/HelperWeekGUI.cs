@@ -88,7 +88,7 @@ public class HelperWeekGUI : IGUI
         for (int d = 0; d < DAYS; d++)
         {
             float ox = d * guiRes.rects[1].width;
-            Rect head = OffsetRect(guiRes.rects[1], ox, 0);
+            Rect head = Utils.OffsetRect(guiRes.rects[1], ox, 0);
             if (d == today)
             {
                 Graphics.DrawTextureWithPixBorder(head, CommonTexture2.SelectFrameWidth, 10);
@@ -96,17 +96,11 @@ public class HelperWeekGUI : IGUI
             GUI.Label(head, dayNames[d], CommonText.str20middleStyles[d == today ? 4 : 0]);
             for (int i = 0; i < dayActivities[d].Count; i++)
             {
-                GUI.Label(OffsetRect(guiRes.rects[2], ox, i * guiRes.rects[2].height), dayActivities[d][i], CommonText.str16middleStyles[0]);
+                GUI.Label(Utils.OffsetRect(guiRes.rects[2], ox, i * guiRes.rects[2].height), dayActivities[d][i], CommonText.str16middleStyles[0]);
             }
         }
     }
 
-    private Rect OffsetRect(Rect src, float x, float y)
-    {
-        src.x += x;
-        src.y += y;
-        return src;
-    }
 
     public int CurrentClickButton()
     {

@@ -123,13 +123,13 @@ public class WulinPartyGUI : IGUI
             {
                 WuLinParty.PartySeat seat = wulinParty.partySeats[i];
                 float ox = i * guiRes.rects[7].width;
-                GUI.DrawTexture(OffsetRect(guiRes.rects[7], ox, 0), guiRes.images[7]);
-                GUI.Label(OffsetRect(guiRes.rects[8], ox, 0), seat.seatName, CommonText.str18middleStyles[0]);
+                GUI.DrawTexture(Utils.OffsetRect(guiRes.rects[7], ox, 0), guiRes.images[7]);
+                GUI.Label(Utils.OffsetRect(guiRes.rects[8], ox, 0), seat.seatName, CommonText.str18middleStyles[0]);
                 if (seat.roleID > 0)
                 {
-                    GUI.Label(OffsetRect(guiRes.rects[9], ox, 0), seat.roleName, CommonText.str18middleStyles[5]);
+                    GUI.Label(Utils.OffsetRect(guiRes.rects[9], ox, 0), seat.roleName, CommonText.str18middleStyles[5]);
                 }
-                else if (!isRunning && MyGUI.Button(OffsetRect(guiRes.rects[9], ox, 0), S._("邀请"), CommonStyle.buttonStyle, CommonText.outLineColors[1]))
+                else if (!isRunning && MyGUI.Button(Utils.OffsetRect(guiRes.rects[9], ox, 0), S._("邀请"), CommonStyle.buttonStyle, CommonText.outLineColors[1]))
                 {
                     inviteSeat = seat.seatPosition;
                     Vector2 pos = new Vector2(TEMP_X + guiRes.rects[9].x + ox, TEMP_Y + guiRes.rects[9].y);
@@ -149,12 +149,6 @@ public class WulinPartyGUI : IGUI
         Control.prerogativeActivityManager.HandleWuLinPartyInvite(true, inviteSeat, (int)role.id, null);
     }
 
-    private Rect OffsetRect(Rect src, float x, float y)
-    {
-        src.x += x;
-        src.y += y;
-        return src;
-    }
 
     public int CurrentClickButton()
     {

@@ -67,7 +67,7 @@ public class WulinPartyStatusGUI : IGUI
         {
             for (int i = 0; i < toastTexts.Length; i++)
             {
-                GUI.Label(OffsetRect(guiRes.rects[3], 0, i * guiRes.rects[3].height), toastTexts[i], CommonText.str18leftStyles[0]);
+                GUI.Label(Utils.OffsetRect(guiRes.rects[3], 0, i * guiRes.rects[3].height), toastTexts[i], CommonText.str18leftStyles[0]);
             }
         }
         if (MyGUI.Button(guiRes.rects[4], S._("换一批"), CommonStyle.buttonStyle, CommonText.outLineColors[1]))
@@ -77,12 +77,6 @@ public class WulinPartyStatusGUI : IGUI
         GUI.EndGroup();
     }
 
-    private Rect OffsetRect(Rect src, float x, float y)
-    {
-        src.x += x;
-        src.y += y;
-        return src;
-    }
 
     public int CurrentClickButton()
     {
