@@ -55,7 +55,9 @@ public class ClientFixture
 		EngineHost.DataPath = Path.Combine(AppContext.BaseDirectory, "PlayerData");
 		if (Directory.Exists(EngineHost.DataPath))
 			Directory.Delete(EngineHost.DataPath, true);
-		File.Delete(DeviceInterface.GetSDDir() + "/quabevel/moling/client/build.dat"); // unpack this build's install package again
+		var build = DeviceInterface.GetSDDir() + "/quabevel/moling/client/build.dat";
+		if (File.Exists(build))
+			File.Delete(build); // unpack this build's install package again
 		new GameObject("Control").AddComponent<Control>();
 		var clock = Stopwatch.StartNew();
 		while (Control.gameStatus != Control.STATUS_LOGO && Control.gameStatus != Control.STATUS_LOGIN)
