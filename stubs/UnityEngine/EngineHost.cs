@@ -181,13 +181,18 @@ namespace UnityEngine
 			if (!inFrame) LoadLevelNow();
 		}
 
-		// Scenes have no content: loading one destroys what is not kept and tells the rest.
+		// Scenes hold what an empty Unity scene holds, its main camera: loading one destroys what is not kept,
+		// puts a new camera in place and tells the rest.
 		static void LoadLevelNow()
 		{
 			string name = pendingLevel;
 			pendingLevel = null;
 			foreach (GameObject go in objects.ToArray())
 				if (go && go.transform.parent == null && !go.keepOnLoad) go.DestroyNow();
+			var camera = new GameObject("Main Camera") { tag = "MainCamera" };
+			camera.transform.position = new Vector3(0, 1, -10);
+			camera.AddComponent<Camera>();
+			camera.AddComponent<AudioListener>();
 			if (!levels.TryGetValue(name, out int level)) levels[name] = level = levels.Count + 1;
 			Application.loadedLevelName = name;
 			Application.loadedLevel = level;

@@ -28,8 +28,7 @@
 //                             at position 1), scene login 12000 into town 1001
 //                             ("Town"), then the transfer ack and the magic-weapon skill list the first
 //                             born waits on; returns in STATUS_GAMELOOP with FightGUI's HUD and no
-//                             request pending. Scenes are not written: the fixture puts the scene's
-//                             camera (a "MainCamera"-tagged Camera) in place.
+//                             request pending.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -106,9 +105,6 @@ public class ClientFixture
 			(short)10, 0, 1000, (short)0, 0, 100, (short)2, (byte)1, 500, (byte)4, 500,
 			(short)0, (short)0, 0, (short)0, (short)1, (byte)1, 3001, "", (byte)2, "", (short)0, 42L));
 		Expect(MessageID.GetSceneReqMessageID);
-		var camera = new GameObject("Main Camera") { tag = "MainCamera" };
-		camera.AddComponent<Camera>();
-		UnityEngine.Object.DontDestroyOnLoad(camera);
 		Reply(Msg(Protocol.SCENE_LOGIN, (short)0, 70, 1001, 5L, (short)1, 0L, 0, 0, "Town", (byte)1, (byte)0, "Town", 10f, 0f, 10f,
 			100, 100, 0f, 45f, 10f, (byte)0, (short)0, "", "", ""));
 		Expect(2012);

@@ -25,6 +25,27 @@ public class JobsATests
 		Assert.True(c.Drawn("50/100"));
 	}
 
+	// Each scene brings its own main camera: in the town it follows the player and nothing throws.
+	[Fact]
+	public void Job8EnteringTownCameraFollowsPlayer()
+	{
+		c.ToLogin();
+		var log = new System.IO.StringWriter();
+		var stderr = Console.Error;
+		Console.SetError(log);
+		try
+		{
+			c.EnterGame();
+		}
+		finally
+		{
+			Console.SetError(stderr);
+		}
+		UnityEngine.Vector3 look = PlayerManager.playerGameObject.transform.position + UnityEngine.Vector3.up;
+		Assert.Equal(Control.sceneManager.mainCameraScript.GetDist(), UnityEngine.Vector3.Distance(UnityEngine.Camera.main.transform.position, look), 2);
+		Assert.DoesNotContain("Exception", log.ToString());
+	}
+
 	// ti_kaifang.dat opens the guild at level 20: the level-10 player's guild button only tells when.
 	[Fact]
 	public void Job18LockedSystemTellsItsOpeningLevel()
