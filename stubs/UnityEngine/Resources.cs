@@ -183,10 +183,25 @@ namespace UnityEngine
 
 	public class Font : Object { }
 
-	// Bundles cannot be read here: a bundle loads as one holding no assets.
+	// Bundles cannot be read here: a bundle loads as one holding no assets but its main asset, a blank model
+	// (a GameObject with the SkinnedMeshRenderer and Animation a character model's root has), kept out of the scene.
 	public class AssetBundle : Object
 	{
-		public Object mainAsset => null;
+		GameObject model;
+
+		public Object mainAsset
+		{
+			get
+			{
+				if (model != null) return model;
+				model = new GameObject(name);
+				PlayerLoop.objects.Remove(model);
+				model.AddComponent<SkinnedMeshRenderer>();
+				model.AddComponent<Animation>();
+				return model;
+			}
+		}
+
 		public Object Load(string name) => null;
 		public Object Load(string name, Type type) => null;
 		public Object[] LoadAll() => new Object[0];
@@ -280,7 +295,7 @@ namespace UnityEngine
 		public Texture2D texture => done ? Texture2D.FromPng(data) ?? new Texture2D(8, 8) : null;
 
 		public AssetBundle assetBundle =>
-			done && data != null && data.Length > 5 && Encoding.ASCII.GetString(data, 0, 5) == "Unity" ? new AssetBundle() : null;
+			done && data != null && data.Length > 5 && Encoding.ASCII.GetString(data, 0, 5) == "Unity" ? new AssetBundle { name = Path.GetFileName(url) } : null;
 
 		public void Dispose() { }
 	}

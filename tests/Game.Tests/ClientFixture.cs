@@ -95,7 +95,7 @@ public class ClientFixture
 		Expect(MessageHandler.C2S_CHANNEL_SERVER);
 		Reply(Msg(MessageHandler.S2C_CHANNEL_SERVER, (short)0, "http://127.0.0.1/"));
 		Expect((int)OP.InitRoleList);
-		Reply(Msg(Protocol.ROLE_INIT, (short)0, 7, (byte)3, (short)1, 1, (byte)0, "Warrior", "", "", "null", "", "", "", "", "", "", "", "", "", "", "0,0,0", "0,0,1",
+		Reply(Msg(Protocol.ROLE_INIT, (short)0, 7, (byte)3, (short)1, 1, (byte)0, "Warrior", "", "", "js_zhanshi", "", "", "", "", "", "", "", "", "", "", "0,0,0", "0,0,1",
 			(short)1, 7, "Hero", (short)10, 1, (short)0, (short)0, (short)0));
 		Until(() => !NetworkReqGUI.isShow);
 		Click("开始");
