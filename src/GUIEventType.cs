@@ -1,7 +1,7 @@
 /// <summary>
 /// Event ids of the windows that have no event enum of their own; the names shared with
 /// EnumGUIEventType keep its values. The EVENT_SELECT_*/EVENT_SET_LANGUAGE names are window ids
-/// (gdata.id) of the server windows, kept apart from GUIDef's.
+/// (gdata.id) of the server windows: GUIDef's, which GUIDefine and the managers use too.
 /// </summary>
 public static class GUIEventType
 {
@@ -15,9 +15,9 @@ public static class GUIEventType
 	public const int BUTTON_SURE = 7;
 	public const int CLOSE_WINDOW = 8;
 	public const int CloseButtonMouseDown = 9;
-	public const int EVENT_SELECT_POST = 42;
-	public const int EVENT_SELECT_REGION = 43;
-	public const int EVENT_SET_LANGUAGE = 44;
+	public const int EVENT_SELECT_POST = GUIDef.GUI_ServerSelectPostGUI;
+	public const int EVENT_SELECT_REGION = GUIDef.GUI_ServerSelectGUI;
+	public const int EVENT_SET_LANGUAGE = GUIDef.GUI_SetLanguageGUI;
 	public const int EXIT = 13;
 	public const int GUIEventClose = 14;
 	public const int GUIEventDo = 15;

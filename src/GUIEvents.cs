@@ -96,7 +96,7 @@ public enum enumGUIButton
 	SETTINGLANGUAGE = 4,
 	FoundPwd = 5,
 	ModifyPwd = 6,
-	FANKUI = 7,
+	FANKUI = CONTACT, // 联系客服 opens the feedback window
 	CONFIRM = 8,
 }
 

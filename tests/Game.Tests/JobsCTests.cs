@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -72,12 +73,26 @@ public class JobsCTests : System.IDisposable
 		ChatMainGUI.Instance.InputContent = string.Empty;
 	}
 
-	// Job 32: the HUD's feedback button opens the window; the typed suggestion goes to the GM and the thanks show.
+	// Job 32: the HUD's menu button unfolds the menu (folded first if it is open, as the run does: the buttons it
+	// got after its first unfolding are laid out by the next); 系统设置 tops the column over the button; its 联系客服
+	// opens the feedback window; the typed suggestion goes to the GM and the thanks show.
 	[Fact]
 	public void FeedbackSendsASuggestion()
 	{
-		Control.fightGUI.GUIEvent(300);
-		c.Frames(2);
+		Rect menu = Control.fightGUI.leftRects[55];
+		for (int press = Control.fightGUI.IsShowRightDownMenu() ? 0 : 1; press < 2; press++)
+		{
+			EngineHost.Click(menu.center.x, menu.center.y);
+			for (int i = 0; i < 20; i++) // the slide takes a third of a second
+			{
+				System.Threading.Thread.Sleep(25);
+				c.Frames(1);
+			}
+		}
+		Rect settings = GUIHost.LastRepaint.Where(d => d.Kind == "button" && d.Rect.x == menu.x && d.Rect.y < menu.y).OrderBy(d => d.Rect.y).First().Rect;
+		EngineHost.Click(settings.center.x, settings.center.y);
+		c.Frames(3);
+		c.Click("联系客服");
 		c.Click("游戏建议");
 		c.Click("内容");
 		EngineHost.TypeText("the map lags");
