@@ -2,8 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Brings what SocketManager's threads receive onto the main thread. Each Update passes the queued
-/// items on in arrival order: a Message to NetManager.HandlerMessage, an HTTP reply (string) to
+/// Brings what SocketManager's threads receive onto the main thread. Each Update passes the items
+/// queued when it begins on in arrival order (what arrives meanwhile waits for the next frame, as a
+/// network's delay would have it): a Message to NetManager.HandlerMessage, an HTTP reply (string) to
 /// HandlerHttpMessage, and an error code (int) to MessageHandler.OnNetworkError when it is
 /// NETWORK_LOST, otherwise to OnSocketError.
 /// </summary>
@@ -34,15 +35,16 @@ public class MessageQueue : MonoBehaviour
 
 	void Update()
 	{
-		while (true)
+		int count;
+		lock (queue)
+		{
+			count = queue.Count;
+		}
+		for (; count > 0; count--)
 		{
 			object item;
 			lock (queue)
 			{
-				if (queue.Count == 0)
-				{
-					return;
-				}
 				item = queue.Dequeue();
 			}
 			if (item is Message)

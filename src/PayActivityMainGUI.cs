@@ -935,6 +935,7 @@ public class PayActivityMainGUI : IGUI
 	public void Open()
 	{
 		this.gdata.isShow = true;
+		OpenSonGUI(currentAct);
 	}
 	
 	public void Close()

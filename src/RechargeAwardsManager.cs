@@ -247,7 +247,7 @@ public class RechargeAwardsManager
 
 	private void OpenPayActivityMainGUI(int index){
 		PayActivityMainGUI payActivityMainGUI = new PayActivityMainGUI();
-		payActivityMainGUI.OpenSonGUI(index);
+		payActivityMainGUI.currentAct = index; // its tab opens (and asks its data) when the window opens
 		Control.guiManager.OpenGUI(payActivityMainGUI);
 	}
 

@@ -71,7 +71,6 @@ public class JobsE2Tests : System.IDisposable
 		c.Reply(Msg(Protocol.ACTIVITY_SERVERLOGINREWARD_NOTIFY, (short)0, (short)1, (byte)35, "月卡", (byte)0, "", (short)0));
 		Control.fightGUI.GUIEvent(18);
 		c.Expect(MessageID.C2R_INIT_MONTH_CARD_REQ);
-		c.Frames(1); // the window opens on the next frame, before a real reply could come
 		c.Reply(Msg(Protocol.MONTH_CARD_QUERY, (short)0, "说明", (short)2,
 			1, "", (byte)1, 300, (short)30, (byte)1, (byte)1, (short)20, (short)1, (byte)1, 0, 100, "钻石", "", (byte)1, (short)0, "",
 			2, "", (byte)2, 980, (short)0, (byte)0, (byte)0, (short)0, (short)1, (byte)1, 0, 200, "钻石", "", (byte)1, (short)0, ""));
@@ -101,7 +100,6 @@ public class JobsE2Tests : System.IDisposable
 		c.Reply(Msg(Protocol.ACTIVITY_SERVERLOGINREWARD_NOTIFY, (short)0, (short)1, (byte)31, "特权副本", (byte)0, "", (short)0));
 		Control.fightGUI.GUIEvent(18);
 		c.Expect(MessageID.PrerogativeFubenInitMsgID);
-		c.Frames(1);
 		int vip = VIPManager.iPlayerVIPLevel;
 		c.Reply(Msg(Protocol.ACTIVITY_DANBEN, (short)0, "全天", 3600, "VIP专享", (short)2,
 			11, 9001, "甲", "甲副本", vip, vip + 1, 2, 2, "", (short)0, 12, 9002, "乙", "乙副本", vip + 1, vip + 1, 2, 2, "", (short)0));

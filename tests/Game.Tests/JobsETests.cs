@@ -144,7 +144,6 @@ public class JobsETests
 		c.Reply(ClientFixture.Msg(Protocol.ACTIVITY_SERVERLOGINREWARD_NOTIFY, (short)0, (short)1, (byte)37, "神识祝福", (byte)1, "", (short)0));
 		Control.rechargeAwardsManager.Init(true, -1);
 		c.Expect(4800);
-		c.Frames(1);
 		c.Reply(ClientFixture.Msg(Protocol.OTHER_JILIXUNSHOU_GET_INFO, (short)0, 1, 100000, 0, "2020-01-01", "2099-01-01", "说明",
 			(short)1, "张三", 88, (short)2, 10, 88));
 		Assert.True(c.Drawn("恭喜张三获得88钻石") && c.Drawn("100000"));
