@@ -54,6 +54,23 @@ public class JobsCTests : System.IDisposable
 		Assert.True(c.Drawn("输入消息"));
 	}
 
+	// Jobs 28, 30: a name tapped in a chat line opens the player menu; its 添加好友 asks to add that player as a friend.
+	[Fact]
+	public void ChatNameMenuAddsTheSenderAsFriend()
+	{
+		c.Reply(Msg(Protocol.CHAT_MSG, (short)ChatMessageChannel.EMSGTYPE_WORLD, 7L, 9L, "Buddy", (byte)1, 0, "hi there"));
+		Control.fightGUI.GUIEvent(202);
+		c.Frames(2);
+		c.Click("[Buddy]");
+		Assert.True(c.Drawn("聊天") && c.Drawn("黑名单"));
+		c.Click("添加好友");
+		Message m = c.Expect(MessageID.ADDSOCIALBODY);
+		Assert.Equal(("Buddy", 9, (byte)SocialType.Friend), (m.GetString(), m.GetInt(), m.GetByte()));
+		c.Reply(Msg(Protocol.FRIEND_ADD, (short)0, (byte)SocialType.Friend, (byte)1, 9, "Buddy", (short)12, "Town", (byte)1, (short)0, 3000, (short)0));
+		Assert.True(c.Drawn("添加成功!"));
+		SocialManager.Reset();
+	}
+
 	// A refused line shows the server's reason and comes back into the input line to be sent again.
 	[Theory]
 	[InlineData(-4, "您当前没有队伍")]

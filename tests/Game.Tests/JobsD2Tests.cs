@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 38, 39, 41: store, auction, story dungeons.
+// Jobs 38, 39: store, auction.
 [Collection("client")]
 public class JobsD2Tests
 {
@@ -53,23 +53,5 @@ public class JobsD2Tests
 		Assert.Equal(diamonds - 50, PlayerManager.player.iDiamond);
 		Assert.False(BusinessManager.AuctionSellList.ContainsKey(31));
 		Control.guiManager.CloseGUI((int)EnumGUI.AuctionMainInstanceID);
-	}
-
-	// Job 41: the HUD's dungeon button loads the chapters; a stage tapped on the chapter map asks for its details.
-	[Fact]
-	public void StoryChapterShowsAndStageAsksForItsDetails()
-	{
-		FubenManager.ClearFubenInfo();
-		Control.fightGUI.SwitchModule((int)ComponentEngine.BtnFunc.fuben);
-		c.Expect(2013);
-		c.Reply(ClientFixture.Msg(Protocol.CHECKPOINT_INIT, (short)0, (short)0,
-			(short)1, "山贼营地", 101, "", "", (byte)0, "400,300", "", "", 0, "",
-			(short)1, 1, "第一章", "", (short)1, (byte)1, "", "101", (short)0));
-		c.Frames(5);
-		Assert.True(c.Drawn("山贼营地"));
-		for (float t = Time.time + 0.8f; Time.time < t;) // the clouds part first
-			c.Frames(1);
-		EngineHost.Click(410 * GUIManager.scaleUIX, 310 * GUIManager.scaleUIY);
-		Assert.Equal(101, c.Expect(2015, 600).GetInt());
 	}
 }

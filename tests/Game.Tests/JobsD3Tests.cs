@@ -16,11 +16,28 @@ public class JobsD3Tests
 		c.EnterGame();
 	}
 
-	// Job 41: a stage is entered (its dungeon scene logs in); on the flop after the clear a free card turns up its prize; leaving goes back to town.
+	// Job 41: the HUD's dungeon button loads the chapters; the stage tapped on the chapter map shows its details
+	// and 进入副本 enters it (its dungeon scene logs in); on the flop after the clear a free card turns up its
+	// prize; leaving goes back to town.
 	[Fact]
-	public void StageEntryThenFreeFlopShowsThePrize()
+	public void StageEnteredFromTheChapterMapThenFreeFlopShowsThePrize()
 	{
-		FubenManager.HandleLoginCheckpoint(true, 101);
+		c.Reply(ClientFixture.Msg(Protocol.PROPS_INIT_BAG, (short)0, (byte)1, (short)30, (short)30, (short)0)); // a bag with room
+		FubenManager.ClearFubenInfo();
+		c.ClickAt(1211, 551);
+		c.Expect(2013);
+		c.Reply(ClientFixture.Msg(Protocol.CHECKPOINT_INIT, (short)0, (short)0,
+			(short)1, "山贼营地", 101, "", "", (byte)0, "400,300", "", "", 0, "",
+			(short)1, 1, "第一章", "", (short)1, (byte)1, "", "101", (short)0));
+		Assert.True(c.Drawn("山贼营地"));
+		for (float t = Time.time + 0.8f; Time.time < t;) // the clouds part first
+			c.Frames(1);
+		c.ClickAt(410, 310);
+		Assert.Equal(101, c.Expect(2015, 600).GetInt());
+		c.Reply(ClientFixture.Msg(Protocol.TEAM_ZONE_QUERY, (short)0, 101, 500, (short)5, (short)300, (byte)0, (byte)1, "击败山贼头目", "山贼盘踞之地",
+			(byte)11, 10, (short)0, (short)1, (byte)1, 2001, 3, "小还丹", "", (byte)1, (short)1, "回复生命", (short)5, (short)0, (byte)0, 0, (short)0));
+		Assert.True(c.Drawn("推荐战力") && c.Drawn("山贼盘踞之地"));
+		c.Click("进入副本");
 		Assert.Equal(101, c.Expect(2001).GetInt());
 		c.Reply(ClientFixture.Msg(Protocol.CHECKPOINT_LOGIN, (short)0, 70, 101, 9L, (short)1, 0L, (short)1, 0L, 0, 0, "山贼营地", (byte)ComponentEngine.ESceneType.ECheckpoint, (byte)0, "Fuben101",
 			5f, 0f, 5f, 0f, 0f, 0f, 100, 100, 0f, 45f, 10f, (byte)0, (short)0, "", "", ""));

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Group E2: daily sign-in, arena, athletics, month card & invest, prerogative activities, multiple rewards.
+// Group E2: daily sign-in, arena, athletics, first charge, month card & invest, prerogative activities, multiple rewards.
 [Collection("client")]
 public class JobsE2Tests : System.IDisposable
 {
@@ -60,6 +60,31 @@ public class JobsE2Tests : System.IDisposable
 		c.Reply(Msg(Protocol.LEITAI_SIGN_UP, (short)0));
 		Assert.True(c.Drawn("已报名"));
 		Control.arenaManager.Reset();
+	}
+
+	// Job 53: a player who has recharged gets the HUD's first-charge button; it asks for the activity, and
+	// 领取奖励 in the window that opens claims the pack, whose 50 diamonds are credited.
+	[Fact]
+	public void FirstChargeClaimsItsPack()
+	{
+		Control.rechargeAwardsManager.ResetActBtns();
+		c.Reply(Msg(Protocol.VIP_PERMISSION_INIT, (short)0, (byte)0, 60, 500, (short)0),
+			Msg(Protocol.ACTIVITY_SERVERLOGINREWARD_NOTIFY, (short)0, (short)1, (byte)1, "首充", (byte)1, "", (short)1, (short)1, (short)1));
+		c.ClickAt(508, 55);
+		c.Expect(4900);
+		c.Reply(Msg(Protocol.ACTIVITY_SERVERLOGINREWARD_INIT, (short)0, 101, "首充好礼", (byte)1, "首次充值送好礼", "2020-01-01", "2099-01-01", "2099-01-01",
+			(short)1, 201, "首充礼包", "", "", "2020-01-01", "2099-01-01", 1, "", 0, 0, 0, 0,
+			(short)1, 201, 1, (short)1, (byte)1, 11, 50, "钻石", "", (byte)1, (short)0, "", (short)0, 0, "", "", ""));
+		Assert.True(c.Drawn("首充好礼") && c.Drawn("50"));
+		int diamonds = PlayerManager.player.iDiamond;
+		c.Click("领取奖励");
+		Message m = c.Expect(4901);
+		Assert.Equal((101, 201), (m.GetInt(), m.GetInt()));
+		c.Reply(Msg(Protocol.ACTIVITY_SERVERLOGINREWARD_TAKE, (short)0, 101, 201, 1));
+		Assert.Equal(diamonds + 50, PlayerManager.player.iDiamond);
+		PlayerManager.player.iDiamond = diamonds;
+		VIPManager.iRechargedIngot = 0;
+		Control.rechargeAwardsManager.ResetActBtns();
 	}
 
 	// Job 54: the activity centre opens on the month card tab; a bought card's daily reward is claimed and
