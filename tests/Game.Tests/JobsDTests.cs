@@ -90,15 +90,22 @@ public class JobsDTests
 		Control.guiManager.CloseGUI(606);
 	}
 
+	// Job 45: the BaGua entry (HUD module 104) opens the window, which asks for its rewards; 扫荡 sweeps it for an entry.
 	[Fact]
 	public void BaGuaSweepUsesAnEntry()
 	{
-		MagicWeaponManager.iEnterFuBenTime = 2;
-		MagicWeaponManager.SweepBaGuaFuBen(true, null);
+		c.EnterGame();
+		Control.fightGUI.SwitchModule(104);
+		c.Expect(1805);
+		c.Reply(ClientFixture.Msg(Protocol.BAGUA_QINGYUN_INIT, (short)0, (byte)0, (byte)2, (byte)0, 0, (byte)EnumManager.EnumEconomicValue.YinBi, 100, 31,
+			(short)1, (byte)1, 2001, (byte)1, (short)3, (byte)1, "", (short)0));
+		Assert.True(c.Drawn("x3") && c.Drawn("剩余闯阵次数"));
+		c.Click("扫荡");
 		c.Expect(1806);
 		c.Reply(ClientFixture.Msg(Protocol.BAGUA_QINGYUN_SAODANG, (short)0, (byte)0, 0));
 		Assert.Equal(1, MagicWeaponManager.iEnterFuBenTime);
 		Assert.True(c.Drawn("恭喜少侠，闯阵成功！"));
+		c.CloseAll();
 	}
 
 	[Fact]
