@@ -43,12 +43,11 @@ public class JobsTablesTests
 	[Fact]
 	public void Job19WarehouseOpensFromTheBag()
 	{
+		c.Reply(ClientFixture.Msg(Protocol.PROPS_INIT_BAG, (short)0, (byte)1, (short)30, (short)30, (short)0)); // the bag asked on entering the game
 		ClickAt(1211, 461);
-		Assert.Equal(1, c.Expect(1300).GetByte());
-		c.Reply(ClientFixture.Msg(Protocol.PROPS_INIT_BAG, (short)0, (byte)1, (short)30, (short)30, (short)0));
 		c.Click("仓库");
 		Assert.False(c.Drawn("当前场景无法打开随身仓库！"));
-		Assert.Equal(2, c.Expect(1300).GetByte());
+		while (c.Expect(1300).GetByte() != 2) { } // the bag's own (package 1) was asked on entering the game
 		c.Reply(ClientFixture.Msg(Protocol.PROPS_INIT_BAG, (short)0, (byte)2, (short)30, (short)30, (short)0));
 		Assert.NotNull(((FullScreenGUI)Control.guiManager.FindGUI(GUIType.PLAYERATTRIBUTEGUI_SC)).GetWareHouseGUI());
 	}
@@ -82,20 +81,26 @@ public class JobsTablesTests
 		c.Reply(ClientFixture.Msg(Protocol.NPC_INFO, (short)0, 9, (short)0));
 	}
 
-	// With pay on, the recharge window's VIP picture opens the VIP window: the VIP-0 player's level and what
-	// the next (ti_vip level 1, 100 diamonds) costs.
+	// With pay on, the bag's diamond + opens the recharge window, whose VIP picture opens the VIP window: the
+	// VIP-0 player's level and what the next (ti_vip level 1, 100 diamonds) costs.
 	[Fact]
 	public void Job52VipWindowDrawsItsLevels()
 	{
+		ClickAt(1211, 461);
 		Config.enablePay = true;
-		ClickAt(1008, 55);
-		c.Expect(2410);
-		c.Reply(ClientFixture.Msg(12410, (short)0, 0, 1001, (short)0));
-		ClickAt(813, 30);
-		c.Expect(1009);
-		c.Reply(ClientFixture.Msg(11009, (short)0, (short)0));
-		Config.enablePay = false;
-		ClickAt(262, 180);
+		try
+		{
+			ClickAt(813, 30);
+			c.Expect(1009);
+			c.Reply(ClientFixture.Msg(11009, (short)0, (short)0));
+		}
+		finally
+		{
+			Config.enablePay = false;
+		}
+		var recharge = new GUIResource("RechargeGUI", true);
+		ClickAt(recharge.ox + recharge.rects[1].center.x, recharge.oy + recharge.rects[1].center.y);
+		recharge.Free();
 		c.Expect(1900);
 		c.Expect(1901);
 		c.Reply(ClientFixture.Msg(11900, (short)0, (byte)0, 0, 100, (short)0), ClientFixture.Msg(11901, (short)0, (byte)0, (byte)0, (short)0));
