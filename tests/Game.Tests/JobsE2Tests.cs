@@ -91,6 +91,54 @@ public class JobsE2Tests : System.IDisposable
 		Control.rechargeAwardsManager.ResetActBtns();
 	}
 
+	// Job 52 with pay enabled: the HUD's recharge opens the server's products; the product's price button
+	// orders it (1010) and, the billing stand-in answering unpaid, nothing is credited.
+	[Fact]
+	public void RechargeShowsProductsAndBuyingEndsUnpaid()
+	{
+		Config.enablePay = true;
+		Control.fightGUI.GUIEvent(204);
+		c.Expect(1009);
+		c.Reply(Msg(11009, (short)0, (short)1, 1, "60钻石", "", "六十钻石", "首充双倍", (byte)0, (byte)1, (byte)0, "CNY", 6f));
+		Config.enablePay = false;
+		Assert.True(c.Drawn("60钻石") && c.Drawn("六十钻石"));
+		int diamonds = PlayerManager.player.iDiamond;
+		c.Click("CNY 6");
+		Assert.Equal(1, c.Expect(1010).GetInt());
+		c.Reply(Msg(11010, (short)0, 1, 6f, "ORDER-0001", "60钻石"));
+		Assert.Null(c.Server.Take(1011, 50));
+		Assert.Equal(diamonds, PlayerManager.player.iDiamond);
+	}
+
+	// Job 53: the activity centre opens on the single-recharge tab; its rows list both packs and a pack's
+	// 领取 claims its rewards.
+	[Fact]
+	public void SinglePayTabListsPacksAndClaims()
+	{
+		Control.rechargeAwardsManager.ResetActBtns();
+		c.Reply(Msg(Protocol.ACTIVITY_SERVERLOGINREWARD_NOTIFY, (short)0, (short)1, (byte)2, "单笔充值", (byte)1, "", (short)1, (short)2, (short)2));
+		Control.fightGUI.GUIEvent(18);
+		Assert.Equal(2, c.Expect(4900).GetByte());
+		c.Reply(Msg(14900, (short)0, 102, "单笔充值", (byte)2, "单笔充值送好礼", "2020-01-01", "2099-01-01", "2099-01-01", (short)2,
+			301, "充值60礼包", "", "", "2020-01-01", "2099-01-01", 1, "", 0, 0, 0, 0,
+			302, "充值300礼包", "", "", "2020-01-01", "2099-01-01", 1, "", 0, 0, 0, 0, (short)2,
+			301, 1, (short)1, (byte)1, 12, 500, "金币", "", (byte)1, (short)0, "", (short)0,
+			302, 1, (short)1, (byte)1, 11, 200, "钻石", "", (byte)1, (short)0, "", (short)0, 0, "", "", ""));
+		Assert.True(c.Drawn("充值60礼包") && c.Drawn("充值300礼包"));
+		int diamonds = PlayerManager.player.iDiamond;
+		c.Click("领取(1)");
+		Message claim = c.Expect(4901);
+		Assert.Equal(102, claim.GetInt());
+		Assert.Equal(302, claim.GetInt());
+		Assert.Equal(1, claim.GetInt());
+		c.Reply(Msg(14901, (short)0, 102, 302, 1));
+		Assert.Equal(diamonds + 200, PlayerManager.player.iDiamond);
+		PlayerManager.player.iDiamond = diamonds;
+		Control.guiManager.CloseAllGUI();
+		c.Frames(1);
+		Control.rechargeAwardsManager.ResetActBtns();
+	}
+
 	// Job 55: the activity centre opens on the privilege dungeon tab; a dungeon within the player's VIP
 	// level is entered (the server turns it down, no entries left); one above it offers the recharge,
 	// which stays closed.
