@@ -166,7 +166,10 @@ public class MysteryShopGUI : IGUI
 	{
 		if (this.gdata != null && this.gdata.isShow)
 		{
+			// Drawn in the host's page area, the frame the sliders and the description tap test use.
+			GUI.BeginGroup(MysteryShopGUI.pam.SonGUIRect);
 			this.ShowArea();
+			GUI.EndGroup();
 		}
 	}
 
