@@ -12,6 +12,7 @@
 //   c.Frames(n), c.Drawn(text), c.Click(text)   run frames; the last Repaint drew text; click the
 //                             last-drawn control with exactly that text (else containing it) and run
 //                             the frames the click takes
+//   c.ClickAt(x, y)           clicks a screen point (a picture button's rect centre) and runs the frames the click takes
 //   c.Server.Write(bytes), c.Server.Drop(reset), c.Handle(n)   raw bytes; close the connection;
 //                             wait until n items reached the client's MessageQueue and run them
 //   c.Type(field, text)       clicks the field drawn with that text, types text, Return
@@ -235,6 +236,12 @@ public class ClientFixture
 		DrawnControl target = GUIHost.LastRepaint.LastOrDefault(c => c.Text == text) ?? GUIHost.LastRepaint.LastOrDefault(c => c.Text.Contains(text));
 		Assert.True(target != null, "nothing drawn with text " + text);
 		EngineHost.Click(target.Rect.center.x, target.Rect.center.y);
+		Frames(3);
+	}
+
+	public void ClickAt(float x, float y)
+	{
+		EngineHost.Click(x, y);
 		Frames(3);
 	}
 

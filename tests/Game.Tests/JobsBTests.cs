@@ -22,14 +22,20 @@ public class JobsBTests
 			(short)0, (short)0, (short)1, (short)0, 0, (byte)0, (short)2, (short)99, 10, 0, (short)0, -1 };
 	}
 
+	// Job 19: the HUD's bag button opens the bag with 止血草 in its fourth cell; a tap on the cell opens the item's
+	// details, and 整理 sorts the bag.
 	[Fact]
 	public void BagShowsItemsAndArranges()
 	{
 		c.EnterGame();
 		c.Reply(ClientFixture.Msg(Protocol.PROPS_INIT_BAG, new object[] { (short)0, (byte)1, (short)30, (short)30, (short)1 }.Concat(Item(4, "止血草")).ToArray()));
-		Control.guiManager.OpenGUI(new FullScreenGUI(new PlayerEquipGUI(0, 0), new PackageGUI(true, 0)));
+		for (float t = UnityEngine.Time.time + 1f; UnityEngine.Time.time < t;) // the HUD settles after the entry
+			c.Frames(1);
+		c.ClickAt(1211, 461);
+		c.ClickAt(1058, 134); // the fourth cell of the grid's first row
+		Assert.IsType<PropsInfoGUI>(Control.guiManager.GetCurrentGUI());
+		Control.guiManager.CloseGUI();
 		c.Frames(2);
-		Assert.Equal("止血草", PackageManager.PackageProps[3].strName);
 		c.Click("整理");
 		Assert.Equal(1, c.Expect(1304).GetByte());
 		c.Reply(ClientFixture.Msg(Protocol.PROPS_SORT, (short)0, (byte)1),
@@ -101,19 +107,25 @@ public class JobsBTests
 		Assert.True(c.Drawn("休息"));
 	}
 
+	// Job 25: the magic weapon module opens on 血炼 with the equipped weapon's attribute row; 血炼 re-rolls it and
+	// the row shows the new value.
 	[Fact]
-	public void MagicWeaponWindowShowsWeapon()
+	public void MagicWeaponBaptizeRaisesTheAttribute()
 	{
 		c.EnterGame();
-		MagicWeaponManager.Init(true);
+		Control.fightGUI.SwitchModule(5);
 		c.Expect(1800);
 		c.Reply(ClientFixture.Msg(Protocol.BAGUA_INIT, (short)0, (short)1, (byte)1, (byte)0, (short)1, 61, 0,
-			(short)1, 61, "乾坤镜", "", "", "", (short)1, (short)10, 30, (byte)1, (short)0, (short)0, (short)0, (short)1, (byte)0, 3101, "血炼石", "", (byte)1, (short)1));
-		Control.guiManager.OpenGUI(new MagicWeaponGUI(MagicWeaponGUITag.Baptize));
-		c.Frames(2);
-		Assert.True(c.Drawn("乾坤镜"));
+			(short)1, 61, "乾坤镜", "", "", "", (short)1, (short)10, 30, (byte)1, (short)0, (short)0,
+			(short)1, (byte)1, (short)1, (short)1, 100, (byte)1, (byte)5, (short)1, (byte)0, 3101, "血炼石", "", (byte)1, (short)1));
 		c.Expect(1807);
 		c.Reply(ClientFixture.Msg(Protocol.BAGUA_SKILL_INIT, (short)0, (short)0, 0, 0)); // the skills the window asks for, none
+		Assert.True(c.Drawn("乾坤镜") && c.Drawn("当前生命：100"));
+		UnityEngine.Rect refine = UnityEngine.GUIHost.LastRepaint.First(d => d.Text == "血炼").Rect; // the button; the tab comes later
+		c.ClickAt(refine.center.x, refine.center.y);
+		Assert.Equal(61, c.Expect(1801).GetInt());
+		c.Reply(ClientFixture.Msg(Protocol.BAGUA_BAPTIZE, (short)0, 61, (short)1, (byte)1, (short)1, 250, (byte)2, (byte)5));
+		Assert.True(c.Drawn("当前生命：250"));
 	}
 
 	[Fact]

@@ -47,15 +47,24 @@ public class JobsD3Tests
 		Assert.Equal(ComponentEngine.ESceneType.EScene, SceneManager.sceneCore.eSceneType);
 	}
 
-	// Job 47: the HUD's activity button opens the play entrance, which asks for the first entry's rewards (ti_kaifang's
-	// reward id); its world-boss entry opens on the first spot of ti_yewai, shows its rewards, and tracking finds no route.
+	// Job 47: the HUD's 活动 button opens the play entrance, which asks for the first entry's rewards (ti_kaifang's
+	// reward id); every entry's tile is drawn in its grid: a tap on the last row's 福利副本 chooses it, and the
+	// world-boss tile opens on the first spot of ti_yewai, shows its rewards, and tracking finds no route.
 	[Fact]
 	public void PlayEntranceShowsWorldBossSpotAndItsRewards()
 	{
-		Control.fightGUI.SwitchModule((int)ComponentEngine.BtnFunc.huodong);
+		for (float t = Time.time + 1f; Time.time < t;) // the HUD settles after the entry
+			c.Frames(1);
+		c.ClickAt(1008, 55);
 		Message m = c.Expect(2410);
 		Assert.Equal((0, 1001), (m.GetInt(), m.GetInt()));
-		Control.fightGUI.SwitchModule((int)ComponentEngine.BtnFunc.shijieboss);
+		c.Reply(ClientFixture.Msg(Protocol.DAILY_SHOW_REWARD, (short)0, 0, 1001, (short)1, (byte)1, 2001, 5, "小还丹", "", (byte)1, (short)1, "回复生命"));
+		c.ClickAt(428, 629); // the fifth row's middle tile
+		m = c.Expect(2410);
+		Assert.Equal((13, 1014), (m.GetInt(), m.GetInt()));
+		c.Reply(ClientFixture.Msg(Protocol.DAILY_SHOW_REWARD, (short)0, 13, 1014, (short)0));
+		Assert.True(c.Drawn("福利副本") && c.Drawn("进入"));
+		c.ClickAt(428, 385); // the third row's middle tile
 		m = c.Expect(2410);
 		Assert.Equal((7, 9701), (m.GetInt(), m.GetInt()));
 		c.Reply(ClientFixture.Msg(Protocol.DAILY_SHOW_REWARD, (short)0, 7, 9701, (short)1, (byte)1, 2001, 5, "小还丹", "", (byte)1, (short)1, "回复生命"));

@@ -123,12 +123,34 @@ public class JobsDTests
 		Assert.False(TeamFubenGUI.CanEnterCrossing(202, true));
 	}
 
+	// Job 40: the HUD's 福利 button opens the activity centre on the mystery shop; 刷新 (confirmed) brings its goods,
+	// and 购买 on one buys it.
 	[Fact]
-	public void MysteryShopInfoArrives()
+	public void MysteryShopRefreshesAndBuysAnOffer()
 	{
-		Control.mysteryShopManager.Init(true, null);
+		c.EnterGame();
+		Control.rechargeAwardsManager.ResetActBtns();
+		c.Reply(ClientFixture.Msg(Protocol.ACTIVITY_SERVERLOGINREWARD_NOTIFY, (short)0, (short)1, (byte)38, "神秘商店", (byte)1, "", (short)0));
+		for (float t = Time.time + 1f; Time.time < t;) // the HUD settles after the entry
+			c.Frames(1);
+		c.ClickAt(808, 55);
 		c.Expect(6400);
 		c.Reply(ClientFixture.Msg(Protocol.MYSTERY_SHOP_INIT, (short)0, 3600, 1, 5, (byte)11, 20, 2, (byte)11, 10, "每小时上新"));
-		Assert.Equal((1, 5, 20, "每小时上新"), (MysteryShopManager.curRefreshCount, MysteryShopManager.refreshCount, MysteryShopManager.costCount, MysteryShopManager.desc));
+		Assert.True(c.Drawn("每小时上新"));
+		int diamonds = PlayerManager.player.iDiamond;
+		c.Click("刷新");
+		c.Click("确定");
+		c.Expect(6401);
+		c.Reply(ClientFixture.Msg(Protocol.MYSTERY_SHOP_REFRESH, (short)0, 3600, 2, (byte)11, 10, (short)2,
+			1, 2001, (short)1, "展示丹", "", (byte)1, (byte)1, (byte)0, (byte)11, 0,
+			2, 2002, (short)3, "小还丹", "", (byte)2, (byte)0, (byte)0, (byte)11, 30));
+		Assert.True(c.Drawn("小还丹"));
+		c.Click("购买");
+		Assert.Equal(2, c.Expect(6402).GetInt());
+		c.Reply(ClientFixture.Msg(Protocol.MYSTERY_SHOP_BUY, (short)0, 2, (byte)11, 30));
+		Assert.True(c.Drawn("已购买"));
+		PlayerManager.player.iDiamond = diamonds;
+		c.CloseAll();
+		Control.rechargeAwardsManager.ResetActBtns();
 	}
 }

@@ -63,12 +63,13 @@ public class JobsE2Tests : System.IDisposable
 	}
 
 	// Job 54: the activity centre opens on the month card tab; a bought card's daily reward is claimed and
-	// credited, while buying a card meets the closed recharge.
+	// credited, while buying a card meets the closed recharge; the 投资计划 tab lists the plan's returns and one
+	// is claimed.
 	[Fact]
 	public void MonthCardClaimsDailyDiamondsAndBuyingStaysClosed()
 	{
 		Control.rechargeAwardsManager.ResetActBtns();
-		c.Reply(Msg(Protocol.ACTIVITY_SERVERLOGINREWARD_NOTIFY, (short)0, (short)1, (byte)35, "月卡", (byte)0, "", (short)0));
+		c.Reply(Msg(Protocol.ACTIVITY_SERVERLOGINREWARD_NOTIFY, (short)0, (short)2, (byte)35, "月卡", (byte)1, "", (byte)36, "投资计划", (byte)2, "", (short)0));
 		Control.fightGUI.GUIEvent(18);
 		c.Expect(MessageID.C2R_INIT_MONTH_CARD_REQ);
 		c.Frames(1); // the window opens on the next frame, before a real reply could come
@@ -85,6 +86,16 @@ public class JobsE2Tests : System.IDisposable
 		c.Click("立即购买");
 		Assert.True(c.Drawn("亲，充值功能暂未开放！"));
 		Assert.Null(c.Server.Take(1009, 50));
+		c.Click("确定");
+		c.Click("投资计划");
+		c.Expect(3700);
+		c.Reply(Msg(Protocol.ACTIVITY_TOUZI_INIT_REQ, (short)0, "投资说明", "2020-01-01", "2099-01-01", "2099-01-01", 60, (byte)1,
+			(short)1, (byte)0, 5, (short)1, (byte)1, 11, 200, "钻石", "", (byte)1, (short)0, ""));
+		Assert.True(c.Drawn("达到5级，将能获得："));
+		c.Click("领取");
+		Assert.Equal(5, c.Expect(3701).GetInt());
+		c.Reply(Msg(Protocol.ACTIVITY_TOUZI_REQ, (short)0, 5, (short)1, (byte)EnumManager.EnumEconomicValue.Diamond, 200));
+		Assert.True(c.Drawn("已领取"));
 		PlayerManager.player.iDiamond = diamonds;
 		Control.guiManager.CloseAllGUI();
 		c.Frames(1);
