@@ -44,17 +44,6 @@ public class JobsBTests
 		Assert.False(c.Drawn("整理"));
 	}
 
-	[Fact]
-	public void StrengthenEquipmentPaysSilver()
-	{
-		c.EnterGame();
-		int silver = PlayerManager.player.GetEconomicValue(EnumManager.EnumEconomicValue.YinBi);
-		Control.equipmentManager.StrengthenEquipment(true, 3);
-		Assert.Equal(3, c.Expect(1101).GetByte());
-		c.Reply(ClientFixture.Msg(Protocol.EQUIP_QIANGHUA, (short)0, (byte)3, (short)1, 100));
-		Assert.Equal(silver - 100, PlayerManager.player.GetEconomicValue(EnumManager.EnumEconomicValue.YinBi));
-	}
-
 	[Theory]
 	[InlineData(-3, "提升角色等级，才能继续强化！")]
 	[InlineData(-4, "已强化至满级！")]

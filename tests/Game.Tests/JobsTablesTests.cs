@@ -15,7 +15,12 @@ public class JobsTablesTests
 		this.c = c;
 		c.EnterGame();
 		c.CloseTips();
-		// The HUD's menu buttons slide (on the clock) after windows close: wait until the bag button is at rest.
+		HudAtRest();
+	}
+
+	// The HUD's menu buttons slide (on the clock) after windows close: wait until the bag button is at rest.
+	void HudAtRest()
+	{
 		var clock = System.Diagnostics.Stopwatch.StartNew();
 		while (!GUIHost.LastRepaint.Any(d => d.Kind == "button" && d.Rect == new Rect(1166, 416, 90, 90)) && clock.Elapsed.TotalSeconds < 5)
 			c.Frames(1);
@@ -105,6 +110,35 @@ public class JobsTablesTests
 		c.Expect(1901);
 		c.Reply(ClientFixture.Msg(11900, (short)0, (byte)0, 0, 100, (short)0), ClientFixture.Msg(11901, (short)0, (byte)0, (byte)0, (short)0));
 		Assert.True(c.Drawn("VIP特权") && c.Drawn("再充值<color=#dbd407ff>100</color>钻石可升级为："));
+	}
+
+	// Job 20: with j20's 青铜剑 worn (strengthen level 0/10), the bag's 强化武器卡 (item 30100001) offers 使用, which
+	// opens the strengthening window on the weapon (it asks for the 烙星 tab's cost item, 1200) with the cost of
+	// level 1 (ti_qianghua: 100 silver) under 消耗材料; 强化 sends 1101 for position 1.
+	[Fact]
+	public void Job20StrengthenCardStrengthensTheWornWeapon()
+	{
+		c.ToLogin();
+		c.EnterGame((short)1, 950L, 10001, "青铜剑", (byte)2, "", "", "", (short)1, (short)1, (short)1, (short)1, (short)10, 0, 0,
+			(short)100, (short)100, (short)1, (short)0, -1, (byte)0, 100, 0, (short)1, (byte)5, 120, 0,
+			(short)0, 0, (short)1, (byte)1, (short)0, (short)10, (short)0, (short)10, 0f, (short)0, (short)0);
+		HudAtRest();
+		c.Reply(ClientFixture.Msg(Protocol.PROPS_INIT_BAG, (short)0, (byte)1, (short)30, (short)30, (short)1, (short)1, 960L, 30100001, "强化武器卡",
+			(byte)1, "", "", "", (short)3, (short)1, (short)0, (short)0, (short)1, 0, 0, (short)0, (short)0, (short)1, (short)0, 0, (byte)0, (short)1, (short)99, 10, 0, (short)0, -1));
+		ClickAt(1211, 461);
+		ClickAt(734, 134); // the bag's first cell
+		c.Click("使用");
+		c.Expect(MessageInfo1.C2S_GET_PROPS);
+		c.Reply(ClientFixture.Msg(Protocol.PROPS_QUERY_BAG, (short)0, -1L, 20001, "烙星石", (byte)1, "", "", "", (short)3, (short)0, (short)0, (short)0, (short)1, 0, 0,
+			(short)0, (short)0, (short)1, (short)0, 0, (byte)0, (short)99, 10, 0, (short)0, -1, (byte)0));
+		Assert.True(c.Drawn("强化等级：0/10"));
+		Rect materials = GUIHost.LastRepaint.Last(d => d.Text == "消耗材料").Rect;
+		Assert.Contains(GUIHost.LastRepaint, d => d.Text == "100" && d.Rect.y > materials.y && d.Rect.x >= materials.x && d.Rect.xMax <= Screen.width && d.Rect.yMax <= Screen.height);
+		c.Click("强化");
+		Assert.Equal(1, c.Expect(1101).GetByte());
+		c.Reply(ClientFixture.Msg(Protocol.EQUIP_QIANGHUA, (short)0, (byte)1, (short)1, 100));
+		Assert.True(c.Drawn("强化等级：1/10") && c.Drawn("4900"));
+		c.ToLogin(); // the next tests enter with nothing worn
 	}
 
 	// The town allows the map: the minimap is drawn and tapping it opens the world map.
