@@ -66,6 +66,16 @@ static class Program
 				if (target == null) return "click: nothing drawn with text \"" + arg + "\"";
 				EngineHost.Click(target.Rect.center.x, target.Rect.center.y);
 				return null;
+			case "hold":
+				if (words.Length != 3 || !float.TryParse(words[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float hx)
+					|| !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float hy)
+					|| !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float held))
+					return "hold: X Y SECONDS";
+				// The button stays down where it was pressed for that long, then is let go there.
+				EngineHost.Press(hx, hy);
+				Frames((int)Math.Ceiling(held / FrameSeconds));
+				EngineHost.Release();
+				return null;
 			case "type":
 				EngineHost.TypeText(arg);
 				return null;

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: audio (sources, clips, listener, microphone); nothing is heard, values and clip data are kept.
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -52,7 +53,7 @@ namespace UnityEngine
 
 	public class AudioListener : Behaviour { }
 
-	// One microphone that records silence in real time.
+	// One microphone in a quiet room, recording in real time: each recorded sample is the least step of 16-bit sound.
 	public static class Microphone
 	{
 		static AudioClip clip;
@@ -63,7 +64,12 @@ namespace UnityEngine
 			started = Time.realtimeSinceStartup;
 			return clip = AudioClip.Create("Microphone", lengthSec * frequency, 1, frequency, false, false);
 		}
-		public static void End(string deviceName) { clip = null; }
+		public static void End(string deviceName)
+		{
+			if (clip != null)
+				clip.SetData(Enumerable.Repeat(1f / short.MaxValue, GetPosition(deviceName)).ToArray(), 0);
+			clip = null;
+		}
 		public static int GetPosition(string deviceName) =>
 			clip == null ? 0 : Mathf.Min((int)((Time.realtimeSinceStartup - started) * clip.frequency), clip.samples);
 	}
