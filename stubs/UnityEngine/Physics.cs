@@ -1,4 +1,7 @@
-// Stand-in for the Unity engine: physics and navigation; scenes have no geometry, so casts hit nothing.
+// Stand-in for the Unity engine: physics and navigation; scenes have no geometry, so casts hit only the capsules
+// of the objects' colliders (character controllers, capsule colliders).
+using System.Linq;
+
 namespace UnityEngine
 {
 	public static class Physics
@@ -6,10 +9,42 @@ namespace UnityEngine
 		public const int DefaultRaycastLayers = -5;
 		public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 
+		// The nearest capsule along the ray, among enabled colliders of active objects on the mask's layers.
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
 			hitInfo = default;
-			return false;
+			Vector3 d = direction.normalized;
+			float best = maxDistance;
+			bool found = false;
+			foreach (Collider c in PlayerLoop.LiveComponents().OfType<Collider>())
+			{
+				float radius, height;
+				Vector3 center;
+				if (c is CharacterController cc) { radius = cc.radius; height = cc.height; center = cc.center; }
+				else if (c is CapsuleCollider cap) { radius = cap.radius; height = cap.height; center = cap.center; }
+				else continue;
+				if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0)
+					continue;
+				Vector3 mid = c.transform.position + center, half = Vector3.up * Mathf.Max(0f, height * 0.5f - radius);
+				Vector3 a = mid - half, u = half * 2f, w = origin - a;
+				float b = Vector3.Dot(d, u), cu = Vector3.Dot(u, u), e = Vector3.Dot(u, w), t = -Vector3.Dot(d, w), s = 0f;
+				if (cu > 1e-6f)
+				{
+					float denom = cu - b * b;
+					s = denom > 1e-6f ? Mathf.Clamp01((e + b * t) / denom) : 0f;
+					t = Mathf.Max(0f, b * s + t);
+					s = Mathf.Clamp01((e + b * t) / cu);
+				}
+				t = Mathf.Max(0f, t);
+				Vector3 p = origin + d * t;
+				if ((p - (a + u * s)).magnitude <= radius && t <= best)
+				{
+					best = t;
+					found = true;
+					hitInfo = new RaycastHit { point = p, collider = c };
+				}
+			}
+			return found;
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
