@@ -48,11 +48,12 @@ namespace UnityEngine
 			return o;
 		}
 
-		// A prefab is an empty GameObject kept out of the scene; Instantiate puts copies in it.
+		// A prefab is a blank mesh (a GameObject with a MeshRenderer) kept out of the scene; Instantiate puts copies in it.
 		static GameObject Prefab()
 		{
 			GameObject g = new GameObject();
 			PlayerLoop.objects.Remove(g);
+			g.AddComponent<MeshRenderer>();
 			return g;
 		}
 
@@ -184,7 +185,7 @@ namespace UnityEngine
 	public class Font : Object { }
 
 	// Bundles cannot be read here: a bundle loads as one holding no assets but its main asset, a blank model
-	// (a GameObject with the SkinnedMeshRenderer and Animation a character model's root has), kept out of the scene.
+	// (a GameObject with the SkinnedMeshRenderer, Animation and CharacterController a character model's root has), kept out of the scene.
 	public class AssetBundle : Object
 	{
 		GameObject model;
@@ -198,6 +199,7 @@ namespace UnityEngine
 				PlayerLoop.objects.Remove(model);
 				model.AddComponent<SkinnedMeshRenderer>();
 				model.AddComponent<Animation>();
+				model.AddComponent<CharacterController>().center = Vector3.up;
 				return model;
 			}
 		}

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -52,13 +53,18 @@ public class JobsA3Tests
 		Assert.Null(Control.guiManager.FindGUI(309));
 	}
 
-	// Gathering: start request, the server's go-ahead shows the bar, the finish costs stamina.
+	// Gathering: the town's frame sync bears gather point 55 within reach; tapping its button (under its name)
+	// sends the start request, the server's go-ahead shows the bar, the finish costs stamina.
 	[Fact]
 	public void Job16GatherShowsBarAndCostsStamina()
 	{
 		c.EnterGame();
 		int stamina = PlayerManager.player.iTiLi;
-		CollectionManager.StartCollect(true, 55, null);
+		c.Reply(JobsA4Tests.WorldPush(MessageID.GetSceneReqMessageID));
+		for (int i = 0; i < 100 && !c.Drawn("草药"); i++)
+			c.Frames(1);
+		Rect name = GUIHost.LastRepaint.Last(d => d.Text == "草药").Rect;
+		EngineHost.Click(name.center.x, name.y + 90);
 		Assert.Equal(55, c.Expect((int)NetworkCommand.GATHER_START).GetInt());
 		c.Reply(ClientFixture.Msg(Protocol.COLLECT_START, (short)0, 55, 1, 3));
 		Assert.Equal(55, CollectionManager.CollectingUnitID);
