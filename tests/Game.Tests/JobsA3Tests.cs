@@ -36,21 +36,46 @@ public class JobsA3Tests
 		Assert.Equal((int)ComponentEngine.EMoveType.EWalk, m.GetInt());
 	}
 
-	// The relive choice (HUD 211) in town, where the scene allows none; the diamond relive's reply
-	// charges its cost and closes the window.
+	// Fight and relive in dungeon 2001 as world.txt plays it: the server sends the player in (after the talk task)
+	// with a wolf; its answer to the first attack is the skill's hit killing the wolf and the wolf's bite killing
+	// the player; the relive window opens and its diamond relive (2205) is charged and closes it. Back to town.
 	[Fact]
-	public void Job14ReliveChargesDiamonds()
+	public void Job14FightKillsAndReliveChargesDiamonds()
 	{
 		c.EnterGame();
-		Control.fightGUI.GUIEvent(211);
-		c.Frames(2);
-		Assert.True(c.Drawn("当前场景不能复活！"));
+		c.Reply(JobsA4Tests.WorldPushes(1424));
+		c.Expect(2012);
+		c.Expect(1807);
+		c.Reply(ClientFixture.Msg(Protocol.ACTOR_TRANSFER, 0), ClientFixture.Msg(11807, (short)0, (short)0, 0, 0));
+		for (int i = 0; i < 100 && SceneManager.sceneCore.GetUnitByRefid(301) == null; i++)
+			c.Frames(1);
+		Assert.NotNull(SceneManager.sceneCore.GetUnitByRefid(301));
+		c.Reply(JobsA4Tests.WorldPushes(2200));
+		for (int i = 0; i < 200 && !PlayerManager.playerState.IsDead; i++)
+		{
+			System.Threading.Thread.Sleep(10);
+			c.Frames(1);
+		}
+		var wolf = SceneManager.sceneCore.GetUnitByRefid(301);
+		Assert.True(wolf == null || wolf.IsDead);
+		Assert.True(PlayerManager.playerState.IsDead);
+		Assert.True(c.Drawn("剩余复活次数:3"));
 		int diamonds = PlayerManager.player.iDiamond;
-		FubenManager.HandleRelive(true, 1);
+		// The diamond relive is the button the cost "X10" stands beside.
+		int cost = GUIHost.LastRepaint.FindIndex(d => d.Text == "X10");
+		Rect relive = GUIHost.LastRepaint.Take(cost).Last(d => d.Kind == "button").Rect;
+		EngineHost.Click(relive.center.x, relive.center.y);
 		c.Expect(2205);
 		c.Reply(ClientFixture.Msg(Protocol.CHECKPOINT_REVIVE_DIAMOND, (short)0, 10, 0L));
 		Assert.Equal(diamonds - 10, PlayerManager.player.iDiamond);
 		Assert.Null(Control.guiManager.FindGUI(309));
+		Assert.False(PlayerManager.playerState.IsDead);
+		// Back to town, as the fixture enters it.
+		c.Reply(ClientFixture.Msg(Protocol.SCENE_LOGIN, (short)0, 70, 1001, 5L, (short)1, 0L, 0, 0, "Town", (byte)1, (byte)0, "Town", 10f, 0f, 10f,
+			100, 100, 0f, 45f, 10f, (byte)0, (short)0, "", "", ""));
+		c.Expect(2012);
+		c.Expect(1807);
+		c.Reply(ClientFixture.Msg(Protocol.ACTOR_TRANSFER, 0), ClientFixture.Msg(11807, (short)0, (short)0, 0, 0));
 	}
 
 	// Gathering: the town's frame sync bears gather point 55 within reach; tapping its button (under its name)
@@ -60,7 +85,7 @@ public class JobsA3Tests
 	{
 		c.EnterGame();
 		int stamina = PlayerManager.player.iTiLi;
-		c.Reply(JobsA4Tests.WorldPush(MessageID.GetSceneReqMessageID));
+		c.Reply(JobsA4Tests.WorldPushes(MessageID.GetSceneReqMessageID));
 		for (int i = 0; i < 100 && !c.Drawn("草药"); i++)
 			c.Frames(1);
 		Rect name = GUIHost.LastRepaint.Last(d => d.Text == "草药").Rect;

@@ -16,16 +16,30 @@ public class JobsA4Tests
 		c.CloseTips();
 	}
 
-	// The push stubs/GameServer/world.txt sends after REQUEST (its hex: field), as the fake server's message.
-	public static Message WorldPush(int request)
+	// The pushes stubs/GameServer/world.txt sends after REQUEST, built from its fields as the stand-in builds them.
+	public static Message[] WorldPushes(int request)
 	{
 		string script = Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/GameServer/world.txt");
-		string line = File.ReadLines(script).First(l => l.StartsWith("after " + request + " push ") && l.Contains(" hex:"));
-		string[] words = line.Split(' ');
-		var m = new Message(short.Parse(words[3]));
-		foreach (byte b in Convert.FromHexString(words[4].Substring(4)))
-			m.PutByte(b);
-		return m;
+		return File.ReadLines(script).Where(l => l.StartsWith("after " + request + " push ")).Select(l =>
+		{
+			string[] words = l.Split(' ');
+			var m = new Message(short.Parse(words[3]));
+			foreach (string w in words.Skip(4))
+			{
+				string v = w.Substring(w.IndexOf(':') + 1);
+				switch (w.Substring(0, w.IndexOf(':')))
+				{
+					case "b": m.PutByte(byte.Parse(v)); break;
+					case "s": m.PutShort(short.Parse(v)); break;
+					case "i": m.PutInt(int.Parse(v)); break;
+					case "l": m.PutLong(long.Parse(v)); break;
+					case "f": m.PutFloat(float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)); break;
+					case "str": m.PutString(v.Replace("\"", "")); break;
+					case "hex": foreach (byte b in Convert.FromHexString(v)) m.PutByte(b); break;
+				}
+			}
+			return m;
+		}).ToArray();
 	}
 
 	// A talk task (guide "1,100101,9001") and the town's frame sync, which bears NPC 100101 beside the player:
@@ -38,7 +52,7 @@ public class JobsA4Tests
 		c.Reply(ClientFixture.Msg(Protocol.TASK_INIT, (short)0, (short)5, (short)0, (short)5, (short)0, (short)100, (short)0, (short)1,
 			302, "村长的嘱托", (byte)1, (byte)1, (byte)0, (byte)1, 2, (byte)0, (short)1, (short)99, (short)-1, -1, (short)1, (short)0, "", (short)0,
 			(short)0, (short)1, (short)1, (byte)1, "1,100101,9001", "与村长对话", (short)0, "1", (short)0, "0", (short)0));
-		c.Reply(WorldPush(MessageID.GetSceneReqMessageID));
+		c.Reply(WorldPushes(MessageID.GetSceneReqMessageID));
 		for (int i = 0; i < 100 && !GUIHost.LastRepaint.Any(d => d.Text == "村长"); i++)
 			c.Frames(1);
 		Rect name = GUIHost.LastRepaint.Last(d => d.Text == "村长").Rect;
