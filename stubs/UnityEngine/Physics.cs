@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: physics and navigation; scenes have no geometry, so casts hit only the capsules
-// of the objects' colliders (character controllers, capsule colliders).
+// of the objects' colliders (character controllers, capsule colliders), and a moved character controller meets
+// only trigger capsules.
 using System.Linq;
 
 namespace UnityEngine
@@ -69,6 +70,14 @@ namespace UnityEngine
 		public Vector3 center { get; set; }
 		public float radius { get; set; } = 0.5f;
 		public float height { get; set; } = 2f;
+
+		internal bool Contains(Vector3 p)
+		{
+			Vector3 mid = transform.position + center, half = Vector3.up * Mathf.Max(0f, height * 0.5f - radius);
+			Vector3 a = mid - half, u = half * 2f;
+			float s = u.sqrMagnitude > 0f ? Mathf.Clamp01(Vector3.Dot(p - a, u) / u.sqrMagnitude) : 0f;
+			return (p - (a + u * s)).magnitude <= radius;
+		}
 	}
 
 	public class MeshCollider : Collider
@@ -86,10 +95,15 @@ namespace UnityEngine
 		public float slopeLimit { get; set; } = 45f;
 		public float stepOffset { get; set; } = 0.3f;
 
-		// Nothing to collide with: the move is made in full.
+		// Nothing to collide with: the move is made in full; a trigger capsule it takes the controller into gets OnTriggerEnter.
 		public CollisionFlags Move(Vector3 motion)
 		{
+			Vector3 from = transform.position + center;
 			transform.position += motion;
+			foreach (CapsuleCollider trigger in PlayerLoop.LiveComponents().OfType<CapsuleCollider>().ToList())
+				if (trigger.isTrigger && trigger.enabled && trigger.Contains(transform.position + center) && !trigger.Contains(from))
+					foreach (MonoBehaviour mb in trigger.GetComponents<MonoBehaviour>())
+						Messages.Send(mb, "OnTriggerEnter", this);
 			return CollisionFlags.None;
 		}
 	}

@@ -185,10 +185,12 @@ namespace UnityEngine
 	public class Font : Object { }
 
 	// Bundles cannot be read here: a bundle loads as one holding no assets but its main asset, a blank model
-	// (a GameObject with the SkinnedMeshRenderer, Animation and CharacterController a character model's root has), kept out of the scene.
+	// (a GameObject with the SkinnedMeshRenderer and Animation a character model's root has, and for a character's
+	// bundle, one from the a/ folder, its CharacterController), kept out of the scene.
 	public class AssetBundle : Object
 	{
 		GameObject model;
+		internal bool character;
 
 		public Object mainAsset
 		{
@@ -199,7 +201,8 @@ namespace UnityEngine
 				PlayerLoop.objects.Remove(model);
 				model.AddComponent<SkinnedMeshRenderer>();
 				model.AddComponent<Animation>();
-				model.AddComponent<CharacterController>().center = Vector3.up;
+				if (character)
+					model.AddComponent<CharacterController>().center = Vector3.up;
 				return model;
 			}
 		}
@@ -297,7 +300,7 @@ namespace UnityEngine
 		public Texture2D texture => done ? Texture2D.FromPng(data) ?? new Texture2D(8, 8) : null;
 
 		public AssetBundle assetBundle =>
-			done && data != null && data.Length > 5 && Encoding.ASCII.GetString(data, 0, 5) == "Unity" ? new AssetBundle { name = Path.GetFileName(url) } : null;
+			done && data != null && data.Length > 5 && Encoding.ASCII.GetString(data, 0, 5) == "Unity" ? new AssetBundle { name = Path.GetFileName(url), character = Path.GetFileName(Path.GetDirectoryName(url)) == "a" } : null;
 
 		public void Dispose() { }
 	}

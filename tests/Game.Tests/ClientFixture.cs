@@ -24,7 +24,7 @@
 //   c.EnterGame()             into the game the way job 8 goes, if not in it yet (in it: closes its windows):
 //                             login reply 10101 listing c.Server, connect, select server 0 (select-role scene), role list with role 7
 //                             "Hero" (level 10, Warrior), "开始", game init 10604 (scene 1001, diamonds 100,
-//                             gold 1000, silver 5000, stamina 50/100, fashion 3001 worn
+//                             gold 1000, silver 5000, stamina 50/100, move speed 6000, fashion 3001 worn
 //                             at position 1), scene login 12000 into town 1001
 //                             ("Town"), then the transfer ack and the magic-weapon skill list the first
 //                             born waits on; returns in STATUS_GAMELOOP with FightGUI's HUD and no
@@ -102,7 +102,7 @@ public class ClientFixture
 		Expect((int)OP.InitGame);
 		Reply(Msg(Protocol.GAME_INIT, (short)0, 1001L, 7, (byte)1, (short)0,
 			100, 1000, 5000, 0, 0, 0, 0, 0, 0, 0, (short)1, "", 50, 100, 100, 6,
-			(short)10, 0, 1000, (short)0, 0, 100, (short)2, (byte)1, 500, (byte)4, 500,
+			(short)10, 0, 1000, (short)0, 0, 100, (short)3, (byte)1, 500, (byte)4, 500, (byte)12, 6000,
 			(short)0, (short)0, 0, (short)0, (short)1, (byte)1, 3001, "", (byte)2, "", (short)0, 42L));
 		Expect(MessageID.GetSceneReqMessageID);
 		Reply(Msg(Protocol.SCENE_LOGIN, (short)0, 70, 1001, 5L, (short)1, 0L, 0, 0, "Town", (byte)1, (byte)0, "Town", 10f, 0f, 10f,

@@ -21,14 +21,7 @@ public class JobsA3Tests
 	public void Job13JoystickMoveSendsFrameSync()
 	{
 		c.EnterGame();
-		Message m;
-		// A key is down for one frame only; tapped without pause, one tap meets the 100 ms move tick.
-		for (int i = 0; (m = c.Server.Take(MessageID.FrameUpdateSceneReqMessageID, 0)) == null; i++)
-		{
-			Assert.True(i < 5000, "no frame sync sent");
-			EngineHost.Key(KeyCode.W);
-			c.Frames(2);
-		}
+		Message m = Walk(MessageID.FrameUpdateSceneReqMessageID);
 		m.GetInt();
 		Assert.Equal(1, m.GetShort());
 		Assert.Equal(new[] { 10000, 10000 }, new[] { m.GetInt(), m.GetInt() });
@@ -36,20 +29,38 @@ public class JobsA3Tests
 		Assert.Equal((int)ComponentEngine.EMoveType.EWalk, m.GetInt());
 	}
 
-	// Fight and relive in dungeon 2001 as world.txt plays it: the server sends the player in (after the talk task)
-	// with a wolf; its answer to the first attack is the skill's hit killing the wolf and the wolf's bite killing
-	// the player; the relive window opens and its diamond relive (2205) is charged and closes it. Back to town.
+	// Taps W until the client sends a request of that type; returns it.
+	Message Walk(int request)
+	{
+		Message m;
+		// A key is down for one frame only; tapped without pause, one tap meets the 100 ms move tick.
+		for (int i = 0; (m = c.Server.Take(request, 0)) == null; i++)
+		{
+			Assert.True(i < 5000, "no request " + request + " sent");
+			EngineHost.Key(KeyCode.W);
+			c.Frames(2);
+		}
+		return m;
+	}
+
+	// Fight and relive as world.txt plays it: W walks into the town's jump point 野狼谷 (2003), which leads into
+	// dungeon 2001 with a wolf; the server answers the first dungeon frame with the wolf's bite killing the player
+	// and the player's hit killing the wolf; the relive window's diamond relive (2205) is charged and closes it.
 	[Fact]
 	public void Job14FightKillsAndReliveChargesDiamonds()
 	{
 		c.EnterGame();
-		c.Reply(JobsA4Tests.WorldPushes(1424));
+		Message gate = Walk(2003);
+		Assert.Equal(new[] { 3, 2 }, new[] { gate.GetInt(), gate.GetInt() });
+		c.Reply(ClientFixture.Msg(12003, (short)0, 7, 10f, 0f, 16f, 10f, 0f, 12f));
+		c.Reply(JobsA4Tests.WorldPushes(2003));
 		c.Expect(2012);
 		c.Expect(1807);
 		c.Reply(ClientFixture.Msg(Protocol.ACTOR_TRANSFER, 0), ClientFixture.Msg(11807, (short)0, (short)0, 0, 0));
 		for (int i = 0; i < 100 && SceneManager.sceneCore.GetUnitByRefid(301) == null; i++)
 			c.Frames(1);
 		Assert.NotNull(SceneManager.sceneCore.GetUnitByRefid(301));
+		Walk(MessageID.FrameUpdateFubenReqMessageID);
 		c.Reply(JobsA4Tests.WorldPushes(2200));
 		for (int i = 0; i < 200 && !PlayerManager.playerState.IsDead; i++)
 		{
