@@ -80,8 +80,17 @@ static class Program
 				EngineHost.TypeText(arg);
 				return null;
 			case "key":
-				if (!Enum.TryParse(arg, true, out KeyCode key)) return "key: no KeyCode named \"" + arg + "\"";
-				EngineHost.Key(key);
+				if (words.Length == 0 || !Enum.TryParse(words[0], true, out KeyCode key)) return "key: no KeyCode named \"" + arg + "\"";
+				if (words.Length == 1)
+				{
+					EngineHost.Key(key);
+					return null;
+				}
+				// key NAME SECONDS: the key stays down that long, as a key held to walk.
+				if (!float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float keyHeld)) return "key: NAME [SECONDS]";
+				EngineHost.KeyDown(key);
+				Frames((int)Math.Ceiling(keyHeld / FrameSeconds));
+				EngineHost.KeyUp(key);
 				return null;
 			case "wait":
 				float seconds = 10;

@@ -16,8 +16,9 @@ static class Program
 	static int tcpPort, httpPort;
 	static string filesDir;
 	static List<(string method, string[] parameters, string json)> httpReplies = new List<(string, string[], string)>();
-	static Dictionary<short, List<string[]>> replies = new Dictionary<short, List<string[]>>();
-	static Dictionary<short, List<string[]>> pushes = new Dictionary<short, List<string[]>>();
+	// Per request type: (payload prefix in hex, "" for any; message words).
+	static Dictionary<short, List<(string prefix, string[] message)>> replies = new Dictionary<short, List<(string, string[])>>();
+	static Dictionary<short, List<(string prefix, string[] message)>> pushes = new Dictionary<short, List<(string, string[])>>();
 	static object printLock = new object();
 
 	static int Main(string[] args)
@@ -42,8 +43,8 @@ static class Program
 					int json = line.IndexOf('{');
 					httpReplies.Add((words[1], Split(line.Substring(0, json))[2..], line.Substring(json).Trim()));
 					break;
-				case "on": Add(replies, short.Parse(words[1]), words[2..]); break;
-				case "after": Add(pushes, short.Parse(words[1]), words[3..]); break;
+				case "on": Add(replies, words[1], words[2..]); break;
+				case "after": Add(pushes, words[1], words[3..]); break;
 				default: throw new FormatException("unknown script line: " + raw);
 			}
 		}
@@ -74,11 +75,14 @@ static class Program
 		t.Start();
 	}
 
-	static void Add(Dictionary<short, List<string[]>> table, short request, string[] message)
+	// REQUEST is a type, or TYPE:HEX for a request whose payload starts with those bytes.
+	static void Add(Dictionary<short, List<(string, string[])>> table, string request, string[] message)
 	{
-		if (!table.ContainsKey(request))
-			table[request] = new List<string[]>();
-		table[request].Add(message);
+		string[] parts = request.Split(':');
+		short type = short.Parse(parts[0]);
+		if (!table.ContainsKey(type))
+			table[type] = new List<(string, string[])>();
+		table[type].Add((parts.Length > 1 ? parts[1].ToUpperInvariant() : "", message));
 	}
 
 	// The line up to a # that starts a word outside quotes.
@@ -135,13 +139,14 @@ static class Program
 	static List<byte[]> Answer(string transport, Message request)
 	{
 		byte[] frame = request.ToBytes();
-		Print(transport + " " + request.GetTypes() + " " + Convert.ToHexString(frame, 6, frame.Length - 6));
+		string payload = Convert.ToHexString(frame, 6, frame.Length - 6);
+		Print(transport + " " + request.GetTypes() + " " + payload);
 		List<byte[]> answer = new List<byte[]>();
-		List<string[]> messages;
+		List<(string prefix, string[] message)> messages;
 		if (replies.TryGetValue(request.GetTypes(), out messages))
-			messages.ForEach(m => answer.Add(Build(m)));
+			messages.Where(m => payload.StartsWith(m.prefix)).ToList().ForEach(m => answer.Add(Build(m.message)));
 		if (pushes.TryGetValue(request.GetTypes(), out messages))
-			messages.ForEach(m => answer.Add(Build(m)));
+			messages.Where(m => payload.StartsWith(m.prefix)).ToList().ForEach(m => answer.Add(Build(m.message)));
 		return answer;
 	}
 

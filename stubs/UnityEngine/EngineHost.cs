@@ -30,9 +30,13 @@ namespace UnityEngine
 
 		public static void Key(KeyCode key)
 		{
-			input.Enqueue(new InputStep { key = key });
-			input.Enqueue(new InputStep { key = key, keyUp = true });
+			KeyDown(key);
+			KeyUp(key);
 		}
+
+		// Holds a key down until KeyUp lets it go.
+		public static void KeyDown(KeyCode key) => input.Enqueue(new InputStep { key = key });
+		public static void KeyUp(KeyCode key) => input.Enqueue(new InputStep { key = key, keyUp = true });
 
 		public static void SetScreen(int width, int height) { screenWidth = width; screenHeight = height; }
 		public static string ResourcesPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");

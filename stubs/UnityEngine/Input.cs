@@ -7,6 +7,7 @@ namespace UnityEngine
 	{
 		internal static List<KeyCode> keysDownThisFrame = new List<KeyCode>();
 		static readonly List<KeyCode> keysUp = new List<KeyCode>();
+		static readonly List<KeyCode> keysHeld = new List<KeyCode>();
 		static bool mouseDown, mouseUp, mouseHeld;
 
 		public static Vector3 mousePosition { get; private set; }
@@ -17,7 +18,7 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
 		public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
 		public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
-		public static bool GetKey(KeyCode key) => keysDownThisFrame.Contains(key);
+		public static bool GetKey(KeyCode key) => keysHeld.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => keysDownThisFrame.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => keysUp.Contains(key);
 		public static bool GetButtonDown(string buttonName) => buttonName == "Fire1" && mouseDown;
@@ -39,6 +40,8 @@ namespace UnityEngine
 			}
 			inputString = step.text;
 			if (step.key != KeyCode.None) (step.keyUp ? keysUp : keysDownThisFrame).Add(step.key);
+			if (step.keyUp) keysHeld.Remove(step.key);
+			else if (step.key != KeyCode.None) keysHeld.Add(step.key);
 		}
 	}
 

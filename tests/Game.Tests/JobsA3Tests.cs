@@ -44,8 +44,8 @@ public class JobsA3Tests
 	}
 
 	// Fight and relive as world.txt plays it: W walks into the town's jump point 野狼谷 (2003), which leads into
-	// dungeon 2001 with a wolf; the server answers the first dungeon frame with the wolf's bite killing the player
-	// and the player's hit killing the wolf; the relive window's diamond relive (2205) is charged and closes it.
+	// dungeon 2001 with a wolf; arriving, the wolf's bite kills the player; the relive window's diamond relive (2205)
+	// is charged and closes it; a step (dungeon frame 2200) is answered by the player's hit killing the wolf.
 	[Fact]
 	public void Job14FightKillsAndReliveChargesDiamonds()
 	{
@@ -60,15 +60,12 @@ public class JobsA3Tests
 		for (int i = 0; i < 100 && SceneManager.sceneCore.GetUnitByRefid(301) == null; i++)
 			c.Frames(1);
 		Assert.NotNull(SceneManager.sceneCore.GetUnitByRefid(301));
-		Walk(MessageID.FrameUpdateFubenReqMessageID);
-		c.Reply(JobsA4Tests.WorldPushes(2200));
-		for (int i = 0; i < 200 && !PlayerManager.playerState.IsDead; i++)
+		c.Reply(JobsA4Tests.WorldPushes("2012:070000000600000000000000"));
+		for (int i = 0; i < 200 && !c.Drawn("剩余复活次数:3"); i++)
 		{
 			System.Threading.Thread.Sleep(10);
 			c.Frames(1);
 		}
-		var wolf = SceneManager.sceneCore.GetUnitByRefid(301);
-		Assert.True(wolf == null || wolf.IsDead);
 		Assert.True(PlayerManager.playerState.IsDead);
 		Assert.True(c.Drawn("剩余复活次数:3"));
 		int diamonds = PlayerManager.player.iDiamond;
@@ -81,6 +78,16 @@ public class JobsA3Tests
 		Assert.Equal(diamonds - 10, PlayerManager.player.iDiamond);
 		Assert.Null(Control.guiManager.FindGUI(309));
 		Assert.False(PlayerManager.playerState.IsDead);
+		Walk(MessageID.FrameUpdateFubenReqMessageID);
+		c.Reply(JobsA4Tests.WorldPushes(2200));
+		var wolf = SceneManager.sceneCore.GetUnitByRefid(301);
+		for (int i = 0; i < 200 && wolf != null && !wolf.IsDead; i++)
+		{
+			System.Threading.Thread.Sleep(10);
+			c.Frames(1);
+			wolf = SceneManager.sceneCore.GetUnitByRefid(301);
+		}
+		Assert.True(wolf == null || wolf.IsDead);
 		// Back to town, as the fixture enters it.
 		c.Reply(ClientFixture.Msg(Protocol.SCENE_LOGIN, (short)0, 70, 1001, 5L, (short)1, 0L, 0, 0, "Town", (byte)1, (byte)0, "Town", 10f, 0f, 10f,
 			100, 100, 0f, 45f, 10f, (byte)0, (short)0, "", "", ""));

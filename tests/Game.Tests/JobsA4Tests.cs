@@ -16,8 +16,8 @@ public class JobsA4Tests
 		c.CloseTips();
 	}
 
-	// The pushes stubs/GameServer/world.txt sends after REQUEST, built from its fields as the stand-in builds them.
-	public static Message[] WorldPushes(int request)
+	// The pushes stubs/GameServer/world.txt sends after REQUEST (a type, or TYPE:HEX), built from its fields as the stand-in builds them.
+	public static Message[] WorldPushes(object request)
 	{
 		string script = Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/GameServer/world.txt");
 		return File.ReadLines(script).Where(l => l.StartsWith("after " + request + " push ")).Select(l =>
