@@ -172,32 +172,50 @@ public class JobsCTests : System.IDisposable
 		Assert.Equal(1f / short.MaxValue, ViewBlock.playing_voice_data.data[0]);
 	}
 
-	// Job 29: holding the voice button in a private chat records (a sound 1.5 s in); releasing it sends the clip cut to whole seconds.
+	// Job 29: from the HUD's friends button, friend Buddy's 私聊 opens a private chat; the voice button held for 1.5 s
+	// records (the microphone's quiet room) and, let go, sends the clip cut to whole seconds (3090).
 	[Fact]
 	public void VoiceLineRecordsAndSends()
 	{
 		bool voice = ChatSystemManager.EnableVoiceChat;
+		c.EnterGame();
 		c.Reply(Msg(Protocol.CHAT_INIT, (short)0, (short)0, (byte)1, -1));
-		ChatSystemGUI.SetToPrivateChat(9, "Mate", 1);
-		c.Frames(2);
+		// The HUD's menu row slides with the clock: the friends button is tapped once it stands at 976,602.
+		System.Func<bool> settled = () => GUIHost.LastRepaint.Exists(d => d.Kind == "button" && d.Rect == new Rect(976, 602, 90, 90));
+		for (int i = 0; i < 200 && !settled(); i++)
+		{
+			System.Threading.Thread.Sleep(10);
+			c.Frames(1);
+		}
+		EngineHost.Click(1021, 647);
+		c.Expect(3210);
+		c.Reply(Msg(13210, (short)0, (byte)0, (byte)0, (byte)3));
+		c.Expect(3206);
+		c.Reply(Msg(13206, (short)0, (byte)1, (byte)0, (byte)0, (byte)0, (byte)0, (byte)0, (byte)1, (byte)0, (byte)0, (byte)0, (byte)0, (byte)0));
+		c.Expect(3204);
+		c.Reply(Msg(13204, (short)0, (byte)0, (byte)1, (short)1, (byte)1, 9, "Buddy", (short)12, "Town", (byte)1, (short)0, 3000, (short)5, (byte)0, (short)0, (short)0, (byte)1));
+		Assert.True(c.Drawn("Buddy"));
+		EngineHost.Click(840, 200);
+		c.Frames(10);
+		Assert.True(c.Drawn("@Buddy:"));
 		Rect button = GUIHost.LastRepaint.FindLast(d => d.Kind == "repeatbutton").Rect;
 		EngineHost.Press(button.center.x, button.center.y);
-		c.Frames(3);
-		Assert.True(c.Drawn("9s"));
-		Control.voiceManager.RecordingAudioClip.SetData(new[] { 0.5f }, 12000);
+		var clock = System.Diagnostics.Stopwatch.StartNew();
+		while (clock.Elapsed.TotalSeconds < 1.5)
+			c.Frames(1);
+		Assert.True(c.Drawn("8s"));
 		EngineHost.Release();
 		c.Frames(2);
-		Assert.False(c.Drawn("9s"));
+		Assert.False(c.Drawn("8s"));
 		Message m = c.Expect(3090);
 		Assert.Equal((short)ChatMessageChannel.EMSGTYPE_PRIVATE, m.GetShort());
 		Assert.Equal(9L, m.GetLong());
-		Assert.Equal("Mate", m.GetString());
+		Assert.Equal("Buddy", m.GetString());
 		int id = m.GetInt();
 		Assert.Equal(new[] { 1, 8000, 16000 }, new[] { m.GetInt(), m.GetInt(), m.GetInt() });
 		Assert.Equal(32000, m.GetArray().Length);
-		c.Reply(Msg(Protocol.CHAT_VOICE, (short)0, (short)ChatMessageChannel.EMSGTYPE_PRIVATE, 9L, "Mate", 7L, 0, id));
+		c.Reply(Msg(Protocol.CHAT_VOICE, (short)0, (short)ChatMessageChannel.EMSGTYPE_PRIVATE, 9L, "Buddy", 7L, 0, id));
 		Assert.True(c.Drawn("2.0s"));
-		Assert.Equal("Mate", c.Expect(MessageID.ADDSOCIALBODY).GetString());
 		ChatRoomGUI.Instance.RemoveChatMember(9);
 		c.Reply(Msg(Protocol.CHAT_INIT, (short)0, (short)0, (byte)(voice ? 1 : 0), -1));
 	}
