@@ -66,12 +66,31 @@ static class Program
 				if (target == null) return "click: nothing drawn with text \"" + arg + "\"";
 				EngineHost.Click(target.Rect.center.x, target.Rect.center.y);
 				return null;
+			case "hold":
+				if (words.Length != 3 || !float.TryParse(words[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float hx)
+					|| !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float hy)
+					|| !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float held))
+					return "hold: X Y SECONDS";
+				// The button stays down where it was pressed for that long, then is let go there.
+				EngineHost.Press(hx, hy);
+				Frames((int)Math.Ceiling(held / FrameSeconds));
+				EngineHost.Release();
+				return null;
 			case "type":
 				EngineHost.TypeText(arg);
 				return null;
 			case "key":
-				if (!Enum.TryParse(arg, true, out KeyCode key)) return "key: no KeyCode named \"" + arg + "\"";
-				EngineHost.Key(key);
+				if (words.Length == 0 || !Enum.TryParse(words[0], true, out KeyCode key)) return "key: no KeyCode named \"" + arg + "\"";
+				if (words.Length == 1)
+				{
+					EngineHost.Key(key);
+					return null;
+				}
+				// key NAME SECONDS: the key stays down that long, as a key held to walk.
+				if (!float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float keyHeld)) return "key: NAME [SECONDS]";
+				EngineHost.KeyDown(key);
+				Frames((int)Math.Ceiling(keyHeld / FrameSeconds));
+				EngineHost.KeyUp(key);
 				return null;
 			case "wait":
 				float seconds = 10;

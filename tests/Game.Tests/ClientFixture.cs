@@ -25,7 +25,7 @@
 //   c.EnterGame()             into the game the way job 8 goes, if not in it yet (in it: closes its windows):
 //                             login reply 10101 listing c.Server, connect, select server 0 (select-role scene), role list with role 7
 //                             "Hero" (level 10, Warrior), "开始", game init 10604 (scene 1001, diamonds 100,
-//                             gold 1000, silver 5000, stamina 50/100, fashion 3001 worn
+//                             gold 1000, silver 5000, stamina 50/100, move speed 6000, fashion 3001 worn
 //                             at position 1; worn: the worn equipment's fields in place of none, as
 //                             EquipmentManager.InitDressEquipment reads them), scene login 12000 into town 1001
 //                             ("Town"), then the transfer ack and the magic-weapon skill list the first
@@ -104,7 +104,7 @@ public class ClientFixture
 		Expect((int)OP.InitGame);
 		Reply(Msg(Protocol.GAME_INIT, new object[] { (short)0, 1001L, 7, (byte)1, (short)0,
 			100, 1000, 5000, 0, 0, 0, 0, 0, 0, 0, (short)1, "", 50, 100, 100, 6,
-			(short)10, 0, 1000, (short)0, 0, 100, (short)2, (byte)1, 500, (byte)4, 500 }
+			(short)10, 0, 1000, (short)0, 0, 100, (short)3, (byte)1, 500, (byte)4, 500, (byte)12, 6000 }
 			.Concat(worn.Length > 0 ? worn : new object[] { (short)0, (short)0, 0, (short)0 })
 			.Concat(new object[] { (short)1, (byte)1, 3001, "", (byte)2, "", (short)0, 42L }).ToArray()));
 		Expect(MessageID.GetSceneReqMessageID);

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -20,14 +21,7 @@ public class JobsA3Tests
 	public void Job13JoystickMoveSendsFrameSync()
 	{
 		c.EnterGame();
-		Message m;
-		// A key is down for one frame only; tapped without pause, one tap meets the 100 ms move tick.
-		for (int i = 0; (m = c.Server.Take(MessageID.FrameUpdateSceneReqMessageID, 0)) == null; i++)
-		{
-			Assert.True(i < 5000, "no frame sync sent");
-			EngineHost.Key(KeyCode.W);
-			c.Frames(2);
-		}
+		Message m = Walk(MessageID.FrameUpdateSceneReqMessageID);
 		m.GetInt();
 		Assert.Equal(1, m.GetShort());
 		Assert.Equal(new[] { 10000, 10000 }, new[] { m.GetInt(), m.GetInt() });
@@ -35,30 +29,85 @@ public class JobsA3Tests
 		Assert.Equal((int)ComponentEngine.EMoveType.EWalk, m.GetInt());
 	}
 
-	// The relive choice (HUD 211) in town, where the scene allows none; the diamond relive's reply
-	// charges its cost and closes the window.
+	// Taps W until the client sends a request of that type; returns it.
+	Message Walk(int request)
+	{
+		Message m;
+		// A key is down for one frame only; tapped without pause, one tap meets the 100 ms move tick.
+		for (int i = 0; (m = c.Server.Take(request, 0)) == null; i++)
+		{
+			Assert.True(i < 5000, "no request " + request + " sent");
+			EngineHost.Key(KeyCode.W);
+			c.Frames(2);
+		}
+		return m;
+	}
+
+	// Fight and relive as world.txt plays it: W walks into the town's jump point 野狼谷 (2003), which leads into
+	// dungeon 2001 with a wolf; arriving, the wolf's bite kills the player; the relive window's diamond relive (2205)
+	// is charged and closes it; a step (dungeon frame 2200) is answered by the player's hit killing the wolf.
 	[Fact]
-	public void Job14ReliveChargesDiamonds()
+	public void Job14FightKillsAndReliveChargesDiamonds()
 	{
 		c.EnterGame();
-		Control.fightGUI.GUIEvent(211);
-		c.Frames(2);
-		Assert.True(c.Drawn("当前场景不能复活！"));
+		Message gate = Walk(2003);
+		Assert.Equal(new[] { 3, 2 }, new[] { gate.GetInt(), gate.GetInt() });
+		c.Reply(ClientFixture.Msg(12003, (short)0, 7, 10f, 0f, 16f, 10f, 0f, 12f));
+		c.Reply(JobsA4Tests.WorldPushes(2003));
+		c.Expect(2012);
+		c.Expect(1807);
+		c.Reply(ClientFixture.Msg(Protocol.ACTOR_TRANSFER, 0), ClientFixture.Msg(11807, (short)0, (short)0, 0, 0));
+		for (int i = 0; i < 100 && SceneManager.sceneCore.GetUnitByRefid(301) == null; i++)
+			c.Frames(1);
+		Assert.NotNull(SceneManager.sceneCore.GetUnitByRefid(301));
+		c.Reply(JobsA4Tests.WorldPushes("2012:070000000600000000000000"));
+		for (int i = 0; i < 200 && !c.Drawn("剩余复活次数:3"); i++)
+		{
+			System.Threading.Thread.Sleep(10);
+			c.Frames(1);
+		}
+		Assert.True(PlayerManager.playerState.IsDead);
+		Assert.True(c.Drawn("剩余复活次数:3"));
 		int diamonds = PlayerManager.player.iDiamond;
-		FubenManager.HandleRelive(true, 1);
+		// The diamond relive is the button the cost "X10" stands beside.
+		int cost = GUIHost.LastRepaint.FindIndex(d => d.Text == "X10");
+		Rect relive = GUIHost.LastRepaint.Take(cost).Last(d => d.Kind == "button").Rect;
+		EngineHost.Click(relive.center.x, relive.center.y);
 		c.Expect(2205);
 		c.Reply(ClientFixture.Msg(Protocol.CHECKPOINT_REVIVE_DIAMOND, (short)0, 10, 0L));
 		Assert.Equal(diamonds - 10, PlayerManager.player.iDiamond);
 		Assert.Null(Control.guiManager.FindGUI(309));
+		Assert.False(PlayerManager.playerState.IsDead);
+		Walk(MessageID.FrameUpdateFubenReqMessageID);
+		c.Reply(JobsA4Tests.WorldPushes(2200));
+		var wolf = SceneManager.sceneCore.GetUnitByRefid(301);
+		for (int i = 0; i < 200 && wolf != null && !wolf.IsDead; i++)
+		{
+			System.Threading.Thread.Sleep(10);
+			c.Frames(1);
+			wolf = SceneManager.sceneCore.GetUnitByRefid(301);
+		}
+		Assert.True(wolf == null || wolf.IsDead);
+		// Back to town, as the fixture enters it.
+		c.Reply(ClientFixture.Msg(Protocol.SCENE_LOGIN, (short)0, 70, 1001, 5L, (short)1, 0L, 0, 0, "Town", (byte)1, (byte)0, "Town", 10f, 0f, 10f,
+			100, 100, 0f, 45f, 10f, (byte)0, (short)0, "", "", ""));
+		c.Expect(2012);
+		c.Expect(1807);
+		c.Reply(ClientFixture.Msg(Protocol.ACTOR_TRANSFER, 0), ClientFixture.Msg(11807, (short)0, (short)0, 0, 0));
 	}
 
-	// Gathering: start request, the server's go-ahead shows the bar, the finish costs stamina.
+	// Gathering: the town's frame sync bears gather point 55 within reach; tapping its button (under its name)
+	// sends the start request, the server's go-ahead shows the bar, the finish costs stamina.
 	[Fact]
 	public void Job16GatherShowsBarAndCostsStamina()
 	{
 		c.EnterGame();
 		int stamina = PlayerManager.player.iTiLi;
-		CollectionManager.StartCollect(true, 55, null);
+		c.Reply(JobsA4Tests.WorldPushes(MessageID.GetSceneReqMessageID));
+		for (int i = 0; i < 100 && !c.Drawn("草药"); i++)
+			c.Frames(1);
+		Rect name = GUIHost.LastRepaint.Last(d => d.Text == "草药").Rect;
+		EngineHost.Click(name.center.x, name.y + 90);
 		Assert.Equal(55, c.Expect((int)NetworkCommand.GATHER_START).GetInt());
 		c.Reply(ClientFixture.Msg(Protocol.COLLECT_START, (short)0, 55, 1, 3));
 		Assert.Equal(55, CollectionManager.CollectingUnitID);
