@@ -126,16 +126,26 @@ public class JobsE2Tests : System.IDisposable
 		Control.rechargeAwardsManager.ResetActBtns();
 	}
 
-	// Job 52 with pay enabled: the HUD's recharge opens the server's products; the product's price button
-	// orders it (1010) and, the billing stand-in answering unpaid, nothing is credited.
+	// Job 52 with pay enabled: the bag (a full-screen window, under the currency bar) and the bar's diamond +
+	// open the server's products; the product's price button orders it (1010) and, the billing stand-in
+	// answering unpaid, nothing is credited.
 	[Fact]
 	public void RechargeShowsProductsAndBuyingEndsUnpaid()
 	{
+		for (float t = Time.time + 1f; Time.time < t;) // the HUD's menus settle after the entry
+			c.Frames(1);
+		c.ClickAt(1211, 461);
 		Config.enablePay = true;
-		Control.fightGUI.GUIEvent(204);
-		c.Expect(1009);
+		try
+		{
+			c.ClickAt(813, 30);
+			c.Expect(1009);
+		}
+		finally
+		{
+			Config.enablePay = false;
+		}
 		c.Reply(Msg(11009, (short)0, (short)1, 1, "60钻石", "", "六十钻石", "首充双倍", (byte)0, (byte)1, (byte)0, "CNY", 6f));
-		Config.enablePay = false;
 		Assert.True(c.Drawn("60钻石") && c.Drawn("六十钻石"));
 		int diamonds = PlayerManager.player.iDiamond;
 		c.Click("CNY 6");
