@@ -76,6 +76,17 @@ static class Program
 				Frames((int)Math.Ceiling(held / FrameSeconds));
 				EngineHost.Release();
 				return null;
+			case "touch":
+				float touched = 0;
+				if (words.Length < 2 || words.Length > 3 || !float.TryParse(words[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float tx)
+					|| !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float ty)
+					|| words.Length == 3 && !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out touched))
+					return "touch: X Y [SECONDS]";
+				// A finger on the screen, as on a phone: down at X Y, held there that long, lifted.
+				EngineHost.TouchDown(tx, ty);
+				Frames((int)Math.Ceiling(touched / FrameSeconds));
+				EngineHost.TouchUp();
+				return null;
 			case "type":
 				EngineHost.TypeText(arg);
 				return null;

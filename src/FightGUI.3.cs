@@ -274,6 +274,7 @@ public partial class FightGUI : MonoBehaviour
                                 }
                                 break;
                             }
+                            GUIEvent(i == 6 ? (int)BtnFunc.skillFabao : 208);
                         }
                     }
                 }

@@ -144,8 +144,8 @@ public class SkillManager : MonoBehaviour
             return;
         }       
         // The skill id in decimal is the asset name under the sk/ directory, e.g. skill 1203
-        // requests "1203".
-        Control.assetManager.LoadAsset(new SkillRequest(skill.ToString()), Resource.S_DIR + "sk/");
+        // requests "1203", a JSON file that JsonFileManager reads into a Skill (no bundle holds one).
+        JsonFileManager.LoadSkillFromJson(new SkillRequest(skill.ToString()));
         skillsHadLoadedVisuals.Add(skill);
     }
 

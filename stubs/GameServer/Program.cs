@@ -16,7 +16,7 @@ static class Program
 	static int tcpPort, httpPort;
 	static string filesDir;
 	static List<(string method, string[] parameters, string json)> httpReplies = new List<(string, string[], string)>();
-	// Per request type: (payload prefix in hex, "" for any; message words).
+	// Per request type: (payload prefix in hex, . for any digit, "" for any; message words).
 	static Dictionary<short, List<(string prefix, string[] message)>> replies = new Dictionary<short, List<(string, string[])>>();
 	static Dictionary<short, List<(string prefix, string[] message)>> pushes = new Dictionary<short, List<(string, string[])>>();
 	static object printLock = new object();
@@ -75,7 +75,7 @@ static class Program
 		t.Start();
 	}
 
-	// REQUEST is a type, or TYPE:HEX for a request whose payload starts with those bytes.
+	// REQUEST is a type, or TYPE:HEX for a request whose payload starts with those bytes (a . in HEX stands for any digit).
 	static void Add(Dictionary<short, List<(string, string[])>> table, string request, string[] message)
 	{
 		string[] parts = request.Split(':');
@@ -144,9 +144,9 @@ static class Program
 		List<byte[]> answer = new List<byte[]>();
 		List<(string prefix, string[] message)> messages;
 		if (replies.TryGetValue(request.GetTypes(), out messages))
-			messages.Where(m => payload.StartsWith(m.prefix)).ToList().ForEach(m => answer.Add(Build(m.message)));
+			messages.Where(m => Regex.IsMatch(payload, "^" + m.prefix)).ToList().ForEach(m => answer.Add(Build(m.message)));
 		if (pushes.TryGetValue(request.GetTypes(), out messages))
-			messages.Where(m => payload.StartsWith(m.prefix)).ToList().ForEach(m => answer.Add(Build(m.message)));
+			messages.Where(m => Regex.IsMatch(payload, "^" + m.prefix)).ToList().ForEach(m => answer.Add(Build(m.message)));
 		return answer;
 	}
 

@@ -26,6 +26,10 @@ namespace UnityEngine
 		public static void Press(float x, float y) => input.Enqueue(new InputStep { mouse = 1, point = pressedAt = new Vector2(x, y) });
 		public static void Release() => input.Enqueue(new InputStep { mouse = 2, point = pressedAt });
 
+		// Puts a finger down at a point until TouchUp lifts it there.
+		public static void TouchDown(float x, float y) => input.Enqueue(new InputStep { touch = 1, point = pressedAt = new Vector2(x, y) });
+		public static void TouchUp() => input.Enqueue(new InputStep { touch = 2, point = pressedAt });
+
 		public static void TypeText(string text) => input.Enqueue(new InputStep { text = text });
 
 		public static void Key(KeyCode key)
@@ -43,10 +47,11 @@ namespace UnityEngine
 		public static string DataPath { get; set; } = Path.Combine(Directory.GetCurrentDirectory(), "PlayerData");
 	}
 
-	// One frame's worth of host input: mouse 1 = button down, 2 = button up (at point, GUI coordinates).
+	// One frame's worth of host input: mouse 1 = button down, 2 = button up; touch 1 = finger down, 2 = finger up
+	// (at point, GUI coordinates).
 	sealed class InputStep
 	{
-		public int mouse;
+		public int mouse, touch;
 		public Vector2 point;
 		public string text = "";
 		public KeyCode key = KeyCode.None;

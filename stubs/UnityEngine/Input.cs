@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: Input (fed by EngineHost), KeyCode, Touch.
+// Stand-in for the Unity engine: Input (fed by EngineHost), KeyCode, Touch. One finger touches the screen (fingerId 0,
+// Began, Stationary while held, Ended); touches are not turned into mouse presses.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,11 +10,13 @@ namespace UnityEngine
 		static readonly List<KeyCode> keysUp = new List<KeyCode>();
 		static readonly List<KeyCode> keysHeld = new List<KeyCode>();
 		static bool mouseDown, mouseUp, mouseHeld;
+		static int touches;
+		static Touch touch;
 
 		public static Vector3 mousePosition { get; private set; }
 		public static string inputString { get; private set; } = "";
-		public static int touchCount => 0;
-		public static Touch GetTouch(int index) => default;
+		public static int touchCount => touches;
+		public static Touch GetTouch(int index) => touch;
 
 		public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
 		public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
@@ -30,7 +33,16 @@ namespace UnityEngine
 			keysDownThisFrame.Clear();
 			keysUp.Clear();
 			inputString = "";
+			// A finger lifted last frame is gone; one still down stays where it is.
+			if (touch.phase == TouchPhase.Ended) touches = 0;
+			else if (touches > 0) touch.phase = TouchPhase.Stationary;
 			if (step == null) return;
+			if (step.touch != 0)
+			{
+				touches = 1;
+				touch = new Touch { fingerId = 0, position = new Vector2(step.point.x, Screen.height - step.point.y),
+					phase = step.touch == 1 ? TouchPhase.Began : TouchPhase.Ended };
+			}
 			if (step.mouse != 0)
 			{
 				mousePosition = new Vector3(step.point.x, Screen.height - step.point.y, 0);

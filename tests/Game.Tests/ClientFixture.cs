@@ -13,6 +13,7 @@
 //                             last-drawn control with exactly that text (else containing it) and run
 //                             the frames the click takes
 //   c.ClickAt(x, y)           clicks a screen point (a picture button's rect centre) and runs the frames the click takes
+//   c.Touch(x, y)             a finger's tap at a screen point (a button read by touches, as the HUD's skill buttons)
 //   c.Server.Write(bytes), c.Server.Drop(reset), c.Handle(n)   raw bytes; close the connection;
 //                             wait until n items reached the client's MessageQueue and run them
 //   c.Type(field, text)       clicks the field drawn with that text, types text, Return
@@ -240,6 +241,13 @@ public class ClientFixture
 	public void ClickAt(float x, float y)
 	{
 		EngineHost.Click(x, y);
+		Frames(3);
+	}
+
+	public void Touch(float x, float y)
+	{
+		EngineHost.TouchDown(x, y);
+		EngineHost.TouchUp();
 		Frames(3);
 	}
 

@@ -45,7 +45,8 @@ public class JobsA3Tests
 
 	// Fight and relive as world.txt plays it: W walks into the town's jump point 野狼谷 (2003), which leads into
 	// dungeon 2001 with a wolf; arriving, the wolf's bite kills the player; the relive window's diamond relive (2205)
-	// is charged and closes it; a step (dungeon frame 2200) is answered by the player's hit killing the wolf.
+	// is charged and closes it; the skill button's touch (dungeon frame 2200 with the attack) is answered by the
+	// player's hit killing the wolf.
 	[Fact]
 	public void Job14FightKillsAndReliveChargesDiamonds()
 	{
@@ -78,8 +79,16 @@ public class JobsA3Tests
 		Assert.Equal(diamonds - 10, PlayerManager.player.iDiamond);
 		Assert.Null(Control.guiManager.FindGUI(309));
 		Assert.False(PlayerManager.playerState.IsDead);
-		Walk(MessageID.FrameUpdateFubenReqMessageID);
-		c.Reply(JobsA4Tests.WorldPushes(2200));
+		// The HUD's big skill button (147 wide, bottom right) tapped as on a phone: the attack with skill 100 goes
+		// in a dungeon frame, answered by the hit that kills the wolf.
+		Rect skill = GUIHost.LastRepaint.Last(d => d.Kind == "texture" && d.Rect.width == 147).Rect;
+		c.Touch(skill.center.x, skill.center.y);
+		Message attack = c.Expect(MessageID.FrameUpdateFubenReqMessageID);
+		attack.GetInt();
+		Assert.Equal(1, attack.GetShort());
+		attack.GetInt();
+		Assert.Equal(100, attack.GetInt());
+		c.Reply(JobsA4Tests.WorldPushes("2200:........0100"));
 		var wolf = SceneManager.sceneCore.GetUnitByRefid(301);
 		for (int i = 0; i < 200 && wolf != null && !wolf.IsDead; i++)
 		{
