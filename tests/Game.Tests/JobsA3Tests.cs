@@ -46,7 +46,7 @@ public class JobsA3Tests
 	// Fight and relive as world.txt plays it: W walks into the town's jump point 野狼谷 (2003), which leads into
 	// dungeon 2001 with a wolf; arriving, the wolf's bite kills the player; the relive window's diamond relive (2205)
 	// is charged and closes it; the skill button's touch (dungeon frame 2200 with the attack) is answered by the
-	// player's hit killing the wolf.
+	// player's hit killing the wolf, whose name goes.
 	[Fact]
 	public void Job14FightKillsAndReliveChargesDiamonds()
 	{
@@ -81,6 +81,7 @@ public class JobsA3Tests
 		Assert.False(PlayerManager.playerState.IsDead);
 		// The HUD's big skill button (147 wide, bottom right) tapped as on a phone: the attack with skill 100 goes
 		// in a dungeon frame, answered by the hit that kills the wolf.
+		Assert.True(c.Drawn("野狼"));
 		Rect skill = GUIHost.LastRepaint.Last(d => d.Kind == "texture" && d.Rect.width == 147).Rect;
 		c.Touch(skill.center.x, skill.center.y);
 		Message attack = c.Expect(MessageID.FrameUpdateFubenReqMessageID);
@@ -97,6 +98,9 @@ public class JobsA3Tests
 			wolf = SceneManager.sceneCore.GetUnitByRefid(301);
 		}
 		Assert.True(wolf == null || wolf.IsDead);
+		// Dead, the wolf's name is no longer drawn over it.
+		c.Frames(1);
+		Assert.False(c.Drawn("野狼"));
 		// Back to town, as the fixture enters it.
 		c.Reply(ClientFixture.Msg(Protocol.SCENE_LOGIN, (short)0, 70, 1001, 5L, (short)1, 0L, 0, 0, "Town", (byte)1, (byte)0, "Town", 10f, 0f, 10f,
 			100, 100, 0f, 45f, 10f, (byte)0, (short)0, "", "", ""));
