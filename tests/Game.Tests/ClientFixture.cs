@@ -13,6 +13,8 @@
 //                             last-drawn control with exactly that text (else containing it) and run
 //                             the frames the click takes
 //   c.ClickAt(x, y)           clicks a screen point (a picture button's rect centre) and runs the frames the click takes
+//   c.ClickHud(x, y, menu)    clicks the HUD's button drawn with its rect's top-left at x,y once the HUD's rows stand
+//                             still, the HUD's menu (button 1166,596) unfolded (menu) or folded first by its button
 //   c.Server.Write(bytes), c.Server.Drop(reset), c.Handle(n)   raw bytes; close the connection;
 //                             wait until n items reached the client's MessageQueue and run them
 //   c.Type(field, text)       clicks the field drawn with that text, types text, Return
@@ -241,6 +243,21 @@ public class ClientFixture
 	{
 		EngineHost.Click(x, y);
 		Frames(3);
+	}
+
+	public void ClickHud(float x, float y, bool menu = false)
+	{
+		Func<float, float, DrawnControl> at = (px, py) => GUIHost.LastRepaint.LastOrDefault(d => d.Kind == "button" && d.Rect.x == px && d.Rect.y == py);
+		for (int i = 0, still = 0; still < 10; i++) // the rows slide for a third of a second
+		{
+			Assert.True(i < 400, "no HUD button drawn at " + x + "," + y);
+			if (i % 50 == 49)
+				EngineHost.Click(1217, 647); // the menu button: unfolds the menu's rows (gonghui at 976,512) or folds them
+			System.Threading.Thread.Sleep(10);
+			EngineHost.Frame();
+			still = at(x, y) != null && (at(976, 512) != null) == menu ? still + 1 : 0;
+		}
+		ClickAt(at(x, y).Rect.center.x, at(x, y).Rect.center.y);
 	}
 
 	public void Type(string field, string text)

@@ -24,12 +24,11 @@ public class JobsA2Tests : IDisposable
 		http.Dispose();
 	}
 
-	// From the game back to the role list (role "Hero" 7) with the settings' 返回角色.
+	// From the game back to the role list (role "Hero" 7) with the HUD menu's settings button and its 返回角色.
 	void ToRoleList()
 	{
 		c.EnterGame();
-		Control.guiManager.OpenGUI(new SettingGUI(0));
-		c.Frames(2);
+		c.ClickHud(1166, 416, true);
 		c.Click("返回角色");
 		c.Expect((int)OP.RoleExitGame);
 		c.Reply(ClientFixture.Msg(Protocol.GAME_QUIT, (short)0));
@@ -168,15 +167,14 @@ public class JobsA2Tests : IDisposable
 		c.Kicked();
 	}
 
-	// Two rename cards 30100003 in the bag, the cost the server names: one card.
+	// Two rename cards 30100003 in the bag, the cost the server names: one card; the HUD's portrait opens the character panel.
 	[Fact]
 	public void Job11RenameRoleWithTheCard()
 	{
 		c.EnterGame();
 		c.Reply(ClientFixture.Msg(Protocol.PROPS_INIT_BAG, (short)0, (byte)1, (short)30, (short)30, (short)1, (short)1, 901L, 30100003, "更名卡", (byte)1, "", "", "",
 			(short)3, (short)0, (short)0, (short)0, (short)1, 0, 0, (short)0, (short)0, (short)1, (short)0, 0, (byte)0, (short)2, (short)99, 10, 0, (short)0, -1));
-		Control.guiManager.OpenGUI(new FullScreenGUI(new PlayerEquipGUI(0, 0), new PlayerAttributeGUI(true)));
-		c.Frames(3);
+		c.ClickHud(9, 12);
 		c.Reply(ClientFixture.Msg(Protocol.PLAYER_MODIFY_NAME_COST_REQ, (short)0, 30100003, "更名卡", (byte)1, "", (short)1, 30100004, "公会更名卡", (byte)1, "", (short)1),
 			ClientFixture.Msg(11707, (short)0, (short)0, (byte)4)); // the fashion appraisal data the panel asks for, none
 		c.Click("改名");

@@ -46,13 +46,12 @@ public class JobsATests
 		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
-	// ti_kaifang.dat opens the guild at level 20: the level-10 player's guild button only tells when.
+	// ti_kaifang.dat opens the guild at level 20: the level-10 player's guild button (the HUD menu's) only tells when.
 	[Fact]
 	public void Job18LockedSystemTellsItsOpeningLevel()
 	{
 		c.EnterGame();
-		Control.fightGUI.SwitchModule((int)ComponentEngine.BtnFunc.gonghui);
-		c.Frames(2);
+		c.ClickHud(976, 512, true);
 		Assert.True(c.Drawn("20级开放！"));
 	}
 
