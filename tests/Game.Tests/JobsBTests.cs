@@ -29,9 +29,7 @@ public class JobsBTests
 	{
 		c.EnterGame();
 		c.Reply(ClientFixture.Msg(Protocol.PROPS_INIT_BAG, new object[] { (short)0, (byte)1, (short)30, (short)30, (short)1 }.Concat(Item(4, "止血草")).ToArray()));
-		for (float t = UnityEngine.Time.time + 1f; UnityEngine.Time.time < t;) // the HUD settles after the entry
-			c.Frames(1);
-		c.ClickAt(1211, 461);
+		c.ClickHud(1166, 416);
 		c.ClickAt(1058, 134); // the fourth cell of the grid's first row
 		Assert.IsType<PropsInfoGUI>(Control.guiManager.GetCurrentGUI());
 		Control.guiManager.CloseGUI();
@@ -44,24 +42,37 @@ public class JobsBTests
 		Assert.False(c.Drawn("整理"));
 	}
 
+	// Job 20's way (the worn 青铜剑, the bag's 强化武器卡, 使用, 强化): a refused strengthening shows why.
 	[Theory]
 	[InlineData(-3, "提升角色等级，才能继续强化！")]
 	[InlineData(-4, "已强化至满级！")]
 	[InlineData(-6, "该部位未佩戴装备无法进行强化！")]
 	public void StrengthenEquipmentRefusalShowsWhy(short result, string tip)
 	{
-		Control.equipmentManager.StrengthenEquipment(true, 3);
+		c.ToLogin();
+		c.EnterGame((short)1, 950L, 10001, "青铜剑", (byte)2, "", "", "", (short)1, (short)1, (short)1, (short)1, (short)10, 0, 0,
+			(short)100, (short)100, (short)1, (short)0, -1, (byte)0, 100, 0, (short)1, (byte)5, 120, 0,
+			(short)0, 0, (short)1, (byte)1, (short)0, (short)10, (short)0, (short)10, 0f, (short)0, (short)0);
+		c.Reply(ClientFixture.Msg(Protocol.PROPS_INIT_BAG, (short)0, (byte)1, (short)30, (short)30, (short)1, (short)1, 960L, 30100001, "强化武器卡",
+			(byte)1, "", "", "", (short)3, (short)1, (short)0, (short)0, (short)1, 0, 0, (short)0, (short)0, (short)1, (short)0, 0, (byte)0, (short)1, (short)99, 10, 0, (short)0, -1));
+		c.ClickHud(1166, 416);
+		c.ClickAt(734, 134); // the bag's first cell
+		c.Click("使用");
+		c.Expect(MessageInfo1.C2S_GET_PROPS);
+		c.Reply(ClientFixture.Msg(Protocol.PROPS_QUERY_BAG, (short)0, -1L, 20001, "烙星石", (byte)1, "", "", "", (short)3, (short)0, (short)0, (short)0, (short)1, 0, 0,
+			(short)0, (short)0, (short)1, (short)0, 0, (byte)0, (short)99, 10, 0, (short)0, -1, (byte)0));
+		c.Click("强化");
 		c.Expect(1101);
 		c.Reply(ClientFixture.Msg(Protocol.EQUIP_QIANGHUA, result));
 		Assert.True(c.Drawn(tip));
+		c.ToLogin(); // the next tests enter with nothing worn
 	}
 
 	[Fact]
 	public void FashionPanelListsFashionsAndTakesOneOff()
 	{
 		c.EnterGame();
-		Control.guiManager.OpenGUI(new FullScreenGUI(new PlayerEquipGUI(0, 0), new PackageGUI(true, 0)));
-		c.Frames(2);
+		c.ClickHud(1166, 416); // the bag
 		c.Click("时装");
 		c.Expect(1700);
 		c.Expect(1707);
@@ -82,7 +93,7 @@ public class JobsBTests
 	public void MountWindowShowsMountsAndRidesOne()
 	{
 		c.EnterGame();
-		Control.guiManager.OpenGUI(MountGUI.Instance(0));
+		c.ClickHud(796, 602, true);
 		c.Expect(MsgID.LoadMountInfo_Req);
 		c.Reply(ClientFixture.Msg(Protocol.MOUNT_INFO, (short)0, (short)1, 31, 5001, 5001, (byte)0, "追风马", (byte)2, "", 0f, 0f, 0f, "", (byte)0,
 			120, 0, 0, (byte)1, (short)1, (byte)1, "初阶", (byte)1, "", "", "", (short)0, (short)0, 120));
@@ -102,7 +113,7 @@ public class JobsBTests
 	public void MagicWeaponBaptizeRaisesTheAttribute()
 	{
 		c.EnterGame();
-		Control.fightGUI.SwitchModule(5);
+		c.ClickHud(886, 602, true);
 		c.Expect(1800);
 		c.Reply(ClientFixture.Msg(Protocol.BAGUA_INIT, (short)0, (short)1, (byte)1, (byte)0, (short)1, 61, 0,
 			(short)1, 61, "乾坤镜", "", "", "", (short)1, (short)10, 30, (byte)1, (short)0, (short)0,
@@ -123,7 +134,7 @@ public class JobsBTests
 		c.EnterGame();
 		c.Reply(ClientFixture.Msg(Protocol.SKILL_GET_SKILL_LIST, (short)0, (short)2, "普攻", "", 100, (short)1, 100, (short)1, "", 0, 1000, (short)0, -1, "", (byte)1, (short)0, (short)0, 0f, 0f, 0f, 0,
 			"裂地斩", "", 200, (short)1, 200, (short)1, "", 10, 5000, (short)0, -1, "", (byte)1, (short)0, (short)0, 0f, 0f, 0f, 0));
-		Control.heroSoulManager.Init(true);
+		c.ClickHud(616, 602, true); // the skill button
 		c.Expect(MessageID.HERO_SOUL_INIT_REQ);
 		c.Reply(ClientFixture.Msg(Protocol.HERO_SOUL_INIT, (short)0, 12, 1, 1, 10, 20, 10, 20,
 			(short)1, (byte)1, (short)1, (byte)0, -1, (short)0, (short)5, "", "", (short)0));
@@ -135,7 +146,7 @@ public class JobsBTests
 	public void BuyStaminaAddsItAndCountsDown()
 	{
 		c.EnterGame();
-		Control.playerManager.HandleAddTiLi();
+		c.ClickHud(259, 59); // the + by the stamina
 		c.Expect((int)OP.GetBuyShuZhiCfg);
 		c.Reply(ClientFixture.Msg(Protocol.PLAYER_BUY_QUERY1, (short)0, (short)1, (byte)10, 60, (byte)11, 20, (short)3, (short)5));
 		Assert.True(c.Drawn("剩余次数：3/5"));
@@ -151,7 +162,10 @@ public class JobsBTests
 	public void OtherPlayerDataOpensTheirPanel()
 	{
 		c.EnterGame();
-		Control.playerManager.RequestOtherPlayerData(true, 88);
+		c.Reply(ClientFixture.Msg(Protocol.CHAT_MSG, (short)ChatMessageChannel.EMSGTYPE_WORLD, 7L, 88L, "Rival", (byte)1, 0, "hi there"));
+		c.ClickHud(300, 590); // the chat lines under the HUD open the chat window
+		c.Click("[Rival]");
+		c.Click("查看玩家");
 		Assert.Equal(88, c.Expect((int)OP.RequestPlayerData).GetInt());
 		c.Reply(ClientFixture.Msg(Protocol.PLAYER_CHA_INFO_REQ, (short)0, 88, "Rival", (byte)0, (byte)1, "", "", "", "", (byte)1, "", (byte)0, (short)20,
 			900, 500, 0, 0, 0, (short)0, (short)0, (short)0));
@@ -164,7 +178,7 @@ public class JobsBTests
 	public void PetPanelListsPetsAndSendsOneToBattle()
 	{
 		c.EnterGame();
-		Control.guiManager.OpenGUI(PetGUI.Instance(0, 0));
+		c.ClickHud(706, 602, true);
 		c.Expect(2900);
 		c.Reply(ClientFixture.Msg(Protocol.PET_INFO, new object[] { (short)0, 0, (short)1, 41, (byte)0, 1f, "小白狐", "", "", 5, (byte)0, (byte)0, (byte)0,
 			100, 100, (byte)11, 10, 0, 100, 500, 5, 50, 5, 40, 30, 10, 90, 10, 5, 5, 5f, 0f, 0, 0f, 0f, 0f, 0f, 255, 255, 255, 255, 0f, 0f, 0f, (byte)2,
