@@ -19,12 +19,23 @@ public class JobsCTests : System.IDisposable
 	public void Dispose()
 	{
 		Control.guiManager.CloseAllGUI();
+		ChatMiniGUI.Instance.Reset(); // no voice line left under the HUD's chat lines, where they are tapped open
 		c.CloseTips();
 	}
 
 	static Message Msg(int type, params object[] fields)
 	{
 		return ClientFixture.Msg(type, fields);
+	}
+
+	// Runs frames for 0.6 s: the HUD's blocks slide in a third of a second.
+	void Settle()
+	{
+		for (int i = 0; i < 60; i++)
+		{
+			System.Threading.Thread.Sleep(10);
+			c.Frames(1);
+		}
 	}
 
 	// Types a line into the chat window's input (the on-screen keyboard) and presses its send button.
@@ -38,12 +49,11 @@ public class JobsCTests : System.IDisposable
 		c.Click("发送");
 	}
 
-	// Job 28: the HUD's chat button opens the chat window; a line sent on the world channel comes back and shows.
+	// Job 28: the HUD's chat lines open the chat window; a line sent on the world channel comes back and shows.
 	[Fact]
 	public void ChatSendsALineOnTheWorldChannel()
 	{
-		Control.fightGUI.GUIEvent(202);
-		c.Frames(2);
+		c.ClickHud(300, 590); // the chat lines under the HUD
 		ChatSend("世界", "hello all");
 		Message m = c.Expect(3003);
 		Assert.Equal((short)ChatMessageChannel.EMSGTYPE_WORLD, m.GetShort());
@@ -60,8 +70,7 @@ public class JobsCTests : System.IDisposable
 	public void ChatNameMenuAddsTheSenderAsFriend()
 	{
 		c.Reply(Msg(Protocol.CHAT_MSG, (short)ChatMessageChannel.EMSGTYPE_WORLD, 7L, 9L, "Buddy", (byte)1, 0, "hi there"));
-		Control.fightGUI.GUIEvent(202);
-		c.Frames(2);
+		c.ClickHud(300, 590); // the chat lines under the HUD
 		c.Click("[Buddy]");
 		Assert.True(c.Drawn("聊天") && c.Drawn("黑名单"));
 		c.Click("添加好友");
@@ -79,8 +88,7 @@ public class JobsCTests : System.IDisposable
 	[InlineData(-103, "您已被禁言")]
 	public void ChatRefusedLineShowsReasonAndIsKept(short result, string tip)
 	{
-		Control.fightGUI.GUIEvent(202);
-		c.Frames(2);
+		c.ClickHud(300, 590); // the chat lines under the HUD
 		ChatSend("队伍", "team up");
 		c.Expect(3003);
 		c.Reply(Msg(Protocol.CHAT_CONTENT, result, (short)ChatMessageChannel.EMSGTYPE_TEAM, 0L, "", 7L, 0, "team up"));
@@ -90,25 +98,12 @@ public class JobsCTests : System.IDisposable
 		ChatMainGUI.Instance.InputContent = string.Empty;
 	}
 
-	// Job 32: the HUD's menu button unfolds the menu (folded first if it is open, as the run does: the buttons it
-	// got after its first unfolding are laid out by the next); 系统设置 tops the column over the button; its 联系客服
-	// opens the feedback window; the typed suggestion goes to the GM and the thanks show.
+	// Job 32: 系统设置 tops the column over the HUD's menu button, unfolded; its 联系客服 opens the feedback window;
+	// the typed suggestion goes to the GM and the thanks show.
 	[Fact]
 	public void FeedbackSendsASuggestion()
 	{
-		Rect menu = Control.fightGUI.leftRects[55];
-		for (int press = Control.fightGUI.IsShowRightDownMenu() ? 0 : 1; press < 2; press++)
-		{
-			EngineHost.Click(menu.center.x, menu.center.y);
-			for (int i = 0; i < 20; i++) // the slide takes a third of a second
-			{
-				System.Threading.Thread.Sleep(25);
-				c.Frames(1);
-			}
-		}
-		Rect settings = GUIHost.LastRepaint.Where(d => d.Kind == "button" && d.Rect.x == menu.x && d.Rect.y < menu.y).OrderBy(d => d.Rect.y).First().Rect;
-		EngineHost.Click(settings.center.x, settings.center.y);
-		c.Frames(3);
+		c.ClickHud(1166, 416, true);
 		c.Click("联系客服");
 		c.Click("游戏建议");
 		c.Click("内容");
@@ -122,24 +117,25 @@ public class JobsCTests : System.IDisposable
 		Assert.True(c.Drawn("您的问题已提交成功"));
 	}
 
-	// Job 33: the HUD's create-team button asks for a team; the team the server sends shows on the HUD.
+	// Job 33: the HUD's task/team block, slid out by its button, on its 组队 tab: the create-team button asks for a
+	// team; the team the server sends shows there.
 	[Fact]
 	public void TeamCreatedShowsOnTheHud()
 	{
-		Control.fightGUI.GUIEvent(228);
+		c.ClickHud(8, 247);
+		c.ClickHud(148, 176); // 组队
+		c.ClickHud(3, 225);
 		Assert.Equal(-1, c.Expect(2021).GetInt());
 		c.Reply(Msg(Protocol.TEAM_CREATE, (short)0),
 			Msg(Protocol.TEAM_LIST, (short)0, "", 0, "", 9, TeamManager.FIELD_TEAM, 7, (short)1, 7, "Hero", (byte)10, 1, 100, 500, 100, (byte)0, (short)1));
-		Control.fightGUI.GUIEvent(201);
-		Control.fightGUI.GUIEvent(225);
 		for (int i = 0; i < 60 && !c.Drawn("LV10 Hero"); i++)
 		{
 			System.Threading.Thread.Sleep(25);
 			c.Frames(1);
 		}
 		Assert.True(c.Drawn("LV10 Hero"));
-		Control.fightGUI.GUIEvent(226);
-		Control.fightGUI.GUIEvent(201);
+		c.Click("任务"); // the block as it was: the task tab, slid in
+		c.ClickHud(294, 247);
 	}
 
 	// A failed leader change shows its tip.
@@ -150,13 +146,18 @@ public class JobsCTests : System.IDisposable
 		Assert.True(c.Drawn("转移队长失败"));
 	}
 
-	// Job 36: the camp choice joins the chosen camp and asks for the camp's data.
+	// Job 36: an accepted task whose step leads to the camp choice (guide 113), tapped in the HUD's task block, opens
+	// the choice; it joins the chosen camp and asks for the camp's data.
 	[Fact]
 	public void CampChoiceJoinsTheCamp()
 	{
 		byte camp = PlayerManager.player.bCamp;
-		Control.guiManager.OpenGUI(Control.guiManager.GetGUIFromID(HordeChooseGUI._ID, "0"));
-		c.Frames(2);
+		Settle(); // the HUD's own slides after the entry
+		c.Reply(Msg(Protocol.TASK_INIT, (short)0, (short)5, (short)0, (short)5, (short)0, (short)100, (short)0, (short)1,
+			302, "阵营抉择", (byte)1, (byte)1, (byte)0, (byte)1, 1, (byte)0, (short)1, (short)99, (short)-1, -1, (short)1, (short)0, "", (short)0,
+			(short)0, (short)1, (short)2, (byte)0, "113,0", "选择阵营", (short)0, "1", (short)0, "0", (short)0));
+		Settle(); // the new task slides the task block out
+		c.Click("阵营抉择");
 		c.Click("加入我们");
 		Assert.Equal(2, c.Expect(MessageID.CS_JOIN_CAMP_MSGID).GetShort());
 		c.Reply(Msg(Protocol.HORDE_JOIN, (short)0, (short)2));
@@ -166,9 +167,11 @@ public class JobsCTests : System.IDisposable
 		c.Expect(MessageID.CS_GET_CAMPINFO_MSGID);
 		c.Reply(Msg(Protocol.HORDE_INIT, (short)0, "", 0, (short)0, 0, (short)0));
 		PlayerManager.player.bCamp = camp;
+		c.ClickHud(294, 247); // the task block slid in again
+		Control.taskManager.tasks.Remove(302);
 	}
 
-	// Job 34: without a guild the HUD's guild button opens the guild ranks; applying to a guild of the player's camp marks it applied.
+	// Job 34: without a guild the HUD menu's guild button opens the guild ranks; applying to a guild of the player's camp marks it applied.
 	[Fact]
 	public void GuildApplyFromTheRanks()
 	{
@@ -176,8 +179,7 @@ public class JobsCTests : System.IDisposable
 		var level = PlayerManager.player.iLevel;
 		PlayerManager.player.bCamp = 1;
 		PlayerManager.player.iLevel = 20;
-		Control.fightGUI.GUIEvent(8);
-		c.Frames(2);
+		c.ClickHud(976, 512, true);
 		c.Expect(MessageID.GetGuildsRanksReq);
 		c.Reply(Msg(Protocol.GUILD_RANK, (short)0, (short)1, 41L, "Iron Wolves", (short)3, (short)30, (short)12, 9000, (byte)0, (short)0));
 		Assert.True(c.Drawn("Iron Wolves"));
@@ -193,8 +195,7 @@ public class JobsCTests : System.IDisposable
 	[Fact]
 	public void VoiceLineShowsAndPlays()
 	{
-		Control.fightGUI.GUIEvent(202);
-		c.Frames(2);
+		c.ClickHud(300, 590); // the chat lines under the HUD
 		c.Click("综合");
 		byte[] pcm = new byte[16000];
 		pcm[0] = 1;
@@ -212,14 +213,7 @@ public class JobsCTests : System.IDisposable
 		bool voice = ChatSystemManager.EnableVoiceChat;
 		c.EnterGame();
 		c.Reply(Msg(Protocol.CHAT_INIT, (short)0, (short)0, (byte)1, -1));
-		// The HUD's menu row slides with the clock: the friends button is tapped once it stands at 976,602.
-		System.Func<bool> settled = () => GUIHost.LastRepaint.Exists(d => d.Kind == "button" && d.Rect == new Rect(976, 602, 90, 90));
-		for (int i = 0; i < 200 && !settled(); i++)
-		{
-			System.Threading.Thread.Sleep(10);
-			c.Frames(1);
-		}
-		EngineHost.Click(1021, 647);
+		c.ClickHud(976, 602);
 		c.Expect(3210);
 		c.Reply(Msg(13210, (short)0, (byte)0, (byte)0, (byte)3));
 		c.Expect(3206);
