@@ -26,10 +26,10 @@ public class JobsC2Tests : System.IDisposable
 		return ClientFixture.Msg(type, fields);
 	}
 
-	// Opens the social window from the HUD and answers the treasure and count requests it sends.
+	// Opens the social window by the HUD's friends button and answers the treasure and count requests it sends.
 	void OpenSocial(byte friends)
 	{
-		Control.fightGUI.GUIEvent(13);
+		c.ClickHud(976, 602);
 		c.Expect(MessageID.INITPRECIOUS);
 		c.Reply(Msg(Protocol.FRIEND_GIVE_PRAY_INIT, (short)0, (byte)0, (byte)0, (byte)3));
 		c.Expect(MessageID.REQSOCIALCOUNT);
@@ -79,18 +79,20 @@ public class JobsC2Tests : System.IDisposable
 		PlayerManager.player.iYinBi = silver;
 	}
 
-	// Puts the player in guild 41 through the guild replies, opens the guild activity tab from the HUD, the
+	// Puts the player in guild 41 through the guild replies, opens the guild window by the HUD menu's guild button and its 活动 tab, the
 	// guild war's bracket (41 against 42, bets open) and its bet window with guild 42 chosen.
 	void OpenGuildBet()
 	{
+		PlayerManager.player.bCamp = 1; // the guild button opens at level 20, for a player of a camp
+		PlayerManager.player.iLevel = 20;
 		c.Reply(Msg(Protocol.GUILD_BASE_INFO, (short)0, (short)20, (byte)0, 0, (byte)0, 0f, (short)20, (byte)7, (byte)0, 0, "",
 			(short)1, (byte)GuildDutyType.HuiZhang, "会长", "", (byte)1, (byte)EnumManager.EnumEconomicValue.JinBi, 1.5f, 0.5f, (short)1, (short)1, 100));
 		c.Reply(Msg(Protocol.GUILD_INIT, (short)0, 41L, "Iron Wolves", (byte)1, 7, "Hero", (short)3, 0, (short)30, (short)12, 0, 100, 0, 0, 9000, "",
 			(short)1, (short)0, (short)0, (short)7, (short)0, 0, "", "", (byte)0, (byte)0, 0, 0, 0, (short)0, (byte)0, (byte)GuildDutyType.HuiZhang, 10));
 		c.Expect(MessageID.GetGuildActivitiesDataReq);
 		c.Reply(Msg(Protocol.GUILD_ACTIVITY_TYPE, (short)0, (short)1, (int)GuildActivityType.Arena, "龙虎战", "", (short)1, (byte)0, "20:00", "Guild war", "", (byte)1, (short)0));
-		Control.fightGUI.GUIEvent(112);
-		c.Frames(2);
+		c.ClickHud(976, 512, true);
+		c.Click("活动");
 		Assert.True(c.Drawn("Guild war"));
 		c.Click("查看");
 		c.Expect(MessageID.GetGuildMatchInfoReq);
@@ -105,16 +107,20 @@ public class JobsC2Tests : System.IDisposable
 		Assert.Equal(100, m.GetInt());
 	}
 
-	// Job 35: in a guild, the HUD's guild activity button lists the guild war; its bracket takes a bet on a guild, paid in gold.
+	// Job 35: in a guild, the guild window's 活动 tab lists the guild war; its bracket takes a bet on a guild, paid in gold.
 	[Fact]
 	public void GuildWarBetOnTheBracket()
 	{
 		int gold = PlayerManager.player.iJinBi;
+		byte camp = PlayerManager.player.bCamp;
+		var level = PlayerManager.player.iLevel;
 		OpenGuildBet();
 		c.Reply(Msg(Protocol.GUILD_MATCH_BET, (short)0, 42L, 100));
 		Assert.True(c.Drawn("竞猜成功") && c.Drawn("已竞猜"));
 		Assert.Equal(gold - 100, PlayerManager.player.iJinBi);
 		PlayerManager.player.iJinBi = gold;
+		PlayerManager.player.bCamp = camp;
+		PlayerManager.player.iLevel = level;
 		GuildManager.Reset();
 	}
 
@@ -126,10 +132,14 @@ public class JobsC2Tests : System.IDisposable
 	public void GuildWarBetRefused(short result, string tip)
 	{
 		int gold = PlayerManager.player.iJinBi;
+		byte camp = PlayerManager.player.bCamp;
+		var level = PlayerManager.player.iLevel;
 		OpenGuildBet();
 		c.Reply(Msg(Protocol.GUILD_MATCH_BET, result));
 		Assert.True(c.Drawn(tip) && c.Drawn("确定竞猜"));
 		Assert.Equal(gold, PlayerManager.player.iJinBi);
+		PlayerManager.player.bCamp = camp;
+		PlayerManager.player.iLevel = level;
 		GuildManager.Reset();
 	}
 }
