@@ -23,7 +23,7 @@ public class JobsBTests
 	}
 
 	// Job 19: the HUD's bag button opens the bag with 止血草 in its fourth cell; a tap on the cell opens the item's
-	// details, and 整理 sorts the bag.
+	// details (a tap outside closes them), and 整理 sorts the bag.
 	[Fact]
 	public void BagShowsItemsAndArranges()
 	{
@@ -32,8 +32,8 @@ public class JobsBTests
 		c.ClickHud(1166, 416);
 		c.ClickAt(1058, 134); // the fourth cell of the grid's first row
 		Assert.IsType<PropsInfoGUI>(Control.guiManager.GetCurrentGUI());
-		Control.guiManager.CloseGUI();
-		c.Frames(2);
+		c.ClickAt(5, 715); // a tap outside the details closes them
+		Assert.IsNotType<PropsInfoGUI>(Control.guiManager.GetCurrentGUI());
 		c.Click("整理");
 		Assert.Equal(1, c.Expect(1304).GetByte());
 		c.Reply(ClientFixture.Msg(Protocol.PROPS_SORT, (short)0, (byte)1),
