@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 38, 39: store, auction.
+// Jobs 38, 39: store and lucky store, auction.
 [Collection("client")]
 public class JobsD2Tests
 {
@@ -14,11 +14,22 @@ public class JobsD2Tests
 		c.EnterGame();
 	}
 
-	// Job 38: the store asks for its goods; the first is chosen, "buy" asks, "OK" buys it for diamonds.
+	// Job 38: the HUD's shop button opens the lucky store, which loads its pool. Its 商城 tab asks for the store's goods;
+	// the first is chosen, "buy" asks, "OK" buys it for diamonds. Back on 宝库, "draw once" with diamonds asks for this round and pays.
 	[Fact]
-	public void StoreBuysTheChosenGoodsForDiamonds()
+	public void LuckyStoreDrawsAndStoreBuysTheChosenGoodsForDiamonds()
 	{
-		Control.guiManager.OpenGUI(new StoreBusinessGUI());
+		for (float t = Time.time + 1f; Time.time < t;) // the HUD settles after the entry
+			c.Frames(1);
+		c.ClickAt(608, 55);
+		c.Expect(3500);
+		var pool = new System.Collections.Generic.List<object> { (short)0, 0, 8, 3600, (byte)6, (byte)1, 20, 3101, "幸运币", "", (short)1, 10, 100, (short)24 };
+		for (int i = 1; i <= 24; i++)
+			pool.AddRange(new object[] { 2000 + i, "宝物" + i, "", (byte)1, (short)1 });
+		pool.Add((short)0);
+		c.Reply(ClientFixture.Msg(Protocol.LUCKY_LOTTERY_INIT, pool.ToArray()));
+		Assert.True(c.Drawn("宝物24"));
+		c.Click("商城");
 		Assert.Equal((byte)BusinessManager.EnumStoreType.DaoJu, c.Expect(3400).GetByte());
 		c.Reply(ClientFixture.Msg(Protocol.MALL_INFO, (short)0, (byte)BusinessManager.EnumStoreType.DaoJu, (short)1,
 			(byte)0, 21, 2001, "", "小还丹", (byte)1, (short)99, (short)1, "回复生命", (short)0, (short)5, (byte)EnumManager.EnumEconomicValue.Diamond,
@@ -31,6 +42,14 @@ public class JobsD2Tests
 		int diamonds = PlayerManager.player.GetEconomicValue(EnumManager.EnumEconomicValue.Diamond);
 		c.Reply(ClientFixture.Msg(Protocol.MALL_BUY, (short)0, 21, (short)1, (byte)0, (byte)EnumManager.EnumEconomicValue.Diamond, 10, (short)-1, -1));
 		Assert.Equal(diamonds - 10, PlayerManager.player.GetEconomicValue(EnumManager.EnumEconomicValue.Diamond));
+		c.Click("宝库");
+		c.Click("抽1次");
+		m = c.Expect(3501);
+		Assert.Equal((8, 0), (m.GetInt(), m.GetByte()));
+		diamonds = PlayerManager.player.iDiamond;
+		c.Reply(ClientFixture.Msg(Protocol.LUCKY_LOTTERY_START, (short)0, (byte)0, (byte)0, (byte)3, 20, (byte)4, 5, 1f));
+		Assert.Equal(diamonds - 20, PlayerManager.player.iDiamond);
+		Assert.Equal((4, 15), (BusinessManager.luckyStoreBaseData.iCurStopLuckyPos, BusinessManager.luckyStoreBaseData.iCurYuanNeng));
 		Control.guiManager.CloseGUI(602);
 	}
 
@@ -38,7 +57,9 @@ public class JobsD2Tests
 	[Fact]
 	public void AuctionListingBoughtForDiamonds()
 	{
-		Control.fightGUI.SwitchModule((int)ComponentEngine.BtnFunc.jishou);
+		for (float t = Time.time + 1f; Time.time < t;) // the HUD settles after the entry
+			c.Frames(1);
+		c.ClickAt(708, 55);
 		c.Expect(3606);
 		c.Reply(ClientFixture.Msg(Protocol.AUCTION_LINMIT, (short)0, 1, 9999, 0.05f, 86400, (short)10, (byte)0, "", "", "", "", (short)0, (short)0));
 		c.Expect(3600);

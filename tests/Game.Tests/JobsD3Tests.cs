@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 38 (lucky store), 41 (stage entry, flop), 47 (play entrance); the hero soul window closing after a reset.
+// Jobs 41 (stage entry, flop), 47 (play entrance); the hero soul window closing after a reset.
 [Collection("client")]
 public class JobsD3Tests
 {
@@ -17,13 +17,15 @@ public class JobsD3Tests
 	}
 
 	// Job 41: the HUD's dungeon button loads the chapters; the stage tapped on the chapter map shows its details
-	// and 进入副本 enters it (its dungeon scene logs in); on the flop after the clear a free card turns up its
+	// and 进入副本 enters it (its dungeon scene logs in); the clear's 继续 opens the flop, where a free card turns up its
 	// prize; leaving goes back to town.
 	[Fact]
 	public void StageEnteredFromTheChapterMapThenFreeFlopShowsThePrize()
 	{
 		c.Reply(ClientFixture.Msg(Protocol.PROPS_INIT_BAG, (short)0, (byte)1, (short)30, (short)30, (short)0)); // a bag with room
 		FubenManager.ClearFubenInfo();
+		for (float t = Time.time + 1f; Time.time < t;) // the HUD settles after the entry
+			c.Frames(1);
 		c.ClickAt(1211, 551);
 		c.Expect(2013);
 		c.Reply(ClientFixture.Msg(Protocol.CHECKPOINT_INIT, (short)0, (short)0,
@@ -45,8 +47,10 @@ public class JobsD3Tests
 		c.Expect(1807);
 		c.Reply(ClientFixture.Msg(Protocol.ACTOR_TRANSFER, 0), ClientFixture.Msg(11807, (short)0, (short)0, 0, 0));
 		Assert.Equal(ComponentEngine.ESceneType.ECheckpoint, SceneManager.sceneCore.eSceneType);
-		Control.guiManager.OpenGUI(FlopGUI.Instance(1, 0, 0, 0));
-		c.Frames(2);
+		c.Reply(ClientFixture.Msg(Protocol.CHECKPOINT_CLEAR, (short)0, 60, (byte)3, 100, 50, (short)0, (byte)1, (byte)0, (byte)0, 0));
+		for (float t = Time.realtimeSinceStartup + 6f; Time.realtimeSinceStartup < t && !c.Drawn("继续");) // the clear's slow motion first
+			c.Frames(1);
+		c.Click("继续");
 		c.Click("确定");
 		Message m = c.Expect(8103);
 		Assert.Equal((0, 0), (m.GetByte(), m.GetByte()));
@@ -110,27 +114,5 @@ public class JobsD3Tests
 		Console.SetError(old);
 		Assert.Null(Control.guiManager.FindGUI(GUIWindow.HeroSoulGUI));
 		Assert.DoesNotContain("Exception", err.ToString());
-	}
-
-	// Job 38: the lucky store loads its pool; "draw once" with diamonds asks for this round and pays.
-	[Fact]
-	public void LuckyStoreDrawOncePaysDiamonds()
-	{
-		Control.guiManager.OpenGUI(new StoreBusinessGUI(BusinessManager.EnumStoreTab.LuckyStore));
-		c.Expect(3500);
-		var pool = new System.Collections.Generic.List<object> { (short)0, 0, 8, 3600, (byte)6, (byte)1, 20, 3101, "幸运币", "", (short)1, 10, 100, (short)24 };
-		for (int i = 1; i <= 24; i++)
-			pool.AddRange(new object[] { 2000 + i, "宝物" + i, "", (byte)1, (short)1 });
-		pool.Add((short)0);
-		c.Reply(ClientFixture.Msg(Protocol.LUCKY_LOTTERY_INIT, pool.ToArray()));
-		Assert.True(c.Drawn("宝物24"));
-		c.Click("抽1次");
-		Message m = c.Expect(3501);
-		Assert.Equal((8, 0), (m.GetInt(), m.GetByte()));
-		int diamonds = PlayerManager.player.iDiamond;
-		c.Reply(ClientFixture.Msg(Protocol.LUCKY_LOTTERY_START, (short)0, (byte)0, (byte)0, (byte)3, 20, (byte)4, 5, 1f));
-		Assert.Equal(diamonds - 20, PlayerManager.player.iDiamond);
-		Assert.Equal((4, 15), (BusinessManager.luckyStoreBaseData.iCurStopLuckyPos, BusinessManager.luckyStoreBaseData.iCurYuanNeng));
-		Control.guiManager.CloseGUI(602);
 	}
 }
