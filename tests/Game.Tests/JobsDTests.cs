@@ -14,15 +14,46 @@ public class JobsDTests
 		c.CloseTips();
 	}
 
+	// The HUD's 活动 button opens the play entrance (its first tile chosen); tile (three to a row) is tapped and 进入 opens it.
+	void EnterActivity(int tile)
+	{
+		c.EnterGame();
+		for (float t = Time.time + 1f; Time.time < t;) // the HUD settles after the entry
+			c.Frames(1);
+		c.ClickAt(1008, 55);
+		Message m = c.Expect(2410);
+		c.Reply(ClientFixture.Msg(Protocol.DAILY_SHOW_REWARD, (short)0, m.GetInt(), m.GetInt(), (short)0));
+		if (tile > 0)
+		{
+			c.ClickAt(216 + tile % 3 * 212, 141 + tile / 3 * 122);
+			m = c.Expect(2410);
+			c.Reply(ClientFixture.Msg(Protocol.DAILY_SHOW_REWARD, (short)0, m.GetInt(), m.GetInt(), (short)0));
+		}
+		c.Click("进入");
+	}
+
+	// The play entrance's 勇者试炼 opens the trials, which ask for their tasks: task 7 ("击杀山贼", bound to no stage) comes, chosen.
+	void OpenTrials()
+	{
+		EnterActivity(5);
+		c.Expect(1400);
+		c.Reply(ClientFixture.Msg(Protocol.TRIALS_INFO, (short)0, 30, (short)3, (short)0, (byte)11, 10, (byte)11, 10, (short)1,
+			7, "击杀山贼", "", (byte)1, "击杀10个山贼", 0, 0, (short)0));
+		Assert.True(c.Drawn("击杀山贼"));
+	}
+
+	// Job 44: 开始试炼 starts the chosen trial, which counts kills.
 	[Fact]
 	public void TrialStartsAndCountsKills()
 	{
-		TrialsManager.StartTrial(true, 7);
+		OpenTrials();
+		c.Click("开始试炼");
 		Assert.Equal(7, c.Expect(1403).GetInt());
 		c.Reply(ClientFixture.Msg(Protocol.TRIALS_START, (short)0, "击杀山贼", (byte)1, 10));
 		Assert.Equal("击杀山贼", TrialsManager.tips);
 		Assert.Equal(1, TrialsManager.iCurrType);
 		Assert.Equal(10, TrialsManager.iKillCount);
+		c.CloseAll();
 	}
 
 	[Theory]
@@ -41,47 +72,60 @@ public class JobsDTests
 			c.Reply(ClientFixture.Msg(Protocol.TIANJIANG_CHECK, (short)0)); // the round asked again, for no open window
 	}
 
+	// Job 43: the play entrance's 激情塔防 opens the towers, which ask for their info; a tower above the player's level, or
+	// with no entries left, can't be entered.
 	[Theory]
-	[InlineData(1, 0, 1, null)]
-	[InlineData(2, 0, 1, "该关卡还未开启!")]
-	[InlineData(1, 1, 1, "进入该关卡的次数已经用完!")]
-	public void TowerInfoGatesEntry(byte state, byte entered, byte bought, string tip)
+	[InlineData(10, 0, 1, null)]
+	[InlineData(20, 0, 1, "该关卡还未开启!")]
+	[InlineData(10, 1, 1, "进入该关卡的次数已经用完!")]
+	public void TowerInfoGatesEntry(short level, byte entered, byte bought, string tip)
 	{
-		Control.towerManager.GetAllTowerInfoDate(true);
+		TowerGUI.ClearTowerInfo(); // the towers are asked for once a session
+		EnterActivity(2);
 		c.Expect(2014);
 		c.Reply(ClientFixture.Msg(Protocol.TASK_TOWER_INFO, (short)0, entered, bought, (byte)1, 20, (short)1,
-			31, "寒冰塔", "", (short)10, state, 0, 0, "", (short)0, "守住基地", (short)0));
+			31, "寒冰塔", "", level, (byte)0, 0, 0, "", (short)0, "守住基地", (short)0));
 		Assert.Equal(tip == null, TowerGUI.CanEnterCrossing(31, true));
 		c.Frames(2);
 		Assert.Equal(tip != null, tip != null && c.Drawn(tip));
+		c.CloseAll();
 	}
 
+	// Job 46: the play entrance's 福利副本 opens the welfare dungeons; 进入 enters the chosen zone, counting the run.
 	[Fact]
 	public void WelfareZoneEntryCountsTheRun()
 	{
-		Control.welfareManager.InitWelfareInfo(true);
+		EnterActivity(13);
 		c.Expect(6500);
 		c.Reply(ClientFixture.Msg(Protocol.WELFARE_INIT, (short)0, (short)1, (byte)1, 20, 5001, "金币副本", "",
 			(short)1, 20, (byte)1, 3600, (short)0, 1500, (byte)1, (byte)3));
-		Control.welfareManager.LoginZone(true, 0, 1, 20);
+		Assert.True(c.Drawn("金币副本"));
+		c.Click("进入");
 		Message m = c.Expect(6501);
 		Assert.Equal(new[] { 0, 1, 20 }, new[] { m.GetByte(), m.GetByte(), m.GetInt() });
 		c.Reply(ClientFixture.Msg(Protocol.WELFARE_LOGIN, (short)0, (byte)0, (byte)1, 20));
 		Assert.Equal(2, Control.welfareManager.GetCurSelectZoneInfo().count);
+		c.CloseAll();
 	}
 
+	// Job 37: the HUD's shop button, 商盟: 立即前往 opens the first shop of the directory, which asks for its goods; 购买, 确定 buys for silver.
 	[Fact]
-	public void NpcShopListOpensQuickBuyAndBuysForSilver()
+	public void NpcShopFromTheStoreBuysForSilver()
 	{
 		c.EnterGame();
-		Control.businessManager.RequestNPCSellList(true, 5, null);
-		Assert.Equal(5, c.Expect(3300).GetInt());
+		for (float t = Time.time + 1f; Time.time < t;) // the HUD settles after the entry
+			c.Frames(1);
+		c.ClickAt(608, 55);
+		if (c.Server.Take(3500, 100) != null) // the shop opens on the lucky store, which asks for its pool once
+			c.Reply(ClientFixture.Msg(Protocol.LUCKY_LOTTERY_INIT, (short)0, 0, 8, 3600, (byte)6, (byte)1, 20, 3101, "幸运币", "", (short)1, 10, 100, (short)0, (short)0));
+		c.Click("商盟");
+		c.Click("立即前往"); // the first shop of the directory, 杂货铺
+		Assert.Equal(9, c.Expect(3300).GetInt());
 		c.Reply(ClientFixture.Msg(Protocol.NPC_INFO, (short)0, 9, (short)1, 11, 2001, "", "小还丹", (byte)1, (short)1, (short)0, "回复生命",
-			(short)0, (short)5, (short)99, (byte)EnumManager.EnumEconomicValue.YinBi, 100, 0, 0, "", "", (byte)0, (byte)0, (short)0, (short)0, 0, 0, (short)0));
-		Assert.True(c.Drawn("快捷购买"));
-		Rect price = GUIHost.LastRepaint.Last(d => d.Text == "100").Rect;
-		EngineHost.Click(price.center.x - 20, price.center.y + 48);
-		c.Frames(3);
+			(short)0, (short)5, (short)99, (byte)EnumManager.EnumEconomicValue.YinBi, 100, 0, 0, "", "", (byte)0, (byte)0, (short)0, (short)0, -1, 0, (short)0));
+		Assert.True(c.Drawn("杂货铺") && c.Drawn("小还丹x5"));
+		c.ClickAt(1060, 560); // the chosen goods' 购买
+		c.Click("确定");
 		Message m = c.Expect(3301);
 		Assert.Equal((11, 1), (m.GetInt(), m.GetShort()));
 		int silver = PlayerManager.player.GetEconomicValue(EnumManager.EnumEconomicValue.YinBi);
@@ -90,12 +134,11 @@ public class JobsDTests
 		Control.guiManager.CloseGUI(606);
 	}
 
-	// Job 45: the BaGua entry (HUD module 104) opens the window, which asks for its rewards; 扫荡 sweeps it for an entry.
+	// Job 45: the play entrance's 八卦阵法 opens the window, which asks for its rewards; 扫荡 sweeps it for an entry.
 	[Fact]
 	public void BaGuaSweepUsesAnEntry()
 	{
-		c.EnterGame();
-		Control.fightGUI.SwitchModule(104);
+		EnterActivity(3);
 		c.Expect(1805);
 		c.Reply(ClientFixture.Msg(Protocol.BAGUA_QINGYUN_INIT, (short)0, (byte)0, (byte)2, (byte)0, 0, (byte)EnumManager.EnumEconomicValue.YinBi, 100, 31,
 			(short)1, (byte)1, 2001, (byte)1, (short)3, (byte)1, "", (short)0));
@@ -108,26 +151,31 @@ public class JobsDTests
 		c.CloseAll();
 	}
 
+	// Job 41's mop-up, from the trials' 扫荡: refused for want of entries.
 	[Fact]
 	public void MopUpRefusedShowsTipAndReleasesBagNotice()
 	{
-		FubenManager.HandleMopUp(true, 101);
+		OpenTrials();
+		c.Click("扫荡");
 		Message m = c.Expect(1405);
-		Assert.Equal((1, 101), (m.GetByte(), m.GetInt()));
+		Assert.Equal((1, 7), (m.GetByte(), m.GetInt()));
 		c.Reply(ClientFixture.Msg(Protocol.FUBEN_SAODANG, (short)-6));
 		Assert.True(c.Drawn("进入次数不足，无法进行扫荡"));
 		Assert.False(PackageManager.isNextPackChangeNotPost);
+		c.CloseAll();
 	}
 
+	// Job 42: the play entrance's first tile, 组队副本, opens the team dungeons.
 	[Fact]
 	public void TeamDungeonListAllowsEntryWithBoughtRun()
 	{
-		FubenManager.HandleInitTeamzoneInfo(true, null);
+		EnterActivity(0);
 		c.Expect(2016);
 		c.Reply(ClientFixture.Msg(Protocol.TEAM_ZONE_INIT, (short)0, (byte)0, (byte)1, (byte)11, 10,
 			(short)1, 201, "狼王巢穴", "", "", 0, (byte)0, "三人同行", (short)0));
 		Assert.True(TeamFubenGUI.CanEnterCrossing(201, true));
 		Assert.False(TeamFubenGUI.CanEnterCrossing(202, true));
+		c.CloseAll();
 	}
 
 	// Job 40: the HUD's 福利 button opens the activity centre on the mystery shop; 刷新 (confirmed) brings its goods,
