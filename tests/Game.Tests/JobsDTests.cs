@@ -56,20 +56,40 @@ public class JobsDTests
 		c.CloseAll();
 	}
 
+	// Dig-treasure state: 3 free digs, 20 digs left, 10 / 90 diamonds a dig / ten digs, round 3 with 3600 s left, no records, two prizes.
+	static Message DigState()
+	{
+		return ClientFixture.Msg(Protocol.TIANJIANG_CHECK, (short)0, (byte)0, (short)3, (short)20, (short)10, (short)90, 3, 3600, (short)0, (short)0,
+			(short)2, 2001, "小还丹", "", (byte)2, (byte)0, 2002, "金创药", "", (byte)3, (byte)1);
+	}
+
+	// Job 48: with the dig-treasure activity listed, the HUD's 福利 button opens it, which asks for the round; 挖宝一次 digs; a refusal shows its tip (a wrong round asks for the round again).
 	[Theory]
 	[InlineData(-6, "轮次不匹配", true)]
 	[InlineData(-8, "宝物数量不足", false)]
 	public void DigTreasureFailureShowsTipAndResyncsRound(short code, string tip, bool resync)
 	{
-		Control.digTreasureManager.HandleDig(true, 3, 1, null);
-		Message m = c.Expect(2702);
+		c.EnterGame();
+		c.Reply(ClientFixture.Msg(Protocol.PROPS_INIT_BAG, (short)0, (byte)1, (short)30, (short)30, (short)0)); // a bag with room
+		Control.rechargeAwardsManager.ResetActBtns();
+		c.Reply(ClientFixture.Msg(Protocol.ACTIVITY_SERVERLOGINREWARD_NOTIFY, (short)0, (short)1, (byte)30, "天降宝物", (byte)0, "", (short)0));
+		for (float t = Time.time + 1f; Time.time < t;) // the HUD settles after the entry
+			c.Frames(1);
+		c.ClickAt(808, 55);
+		c.Expect(2700);
+		c.Reply(DigState());
+		Assert.True(c.Drawn("金创药"));
+		c.Click("挖宝一次");
+		Message m = c.Expect(2702, 600); // after the mole's dig
 		Assert.Equal(3, m.GetInt());
 		c.Reply(ClientFixture.Msg(Protocol.TIANJIANG_DIG, code));
 		Assert.True(c.Drawn(tip));
 		Assert.False(PackageManager.isNextPackChangeNotPost);
 		Assert.Equal(resync, c.Server.Take(2700, 100) != null);
 		if (resync)
-			c.Reply(ClientFixture.Msg(Protocol.TIANJIANG_CHECK, (short)0)); // the round asked again, for no open window
+			c.Reply(DigState());
+		c.CloseAll();
+		Control.rechargeAwardsManager.ResetActBtns();
 	}
 
 	// Job 43: the play entrance's 激情塔防 opens the towers, which ask for their info; a tower above the player's level, or
