@@ -63,14 +63,19 @@ public class JobsETests
 		Assert.Null(c.Server.Take(MessageHandler.C2S_ERROR_REPORT, 100));
 	}
 
+	// Job 52 unpaid: the currency bar's diamond + (over the HUD's bag, a full-screen window) opens no recharge.
 	[Fact]
 	public void RechargeStaysClosedWithoutPay()
 	{
-		Control.playerManager.HandleAddDiamond();
-		c.Frames(2);
+		c.EnterGame();
+		for (float t = Time.time + 1f; Time.time < t;) // the HUD settles after the entry
+			c.Frames(1);
+		c.ClickAt(1211, 461);
+		c.ClickAt(813, 30);
 		Assert.True(c.Drawn("亲，充值功能暂未开放！"));
 		Assert.Null(c.Server.Take(1009, 100));
 		CloseInfos();
+		c.CloseAll();
 	}
 
 	void CloseInfos()
@@ -138,11 +143,16 @@ public class JobsETests
 		Control.guiManager.CloseGUI(0x3E9);
 	}
 
+	// Job 56: with the spirit-bless activity listed, the HUD's 福利 button opens it, which asks for its prizes.
 	[Fact]
 	public void SpiritBlessShowsPrizesAndSendsShortOfDiamondsToClosedRecharge()
 	{
+		c.EnterGame();
+		Control.rechargeAwardsManager.ResetActBtns();
 		c.Reply(ClientFixture.Msg(Protocol.ACTIVITY_SERVERLOGINREWARD_NOTIFY, (short)0, (short)1, (byte)37, "神识祝福", (byte)1, "", (short)0));
-		Control.rechargeAwardsManager.Init(true, -1);
+		for (float t = Time.time + 1f; Time.time < t;) // the HUD settles after the entry
+			c.Frames(1);
+		c.ClickAt(808, 55);
 		c.Expect(4800);
 		c.Reply(ClientFixture.Msg(Protocol.OTHER_JILIXUNSHOU_GET_INFO, (short)0, 1, 100000, 0, "2020-01-01", "2099-01-01", "说明",
 			(short)1, "张三", 88, (short)2, 10, 88));
@@ -160,6 +170,7 @@ public class JobsETests
 		Assert.True(c.Drawn("亲，充值功能暂未开放！"));
 		Assert.Null(c.Server.Take(1009, 50));
 		CloseInfos();
-		Control.guiManager.CloseGUI(951);
+		c.CloseAll();
+		Control.rechargeAwardsManager.ResetActBtns();
 	}
 }
