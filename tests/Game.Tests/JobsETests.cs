@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -20,11 +21,26 @@ public class JobsETests
 			7, "additem", "加道具", "additem id num", "AddItem", "0 0");
 	}
 
+	// The chat lines under the HUD open the chat window; text typed into its input is sent by 发送.
+	void ChatSend(string text)
+	{
+		c.EnterGame();
+		Control.gmSystemManager.ClearGM();
+		for (float t = Time.time + 2f; Time.time < t && !GUIHost.LastRepaint.Any(d => d.Kind == "button" && d.Rect.x == 300 && d.Rect.y == 590);)
+			c.Frames(1);
+		c.ClickAt(520, 642);
+		c.Click("输入消息");
+		EngineHost.TypeText(text);
+		EngineHost.Key(KeyCode.Return);
+		c.Frames(2);
+		c.Click("发送");
+	}
+
+	// Job 60: a GM command typed in chat asks for the GM list, then runs on the server.
 	[Fact]
 	public void GmCommandTypedInChatRunsOnServer()
 	{
-		Control.gmSystemManager.ClearGM();
-		Assert.True(ChatSystemManager.SendChatMessage(true, "$additem  1001 5", ChatMessageChannel.EMSGTYPE_ALL, 0, null, null, null));
+		ChatSend("$additem  1001 5");
 		c.Expect(4000);
 		c.Reply(GmList());
 		Message exec = c.Expect(4001);
@@ -33,6 +49,7 @@ public class JobsETests
 		c.Reply(ClientFixture.Msg(Protocol.GMSYSTEM_EXEC, (short)0, "{\"count\":5}"));
 		Assert.True(c.Drawn("返回的json：\n{\"count\":5}"));
 		CloseInfos();
+		c.CloseAll();
 	}
 
 	[Theory]
@@ -40,13 +57,13 @@ public class JobsETests
 	[InlineData("$additem 1001 five")]
 	public void GmCommandWithBadArgumentsShowsItsFormat(string text)
 	{
-		Control.gmSystemManager.ClearGM();
-		ChatSystemManager.SendChatMessage(true, text, ChatMessageChannel.EMSGTYPE_ALL, 0, null, null, null);
+		ChatSend(text);
 		c.Expect(4000);
 		c.Reply(GmList());
 		Assert.True(c.Drawn("命令提示：\nadditem id num"));
 		Assert.Null(c.Server.Take(4001, 100));
 		CloseInfos();
+		c.CloseAll();
 	}
 
 	[Fact]
@@ -112,13 +129,14 @@ public class JobsETests
 		Assert.True(c.Drawn("设置"));
 	}
 
+	// Job 59: in the login window's 设置, a changed texture quality (not picture quality) asks for a restart on closing.
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
 	public void ClosingSettingsAsksRestartOnlyAfterTextureChange(bool texture)
 	{
-		Control.guiManager.OpenGUI(new SettingGUI(1));
-		c.Frames(2);
+		c.ToLogin();
+		c.Click("设置");
 		int arrow = texture ? (Config.TextureValue > 0 ? 27 : 32) : (Config.QualityValue > 0 ? 3 : 8);
 		int before = texture ? Config.TextureValue : Config.QualityValue;
 		ClickRect("SettingGUI", arrow);
@@ -130,10 +148,21 @@ public class JobsETests
 		Control.guiManager.CloseGUI((int)GUIType.QUESTION);
 	}
 
+	// Job 58: the rank button of the HUD's unfolded menu (the menu button unfolds its rows, 976,512 among them) opens the boards.
 	[Fact]
 	public void RankBoardShowsTheChosenBoardsRows()
 	{
-		Control.guiManager.OpenGUI(new RankBoardGUI());
+		c.EnterGame();
+		for (int i = 0; i < 4 && !GUIHost.LastRepaint.Any(d => d.Kind == "button" && d.Rect.x == 976 && d.Rect.y == 512); i++)
+		{
+			c.ClickAt(1217, 647);
+			for (int f = 0; f < 30; f++) // the rows slide for a third of a second
+			{
+				System.Threading.Thread.Sleep(15);
+				c.Frames(1);
+			}
+		}
+		c.ClickAt(1211, 551);
 		c.Expect(2600);
 		c.Reply(ClientFixture.Msg(Protocol.RANK_INIT, (short)0, (short)1, (byte)1, "个人排行", (short)1, 11, "等级榜", "每小时刷新", "排名|名字|职业|等级"));
 		Assert.Equal(11, c.Expect(2601).GetInt());
