@@ -103,16 +103,7 @@ public class JobsD3Tests
 	public void HeroSoulWindowClosesAfterItsDataIsReset()
 	{
 		c.Reply(ClientFixture.Msg(Protocol.SKILL_GET_SKILL_LIST, (short)0, (short)1, "普攻", "", 100, (short)1, 100, (short)1, "", 0, 1000, (short)0, -1, "", (byte)1, (short)0, (short)0, 0f, 0f, 0f, 0));
-		for (int i = 0; i < 4 && !GUIHost.LastRepaint.Any(d => d.Kind == "button" && d.Rect.x == 976 && d.Rect.y == 512); i++)
-		{
-			c.ClickAt(1217, 647); // the HUD's menu button unfolds its rows (976,512 among them)
-			for (int f = 0; f < 30; f++) // the rows slide for a third of a second
-			{
-				System.Threading.Thread.Sleep(15);
-				c.Frames(1);
-			}
-		}
-		c.ClickAt(661, 647); // the menu's skill button
+		c.ClickHud(616, 602, true); // the skill button of the HUD's unfolded menu
 		c.Expect(MessageID.HERO_SOUL_INIT_REQ);
 		c.Reply(ClientFixture.Msg(Protocol.HERO_SOUL_INIT, (short)0, 12, 1, 1, 10, 20, 10, 20, (short)0, (short)0));
 		Assert.NotNull(Control.guiManager.FindGUI(GUIWindow.HeroSoulGUI));

@@ -153,16 +153,7 @@ public class JobsETests
 	public void RankBoardShowsTheChosenBoardsRows()
 	{
 		c.EnterGame();
-		for (int i = 0; i < 4 && !GUIHost.LastRepaint.Any(d => d.Kind == "button" && d.Rect.x == 976 && d.Rect.y == 512); i++)
-		{
-			c.ClickAt(1217, 647);
-			for (int f = 0; f < 30; f++) // the rows slide for a third of a second
-			{
-				System.Threading.Thread.Sleep(15);
-				c.Frames(1);
-			}
-		}
-		c.ClickAt(1211, 551);
+		c.ClickHud(1166, 506, true); // the rank button of the HUD's unfolded menu
 		c.Expect(2600);
 		c.Reply(ClientFixture.Msg(Protocol.RANK_INIT, (short)0, (short)1, (byte)1, "个人排行", (short)1, 11, "等级榜", "每小时刷新", "排名|名字|职业|等级"));
 		Assert.Equal(11, c.Expect(2601).GetInt());
