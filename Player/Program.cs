@@ -50,8 +50,7 @@ static class Program
 						c.Kind, c.Rect.x, c.Rect.y, c.Rect.width, c.Rect.height, (c.Text ?? "").Replace("\n", "\\n")));
 				return null;
 			case "click":
-				if (words.Length == 2 && float.TryParse(words[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
-					&& float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
+				if (words.Length == 2 && Number(words[0], out float x) && Number(words[1], out float y))
 				{
 					EngineHost.Click(x, y);
 					return null;
@@ -67,24 +66,23 @@ static class Program
 				EngineHost.Click(target.Rect.center.x, target.Rect.center.y);
 				return null;
 			case "hold":
-				if (words.Length != 3 || !float.TryParse(words[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float hx)
-					|| !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float hy)
-					|| !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float held))
+				if (words.Length != 3 || !Number(words[0], out float hx) || !Number(words[1], out float hy)
+					|| !Number(words[2], out float held))
 					return "hold: X Y SECONDS";
 				// The button stays down where it was pressed for that long, then is let go there.
 				EngineHost.Press(hx, hy);
-				Frames((int)Math.Ceiling(held / FrameSeconds));
+				FramesFor(held);
 				EngineHost.Release();
 				return null;
 			case "touch":
 				float touched = 0;
-				if (words.Length < 2 || words.Length > 3 || !float.TryParse(words[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float tx)
-					|| !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float ty)
-					|| words.Length == 3 && !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out touched))
+				if (words.Length < 2 || words.Length > 3 || !Number(words[0], out float tx)
+					|| !Number(words[1], out float ty)
+					|| words.Length == 3 && !Number(words[2], out touched))
 					return "touch: X Y [SECONDS]";
 				// A finger on the screen, as on a phone: down at X Y, held there that long, lifted.
 				EngineHost.TouchDown(tx, ty);
-				Frames((int)Math.Ceiling(touched / FrameSeconds));
+				FramesFor(touched);
 				EngineHost.TouchUp();
 				return null;
 			case "type":
@@ -98,15 +96,15 @@ static class Program
 					return null;
 				}
 				// key NAME SECONDS: the key stays down that long, as a key held to walk.
-				if (!float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float keyHeld)) return "key: NAME [SECONDS]";
+				if (!Number(words[1], out float keyHeld)) return "key: NAME [SECONDS]";
 				EngineHost.KeyDown(key);
-				Frames((int)Math.Ceiling(keyHeld / FrameSeconds));
+				FramesFor(keyHeld);
 				EngineHost.KeyUp(key);
 				return null;
 			case "wait":
 				float seconds = 10;
 				string text = arg;
-				if (words.Length > 1 && float.TryParse(words[words.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out float s))
+				if (words.Length > 1 && Number(words[words.Length - 1], out float s))
 				{
 					seconds = s;
 					text = arg.Substring(0, arg.LastIndexOf(' ')).Trim();
@@ -129,6 +127,11 @@ static class Program
 				return "unknown command: " + line;
 		}
 	}
+
+	static bool Number(string word, out float value) => float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+
+	// Runs the frames that fill that many seconds (a press, touch or key held that long).
+	static void FramesFor(float seconds) => Frames((int)Math.Ceiling(seconds / FrameSeconds));
 
 	static void Frames(int count)
 	{
