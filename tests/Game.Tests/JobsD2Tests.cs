@@ -19,9 +19,7 @@ public class JobsD2Tests
 	[Fact]
 	public void LuckyStoreDrawsAndStoreBuysTheChosenGoodsForDiamonds()
 	{
-		for (float t = Time.time + 1f; Time.time < t;) // the HUD settles after the entry
-			c.Frames(1);
-		c.ClickAt(608, 55);
+		c.ClickHud(558, 5);
 		c.Expect(3500);
 		var pool = new System.Collections.Generic.List<object> { (short)0, 0, 8, 3600, (byte)6, (byte)1, 20, 3101, "幸运币", "", (short)1, 10, 100, (short)24 };
 		for (int i = 1; i <= 24; i++)
@@ -57,9 +55,7 @@ public class JobsD2Tests
 	[Fact]
 	public void AuctionListingBoughtForDiamonds()
 	{
-		for (float t = Time.time + 1f; Time.time < t;) // the HUD settles after the entry
-			c.Frames(1);
-		c.ClickAt(708, 55);
+		c.ClickHud(658, 5);
 		c.Expect(3606);
 		c.Reply(ClientFixture.Msg(Protocol.AUCTION_LINMIT, (short)0, 1, 9999, 0.05f, 86400, (short)10, (byte)0, "", "", "", "", (short)0, (short)0));
 		c.Expect(3600);

@@ -25,9 +25,7 @@ public class JobsD3Tests
 	{
 		c.Reply(ClientFixture.Msg(Protocol.PROPS_INIT_BAG, (short)0, (byte)1, (short)30, (short)30, (short)0)); // a bag with room
 		FubenManager.ClearFubenInfo();
-		for (float t = Time.time + 1f; Time.time < t;) // the HUD settles after the entry
-			c.Frames(1);
-		c.ClickAt(1211, 551);
+		c.ClickHud(1166, 506);
 		c.Expect(2013);
 		c.Reply(ClientFixture.Msg(Protocol.CHECKPOINT_INIT, (short)0, (short)0,
 			(short)1, "山贼营地", 101, "", "", (byte)0, "400,300", "", "", 0, "",
@@ -75,9 +73,7 @@ public class JobsD3Tests
 	[Fact]
 	public void PlayEntranceShowsWorldBossSpotAndItsRewards()
 	{
-		for (float t = Time.time + 1f; Time.time < t;) // the HUD settles after the entry
-			c.Frames(1);
-		c.ClickAt(1008, 55);
+		c.ClickHud(958, 5);
 		Message m = c.Expect(2410);
 		Assert.Equal((0, 1001), (m.GetInt(), m.GetInt()));
 		c.Reply(ClientFixture.Msg(Protocol.DAILY_SHOW_REWARD, (short)0, 0, 1001, (short)1, (byte)1, 2001, 5, "小还丹", "", (byte)1, (short)1, "回复生命"));

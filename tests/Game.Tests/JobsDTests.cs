@@ -18,9 +18,7 @@ public class JobsDTests
 	void EnterActivity(int tile)
 	{
 		c.EnterGame();
-		for (float t = Time.time + 1f; Time.time < t;) // the HUD settles after the entry
-			c.Frames(1);
-		c.ClickAt(1008, 55);
+		c.ClickHud(958, 5);
 		Message m = c.Expect(2410);
 		c.Reply(ClientFixture.Msg(Protocol.DAILY_SHOW_REWARD, (short)0, m.GetInt(), m.GetInt(), (short)0));
 		if (tile > 0)
@@ -73,9 +71,7 @@ public class JobsDTests
 		c.Reply(ClientFixture.Msg(Protocol.PROPS_INIT_BAG, (short)0, (byte)1, (short)30, (short)30, (short)0)); // a bag with room
 		Control.rechargeAwardsManager.ResetActBtns();
 		c.Reply(ClientFixture.Msg(Protocol.ACTIVITY_SERVERLOGINREWARD_NOTIFY, (short)0, (short)1, (byte)30, "天降宝物", (byte)0, "", (short)0));
-		for (float t = Time.time + 1f; Time.time < t;) // the HUD settles after the entry
-			c.Frames(1);
-		c.ClickAt(808, 55);
+		c.ClickHud(758, 5);
 		c.Expect(2700);
 		c.Reply(DigState());
 		Assert.True(c.Drawn("金创药"));
@@ -133,9 +129,7 @@ public class JobsDTests
 	public void NpcShopFromTheStoreBuysForSilver()
 	{
 		c.EnterGame();
-		for (float t = Time.time + 1f; Time.time < t;) // the HUD settles after the entry
-			c.Frames(1);
-		c.ClickAt(608, 55);
+		c.ClickHud(558, 5);
 		if (c.Server.Take(3500, 100) != null) // the shop opens on the lucky store, which asks for its pool once
 			c.Reply(ClientFixture.Msg(Protocol.LUCKY_LOTTERY_INIT, (short)0, 0, 8, 3600, (byte)6, (byte)1, 20, 3101, "幸运币", "", (short)1, 10, 100, (short)0, (short)0));
 		c.Click("商盟");
@@ -206,9 +200,7 @@ public class JobsDTests
 		c.EnterGame();
 		Control.rechargeAwardsManager.ResetActBtns();
 		c.Reply(ClientFixture.Msg(Protocol.ACTIVITY_SERVERLOGINREWARD_NOTIFY, (short)0, (short)1, (byte)38, "神秘商店", (byte)1, "", (short)0));
-		for (float t = Time.time + 1f; Time.time < t;) // the HUD settles after the entry
-			c.Frames(1);
-		c.ClickAt(808, 55);
+		c.ClickHud(758, 5);
 		c.Expect(6400);
 		c.Reply(ClientFixture.Msg(Protocol.MYSTERY_SHOP_INIT, (short)0, 3600, 1, 5, (byte)11, 20, 2, (byte)11, 10, "每小时上新"));
 		Assert.True(c.Drawn("每小时上新"));

@@ -132,9 +132,7 @@ public class JobsE2Tests : System.IDisposable
 	[Fact]
 	public void RechargeShowsProductsAndBuyingEndsUnpaid()
 	{
-		for (float t = Time.time + 1f; Time.time < t;) // the HUD's menus settle after the entry
-			c.Frames(1);
-		c.ClickAt(1211, 461);
+		c.ClickHud(1166, 416);
 		Config.enablePay = true;
 		try
 		{

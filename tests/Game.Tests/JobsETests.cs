@@ -85,9 +85,7 @@ public class JobsETests
 	public void RechargeStaysClosedWithoutPay()
 	{
 		c.EnterGame();
-		for (float t = Time.time + 1f; Time.time < t;) // the HUD settles after the entry
-			c.Frames(1);
-		c.ClickAt(1211, 461);
+		c.ClickHud(1166, 416);
 		c.ClickAt(813, 30);
 		Assert.True(c.Drawn("亲，充值功能暂未开放！"));
 		Assert.Null(c.Server.Take(1009, 100));
@@ -170,9 +168,7 @@ public class JobsETests
 		c.EnterGame();
 		Control.rechargeAwardsManager.ResetActBtns();
 		c.Reply(ClientFixture.Msg(Protocol.ACTIVITY_SERVERLOGINREWARD_NOTIFY, (short)0, (short)1, (byte)37, "神识祝福", (byte)1, "", (short)0));
-		for (float t = Time.time + 1f; Time.time < t;) // the HUD settles after the entry
-			c.Frames(1);
-		c.ClickAt(808, 55);
+		c.ClickHud(758, 5);
 		c.Expect(4800);
 		c.Reply(ClientFixture.Msg(Protocol.OTHER_JILIXUNSHOU_GET_INFO, (short)0, 1, 100000, 0, "2020-01-01", "2099-01-01", "说明",
 			(short)1, "张三", 88, (short)2, 10, 88));
