@@ -15,21 +15,6 @@ public class JobsTablesTests
 		this.c = c;
 		c.EnterGame();
 		c.CloseTips();
-		HudAtRest();
-	}
-
-	// The HUD's menu buttons slide (on the clock) after windows close: wait until the bag button is at rest.
-	void HudAtRest()
-	{
-		var clock = System.Diagnostics.Stopwatch.StartNew();
-		while (!GUIHost.LastRepaint.Any(d => d.Kind == "button" && d.Rect == new Rect(1166, 416, 90, 90)) && clock.Elapsed.TotalSeconds < 5)
-			c.Frames(1);
-	}
-
-	void ClickAt(float x, float y)
-	{
-		EngineHost.Click(x, y);
-		c.Frames(10);
 	}
 
 	// The town allows the helper: its HUD button opens the helper window on its growth page (ti_zhushou,
@@ -37,7 +22,7 @@ public class JobsTablesTests
 	[Fact]
 	public void Job18HelperOpensOnItsPages()
 	{
-		ClickAt(1111, 647);
+		c.ClickHud(1066, 602);
 		Assert.True(c.Drawn("公告") && c.Drawn("成长") && c.Drawn("日程") && c.Drawn("周历"));
 		Assert.True(c.Drawn("前往"));
 		c.Expect(4401);
@@ -49,7 +34,7 @@ public class JobsTablesTests
 	public void Job19WarehouseOpensFromTheBag()
 	{
 		c.Reply(ClientFixture.Msg(Protocol.PROPS_INIT_BAG, (short)0, (byte)1, (short)30, (short)30, (short)0)); // the bag asked on entering the game
-		ClickAt(1211, 461);
+		c.ClickHud(1166, 416);
 		c.Click("仓库");
 		Assert.False(c.Drawn("当前场景无法打开随身仓库！"));
 		while (c.Expect(1300).GetByte() != 2) { } // the bag's own (package 1) was asked on entering the game
@@ -61,7 +46,7 @@ public class JobsTablesTests
 	[Fact]
 	public void Job21PortraitOpensTheAttributePanel()
 	{
-		ClickAt(67, 67);
+		c.ClickHud(9, 12);
 		Assert.False(c.Drawn("当前场景无法查看角色属性"));
 		Assert.True(c.Drawn("角色属性") && c.Drawn("Lv.10"));
 		c.Reply(ClientFixture.Msg(Protocol.PLAYER_MODIFY_NAME_COST_REQ, (short)0, 30100003, "更名卡", (byte)1, "", (short)1, 30100004, "公会更名卡", (byte)1, "", (short)1),
@@ -72,7 +57,7 @@ public class JobsTablesTests
 	[Fact]
 	public void Job37NpcShopTabOpensTheShop()
 	{
-		ClickAt(608, 55);
+		c.ClickHud(558, 5);
 		c.Expect(3500);
 		var lottery = new System.Collections.Generic.List<object> { (short)0, 0, 8, 3600, (byte)6, (byte)1, 20, 3101, "幸运币", "", (short)1, 10, 100, (short)24 };
 		for (int i = 1; i <= 24; i++)
@@ -91,11 +76,11 @@ public class JobsTablesTests
 	[Fact]
 	public void Job52VipWindowDrawsItsLevels()
 	{
-		ClickAt(1211, 461);
+		c.ClickHud(1166, 416);
 		Config.enablePay = true;
 		try
 		{
-			ClickAt(813, 30);
+			c.ClickAt(813, 30);
 			c.Expect(1009);
 			c.Reply(ClientFixture.Msg(11009, (short)0, (short)0));
 		}
@@ -104,7 +89,7 @@ public class JobsTablesTests
 			Config.enablePay = false;
 		}
 		var recharge = new GUIResource("RechargeGUI", true);
-		ClickAt(recharge.ox + recharge.rects[1].center.x, recharge.oy + recharge.rects[1].center.y);
+		c.ClickAt(recharge.ox + recharge.rects[1].center.x, recharge.oy + recharge.rects[1].center.y);
 		recharge.Free();
 		c.Expect(1900);
 		c.Expect(1901);
@@ -122,11 +107,10 @@ public class JobsTablesTests
 		c.EnterGame((short)1, 950L, 10001, "青铜剑", (byte)2, "", "", "", (short)1, (short)1, (short)1, (short)1, (short)10, 0, 0,
 			(short)100, (short)100, (short)1, (short)0, -1, (byte)0, 100, 0, (short)1, (byte)5, 120, 0,
 			(short)0, 0, (short)1, (byte)1, (short)0, (short)10, (short)0, (short)10, 0f, (short)0, (short)0);
-		HudAtRest();
 		c.Reply(ClientFixture.Msg(Protocol.PROPS_INIT_BAG, (short)0, (byte)1, (short)30, (short)30, (short)1, (short)1, 960L, 30100001, "强化武器卡",
 			(byte)1, "", "", "", (short)3, (short)1, (short)0, (short)0, (short)1, 0, 0, (short)0, (short)0, (short)1, (short)0, 0, (byte)0, (short)1, (short)99, 10, 0, (short)0, -1));
-		ClickAt(1211, 461);
-		ClickAt(734, 134); // the bag's first cell
+		c.ClickHud(1166, 416);
+		c.ClickAt(734, 134); // the bag's first cell
 		c.Click("使用");
 		c.Expect(MessageInfo1.C2S_GET_PROPS);
 		c.Reply(ClientFixture.Msg(Protocol.PROPS_QUERY_BAG, (short)0, -1L, 20001, "烙星石", (byte)1, "", "", "", (short)3, (short)0, (short)0, (short)0, (short)1, 0, 0,
@@ -148,7 +132,7 @@ public class JobsTablesTests
 		Assert.True(c.Drawn("Town"));
 		Rect map = new Rect(1081, 32, 196, 146);
 		Assert.Contains(GUIHost.LastRepaint, d => d.Kind == "button" && d.Rect == map);
-		ClickAt(map.center.x, map.center.y);
+		c.ClickAt(map.center.x, map.center.y);
 		Assert.True(c.Drawn("世界地图"));
 	}
 }
