@@ -142,11 +142,9 @@ static class Program
 		string payload = Convert.ToHexString(frame, 6, frame.Length - 6);
 		Print(transport + " " + request.GetTypes() + " " + payload);
 		List<byte[]> answer = new List<byte[]>();
-		List<(string prefix, string[] message)> messages;
-		if (replies.TryGetValue(request.GetTypes(), out messages))
-			messages.Where(m => Regex.IsMatch(payload, "^" + m.prefix)).ToList().ForEach(m => answer.Add(Build(m.message)));
-		if (pushes.TryGetValue(request.GetTypes(), out messages))
-			messages.Where(m => Regex.IsMatch(payload, "^" + m.prefix)).ToList().ForEach(m => answer.Add(Build(m.message)));
+		foreach (var table in new[] { replies, pushes }) // the replies first, then the pushes
+			if (table.TryGetValue(request.GetTypes(), out List<(string prefix, string[] message)> messages))
+				answer.AddRange(messages.Where(m => Regex.IsMatch(payload, "^" + m.prefix)).Select(m => Build(m.message)));
 		return answer;
 	}
 

@@ -19,15 +19,9 @@ namespace UnityEngine
 			bool found = false;
 			foreach (Collider c in PlayerLoop.LiveComponents().OfType<Collider>())
 			{
-				float radius, height;
-				Vector3 center;
-				if (c is CharacterController cc) { radius = cc.radius; height = cc.height; center = cc.center; }
-				else if (c is CapsuleCollider cap) { radius = cap.radius; height = cap.height; center = cap.center; }
-				else continue;
-				if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0)
+				if (!Capsule(c, out Vector3 a, out Vector3 u, out float radius) || !c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0)
 					continue;
-				Vector3 mid = c.transform.position + center, half = Vector3.up * Mathf.Max(0f, height * 0.5f - radius);
-				Vector3 a = mid - half, u = half * 2f, w = origin - a;
+				Vector3 w = origin - a;
 				float b = Vector3.Dot(d, u), cu = Vector3.Dot(u, u), e = Vector3.Dot(u, w), t = -Vector3.Dot(d, w), s = 0f;
 				if (cu > 1e-6f)
 				{
@@ -54,6 +48,20 @@ namespace UnityEngine
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers) =>
 			Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask);
 
+		// A capsule collider's or character controller's axis, from end a along u, and its radius (false for other colliders).
+		internal static bool Capsule(Collider c, out Vector3 a, out Vector3 u, out float radius)
+		{
+			float height;
+			Vector3 center;
+			if (c is CharacterController cc) { radius = cc.radius; height = cc.height; center = cc.center; }
+			else if (c is CapsuleCollider cap) { radius = cap.radius; height = cap.height; center = cap.center; }
+			else { a = u = Vector3.zero; radius = 0f; return false; }
+			Vector3 half = Vector3.up * Mathf.Max(0f, height * 0.5f - radius);
+			a = c.transform.position + center - half;
+			u = half * 2f;
+			return true;
+		}
+
 		public static bool CapsuleCast(Vector3 point1, Vector3 point2, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
 			Raycast(point1, direction, out hitInfo, maxDistance, layerMask);
 	}
@@ -73,8 +81,7 @@ namespace UnityEngine
 
 		internal bool Contains(Vector3 p)
 		{
-			Vector3 mid = transform.position + center, half = Vector3.up * Mathf.Max(0f, height * 0.5f - radius);
-			Vector3 a = mid - half, u = half * 2f;
+			Physics.Capsule(this, out Vector3 a, out Vector3 u, out float radius);
 			float s = u.sqrMagnitude > 0f ? Mathf.Clamp01(Vector3.Dot(p - a, u) / u.sqrMagnitude) : 0f;
 			return (p - (a + u * s)).magnitude <= radius;
 		}
