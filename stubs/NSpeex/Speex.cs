@@ -1,4 +1,6 @@
-// Stand-in for the NSpeex codec: Encode stores the 16-bit samples as little-endian PCM and Decode reads them back.
+// Stand-in for the NSpeex codec, no real codec: Encode keeps one sample in eight as its high byte, which is the real
+// codec's narrowband size (20 bytes for a frame of 160 samples); Decode repeats each byte's sample eight times, so a
+// clip comes back with as many samples as were encoded.
 namespace NSpeex
 {
 	public enum BandMode { Narrow, Wide, UltraWide }
@@ -12,14 +14,10 @@ namespace NSpeex
 		// Returns the number of bytes written.
 		public int Encode(short[] inData, int inOffset, int inCount, byte[] outData, int outOffset, int outCount)
 		{
-			int n = System.Math.Min(inCount, outCount / 2);
+			int n = System.Math.Min((inCount + 7) / 8, outCount);
 			for (int i = 0; i < n; i++)
-			{
-				short s = inData[inOffset + i];
-				outData[outOffset + i * 2] = (byte)s;
-				outData[outOffset + i * 2 + 1] = (byte)(s >> 8);
-			}
-			return n * 2;
+				outData[outOffset + i] = (byte)(inData[inOffset + i * 8] >> 8);
+			return n;
 		}
 	}
 
@@ -30,9 +28,9 @@ namespace NSpeex
 		// Returns the number of samples written.
 		public int Decode(byte[] inData, int inOffset, int inCount, short[] outData, int outOffset, bool lostFrame)
 		{
-			int n = System.Math.Min(inCount / 2, outData.Length - outOffset);
+			int n = System.Math.Min(inCount * 8, outData.Length - outOffset);
 			for (int i = 0; i < n; i++)
-				outData[outOffset + i] = (short)(inData[inOffset + i * 2] | inData[inOffset + i * 2 + 1] << 8);
+				outData[outOffset + i] = (short)((sbyte)inData[inOffset + i / 8] << 8);
 			return n;
 		}
 	}

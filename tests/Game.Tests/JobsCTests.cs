@@ -197,16 +197,16 @@ public class JobsCTests : System.IDisposable
 	{
 		c.ClickHud(300, 590); // the chat lines under the HUD
 		c.Click("综合");
-		byte[] pcm = new byte[16000];
-		pcm[0] = 1;
-		c.Reply(Msg(Protocol.CHAT_VOICE_MSG, (short)ChatMessageChannel.EMSGTYPE_TEAM, 7L, 9L, "Mate", (byte)1, 0, 1, 8000, 8000, pcm));
+		byte[] clip = new byte[1000];
+		clip[0] = 1;
+		c.Reply(Msg(Protocol.CHAT_VOICE_MSG, (short)ChatMessageChannel.EMSGTYPE_TEAM, 7L, 9L, "Mate", (byte)1, 0, 1, 8000, 8000, clip));
 		c.Click("1.0s");
 		Assert.Equal(8000, ViewBlock.playing_voice_data.data.Length);
-		Assert.Equal(1f / short.MaxValue, ViewBlock.playing_voice_data.data[0]);
+		Assert.True(ViewBlock.playing_voice_data.data[0] > 0);
 	}
 
-	// Job 29: from the HUD's friends button, friend Buddy's 私聊 opens a private chat; the voice button held for 1.5 s
-	// records (the microphone's quiet room) and, let go, sends the clip cut to whole seconds (3090).
+	// Job 29: from the HUD's friends button, friend Buddy's 私聊 opens a private chat; the voice button held for 2.5 s
+	// records (the microphone's quiet room) and, let go, sends the clip cut to whole seconds (3090), whole in its message.
 	[Fact]
 	public void VoiceLineRecordsAndSends()
 	{
@@ -227,21 +227,22 @@ public class JobsCTests : System.IDisposable
 		Rect button = GUIHost.LastRepaint.FindLast(d => d.Kind == "repeatbutton").Rect;
 		EngineHost.Press(button.center.x, button.center.y);
 		var clock = System.Diagnostics.Stopwatch.StartNew();
-		while (clock.Elapsed.TotalSeconds < 1.5)
+		while (clock.Elapsed.TotalSeconds < 2.5)
 			c.Frames(1);
-		Assert.True(c.Drawn("8s"));
+		Assert.True(c.Drawn("7s"));
 		EngineHost.Release();
 		c.Frames(2);
-		Assert.False(c.Drawn("8s"));
+		Assert.False(c.Drawn("7s"));
 		Message m = c.Expect(3090);
 		Assert.Equal((short)ChatMessageChannel.EMSGTYPE_PRIVATE, m.GetShort());
 		Assert.Equal(9L, m.GetLong());
 		Assert.Equal("Buddy", m.GetString());
 		int id = m.GetInt();
-		Assert.Equal(new[] { 1, 8000, 16000 }, new[] { m.GetInt(), m.GetInt(), m.GetInt() });
-		Assert.Equal(32000, m.GetArray().Length);
+		Assert.Equal(new[] { 1, 8000, 24000 }, new[] { m.GetInt(), m.GetInt(), m.GetInt() });
+		Assert.Equal(3000, m.GetArray().Length);
+		Assert.Throws<System.IO.EndOfStreamException>(() => m.GetByte());
 		c.Reply(Msg(Protocol.CHAT_VOICE, (short)0, (short)ChatMessageChannel.EMSGTYPE_PRIVATE, 9L, "Buddy", 7L, 0, id));
-		Assert.True(c.Drawn("2.0s"));
+		Assert.True(c.Drawn("3.0s"));
 		ChatRoomGUI.Instance.RemoveChatMember(9);
 		c.Reply(Msg(Protocol.CHAT_INIT, (short)0, (short)0, (byte)(voice ? 1 : 0), -1));
 	}
