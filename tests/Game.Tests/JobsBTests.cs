@@ -49,18 +49,7 @@ public class JobsBTests
 	[InlineData(-6, "该部位未佩戴装备无法进行强化！")]
 	public void StrengthenEquipmentRefusalShowsWhy(short result, string tip)
 	{
-		c.ToLogin();
-		c.EnterGame((short)1, 950L, 10001, "青铜剑", (byte)2, "", "", "", (short)1, (short)1, (short)1, (short)1, (short)10, 0, 0,
-			(short)100, (short)100, (short)1, (short)0, -1, (byte)0, 100, 0, (short)1, (byte)5, 120, 0,
-			(short)0, 0, (short)1, (byte)1, (short)0, (short)10, (short)0, (short)10, 0f, (short)0, (short)0);
-		c.Reply(ClientFixture.Msg(Protocol.PROPS_INIT_BAG, (short)0, (byte)1, (short)30, (short)30, (short)1, (short)1, 960L, 30100001, "强化武器卡",
-			(byte)1, "", "", "", (short)3, (short)1, (short)0, (short)0, (short)1, 0, 0, (short)0, (short)0, (short)1, (short)0, 0, (byte)0, (short)1, (short)99, 10, 0, (short)0, -1));
-		c.ClickHud(1166, 416);
-		c.ClickAt(734, 134); // the bag's first cell
-		c.Click("使用");
-		c.Expect(MessageInfo1.C2S_GET_PROPS);
-		c.Reply(ClientFixture.Msg(Protocol.PROPS_QUERY_BAG, (short)0, -1L, 20001, "烙星石", (byte)1, "", "", "", (short)3, (short)0, (short)0, (short)0, (short)1, 0, 0,
-			(short)0, (short)0, (short)1, (short)0, 0, (byte)0, (short)99, 10, 0, (short)0, -1, (byte)0));
+		JobsTablesTests.OpenStrengtheningByCard(c);
 		c.Click("强化");
 		c.Expect(1101);
 		c.Reply(ClientFixture.Msg(Protocol.EQUIP_QIANGHUA, result));

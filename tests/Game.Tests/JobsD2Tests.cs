@@ -14,10 +14,8 @@ public class JobsD2Tests
 		c.EnterGame();
 	}
 
-	// Job 38: the HUD's shop button opens the lucky store, which loads its pool. Its 商城 tab asks for the store's goods;
-	// the first is chosen, "buy" asks, "OK" buys it for diamonds. Back on 宝库, "draw once" with diamonds asks for this round and pays.
-	[Fact]
-	public void LuckyStoreDrawsAndStoreBuysTheChosenGoodsForDiamonds()
+	// The HUD's shop button opens the lucky store, which loads its pool of 24 treasures.
+	internal static void OpenLuckyStore(ClientFixture c)
 	{
 		c.ClickHud(558, 5);
 		c.Expect(3500);
@@ -26,6 +24,14 @@ public class JobsD2Tests
 			pool.AddRange(new object[] { 2000 + i, "宝物" + i, "", (byte)1, (short)1 });
 		pool.Add((short)0);
 		c.Reply(ClientFixture.Msg(Protocol.LUCKY_LOTTERY_INIT, pool.ToArray()));
+	}
+
+	// Job 38: the lucky store's 商城 tab asks for the store's goods; the first is chosen, "buy" asks, "OK" buys it for
+	// diamonds. Back on 宝库, "draw once" with diamonds asks for this round and pays.
+	[Fact]
+	public void LuckyStoreDrawsAndStoreBuysTheChosenGoodsForDiamonds()
+	{
+		OpenLuckyStore(c);
 		Assert.True(c.Drawn("宝物24"));
 		c.Click("商城");
 		Assert.Equal((byte)BusinessManager.EnumStoreType.DaoJu, c.Expect(3400).GetByte());

@@ -126,11 +126,8 @@ public class JobsE2Tests : System.IDisposable
 		Control.rechargeAwardsManager.ResetActBtns();
 	}
 
-	// Job 52 with pay enabled: the bag (a full-screen window, under the currency bar) and the bar's diamond +
-	// open the server's products; the product's price button orders it (1010) and, the billing stand-in
-	// answering unpaid, nothing is credited.
-	[Fact]
-	public void RechargeShowsProductsAndBuyingEndsUnpaid()
+	// With pay enabled (only while the click is taken), the bag's diamond + asks for the recharge products (1009).
+	internal static void OpenRechargeFromBag(ClientFixture c)
 	{
 		c.ClickHud(1166, 416);
 		Config.enablePay = true;
@@ -143,6 +140,15 @@ public class JobsE2Tests : System.IDisposable
 		{
 			Config.enablePay = false;
 		}
+	}
+
+	// Job 52 with pay enabled: the bag (a full-screen window, under the currency bar) and the bar's diamond +
+	// open the server's products; the product's price button orders it (1010) and, the billing stand-in
+	// answering unpaid, nothing is credited.
+	[Fact]
+	public void RechargeShowsProductsAndBuyingEndsUnpaid()
+	{
+		OpenRechargeFromBag(c);
 		c.Reply(Msg(11009, (short)0, (short)1, 1, "60钻石", "", "六十钻石", "首充双倍", (byte)0, (byte)1, (byte)0, "CNY", 6f));
 		Assert.True(c.Drawn("60钻石") && c.Drawn("六十钻石"));
 		int diamonds = PlayerManager.player.iDiamond;

@@ -57,13 +57,7 @@ public class JobsTablesTests
 	[Fact]
 	public void Job37NpcShopTabOpensTheShop()
 	{
-		c.ClickHud(558, 5);
-		c.Expect(3500);
-		var lottery = new System.Collections.Generic.List<object> { (short)0, 0, 8, 3600, (byte)6, (byte)1, 20, 3101, "幸运币", "", (short)1, 10, 100, (short)24 };
-		for (int i = 1; i <= 24; i++)
-			lottery.AddRange(new object[] { 2000 + i, "宝物" + i, "", (byte)1, (short)1 });
-		lottery.Add((short)0);
-		c.Reply(ClientFixture.Msg(Protocol.LUCKY_LOTTERY_INIT, lottery.ToArray())); // the lucky store's draw the store asks for
+		JobsD2Tests.OpenLuckyStore(c); // the store opens on the lucky store's draw
 		c.Click("商盟");
 		Assert.True(c.Drawn("杂货铺") && c.Drawn("出售药品和日常消耗品。"));
 		c.Click("立即前往");
@@ -76,18 +70,8 @@ public class JobsTablesTests
 	[Fact]
 	public void Job52VipWindowDrawsItsLevels()
 	{
-		c.ClickHud(1166, 416);
-		Config.enablePay = true;
-		try
-		{
-			c.ClickAt(813, 30);
-			c.Expect(1009);
-			c.Reply(ClientFixture.Msg(11009, (short)0, (short)0));
-		}
-		finally
-		{
-			Config.enablePay = false;
-		}
+		JobsE2Tests.OpenRechargeFromBag(c);
+		c.Reply(ClientFixture.Msg(11009, (short)0, (short)0));
 		var recharge = new GUIResource("RechargeGUI", true);
 		c.ClickAt(recharge.ox + recharge.rects[1].center.x, recharge.oy + recharge.rects[1].center.y);
 		recharge.Free();
@@ -97,11 +81,9 @@ public class JobsTablesTests
 		Assert.True(c.Drawn("VIP特权") && c.Drawn("再充值<color=#dbd407ff>100</color>钻石可升级为："));
 	}
 
-	// Job 20: with j20's 青铜剑 worn (strengthen level 0/10), the bag's 强化武器卡 (item 30100001) offers 使用, which
-	// opens the strengthening window on the weapon (it asks for the 烙星 tab's cost item, 1200) with the cost of
-	// level 1 (ti_qianghua: 100 silver) under 消耗材料; 强化 sends 1101 for position 1.
-	[Fact]
-	public void Job20StrengthenCardStrengthensTheWornWeapon()
+	// Enters with j20's 青铜剑 worn (strengthen level 0/10); the bag's 强化武器卡 (item 30100001) offers 使用, which
+	// opens the strengthening window on the weapon (it asks for the 烙星 tab's cost item, 1200).
+	internal static void OpenStrengtheningByCard(ClientFixture c)
 	{
 		c.ToLogin();
 		c.EnterGame((short)1, 950L, 10001, "青铜剑", (byte)2, "", "", "", (short)1, (short)1, (short)1, (short)1, (short)10, 0, 0,
@@ -115,6 +97,14 @@ public class JobsTablesTests
 		c.Expect(MessageInfo1.C2S_GET_PROPS);
 		c.Reply(ClientFixture.Msg(Protocol.PROPS_QUERY_BAG, (short)0, -1L, 20001, "烙星石", (byte)1, "", "", "", (short)3, (short)0, (short)0, (short)0, (short)1, 0, 0,
 			(short)0, (short)0, (short)1, (short)0, 0, (byte)0, (short)99, 10, 0, (short)0, -1, (byte)0));
+	}
+
+	// Job 20: the strengthening window opened by the card shows the cost of level 1 (ti_qianghua: 100 silver) under
+	// 消耗材料; 强化 sends 1101 for position 1.
+	[Fact]
+	public void Job20StrengthenCardStrengthensTheWornWeapon()
+	{
+		OpenStrengtheningByCard(c);
 		Assert.True(c.Drawn("强化等级：0/10"));
 		Rect materials = GUIHost.LastRepaint.Last(d => d.Text == "消耗材料").Rect;
 		Assert.Contains(GUIHost.LastRepaint, d => d.Text == "100" && d.Rect.y > materials.y && d.Rect.x >= materials.x && d.Rect.xMax <= Screen.width && d.Rect.yMax <= Screen.height);
