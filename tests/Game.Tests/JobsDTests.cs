@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Economy and PvE jobs: shops, store, auction, mystery shop, dungeons, tower, trials, entrances, dig treasure.
+// Economy and PvE jobs: shops, store, auction, mystery shop, dungeons, tower, trials, arena, athletics, entrances, dig treasure.
 [Collection("client")]
 public class JobsDTests
 {
@@ -51,6 +51,45 @@ public class JobsDTests
 		Assert.Equal("击杀山贼", TrialsManager.tips);
 		Assert.Equal(1, TrialsManager.iCurrType);
 		Assert.Equal(10, TrialsManager.iKillCount);
+		c.CloseAll();
+	}
+
+	// Job 49: the play entrance's 全民擂台 opens the arena, which asks the leitai state; in the sign-up time its
+	// button signs the player up and turns to "已报名".
+	[Fact]
+	public void ArenaSignsUpForLeitai()
+	{
+		EnterActivity(1);
+		c.Expect((int)OpCode.ArenaGetLeiTaiInfo_Req);
+		c.Reply(ClientFixture.Msg(Protocol.LEITAI_QUERY, (short)0, (byte)1, (byte)0));
+		Assert.True(c.Drawn("擂台") && c.Drawn("获胜场数：0") && c.Drawn("个人战报"));
+		c.Click("报名");
+		c.Expect((int)OpCode.ArenaSignupLeiTai_Req);
+		c.Reply(ClientFixture.Msg(Protocol.LEITAI_SIGN_UP, (short)0));
+		Assert.True(c.Drawn("已报名"));
+		Control.arenaManager.Reset();
+		c.CloseAll();
+	}
+
+	// Job 50: the play entrance's 战队竞技 opens the athletics window, which asks the athletics info; the reply brings
+	// the grades and the player's team in the ranked period, and the leader's "匹配" queues the team.
+	[Fact]
+	public void AthleticsLeaderQueuesTeamForMatch()
+	{
+		EnterActivity(4);
+		PlayerManager.player.iJingJiDuanWei = 1; // the window looks the grade up among the grades 1..n; the fixture's role has 0
+		c.Expect(1500);
+		c.Reply(ClientFixture.Msg(Protocol.ARENA_INFO, (short)0, (byte)0, (short)1, (short)10, (byte)1, 100, (byte)3, "周六", "20:00",
+			(short)2, (byte)1, "青铜", "", (short)1, 1000, 500, (byte)2, "白银", "", (short)1, 2000, 800,
+			(byte)1, 3600, (short)1, 9L, "飞龙队", 7, 7, 5, 2, (byte)0, 3, 5, 120, (short)1, 7, "Hero", 1, (short)10, 5, 2, (byte)1));
+		Assert.True(c.Drawn("飞龙队") && c.Drawn("3胜-2负") && c.Drawn("青铜") && c.Drawn("本周获得：120"));
+		c.Click("匹配");
+		Assert.Equal(0, c.Expect(1508).GetByte());
+		c.Reply(ClientFixture.Msg(Protocol.ARENA_MATCH_REQ, (short)0, (byte)0));
+		Assert.True(c.Drawn("成功加入匹配队列，请等待！") && c.Drawn("取消匹配"));
+		PlayerManager.player.iJingJiDuanWei = 0;
+		AthleticsGUI.teamState = 0;
+		Control.athleticsTeamManager.Reset();
 		c.CloseAll();
 	}
 

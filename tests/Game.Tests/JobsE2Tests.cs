@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Group E2: daily sign-in, arena, athletics, first charge, month card & invest, prerogative activities, multiple rewards.
+// Group E2: daily sign-in, first charge, month card & invest, prerogative activities, multiple rewards.
 [Collection("client")]
 public class JobsE2Tests : System.IDisposable
 {
@@ -34,8 +34,7 @@ public class JobsE2Tests : System.IDisposable
 		c.Reply(Msg(Protocol.DAILY_LOGIN_DATE, (short)0, (byte)6, (byte)30, (byte)1, (byte)3, "1", "", (byte)1, (short)0, (short)0,
 			(short)1, (byte)5, (byte)1, (short)0, (short)0, (short)0, 0, (short)0, (short)0, (short)0, ""));
 		Assert.Equal(2, DailyLoginManager.aMonthLoginRewards[0].iFlag);
-		Control.fightGUI.GUIEvent(19);
-		c.Frames(2);
+		c.ClickHud(858, 5);
 		Assert.True(c.Drawn("本月累计签到<color=") && c.Drawn("奖励"));
 		c.Click("签到");
 		c.Expect(2401);
@@ -44,22 +43,6 @@ public class JobsE2Tests : System.IDisposable
 		Assert.True(DailyLoginManager.aLoginDays[2].isSign);
 		Assert.Equal(2, DailyLoginManager.iTotalSignDays);
 		Control.dailyLoginManager.Reset();
-	}
-
-	// Job 49: the HUD's arena button opens the arena, which asks the leitai state; in the sign-up time its
-	// button signs the player up and turns to "已报名".
-	[Fact]
-	public void ArenaSignsUpForLeitai()
-	{
-		Control.fightGUI.GUIEvent(105);
-		c.Expect((int)OpCode.ArenaGetLeiTaiInfo_Req);
-		c.Reply(Msg(Protocol.LEITAI_QUERY, (short)0, (byte)1, (byte)0));
-		Assert.True(c.Drawn("擂台") && c.Drawn("获胜场数：0") && c.Drawn("个人战报"));
-		c.Click("报名");
-		c.Expect((int)OpCode.ArenaSignupLeiTai_Req);
-		c.Reply(Msg(Protocol.LEITAI_SIGN_UP, (short)0));
-		Assert.True(c.Drawn("已报名"));
-		Control.arenaManager.Reset();
 	}
 
 	// Job 53: a player who has recharged gets the HUD's first-charge button; it asks for the activity, and
@@ -95,7 +78,7 @@ public class JobsE2Tests : System.IDisposable
 	{
 		Control.rechargeAwardsManager.ResetActBtns();
 		c.Reply(Msg(Protocol.ACTIVITY_SERVERLOGINREWARD_NOTIFY, (short)0, (short)2, (byte)35, "月卡", (byte)1, "", (byte)36, "投资计划", (byte)2, "", (short)0));
-		Control.fightGUI.GUIEvent(18);
+		c.ClickHud(758, 5); // 福利
 		c.Expect(MessageID.C2R_INIT_MONTH_CARD_REQ);
 		c.Reply(Msg(Protocol.MONTH_CARD_QUERY, (short)0, "说明", (short)2,
 			1, "", (byte)1, 300, (short)30, (byte)1, (byte)1, (short)20, (short)1, (byte)1, 0, 100, "钻石", "", (byte)1, (short)0, "",
@@ -166,7 +149,7 @@ public class JobsE2Tests : System.IDisposable
 	{
 		Control.rechargeAwardsManager.ResetActBtns();
 		c.Reply(Msg(Protocol.ACTIVITY_SERVERLOGINREWARD_NOTIFY, (short)0, (short)1, (byte)2, "单笔充值", (byte)1, "", (short)1, (short)2, (short)2));
-		Control.fightGUI.GUIEvent(18);
+		c.ClickHud(758, 5); // 福利
 		Assert.Equal(2, c.Expect(4900).GetByte());
 		c.Reply(Msg(14900, (short)0, 102, "单笔充值", (byte)2, "单笔充值送好礼", "2020-01-01", "2099-01-01", "2099-01-01", (short)2,
 			301, "充值60礼包", "", "", "2020-01-01", "2099-01-01", 1, "", 0, 0, 0, 0,
@@ -196,7 +179,7 @@ public class JobsE2Tests : System.IDisposable
 	{
 		Control.rechargeAwardsManager.ResetActBtns();
 		c.Reply(Msg(Protocol.ACTIVITY_SERVERLOGINREWARD_NOTIFY, (short)0, (short)1, (byte)31, "特权副本", (byte)0, "", (short)0));
-		Control.fightGUI.GUIEvent(18);
+		c.ClickHud(758, 5); // 福利
 		c.Expect(MessageID.PrerogativeFubenInitMsgID);
 		int vip = VIPManager.iPlayerVIPLevel;
 		c.Reply(Msg(Protocol.ACTIVITY_DANBEN, (short)0, "全天", 3600, "VIP专享", (short)2,
@@ -216,26 +199,5 @@ public class JobsE2Tests : System.IDisposable
 		Control.guiManager.CloseAllGUI();
 		c.Frames(1);
 		Control.rechargeAwardsManager.ResetActBtns();
-	}
-
-	// Job 50: the HUD's athletics button opens the window, which asks the athletics info; the reply brings
-	// the grades and the player's team in the ranked period, and the leader's "匹配" queues the team.
-	[Fact]
-	public void AthleticsLeaderQueuesTeamForMatch()
-	{
-		PlayerManager.player.iJingJiDuanWei = 1; // the window looks the grade up among the grades 1..n; the fixture's role has 0
-		Control.fightGUI.GUIEvent(106);
-		c.Expect(1500);
-		c.Reply(Msg(Protocol.ARENA_INFO, (short)0, (byte)0, (short)1, (short)10, (byte)1, 100, (byte)3, "周六", "20:00",
-			(short)2, (byte)1, "青铜", "", (short)1, 1000, 500, (byte)2, "白银", "", (short)1, 2000, 800,
-			(byte)1, 3600, (short)1, 9L, "飞龙队", 7, 7, 5, 2, (byte)0, 3, 5, 120, (short)1, 7, "Hero", 1, (short)10, 5, 2, (byte)1));
-		Assert.True(c.Drawn("飞龙队") && c.Drawn("3胜-2负") && c.Drawn("青铜") && c.Drawn("本周获得：120"));
-		c.Click("匹配");
-		Assert.Equal(0, c.Expect(1508).GetByte());
-		c.Reply(Msg(Protocol.ARENA_MATCH_REQ, (short)0, (byte)0));
-		Assert.True(c.Drawn("成功加入匹配队列，请等待！") && c.Drawn("取消匹配"));
-		PlayerManager.player.iJingJiDuanWei = 0;
-		AthleticsGUI.teamState = 0;
-		Control.athleticsTeamManager.Reset();
 	}
 }
