@@ -131,8 +131,8 @@ public class JobsA3Tests
 		Assert.False(c.Drawn("拼命采集中..."));
 	}
 
-	// The task list the server pushes shows in the HUD tracker (slid out by its button); accepting
-	// the task confirms it.
+	// The task list the server pushes shows in the HUD's task tracker; the HUD menu's 任务 window
+	// accepts the task (接受), which the server confirms.
 	[Fact]
 	public void Job17TaskListTracksAndAccepts()
 	{
@@ -140,9 +140,9 @@ public class JobsA3Tests
 		c.Reply(ClientFixture.Msg(Protocol.TASK_INIT, (short)0, (short)5, (short)0, (short)5, (short)0, (short)100, (short)0, (short)1,
 			301, "初入江湖", (byte)1, (byte)1, (byte)0, (byte)0, 1, (byte)0, (short)1, (short)99, (short)-1, -1, (short)1, (short)0, "", (short)0,
 			(short)0, (short)1, (short)2, (byte)0, "~", "收集狼皮", (short)1, 9001, "狼皮", 5, (byte)1, (byte)1, "5", (short)0, "0", (short)0));
-		Control.fightGUI.GUIEvent(201);
 		Assert.True(Shows("【主】初入江湖 (Lv.1)"));
-		Control.taskManager.AcceptTask(true, 301);
+		c.ClickHud(1066, 602, true);
+		c.Click("接受");
 		Assert.Equal(301, c.Expect(1421).GetInt());
 		c.Reply(ClientFixture.Msg(Protocol.TASK_ACCEPT, (short)0, 301, (byte)1));
 		Assert.True(c.Drawn("接受任务【初入江湖】"));
