@@ -49,8 +49,7 @@ public class AccumulatedPayGUI : IGUI
 		this.gdata.y = (float)((int)this.guiRes.oy);
 		this.gdata.width = this.guiRes.width;
 		this.gdata.height = this.guiRes.height;
-		// Only activity 3 is read. If it is absent, act stays null and ShowArea will dereference
-		// it when drawn.
+		// Only activity 3 is read. If it is absent, act stays null and ShowArea draws no rows.
 		if (Control.rechargeAwardsManager.acts.TryGetValue(3, out this.act))
 		{
 			int num = 0;
@@ -91,7 +90,6 @@ public class AccumulatedPayGUI : IGUI
 
 	private void Free()
 	{
-		this.pam = null;
 		if (this.guiRes != null)
 		{
 			this.guiRes.Free();
@@ -149,7 +147,7 @@ public class AccumulatedPayGUI : IGUI
 		// Inner group is shifted by sliderY and made taller by sideHeight so rows below the
 		// visible area can scroll into view; the outer group clips them.
 		GUI.BeginGroup(new Rect(0f, this.sliderY, this.guiRes.rects[16].width, this.guiRes.rects[16].height + this.sideHeight));
-		if (this.act.packs != null)
+		if (this.act != null && this.act.packs != null)
 		{
 			float num = 0f;
 			int num2 = 0;
@@ -219,7 +217,7 @@ public class AccumulatedPayGUI : IGUI
 		}
 		GUI.EndGroup();
 		GUI.EndGroup();
-		MyGUI.Label(this.guiRes.rects[29], string.Format("{0}\n{1}", this.actTimeDes, this.act.des), CommonText.str20leftStyles[0], 1f, Color.black);
+		MyGUI.Label(this.guiRes.rects[29], string.Format("{0}\n{1}", this.actTimeDes, (this.act != null) ? this.act.des : string.Empty), CommonText.str20leftStyles[0], 1f, Color.black);
 	}
 
 	public int CurrentClickButton()
