@@ -475,7 +475,7 @@ public class AssetManager : MonoBehaviour
 			string asset_name = asset_req.AssetName;
 			string path = file_pool.Find(delegate(string item) 
 			{
-				return item.Contains(asset_name);
+				return Path.GetFileName(item) == asset_name;
 			});
 			
 			if(path != null)
