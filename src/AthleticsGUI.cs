@@ -243,7 +243,8 @@ public class AthleticsGUI : IGUI
 	private void Window(int windowID)
 	{
 		// While the rank popup is open, every control drawn before it is disabled. At the end of
-		// Window, GUI.enabled is set back to isShowDuanWei so only the popup takes input.
+		// Window, GUI.enabled is set back to its earlier value so only the popup takes input.
+		bool wasEnabled = GUI.enabled;
 		GUI.enabled = (!isShowDuanWei && GUI.enabled);
 		if (GUI.Button(guiRes.rects[66], string.Empty, CommonStyle.returnButtonStyle))
 		{
@@ -333,7 +334,7 @@ public class AthleticsGUI : IGUI
 		GUI.Label(guiRes.rects[16], PlayerManager.player.strName, CommonText.str30middleStyles[10]);
 		GUI.DrawTexture(guiRes.rects[65], guiRes.images[65]);
 		GUI.Label(guiRes.rects[71], "LV." + PlayerManager.player.iLevel, CommonText.str28middleStyles[12]);
-		GUI.enabled = isShowDuanWei;
+		GUI.enabled = wasEnabled;
 		if (isShowDuanWei)
 		{
 			DrawDuanWeiInfo();
