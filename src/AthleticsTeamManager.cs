@@ -714,10 +714,10 @@ public class AthleticsTeamManager
                     
 
                     AthleticsGUI athleticsGUI = (AthleticsGUI)Control.guiManager.FindGUI(EGUIWindow.Athletics);
-                    if (athleticsGUI != null)
+                    if (athleticsGUI != null && AthleticsGUI.athleticsTeam != null)
                     {
-                        // The local counters are adjusted only while the Athletics window exists,
-                        // and athleticsTeam is dereferenced without a null check. isWin values
+                        // The local counters are adjusted only while the Athletics window exists
+                        // and a cached team is present. isWin values
                         // other than 0 and 1 change nothing.
                         if (isWin == 1)
                         {
@@ -1146,7 +1146,7 @@ public class AthleticsTeamManager
 
     /// <summary>
     /// The local player is looked up through the isInAClan flag rather than the roster. For other
-    /// roles, athleticsTeam must be non-null, or this throws.
+    /// roles, a null athleticsTeam counts as not in the team.
     /// </summary>
     public bool IsInClan(int role)
     {       
@@ -1155,7 +1155,7 @@ public class AthleticsTeamManager
             return AthleticsGUI.isInAClan;
         }
 
-        if (AthleticsGUI.athleticsTeam.teamMembers == null)
+        if (AthleticsGUI.athleticsTeam == null || AthleticsGUI.athleticsTeam.teamMembers == null)
         {
             return false;
         }
@@ -1264,11 +1264,11 @@ public class AthleticsTeamManager
 
     /// <summary>
     /// Sets the member's tier and mirrors it to the local player's tier when that member is the
-    /// local player. athleticsTeam must be non-null.
+    /// local player. Nothing changes while athleticsTeam is null.
     /// </summary>
     public void UpdateTeamerDuanWei(int role, byte duanwei)
     {
-        if (AthleticsGUI.athleticsTeam.teamMembers == null)
+        if (AthleticsGUI.athleticsTeam == null || AthleticsGUI.athleticsTeam.teamMembers == null)
         {
             return;
         }
