@@ -689,6 +689,8 @@ public class AudioManager : MonoBehaviour
     public void ClearAllAudio()
     {
         loadList.Clear();
+        // A queued music load is dropped with the list, so nothing is left to release the guard.
+        isSwitching = false;
         //先清除播放中的音频占用内存
         foreach (AudioSource source in soundSources)
         {
@@ -821,7 +823,10 @@ public class AudioManager : MonoBehaviour
         {
             sourceOccupy[source] = false;
         }
-        isSwitching = false;
+        if (audioType == EAUDIO_TYPE.EAUDIO_MUSIC)
+        {
+            isSwitching = false;
+        }
         isLoading = false;
     }
 
