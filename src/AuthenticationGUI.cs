@@ -114,7 +114,7 @@ public class AuthenticationGUI : IGUI
             {
                 // A left click outside the window rectangle counts as Cancel and closes the
                 // window.
-                if (!new Rect(gdata.x, gdata.y, gdata.width, gdata.height).Contains(mousePos))
+                if (!new Rect((Screen.width - gdata.width) / 2, (Screen.height - gdata.height) / 2, gdata.width, gdata.height).Contains(mousePos))
                 {
                     GUIEvent((int)AuthenticationGUIType.Cancel);
                     return;
