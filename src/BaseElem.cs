@@ -23,6 +23,9 @@ public class BaseElem
 	public BaseElem(BaseElem source)
 	{
 		name = string.Format(S._("{0}副本"),source.name);
+		squeeze_group = source.squeeze_group;
+		respect_group = source.respect_group;
+		baseid = source.baseid;
 	}
 	public virtual BaseElem Clone()
 	{
