@@ -569,7 +569,9 @@ public class MilitaryBornSync : BornSync
             // PlayerManager.playerState is set only when the local player is added, so a non-local
             // unit processed before the local player reaches this line with that reference still
             // unset.
-            unit.myNameColor = Utils.GetNameColor(unit.iRealId == SceneManager.sceneCore.LocalPlayerId, unit.uType, (EMonsterType)(byte)unit.iSmallType, unit.bCamp == PlayerManager.playerState.bCamp, unit.bCamp);
+            DomeUnitCore localPlayer = PlayerManager.playerState;
+            bool sameCamp = localPlayer != null && localPlayer.iRealId == SceneManager.sceneCore.LocalPlayerId && unit.bCamp == localPlayer.bCamp;
+            unit.myNameColor = Utils.GetNameColor(unit.iRealId == SceneManager.sceneCore.LocalPlayerId, unit.uType, (EMonsterType)(byte)unit.iSmallType, sameCamp, unit.bCamp);
         }
         unit.isOnlyShowName = Control.sceneManager.SceneLimit(SceneManager.EnumSceneLimitType.OnlyShowName);
         unit.guildNameColor = Utils.GetGuildColor();//公会名字颜色
