@@ -106,8 +106,11 @@ public static class BossRank
 
         }
         //paiming
-        GUI.Label(new Rect(Control.fightGUI.leftRects[65].x, Control.fightGUI.leftRects[65].y, Control.fightGUI.leftRects[65].width, Control.fightGUI.leftRects[65].height), self_rank.ToString() + "." + PlayerManager.player.strName, CommonText.str14leftStyles[19]);
-        GUI.Label(new Rect(Control.fightGUI.leftRects[66].x, Control.fightGUI.leftRects[66].y, Control.fightGUI.leftRects[66].width, Control.fightGUI.leftRects[66].height), (self_damage * 100f).ToString("#0.00") + "%", CommonText.str14rightStyles[19]);
+        if (self_rank != -1)
+        {
+            GUI.Label(new Rect(Control.fightGUI.leftRects[65].x, Control.fightGUI.leftRects[65].y, Control.fightGUI.leftRects[65].width, Control.fightGUI.leftRects[65].height), self_rank.ToString() + "." + PlayerManager.player.strName, CommonText.str14leftStyles[19]);
+            GUI.Label(new Rect(Control.fightGUI.leftRects[66].x, Control.fightGUI.leftRects[66].y, Control.fightGUI.leftRects[66].width, Control.fightGUI.leftRects[66].height), (self_damage * 100f).ToString("#0.00") + "%", CommonText.str14rightStyles[19]);
+        }
       
 
         // With no new ranking for 60 seconds, this clears the list and frees guiRes. Later calls
