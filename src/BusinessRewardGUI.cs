@@ -353,9 +353,9 @@ public class BusinessRewardGUI: IGUI
 					n += Y_12;
 				}
 			}
-			// This overwrites the running posY, so the scroll height counts only the reward rows,
-			// not the objectives and section titles above them.
-			posY = X_92 * reward_lines;
+			// This adds the reward rows and their gaps to the running posY, so the scroll height
+			// counts the objectives and section titles above them as well.
+			posY += n + X_92 * reward_lines;
 			
 			if(flagCalc)
 			{
