@@ -297,7 +297,7 @@ internal class ButtonList
                         float tmpFloat = Mathf.Lerp(0, iconWidth, speed);
                         if (!isMenuStatus)
                         {
-                            buttonList[i].rect = new Rect(listLength - tmpFloat, buttonList[i].rect.y, buttonList[i].rect.width, buttonList[i].rect.height);
+                            buttonList[i].rect = new Rect(iconWidth - tmpFloat, buttonList[i].rect.y, buttonList[i].rect.width, buttonList[i].rect.height);
                         }
                         else
                         {
