@@ -351,9 +351,9 @@ public class CampRewardOneGUI : IGUI
 					offsetY += Y_12;
 				}
 			}
-			// Content height for the scroll limit comes from the reward rows alone, ignoring the
-			// title and goal heights measured above. Three rows at a scale of 1 give 276.
-			num = X_92 * (float)reward_lines;
+			// Content height for the scroll limit adds the reward rows, each with its Y_12 gap, to
+			// the title and goal heights measured above.
+			num += (X_92 + Y_12) * (float)reward_lines;
 			// Text heights are measured only on the first frame after a task is selected, and the
 			// cached values are reused until CalcContentHeight raises the flag again.
 			if (flagCalc)
