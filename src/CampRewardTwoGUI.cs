@@ -340,7 +340,7 @@ public class CampRewardTwoGUI : IGUI
                 }
             }
             // This value is used only when measuring the scroll height below.
-            currPosY = X_92 * reward_lines;
+            currPosY += (X_92 + Y_12) * reward_lines;
             // The result is fixed the first time it is measured; later frames don't recompute it.
             // If the content is shorter than the viewport, the viewport height is used so
             // scrolling stays still.
