@@ -208,7 +208,7 @@ public class ChangeRoleNameGUI : IGUI
                     {
                         Control.guiManager.OpenGUI(new TipsInfoGUI(2.0f, S._("您输入的新昵称与当前昵称相同！"), CommonText.textColors[7], false));
                     }
-                    else if(PlayerManager.modifyPlayerNameCost.iMaxStack < PlayerManager.modifyPlayerNameCost.iCurStack)
+                    else if(PlayerManager.modifyPlayerNameCost != null && PlayerManager.modifyPlayerNameCost.iMaxStack < PlayerManager.modifyPlayerNameCost.iCurStack)
                     {
                         // The rename window is closed before the store question opens, so the two
                         // dialogs never stack.
