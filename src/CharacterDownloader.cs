@@ -628,7 +628,7 @@ public class CharacterDownloader
             // Keyed by the base name passed to DownloadCharacter; CurrentCharacterBaseDone only
             // turns true once this entry exists. The failure callback also adds an entry, so a
             // failed load still counts as done.
-            characterBase.Add(strAssetName, asset.main_asset);
+            characterBase[strAssetName] = asset.main_asset;
             return true;
         }
 
@@ -640,7 +640,7 @@ public class CharacterDownloader
         {
             // A null entry marks a failed base load so IsDone stops waiting;
             // GetCurrCharacterObject then returns null for it instead of instantiating.
-            characterBase.Add(strAssetName, null);
+            characterBase[strAssetName] = null;
         }
     }
 
@@ -668,15 +668,15 @@ public class CharacterDownloader
         public override bool OnAssetLoad(Asset asset)
         {
             // All objects in the bundle are stored under the animation name;
-            // CurrentCharacterAnimationDone waits for this key. Nothing is added on failure, so
-            // IsDone stays false for a missing animation.
-            characterAnimation.Add(strAssetName, asset.assset_bundle.LoadAll());
+            // CurrentCharacterAnimationDone waits for this key. The failure callback stores a null
+            // entry, so a missing animation still counts as done.
+            characterAnimation[strAssetName] = asset.assset_bundle.LoadAll();
             return true;
         }
 
         public override void OnAssetLoadFailed(string error)
         {
-
+            characterAnimation[strAssetName] = null;
         }
     }
 
@@ -722,10 +722,10 @@ public class CharacterDownloader
             {
                 temp.rendererObject = asset.main_asset;
             }
-            // Dictionary.Add throws if two requests for the same bundle both complete;
+            // A later completion for the same bundle replaces the earlier entry;
             // DownloadCharacter and DownloadElements only check whether the key is already
             // present, not whether a load is still pending.
-            characterElementAssets.Add(strAssetName, temp);
+            characterElementAssets[strAssetName] = temp;
             return true;
         }
 
@@ -735,7 +735,7 @@ public class CharacterDownloader
             // A placeholder entry is stored so IsDone stops waiting; Generate and GenerateModel
             // skip elements whose asset carries this flag.
             temp.NotFountAsset = true;
-            characterElementAssets.Add(strAssetName, temp);
+            characterElementAssets[strAssetName] = temp;
         }
     }
     #endregion
