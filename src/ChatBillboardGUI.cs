@@ -108,7 +108,7 @@ public class ChatBillboardGUI
                 }
                 
                 head_pos += temp;
-                tail_pos = head_pos + temp; // 滚动到上一个尾，尾变成头
+                tail_pos = head_pos; // 滚动到上一个尾，尾变成头
                 
                 var it_del = it;
                 it = it.Next;
