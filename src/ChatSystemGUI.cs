@@ -120,8 +120,8 @@ public static class ChatSystemGUI
     };
 
     /// <summary>
-    /// Default style for GenerateMessageView. Per-character width measuring in the text loop always
-    /// uses this style even when the caller passes another one.
+    /// Default style for GenerateMessageView. Width measuring in the text loop uses the caller's
+    /// style when one is passed.
     /// </summary>
     public static GUIStyle textStyle = new GUIStyle();
     public static GUIStyle editStyle = new GUIStyle();
@@ -230,6 +230,10 @@ public static class ChatSystemGUI
     public static void Init()
     {
         // CommonFont must be ready before Init, because every later CalcSize uses this font.
+        if (textStyle == null)
+        {
+            textStyle = new GUIStyle();
+        }
         textStyle.font = CommonFont.commonFont;
         textStyle.fontSize = CommonFont.Size20;
         textStyle.alignment = TextAnchor.LowerLeft;
@@ -856,17 +860,18 @@ public static class ChatSystemGUI
                 if (BreakMode == TextBreakMode.word_break)
                 {
                     char[] del_chars = { ' ', '<', '^' };
-                    // Takes up to and including the next space, '<' or '^'. If none remains, the
-                    // Max keeps the step at 1 character, and the Min stops it at the end of the
-                    // string.
-                    increase_length = Mathf.Min(Mathf.Max(1, chatMessage.messageText.IndexOfAny(del_chars, i) - i + 1), chatMessage.messageText.Length - i);
+                    // Takes up to and including the next space, or up to but not including the next
+                    // '<' or '^'. If none remains, the Max keeps the step at 1 character, and the
+                    // Min stops it at the end of the string.
+                    int del_index = chatMessage.messageText.IndexOfAny(del_chars, i);
+                    increase_length = Mathf.Min(Mathf.Max(1, del_index - i + ((del_index >= 0 && chatMessage.messageText[del_index] == ' ') ? 1 : 0)), chatMessage.messageText.Length - i);
                 }
 
                 string word = chatMessage.messageText.Substring(i, increase_length);
                 guiContent.text = word;
-                // Measured with textStyle, not text_style, so a custom style passed by the caller
-                // is not used to decide wrapping.
-                float max_width = viewBlock.rect.xMax + textStyle.CalcSize(guiContent).x;
+                // Measured with text_style, so a custom style passed by the caller is used to
+                // decide wrapping.
+                float max_width = viewBlock.rect.xMax + text_style.CalcSize(guiContent).x;
                 // A word wider than a whole row still goes on its own new row and overflows there.
                 // It is never split.
                 if (max_width > rowWidth)
@@ -900,7 +905,7 @@ public static class ChatSystemGUI
                 viewBlock.content += word;
 
                 guiContent.text = viewBlock.content + "</color>";
-                viewBlock.rect.width = textStyle.CalcSize(guiContent).x;
+                viewBlock.rect.width = text_style.CalcSize(guiContent).x;
                 viewBlock.rect.height = cur_height;
                 cur_x = viewBlock.rect.xMax;
 
@@ -986,7 +991,7 @@ public static class ChatSystemGUI
                 Control.guiManager.OpenGUI(new TipsInfoGUI(2.0f, S._("不能向自己发送私聊消息"), Color.red));
                 return;
             }
-            else if (input_private_name == target_name)
+            else if (input_private_name.Length > 0 && input_private_name == target_name)
             {
                 // The id is known only when the name matches the current target. A newly typed
                 // name is sent with id -1, and the name alone decides the target.
@@ -1044,6 +1049,7 @@ public static class ChatSystemGUI
                 Resources.UnloadAsset(texture);
             }
             faceTextures.Clear();
+            faceTextures = null;
         }
     }
 
