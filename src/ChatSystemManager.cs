@@ -1071,8 +1071,9 @@ public static class ChatSystemManager
 			int voice_msg_id = msg.GetInt();
             // The reply carries back the counter value sent with the request, which is how the
             // locally kept clip is found again; an id missing from the cache makes the indexer
-            // throw. Entries are added on every send and never removed here.
+            // throw. Entries are added on every send and removed here once the reply arrives.
             chatMessage.voice_data = voice_cache[voice_msg_id];
+            voice_cache.Remove(voice_msg_id);
 
             Debuger.Log("SendVoiceMessage : Res->voice_id:" + voice_msg_id);
 
