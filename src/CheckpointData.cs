@@ -180,19 +180,22 @@ public class Checkpoint
 
 	public void FreeMonsterModel()
 	{
-		if(monsterModel != null)
+		// Freeing modelView first and then destroying the object releases the render view
+		// before its model.
+		if(modelView != null)
 		{
-			// Only runs when a model was set; freeing modelView first and then destroying the
-			// object releases the render view before its model.
 			modelView.Free();
 			modelView = null;
+		}
+		if(monsterModel != null)
+		{
 			GameObject.Destroy(monsterModel);
 		}
 	}
 
 	/// <summary>
 	/// Only requests the asset; the model arrives later through SetModel, which needs the modelView
-	/// created here. Calling SetModel without loading first fails on a null modelView.
+	/// created here. Calling SetModel without a modelView only keeps the model.
 	/// </summary>
 	public void LoadMonsterModel()
 	{
@@ -206,6 +209,10 @@ public class Checkpoint
 		mvs.strModelName = strMonsterModel;
 		mvs.strName = strMonsterModel;
 		Control.assetManager.SetActorBornAsset(mvs);
+		if(modelView != null)
+		{
+			modelView.Free();
+		}
 		modelView = new ModelView(new Rect(100, 100, 100, 30), monsterModel, -0.8f, ViewMode.RenderBufferMode, 0.7f, 512, 180);
 	}
 
@@ -213,7 +220,10 @@ public class Checkpoint
 	{
 		monsterModel = model;
 		// Argument order is z, y, rotation.
-		modelView.SetModel(model, fPosZ, fPosY, fRotY);
+		if(modelView != null)
+		{
+			modelView.SetModel(model, fPosZ, fPosY, fRotY);
+		}
 	}
 
 	Vector2 GetVector2(string pos)
