@@ -105,7 +105,7 @@ public class ChooseFubenGUI : IGUI
 
         activeTexDiffcult = new Texture2D[MAX_DIFFICULT_TYPE];
         activeTexDiffcult[0] = guiRes.images[18];
-        activeTexDiffcult[1] = guiRes.images[29];
+        activeTexDiffcult[1] = guiRes.images[1];
         activeTexDiffcult[2] = guiRes.images[2];
 
         FubenManager.InitGUIRects(guiRes);
