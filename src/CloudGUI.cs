@@ -213,6 +213,10 @@ public class CloudGUI {
                         }
                         else
                         {
+                            for (int i = 0; i < currRects.Length; i++)
+                            {
+                                currRects[i] = centerRects[i];
+                            }
                             FinishMove();
                         }
                     }
