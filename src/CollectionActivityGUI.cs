@@ -309,6 +309,10 @@ public class CollectionActivityGUI : IGUI
                         GUI.BeginGroup(new Rect(guiRes.rects[39].x + dxx, guiRes.rects[39].y + dyy, guiRes.rects[39].width, guiRes.rects[39].height));
                         for (int j = 0; j < collectionActivity.collections[i].collectNeeds.Length; j++)
                         {
+                            if (collectionActivity.collections[i].collectNeeds[j] == null)
+                            {
+                                continue;
+                            }
                             // Each needed item is placed one rects[40] width further right. For
                             // example, the third item with 80-pixel cells is offset by 160.
                             float xx = -guiRes.rects[39].x + j * guiRes.rects[40].width;
