@@ -269,7 +269,9 @@ public static class CollectionManager
     private static void OnTrackDone()
     {
         // After travel starts, arrival is handled by OnMoveToTreasure. Moving, acting or being hit
-        // on the way cancels the hunt.
+        // on the way cancels the hunt. A handler left from a hunt cancelled on the way is removed
+        // first, so it is never subscribed twice.
+        PositionComponent.OnLoaclPlayerFinishMoveToGoal -= CollectionManager.OnMoveToTreasure;
         PositionComponent.OnLoaclPlayerFinishMoveToGoal += CollectionManager.OnMoveToTreasure;
 
         DomeSceneCore.Instance.LocalPlayerUnit.Action.OnPlayMove += CollectionManager.OnStopDigTreasure;
@@ -284,7 +286,7 @@ public static class CollectionManager
     }
     public static void OnMoveToTreasure()
     {
-        if (current_treasure_info == null) return;
+        if (current_treasure_info == null) { PositionComponent.OnLoaclPlayerFinishMoveToGoal -= CollectionManager.OnMoveToTreasure; return; }
         // Arrival on another level is ignored, and this handler stays subscribed.
         if (DomeSceneCore.Instance.iBaseId != current_treasure_info.level_id) return;
 
@@ -292,6 +294,7 @@ public static class CollectionManager
         // RegistDigTreasureStopDelegate, so they are not stacked twice.
         DomeSceneCore.Instance.LocalPlayerUnit.Action.OnPlayMove -= OnStopDigTreasure;
         DomeSceneCore.Instance.LocalPlayerUnit.Action.OnPlayAction -= OnStopDigTreasure;
+        DomeSceneCore.Instance.LocalPlayerUnit.Action.OnPlayHit -= OnStopDigTreasure;
         
         // The distance is checked again because the player may have stopped more than 3 units from
         // the goal.
