@@ -137,8 +137,8 @@ public class CommonIcon
 
 	public static void Load(bool isLoad)
 	{
-		LoadProfessorIcon(true);
-		LoadEconomicIcon(true);
-		LoadFullScreenBGTexture(true);
+		LoadProfessorIcon(isLoad);
+		LoadEconomicIcon(isLoad);
+		LoadFullScreenBGTexture(isLoad);
 	}
 }
