@@ -545,7 +545,8 @@ namespace ComponentEngine
 
         public bool CheckTargetArmor(double min, double max)
         {
-             return (Entity.CombatPart.iCurrArmor >= min && Entity.CombatPart.iCurrArmor <= max);
+             if (currTargetUnit == null) return false;
+             return (currTargetUnit.CombatPart.iCurrArmor >= min && currTargetUnit.CombatPart.iCurrArmor <= max);
         }
 
         public bool CheckDistance(double min_dist, double max_dist)
@@ -627,8 +628,14 @@ namespace ComponentEngine
                     continue;
                 if (!(unit is DomeUnitCore))
                     continue;
-                if ((unit as DomeUnitCore).bCamp != bCamp)
-                    current++;
+                DomeUnitCore other = unit as DomeUnitCore;
+                if (other.bCamp != bCamp && other.Position != null)
+                {
+                    Vector3 dis = other.Position.CurrPosition - currUnitCore.Position.CurrPosition;
+                    dis.y = 0;
+                    if (dis.sqrMagnitude <= radius * radius)
+                        current++;
+                }
             }
             if (current >= count)
             {
@@ -707,7 +714,7 @@ namespace ComponentEngine
                     return true;
                 // The goal lies on the line from the master toward this unit, radius away from the
                 // master.
-                dis = masterScript.Position.CurrPosition - dis.normalized * (float)radius;
+                dis = masterScript.Position.CurrPosition + dis.normalized * (float)radius;
 
                 return TravelMove(dis, speed, scale, (byte)action_flag);
             }
@@ -767,7 +774,7 @@ namespace ComponentEngine
                 // The goal point overshoots the radius by 10% of it, capped at 1, so the next
                 // check lands outside the radius. For example, radius 5 gives a goal 5.5 from the
                 // target.
-                dis = currTargetUnit.Position.CurrPosition - dis.normalized * (radius + Mathf.Min(0.1f * radius, 1));
+                dis = currTargetUnit.Position.CurrPosition + dis.normalized * (radius + Mathf.Min(0.1f * radius, 1));
                 return TravelMove(dis, speed, scale, (byte)action_flag);
             }
             return true;
@@ -836,8 +843,9 @@ namespace ComponentEngine
                 attack_anim.iSkillId = selectSkill.iBaseSkillId;
                 attack_anim.iAttackNumber = currUnitCore.AttackNumber;
                 attack_anim.iActionBaseId = -1;
-                attack_anim.hadTargetPos = true;
-                attack_anim.goalPos = currTargetUnit.Position.CurrPosition;
+                attack_anim.hadTargetPos = currTargetUnit != null;
+                if (currTargetUnit != null)
+                    attack_anim.goalPos = currTargetUnit.Position.CurrPosition;
 
                 if (currUnitCore.DoAction(attack_anim, DomeSceneCore.Instance))
                 {
