@@ -67,14 +67,15 @@ namespace ComponentEngine
                 {
                     float _angle = goal_angle;
                     goal_angle = goal_angle + 45;
-                    while (_angle != goal_angle)
+                    int tries = 0;
+                    while (_angle != goal_angle && tries < 8)
                     {
-                        if (_angle > 360)
-                            _angle -= 360;
-                        if (all_angle.Contains(_angle))
-                        {
-                            _angle += 45;
-                        }
+                        if (goal_angle >= 360)
+                            goal_angle -= 360;
+                        if (!all_angle.Contains(goal_angle))
+                            break;
+                        goal_angle += 45;
+                        tries++;
                     }
                     goal_value = GetPos(unitObject, goal_angle, radius);
                 }
