@@ -93,6 +93,9 @@ namespace ComponentEngine
         public void DoNextAttack()
         {
             currAttackData = nextAttackData;
+            var nextActions = currAttackData.skillData != null ? currAttackData.skillData.actions : null;
+            if (nextActions != null && currAttackData.iActionIndex < nextActions.Count)
+                currAttackData.fTime = nextActions[currAttackData.iActionIndex].time;
             Entity.Action.PreCheckSkillAction(ref currAttackData);
             currAttackData.CreateCombatAction(Entity);
             // A queued attack starts on the current local frame, not on a synced begin frame.
@@ -161,9 +164,9 @@ namespace ComponentEngine
                         {
                             if (skill.actions[j].triger_mode == ActionTriggerMode.Click)
                             {
-                                // This extends the playing attack's window to cover the Click
-                                // action after the one just queued, so a further click can chain.
-                                currAttackData.click_valid_time = skill.actions[i].time + skill.actions[j].click_valid_time;
+                                // This sets the queued attack's window to cover the Click action
+                                // after it, so a further click can chain once it starts.
+                                att.click_valid_time = skill.actions[i].time + skill.actions[j].click_valid_time;
                                 break;
                             }
                         }
