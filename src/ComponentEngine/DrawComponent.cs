@@ -334,11 +334,16 @@ namespace ComponentEngine
             if (strGuildTex != null && strGuildTex != icon && guildTex != null)
             {
                 Resource.FreeIcon(strGuildTex);
+                guildTex = null;
             }
 
-            // With an empty name the previous guild name and flag stay, though the old flag may
-            // have been freed just above.
-            if (name == null || name == string.Empty) return;
+            // With an empty name the guild line is cleared; a flag released above is no longer
+            // kept.
+            if (name == null || name == string.Empty)
+            {
+                strGuildName = string.Empty;
+                return;
+            }
             strGuildName = string.Format("{0} {1}", name, duty);
             strGuildTex = icon;
             if (icon != null && icon != string.Empty)
