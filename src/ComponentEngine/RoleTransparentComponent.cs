@@ -163,6 +163,10 @@ namespace ComponentEngine
                             }
                             for (int j = 0; j < allRenderers[i].materials.Length; j++)
                             {
+                                if (needChangeShader[i][j])
+                                {
+                                    allRenderers[i].materials[j].shader = Shader.Find("TalraLia/Transparent/RimLight");
+                                }
                                 oldColors[i][j] = allRenderers[i].materials[j].GetColor(colorProperty[i][j]);
                                 oldColors[i][j].a = 0f;
                             }
@@ -288,6 +292,10 @@ namespace ComponentEngine
                         }
                         for (int j = 0; j < allRenderers[i].materials.Length; j++)
                         {
+                            if (needChangeShader[i][j])
+                            {
+                                allRenderers[i].materials[j].shader = Shader.Find("TalraLia/Transparent/RimLight");
+                            }
                             oldColors[i][j] = allRenderers[i].materials[j].GetColor(colorProperty[i][j]);
                             oldColors[i][j].a = fValue;
                             allRenderers[i].materials[j].SetColor(colorProperty[i][j], oldColors[i][j]);
@@ -408,8 +416,8 @@ namespace ComponentEngine
                     string shaderName = materials[j].shader.name;
                     shaderName = shaderName.ToLower();
                     oldShaders[i][j] = materials[j].shader;
-                    // Shaders already named transparent or alpha are faded directly; others are
-                    // swapped to a transparent shader during fades.
+                    // Shaders already named transparent or alpha are faded directly when they have a
+                    // listed colour property; others are swapped to a transparent shader during fades.
                     needChangeShader[i][j] = !shaderName.Contains("transparent") && !shaderName.Contains("alpha");
                     if (!needChangeShader[i][j])
                     {
@@ -424,10 +432,11 @@ namespace ComponentEngine
                             }
                         }
                     }
-                    else
+                    if (colorProperty[i][j] == null)
                     {
-                        // Opaque materials use white on _MainColor with full alpha as their fade
-                        // colour.
+                        // Opaque materials, and any without a listed colour property, use white on
+                        // _MainColor with full alpha as their fade colour.
+                        needChangeShader[i][j] = true;
                         oldColors[i][j] = Color.white;
                         colorProperty[i][j] = "_MainColor";
                         defaultColorA[i][j] = 1f;
