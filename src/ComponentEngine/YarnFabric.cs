@@ -134,9 +134,9 @@ namespace ComponentEngine
                         if (kv.Value.active)
 						{
 							// A positive squeeze group is compared with the other affair's
-							// base_type, not with its group field.
+							// squeeze group field.
 							if ((meta.squeeze_affairs & kv.Value.meta.base_type) != 0 ||
-                                (squeeze_group > 0 && squeeze_group == kv.Value.meta.base_type))
+                                (squeeze_group > 0 && squeeze_group == kv.Value.squeeze_group))
 							{
 								squeezed_affairs.Add(kv);
 								vlist.Add(kv.Key);
