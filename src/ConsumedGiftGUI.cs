@@ -94,8 +94,8 @@ public class ConsumedGiftGUI : IGUI
         gdata.width = guiRes.width;
         gdata.height = guiRes.height;
 
-        // If activity 7 is missing, act stays null and ShowArea dereferences it on its first line
-        // that touches act.packs.
+        // If activity 7 is missing, act stays null and ShowArea skips the rows and the activity
+        // description.
         if (Control.rechargeAwardsManager.acts.TryGetValue(7, out act))
         {
             int packs_num = 0;
@@ -233,7 +233,7 @@ public class ConsumedGiftGUI : IGUI
         // Inner group is shifted by sliderY and made taller by sideHeight so rows below the
         // visible area can be scrolled into view.
         GUI.BeginGroup(new Rect(0, sliderY, guiRes.rects[16].width, guiRes.rects[16].height + sideHeight));
-        if (act.packs != null)
+        if (act != null && act.packs != null)
         {
             float curHeightSpace = 0f;
             for (int i = 0; i < act.packs.Length; i++)
@@ -316,7 +316,7 @@ public class ConsumedGiftGUI : IGUI
         GUI.EndGroup();
 
         // Drawn outside the scroll groups so the time and description stay fixed.
-        MyGUI.Label(guiRes.rects[29], string.Format("{0}\n{1}", actTimeDes, act.des), CommonText.str20leftStyles[0], 1f, Color.black);
+        MyGUI.Label(guiRes.rects[29], string.Format("{0}\n{1}", actTimeDes, act != null ? act.des : string.Empty), CommonText.str20leftStyles[0], 1f, Color.black);
     }
     #endregion
 
