@@ -115,9 +115,12 @@ public class ConsumedRankingGUI : IGUI
         heightSpace = guiRes.rects[10].height;
         widthSpace = guiRes.rects[34].width;
 
-        // act is dereferenced here without checking that activity 8 was found; ab stays null if no
+        // The button entry is looked up only when activity 8 was found; ab stays null if no
         // button entry exists for the type.
-        Control.rechargeAwardsManager.actBtnDic.TryGetValue((int)act.type, out ab);
+        if (act != null)
+        {
+            Control.rechargeAwardsManager.actBtnDic.TryGetValue((int)act.type, out ab);
+        }
 
         rect_0 = new Rect(guiRes.rects[6].x - guiRes.rects[10].x, guiRes.rects[6].y - guiRes.rects[10].y,
             guiRes.rects[6].width, guiRes.rects[6].height);
@@ -268,7 +271,7 @@ public class ConsumedRankingGUI : IGUI
         }
         GUI.EndGroup();
         GUI.EndGroup();
-        MyGUI.Label(guiRes.rects[29], string.Format("{0}\n{1}", actTimeDes, act.des), CommonText.str16leftStyles[0], 1f, Color.black);
+        MyGUI.Label(guiRes.rects[29], string.Format("{0}\n{1}", actTimeDes, act != null ? act.des : string.Empty), CommonText.str16leftStyles[0], 1f, Color.black);
 
 
         Graphics.DrawTextureWithPixBorder(new Rect(guiRes.rects[23].x,
