@@ -210,7 +210,7 @@ public class ConsumedRebateGUI : IGUI
 		// The inner group is wider than the visible group by sideWidth so cells past the right
 		// edge stay drawable while shifted left.
 		GUI.BeginGroup(new Rect(this.sliderW, 0f, this.guiRes.rects[16].width + this.sideWidth, this.guiRes.rects[16].height));
-		if (this.act.packs != null)
+		if (this.act != null && this.act.packs != null)
 		{
 			float num = 0f;
 			for (int i = 0; i < this.act.packs.Length; i++)
@@ -297,7 +297,7 @@ public class ConsumedRebateGUI : IGUI
 		{
 			this.sliderControl.SetSlideValue -= this.guiRes.rects[14].width;
 		}
-		GUI.Label(this.guiRes.rects[29], string.Format("{0}\n{1}", this.actTimeDes, this.act.des), CommonText.str20leftStyles[0]);
+		GUI.Label(this.guiRes.rects[29], string.Format("{0}\n{1}", this.actTimeDes, (this.act != null) ? this.act.des : string.Empty), CommonText.str20leftStyles[0]);
 	}
 
 	public int CurrentClickButton()
