@@ -894,7 +894,7 @@ public class Control : MonoBehaviour
 			{
 				if(int.Parse(infos[1]) == codeSuccess)
 				{
-					if(infos[1].Equals("Logout"))
+					if(infos[2].Equals("Logout"))
 					{
 						//sdk退出账号
 						if(gameStatus != STATUS_SELECT_SERVER)
