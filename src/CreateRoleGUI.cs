@@ -88,7 +88,7 @@ public class CreateRoleGUI : IGUI
 		this.gdata.ForceShowScene = true;
 		// The rect arrays hold one entry per class and are indexed the same way as
 		// CanCreateRoleList in ShowWindow.
-		int num = PlayerManager.CanCreateRoleList.Count;
+		int num = (PlayerManager.CanCreateRoleList != null) ? PlayerManager.CanCreateRoleList.Count : 0;
 		this.rectSelect = new Rect[num];
 		this.rectUnSelect = new Rect[num];
 		this.rectName = new Rect[num];
@@ -422,7 +422,7 @@ public class CreateRoleGUI : IGUI
 	public void StartToShow(string unShowName)
 	{
 		this.rotateY = PlayerManager.vectDir.y;
-		if (PlayerManager.CanCreateRoleList == null)
+		if (PlayerManager.CanCreateRoleList == null || PlayerManager.CanCreateRoleList.Count <= 0)
 		{
 			this.curShowIndex = -1;
 			this.SetUIEnable(true);
