@@ -88,7 +88,7 @@ public class DailyFirstPayGUI : IGUI
 			// Picks the highest-quality reward whose iType is not 1, keeping the first on ties; if
 			// every reward has iType 1 it falls back to index 0.
 			int num = -1;
-			for (int i = 0; i < act.packs[0].suits[0].pas.Length; i++)
+			for (int i = 0; suit != null && i < suit.pas.Length; i++)
 			{
 				if (num == -1 && act.packs[0].suits[0].pas[i].iType != 1)
 				{
@@ -111,7 +111,7 @@ public class DailyFirstPayGUI : IGUI
 		sliderControl = new SliderControl(new Rect(guiRes.rects[9].x + (float)TEMP_X, guiRes.rects[9].y + (float)TEMP_Y, guiRes.rects[9].width, guiRes.rects[9].height), Control.inputManager, pam.GetGUIData());
 		// The featured reward leaves the strip, so the strip holds pas.Length minus one items; one
 		// slot width per reward gives the scroll range, so five rewards at width 80 give 320.
-		sideWidth = (float)(suit.pas.Length - 1) * guiRes.rects[18].width;
+		sideWidth = (suit != null) ? ((float)(suit.pas.Length - 1) * guiRes.rects[18].width) : 0f;
 		sliderW = 0f;
 		actTimeDes = string.Format(S._("活动时间：{0}至{1}"), act.start_time, act.end_time);
 		X_1 = guiRes.rects[28].x - guiRes.rects[9].x;
@@ -177,6 +177,10 @@ public class DailyFirstPayGUI : IGUI
 	private void ShowArea()
 	{
 		Graphics.DrawTextureWithPixBorder(guiRes.rects[15], guiRes.images[15]);
+		if (suit == null)
+		{
+			return;
+		}
 		if (act != null)
 		{
 			GUI.DrawTexture(guiRes.rects[6], image_1);
