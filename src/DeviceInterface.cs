@@ -150,10 +150,7 @@ public class DeviceInterface
 			System.Text.StringBuilder sb = new System.Text.StringBuilder();
 			for (int i = 0; i < list.Count; i++)
 			{
-				if (i != list.Count - 1)
-				{
-					sb.Append(list[i]).Append("#");
-				}
+				sb.Append(list[i]).Append("#");
 			}
 			line = null;
 			list = null;
