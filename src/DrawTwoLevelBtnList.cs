@@ -174,9 +174,9 @@ public class DrawTwoLevelBtnList
             // sliderY, so the next category follows them.
             if (i != 0) sliderY += rectBtn.height;
             Rect firstBtnRect = new Rect(rectBtn.x + sliderX, rectBtn.y + sliderY, rectBtn.width, rectBtn.height);
-            // A click counts only when the slider reports IsClick, so a drag used for scrolling
-            // does not trigger a button.
-            if(MyGUI.Button(firstBtnRect, listBtn[i].strFirstLevelName, firstBtnStyle, new Color()) && sliderControl.IsClick)
+            // When a slider exists, a click counts only when it reports IsClick, so a drag used for
+            // scrolling does not trigger a button.
+            if(MyGUI.Button(firstBtnRect, listBtn[i].strFirstLevelName, firstBtnStyle, new Color()) && (sliderControl == null || sliderControl.IsClick))
             {
                 iWantoSelectFirstBtnID = listBtn[i].iFirstLevelID;
                 iSecondBtnFirstID = -1;
@@ -214,7 +214,7 @@ public class DrawTwoLevelBtnList
                 {
                     sliderY += rectBtn.height;
                     Rect secondBtnRect = new Rect(rectBtn.x + sliderX, rectBtn.y + sliderY, rectBtn.width, rectBtn.height);
-                    if(MyGUI.Button(secondBtnRect, sondata.Value, secondBtnStyle, new Color())&&sliderControl.IsClick)
+                    if(MyGUI.Button(secondBtnRect, sondata.Value, secondBtnStyle, new Color())&&(sliderControl == null || sliderControl.IsClick))
                     {
                         iWantoSelectSecondBtnID = sondata.Key;
                         GUIEvent(2);
