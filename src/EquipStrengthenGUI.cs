@@ -288,6 +288,11 @@ public class EquipStrengthenGUI : IGUI
 			StonesRes.Free();
 			StonesRes = null;
 		}
+		if (EquipFixRes != null)
+		{
+			EquipFixRes.Free();
+			EquipFixRes = null;
+		}
 		gdata = null;
 		sliderControl_Stones = null;
 		sliderControl_Fix = null;
@@ -1811,8 +1816,8 @@ public class EquipStrengthenGUI : IGUI
 		fTotalHeight_Stones = num * StonesRes.rects[46].height;
 		// When the compose window is not open, a package stone is always selected after a reload.
 		// The manager's current stone is preferred; otherwise slot 0 is used. With an empty array,
-		// ClickPackageStone would index slot 0 of it.
-		if (!isOpenStoneCompose && aPackageStones != null)
+		// no stone is selected.
+		if (!isOpenStoneCompose && aPackageStones != null && aPackageStones.Length > 0)
 		{
 			bool flag = false;
 			if (Control.packageManager.CurSelectStone != null)
