@@ -8,8 +8,8 @@ public class EventGuideStep : BaseGuideStep
 	public EventGuideStep( string parm ):base(parm)
 	{
 		type = MyGuideType.EEvent;
-		// A null parms would throw on the length check instead of returning.
-		if( parms == null && parms.Length < 1 )
+		// A null or empty parms returns before the parse.
+		if( parms == null || parms.Length < 1 )
 		{
 			return;
 		}
