@@ -877,9 +877,12 @@ public class FashionManager
                                 // The panel's selection returns to the first entry because the
                                 // deleted item may have been the selected one.
                                 FullScreenGUI fullScreenGUI = (FullScreenGUI)Control.guiManager.FindGUI(15);
-                                FashionStrengthenGUI fashionStrengthenGUI =
+                                FashionStrengthenGUI fashionStrengthenGUI = fullScreenGUI == null ? null :
                                     (FashionStrengthenGUI)fullScreenGUI.GetGUIByID(156);
-                                fashionStrengthenGUI.selectIndex = 0;
+                                if (fashionStrengthenGUI != null)
+                                {
+                                    fashionStrengthenGUI.selectIndex = 0;
+                                }
                                 fashionDress.activeLevel = num4;
                                 if (dictionary != null)
                                 {
@@ -1032,6 +1035,10 @@ public class FashionManager
                                 if (num6 > fashionDress.iMaxAttrCount)
                                 {
                                     fashionDress.iMaxAttrCount = num6;
+                                }
+                                if (fashionDress.fashionList == null)
+                                {
+                                    fashionDress.fashionList = new List<Fashions>();
                                 }
                                 if (fashionDress.fashionList != null)
                                 {
