@@ -1343,8 +1343,8 @@ public class FashionStrengthenGUI : IGUI
                     if (FashionManager.fashionIdentifData[targetFashion.iPosition - 1].aAttr != null)
                     {
                         // Asks for confirmation if a max-quality attribute would be rerolled.
-                        // Entry 0 counts only when it is unlocked, entries 1 to Length-2 always
-                        // count, and the last entry is never checked.
+                        // Entry 0 counts only when it is unlocked, and entries 1 to Length-1
+                        // always count.
                         for (int i = 0; i < FashionManager.fashionIdentifData[targetFashion.iPosition - 1].aAttr.Length; i++)
                         {
                             if (i == 0 && iLock == 0 && FashionManager.fashionIdentifData[targetFashion.iPosition - 1].aAttr[i].iQuality >= FashionManager.iMaxIdentifQuality)
@@ -1352,7 +1352,7 @@ public class FashionStrengthenGUI : IGUI
                                 isShowQuestion = true;
                                 break;
                             }
-                            else if (i > 0 && i < FashionManager.fashionIdentifData[targetFashion.iPosition - 1].aAttr.Length - 1 && FashionManager.fashionIdentifData[targetFashion.iPosition - 1].aAttr[i].iQuality >= FashionManager.iMaxIdentifQuality)
+                            else if (i > 0 && i < FashionManager.fashionIdentifData[targetFashion.iPosition - 1].aAttr.Length && FashionManager.fashionIdentifData[targetFashion.iPosition - 1].aAttr[i].iQuality >= FashionManager.iMaxIdentifQuality)
                             {
                                 isShowQuestion = true;
                                 break;
