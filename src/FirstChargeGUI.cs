@@ -59,20 +59,20 @@ public class FirstChargeGUI : IGUI {
         if (Control.rechargeAwardsManager.acts.TryGetValue((int)ActivityLimit.shouchongyouli, out act))
         {
             // This only runs if the first-top-up activity exists. If it does not, act stays null,
-            // and Free and the claim branch of MainWindow would dereference it.
+            // and Free and MainWindow check for that before dereferencing it.
             image_1 = Resource.GetIcon(act.image_3_1);
             image_2 = Resource.GetIcon(act.image_3_2);
             image_3 = Resource.GetIcon(act.image_3_3);
             if (act.packs.Length > 0)
             {
-                // packs[0] is only checked for existence here, yet the loop below reads
-                // packs[0].suits[0] either way.
+                // packs[0] is checked for existence here, and the loop below checks it again
+                // before reading packs[0].suits[0].
                 suit = act.packs[0].suits[0];
             }
             // This picks the highest-quality reward whose iType is not 1. On equal quality the
             // earlier one wins. For example, qualities [iType 1 q5, q2, q4] pick index 2.
             int tempIndex = -1;
-            for (int i = 0; i < act.packs[0].suits[0].pas.Length; i++)
+            for (int i = 0; act.packs.Length > 0 && i < act.packs[0].suits[0].pas.Length; i++)
             {
                 if (tempIndex == -1 && act.packs[0].suits[0].pas[i].iType != 1)
                 {
@@ -116,9 +116,12 @@ public class FirstChargeGUI : IGUI {
         gdata = null;
 
 
-        Resource.FreeIcon(act.image_3_1);
-        Resource.FreeIcon(act.image_3_2);
-        Resource.FreeIcon(act.image_3_3);
+        if (act != null)
+        {
+            Resource.FreeIcon(act.image_3_1);
+            Resource.FreeIcon(act.image_3_2);
+            Resource.FreeIcon(act.image_3_3);
+        }
 
         image_1 = null;
         image_2 = null;
@@ -209,7 +212,7 @@ public class FirstChargeGUI : IGUI {
                 return;
             }
         }
-        else
+        else if (act != null && act.packs.Length > 0)
         {
             //按钮
             if (act.packs[0].times > 0)
