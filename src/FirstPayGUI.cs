@@ -78,7 +78,7 @@ public class FirstPayGUI : IGUI
 		this.gdata.width = this.guiRes.width;
 		this.gdata.height = this.guiRes.height;
 		// Only activity key 1 is read here; when it is absent, act and suit stay null and the
-		// later dereferences in Init and ShowArea assume it was found.
+		// later code checks for that before using them.
 		if (Control.rechargeAwardsManager.acts.TryGetValue(1, out this.act))
 		{
 			this.image_1 = Resource.GetIcon(this.act.image_1_1, 1, 1, false, false);
@@ -118,9 +118,9 @@ public class FirstPayGUI : IGUI
 		this.sliderControl = new SliderControl(new Rect(this.guiRes.rects[9].x + (float)this.TEMP_X, this.guiRes.rects[9].y + (float)this.TEMP_Y, this.guiRes.rects[9].width, this.guiRes.rects[9].height), Control.inputManager, this.pam.GetGUIData());
 		// Scroll range covers all rewards but one, because the highlighted reward is drawn outside
 		// the list; for 6 rewards with a slot width of 80 this gives 5 * 80 = 400.
-		this.sideWidth = (float)(this.suit.pas.Length - 1) * this.guiRes.rects[18].width;
+		this.sideWidth = (this.suit != null && this.suit.pas != null) ? (float)(this.suit.pas.Length - 1) * this.guiRes.rects[18].width : 0f;
 		this.sliderW = 0f;
-		this.actTimeDes = string.Format(S._("活动时间：{0}至{1}"), this.act.start_time, this.act.end_time);
+		this.actTimeDes = (this.act != null) ? string.Format(S._("活动时间：{0}至{1}"), this.act.start_time, this.act.end_time) : string.Empty;
 		// Offsets of two layout cells measured from the list area's corner; they are computed here
 		// and not read in this file.
 		this.X_1 = this.guiRes.rects[28].x - this.guiRes.rects[9].x;
@@ -142,9 +142,12 @@ public class FirstPayGUI : IGUI
 			this.guiRes = null;
 		}
 		this.gdata = null;
-		Resource.FreeIcon(this.act.image_1_1);
-		Resource.FreeIcon(this.act.image_1_2);
-		Resource.FreeIcon(this.act.image_1_3);
+		if (this.act != null)
+		{
+			Resource.FreeIcon(this.act.image_1_1);
+			Resource.FreeIcon(this.act.image_1_2);
+			Resource.FreeIcon(this.act.image_1_3);
+		}
 		this.image_1 = null;
 		this.image_2 = null;
 		this.image_3 = null;
@@ -213,7 +216,7 @@ public class FirstPayGUI : IGUI
 		// -sideWidth, and it is widened by sideWidth so the items past the edge are not clipped.
 		GUI.BeginGroup(new Rect(this.sliderW, 0f, this.sideWidth + this.guiRes.rects[9].width, this.guiRes.rects[9].height));
 		int num = 0;
-		if (this.suit.pas != null)
+		if (this.suit != null && this.suit.pas != null)
 		{
 			for (int i = 0; i < this.suit.pas.Length; i++)
 			{
@@ -235,10 +238,10 @@ public class FirstPayGUI : IGUI
 		GUI.EndGroup();
 		GUI.EndGroup();
 		Graphics.DrawTextureWithPixBorder(this.guiRes.rects[3], this.guiRes.images[3], 30);
-		MyGUI.Label(this.guiRes.rects[29], string.Format("{0}\n{1}", this.actTimeDes, this.act.des), CommonText.str20leftStyles[0], 1f, Color.black);
+		MyGUI.Label(this.guiRes.rects[29], string.Format("{0}\n{1}", this.actTimeDes, (this.act != null) ? this.act.des : string.Empty), CommonText.str20leftStyles[0], 1f, Color.black);
 		// times == 0 shows a disabled claim button, and a negative value means the pack was
 		// already claimed; only a positive value makes the button active.
-		if (this.act.packs[0].times == 0)
+		if (this.act == null || this.act.packs[0].times == 0)
 		{
 			Graphics.DrawGrayTexture(this.guiRes.rects[25], CommonStyle.buttonStyle.normal.background);
 			MyGUI.Label(this.guiRes.rects[25], S._("领取"), CommonText.str24middleStyles[10], 1f, default(Color));
