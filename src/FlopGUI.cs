@@ -296,11 +296,15 @@ public class FlopGUI : IGUI
 			int num = (int)FlopGUI.iFreeFlopTime;
 			for (int i = 0; i < this.awardData.Length; i++)
 			{
-				if (!this.awardData[i].isOpenState)
+				if (!this.awardData[i].isOpenState && !this.awardData[i].hadGetAward)
 				{
 					// The reveal arrives later through Flop(), and the counters are decremented
 					// there, not here.
-					FubenManager.HandleFlop(true, 0, (byte)i, null);
+					if (!this.awardData[i].waitForFlopResult)
+					{
+						this.awardData[i].waitForFlopResult = true;
+						FubenManager.HandleFlop(true, 0, (byte)i, null);
+					}
 					num--;
 					if (num <= 0)
 					{
