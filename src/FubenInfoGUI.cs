@@ -333,7 +333,7 @@ public class FubenInfoGUI : IGUI
             Graphics.DrawGrayTexture(guiRes.rects[(int)FubenInfoRect.FubenInfoRect_TeamFuben], CommonStyle.buttonStyle21.normal.background);
             MyGUI.Label(guiRes.rects[(int)FubenInfoRect.FubenInfoRect_TeamFuben], S._("组队"), CommonText.str24middleStyles[(int)CTS24M.CTS24M_10]);
         }
-        else if (checkpoint.iSurpTime > 0)
+        else if (checkpoint.iSurpTime != 0)
         {
             // Sweeping needs a score of at least iMopUpApp. Below that, the grayed button still
             // reacts to clicks with a hint.
