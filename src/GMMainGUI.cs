@@ -267,6 +267,8 @@ public class GMMainGUI: IGUI {
 					if (sliderControl_1.IsClick) {
 						groupID = kvp.Value;
 						GUIEvent((int)GUIConstant.GMMainGUIEvent.Warp);
+						GUI.EndGroup();
+						GUI.EndGroup();
 						return;
 					}
 				}
@@ -275,6 +277,8 @@ public class GMMainGUI: IGUI {
 		} else if (UI_FLAG == 2) { //显示指令
 			if (GUI.Button(new Rect(0, 0, serialBtnWidth, itemBtnHeight), S._("返回到命令分类列表"), returnBtnStyle)) {
 				GUIEvent((int)GUIConstant.GMMainGUIEvent.Return);
+				GUI.EndGroup();
+				GUI.EndGroup();
 				return;
 			}
 			foreach (KeyValuePair<string, int> kvp in searchDictionary) {
@@ -284,6 +288,8 @@ public class GMMainGUI: IGUI {
 					if (sliderControl_1.IsClick) {
 						commandID = kvp.Value;
 						GUIEvent((int)GUIConstant.GMMainGUIEvent.Warp);
+						GUI.EndGroup();
+						GUI.EndGroup();
 						return;
 					}
 				}
@@ -405,6 +411,8 @@ public class GMMainGUI: IGUI {
 				UI_FLAG = 2;
 				isNeedCalcHeight_1 = true;
 			}
+			sliderY_1 = 0;
+			isNeedCalcHeight_1 = true;
 		} else if (eventType == (int)GUIConstant.GMMainGUIEvent.Send) { //发送指令
 			// An empty param string marks a command with no parameters, so only the name is sent;
 			// paramStr must not be null here or this throws.
