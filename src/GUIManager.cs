@@ -388,9 +388,13 @@ public class GUIManager : MonoBehaviour
 
             if (old_gui != null)
             {
+                if ((int)old_gui.GetGUIData().width >= (int)guiWidth && (int)old_gui.GetGUIData().height >= (int)guiHeight)
+                {
+                    full_screen_count--;
+                }
+
                 // The old instance is closed directly and does not go through close_queue, so
-                // OnGUIClosed and the close guide trigger do not fire for it, and
-                // full_screen_count is not decremented.
+                // OnGUIClosed and the close guide trigger do not fire for it.
                 old_gui.Close();
 
                 target_list.Remove(node);
