@@ -628,12 +628,15 @@ public class GameStoryGUI:IGUI   // 游戏剧情界面类
                 if( storyInfo.picAndWordsInfos[iCurPicIndex].iTime != -1 ) // 如果最后一张图片的时间不等于-1，则继续播放
                 {
                     ++iCurPicIndex; // 修改播放索引 
-                    // The index may now equal Length; the early return at the top of the next
-                    // frame catches that case, but the code after this block in the same frame
-                    // still reads the current slide.
+                    // The index may now equal Length; in that case this frame stops here, and the
+                    // early return at the top catches it in later frames.
                     if( iCurPicIndex < storyInfo.picAndWordsInfos.Length )
                     {                    
                         storyInfo.picAndWordsInfos[iCurPicIndex].isPicShow = true;
+                    }
+                    else
+                    {
+                        return;
                     }
                 }    
             }
@@ -1026,7 +1029,7 @@ public class GameStoryGUI:IGUI   // 游戏剧情界面类
         // 事件类型描述:  0表示按钮点击，1表示屏幕点击，就下一屏
         if( eventType == 0 && storyInfo.storyType != EnumStoryType.Dialog  ) // 如果是文字或者图片的点击事件
         {
-			return;
+			Control.guiManager.CloseGUI(61);
 
         }
         else if( eventType == 1 ) // 点击空白区域
