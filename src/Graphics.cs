@@ -428,7 +428,7 @@ public class Graphics
   }
 
   /// <summary>
-  /// Draws a 50 px frame by clipping parts of tex with nested groups. The edges are drawn in 50 px
+  /// Draws a 50 px frame by clipping parts of tex with groups. The edges are drawn in 50 px
   /// steps, so any remainder of width or height beyond a multiple of 50 is not covered by the edge
   /// loops.
   /// </summary>
@@ -441,23 +441,29 @@ public class Graphics
     {
       GUI.BeginGroup(new Rect((float) (x + index * num1), (float) y, (float) num1, (float) num1));
       GUI.DrawTexture(new Rect((float) -num1, 0.0f, (float) num1, (float) num1), (Texture) tex);
+      GUI.EndGroup();
       GUI.BeginGroup(new Rect((float) (x + index * num1), (float) (y + height - num1), (float) num1, (float) num1));
       GUI.DrawTexture(new Rect((float) -num1, (float) -(num1 + num1), (float) num1, (float) num1), (Texture) tex);
+      GUI.EndGroup();
     }
     for (int index = 0; index < num3; ++index)
     {
       GUI.BeginGroup(new Rect((float) x, (float) (y + index * num1), (float) num1, (float) num1));
       GUI.DrawTexture(new Rect(0.0f, (float) -num1, (float) num1, (float) num1), (Texture) tex);
+      GUI.EndGroup();
       GUI.BeginGroup(new Rect((float) (x + width - num1), (float) (y + index * num1), (float) num1, (float) num1));
       GUI.DrawTexture(new Rect((float) -(num1 + num1), (float) -num1, (float) num1, (float) num1), (Texture) tex);
+      GUI.EndGroup();
     }
-    GUI.EndGroup();
     GUI.BeginGroup(new Rect((float) x, (float) y, (float) num1, (float) num1));
     GUI.DrawTexture(new Rect(0.0f, 0.0f, (float) num1, (float) num1), (Texture) tex);
+    GUI.EndGroup();
     GUI.BeginGroup(new Rect((float) (x + width - num1), (float) y, (float) num1, (float) num1));
     GUI.DrawTexture(new Rect((float) -(tex.width - num1), 0.0f, (float) num1, (float) num1), (Texture) tex);
+    GUI.EndGroup();
     GUI.BeginGroup(new Rect((float) x, (float) (y + height - num1), (float) num1, (float) num1));
     GUI.DrawTexture(new Rect(0.0f, (float) -(tex.height - num1), (float) num1, (float) num1), (Texture) tex);
+    GUI.EndGroup();
     GUI.BeginGroup(new Rect((float) (x + width - num1), (float) (y + height - num1), (float) num1, (float) num1));
     GUI.DrawTexture(new Rect((float) -(tex.width - num1), (float) -(tex.height - num1), (float) num1, (float) num1), (Texture) tex);
     GUI.EndGroup();
@@ -942,11 +948,11 @@ public class Graphics
     {
       if (index <= 0 || Graphics.lFlyIcons[index - 1].isMoving)
       {
-        // A wait of exactly 0 never starts moving, because only a strictly negative countdown sets
-        // isMoving. That happens one frame after the positive time runs out.
+        // A countdown of 0 or below sets isMoving. That happens one frame after the positive time
+        // runs out.
         if ((double) Graphics.lFlyIcons[index].fWaitTime > 0.0)
           Graphics.lFlyIcons[index].fWaitTime -= Time.deltaTime;
-        else if ((double) Graphics.lFlyIcons[index].fWaitTime < 0.0)
+        else if ((double) Graphics.lFlyIcons[index].fWaitTime <= 0.0)
         {
           Graphics.lFlyIcons[index].fWaitTime = 0.0f;
           Graphics.lFlyIcons[index].isMoving = true;
@@ -1408,10 +1414,10 @@ public class Graphics
     for (int index = 0; index < num3; ++index)
     {
       vector3_1 = points[index + 1] - points[index];
-      Vector3 vector3_3 = vector3_1 + zero;
-      // The offset length depends on the summed vector, which is not normalised. Inner joints
-      // therefore get a wider offset than the ends.
-      vector3_2 = Vector3.Cross(Vector3.up, vector3_3) * num2;
+      Vector3 vector3_3 = vector3_1.normalized + zero.normalized;
+      // The offset uses the normalised sum of the segment directions, so its length is half the
+      // line width.
+      vector3_2 = Vector3.Cross(Vector3.up, vector3_3.normalized) * num2;
       zero = vector3_1;
       vector3List.Add(points[index] - vector3_2);
       vector3List.Add(points[index] + vector3_2);
