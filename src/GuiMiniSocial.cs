@@ -284,8 +284,9 @@ public class SocialMiniGUI : IGUI
             {
                 if (this.onSelect != null) this.onSelect(list[i], this.social_tag_filters[this.select_social_tag_index].base_type, this.social_tag_filters[this.select_social_tag_index].tag_name);
                 // Closing returns at once so that no more rows are drawn after CloseGUI. The group
-                // opened above is still left open, so EndGroup is skipped on this frame.
+                // opened above is ended before returning.
                 Control.guiManager.CloseGUI(this);
+                GUI.EndGroup();
                 return;
             }
             offSetY += guiRes.rects[2].height;
