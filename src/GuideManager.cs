@@ -48,6 +48,10 @@ public class GuideManager
 		{
 			this.currentGuideData = this.guideData3;
 		}
+		if (this.currentGuideData == null)
+		{
+			return;
+		}
 		this.Enable(0);
 	}
 
