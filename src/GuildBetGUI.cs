@@ -11,15 +11,15 @@ public class GuildBetGUI : IGUI
     Slide slide;
 
     GuildMatchEvent match_event;
-    List<MatchObjectBase> objects;
+    List<MatchObjectBase> objects = new List<MatchObjectBase>();
     MatchObjectBase selected_obj;
 
     int selected_bet_level;
 
 
     /// <summary>
-    /// match_event can be null. Open then leaves objects unset, and WindowFunc reads objects and
-    /// match_event.bet_object without any check.
+    /// match_event can be null. Open then leaves objects empty, and WindowFunc checks match_event
+    /// before reading match_event.bet_object.
     /// </summary>
     public GuildBetGUI(GuildMatchEvent match_event)
     {
@@ -223,7 +223,7 @@ public class GuildBetGUI : IGUI
         }
 
         // 确定竞猜
-        if (match_event.bet_object != null)
+        if (match_event != null && match_event.bet_object != null)
         {
             Graphics.DrawGrayTexture(guiRes.rects[30], CommonStyle.buttonStyle.normal.background);
             MyGUI.Label(guiRes.rects[30], S._("已竞猜"), CommonText.str24middleStyles[10]);
