@@ -287,7 +287,7 @@ public class GuildMainGUI : IGUI
     /// </summary>
     public void Close()
     {
-        this.guiData.isShow = true;
+        this.guiData.isShow = false;
         this.guildBenefitsGUI.Free();
         this.guildActivityGUI.Free();
         this.guildFacilityGUI.Free();
