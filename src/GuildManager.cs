@@ -2287,6 +2287,7 @@ public static class GuildManager
 			
 			//获取公会宝库动态列表;
 			guild_treasury_logs.Clear ();
+			is_dirty = true;
 			count = msg.GetShort();
 			for( int i = 0 ; i < count ; ++ i )
 			{
@@ -3496,6 +3497,7 @@ public static class GuildManager
 		}
 		// Pushed logs are appended without clearing the list.
 		guild_treasury_logs.Add(log);
+		is_dirty = true;
 
 		//公会频道提示宝库动态;
 		ChatSystemManager.HandleLoaclMessage( log.Content, ChatMessageChannel.UnionChannel, 0);
@@ -4307,19 +4309,19 @@ public static class GuildManager
 			{
 			case -1:
 				Control.guiManager.OpenGUI(new TipsInfoGUI(2f , S._("弹劾失败(错误码-1)"),Color.red) );
-				break;
+				return;
 			case -2:
 				Control.guiManager.OpenGUI(new TipsInfoGUI(2f , S._("弹劾失败,服务器错误(错误码-2)"),Color.red) );
-				break;
+				return;
 			case -3:
 				Control.guiManager.OpenGUI(new TipsInfoGUI(2f , S._("弹劾失败,会长离线天数不足"),Color.red) );
-				break;
+				return;
 			case -4:
 				Control.guiManager.OpenGUI(new TipsInfoGUI(2f , S._("弹劾失败,副会长离线天数不足"),Color.red) );
-				break;
+				return;
 			case -5:
 				Control.guiManager.OpenGUI(new TipsInfoGUI(2f , string.Format( S._("弹劾失败,您的{0}不足"), EnumManager.strEnumEconomicValue[(int)guild_base_data.impeach_value_type_req]),Color.red));
-				break;
+				return;
 			}
 
 			//接收数据;
