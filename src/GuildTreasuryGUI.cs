@@ -62,7 +62,7 @@ public class GuildTreasuryGUI : IGUI
     }
 
     public void Close() {
-        guiData.isShow = true;
+        guiData.isShow = false;
 
         guiRes.Free();
 
