@@ -1089,9 +1089,9 @@ public class HeroSoulGUI : IGUI
             {
                 GUI.DrawTexture(skillIconRect[i], playerSkillRes.images[29]);
             }
-            // An empty icon is still clickable. Selecting it gives an index past the end, so event
-            // 100 must only be reached with an index that exists.
-            if (GUI.Button(skillIconRect[i], string.Empty, GUIStyle.none))
+            // An empty icon is still a button, but a click on it is ignored, so event 100 is only
+            // reached with an index that exists.
+            if (GUI.Button(skillIconRect[i], string.Empty, GUIStyle.none) && j < items.Length)
             {
                 this.iClickSkillIndex = j;
                 GUIEvent(100);
@@ -1274,7 +1274,7 @@ public class HeroSoulGUI : IGUI
         {
             for (int i = 0; i < skillIconRect.Length; i++)
             {
-                if (skillIconRect[i].Contains(position))
+                if (skillIconRect[i].Contains(position) && i + 1 < playerSkills.Count)
                 {
                     startDragPlayerSkillIndex = i + 1;
                     result = true;
