@@ -302,7 +302,8 @@ public class HeroSoulManager  {
                     {
                         // This runs before skill_id is reset to -1, because it needs the old id as
                         // the key.
-                        skillEffectDesc[slotDic[other_slot_id].skill_id] = string.Empty;
+                        if (slotDic[other_slot_id].skill_id != this_slot.skill_id)
+                            skillEffectDesc[slotDic[other_slot_id].skill_id] = string.Empty;
                         slotDic[other_slot_id].skill_id = -1;
                         slotDic[other_slot_id].effect_desc = string.Empty;
                     }
