@@ -74,13 +74,13 @@ public class HolidayGiftGUI: IGUI
         gdata.height = guiRes.height;
 
         //默认显示第一套
-        if (Control.rechargeAwardsManager.acts.TryGetValue((int)ActType.ACT_HOLIDAY_GIFT, out act) && act.packs.Length > 0)
+        if (Control.rechargeAwardsManager.acts.TryGetValue((int)ActType.ACT_HOLIDAY_GIFT, out act) && act.packs != null && act.packs.Length > 0)
         {
             // Only the first suit of the first pack is shown at first; suitId stays 0 to match it.
             suit = act.packs[0].suits[0];
         }
         //改变描述
-        if (act.des != null && act.des.Length > 0)
+        if (act != null && act.des != null && act.des.Length > 0)
         {
             // Each '|' in the description becomes a line break, so "a|b" becomes "a\nb\n" with a
             // trailing newline.
@@ -102,14 +102,14 @@ public class HolidayGiftGUI: IGUI
 
         // The scrollable reward width is one slot per reward, e.g. 5 rewards in 80-wide slots give
         // 400.
-        sideWidth = widthSpace * suit.pas.Length;
+        sideWidth = suit != null ? widthSpace * suit.pas.Length : 0f;
         // The text height is measured at the clip width so the vertical slider knows how far the
         // summary can scroll.
         fTotalHeight = CommonText.str22leftStyles[0].CalcHeight(new GUIContent(strContent), guiRes.rects[1].width);
 
         sliderW = 0f;
 
-        actTimeDes = string.Format(S._("活动时间：{0}至{1}"), act.start_time, act.end_time);
+        actTimeDes = act != null ? string.Format(S._("活动时间：{0}至{1}"), act.start_time, act.end_time) : string.Empty;
 
         // These offsets are taken relative to the reward strip (rect 9), so they hold wherever the
         // strip is placed.
@@ -207,7 +207,7 @@ public class HolidayGiftGUI: IGUI
         // reward slot stays inside it while scrolling.
         GUI.BeginGroup(new Rect(sliderW, 0f, sideWidth + guiRes.rects[9].width, guiRes.rects[9].height));
         int i = 0;
-        if (suit.pas != null)
+        if (suit != null && suit.pas != null)
         {
             for (int j = 0; j < suit.pas.Length; j++)
             {
@@ -226,7 +226,7 @@ public class HolidayGiftGUI: IGUI
         GUI.EndGroup();
 
         //3.领取按钮
-        if (act.packs[0].times == 0)
+        if (suit == null || act.packs[0].times == 0)
         {
             //不可领取
             Graphics.DrawGrayTexture(guiRes.rects[25], CommonStyle.buttonStyle.normal.background);
