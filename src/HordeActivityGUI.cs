@@ -92,7 +92,7 @@ public class HordeActivityGUI : IGUI
 			// The outer group clips to the list area and the inner group moves by y; row rects are
 			// shifted by -rects[47] to fit the clipped coordinates.
 			GUI.BeginGroup(guiRes.rects[47]);
-			GUI.BeginGroup(new Rect(0,y,guiRes.rects[47].width,guiRes.rects[47].height));
+			GUI.BeginGroup(new Rect(0,y,guiRes.rects[47].width,Mathf.Max(totalHeight,guiRes.rects[47].height)));
 			for (int i = 0; i < activitys.Length; i++)
 			{
 				float tempx = -guiRes.rects[47].x;
@@ -261,6 +261,10 @@ public class HordeActivityGUI : IGUI
 				temp.context = reMsg.GetString();
 				activitys[i] = temp;
 			}
+		}
+		if (activitys != null)
+		{
+			totalHeight = activitys.Length * guiRes.rects[48].height;
 		}
 		// Icons are loaded after parsing, and FreeIcon releases them by the same file names when
 		// the window closes.
