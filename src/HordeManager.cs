@@ -268,7 +268,10 @@ public class HordeManager
                                 buffer.icon = reMsg.GetString();  //icon
                                 buffer.des = reMsg.GetString();  //说明
                                 Debuger.Log("<color=green>b.des：</color>" + buffer.des);
-                                horde.buffers[j] = buffer;
+                                if (j < 3)
+                                {
+                                    horde.buffers[j] = buffer;
+                                }
                             }
                         }
                         //阵营管理层
@@ -451,7 +454,7 @@ public class HordeManager
                     // re-read from the server here.
                     PlayerManager.player.AddOrReduceEconomicValue(EnumManager.EnumEconomicValue.Diamond, -cost, 1, "转移阵营消耗");
                     HordeMainGUI mainGui = (HordeMainGUI)Control.guiManager.FindGUI(HordeMainGUI._ID);
-                    if (mainGui.hordeOverViewGUI != null)
+                    if (mainGui != null && mainGui.hordeOverViewGUI != null)
                     {
                         mainGui.hordeOverViewGUI.transCost = transferCost;
                         mainGui.hordeOverViewGUI.rongyuValue = rongyu;
@@ -676,7 +679,7 @@ public class HordeManager
             {
                 case 0:
                     HordeMainGUI gui = (HordeMainGUI)Control.guiManager.FindGUI(HordeMainGUI._ID);
-                    if (gui.hordeWelfareGUI != null)
+                    if (gui != null && gui.hordeWelfareGUI != null)
                     {
                         gui.hordeWelfareGUI.InitData(reMsg);
                     }
@@ -887,7 +890,7 @@ public class HordeManager
             {
                 case 0:
                     HordeMainGUI gui = (HordeMainGUI)Control.guiManager.FindGUI(HordeMainGUI._ID);
-                    if (gui.hordeActivityGUI != null)
+                    if (gui != null && gui.hordeActivityGUI != null)
                     {
                         gui.hordeActivityGUI.InitData(reMsg);
                     }
