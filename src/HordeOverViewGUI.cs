@@ -569,9 +569,9 @@ public class HordeOverViewGUI : IGUI
 					{
 						// Scans the officer list for the player; if there is no match, selfZhiwei
 						// keeps its previous value.
-						for(int j = 0; j < this.hordes[i].managers.Length; j++)
+						for(int j = 0; this.hordes[i].managers != null && j < this.hordes[i].managers.Length; j++)
 						{
-							if(this.hordes[i].managers[j].id == PlayerManager.player.id)
+							if(this.hordes[i].managers[j] != null && this.hordes[i].managers[j].id == PlayerManager.player.id)
 							{
 								this.selfZhiwei = this.hordes[i].managers[j].zhiweiName;
 								break;
@@ -607,9 +607,9 @@ public class HordeOverViewGUI : IGUI
 					{
 						GUI.DrawTexture(this.guiRes.rects[70], this.guiRes.images[51]);
 						GUI.DrawTexture(this.guiRes.rects[71], CommonIcon.ProfessorIcon[PlayerManager.player.iProfessionID]);
-						for(int j = 0; j < this.hordes[i].managers.Length; j++)
+						for(int j = 0; this.hordes[i].managers != null && j < this.hordes[i].managers.Length; j++)
 						{
-							if(this.hordes[i].managers[j].id == PlayerManager.player.id)
+							if(this.hordes[i].managers[j] != null && this.hordes[i].managers[j].id == PlayerManager.player.id)
 							{
 								this.selfZhiwei = this.hordes[i].managers[j].zhiweiName;
 								break;
