@@ -52,8 +52,8 @@ public class HordeTreasureGUI : IGUI
 		Control.hordeManager.HandleHordeTreasureInit(true, null);
 		if (this.hordeTreasure != null && this.hordeTreasure.props != null)
 		{
-			// The height is set only if treasure data exists when Init runs. It is not
-			// recalculated when InitData later replaces the list.
+			// The height is set only if treasure data exists when Init runs. InitData
+			// recalculates it when it later replaces the list.
 			this.totalHeight = (float)this.hordeTreasure.props.Count * this.guiRes.rects[26].height;
 		}
 		this.slider = new SliderControl(new Rect(this.guiRes.rects[27].x + this.gdata.x, this.guiRes.rects[27].y + this.gdata.y, this.guiRes.rects[27].width, this.guiRes.rects[27].height), Control.inputManager, null);
@@ -186,7 +186,7 @@ public class HordeTreasureGUI : IGUI
 				GUI.BeginGroup(this.guiRes.rects[27]);
 				// The inner group is shifted by the slider value, which scrolls all the rows
 				// together inside the rects[27] clip area.
-				GUI.BeginGroup(new Rect(0f, this.y, this.guiRes.rects[27].width, this.guiRes.rects[27].height));
+				GUI.BeginGroup(new Rect(0f, this.y, this.guiRes.rects[27].width, Mathf.Max(this.totalHeight, this.guiRes.rects[27].height)));
 				for (int i = 0; i < this.hordeTreasure.props.Count; i++)
 				{
 					// Row rects come from absolute layout positions, so the rects[27] origin is
@@ -439,6 +439,7 @@ public class HordeTreasureGUI : IGUI
 				this.hordeTreasure.props.Add(treasureProp);
 			}
 		}
+		this.totalHeight = (this.hordeTreasure.props != null) ? ((float)this.hordeTreasure.props.Count * this.guiRes.rects[26].height) : 0f;
 		int logCount = (int)reMsg.GetShort();
 		Debuger.LogError("logCount: " + logCount);
 		if (logCount > 0)
