@@ -58,7 +58,7 @@ public class HordeWelfareGUI : IGUI
 		this.TEMP_X = (int)this.hordeMainGUI.GetGUIData().x + (int)this.hordeMainGUI.SonGUIRect.x;
 		this.TEMP_Y = (int)this.hordeMainGUI.GetGUIData().y + (int)this.hordeMainGUI.SonGUIRect.y;
 		// The request is sent before totalHeight is computed. If the reply has not filled
-		// hordeWelfare yet, the scroll height stays 0.
+		// hordeWelfare yet, InitData sets the scroll height when it arrives.
 		Control.hordeManager.HandleHordeWelfareInit(true, null);
 		if (this.hordeWelfare != null)
 		{
@@ -147,7 +147,7 @@ public class HordeWelfareGUI : IGUI
 			GUI.BeginGroup(this.guiRes.rects[47]);
 			// The list is offset by the scroll value y and clipped by the outer group in
 			// rects[47].
-			GUI.BeginGroup(new Rect(0f, this.y, this.guiRes.rects[47].width, this.guiRes.rects[47].height));
+			GUI.BeginGroup(new Rect(0f, this.y, this.guiRes.rects[47].width, Mathf.Max(this.guiRes.rects[47].height, this.totalHeight)));
 			for (int i = 0; i < this.hordeWelfare.Length; i++)
 			{
 				float num = -this.guiRes.rects[47].x;
@@ -260,6 +260,10 @@ public class HordeWelfareGUI : IGUI
 				hordeWelfare.npcID = reMsg.GetInt();
 				this.hordeWelfare[i] = hordeWelfare;
 			}
+		}
+		if (this.hordeWelfare != null)
+		{
+			this.totalHeight = (float)this.hordeWelfare.Length * this.guiRes.rects[48].height;
 		}
 		this.LoadIcon();
 	}
