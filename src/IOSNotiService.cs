@@ -56,8 +56,8 @@ public class IOSNotiService
             else
             {
                 // Any other day is a day of the current month, repeating monthly; a day past the
-                // month's end makes DateTime throw.
-                DateTime newDate = new DateTime(year, nMonth, notiData[i].day, notiData[i].hour, notiData[i].minute, 0);
+                // month's end falls on the month's last day.
+                DateTime newDate = new DateTime(year, nMonth, Math.Min(notiData[i].day, DateTime.DaysInMonth(year, nMonth)), notiData[i].hour, notiData[i].minute, 0);
                 NotificationMessage(notiData[i].info, newDate, false);
             }
         }
