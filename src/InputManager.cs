@@ -143,7 +143,6 @@ public class InputManager : MonoBehaviour {
 
                 if (Input.touchCount == 1) {
                     // Tap duration is measured only when a lone finger lifts.
-                    // GetMouseButtonUpToMove compares it against 0.3 s.
                     timeTouchCount = Time.time - timeTouchDown;
 
                     if (rectClickNPC.Contains(GetScaledTouchPos(i))) {
@@ -462,14 +461,14 @@ public class InputManager : MonoBehaviour {
     /// </summary>
     public bool GetMouseButtonUpToMove() {
         if (isEnable) {
-            // For touch, this uses the duration saved when the last single touch ended, not the
-            // current phase.
+            // For touch, this fires only in the frame a lone touch ends, using the time since that
+            // touch began.
             if (Input.touchCount == 0) {
                 bool mouseUp = Input.GetMouseButtonUp(0);
                 if (mouseUp && Time.time - timeMouseDown < 0.3) {
                     return true;
                 }
-            } else if (Input.touchCount == 1 && timeTouchCount < 0.3) {
+            } else if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Ended && Time.time - timeTouchDown < 0.3) {
                 return true;
             }
         }
