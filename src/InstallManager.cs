@@ -407,10 +407,10 @@ public class InstallManager : MonoBehaviour
         if (rd != null)
         {
             // Only the trimmed first line is compared with Config.buildTime.
-            string str = rd.ReadLine().Trim();
+            string str = rd.ReadLine();
             rd.Close();
             rd = null;
-            return str.Equals(Config.buildTime);
+            return str != null && str.Trim().Equals(Config.buildTime);
         }
         return false;
     }
