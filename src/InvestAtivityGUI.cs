@@ -234,6 +234,8 @@ public class InvestAtivityGUI : IGUI
 			{
 				for(int i=0;i<investAtivity.investReturn.Length;i++)
 				{
+					if(investAtivity.investReturn[i] == null)
+						continue;
 					// Row rects are stored in panel coordinates, so subtracting the list origin
 					// makes them relative to the group; row i is moved down by i row heights.
 					float xx = -guiRes.rects[38].x ;
@@ -294,9 +296,9 @@ public class InvestAtivityGUI : IGUI
 					
 					//奖品列表
 					GUI.BeginGroup(new Rect(guiRes.rects[13].x + xx,guiRes.rects[13].y + yy,guiRes.rects[13].width,guiRes.rects[13].height));
-					// rewards is indexed here without the null check LoadIcon makes; reward j sits
+					// rewards is skipped when null, as in LoadIcon; reward j sits
 					// one rects[19] width to the right of reward j-1.
-					for(int j=0;j<investAtivity.investReturn[i].rewards.Length;j++)
+					for(int j=0;investAtivity.investReturn[i].rewards != null && j<investAtivity.investReturn[i].rewards.Length;j++)
 					{
 						float x1 = -guiRes.rects[13].x + j*guiRes.rects[19].width;
 						float y1 = -guiRes.rects[13].y;
