@@ -27,9 +27,9 @@ public static class JsonFileManager
 	/// </summary>
 	public static T Clone<T> (T obj) where T : class, new ()
 	{
-		// The runtime type is used, so a derived instance passed as T still reads its own public
-		// fields, which are then set on a plain T.
-		Type type = obj.GetType ();
+		// The fields of T are used, so a derived instance passed as T copies only the public
+		// fields that T itself has, which are then set on a plain T.
+		Type type = typeof (T);
 		FieldInfo [] fieldsInfo = type.GetFields ();
 		T clone = new T ();
 		for (int i = 0; i < fieldsInfo.Length; i++) {
@@ -174,7 +174,7 @@ public class ElemShiftConverter : JsonConverter
 
     public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
     {
-        if (reader.TokenType == JsonToken.None)
+        if (reader.TokenType == JsonToken.None || reader.TokenType == JsonToken.Null)
         {
             return null;
         }
