@@ -98,7 +98,7 @@ public class KillMonstersGUI : IGUI
             killMonster = Control.prerogativeActivityManager.killMonster;
             // Scroll extent is one column per task slot, null slots included. For example, 5 tasks
             // with gap1 = 200 gives 1000.
-            fTotalWidth = killMonster.killMonsterTasks.Length * gap1;
+            fTotalWidth = killMonster.killMonsterTasks != null ? killMonster.killMonsterTasks.Length * gap1 : 0;
             LoadIcon();
             drawFlag = true;
         }
@@ -395,6 +395,9 @@ public class KillMonstersGUI : IGUI
         {
             for (int i = 0; i < task.monsters.Length; i++)
             {
+                if (task.monsters[i] == null)
+                    continue;
+
                 if (task.monsters[i].currentCount< task.monsters[i].totalCount)
                 {
                     return false;
