@@ -311,9 +311,9 @@ public class MagicWeaponGUI : IGUI
             slot.lock_flag = (byte)(PlayerManager.player.iLevel >= slot.unlock_lv_req? 0:1);
             if(slot.lock_flag == (byte)0)
             {
-                if (slot.magic_weapon_id >= 0)
+                MagicWeapon weapon = slot.magic_weapon_id >= 0 ? MagicWeaponManager.magic_weapons.Find((item) => { return item.id == slot.magic_weapon_id; }) : null;
+                if (weapon != null)
                 {
-                    MagicWeapon weapon = MagicWeaponManager.magic_weapons.Find((item) => { return item.id == slot.magic_weapon_id; });
                     GUI.DrawTexture(OffsetRect(guiRes.rects[9], x_index, 0.0f), weapon.icon);
                     // The first equipped slot drawn becomes selected if nothing is, so the preview
                     // has a weapon to show when the screen opens.
@@ -375,7 +375,7 @@ public class MagicWeaponGUI : IGUI
 
         GUI.Label(guiRes.rects[85], S._("法宝血炼"), CommonText.str24middleStyles[5]);
 
-        if (selected_slot == null || selected_slot.magic_weapon_id < 0)
+        if (selected_slot == null || selected_slot.magic_weapon_id < 0 || !MagicWeaponManager.magic_weapons.Exists((item) => { return item.id == selected_slot.magic_weapon_id; }))
         {
             MyGUI.Label(guiRes.rects[65], S._("无"), CommonText.str30middleStyles[(int)TextColorMode.lightGray]);
 
@@ -904,6 +904,10 @@ public class MagicWeaponGUI : IGUI
             }
             if(MyGUI.Button(OffsetRect(guiResource.rects[47], x_index, y_index), S._("获取精魄"), extra_style, CommonText.outLineColors[1]) == true)
             {
+                if (MagicWeaponManager.MonsterManuals[i].skills.Count > 0 && !MagicWeaponManager.MonsterManuals[i].skills.Contains(selected_skill))
+                {
+                    selected_skill = MagicWeaponManager.MonsterManuals[i].skills[0];
+                }
                 GUIEvent((int)GUIComponentID.MAGIC_WEAPON_SHOW_MONSTER_BTN);
             }
             GUI.Label(OffsetRect(guiResource.rects[10], x_index, y_index), MagicWeaponManager.MonsterManuals[i].name, CommonText.str20middleStyles[5]);
@@ -1126,9 +1130,9 @@ public class MagicWeaponGUI : IGUI
 
     public void UpdateWeaponModelLevel(MagicWeapon weapon)
     {
-        // Only weapons already given a view on the fragments tab are updated here; others get the
-        // right level when their model finishes loading.
-        if (!model_views.ContainsKey(weapon))
+        // Only weapons whose view on the fragments tab already holds a model are updated here;
+        // others get the right level when their model finishes loading.
+        if (!model_views.ContainsKey(weapon) || model_views[weapon].Model() == null)
         {
             return;
         }
