@@ -531,8 +531,8 @@ public class MapGUI : IGUI
 
     private void CalcDrawPos()
     {
-        // px/py keep their last value while playerPos is null. DrawObject, however, still reads
-        // minimap.playerPos.eulerAngles unguarded.
+        // px/py keep their last value while playerPos is null. DrawObject skips the player arrow
+        // in that case.
         if (minimap.playerPos != null)
         {
             GetImageXY(minimap.playerPos.position.x, minimap.playerPos.position.z, out px, out py);
@@ -781,8 +781,11 @@ public class MapGUI : IGUI
         float pox = px + ox;
         float poy = py + oy;
 
-        Graphics.DrawRotateTexture(new Rect(pox - CommonTexture2.playerLogoWidth / 2, poy - CommonTexture2.playerLogoHeight / 2, CommonTexture2.playerLogoWidth, CommonTexture2.playerLogoHeight),
-            minimap.playerPos.eulerAngles.y, CommonTexture2.playerLogo);
+        if (minimap.playerPos != null)
+        {
+            Graphics.DrawRotateTexture(new Rect(pox - CommonTexture2.playerLogoWidth / 2, poy - CommonTexture2.playerLogoHeight / 2, CommonTexture2.playerLogoWidth, CommonTexture2.playerLogoHeight),
+                minimap.playerPos.eulerAngles.y, CommonTexture2.playerLogo);
+        }
 
     }
 }
