@@ -336,10 +336,13 @@ public abstract class BaseGuideStep
         GUI.Button(windowTop, string.Empty, GUIStyle.none);
         GUI.Button(windowButtom, string.Empty, GUIStyle.none);
 
-        GUI.Button(exitWindowLeft, string.Empty, GUIStyle.none);
-        GUI.Button(exitWindowRight, string.Empty, GUIStyle.none);
-        GUI.Button(exitWindowTop, string.Empty, GUIStyle.none);
-        GUI.Button(exitWindowButtom, string.Empty, GUIStyle.none);
+        if (!canReciveInputRect.Contains(Event.current.mousePosition))
+        {
+            GUI.Button(exitWindowLeft, string.Empty, GUIStyle.none);
+            GUI.Button(exitWindowRight, string.Empty, GUIStyle.none);
+            GUI.Button(exitWindowTop, string.Empty, GUIStyle.none);
+            GUI.Button(exitWindowButtom, string.Empty, GUIStyle.none);
+        }
 
         FadeInOut.DrawAlpha(windowLeft, 0.5f);
         FadeInOut.DrawAlpha(windowRight, 0.5f);
@@ -462,11 +465,12 @@ public abstract class BaseGuideStep
         }
 
         isStart = true;
+        GuideEvent initResult = Init(guiRes);
         if (Config.language == Config.LANGUAGES[0] && strSoundAsset != null && strSoundAsset != string.Empty)
         {
             Control.audioManager.PlayVoice(strSoundAsset);
         }
-        return Init(guiRes);
+        return initResult;
     }
 
     /// <summary>
