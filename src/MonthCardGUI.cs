@@ -274,7 +274,7 @@ public class MonthCardGUI : IGUI
 					}
 				}
 				GUI.BeginGroup(new Rect(this.guiRes.rects[4].x + xOff, this.guiRes.rects[4].y + yOff, this.guiRes.rects[4].width, this.guiRes.rects[4].height));
-				for (int j = 0; j < this.monthCardActivity.monthCards[i].rewards.Length; j++)
+				for (int j = 0; this.monthCardActivity.monthCards[i].rewards != null && j < this.monthCardActivity.monthCards[i].rewards.Length; j++)
 				{
 					// Rewards are laid out left to right, one rect-19 width apart, moved into the
 					// rect-4 group's local space.
