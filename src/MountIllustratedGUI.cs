@@ -634,6 +634,9 @@ public class MountIllustratedGUI : IGUI
             iSelectVisualize = 0;
             selectedVisualize = selectedIllustrated.visualize[iSelectVisualize];
             SetIllVisual (selectedIllustrated.visualize[iSelectVisualize], ill);
+        } else {
+            iSelectVisualize = 0;
+            selectedVisualize = null;
         }
 
         if (ill.limitAttr != null) {
