@@ -549,7 +549,7 @@ public class MountManager
 
         Utils.ChangeSkinTexture(model.gameObject, skinTex);
 
-        Transform[] visuals = model.GetComponentsInChildren<Transform>();
+        Transform[] visuals = model.GetComponentsInChildren<Transform>(true);
         for (int i = 0; i < visuals.Length; i++)
         {
             // Every child, the root included, is shown unless its name is in hideVisuals, so
