@@ -36,9 +36,8 @@ public class MoveUIGuideStep : BaseGuideStep
 	public MoveUIGuideStep( string parm ):base(parm)
 	{
 		type = MyGuideType.EMoveUIArea;
-		// Only a null parms with no length returns here, so a null parms would throw on the length
-		// check; an empty array still reaches parms[0].
-		if( parms == null && parms.Length < 1 )
+		// A null or empty parms returns here before parms[0] is read.
+		if( parms == null || parms.Length < 1 )
 		{
 			return;
 		}
