@@ -181,8 +181,7 @@ public class MyGuide
 				continue;
 			}
 
-			// A type outside the switch leaves addItem null, and setting a delay on it, or running
-			// it later, throws.
+			// A type outside the switch leaves addItem null, and such an entry is skipped.
 			MyGuideType type = (MyGuideType)(byte)int.Parse( item[ 0 ] );
 			BaseGuideStep addItem = null;
 			switch( type )
@@ -202,6 +201,11 @@ public class MyGuide
 			case MyGuideType.EClickUIArea:
 				addItem = new ClickUIGuideStep( item[ 1 ] );
 				break;
+			}
+
+			if( addItem == null )
+			{
+				continue;
 			}
 
 			// 初始化时间
