@@ -396,7 +396,7 @@ public class MyTextView
 									j++;
 									// If the tag ends right after this letter, step back so '>'
 									// closes the tag.
-									if( content[ j ] == '>' )
+									if( j >= iLength || content[ j ] == '>' )
 									{
 										j--;
 										break;
@@ -437,7 +437,7 @@ public class MyTextView
 								{
 									bool	isSuccessful = false;
 									j++;
-									if( content[ j ] == '>' )
+									if( j >= iLength || content[ j ] == '>' )
 									{
 										j--;
 										break;
@@ -476,7 +476,7 @@ public class MyTextView
 												// Black and cyan need '>' right after the letter;
 												// the other colour letters are taken whatever
 												// follows them.
-												if( content[ j + 1 ] == '>' )
+												if( j + 1 < iLength && content[ j + 1 ] == '>' )
 												{
 													newAttribute.textColor = Color.black;
 													isAttrChanged = true;
@@ -485,7 +485,7 @@ public class MyTextView
 												break;
 											case 'C':
 											case 'c':
-												if( content[j + 1]=='>')
+												if( j + 1 < iLength && content[j + 1]=='>')
 												{
 													newAttribute.textColor = Color.cyan;
 													isAttrChanged = true;
@@ -676,7 +676,7 @@ public class MyTextView
 			{
 				// If the width overflows, the last character is pushed back into the next segment.
 				// i-- makes it the start of the next run.
-				if( currWidth > fWidth && isFixedWidth )
+				if( currWidth > fWidth && isFixedWidth && str.Length > 1 )
 				{
 					i--;
 					str = str.Substring( 0, str.Length - 1 );
@@ -732,9 +732,8 @@ public class MyTextView
 			}
 		}
 
-		// Adds the leftover text as a final segment unless the last split began on the last
-		// character.
-		if( iCharDataStrPos != charData.Count - 1 )
+		// Adds the leftover text as a final segment.
+		if( str.Length > 0 )
 		{
 			MyString ms = new MyString();
 			ms.txt = str;
