@@ -65,10 +65,10 @@ public class MysteryShopGUI : IGUI
 		this.y4 = this.guiRes.rects[26].y - this.guiRes.rects[6].y;
 		this.w4 = (float)this.guiRes.rects[26].width;
 		this.h4 = (float)this.guiRes.rects[26].height;
-		this.x5 = this.guiRes.rects[4].x - this.guiRes.rects[6].x;
-		this.y5 = this.guiRes.rects[4].y - this.guiRes.rects[6].y;
-		this.w5 = (float)this.guiRes.rects[4].width;
-		this.h5 = (float)this.guiRes.rects[4].height;
+		this.x5 = this.guiRes.rects[27].x - this.guiRes.rects[6].x;
+		this.y5 = this.guiRes.rects[27].y - this.guiRes.rects[6].y;
+		this.w5 = (float)this.guiRes.rects[27].width;
+		this.h5 = (float)this.guiRes.rects[27].height;
 		this.x6 = this.guiRes.rects[28].x - this.guiRes.rects[6].x;
 		this.y6 = this.guiRes.rects[28].y - this.guiRes.rects[6].y;
 		this.w6 = (float)this.guiRes.rects[28].width;
