@@ -115,14 +115,22 @@ public class NPCManager
   }
 
   /// <summary>
-  /// Only allNS is cleaned here, so allNSRefid keeps the refid and ExistNPC still reports true for
-  /// it.
+  /// Both allNS and the allNSRefid entry pointing at this id are cleaned here, so ExistNPC reports
+  /// false for its refid afterwards.
   /// </summary>
   public void DelNPC(long id)
   {
     if (allNS.ContainsKey(id))
     {
       allNS.Remove(id);
+    }
+    foreach (KeyValuePair<int, long> pair in allNSRefid)
+    {
+      if (pair.Value == id)
+      {
+        allNSRefid.Remove(pair.Key);
+        break;
+      }
     }
   }
 
