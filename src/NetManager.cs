@@ -66,8 +66,8 @@ public class NetManager
     //开始重连定时器
     public void StartReconnect()
     {
-        // Allows two timer runs; a third call reports reconnect failure and resets the allowance
-        // to 2.
+        // Allows two timer runs between successful reconnects; a third call reports reconnect
+        // failure and resets the allowance to 2.
         canConnectCount--;
         if (canConnectCount < 0)
         {
@@ -110,6 +110,7 @@ public class NetManager
                 reconnectTimer.Stop();
                 reconnectTimer = null;
                 reConnectCount = 0;
+                canConnectCount = 2;
                 messageHandler.OnReconnect(true);
             }
         }
