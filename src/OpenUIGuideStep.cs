@@ -12,7 +12,7 @@ public class OpenUIGuideStep : BaseGuideStep
 	public OpenUIGuideStep( string parm ):base(parm)
 	{
 		type = MyGuideType.EOpenUI;
-		if( parms == null && parms.Length < 1 )
+		if( parms == null || parms.Length < 1 )
 		{
 			return;
 		}
