@@ -245,7 +245,9 @@ public class OtherPlayerEquipGUI : IGUI
 		if (this.modelView != null)
 		{
 			this.modelView.Free();
+			this.modelView = null;
 			Object.Destroy(this.player);
+			this.player = null;
 		}
 	}
 
