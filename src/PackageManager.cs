@@ -1403,6 +1403,13 @@ public class PackageManager
 					// 孔位:从1开始;
 					int iHole = reMsg.GetByte();
 					
+					if (iHole > SelectEquipDevelop.aStones.Length)
+					{
+						Props.StonesAttr[] aNewStones = new Props.StonesAttr[iHole];
+						Array.Copy(SelectEquipDevelop.aStones, aNewStones, SelectEquipDevelop.aStones.Length);
+						SelectEquipDevelop.aStones = aNewStones;
+					}
+					
 					// 孔位发生了变化
 					SelectEquipDevelop.aStones[iHole - 1] = new Props.StonesAttr();
 					
