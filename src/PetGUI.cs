@@ -203,13 +203,13 @@ public class PetGUI : IGUI
 
         equipmentNeedPropRects = new Rect[4];
         equipmentNeedPropCountRects = new Rect[4];
-        equipmentLevelUpRects = new Rect[4];
+        equipmentLevelUpRects = new Rect[equipmentRects.Length];
 
         float offx = equipmentGuiRes.rects[72].x - equipmentGuiRes.rects[17].x;
         float offy = equipmentGuiRes.rects[72].y - equipmentGuiRes.rects[17].y;
-        // Only the first 4 equipment slots get level-up badge rects. The badge is placed at the
+        // Every equipment slot gets a level-up badge rect. The badge is placed at the
         // same offset from each slot that rects[72] has from rects[17].
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < equipmentRects.Length; i++)
         {
             equipmentLevelUpRects[i] = equipmentGuiRes.rects[72];
             equipmentLevelUpRects[i].x = equipmentRects[i].x + offx;
