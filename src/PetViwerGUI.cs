@@ -39,6 +39,8 @@ public class PetViwerGUI : IGUI
         // destroyed and loading of the new one starts; SetModel receives the result.
         if (selectedPet != null)		//向前销毁之前的模型
         {
+            bool isOpen = petViwerGUI != null && petViwerGUI.guiData != null;
+            if (isOpen) petViwerGUI.LoadSkillIcon(true);
             // For the same model the loaded object is kept and only the data changes.
             if (selectedPet.strModel != pet.strModel && petModel != null)
             {
@@ -56,7 +58,7 @@ public class PetViwerGUI : IGUI
             }
 
             selectedPet = pet;
-
+            if (isOpen) petViwerGUI.LoadSkillIcon(false);
         }
         else
         {
