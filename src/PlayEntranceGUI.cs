@@ -803,7 +803,6 @@ public class PlayEntranceGUI : IGUI
 				if (GUI.Button(rect, string.Empty, GUIStyle.none) && this.sliderControl.IsClick)
 				{
 					this.iWanToSelectIndex = i;
-					this.curSelectEntrance = this.listPlayEntrance[i];
 					this.GUIEvent(4);
 				}
 				if (this.listPlayEntrance[i].iNeedLevel > PlayerManager.player.iLevel)
@@ -984,6 +983,7 @@ public class PlayEntranceGUI : IGUI
 			if (this.iWanToSelectIndex != this.iCurSelectIndex)
 			{
 				this.iCurSelectIndex = this.iWanToSelectIndex;
+				this.curSelectEntrance = this.listPlayEntrance[this.iCurSelectIndex];
 				this.ResetBossHorseShowList();
 				this.ResetRewardShowList();
 				this.InitSelectFuncReward();
