@@ -2954,6 +2954,7 @@ public class PlayerManager
             }
         }
         playerSkills = null;
+        hadInitSkillData = false;
         dicBuyShuZhiInfo = null;
 
     }
