@@ -650,7 +650,7 @@ public class PrerogativeActivityManager
                             {
                                 h.wulinParty.partyLeftTime=leftTime;
                                 h.wulinParty.wulinPartyTimeEvent=new WulinPartyLeftTimeEvent((int)h.wulinParty.partyLeftTime,true);
-                                Control.eventTimerManager.Add(wulinParyt.wulinPartyTimeEvent);
+                                Control.eventTimerManager.Add(h.wulinParty.wulinPartyTimeEvent);
                                 // The count is reduced only when it is above 0. The clamp
                                 // additionally keeps it from going below 0.
                                 if(h.wulinParty.leftCount>0)
