@@ -65,9 +65,10 @@ public class PrintScreenGUI : IGUI
     //关闭截屏界面
     public void Close()
     {
-        // HideAllUI is a counter on fightGUI, so closing always decrements it. This balances an
-        // increment only when hidden mode was on, and otherwise decrements once more.
-        HideAllUI(false);
+        // HideAllUI is a counter on fightGUI, so closing decrements it only when hidden mode is on,
+        // balancing the increment made when it was turned on.
+        if (isHideUI)
+            HideAllUI(false);
         Free();
         printScreenGUI = null;
     }
