@@ -80,7 +80,10 @@ public class Props : BaseObject {
             this.totalAttr = new Dictionary<int, int>();
         // Mirrors the base value into totalAttr, which CalculateTotalAttr later discards and
         // rebuilds from baseAttr.
-        this.totalAttr.Add(type, value);
+        if (this.totalAttr.ContainsKey(type))
+            this.totalAttr[type] += value;
+        else
+            this.totalAttr.Add(type, value);
     }
 
     /// <summary>
@@ -406,6 +409,7 @@ public class Props : BaseObject {
         clone.strengAttr = this.strengAttr;
         clone.starsAttr = this.starsAttr;
         clone.aFengLingAttr = this.aFengLingAttr;
+        clone.aStonesAttr = this.aStonesAttr;
         clone.suitAttr = this.suitAttr;
         clone.totalAttr = this.totalAttr;
         Debuger.Log("============克隆完毕=============");
@@ -457,9 +461,8 @@ public class Props : BaseObject {
         strengAttr = null;
         starsAttr = null;
         aFengLingAttr = null;
-        // totalAttr now refers to the same dictionary as baseAttr, so later additions to it also
-        // change baseAttr.
-        totalAttr = baseAttr;
+        // totalAttr now holds its own copy of baseAttr.
+        totalAttr = baseAttr == null ? null : new Dictionary<int, int>(baseAttr);
         CalCulateEquipScore();
     }
 
