@@ -88,6 +88,7 @@ public class QuestionGUI : IGUI
         // suppression.
         if (guievent != null && Config.listWithOutQuestion.Contains(guievent.ToString()))
         {
+            this.limitTime = -1;
             guievent.ProcessOK();
             return;
         }
