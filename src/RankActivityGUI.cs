@@ -274,9 +274,9 @@ public class RankActivityGUI : IGUI
         {
             Graphics.DrawTextureWithPixBorder(OffsetRect(guiRes.rects[14], x, y), guiRes.images[14], 30);
             RankReward item = rank_activity.reward[i];
-            // A tier is drawn as a range only when it spans more than two ranks; for example min 4
-            // and max 5 shows only "4", while min 4 and max 10 shows "4-10".
-            if (item.max_rank > item.min_rank + 1)
+            // A tier is drawn as a range only when it spans more than one rank; for example min 4
+            // and max 4 shows only "4", while min 4 and max 5 shows "4-5".
+            if (item.max_rank > item.min_rank)
             {
                 MyGUI.Label(OffsetRect(guiRes.rects[2], x, y), string.Format(S._("第{0}-{1}名"), item.min_rank, item.max_rank), CommonText.str20leftStyles[0]);
             }
