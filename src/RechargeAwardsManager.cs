@@ -193,10 +193,9 @@ public class RechargeAwardsManager
 					Pack tempPk;
 					if(allPacks.TryGetValue(suit.pack_id, out tempPk)){
 						tempPk.suits.Add(suit);
-						// The suit key is the pack id and suit id joined as text, so pack 1 with
-						// suit 23 and pack 12 with suit 3 both give "123". Dictionary.Add then
-						// throws on the second one.
-						allSuits.Add(suit.pack_id.ToString()+suit.id.ToString(), suit);
+						// The suit key is the pack id and suit id joined by '_', so pack 1 with
+						// suit 23 ("1_23") and pack 12 with suit 3 ("12_3") stay apart.
+						allSuits.Add(suit.pack_id.ToString()+"_"+suit.id.ToString(), suit);
 					}
 				}
 
@@ -304,7 +303,7 @@ public class RechargeAwardsManager
 
 						Suit tempsuit;
 						Pack tempPack;
-						if(allSuits.TryGetValue(packId.ToString()+suitId.ToString(), out tempsuit)){
+						if(allSuits.TryGetValue(packId.ToString()+"_"+suitId.ToString(), out tempsuit)){
 							if(allPacks.TryGetValue(tempsuit.pack_id, out tempPack)){
 								if(tempsuit.pas != null){
 									for(int i = 0; i < tempsuit.pas.Length; i++){
@@ -322,7 +321,7 @@ public class RechargeAwardsManager
 					}else{
 						Suit tempsuit;
 						Pack tempPack;
-						if(allSuits.TryGetValue(packId.ToString()+suitId.ToString(), out tempsuit)){
+						if(allSuits.TryGetValue(packId.ToString()+"_"+suitId.ToString(), out tempsuit)){
 							if(allPacks.TryGetValue(tempsuit.pack_id, out tempPack)){
 								if(tempPack.act_type == 13){
 									// For type 13 the pack's min_zuanshi is taken off the diamond
