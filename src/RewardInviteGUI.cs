@@ -74,6 +74,7 @@ public class RewardInviteGUI : IGUI
 						if (!(DailyLoginManager.aInviteReward[i].aRewards[j] == null) && !(DailyLoginManager.aInviteReward[i].aRewards[j].texIcon == null))
 						{
 							Resource.FreeIcon(DailyLoginManager.aInviteReward[i].aRewards[j].strIcon);
+							DailyLoginManager.aInviteReward[i].aRewards[j].texIcon = null;
 						}
 					}
 				}
@@ -102,9 +103,8 @@ public class RewardInviteGUI : IGUI
 				{
 					for (int j = 0; j < DailyLoginManager.aInviteReward[i].aRewards.Length; j++)
 					{
-						// Loads an icon only for rewards that have none yet, so reopening the
-						// screen does not load it again. Free releases icons only where texIcon is
-						// set.
+						// Loads an icon only for rewards that have none yet. Free releases icons
+						// only where texIcon is set and clears it, so reopening loads them again.
 						if (!(DailyLoginManager.aInviteReward[i].aRewards[j] == null) && !(DailyLoginManager.aInviteReward[i].aRewards[j].texIcon != null))
 						{
 							DailyLoginManager.aInviteReward[i].aRewards[j].texIcon = Resource.GetIcon(DailyLoginManager.aInviteReward[i].aRewards[j].strIcon, 1, 1, false, false);
