@@ -293,6 +293,7 @@ public class RewardMainGUI : IGUI
 			// tab click.
 			this.iSelectIndex = this.dicSonGUIIndex[iType];
 			this.iShowIndex = this.dicSonGUIIndex[iType];
+			this.iSelectSonType = iType;
 		}
 		else
 		{
