@@ -419,7 +419,7 @@ public class RewardOnLineGUI : IGUI
 			{
 				for(int i=0;i<DailyLoginManager.aOnLineRewards.Length;i++)
 				{
-					if(DailyLoginManager.aOnLineRewards[i].iFlag == 1)
+					if(DailyLoginManager.aOnLineRewards[i] != null && DailyLoginManager.aOnLineRewards[i].iFlag == 1)
 					{
 						// 通知领取
 						Control.dailyLoginManager.GetOnLineAward(true, DailyLoginManager.aOnLineRewards[i].iOnLineRound, null);
@@ -440,7 +440,7 @@ public class RewardOnLineGUI : IGUI
 			{
 				for(int i=0;i<DailyLoginManager.aOffLineRewards.Length;i++)
 				{
-					if(DailyLoginManager.aOffLineRewards[i].iFlag == 1)
+					if(DailyLoginManager.aOffLineRewards[i] != null && DailyLoginManager.aOffLineRewards[i].iFlag == 1)
 					{
 						// 通知领取
 						Control.dailyLoginManager.GetOffLineReward(true, DailyLoginManager.aOffLineRewards[i].iActivityId, null);
