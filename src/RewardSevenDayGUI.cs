@@ -241,6 +241,8 @@ public class RewardSevenDayGUI : IGUI
                     rectSelect = rectView;
                     selectReward = DailyLoginManager.aSevenDayRewards[i].aRewards[j];
                     GUIEvent((int)GUIPanelDefine.DAILY_SD_SELECT);
+                    GUI.EndGroup();
+                    GUI.EndGroup();
                     return;
                 }
 			}
@@ -262,6 +264,8 @@ public class RewardSevenDayGUI : IGUI
                 {
                     iSelectDay = DailyLoginManager.aSevenDayRewards[i].iCreatRoleDays;
                     GUIEvent((int)GUIPanelDefine.DAILY_SD_GET);
+                    GUI.EndGroup();
+                    GUI.EndGroup();
                     return;
                 }
             }
