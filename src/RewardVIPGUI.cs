@@ -56,18 +56,18 @@ public class RewardVIPGUI : IGUI
             if (VIPManager.aVipLevelRewards[VIPManager.iPlayerVIPLevel].dayReward != null && VIPManager.aVipLevelRewards[VIPManager.iPlayerVIPLevel].dayReward.aRewards != null)
             {
                 int day_reward_count = VIPManager.aVipLevelRewards[VIPManager.iPlayerVIPLevel].dayReward.aRewards.Length;
-                // Day reward width uses rects[24] as the item pitch, but ShowArea spaces day items
+                // Day reward width uses rects[5] as the item pitch, as ShowArea spaces day items
                 // by rects[5]. With 5 items of width 100 and a 20 offset, the total is 5 * 100 +
                 // 20 = 520.
-                fTotalWidth_Day = day_reward_count * guiRes.rects[24].width +(guiRes.rects[24].x - guiRes.rects[20].x);
+                fTotalWidth_Day = day_reward_count * guiRes.rects[5].width +(guiRes.rects[5].x - guiRes.rects[18].x);
             }
 
             if (VIPManager.aVipLevelRewards[VIPManager.iPlayerVIPLevel].aRewards != null)
             {
                 int level_reward_count = VIPManager.aVipLevelRewards[VIPManager.iPlayerVIPLevel].aRewards.Length;
-                // Level reward width uses rects[5] as the pitch, while ShowArea spaces level items
-                // by rects[24]; the two pitches are swapped between the lists.
-                fTotalWidth_Level = level_reward_count * guiRes.rects[5].width + (guiRes.rects[5].x - guiRes.rects[18].x);
+                // Level reward width uses rects[24] as the pitch, as ShowArea spaces level items
+                // by rects[24].
+                fTotalWidth_Level = level_reward_count * guiRes.rects[24].width + (guiRes.rects[24].x - guiRes.rects[20].x);
             }
         }
 	}	
