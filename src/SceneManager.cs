@@ -314,8 +314,8 @@ public class SceneManager : MonoBehaviour
                     mounts.extraVisualBones[idx] = effect.Pos;
                 }
 
-                // The mount ride info is reset only for other players.
-                if(unitCore.iRealId != sceneCore.LocalPlayerId)
+                // The mount ride info is reset only for the local player.
+                if(unitCore.iRealId == sceneCore.LocalPlayerId)
                     PlayerManager.mountManager.ResetRideInfo(attrs.Player.Mount.Guid, attrs.Player.Mount.Level, 1);
 
                 Control.assetManager.SetActorBornAsset(mounts);
@@ -3041,7 +3041,8 @@ public class SceneManager : MonoBehaviour
                     {
                         Dictionary<string, string> temp_tex = new Dictionary<string, string>();
                         temp_tex.Add("-1", "-1");
-                        dicSceneLoadTextureInfo.Add(sceneid, temp_tex);
+                        if (!dicSceneLoadTextureInfo.ContainsKey(sceneid))
+                            dicSceneLoadTextureInfo.Add(sceneid, temp_tex);
                     }
                     else
                     {
@@ -3049,7 +3050,8 @@ public class SceneManager : MonoBehaviour
                         if (temp_sz[0] == null || temp_sz[0] == string.Empty)
                         {
                             temp_tex.Add("-1", "-1");
-                            dicSceneLoadTextureInfo.Add(sceneid, temp_tex);
+                            if (!dicSceneLoadTextureInfo.ContainsKey(sceneid))
+                                dicSceneLoadTextureInfo.Add(sceneid, temp_tex);
                         }
                         else
                         {
@@ -3065,7 +3067,8 @@ public class SceneManager : MonoBehaviour
                                 if (!temp_tex.ContainsKey(rawSceneKey))
                                     temp_tex.Add(rawSceneKey, rawTextureKey);
                             }
-                            dicSceneLoadTextureInfo.Add(sceneid, temp_tex);
+                            if (!dicSceneLoadTextureInfo.ContainsKey(sceneid))
+                                dicSceneLoadTextureInfo.Add(sceneid, temp_tex);
                         }
                     }
 
