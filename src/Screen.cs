@@ -37,46 +37,54 @@ public class Screen
         // 1600x900.
         int min = Mathf.Min(src_height, 900);
         int _width = (int)(src_width * (min / (float)src_height));
+        int w = UnityEngine.Screen.width;
+        int h = UnityEngine.Screen.height;
         switch (quality)
         {
             case EResolutionQuality.Low:
                 {                   
-                    UnityEngine.Screen.SetResolution(_width * 2 / 3, min * 2 / 3, true, 30);
+                    w = _width * 2 / 3; h = min * 2 / 3;
+                    UnityEngine.Screen.SetResolution(w, h, true, 30);
                 }
                 break;
             case EResolutionQuality.Middle:
                 {                    
-                    UnityEngine.Screen.SetResolution(_width * 4 / 5, min * 4 / 5, true, 30);
+                    w = _width * 4 / 5; h = min * 4 / 5;
+                    UnityEngine.Screen.SetResolution(w, h, true, 30);
                 }
                 break;
             case EResolutionQuality.High:
                 {                    
-                    UnityEngine.Screen.SetResolution(_width * 8 / 9, min * 8 / 9, true, 30);
+                    w = _width * 8 / 9; h = min * 8 / 9;
+                    UnityEngine.Screen.SetResolution(w, h, true, 30);
                 }
                 break;
             case EResolutionQuality.Ultra:
                 {
-					UnityEngine.Screen.SetResolution (_width, min, true, 30);
+					w = _width; h = min;
+					UnityEngine.Screen.SetResolution (w, h, true, 30);
                 }
                 break;
             case EResolutionQuality.God:
                 {
                     // Only screens taller than 1080 are reduced, to 1920x1080. Any other screen
-                    // keeps its current size.
-                    if (UnityEngine.Screen.height > 1080)
+                    // is set to its startup size.
+                    if (src_height > 1080)
                     {
-                        UnityEngine.Screen.SetResolution(1920, 1080, true);
+                        w = 1920; h = 1080;
+                        UnityEngine.Screen.SetResolution(w, h, true);
                     }
                     else
                     {
-                        UnityEngine.Screen.SetResolution(UnityEngine.Screen.width, UnityEngine.Screen.height, true);
+                        w = src_width; h = src_height;
+                        UnityEngine.Screen.SetResolution(w, h, true);
                     }
                 }
                 break;
         }
 
-        GUIManager.gui_scale.x = UnityEngine.Screen.width / (float)src_width;
-        GUIManager.gui_scale.y = UnityEngine.Screen.height / (float)src_height;
+        GUIManager.gui_scale.x = w / (float)src_width;
+        GUIManager.gui_scale.y = h / (float)src_height;
         GUIManager.gui_matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, GUIManager.gui_scale);
     }
 }
