@@ -96,9 +96,9 @@ public class SelectPetSkillGUI : IGUI
         allPetSkills = new List<PetSkillBook>();
         if (skillBooks != null)
         {
-            // Learned flags are only worked out when the pet has more than one skill; with zero or
-            // one skill every book is listed as not learned.
-            if (currSkillList != null && currSkillList.Count > 1)
+            // Learned flags are only worked out when the pet has at least one skill; with no
+            // skills every book is listed as not learned.
+            if (currSkillList != null && currSkillList.Count > 0)
             {
                 for (int i = 0; i < skillBooks.Length; ++i)
                 {
