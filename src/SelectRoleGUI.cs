@@ -113,10 +113,10 @@ public class SelectRoleGUI : IGUI
         {
             PlayerManager.maxCreate = iRectLen;
         }
-        // More roles than maxCreate widens the list to the role count, so every existing role gets
-        // a slot; otherwise there are three slots and the ones past the role count show as "add
-        // role" buttons.
-        if (PlayerManager.AlreadyCreateRoleList != null && PlayerManager.AlreadyCreateRoleList.Count > PlayerManager.maxCreate)
+        // More roles than the three default slots widens the list to the role count, so every
+        // existing role gets a slot; otherwise there are three slots and the ones past the role
+        // count show as "add role" buttons.
+        if (PlayerManager.AlreadyCreateRoleList != null && PlayerManager.AlreadyCreateRoleList.Count > iRectLen)
         {
             iRectLen = PlayerManager.AlreadyCreateRoleList.Count;
         }
