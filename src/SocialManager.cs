@@ -462,8 +462,7 @@ public static class SocialManager {
             SocialBody socialbody = null;
             List<SocialBody> target_list = null;
             SocialType target_socialbody_type = SocialType.UnKnow;
-            // Contact and Teammate have no case here, so target_list stays null for them, and for
-            // any unknown type.
+            // target_list stays null for any unknown type.
             switch (social_type) {
                 case (byte)SocialType.Friend: {
                     target_list = friends;
@@ -478,6 +477,16 @@ public static class SocialManager {
                 case (byte)SocialType.Enemy: {
                     target_list = enemies;
                     target_socialbody_type = SocialType.Enemy;
+                    break;
+                }
+                case (byte)SocialType.Contact: {
+                    target_list = contacts;
+                    target_socialbody_type = SocialType.Contact;
+                    break;
+                }
+                case (byte)SocialType.Teammate: {
+                    target_list = teammates;
+                    target_socialbody_type = SocialType.Teammate;
                     break;
                 }
                 case (byte)SocialType.Apply: {
