@@ -75,6 +75,7 @@ public class SpiritBlessGUI : IGUI
         this.TEMP_X = (int)this.pam.GetGUIData().x + (int)this.pam.SonGUIRect.x;
         this.TEMP_Y = (int)this.pam.GetGUIData().y + (int)this.pam.SonGUIRect.y;
 
+        this.spiritPics = new List<Texture2D>();
         this.spiritPics.Add(this.guiRes.images[2]);
         this.spiritPics.Add(this.guiRes.images[3]);
         this.spiritPics.Add(this.guiRes.images[4]);
@@ -82,6 +83,7 @@ public class SpiritBlessGUI : IGUI
         this.spiritPics.Add(this.guiRes.images[6]);
         this.spiritPics.Add(this.guiRes.images[7]);
 
+        this.noticeRects = new List<Rect>();
         this.noticeRects.Add(this.guiRes.rects[42]);
         this.noticeRects.Add(this.guiRes.rects[43]);
         this.noticeRects.Add(this.guiRes.rects[44]);
