@@ -571,9 +571,9 @@ public class StonesComposeGUI : IGUI
 		}
 		else
 		{
-			// remain starts at the stack size and drops with each slot filled. If it changed, at
-			// least one gem was placed.
-			int remain = stone.iCurStack;
+			// remain starts at the stack's gems not yet in a slot and drops with each slot filled.
+			// If it changed, at least one gem was placed.
+			int remain = stone.iCurStack - usedCount;
 			if (this.stone_one == null && remain > 0)
 			{
 				this.stone_one = stone;
@@ -592,7 +592,7 @@ public class StonesComposeGUI : IGUI
 					this.stone_three = stone;
 					remain--;
 				}
-				if (remain != stone.iCurStack)
+				if (remain != stone.iCurStack - usedCount)
 				{
 					isPut = true;
 				}
