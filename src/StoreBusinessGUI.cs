@@ -213,11 +213,11 @@ public class StoreBusinessGUI : IGUI
 	// 界面动作处理
 	public void Action()
 	{
-		// The flash advances before the gdata null check, so it also runs on frames where gdata is
-		// null.
-		FlashTheBtnName(1);
 		if(gdata == null)	
 			return;	
+		// The flash advances only while gdata is set, so it does not run after the window is
+		// closed.
+		FlashTheBtnName(1);
 		if(gdata.isFocus)
 		{
 			// The slider works out the scroll offset against the current content height. Draw then
