@@ -64,9 +64,9 @@ public class StoryManager : MonoBehaviour {
 				
 				c.func = tmp[0];
 				
-				// Parameters are parsed only when a comma is present, so a one-argument line like
-				// DelayTime(500) leaves parmList null.
-				if (vars[i].Contains(",")) {
+				// Parameters are parsed only when the parentheses enclose some text, so a line
+				// like Func() leaves parmList null.
+				if (vars[i].IndexOf("(") >= 0 && vars[i].IndexOf(")") > vars[i].IndexOf("(") + 1) {
 					int index1 = vars[i].IndexOf("(");
 					int index2 = vars[i].IndexOf(")");
 					string parmStr = vars[i].Substring(index1 + 1, index2 - index1 - 1);
