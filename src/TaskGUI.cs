@@ -976,10 +976,10 @@ public class TaskGUI : IGUI
                     tmpY += Y_12;
                 }
             }
-            // This overwrites the running content height with the reward rows alone, so
-            // sideHeight2 ignores the title and goal text above. With 7 rewards and a scale of 1,
-            // that gives 2 * 92 = 184.
-            drawHeightY = X_92 * reward_lines;
+            // The reward rows, each one cell plus one Y_12 gap, are added to the running content
+            // height, so sideHeight2 covers the title and goal text above as well. With 7 rewards
+            // and a scale of 1, the rows add 2 * (92 + 12) = 208.
+            drawHeightY += (X_92 + Y_12) * reward_lines;
             if (flagCalc)
             {
                 flagCalc = false;
@@ -1120,10 +1120,10 @@ public class TaskGUI : IGUI
                     tmpY += Y_12;
                 }
             }
-            // This overwrites the running content height with the reward rows alone, so the scroll
-            // height ignores the title and the event text above. With 7 rewards and a scale of 1,
-            // that gives 2 * 92 = 184.
-            drawHeightY = X_92 * reward_lines;
+            // The reward rows, each one cell plus one Y_12 gap, are added to the running content
+            // height, so the scroll height covers the title and the event text above as well. With
+            // 7 rewards and a scale of 1, the rows add 2 * (92 + 12) = 208.
+            drawHeightY += (X_92 + Y_12) * reward_lines;
             if (flagCalc)
             {
                 flagCalc = false;
