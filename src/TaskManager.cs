@@ -256,6 +256,7 @@ public class TaskManager
         if (timeEvents.ContainsKey(taskid))
         {
             Control.eventTimerManager.Del(timeEvents[taskid]);
+            timeEvents.Remove(taskid);
         }
         if (tasks.ContainsKey(taskid))
         {
@@ -976,7 +977,7 @@ public class TaskManager
         for (int i = 0; i < temp.Length; i++)
         {
             int cur = Control.packageManager.GetPropsMoneyCountByID(int.Parse(total_items2[i].Split(',')[0]));
-            temp[i] = temp[i].Replace(temp[i].Substring(temp[i].LastIndexOf(',') + 1), cur.ToString());
+            temp[i] = temp[i].Substring(0, temp[i].LastIndexOf(',') + 1) + cur;
         }
         te.cur_count = string.Join("|", temp);
     }
@@ -984,7 +985,7 @@ public class TaskManager
     private void UpdateCollectTaskEventCurrentCount2(TaskEvent te, string[] total_items)
     {
         int cur = Control.packageManager.GetPropsMoneyCountByID(int.Parse(total_items[0]));
-        te.cur_count = te.cur_count.Replace(te.cur_count.Substring(te.cur_count.LastIndexOf(',') + 1), cur.ToString());
+        te.cur_count = te.cur_count.Substring(0, te.cur_count.LastIndexOf(',') + 1) + cur;
     }
 
     public void ProcessTrackTaskEvent(Task task, TaskEvent te, int eventIndex)
@@ -1944,13 +1945,13 @@ public class TaskManager
                     string[] temp = te.cur_count.Split('|');
                     for (int i = 0; i < temp.Length; i++)
                     {
-                        temp[i] = temp[i].Replace(temp[i].Substring(temp[i].LastIndexOf(',') + 1), "0");
+                        temp[i] = temp[i].Substring(0, temp[i].LastIndexOf(',') + 1) + "0";
                     }
                     cur_count = string.Join("|", temp);
                 }
                 break;
             case 8://道具数量(查找是否有某品质某等级的物品代替)
-                cur_count = te.cur_count.Replace(te.cur_count.Substring(te.cur_count.LastIndexOf(',') + 1), "0");
+                cur_count = te.cur_count.Substring(0, te.cur_count.LastIndexOf(',') + 1) + "0";
                 break;
             default:
                 cur_count = "0";
