@@ -250,10 +250,10 @@ public class TeamFubenGUI : IGUI
             GUI.BeginGroup(new Rect(this.fawardStartX, 0f, this.guiRes.rects[60].width * (float)checkpointData.finishAward.Length, this.guiRes.rects[60].height));
             for (int i = 0; i < checkpointData.finishAward.Length; i++)
             {
-                // The x position subtracts the origin of the clip group and adds fawardStartX, so
+                // The x position subtracts the origin of the clip group, so
                 // each item is placed relative to the scrolled strip and spaced one slot width
                 // apart.
-                Rect rect = new Rect(this.fawardStartX + this.guiRes.rects[60].x - this.guiRes.rects[7].x + (float)i * this.guiRes.rects[60].width, this.guiRes.rects[60].y - this.guiRes.rects[7].y, this.guiRes.rects[60].width, this.guiRes.rects[60].height);
+                Rect rect = new Rect(this.guiRes.rects[60].x - this.guiRes.rects[7].x + (float)i * this.guiRes.rects[60].width, this.guiRes.rects[60].y - this.guiRes.rects[7].y, this.guiRes.rects[60].width, this.guiRes.rects[60].height);
                 Graphics.DrawRewardInfo(rect, checkpointData.finishAward[i], true);
                 // A click counts only when the slider reports a tap rather than a drag.
                 if (GUI.Button(rect, string.Empty, GUIStyle.none) && this.awardSlide.IsClick)
