@@ -21,7 +21,7 @@ public class TipsInfoGUI : IGUI
     private bool isShowLeftTime;
     private float leftTime;                         //剩余时间
     /// <summary>
-    /// The constructors replace any value of 0 or less with 3 seconds.
+    /// The constructors replace any value of 0 or less, except -1, with 3 seconds.
     /// </summary>
     private float time;                             //本窗口显示几秒，如果是-1，则一直显示
     /// <summary>
@@ -43,8 +43,8 @@ public class TipsInfoGUI : IGUI
         descColor = CommonText.textColors[(int)EnumManager.EnumTextColor.ResultRed];
 
         this.time = time;
-        // A zero or negative duration falls back to 3 seconds.
-        if (this.time <= 0)
+        // A zero or negative duration other than -1 falls back to 3 seconds.
+        if (this.time <= 0 && this.time != -1)
             this.time = 3;
     }
 
@@ -55,7 +55,7 @@ public class TipsInfoGUI : IGUI
         descColor = color;
 
         this.time = time;
-        if (this.time <= 0)
+        if (this.time <= 0 && this.time != -1)
             this.time = 3;
     }
 
