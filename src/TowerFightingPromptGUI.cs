@@ -145,6 +145,7 @@ public class TowerFightingPromptGUI : IGUI
         }
         // speed doubles as the alpha; starting at 1 makes the prompt fully opaque.
         speed = 1;
+        isTimeClose = false;
     }
 
     /// <summary>
