@@ -470,17 +470,18 @@ public static class TransmitManager
             {
                 case 0:     //成功
                     {
-                        if (tempTtl != null)
-                        {
-                            // The stored link is charged on any success reply, including replies
-                            // about another role, and tempTtl is not cleared here.
-                            PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)tempTtl.cost_type, -tempTtl.cost_count, 3, "传送花费");
-                        }
                         int role_id = msg.GetInt();
 
 
                         if (role_id == PlayerManager.player.id)
                         {
+                            if (tempTtl != null)
+                            {
+                                // The stored link is charged once, for the local player only,
+                                // and then cleared.
+                                PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)tempTtl.cost_type, -tempTtl.cost_count, 3, "传送花费");
+                                tempTtl = null;
+                            }
                             // Positions are read only for the local player; other roles' replies
                             // stop after the role id.
                             Vector3 current_pos = new Vector3(msg.GetFloat(), msg.GetFloat(), msg.GetFloat());
