@@ -54,6 +54,9 @@ public class UpdateManager : MonoBehaviour {
     private string anysdk_channel;
     private string zipName;
     private Thread processThread;
+    private Thread zipThread;
+    private volatile bool isExtractError;
+    private bool isNeedSaveResourceVer;
     public bool isLocalFileLost;
     public bool isLocalFileLostPart;
     private Dictionary<string, MyFileInfo> localFileDict = new Dictionary<string, MyFileInfo>();
@@ -74,6 +77,7 @@ public class UpdateManager : MonoBehaviour {
         if (name.Contains(".zip") || name.Contains(".ZIP"))
         {
             Thread tr = new Thread(new ThreadStart(this.ExtractZipFile));
+            zipThread = tr;
             tr.Start();
         }
     }
@@ -117,6 +121,7 @@ public class UpdateManager : MonoBehaviour {
         }
         catch (Exception e)
         {
+            isExtractError = true;
         }
     }
 
@@ -253,7 +258,7 @@ public class UpdateManager : MonoBehaviour {
 
                 if (!isNeedUpdateResource)
                 {
-                    SaveResourceVer(serverResourceVer);
+                    isNeedSaveResourceVer = true;
                 }
 
                 ReadLocalFilelist(needUpdateList);
@@ -745,6 +750,11 @@ public class UpdateManager : MonoBehaviour {
         else if (status == UpdateUtil.STATUS_START)
         {
             status = UpdateUtil.STATUS_COMPLETE;
+            if (isNeedSaveResourceVer)
+            {
+                isNeedSaveResourceVer = false;
+                SaveResourceVer(serverResourceVer);
+            }
             if (updateType != UpdateUtil.TYPE_NO)
             {
                 RestoreReveiceFileInfo();
@@ -799,6 +809,10 @@ public class UpdateManager : MonoBehaviour {
         if (isUpdateClient)//客户端更新
         {
             NewFile("client/" + clientFileName);
+            if (fileStream == null)
+            {
+                return;
+            }
             req_file = "client/" + "android/" + Config.CHANNEL_ID + "/" + currentSendFileName;
 
             if (!DOWNLOAD_URL.Equals(REMOTE_URL))
@@ -811,6 +825,10 @@ public class UpdateManager : MonoBehaviour {
         else//资源更新
         {
             NewFile(currentSendFileName);
+            if (fileStream == null)
+            {
+                return;
+            }
             
             req_file = resourceRootDir + "/" +  "android/" + currentSendFileName;
             
@@ -838,6 +856,11 @@ public class UpdateManager : MonoBehaviour {
 
         UpdateFile(fileBuffer, len, end);
 
+        if (status == UpdateUtil.STATUS_COMPLETE)
+        {
+            return;
+        }
+
         if (!end)
         {
             status = UpdateUtil.STATUS_WAIT_DATA;
@@ -857,6 +880,26 @@ public class UpdateManager : MonoBehaviour {
             return;
         }
 
+        if (zipThread != null && zipThread.IsAlive)
+        {
+            return;
+        }
+
+        if (isExtractError)
+        {
+            statusCode = UpdateUtil.STATUS_CODE_FILE_ERROR;
+            status = UpdateUtil.STATUS_COMPLETE;
+            return;
+        }
+
+        if (currectFileIndex >= serverFileInfoList.Count)
+        {
+            status = UpdateUtil.STATUS_COMPLETE;
+            SaveFileInfoList();
+            Finish();
+            return;
+        }
+
         if (isResourceFullUpdate)
         {
             ExtractZipFile(currentSendFileName);
@@ -867,9 +910,7 @@ public class UpdateManager : MonoBehaviour {
 
         if (currectFileIndex >= serverFileInfoList.Count)
         {
-            status = UpdateUtil.STATUS_COMPLETE;
-            SaveFileInfoList();
-            Finish();
+            status = UpdateUtil.STATUS_SEND_FINISH;
         }
     }
 
@@ -900,6 +941,11 @@ public class UpdateManager : MonoBehaviour {
     void NewFile(string name)
     {
         string file = Resource.S_DIR + name;
+        if (!IsInsideDir(Resource.S_DIR, file))
+        {
+            ErrorSendFile(name);
+            return;
+        }
         if (!File.Exists(file))
         {
             File.Create(file).Close();
@@ -938,6 +984,8 @@ public class UpdateManager : MonoBehaviour {
                 
                 statusCode = UpdateUtil.STATUS_CODE_FILE_ERROR;
                 status = UpdateUtil.STATUS_COMPLETE;
+                fileStream = null;
+                return;
             }
         }
         
