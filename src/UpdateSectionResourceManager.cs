@@ -31,10 +31,10 @@ public class UpdateSectionResourceManager : MonoBehaviour
 
 	public void Reset()
 	{
-		this.sections.Clear();
-		this.sections_str.Clear();
+		this.sections = new List<int>();
+		this.sections_str = new List<string>();
 		this.current_file_index = 0;
-		this.fileList.Clear();
+		this.fileList = new List<MyFileInfo>();
 		this.fileCount = 0;
 		this.fileSize = 0;
 		this.fileCurrentSize = 0;
@@ -305,6 +305,7 @@ public class UpdateSectionResourceManager : MonoBehaviour
 		else
 		{
 			Debuger.Log(www.error);
+			UpdateSectionResourceManager.download_status = UpdateSectionResourceManager.STATUS_DOWNLOADING;
 		}
 	}
 
