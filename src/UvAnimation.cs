@@ -105,11 +105,13 @@ public class UvAnimation : MonoBehaviour
             // The frame index counts from the end of the delay: at 10 fps, 0.35 s in gives frame
             // 3.
             int index = (int)((Time.time - fStartTime - fDelay) * framesPerSecond);
-            // Once finishes after index passes tiles-2, so with 4 tiles the last frame shows at
-            // index 3 and then the texture hides.
-            if (playMode == PlayMode.Once && index > (uvAnimationTileX * uvAnimationTileY - 2))
+            // Once finishes after index passes tiles-1, so with 4 tiles the last frame shows for
+            // all of index 3 and then the texture hides.
+            if (playMode == PlayMode.Once && index > (uvAnimationTileX * uvAnimationTileY - 1))
             {
                 isFinish = true;
+                renderer.material.SetTextureOffset("_MainTex", new Vector2(-1f, 0));
+                return;
             }
             index = index % (uvAnimationTileX * uvAnimationTileY);
 
