@@ -227,6 +227,7 @@ public class WeatherState : MonoBehaviour {
 			// The fade itself happens in steps started from Update through Switching.
 			this.fade_left_time = duration;
 			this.fade_duration = duration;
+			last_exec_per = -1f;
 		}
 
 		this.current_slot = time_slot;
