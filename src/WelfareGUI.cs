@@ -221,7 +221,7 @@ public class WelfareGUI : IGUI
             if (GUI.Button(OffsetRect(guiRes.rects[23], pos), string.Empty, CommonStyle.buttonStyle61))
             {
                 GUIEvent(30);
-                return;
+                break;
             }
             
             MyGUI.Label(OffsetRect(guiRes.rects[8], pos), S.@_("单个怪物掉落:"), CommonText.str18leftStyles[5]);
@@ -231,7 +231,7 @@ public class WelfareGUI : IGUI
             if (GUI.Button(OffsetRect(guiRes.rects[18], pos), string.Empty, GUIStyle.none))
             {
                 Control.packageManager.ViewReward(pair.rewardShows[0]);
-                return;
+                break;
             }
 
             MyGUI.Label(OffsetRect(guiRes.rects[9], pos), S.@_("最佳记录:"), CommonText.str18leftStyles[5]);
@@ -244,7 +244,7 @@ public class WelfareGUI : IGUI
                 if (GUI.Button(OffsetRect(guiRes.rects[20], pos), string.Empty, GUIStyle.none))
                 {
                     Control.packageManager.ViewReward(pair.rewardShows[1]);
-                    return;
+                    break;
                 }
             }
             else
