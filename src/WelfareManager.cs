@@ -139,8 +139,11 @@ public class WelfareManager
     // 获取当前选中Tab关卡的枚举器
     public IEnumerable<WelfareZoneInfo> GetCurTabZoneInfoEnumerator()
     {
-        // Unlike GetSelectZoneInfos, this has no bounds check: an index past welfaretypes throws
-        // when enumeration begins.
+        // Like GetSelectZoneInfos, an index past welfaretypes yields an empty sequence.
+        if (iSelectTabIndex >= welfaretypes.Count)
+        {
+            yield break;
+        }
         WelfareType wtype = welfaretypes[iSelectTabIndex];
         List<WelfareZoneInfo> zoneinfos = welfareinfos[wtype.wtype];
         foreach (WelfareZoneInfo info in zoneinfos)
