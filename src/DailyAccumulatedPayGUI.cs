@@ -162,7 +162,7 @@ public class DailyAccumulatedPayGUI : IGUI
 		// The inner group is taller than the viewport by sideHeight and moves by sliderY, so rows
 		// outside the viewport are clipped by the outer group.
 		GUI.BeginGroup(new Rect(0f, sliderY, guiRes.rects[16].width, guiRes.rects[16].height + sideHeight));
-		if (act.packs != null)
+		if (act != null && act.packs != null)
 		{
 			float num = 0f;
 			for (int i = 0; i < act.packs.Length; i++)
@@ -222,9 +222,8 @@ public class DailyAccumulatedPayGUI : IGUI
 		}
 		GUI.EndGroup();
 		GUI.EndGroup();
-		// act is read here without a null check, so this panel relies on activity 5 having been
-		// found in Init.
-		MyGUI.Label(guiRes.rects[29], $"{actTimeDes}\n{act.des}", CommonText.str18leftStyles[0], 1f, Color.black);
+		// act is null when Init found no activity 5; the label then shows no description.
+		MyGUI.Label(guiRes.rects[29], $"{actTimeDes}\n{act?.des}", CommonText.str18leftStyles[0], 1f, Color.black);
 	}
 
 	public int CurrentClickButton()
