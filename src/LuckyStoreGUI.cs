@@ -162,6 +162,7 @@ public class LuckyStoreGUI : IGUI
         if (this.modelView != null)
         {
             this.modelView.Free();
+            this.modelView = null;
             GameObject.Destroy(this.monster);
         }
     }
