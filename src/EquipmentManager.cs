@@ -171,6 +171,10 @@ public class EquipmentManager
 					// Stone holes are 1-based: hole 1 goes to element 0, unlike the fengling holes
 					// above.
 					int iHoleArrIndx = msg.GetByte();
+					if (iHoleArrIndx > equipDev.aStones.Length)
+					{
+						Array.Resize(ref equipDev.aStones, iHoleArrIndx);
+					}
 					equipDev.aStones[iHoleArrIndx-1] = new Props.StonesAttr();
 					equipDev.aStones[iHoleArrIndx-1].iHole = iHoleArrIndx;
 					equipDev.aStones[iHoleArrIndx-1].iPropsId = msg.GetInt();
