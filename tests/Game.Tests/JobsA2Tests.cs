@@ -188,4 +188,22 @@ public class JobsA2Tests : IDisposable
 		c.Reply(ClientFixture.Msg(Protocol.PLAYER_MODIFY_NAME_REQ, (short)0, "Hero")); // the fixture's name again for the tests that follow
 		Control.guiManager.CloseAllGUI();
 	}
+
+	// A fresh login, the server refusing to name a rename cost: no card is asked for, and the new name is still sent.
+	[Fact]
+	public void Job11RenameRoleWithNoCostSet()
+	{
+		c.ToLogin();
+		c.EnterGame();
+		c.ClickHud(9, 12);
+		c.Expect((int)OP.GetModifyNameCost);
+		c.Reply(ClientFixture.Msg(Protocol.PLAYER_MODIFY_NAME_COST_REQ, (short)-1), ClientFixture.Msg(11707, (short)0, (short)0, (byte)4));
+		c.Click("改名");
+		c.Type("点击输入", "NewHero");
+		c.Click("确定");
+		Assert.Equal("NewHero", c.Expect((int)OP.ModifyRoleName).GetString());
+		c.Reply(ClientFixture.Msg(Protocol.PLAYER_MODIFY_NAME_REQ, (short)-4));
+		Assert.True(c.Drawn("您输入的昵称已存在！"));
+		Control.guiManager.CloseAllGUI();
+	}
 }
