@@ -163,6 +163,18 @@ public class JobsDTests
 		c.CloseAll();
 	}
 
+	// Job 46 with no welfare dungeon open: the window is still drawn whole, down to its lower row's two buttons under the cards.
+	[Fact]
+	public void WelfareWindowWithNoZonesIsDrawnWhole()
+	{
+		EnterActivity(13);
+		c.Expect(6500);
+		c.Reply(ClientFixture.Msg(Protocol.WELFARE_INIT, (short)0, (short)0, (short)0));
+		Assert.True(c.Drawn("当日可进入次数：0"));
+		Assert.Equal(2, GUIHost.LastRepaint.Count(d => d.Kind == "button" && d.Rect.y == 600 && d.Rect.width == 80));
+		c.CloseAll();
+	}
+
 	// Job 37: the HUD's shop button, 商盟: 立即前往 opens the first shop of the directory, which asks for its goods; 购买, 确定 buys for silver.
 	[Fact]
 	public void NpcShopFromTheStoreBuysForSilver()
