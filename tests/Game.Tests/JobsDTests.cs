@@ -244,7 +244,7 @@ public class JobsDTests
 	}
 
 	// Job 40: the HUD's 福利 button opens the activity centre on the mystery shop; 刷新 (confirmed) brings its goods,
-	// and 购买 on one buys it.
+	// each with its count beside its 数量 label, and 购买 on one buys it.
 	[Fact]
 	public void MysteryShopRefreshesAndBuysAnOffer()
 	{
@@ -263,6 +263,9 @@ public class JobsDTests
 			1, 2001, (short)1, "展示丹", "", (byte)1, (byte)1, (byte)0, (byte)11, 0,
 			2, 2002, (short)3, "小还丹", "", (byte)2, (byte)0, (byte)0, (byte)11, 30));
 		Assert.True(c.Drawn("小还丹"));
+		Rect label = GUIHost.LastRepaint.Last(d => d.Text == "数量").Rect, count = GUIHost.LastRepaint.Last(d => d.Text == "3").Rect;
+		Assert.True(count.y == label.y && count.x > label.x, "小还丹's count 3 drawn at " + count);
+		Assert.False(count.Overlaps(GUIHost.LastRepaint.Last(d => d.Text == "购买").Rect));
 		c.Click("购买");
 		Assert.Equal(2, c.Expect(6402).GetInt());
 		c.Reply(ClientFixture.Msg(Protocol.MYSTERY_SHOP_BUY, (short)0, 2, (byte)11, 30));
