@@ -94,7 +94,7 @@ public class JobsTablesTests
 		c.ClickHud(1166, 416);
 		c.ClickAt(734, 134); // the bag's first cell
 		c.Click("使用");
-		c.Expect(MessageInfo1.C2S_GET_PROPS);
+		c.Expect(RoleItemMessageInfo.C2S_GET_PROPS);
 		c.Reply(ClientFixture.Msg(Protocol.PROPS_QUERY_BAG, (short)0, -1L, 20001, "烙星石", (byte)1, "", "", "", (short)3, (short)0, (short)0, (short)0, (short)1, 0, 0,
 			(short)0, (short)0, (short)1, (short)0, 0, (byte)0, (short)99, 10, 0, (short)0, -1, (byte)0));
 	}

@@ -2,7 +2,7 @@
 /// Most pairs follow the plus-10000 rule. The codes commented below either differ from it or have
 /// no pair.
 /// </summary>
-public class MessageInfo2
+public class SkillFubenMessageInfo
 {
 	/* 1000.角色系统 */ 
 	public const short C2S_SKILL_GET_LIST = 1015;
@@ -13,7 +13,7 @@ public class MessageInfo2
 	public const short C2S_BUY_ENTER_TIME = 1021; //购买pvp活动、副本剩余进入时间
 
     /// <summary>
-    /// 1405 is also MessageInfo3.C2S_TANSUO_ZONE, and 11405 matches its reply as well.
+    /// 1405 is also SceneTaskMessageInfo.C2S_TANSUO_ZONE, and 11405 matches its reply as well.
     /// </summary>
     public const short C2S_MOP_UP = 1405;
 	

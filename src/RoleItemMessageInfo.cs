@@ -3,7 +3,7 @@
 /// multiple of 100. These are consts, so callers compile the value in; after changing one, rebuild
 /// every assembly that uses it.
 /// </summary>
-public class MessageInfo1
+public class RoleItemMessageInfo
 {
 	/* 100  资源加载 */			
 	
@@ -35,7 +35,7 @@ public class MessageInfo1
     public const short C2S_INIT_UPDATE_LOG = 605; // 历史版本停服维护时保存公告内容,热更以后成功登陆的玩家从这里读
 
     /// <summary>
-    /// 1017 is also the value of MessageInfo2.C2S_SKILL_EQUIP, so this number alone does not tell
+    /// 1017 is also the value of SkillFubenMessageInfo.C2S_SKILL_EQUIP, so this number alone does not tell
     /// which class the code belongs to.
     /// </summary>
     public const short C2S_LOADING_TIPS = 1017;
@@ -213,7 +213,7 @@ public class MessageInfo1
     /* 2000.场景 */
     public const short C2S_LOAD_SCENE                     = 2000;
     /// <summary>
-    /// The enter-scene code here is 2012, while MessageInfo3 declares 2005 under the same name, so
+    /// The enter-scene code here is 2012, while SceneTaskMessageInfo declares 2005 under the same name, so
     /// the class that is referenced decides the value sent.
     /// </summary>
     public const short C2S_ENTER_SCENE                    = 2012;

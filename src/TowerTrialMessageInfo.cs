@@ -1,4 +1,4 @@
-public class MessageInfo7
+public class TowerTrialMessageInfo
 {
     /// <summary>
     /// These codes pair by the +10000 offset: 2014 with 12014, and 1400, 1402 and 1403 with their

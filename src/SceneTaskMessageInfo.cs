@@ -1,10 +1,10 @@
  
 
 /// <summary>
-/// Several names repeat MessageInfo1 and MessageInfo2 with different values, so pick the class that
+/// Several names repeat RoleItemMessageInfo and SkillFubenMessageInfo with different values, so pick the class that
 /// matches the server being talked to.
 /// </summary>
-public class MessageInfo3
+public class SceneTaskMessageInfo
 {
     /* 100  资源加载 */
 

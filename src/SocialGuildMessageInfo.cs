@@ -4,7 +4,7 @@
 /// stay at or below 22767, or its reply would overflow short's 32767 limit. Codes must also stay
 /// unique across every MessageInfo class, because nothing here scopes them per class.
 /// </summary>
-public class MessageInfo4
+public class SocialGuildMessageInfo
 {
     /// <summary>
     /// 1024 sits apart from the other role codes and still follows the +10000 rule to 11024. The

@@ -1,4 +1,4 @@
-public class MessageInfo6
+public class ArenaFashionMessageInfo
 {
     /// <summary>
     /// Leitai codes run from 2056 to 2062, with replies from 12056 to 12062.
@@ -29,7 +29,7 @@ public class MessageInfo6
     public const short S2C_USE_TISHEN = 11204;
     /// <summary>
     /// Arena codes run from 1500 to 1512, with replies from 11500 to 11512. The guild codes in
-    /// MessageInfo4 begin at 1521, so this block cannot grow past 1520 without a clash.
+    /// SocialGuildMessageInfo begin at 1521, so this block cannot grow past 1520 without a clash.
     /// </summary>
     public const short C2S_GET_ARENA_INFO = 1500;
     public const short C2S_CREATE_ARENA = 1501;
@@ -73,7 +73,7 @@ public class MessageInfo6
     public const short C2S_USE_FASHION = 1705;
     public const short C2S_SPLIT_FASHION = 1706;
     /// <summary>
-    /// The dress sync code is 1023, which sits next to the role code 1024 in MessageInfo4 rather
+    /// The dress sync code is 1023, which sits next to the role code 1024 in SocialGuildMessageInfo rather
     /// than in the fashion block. Its reply is 11023.
     /// </summary>
     public const short C2S_FASHION_DRESS_SYN = 1023;
@@ -104,7 +104,7 @@ public class MessageInfo6
     public const short S2C_INIT_INVEST = 13700;
     public const short S2C_GET_INVESTBACK = 13701;
     /// <summary>
-    /// Dig codes 2700 to 2702 sit beside the treasure dig codes 2212 and 2213 in MessageInfo4. They
+    /// Dig codes 2700 to 2702 sit beside the treasure dig codes 2212 and 2213 in SocialGuildMessageInfo. They
     /// are separate messages and must not be merged.
     /// </summary>
     public const short C2S_INIT_DIG = 2700;

@@ -1,4 +1,4 @@
-public class MessageInfo5
+public class SystemActivityMessageInfo
 {
     /// <summary>
     /// Network check and account binding sit in the 500 range, and their replies are in the 10500
@@ -90,7 +90,7 @@ public class MessageInfo5
     public const short S2C_RECHARGE_AWARDS_RANK_NOTIFY = 14906;
     /// <summary>
     /// The NPC talk code 12109 is a server-only message with no C2S twin in this class. Its number
-    /// falls in the range used by MessageInfo4's 2000 block.
+    /// falls in the range used by SocialGuildMessageInfo's 2000 block.
     /// </summary>
     public const short S2C_NPC_TALK = 12109;
     /// <summary>
