@@ -1,5 +1,5 @@
 // Layout rect/image ids the windows index guiRes.rects/images with. They only need to be
-// distinct within their window's layout (reference/layouts.tsv).
+// distinct within their window's layout.
 
 // AuctionMainGUI 布局
 public enum E_Sale
