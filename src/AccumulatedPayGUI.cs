@@ -43,7 +43,7 @@ public class AccumulatedPayGUI : IGUI
 	{
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 956;
+		this.gdata.id = GUIDef.GUI_AccumulatedPayGUI;
 		this.guiRes = new GUIResource("AccumulatedPayGUI", true, 0, 0);
 		this.gdata.x = (float)((int)this.guiRes.ox);
 		this.gdata.y = (float)((int)this.guiRes.oy);

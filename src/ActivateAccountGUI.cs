@@ -25,7 +25,7 @@ public class ActivateAccountGUI : IGUI
 	{
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 29;
+		this.gdata.id = GUIDef.GUI_ActivateAccountGUI;
 		this.guiRes = new GUIResource("ActivateAccountGUI", true, 0, 0);
 		this.gdata.width = this.guiRes.width;
 		this.gdata.height = this.guiRes.height;

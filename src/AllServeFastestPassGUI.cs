@@ -36,7 +36,7 @@ public class AllServeFastestPassGUI : IGUI
 	{
 		this.gData = new GuiData();
 		this.gData.isShow = false;
-		this.gData.id = 252;
+		this.gData.id = GUIDef.GUI_AllServeFastestPassGUI;
 		// Marks the popup as single-instance for the GUI manager.
 		this.gData.isSingleUI = true;
 		this.guiRes = new GUIResource("AllServeFastestPassGUI", true, -1, -1);

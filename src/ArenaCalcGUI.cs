@@ -22,7 +22,7 @@ public class ArenaCalcGUI : IGUI
 	{
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 353;
+		this.gdata.id = GUIDef.GUI_ArenaCalcGUI;
 		this.guiRes = new GUIResource("ArenaCalcGUI", true, 0, 0);
 		// Centred and truncated to whole pixels, e.g. screen 1280 and width 501 give x 389.
 		this.gdata.x = (float)((int)((float)Screen.width * 0.5f - (float)this.guiRes.width * 0.5f));

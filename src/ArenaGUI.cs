@@ -428,7 +428,7 @@ public class ArenaGUI : IGUI
     {
         this.gdata = new GuiData();
         this.gdata.isShow = false;
-        this.gdata.id = 0x15f;
+        this.gdata.id = GUIDef.GUI_ArenaGUI;
         this.guiRes = new GUIResource("ArenaGUI", true, -1, -1);
 
         this.gdata.x = (int)this.guiRes.ox;

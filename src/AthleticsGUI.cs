@@ -79,7 +79,7 @@ public class AthleticsGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 451;
+		gdata.id = GUIDef.GUI_AthleticsGUI;
 		guiRes = new GUIResource("AthleticsGUI");
 		teamMemberGuiRes = new GUIResource("AthleticsTeamGUI");
 		levelGuiRes = new GUIResource("AthleticsLevelGUI");

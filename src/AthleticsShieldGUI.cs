@@ -80,7 +80,7 @@ public class AthleticsShieldGUI : IGUI {
 		
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 454;
+		this.gdata.id = GUIDef.GUI_AthleticsShieldGUI;
 		// Loads the AthleticsCalcGUI layout; the -1 arguments are passed unchanged to GUIResource.
 		this.guiRes = new GUIResource("AthleticsCalcGUI", true, -1, -1);
 		// Position comes from the resource origin, cast to int, so any fractional offset is

@@ -173,7 +173,7 @@ public class AuctionMainGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 604;
+        gdata.id = GUIDef.GUI_AuctionMainGUI;
         guiRes = new GUIResource("AuctionMainGUI", true);
         gdata.x = (int)guiRes.ox;
         gdata.y = (int)guiRes.oy;

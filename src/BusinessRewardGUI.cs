@@ -71,7 +71,7 @@ public class BusinessRewardGUI: IGUI
 	public void Init()
 	{
 		gdata = new GuiData();
-		gdata.id = 802;
+		gdata.id = GUIDef.GUI_BusinessRewardGUI;
 		guiRes = new GUIResource("RewardGUI", true, -1, -1);
 		gdata.x = (int)guiRes.ox;
 		gdata.y = (int)guiRes.oy;

@@ -102,7 +102,7 @@ public class CampRewardOneGUI : IGUI
 	public void Init()
 	{
 		gdata = new GuiData();
-		gdata.id = 803;
+		gdata.id = GUIDef.GUI_CampRewardOneGUI;
 		guiRes = new GUIResource("RewardGUI");
 		gdata.x = (int)guiRes.ox;
 		gdata.y = (int)guiRes.oy;

@@ -77,7 +77,7 @@ public class CampRewardTwoGUI : IGUI
     public void Init()
     {
         gdata = new GuiData();
-        gdata.id = 804;
+        gdata.id = GUIDef.GUI_CampRewardTwoGUI;
         guiRes = new GUIResource("RewardGUI");
         gdata.x = (int)guiRes.ox;
         gdata.y = (int)guiRes.oy;

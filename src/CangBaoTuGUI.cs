@@ -41,7 +41,7 @@ public class CangBaoTuGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 38;
+        gdata.id = GUIDef.GUI_CangBaoTuGUI;
 
         guiRes = new GUIResource("CangBaoTuGUI");
         gdata.width = guiRes.width;

@@ -39,7 +39,7 @@ public class ChangeRoleNameGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 68;
+        gdata.id = GUIDef.GUI_ChangeRoleNameGUI;
         guiRes = new GUIResource("ChangeRoleNameGUI", true, -1, -1);
         gdata.x = (int)guiRes.ox;
         gdata.y = (int)guiRes.oy;

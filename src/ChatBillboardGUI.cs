@@ -29,7 +29,7 @@ public class ChatBillboardGUI
     {
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 406;
+        guiData.id = GUIDef.GUI_ChatBillBoardGUI;
         guiData.ForceShowScene = true;
         
         textStyle = new GUIStyle(ChatSystemGUI.textStyle);

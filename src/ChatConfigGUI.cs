@@ -25,7 +25,7 @@ public class ChatConfigGUI : IGUI
         guiRes = new GUIResource("ChatConfigGUI");
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 403;
+        guiData.id = GUIDef.GUI_ChatConfigGUI;
         guiData.x = (int)guiRes.ox;
         guiData.y = (int)guiRes.oy;
         guiData.width = guiRes.width;

@@ -52,7 +52,7 @@ public class ChatFunctionGUI : IGUI
 		guiRes = new GUIResource("ChatFunctionGUI");
 		guiData = new GuiData();
 		guiData.isShow = false;
-		guiData.id = 402;                       //窗体ID
+		guiData.id = GUIDef.GUI_ChatFunctionGUI;                       //窗体ID
 		guiData.width = guiRes.width;
 		guiData.height = guiRes.height;
 		if (bottom_pos.x > 0)

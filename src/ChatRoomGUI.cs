@@ -82,7 +82,7 @@ public class ChatRoomGUI : IGUI
         guiRes = new GUIResource("ChatRoomGUI", true);
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 404;
+        guiData.id = GUIDef.GUI_ChatRoomGUI;
         guiData.x = (int)guiRes.ox;
         guiData.y = (int)guiRes.oy;
         guiData.width = guiRes.width;

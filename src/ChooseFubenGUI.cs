@@ -88,7 +88,7 @@ public class ChooseFubenGUI : IGUI
     {
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 301;
+        guiData.id = GUIDef.GUI_ChooseFubenGUI;
         guiData.isSingleUI = true;
         guiRes = new GUIResource("ChooseFubenGUI", true);
         guiData.x = (int)guiRes.ox;

@@ -86,7 +86,7 @@ public class ConsumedGiftGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 958;
+        gdata.id = GUIDef.GUI_ConsumedGiftGUI;
 
         guiRes = new GUIResource("ConsumedGiftGUI", true, 0, 0);
         gdata.x = (int)guiRes.ox;

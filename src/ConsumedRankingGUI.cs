@@ -87,7 +87,7 @@ public class ConsumedRankingGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 959;
+        gdata.id = GUIDef.GUI_ConsumedRankingGUI;
 
         guiRes = new GUIResource("ConsumedRankingGUI", true, 0, 0);
         gdata.x = (int)guiRes.ox;

@@ -101,7 +101,7 @@ public class ConsumedRebateGUI : IGUI
 	{
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 967;
+		this.gdata.id = GUIDef.GUI_ConsumedRebateGUI;
 		this.guiRes = new GUIResource("ConsumedRebateGUI", true, 0, 0);
 		this.gdata.x = (int)this.guiRes.ox;
 		this.gdata.y = (int)this.guiRes.oy;

@@ -78,7 +78,7 @@ public class CreateRoleGUI : IGUI
 	{
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 55;
+		this.gdata.id = GUIDef.GUI_CreateRoleGUI;
 		this.guiRes = new GUIResource("CreateRoleGUI", true, -1, -1);
 		this.gdata.x = (int)this.guiRes.ox;
 		this.gdata.y = (int)this.guiRes.oy;

@@ -62,7 +62,7 @@ public class DailyAccumulatedPayGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 957;
+		gdata.id = GUIDef.GUI_DailyAccumulatedPayGUI;
 		guiRes = new GUIResource("DailyAccumulatedPayGUI", true, 0, 0);
 		gdata.x = (int)guiRes.ox;
 		gdata.y = (int)guiRes.oy;

@@ -70,7 +70,7 @@ public class DailyFirstPayGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 954;
+		gdata.id = GUIDef.GUI_DailyFirstPayGUI;
 		guiRes = new GUIResource("DailyFirstPayGUI", true, 0, 0);
 		gdata.x = (int)guiRes.ox;
 		gdata.y = (int)guiRes.oy;

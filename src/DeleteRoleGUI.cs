@@ -22,7 +22,7 @@ public class DeleteRoleGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 71;
+		gdata.id = GUIDef.GUI_DeleteRoleGUI;
 		guiRes = new GUIResource("DeleteRoleGUI", true, -1, -1);
 		gdata.width = guiRes.width;
 		gdata.height = guiRes.height;

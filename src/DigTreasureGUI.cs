@@ -104,7 +104,7 @@ public class DigTreasureGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 960;
+        gdata.id = GUIDef.GUI_DigTreasureGUI;
         guiRes = new GUIResource("DigTreasureGUI", true, 0, 0);
         gdata.width = (float)guiRes.width;
         gdata.height = (float)guiRes.height;

@@ -81,7 +81,7 @@ public class EquipExtractConfigGUI : IGUI
         gdata.isShow = false;
 
         //界面ID
-        gdata.id = 154;
+        gdata.id = GUIDef.GUI_EquipExtractConfigGUI;
 
         //窗口UI
         guiRes = new GUIResource("EquipExtractConfigGUI", true, -1, -1);

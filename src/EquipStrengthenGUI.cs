@@ -210,7 +210,7 @@ public class EquipStrengthenGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 152;
+		gdata.id = GUIDef.GUI_EquipStrengthenGUI;
 		// All five resources share the same origin, so one panel position serves every tab.
 		StrengRes = new GUIResource("EquipStrengthenGUI", true, startpositionX, startpositionY);
 		HitStarsRes = new GUIResource("EquipHitStarsGUI", true, startpositionX, startpositionY);

@@ -47,7 +47,7 @@ public class ExpandSelectGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 107;
+        gdata.id = GUIDef.GUI_ExpandSelectGUI;
         guiRes = new GUIResource("ExpandSelectGUI");
         gdata.x = guiRes.ox;
         gdata.y = guiRes.oy;

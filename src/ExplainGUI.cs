@@ -22,7 +22,7 @@ public class ExplainGUI : IGUI
         guiRes.Scale(scale, scale);
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 31;
+        guiData.id = GUIDef.GUI_ExplainGUI;
         guiData.x = (int)guiRes.ox;
         guiData.y = (int)guiRes.oy;
         guiData.width = guiRes.width;

@@ -123,7 +123,7 @@ public class FashionStrengthenGUI : IGUI
 	{
 		gData = new GuiData();
 		gData.isShow = false;
-		gData.id = 156;
+		gData.id = GUIDef.GUI_FashionStrengthenGUI;
 		
 		guiRes = new GUIResource("FashionStrengthenGUI", true, startpositionX, startpositionY);
 		gData.x = (int)guiRes.ox;

@@ -62,7 +62,7 @@ public class FeedbackGUI : IGUI
     public void Init()
 	{
         gdata = new GuiData();
-        gdata.id = 30;
+        gdata.id = GUIDef.GUI_FeedbackGUI;
         // The window's position and size come from the loaded resource, so gdata must be filled
         // after guiRes is created.
         guiRes = new GUIResource("FeedbackGUI", true, -1, -1);

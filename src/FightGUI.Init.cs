@@ -15,7 +15,7 @@ public partial class FightGUI : MonoBehaviour
 		gdata.isShow = false;
 		gdata.x = 0.0f;
 		gdata.y = 0.0f;
-		gdata.id = 100;
+		gdata.id = GUIDef.GUI_FightGUI;
 		
 		// Spans the full screen width, but its height uses scaleY, not fightGUIScale. It therefore
 		// grows with screen height rather than with the combat overlay scale.

@@ -46,7 +46,7 @@ public class FirstChargeGUI : IGUI {
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 965;
+        gdata.id = GUIDef.GUI_FirstChargeGUI;
 
         guiRes = new GUIResource("FirstChargeGUI", true);
         gdata.width = guiRes.width;

@@ -71,7 +71,7 @@ public class FirstPayGUI : IGUI
 	{
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 952;
+		this.gdata.id = GUIDef.GUI_FirstPayGUI;
 		this.guiRes = new GUIResource("FirstPayGUI", true, 0, 0);
 		this.gdata.x = (int)this.guiRes.ox;
 		this.gdata.y = (int)this.guiRes.oy;

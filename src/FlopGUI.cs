@@ -140,7 +140,7 @@ public class FlopGUI : IGUI
 	{
 		this.guiData = new GuiData();
 		this.guiData.isShow = false;
-		this.guiData.id = 306;
+		this.guiData.id = GUIDef.GUI_FlopGUI;
 		this.guiData.isSingleUI = true;
 		this.guiData.isShowBlack = true;
 		this.guiRes = new GUIResource("FlopGUI", true, -1, -1);

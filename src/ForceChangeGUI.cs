@@ -47,7 +47,7 @@ public class ForceChangeGUI
 	{
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 28;
+		this.gdata.id = GUIDef.GUI_ForceChangeGUI;
 		this.guiRes = new GUIResource("ForceChangeGUI", true, 0, 0);
 		this.gdata.width = (float)this.guiRes.width;
 		this.gdata.height = (float)this.guiRes.height;

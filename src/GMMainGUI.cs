@@ -92,7 +92,7 @@ public class GMMainGUI: IGUI {
 	public void Init() {
 		//窗体
 		gdata = new GuiData();
-		gdata.id = 14;
+		gdata.id = GUIDef.GUI_GMMainGUI;
 
 		//资源
 		guiRes = new GUIResource("GMMainGUI", true);

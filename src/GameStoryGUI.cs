@@ -262,7 +262,7 @@ public class GameStoryGUI:IGUI   // 游戏剧情界面类
     {   
         gdata                       = new GuiData();
         gdata.isShow                = false;
-        gdata.id                    = 61;
+        gdata.id                    = GUIDef.GUI_GameStoryGUI;
         gdata.ForceShowScene        = true;
 
         string guiName      = string.Empty;

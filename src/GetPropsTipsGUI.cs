@@ -44,7 +44,7 @@ public class GetPropsTipsGUI {
     public void Init() {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 105;
+        gdata.id = GUIDef.GUI_GetPropsTipsGUI;
         guiRes = new GUIResource("GetPropsTipsGUI", true, 0, 0);
         gdata.x = 0;
         gdata.width = Screen.width;

@@ -149,7 +149,7 @@ public class SocialMiniGUI : IGUI
         guiRes = new GUIResource("SocialMiniGUI");
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 902;
+        guiData.id = GUIDef.GUI_SocialMiniGUI;
         guiData.width = guiRes.width;
         guiData.height = guiRes.height;
         // The panel is clamped so that it does not run past the right or bottom screen edge. It

@@ -32,7 +32,7 @@ public class GuildApplysGUI : IGUI
         guiRes = new GUIResource("GuildApplysGUI", true, -1, -1);
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 1305;
+        guiData.id = GUIDef.GUI_GuildApplysGUI;
         guiData.x = guiRes.ox;
         guiData.y = guiRes.oy;
         guiData.width = guiRes.width;

@@ -225,7 +225,7 @@ public class GuildMainGUI : IGUI
         this.guildFacilityGUI = new GUIResource("GuildFacilityGUI", true, -1, -1);
         this.guiData = new GuiData();
         this.guiData.isShow = false;
-        this.guiData.id = 1306;
+        this.guiData.id = GUIDef.GUI_GuildMainGUI;
         this.guiData.x = this.guildMainGUI.ox;
         this.guiData.y = this.guildMainGUI.oy;
         this.guiData.width = this.guildMainGUI.width;

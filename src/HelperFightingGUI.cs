@@ -41,7 +41,7 @@ public class HelperFightingGUI : IGUI
         gdata = new GuiData();
         // 1106 must match the id passed to CloseGUI in GUIEvent, otherwise the panel would not
         // close itself after a button press.
-        gdata.id = 1106;
+        gdata.id = GUIDef.GUI_HelperFightingGUI;
         guiRes = new GUIResource("HelperFightingGUI", true, -1, -1);
         gdata.width = guiRes.width;
         gdata.height = guiRes.height;

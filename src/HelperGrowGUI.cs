@@ -71,7 +71,7 @@ public class HelperGrowGUI : IGUI
         //设置当前界面                         
         gdata.isShow = false;
         //设置当前界面ID                       
-        gdata.id = 1103;
+        gdata.id = GUIDef.GUI_HelperGrowGUI;
 
         //读取Style                        
         guiRes = new GUIResource("HelperGrowGUI", true, 0, 0);

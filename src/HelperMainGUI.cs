@@ -210,7 +210,7 @@ public class HelperMainGUI : IGUI
         //设置当前界面
         gdata.isShow = false;
         //设置当前界面ID
-        gdata.id = 1101;
+        gdata.id = GUIDef.GUI_HelperMainGUI;
         //设置当前界面的阴影
         gdata.isShowBlack = true;
 

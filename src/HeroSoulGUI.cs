@@ -138,7 +138,7 @@ public class HeroSoulGUI : IGUI
     public void Init()
     {
         gdata = new GuiData();
-        gdata.id = 501;
+        gdata.id = GUIDef.GUI_HeroSoulGUI;
 
         guiRes1 = new GUIResource("HeroSoulGUI_1", true, -1, -1);
         gdata.x = (int)guiRes1.ox;

@@ -65,7 +65,7 @@ public class HolidayGiftGUI: IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 970;
+        gdata.id = GUIDef.GUI_HolidayGiftGUI;
         guiRes = new GUIResource("HolidayGiftGUI", true);
 
         gdata.x = (int)guiRes.ox;

@@ -32,7 +32,7 @@ public class HonorGUI : IGUI
         guiRes = new GUIResource("HonorGUI", true, -1, -1);
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 701;
+        guiData.id = GUIDef.GUI_HonorGUI;
         //初始化floatr对象
         guiData.x = (int)guiRes.ox;
         guiData.y = (int)guiRes.oy;

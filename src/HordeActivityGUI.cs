@@ -16,7 +16,7 @@ public class HordeActivityGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 1253;
+		gdata.id = GUIDef.GUI_HordeActivityGUI;
 		guiRes = new GUIResource ("HordeActivityGUI", true, 0, 0);
 		gdata.width = guiRes.width;
 		gdata.height = guiRes.height;

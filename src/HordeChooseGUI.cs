@@ -19,7 +19,7 @@ public class HordeChooseGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 1255;
+		gdata.id = GUIDef.GUI_HordeChooseGUI;
 		// isShowBlack is set on this window only.
 		gdata.isShowBlack = true;
 		guiRes = new GUIResource ("HordeChooseGUI", true, -1, -1);

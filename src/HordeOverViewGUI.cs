@@ -108,7 +108,7 @@ public class HordeOverViewGUI : IGUI
 	{
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 1254;
+		this.gdata.id = GUIDef.GUI_HordeOverViewGUI;
 		this.guiRes = new GUIResource("HordeOverViewGUI", true, 0, 0);
 		this.gdata.width = guiRes.width;
 		this.gdata.height = guiRes.height;

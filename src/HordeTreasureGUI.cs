@@ -41,7 +41,7 @@ public class HordeTreasureGUI : IGUI
 	{
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 1257;
+		this.gdata.id = GUIDef.GUI_HordeTreasureGUI;
 		this.guiRes = new GUIResource("HordeTreasureGUI", true, -1, -1);
 		this.gdata.width = (float)this.guiRes.width;
 		this.gdata.height = (float)this.guiRes.height;

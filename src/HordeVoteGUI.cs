@@ -31,7 +31,7 @@ public class HordeVoteGUI : IGUI
 	{
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 1256;
+		this.gdata.id = GUIDef.GUI_HordeVoteGUI;
 		this.guiRes = new GUIResource("HordeVoteGUI", true, -1, -1);
 		this.gdata.width = this.guiRes.width;
 		this.gdata.height = this.guiRes.height;

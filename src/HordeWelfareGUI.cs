@@ -47,7 +47,7 @@ public class HordeWelfareGUI : IGUI
 	{
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 1252;
+		this.gdata.id = GUIDef.GUI_HordeWelfareGUI;
 		this.guiRes = new GUIResource("HordeWelfareGUI", true, 0, 0);
 		this.gdata.width = this.guiRes.width;
 		this.gdata.height = this.guiRes.height;

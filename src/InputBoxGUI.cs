@@ -69,7 +69,7 @@ public class InputBoxGUI : IGUI
 		}
 		this.guiData = new GuiData();
 		this.guiData.isShow = false;
-		this.guiData.id = 20;
+		this.guiData.id = GUIDef.GUI_InputBoxGUI;
 		this.guiData.x = this.guiRes.ox;
 		this.guiData.y = this.guiRes.oy;
 		this.guiData.width = this.guiRes.width;

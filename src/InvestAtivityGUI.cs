@@ -36,7 +36,7 @@ public class InvestAtivityGUI : IGUI
 		drawFlag = false;
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 966;
+		gdata.id = GUIDef.GUI_InvestAtivityGUI;
 		
 		guiRes = new GUIResource("InvestAtivityGUI",true,-1,-1);
 		gdata.width = guiRes.width;

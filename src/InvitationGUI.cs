@@ -87,7 +87,7 @@ public class InvitationGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 307;
+        gdata.id = GUIDef.GUI_InvitationGUI;
 
         guiRes = new GUIResource("QuestionGUI", true, 0, 0);
         gdata.width = guiRes.width;

@@ -26,7 +26,7 @@ public class JumpQuestionGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 40;
+		gdata.id = GUIDef.GUI_JumpQuestionGUI;
 		
 		guiRes = new GUIResource("JumpQuestionGUI", true, -1, -1);
 		gdata.x = guiRes.ox;

@@ -45,7 +45,7 @@ public class KillMonstersGUI : IGUI
 
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 1205;
+        gdata.id = GUIDef.GUI_KillMonstersGUI;
 
         guiRes = new GUIResource("KillMonstersGUI");
         gdata.width = guiRes.width;

@@ -50,7 +50,7 @@ public class LuckyStoreGUI : IGUI
     {
         this.gdata = new GuiData();
         this.gdata.isShow = false;
-        this.gdata.id = 603;
+        this.gdata.id = GUIDef.GUI_LuckyStoreGUI;
 
         this.guiRes = new GUIResource("LuckyStoreGUI", true);
         gdata.x = (int)guiRes.ox;

@@ -45,7 +45,7 @@ public class MagicWeaponAttisGUI : IGUI
         guiRes = new GUIResource("MagicWeaponAttisGUI");
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 652;
+        guiData.id = GUIDef.GUI_MagicWeaponAttisGUI;
         guiData.x = (int)guiRes.ox;
         guiData.y = (int)guiRes.oy;
         guiData.width = guiRes.width;

@@ -22,7 +22,7 @@ public class MagicWeaponSwitchGUI : IGUI
 		this.guiRes = new GUIResource("MagicWeaponSwitchGUI", true, -1, -1);
 		this.guiData = new GuiData();
 		this.guiData.isShow = false;
-		this.guiData.id = 653;
+		this.guiData.id = GUIDef.GUI_MagicWeaponSwitchGUI;
 		this.guiData.x = (float)((int)this.guiRes.ox);
 		this.guiData.y = (float)((int)this.guiRes.oy);
 		this.guiData.width = this.guiRes.width;

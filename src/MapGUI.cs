@@ -60,7 +60,7 @@ public class MapGUI : IGUI
     public void Init()
     {
         gdata = new GuiData();
-        gdata.id = 1351;
+        gdata.id = GUIDef.GUI_MapGUI;
         gdata.isShow = false;
         gdata.ForceShowScene = true;
 

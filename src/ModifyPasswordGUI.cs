@@ -50,7 +50,7 @@ public class ModifyPasswordGUI : IGUI
 	{
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 57;
+		this.gdata.id = GUIDef.GUI_ModifyPasswordGUI;
 		this.guiRes = new GUIResource("ModifyPasswordGUI", true, -1, -1);
 		this.gdata.x = (int)this.guiRes.ox;
 		this.gdata.y = (int)this.guiRes.oy;

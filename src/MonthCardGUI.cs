@@ -50,7 +50,7 @@ public class MonthCardGUI : IGUI
 		this.drawFlag = false;
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 963;
+		this.gdata.id = GUIDef.GUI_MonthCardGUI;
 		this.guiRes = new GUIResource("MonthCardGUI", true, -1, -1);
 		this.gdata.width = this.guiRes.width;
 		this.gdata.height = this.guiRes.height;

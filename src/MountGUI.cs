@@ -74,7 +74,7 @@ public class MountGUI : IGUI
         this.guiRes = new GUIResource("MountMainGUI");
         this.mGuiData = new GuiData();
         this.mGuiData.isShow = false;
-        this.mGuiData.id = 1051;
+        this.mGuiData.id = GUIDef.GUI_MountGUI;
         this.mGuiData.x = (int)this.guiRes.ox;
         this.mGuiData.y = (int)this.guiRes.oy;
         this.mGuiData.width = this.guiRes.width;

@@ -42,7 +42,7 @@ public class MultiDayPayGUI : IGUI
     {
         this.gdata = new GuiData();
         this.gdata.isShow = false;
-        this.gdata.id = 955;
+        this.gdata.id = GUIDef.GUI_MultiDayPayGUI;
 
         this.guiRes = new GUIResource("MultiDayPayGUI", true, 0, 0);
         this.gdata.x = (int)this.guiRes.ox;

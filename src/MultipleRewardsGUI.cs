@@ -27,7 +27,7 @@ public class MultipleRewardsGUI : IGUI
     {
         this.gdata = new GuiData();
         this.gdata.isShow = false;
-        this.gdata.id = 964;
+        this.gdata.id = GUIDef.GUI_MultipleRewardsGUI;
 
         //初始化资源
         this.guiRes = new GUIResource("MultipleRewardsGUI", true, -1, -1);

@@ -37,7 +37,7 @@ public class MysteryShopGUI : IGUI
 	{
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 962;
+		this.gdata.id = GUIDef.GUI_MysteryShopGUI;
 		this.guiRes = new GUIResource("MysteryShopGUI", true, 0, 0);
 		this.gdata.x = (int)this.guiRes.ox;
 		this.gdata.y = (int)this.guiRes.oy;

@@ -105,7 +105,7 @@ public class NPCBusinessGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 601;
+        gdata.id = GUIDef.GUI_NPCBusinessGUI;
         guiRes = new GUIResource("NPCBusinessGUI", true, -1, -1);
 
         gdata.x = (int)guiRes.ox;

@@ -30,7 +30,7 @@ public class NPCQuickSellGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 606;
+        gdata.id = GUIDef.GUI_NPCQuickSellGUI;
         guiRes = new GUIResource("NPCQuickSellGUI", true, -1, -1);
 
         gdata.x = guiRes.ox;

@@ -39,7 +39,7 @@ public class OpenNewSystemGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 34;
+        gdata.id = GUIDef.GUI_OpenNewSystemGUI;
         guiRes = new GUIResource("OpenNewSystemGUI", true);
         gdata.width = guiRes.width;
         gdata.height = guiRes.height;

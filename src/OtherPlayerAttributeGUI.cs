@@ -110,7 +110,7 @@ public class OtherPlayerAttributeGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 158;
+        gdata.id = GUIDef.GUI_OtherPlayerAttrGUI;
         guiRes = new GUIResource("OtherPlayerAttributeGUI",true, startpositionX, startpositionY);
         gdata.x = (int)guiRes.ox;
         gdata.y = (int)guiRes.oy;

@@ -70,7 +70,7 @@ public class OtherPlayerEquipGUI : IGUI
 	{
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 0x9d;
+		this.gdata.id = GUIDef.GUI_OtherPlayerEquipGUI;
 		this.guiRes = new GUIResource("OtherPlayerEquipGUI", true, this.startX, this.startY);
 		this.gdata.x = (int)this.guiRes.ox;
 		this.gdata.y = (int)this.guiRes.oy;

@@ -85,7 +85,7 @@ public class PackageGUI : IGUI
 	{
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 101;
+		this.gdata.id = GUIDef.GUI_PackageGUI;
 		this.guiRes = new GUIResource("PackageGUI", true, this.startpositionX, this.startpositionY);
 		this.gdata.x = (int)this.guiRes.ox;
 		this.gdata.y = (int)this.guiRes.oy;

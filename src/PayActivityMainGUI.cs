@@ -89,7 +89,7 @@ public class PayActivityMainGUI : IGUI
 	{
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 951;
+		this.gdata.id = GUIDef.GUI_PayActivityMainGUI;
 		this.guiRes = new GUIResource("PayActivityMainGUI", true, -1, -1);
 		this.gdata.x = (int)this.guiRes.ox;
 		this.gdata.y = (int)this.guiRes.oy;

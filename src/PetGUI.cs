@@ -139,7 +139,7 @@ public class PetGUI : IGUI
 
         guiData = new GuiData();
         guiData.isShow = false;
-		guiData.id = 751;
+		guiData.id = GUIDef.GUI_PetGUI;
 		//通用窗口属性初始化
         guiData.x = (int)attrGuiRes.ox;
 		guiData.y = (int)attrGuiRes.oy;

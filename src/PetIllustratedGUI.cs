@@ -55,7 +55,7 @@ public class PetIllustratedGUI : IGUI
         guiRes = new GUIResource("PetIllustratedGUI", true, -1, -1);
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 758;
+        guiData.id = GUIDef.GUI_PetIllustratedGUI;
         guiData.x = (int)guiRes.ox;
         guiData.y = (int)guiRes.oy;
         guiData.width = guiRes.width;

@@ -45,7 +45,7 @@ public class PetLightAttrGUI : IGUI
 
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 757;
+        guiData.id = GUIDef.GUI_PetLightAttrGUI;
         guiData.x = (int)guiRes.ox;
         guiData.y = (int)guiRes.oy;
         guiData.width = guiRes.width;

@@ -82,7 +82,7 @@ public class PetViwerGUI : IGUI
 
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 756;
+        guiData.id = GUIDef.GUI_PetViwerGUI;
         guiData.x = (int)guiRes.ox;
         guiData.y = (int)guiRes.oy;
         guiData.width = guiRes.width;

@@ -213,7 +213,7 @@ public class PlayEntranceGUI : IGUI
 	{
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 32;
+		this.gdata.id = GUIDef.GUI_PlayEntranceGUI;
 		this.guiRes = new GUIResource("PlayEntranceGUI", true, -1, -1);
 		this.gdata.x = (int)this.guiRes.ox;
 		this.gdata.y = (int)this.guiRes.oy;

@@ -72,7 +72,7 @@ public class PlayerAttributeGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 201;
+		gdata.id = GUIDef.GUI_PlayerAttributeGUI;
 
 		guiRes = new GUIResource("PlayerAttributeGUI", true, startpositionX, startpositionY);
 		gdata.x = (int)guiRes.ox;

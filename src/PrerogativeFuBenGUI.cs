@@ -49,7 +49,7 @@ public class PrerogativeFuBenGUI : IGUI
         this.drawFlag = false;
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 1201;
+        gdata.id = GUIDef.GUI_PrerogativeFuBenGUI;
         guiRes = new GUIResource("PrerogativeFuBenGUI", true, -1, -1);
         gdata.width = guiRes.width;
         gdata.height = guiRes.height;

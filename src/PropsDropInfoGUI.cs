@@ -73,7 +73,7 @@ public class PropsDropInfoGUI : IGUI
         {
                 gdata                 = new GuiData();
                 gdata.isShow          = false;
-                gdata.id              = 104;
+                gdata.id              = GUIDef.GUI_PropsDropInfoGUI;
                 guiRes                = new GUIResource("PropsDropInfoGUI");
                 gdata.width           = guiRes.width;
                 gdata.height          = guiRes.height;

@@ -145,7 +145,7 @@ public class PropsInfoGUI : IGUI
         gdata = new GuiData();
         gdata.isShow = false;
         // This id must match the CloseGUI(103) calls in GUIEvent.
-        gdata.id = 103;  
+        gdata.id = GUIDef.GUI_PropsInfoGUI;  
         rectUnderBtns = new Rect(0, 0, 0, 0);       //默认按钮为不可用状态矩形
         InitData();
     }

@@ -26,7 +26,7 @@ public class QuabeVelServiceGUI : IGUI
         gdata = new GuiData();
         gdata.isShow = false;
         // Window id passed to QuestionWindow when drawing.
-        gdata.id = 67;
+        gdata.id = GUIDef.GUI_QuabeVelServiceGUI;
         guiRes = new GUIResource("QuabeVelServiceGUI", true, -1, -1);
         gdata.width = guiRes.width;
         gdata.height = guiRes.height;

@@ -83,7 +83,7 @@ public class RankActivityGUI : IGUI
         guiRes = new GUIResource("RankActivityGUI", true, 0, 0);
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 0x3EA;
+        guiData.id = GUIDef.GUI_RankActivityGUI;
         guiData.x = (int)guiRes.ox;
         guiData.y = (int)guiRes.oy;
         guiData.width = guiRes.width;

@@ -74,7 +74,7 @@ public class RankBoardGUI : IGUI
         guiRes = new GUIResource("RankBoardGUI", true, -1, -1);//排行榜界面资源
         guiData = new GuiData();
         guiData.isShow = false;
-        guiData.id = 0x3E9;
+        guiData.id = GUIDef.GUI_RankBoardGUI;
         guiData.x = (int)guiRes.ox;
         guiData.y = (int)guiRes.oy;
         guiData.width = guiRes.width;

@@ -40,7 +40,7 @@ public class RechargeGUI:IGUI {
 
 	public void Init() {
 		gdata = new GuiData();
-		gdata.id = 1151;
+		gdata.id = GUIDef.GUI_RechargeGUI;
 		guiRes = new GUIResource("RechargeGUI",true);
 		
 		gdata.x = (int) guiRes.ox;

@@ -99,7 +99,7 @@ public class RechargeRebateGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 969;
+        gdata.id = GUIDef.GUI_RechargeRebateGUI;
 
         guiRes = new GUIResource("RechargeRebateGUI", true, 0, 0);
         gdata.x = (int)guiRes.ox;

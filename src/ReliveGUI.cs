@@ -49,7 +49,7 @@ public class ReliveGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 309;
+        gdata.id = GUIDef.GUI_ReliveGUI;
 
         guiRes = new GUIResource("ReliveGUI", true, -1, -1);
         gdata.x = guiRes.ox;

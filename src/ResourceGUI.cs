@@ -62,7 +62,7 @@ public class ResourceGUI : IGUI
 	{
 		gdata = new GuiData ();
 		gdata.isShow = false;
-		gdata.id = 1401;
+		gdata.id = GUIDef.GUI_ResourceGUI;
 		guiRes = new GUIResource("ResourceGUI");
 		gdata.x = ( int ) guiRes.ox;
 		gdata.y = ( int ) guiRes.oy;

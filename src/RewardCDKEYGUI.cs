@@ -38,7 +38,7 @@ public class RewardCDKEYGUI : IGUI {
 	public void Init(){
 		gdata = new GuiData ();
 		gdata.isShow = false;
-		gdata.id = 555;
+		gdata.id = GUIDef.GUI_RewardCDKEYGUI;
         guiRes = new GUIResource("RewardCDKEYGUI");
 		gdata.x = ( int ) guiRes.ox;
 		gdata.y = ( int ) guiRes.oy;

@@ -75,7 +75,7 @@ public class RewardDailySignGUI : IGUI
 	{
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 553;
+		this.gdata.id = GUIDef.GUI_RewardDailySignGUI;
 		this.guiRes = new GUIResource("RewardDailySignGUI");
 		this.gdata.x = (int)this.guiRes.ox;
 		this.gdata.y = (int)this.guiRes.oy;

@@ -39,7 +39,7 @@ public class RewardInviteGUI : IGUI
 	{
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 557;
+		this.gdata.id = GUIDef.GUI_RewardInviteGUI;
 		this.guiRes = new GUIResource("RewardInviteGUI", true, 0, 0);
 		this.gdata.x = (int)this.guiRes.ox;
 		this.gdata.y = (int)this.guiRes.oy;

@@ -323,7 +323,7 @@ public class RewardMainGUI : IGUI
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
 		// 552 is this window's id. GUIEvent passes the same value to CloseGUI.
-		this.gdata.id = 552;
+		this.gdata.id = GUIDef.GUI_RewardMainGUI;
 		this.gdata.isShowBlack = true;
 		this.guiRes = new GUIResource("RewardMainGUI", true, -1, -1);
 		this.gdata.x = (int)this.guiRes.ox;

@@ -75,7 +75,7 @@ public class SelectRoleGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 54;
+        gdata.id = GUIDef.GUI_SelectRoleGUI;
         guiRes = new GUIResource(this.GetType().Name, true);
         gdata.x = (int)guiRes.ox;
         gdata.y = (int)guiRes.oy;

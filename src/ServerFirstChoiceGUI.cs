@@ -62,7 +62,7 @@ public class ServerFirstChoiceGUI : IGUI
     public void Init()
     {
         gdata = new GuiData();
-        gdata.id = 64;
+        gdata.id = GUIDef.GUI_ServerFirstChoiceGUI;
         gdata.isShow = false;
         guiRes = new GUIResource(this.GetType().Name, true);
         gdata.x = (int)guiRes.ox;

@@ -47,7 +47,7 @@ public class ShowSkillDesGUI : IGUI
 
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 755;
+        gdata.id = GUIDef.GUI_ShowSkillDesGUI;
 
         guiRes = new GUIResource("ShowSkillDesGUI");
         gdata.width = guiRes.width;

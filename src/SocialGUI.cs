@@ -100,7 +100,7 @@ public class SocialGUI: IGUI {
         mailWriteRes = new GUIResource("MailWriteGUI");
         guiData = new GuiData();
         guiData.isShow = false;
-		guiData.id = 901;
+		guiData.id = GUIDef.GUI_SocialGUI;
         guiData.x = (int)guiRes.ox;
         guiData.y = (int)guiRes.oy;
         guiData.width = guiRes.width;

@@ -39,7 +39,7 @@ public class StonesComposeGUI : IGUI
 	{
 		this.gdata = new GuiData();
 		this.gdata.isShow = false;
-		this.gdata.id = 153;
+		this.gdata.id = GUIDef.GUI_StonesComposeGUI;
 		this.guiRes = new GUIResource("StonesComposeGUI", true, this.startpositionX, this.startpositionY);
 		this.gdata.x = (int)this.guiRes.ox;
 		this.gdata.y = (int)this.guiRes.oy;

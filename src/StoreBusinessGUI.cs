@@ -109,7 +109,7 @@ public class StoreBusinessGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id   = 602;           // 界面ID
+		gdata.id   = GUIDef.GUI_StoreBusinessGUI;           // 界面ID
 		
 		guiRes = new GUIResource("StoreBusinessGUI",true,-1,-1);
 		gdata.x = (int)guiRes.ox;

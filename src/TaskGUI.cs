@@ -134,7 +134,7 @@ public class TaskGUI : IGUI
         // * 100 = "120%".
         Control.taskManager.activeAwardStr = (Control.taskManager.activeAward + 1) * 100 + "%";
         gdata = new GuiData();
-        gdata.id = 801;
+        gdata.id = GUIDef.GUI_TaskGUI;
         guiRes_1 = new GUIResource("TaskGUI_1", true);
         gdata.x = (int)guiRes_1.ox;
         gdata.y = (int)guiRes_1.oy;

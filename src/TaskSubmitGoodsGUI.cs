@@ -24,7 +24,7 @@ public class TaskSubmitGoodsGUI : IGUI
 	public void Init()
 	{
 		gdata = new GuiData();
-		gdata.id = 805;
+		gdata.id = GUIDef.GUI_TaskSubmitGoodsGUI;
 		guiRes = new GUIResource("TaskSubmitGoodsGUI", true, -1, -1);
 		gdata.x = (int)guiRes.ox;
 		gdata.y = (int)guiRes.oy;

@@ -86,7 +86,7 @@ public class TeamFubenGUI : IGUI
     {
         this.gData = new GuiData();
         this.gData.isShow = false;
-        this.gData.id = 308;
+        this.gData.id = GUIDef.GUI_TeamFubenGUI;
         this.gData.isSingleUI = true;
         this.guiRes = new GUIResource("TeamFubenGUI", true, -1, -1);
         this.gData.x = (int)this.guiRes.ox;

@@ -39,7 +39,7 @@ public class TeamGUI : IGUI
 	{
 		this.guiData = new GuiData();
 		this.guiData.isShow = false;
-		this.guiData.id = 303;
+		this.guiData.id = GUIDef.GUI_TeamGUI;
 		this.guiData.isSingleUI = true;
 		this.guiRes = new GUIResource("TeamGUI", true, -1, -1);
 		this.guiData.x = (int)this.guiRes.ox;

@@ -55,7 +55,7 @@ public class TowerGUI : IGUI
     {
         gData = new GuiData();
         gData.isShow = false;
-        gData.id = 254;
+        gData.id = GUIDef.GUI_TowerGUI;
         gData.isSingleUI = true;
         guiRes = new GUIResource("TowerGUI", true);
         gData.x = (int)guiRes.ox;
@@ -907,7 +907,7 @@ public class TowerPropBuyGUI : IGUI
     {
         gData = new GuiData();
         gData.isShow = false;
-        gData.id = 255;
+        gData.id = GUIDef.GUI_TowerPropBuyGUI;
         guiRes = new GUIResource("TowerPropBuyGUI", true);
         gData.width = guiRes.width;
         gData.height = guiRes.height;

@@ -54,7 +54,7 @@ public class TrackBaoZangGUI : IGUI
     {
         gdata = new GuiData();
         gdata.isShow = false;
-        gdata.id = 39;
+        gdata.id = GUIDef.GUI_TrackBaoZangGUI;
         guiRes = new GUIResource("UsePropsGUI", true);
         gdata.width = guiRes.width;
         gdata.height = guiRes.height;

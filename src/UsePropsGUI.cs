@@ -31,7 +31,7 @@ public class UsePropsGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 106;
+		gdata.id = GUIDef.GUI_UsePropsGUI;
 		guiRes = new GUIResource("UsePropsGUI",true);
 		gdata.width = guiRes.width;
 		gdata.height = guiRes.height;

@@ -68,7 +68,7 @@ public class VIPDesGUI : IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 551;
+		gdata.id = GUIDef.GUI_VIPDesGUI;
 		guiRes = new GUIResource("VIPDesGUI", true, -1, -1);
 		gdata.x = (int)guiRes.ox;
 		gdata.y = (int)guiRes.oy;

@@ -43,7 +43,7 @@ public class ViewMultipleRewardGUI: IGUI
 	{
 		gdata = new GuiData();
 		gdata.isShow = false;
-		gdata.id = 558;
+		gdata.id = GUIDef.GUI_ViewMultipleRewardGUI;
 		
 		guiRes = new GUIResource("ViewMultipleRewardGUI", true, 0, 0);
 		gdata.width = guiRes.width;
