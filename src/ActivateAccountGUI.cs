@@ -106,7 +106,7 @@ public class ActivateAccountGUI : IGUI
 		}
 		if (eventType == 0)
 		{
-			Control.guiManager.CloseGUI(29);
+			Control.guiManager.CloseGUI(GUIDef.GUI_ActivateAccountGUI);
 			return;
 		}
 		if (eventType != 1)

@@ -389,14 +389,14 @@ public class ActorManager : MonoBehaviour
                 PlayerManager.curShowRoleGameObj = PlayerManager.allRoleGameObjDic[_obj.name];
                 // Whichever role screen is open, select or create, has its UI re-enabled once the
                 // model is ready.
-                SelectRoleGUI _sGui = (SelectRoleGUI)Control.guiManager.FindGUI(54);
+                SelectRoleGUI _sGui = (SelectRoleGUI)Control.guiManager.FindGUI(GUIDef.GUI_SelectRoleGUI);
                 if (_sGui != null)
                 {
                     _sGui.SetUIEnable(true);
                 }
                 else
                 {
-                    CreateRoleGUI _cGui = (CreateRoleGUI)Control.guiManager.FindGUI(55);
+                    CreateRoleGUI _cGui = (CreateRoleGUI)Control.guiManager.FindGUI(GUIDef.GUI_CreateRoleGUI);
                     if (_cGui != null)
                     {
                         _cGui.SetUIEnable(true);

@@ -95,7 +95,7 @@ public class ArenaCalcGUI : IGUI
 		Control.audioManager.PlaySound("yx_ui_dianji", 0f, 0f);
 		if (eventType == 0)
 		{
-			Control.guiManager.CloseGUI(353);
+			Control.guiManager.CloseGUI(GUIDef.GUI_ArenaCalcGUI);
 			return;
 		}
 		if (eventType != 1)
@@ -109,7 +109,7 @@ public class ArenaCalcGUI : IGUI
 		}
 		else
 		{
-			Control.guiManager.CloseGUI(353);
+			Control.guiManager.CloseGUI(GUIDef.GUI_ArenaCalcGUI);
 		}
 	}
 

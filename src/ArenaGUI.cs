@@ -299,7 +299,7 @@ public class ArenaGUI : IGUI
             else if (eventType == 5)
             {
                 // This id matches gdata.id set in Init.
-                Control.guiManager.CloseGUI(0x15f);
+                Control.guiManager.CloseGUI(GUIDef.GUI_ArenaGUI);
             }
             else if (eventType == 6)
             {

@@ -602,7 +602,7 @@ public class AthleticsGUI : IGUI
 			Control.athleticsTeamManager.HandleMatchArena(true, 0);
 			break;
 		case 5:
-			Control.guiManager.CloseGUI(451);
+			Control.guiManager.CloseGUI(GUIDef.GUI_AthleticsGUI);
 			break;
 		case 6:
 			Debuger.Log("创建战队");

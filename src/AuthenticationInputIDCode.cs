@@ -13,7 +13,7 @@ public class AuthenticationInputIDCode : IGUIEvent
     /// </summary>
     public void ProcessOK()
     {
-        Control.guiManager.CloseGUI(4);
+        Control.guiManager.CloseGUI(GUIDef.GUI_ShowInfoGUI);
         Control.guiManager.OpenGUI(new AuthenticationGUI());
     }
 

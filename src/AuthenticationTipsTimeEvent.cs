@@ -63,7 +63,7 @@ public class AuthenticationTipsHalfHourEvent : IGUIEvent
     /// </summary>
     public void ProcessOK()
     {
-        Control.guiManager.CloseGUI(4);
+        Control.guiManager.CloseGUI(GUIDef.GUI_ShowInfoGUI);
         AuthenticationTipsTimeEvent authenticationTipsTimeEvent = new AuthenticationTipsTimeEvent(1800, true);
         authenticationTipsTimeEvent.SetData(strTips, iEventFlag);
         Control.eventTimerManager.Add(authenticationTipsTimeEvent);
@@ -93,7 +93,7 @@ public class AuthenticationQuitGame : IGUIEvent
     public void ProcessOK()
     {
         // Only dialog 4 is closed here.
-        Control.guiManager.CloseGUI(4);
+        Control.guiManager.CloseGUI(GUIDef.GUI_ShowInfoGUI);
 
     }
 

@@ -851,7 +851,7 @@ public class ModelViewSync : BornSync
                 break;
             case 1052://坐骑图鉴
                 character.AddComponent<IdleSwitch>();
-                MountIllustratedGUI mounGUI = (MountIllustratedGUI)Control.guiManager.FindGUI(1052);
+                MountIllustratedGUI mounGUI = (MountIllustratedGUI)Control.guiManager.FindGUI(GUIDef.GUI_MountIllustratedGUI);
                 if (mounGUI != null)
                 {
                     mounGUI.SetModel(iModelId, character);
@@ -863,7 +863,7 @@ public class ModelViewSync : BornSync
                 break;
 
             case 758://宠物图鉴
-                PetIllustratedGUI petIllustratedGUI = (PetIllustratedGUI)Control.guiManager.FindGUI(758);
+                PetIllustratedGUI petIllustratedGUI = (PetIllustratedGUI)Control.guiManager.FindGUI(GUIDef.GUI_PetIllustratedGUI);
                 if (petIllustratedGUI != null)
                 {
                     petIllustratedGUI.SetModel(iModelId, character);
@@ -876,11 +876,11 @@ public class ModelViewSync : BornSync
             case 157:
                 // Window 157 lives inside full-screen window 15, and 603 inside store window 602,
                 // so the lookup goes through the parent.
-                FullScreenGUI full = (FullScreenGUI)Control.guiManager.FindGUI(15);
+                FullScreenGUI full = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
                 OtherPlayerEquipGUI other = null;
                 if (full != null)
                 {
-                    other = (OtherPlayerEquipGUI)full.GetGUIByID(157);
+                    other = (OtherPlayerEquipGUI)full.GetGUIByID(GUIDef.GUI_OtherPlayerEquipGUI);
                     if (other != null)
                     {
                         other.SetModelToShow(character);
@@ -888,7 +888,7 @@ public class ModelViewSync : BornSync
                 }
                 break;
             case 756:
-                PetViwerGUI pvg = (PetViwerGUI)Control.guiManager.FindGUI(756);
+                PetViwerGUI pvg = (PetViwerGUI)Control.guiManager.FindGUI(GUIDef.GUI_PetViwerGUI);
                 if (pvg != null)
                 {
                     Utils.ChangeSkinColor(character, skinColor, "_RimColor");
@@ -900,7 +900,7 @@ public class ModelViewSync : BornSync
                 }
                 break;
             case 603:
-                StoreBusinessGUI business = (StoreBusinessGUI)Control.guiManager.FindGUI(602);
+                StoreBusinessGUI business = (StoreBusinessGUI)Control.guiManager.FindGUI(GUIDef.GUI_StoreBusinessGUI);
                 LuckyStoreGUI luckStore = null;
                 if (business != null)
                 {
@@ -912,7 +912,7 @@ public class ModelViewSync : BornSync
                 }
                 break;
             case 301:
-                if (Control.guiManager.FindGUI(301) != null)
+                if (Control.guiManager.FindGUI(GUIDef.GUI_ChooseFubenGUI) != null)
                     FubenManager.SetCheckpointModel(iModelId, character);
                 else
                     GameObject.Destroy(character);
@@ -962,7 +962,7 @@ public class MountVisualSync : IAssetEvent
                 }
                 break;
             case 1052:
-                MountIllustratedGUI mIllistration = Control.guiManager.FindGUI(1052) as MountIllustratedGUI;
+                MountIllustratedGUI mIllistration = Control.guiManager.FindGUI(GUIDef.GUI_MountIllustratedGUI) as MountIllustratedGUI;
                 if (mIllistration != null)
                 {
                     mIllistration.SetExtraVisual(iReal, iVisualize, strBlindBones, res);

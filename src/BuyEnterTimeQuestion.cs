@@ -11,11 +11,11 @@ public class BuyEnterTimeQuestion : IGUIEvent
     {
         // Sends the purchase before closing dialog 2.
         FubenManager.HandleBuyEnterTime(true, eSceneType, iSceneId);
-        Control.guiManager.CloseGUI(2);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
     }
 
     public void ProcessCancel()
     {
-        Control.guiManager.CloseGUI(2);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
     }
 }

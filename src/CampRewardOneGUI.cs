@@ -486,7 +486,7 @@ public class CampRewardOneGUI : IGUI
 		switch (eventType)
 		{
 		case 1:
-			Control.guiManager.CloseGUI(803);
+			Control.guiManager.CloseGUI(GUIDef.GUI_CampRewardOneGUI);
 			break;
 		case 2:
 			taskIndicator = tempCount;

@@ -486,7 +486,7 @@ public class CampRewardTwoGUI : IGUI
         switch (eventType)
         {
             case (int)GUIEventType.CLOSE:
-                Control.guiManager.CloseGUI(804);
+                Control.guiManager.CloseGUI(GUIDef.GUI_CampRewardTwoGUI);
                 break;
             case (int)GUIEventType.TASK_ITEM:
                 // tempCount carries the clicked task id from DrawTaskItemBtn. The lookup may leave

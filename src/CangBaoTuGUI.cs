@@ -233,7 +233,7 @@ public class CangBaoTuGUI : IGUI
         if (this.gdata.isFocus == false || Control.inputManager.GetState() == false) { return; }
         if ((int)GUIEventType.CLOSE == eventType)
         {
-            Control.guiManager.CloseGUI(38);
+            Control.guiManager.CloseGUI(GUIDef.GUI_CangBaoTuGUI);
         }
         else if ((int)(GUIEventType.LEFT_PUTONG) == eventType)//获取普通藏宝图
         {

@@ -194,7 +194,7 @@ public class ChangeRoleNameGUI : IGUI
         switch (eventType)
         {
             case (int)EventType.Close:
-                Control.guiManager.CloseGUI(68);
+                Control.guiManager.CloseGUI(GUIDef.GUI_ChangeRoleNameGUI);
                 break;
             case (int)EventType.Random:
                 // The random name arrives asynchronously; it is expected to come back through
@@ -212,7 +212,7 @@ public class ChangeRoleNameGUI : IGUI
                     {
                         // The rename window is closed before the store question opens, so the two
                         // dialogs never stack.
-                        Control.guiManager.CloseGUI(68);
+                        Control.guiManager.CloseGUI(GUIDef.GUI_ChangeRoleNameGUI);
                         JumpToStoreQuestion jump = new JumpToStoreQuestion();
                         jump.SetJumpType(BusinessManager.EnumStoreType.DaoJu, PlayerManager.modifyPlayerNameCost.iPropsId);
                         QuestionGUI msgbox = new QuestionGUI(S._("缺少更名道具，是否前往商城购买？"), jump);

@@ -8,8 +8,8 @@ public class CloseRewardGUIQuestion : IGUIEvent
     public void ProcessOK()
     {
         // OK closes dialogs 2 and 552; Cancel only the top one.
-        Control.guiManager.CloseGUI(2);
-        Control.guiManager.CloseGUI(552);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
+        Control.guiManager.CloseGUI(GUIDef.GUI_RewardMainGUI);
     }
 
     public void ProcessCancel()

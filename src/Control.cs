@@ -394,7 +394,7 @@ public class Control : MonoBehaviour
 			// Back is ignored while checking or downloading updates, while input is disabled,
 			// while GUI 2 is open, or when AnySDK is enabled.
 			if(gameStatus != Control.STATUS_UPDATEVER && gameStatus != Control.STATUS_CHECKVER 
-			   && Control.inputManager.GetState() == true && guiManager.FindGUI(2) == null
+			   && Control.inputManager.GetState() == true && guiManager.FindGUI(GUIDef.GUI_QuestionGUI) == null
 			   && !Config.enableAnySDK)
 			{
 				if(Config.enableExit) 

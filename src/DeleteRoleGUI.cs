@@ -125,14 +125,14 @@ public class DeleteRoleGUI : IGUI
 		{
 		case 0:
 			Debuger.Log("关闭删除角色界面");
-			Control.guiManager.CloseGUI(71);
+			Control.guiManager.CloseGUI(GUIDef.GUI_DeleteRoleGUI);
 			break;
 		case 1:
 			// The comparison is exact and case-sensitive, so yes or YES with spaces fails and a
 			// tip is shown instead.
 			if (strInput == "YES")
 			{
-				SelectRoleGUI selectRoleGUI = (SelectRoleGUI)Control.guiManager.FindGUI(54);
+				SelectRoleGUI selectRoleGUI = (SelectRoleGUI)Control.guiManager.FindGUI(GUIDef.GUI_SelectRoleGUI);
 				if (selectRoleGUI != null)
 				{
 					// The role comes from the select screen's current index into the created-role
@@ -140,7 +140,7 @@ public class DeleteRoleGUI : IGUI
 					// closes.
 					Control.playerManager.DeleteRole(true, PlayerManager.AlreadyCreateRoleList[selectRoleGUI.curShowIndex].iRoleID, null);
 				}
-				Control.guiManager.CloseGUI(71);
+				Control.guiManager.CloseGUI(GUIDef.GUI_DeleteRoleGUI);
 			}
 			else
 			{

@@ -589,7 +589,7 @@ public class DigTreasureGUI : IGUI
         switch (eventType)
         {
             case 0:
-                Control.guiManager.CloseGUI(960);
+                Control.guiManager.CloseGUI(GUIDef.GUI_DigTreasureGUI);
                 break;
             case 1:
             case 2:
@@ -1038,12 +1038,12 @@ public class DigTreasureGUI : IGUI
             {
                 SocialManager.SendFlower(true, social_body.id, (short)inputNum, null);
             }
-            Control.guiManager.CloseGUI(12);
+            Control.guiManager.CloseGUI(GUIDef.GUI_NumberPadGUI);
         }
 
         public void ProcessCancel()
         {
-            Control.guiManager.CloseGUI(12);
+            Control.guiManager.CloseGUI(GUIDef.GUI_NumberPadGUI);
         }
 
         #endregion

@@ -37,7 +37,7 @@ public class DigTreasureManager
             switch ((int)statusCode)
             {
                 case 0://成功
-                    PayActivityMainGUI digGui = (PayActivityMainGUI)Control.guiManager.FindGUI(951);
+                    PayActivityMainGUI digGui = (PayActivityMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI);
                     if (digGui != null)
                     {
                         digGui.relicDiggerGUI.InitDiggerData(reMsg);
@@ -99,7 +99,7 @@ public class DigTreasureManager
             switch ((int)statusCode)
             {
                 case 0://成功
-                    PayActivityMainGUI digGui = (PayActivityMainGUI)Control.guiManager.FindGUI(951);
+                    PayActivityMainGUI digGui = (PayActivityMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI);
                     if (digGui != null)
                     {
                         digGui.relicDiggerGUI.RefreshDiggerInfo(reMsg);

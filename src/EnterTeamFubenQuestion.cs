@@ -12,11 +12,11 @@ public class EnterTeamFubenQuestion : IGUIEvent
     {
         // Asks to enter the team dungeon, then closes dialog 2.
         FubenManager.HandleLoginCheckpoint(true, iTeamFubenId);
-        Control.guiManager.CloseGUI(2);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
     }
 
     public void ProcessCancel()
     {
-        Control.guiManager.CloseGUI(2);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
     }
 }

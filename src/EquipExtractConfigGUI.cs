@@ -455,13 +455,13 @@ public class EquipExtractConfigGUI : IGUI
         {
             // 154 is the same id given to gdata.id in Init. Closing the window by this id has to
             // use the matching value.
-            Control.guiManager.CloseGUI(154);
+            Control.guiManager.CloseGUI(GUIDef.GUI_EquipExtractConfigGUI);
         }
         else if (eventType == (int)EquipExtractCommand.Extract) //提炼
         {
             // The config window closes before the confirm dialog opens. Extracting only happens
             // once the dialog is confirmed, and the excluded ids are passed along with it.
-            Control.guiManager.CloseGUI(154);
+            Control.guiManager.CloseGUI(GUIDef.GUI_EquipExtractConfigGUI);
             SellBuyOneKeyQuestion sbokq = new SellBuyOneKeyQuestion();
             sbokq.SetOperateType(1, listRemove);
 
@@ -472,7 +472,7 @@ public class EquipExtractConfigGUI : IGUI
         }
         else if (eventType == (int)EquipExtractCommand.Sell) //出售
         {
-            Control.guiManager.CloseGUI(154);
+            Control.guiManager.CloseGUI(GUIDef.GUI_EquipExtractConfigGUI);
             // Selling happens right away with no confirm dialog. Everything in the current list
             // goes except the ids in listRemove.
             Control.businessManager.SoldToNPC(true, -1, listRemove);

@@ -183,7 +183,7 @@ public class EquipStrengthenGUI : IGUI
 		gdata.isShow = true;
 		// The full-screen container's origin offsets the slider rectangles, because the sliders
 		// take absolute screen coordinates while the resource rects are relative.
-		fullGUI = (FullScreenGUI)Control.guiManager.FindGUI(15);
+		fullGUI = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
 		GuiData guiData = new GuiData();
 		Rect position = StonesRes.rects[26];
 		Rect position2 = EquipFixRes.rects[34];
@@ -322,7 +322,7 @@ public class EquipStrengthenGUI : IGUI
 					if (composeGUI == null)
 					{
 						composeMainStone = null;
-						composeGUI = (StonesComposeGUI)fullGUI.GetGUIByID(153);
+						composeGUI = (StonesComposeGUI)fullGUI.GetGUIByID(GUIDef.GUI_StonesComposeGUI);
 					}
 					else
 					{

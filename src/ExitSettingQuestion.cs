@@ -15,6 +15,6 @@ public class ExitSettingQuestion : IGUIEvent
     {
         // Cancel also closes dialog 8.
         Control.guiManager.CloseGUI();
-        Control.guiManager.CloseGUI(8);
+        Control.guiManager.CloseGUI(GUIDef.GUI_SystemSetupGUI);
     }
 }

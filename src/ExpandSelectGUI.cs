@@ -182,7 +182,7 @@ public class ExpandSelectGUI : IGUI
 
         if (eventType == 0) //关闭背包查看       
         {
-            Control.guiManager.CloseGUI(107);
+            Control.guiManager.CloseGUI(GUIDef.GUI_ExpandSelectGUI);
         }
         else if (eventType == 1) //道具解锁
         {
@@ -197,7 +197,7 @@ public class ExpandSelectGUI : IGUI
             {
                 // The window is closed before the expand request is sent. The fourth argument
                 // selects the payment: 1 for materials, 0 for diamonds.
-                Control.guiManager.CloseGUI(107);
+                Control.guiManager.CloseGUI(GUIDef.GUI_ExpandSelectGUI);
                 Control.packageManager.ExpandPackage(true, this.iPackage, this.iTweizhi, 1, null);
             }
             
@@ -211,7 +211,7 @@ public class ExpandSelectGUI : IGUI
             }
             else
             {
-                Control.guiManager.CloseGUI(107);
+                Control.guiManager.CloseGUI(GUIDef.GUI_ExpandSelectGUI);
                 Control.packageManager.ExpandPackage(true, this.iPackage, this.iTweizhi, 0, null);
             }
             

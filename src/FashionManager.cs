@@ -369,10 +369,10 @@ public class FashionManager
                             // After a reload, the upgrade panel is pointed back at the slot
                             // currently selected in the equipment panel, so it does not keep
                             // showing stale data.
-                            FullScreenGUI fullScreenGUI = (FullScreenGUI)Control.guiManager.FindGUI(15);
+                            FullScreenGUI fullScreenGUI = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
                             FashionStrengthenGUI fashionStrengthenGUI = (FashionStrengthenGUI)
-                                fullScreenGUI.GetGUIByID(156);
-                            PlayerEquipGUI playerEquipGUI = (PlayerEquipGUI)fullScreenGUI.GetGUIByID(151);
+                                fullScreenGUI.GetGUIByID(GUIDef.GUI_FashionStrengthenGUI);
+                            PlayerEquipGUI playerEquipGUI = (PlayerEquipGUI)fullScreenGUI.GetGUIByID(GUIDef.GUI_PlayerEquipGUI);
                             if (fashionStrengthenGUI != null && playerEquipGUI != null)
                             {
                                 fashionStrengthenGUI.SetTargetFashion(playerEquipGUI.iSelectIndex);
@@ -460,9 +460,9 @@ public class FashionManager
                                 }
                                 // Assumes the upgrade panel exists. It is refreshed to show the
                                 // composed slot.
-                                FullScreenGUI fullScreenGUI = (FullScreenGUI)Control.guiManager.FindGUI(15);
+                                FullScreenGUI fullScreenGUI = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
                                 FashionStrengthenGUI fashionStrengthenGUI = (FashionStrengthenGUI)
-                                    fullScreenGUI.GetGUIByID(156);
+                                    fullScreenGUI.GetGUIByID(GUIDef.GUI_FashionStrengthenGUI);
                                 fashionStrengthenGUI.targetFashion = fashionDress;
                                 fashionStrengthenGUI.RefreshFashionsAttr();
                                 break;
@@ -566,9 +566,9 @@ public class FashionManager
                                     fashionDress.needjuese_dengji = num5;
                                     Debuger.Log("--->强化时装成功");
                                     Debuger.Log("--->强化xiaohao_shuliang" + costCount);
-                                    FullScreenGUI fullScreenGUI = (FullScreenGUI)Control.guiManager.FindGUI(15);
+                                    FullScreenGUI fullScreenGUI = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
                                     FashionStrengthenGUI fashionStrengthenGUI =
-                                        (FashionStrengthenGUI)fullScreenGUI.GetGUIByID(156);
+                                        (FashionStrengthenGUI)fullScreenGUI.GetGUIByID(GUIDef.GUI_FashionStrengthenGUI);
                                     // The panel's target may be a separate object, so each changed
                                     // field is copied across explicitly.
                                     fashionStrengthenGUI.targetFashion.qianghua_dengji = fashionDress.qianghua_dengji;
@@ -790,9 +790,9 @@ public class FashionManager
                                 }
                                 // Clears any try-on preview in the upgrade panel, so it shows what
                                 // is actually worn after the swap.
-                                FullScreenGUI fullScreenGUI = (FullScreenGUI)Control.guiManager.FindGUI(15);
+                                FullScreenGUI fullScreenGUI = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
                                 FashionStrengthenGUI fashionStrengthenGUI = (FashionStrengthenGUI)
-                                    fullScreenGUI.GetGUIByID(156);
+                                    fullScreenGUI.GetGUIByID(GUIDef.GUI_FashionStrengthenGUI);
                                 if (fashionStrengthenGUI != null)
                                 {
                                     fashionStrengthenGUI.ResetWeartestFashion();
@@ -876,9 +876,9 @@ public class FashionManager
                             {
                                 // The panel's selection returns to the first entry because the
                                 // deleted item may have been the selected one.
-                                FullScreenGUI fullScreenGUI = (FullScreenGUI)Control.guiManager.FindGUI(15);
+                                FullScreenGUI fullScreenGUI = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
                                 FashionStrengthenGUI fashionStrengthenGUI = fullScreenGUI == null ? null :
-                                    (FashionStrengthenGUI)fullScreenGUI.GetGUIByID(156);
+                                    (FashionStrengthenGUI)fullScreenGUI.GetGUIByID(GUIDef.GUI_FashionStrengthenGUI);
                                 if (fashionStrengthenGUI != null)
                                 {
                                     fashionStrengthenGUI.selectIndex = 0;
@@ -1118,13 +1118,13 @@ public class FashionManager
                                 // rebuilds the category, because the rebuild reads player.element.
                                 CharacterDownloader.ModifyCharacterElement(ref PlayerManager.player.element, fashionDress.dress.modelname, string.Empty);
                                 CharacterDownloader.ChangeCharacterElement(PlayerManager.playerState, PlayerManager.playerGameObject, PlayerManager.player.element, CharacterElement.GetElementCategory(fashionDress.iPosition), null);
-                                FullScreenGUI fullScreenGUI = (FullScreenGUI)Control.guiManager.FindGUI(15);
+                                FullScreenGUI fullScreenGUI = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
                                 if (fullScreenGUI != null)
                                 {
                                     FashionStrengthenGUI fashionStrengthenGUI =
-                                        (FashionStrengthenGUI)fullScreenGUI.GetGUIByID(156);
+                                        (FashionStrengthenGUI)fullScreenGUI.GetGUIByID(GUIDef.GUI_FashionStrengthenGUI);
                                     PlayerEquipGUI playerEquipGUI =
-                                        (PlayerEquipGUI)fullScreenGUI.GetGUIByID(151);
+                                        (PlayerEquipGUI)fullScreenGUI.GetGUIByID(GUIDef.GUI_PlayerEquipGUI);
                                     if (fashionStrengthenGUI != null)
                                     {
                                         if (fashionDress.fashoinAttr != null)
@@ -1548,10 +1548,10 @@ public class FashionManager
                 break;
             }
         }
-        FullScreenGUI fullScreenGUI = (FullScreenGUI)Control.guiManager.FindGUI(15);
+        FullScreenGUI fullScreenGUI = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
         if (fullScreenGUI != null)
         {
-            FashionStrengthenGUI fashionStrengthenGUI = (FashionStrengthenGUI)fullScreenGUI.GetGUIByID(156);
+            FashionStrengthenGUI fashionStrengthenGUI = (FashionStrengthenGUI)fullScreenGUI.GetGUIByID(GUIDef.GUI_FashionStrengthenGUI);
             // The open upgrade panel may hold its own copy of the list, so the expiry is mirrored
             // there when the panel shows this position.
             if (fashionStrengthenGUI != null && fashionStrengthenGUI.targetFashion.iPosition == buwei &&

@@ -440,7 +440,7 @@ public class FashionStrengthenGUI : IGUI
 	
 	private void InitSlider2(int iIndex) 
 	{
-		fullGUI = (FullScreenGUI)Control.guiManager.FindGUI(15);
+		fullGUI = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
 		GuiData fathGUI = new GuiData();
 		
 		if (fullGUI != null && fullGUI.GetGUIData() != null) 

@@ -694,7 +694,7 @@ public partial class FightGUI : MonoBehaviour {
                 {
                     // This is skipped if GUI 606 is already open, so repeated taps do not send
                     // duplicate shop list requests.
-                    if (Control.guiManager.FindGUI(606) == null)
+                    if (Control.guiManager.FindGUI(GUIDef.GUI_NPCQuickSellGUI) == null)
                     {
                         //其中模块id 10102是绕过米米币盲购判断
                         Control.businessManager.RequestNPCSellList(true, 10102, null);
@@ -897,7 +897,7 @@ public partial class FightGUI : MonoBehaviour {
             case 211:
                 // The relive screen opens only if GUI 309 is not already open, which avoids
                 // stacking copies.
-                if (Control.guiManager.FindGUI(309) == null)
+                if (Control.guiManager.FindGUI(GUIDef.GUI_ReliveGUI) == null)
                 {
                     Control.guiManager.OpenGUI(new ReliveGUI());
                 }

@@ -188,7 +188,7 @@ public class ForceChangeGUI
 		{
 			this.isShowZhanLiChange = false;
 			// 28 matches gdata.id set in Init.
-			Control.guiManager.CloseGUI(28);
+			Control.guiManager.CloseGUI(GUIDef.GUI_ForceChangeGUI);
 		}
 	}
 

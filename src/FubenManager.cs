@@ -772,7 +772,7 @@ public class FubenManager
             return;
         }
         TeamFubenGUI.InitTeamZoneInfo(reMsg);
-        TeamFubenGUI teamFubenGUI = (TeamFubenGUI)Control.guiManager.FindGUI(308);
+        TeamFubenGUI teamFubenGUI = (TeamFubenGUI)Control.guiManager.FindGUI(GUIDef.GUI_TeamFubenGUI);
         if (teamFubenGUI != null)
         {
             teamFubenGUI.InitInfo(true);
@@ -801,7 +801,7 @@ public class FubenManager
         LoadRegionalCheckpoint(reMsg);
         LoadMainCheckpoint(reMsg);
         LoadAllChapters(reMsg);
-        ChooseFubenGUI chooseFubenGUI = (ChooseFubenGUI)Control.guiManager.FindGUI(301);
+        ChooseFubenGUI chooseFubenGUI = (ChooseFubenGUI)Control.guiManager.FindGUI(GUIDef.GUI_ChooseFubenGUI);
         if (chooseFubenGUI != null)
         {
             chooseFubenGUI.FinishLoadAllChapterData();
@@ -1228,7 +1228,7 @@ public class FubenManager
                 {
                     allCheckpointData[checkpointData.iCheckPointId] = checkpointData;
                 }
-                FubenInfoGUI fubenInfoGUI = (FubenInfoGUI)Control.guiManager.FindGUI(302);
+                FubenInfoGUI fubenInfoGUI = (FubenInfoGUI)Control.guiManager.FindGUI(GUIDef.GUI_FubenInfoGUI);
                 if (fubenInfoGUI != null)
                 {
                     fubenInfoGUI.SetCheckpointData(checkpointData);
@@ -1272,7 +1272,7 @@ public class FubenManager
         {
             case 0:
                 {
-                    FlopGUI flopGUI = (FlopGUI)Control.guiManager.FindGUI(306);
+                    FlopGUI flopGUI = (FlopGUI)Control.guiManager.FindGUI(GUIDef.GUI_FlopGUI);
                     if (flopGUI != null)
                     {
                         flopGUI.Flop(reMsg);
@@ -1416,7 +1416,7 @@ public class FubenManager
                         PlayerManager.player.AddOrReduceEconomicValue(EnumManager.EnumEconomicValue.Diamond, -cost, 1, "复活消耗");
                     }
                     PlayerManager.playerState.Relive();
-                    Control.guiManager.CloseGUI(309);
+                    Control.guiManager.CloseGUI(GUIDef.GUI_ReliveGUI);
                     Control.playerManager.ExitAvatarStatus();
                     Control.fightGUI.isNeedShowReliveBtn = false;
                     BaseElem volumeElement = (BaseElem)SkillManager.ReadElem(ReliveGUI.strXiaoGuoHanShu, ReliveGUI.strXiaoGuoCanShu);
@@ -1448,7 +1448,7 @@ public class FubenManager
                 {
                     PlayerManager.playerState.Relive();
                 }
-                Control.guiManager.CloseGUI(309);
+                Control.guiManager.CloseGUI(GUIDef.GUI_ReliveGUI);
                 Control.fightGUI.isNeedShowReliveBtn = false;
                 break;
             case -104:
@@ -1482,7 +1482,7 @@ public class FubenManager
         {
             case 0:
                 {
-                    MopUpGUI mopUpGUI = (MopUpGUI)Control.guiManager.FindGUI(305);
+                    MopUpGUI mopUpGUI = (MopUpGUI)Control.guiManager.FindGUI(EnumGUI.MopUp);
                     if (mopUpGUI != null)
                     {
                         mopUpGUI.ModifyData(reMsg);

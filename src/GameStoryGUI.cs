@@ -1029,7 +1029,7 @@ public class GameStoryGUI:IGUI   // 游戏剧情界面类
         // 事件类型描述:  0表示按钮点击，1表示屏幕点击，就下一屏
         if( eventType == 0 && storyInfo.storyType != EnumStoryType.Dialog  ) // 如果是文字或者图片的点击事件
         {
-			Control.guiManager.CloseGUI(61);
+			Control.guiManager.CloseGUI(GUIDef.GUI_GameStoryGUI);
 
         }
         else if( eventType == 1 ) // 点击空白区域
@@ -1045,7 +1045,7 @@ public class GameStoryGUI:IGUI   // 游戏剧情界面类
                 fDialogStartTime = Time.time;
                 if( iDialogIndex >= storyInfo.dialogInfos.Length  )// 如果播放完毕，则关闭自己
                 {
-                    Control.guiManager.CloseGUI(61);
+                    Control.guiManager.CloseGUI(GUIDef.GUI_GameStoryGUI);
 
                     Control.storyManager.SetFinishStatus( StoryCommand.FINISH_TALK ); // 通知Story播放完全
                     
@@ -1073,11 +1073,11 @@ public class GameStoryGUI:IGUI   // 游戏剧情界面类
                     Control.npcManager.currentNPC.HandleFuncUI();
                 }
 
-                Control.guiManager.CloseGUI(61);
+                Control.guiManager.CloseGUI(GUIDef.GUI_GameStoryGUI);
             }
             else if( initType == 3 ) // 如果是NPC头顶冒泡信息
             {
-                Control.guiManager.CloseGUI(61); // 目前点击NPC头顶冒泡信息不做处理
+                Control.guiManager.CloseGUI(GUIDef.GUI_GameStoryGUI); // 目前点击NPC头顶冒泡信息不做处理
             }
         }
     }

@@ -17,12 +17,12 @@ public class GuildMainGUI : IGUI
         public void ProcessOK()
         {
             GuildManager.ManageGuild(true, GuildManageType.ChangeCamp, string.Empty, -1, null);
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
 
         public void ProcessCancel()
         {
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
     }
 
@@ -40,12 +40,12 @@ public class GuildMainGUI : IGUI
             // Handing over leadership is sent as a licence change with duty argument "1" for the
             // target member.
             GuildManager.ManageGuild(true, GuildManageType.LicenceChange, 1.ToString(), member_id, null);
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
 
         public void ProcessCancel()
         {
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
     }
 
@@ -61,12 +61,12 @@ public class GuildMainGUI : IGUI
         public void ProcessOK()
         {
             GuildManager.ManageGuild(true, GuildManageType.FireMember, string.Empty, player_id, null);
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
 
         public void ProcessCancel()
         {
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
     }
     private class ChangeNameEvent : IGUIEvent
@@ -81,12 +81,12 @@ public class GuildMainGUI : IGUI
         public void ProcessOK()
         {
             Control.playerManager.ModifyGuildName(true, name, null);
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
 
         public void ProcessCancel()
         {
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
     }
 
@@ -99,12 +99,12 @@ public class GuildMainGUI : IGUI
         public void ProcessOK()
         {
             GuildManager.QuitGuild(true, null);
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
 
         public void ProcessCancel()
         {
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
     }
 
@@ -117,12 +117,12 @@ public class GuildMainGUI : IGUI
         public void ProcessOK()
         {
             GuildManager.ImpeachGuildLeader(true, null);
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
 
         public void ProcessCancel()
         {
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
     }
 
@@ -138,12 +138,12 @@ public class GuildMainGUI : IGUI
         public void ProcessOK()
         {
             GuildManager.UpgradeGuildFacility(true, type, null);
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
 
         public void ProcessCancel()
         {
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
     }
 
@@ -159,12 +159,12 @@ public class GuildMainGUI : IGUI
         public void ProcessOK()
         {
             GuildManager.OpenGuildHomeLoot(true, guild_id, null);
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
 
         public void ProcessCancel()
         {
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
     }
 

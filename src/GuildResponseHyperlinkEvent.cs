@@ -43,7 +43,7 @@ public class GuildResponseHyperlinkEvent : ChatHyperlinkEvent
 	public override void OnClick(ChatHyperlink hyperlink_data)
 	{
 		// GUI 1303 is reused when it already exists, so only one response window is built.
-		IGUI iGUI = Control.guiManager.FindGUI(1303);
+		IGUI iGUI = Control.guiManager.FindGUI(GUIDef.GUI_GuildResponseGUI);
 		if (iGUI == null)
 		{
 			Control.guiManager.OpenGUI(new GuildResponseGUI());

@@ -327,12 +327,12 @@ public class GuildTreasuryGUI : IGUI
         {
             GuildManager.DrawLottery(true, null);
 
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
 
         public void ProcessCancel()
         {
-            Control.guiManager.CloseGUI(2);
+            Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         }
 
         #endregion

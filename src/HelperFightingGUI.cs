@@ -268,7 +268,7 @@ public class HelperFightingGUI : IGUI
         Control.audioManager.PlaySound("yx_ui_dianji");
         // The panel closes before the action runs, so any window opened by the action appears on
         // its own.
-        Control.guiManager.CloseGUI(1106);
+        Control.guiManager.CloseGUI(GUIDef.GUI_HelperFightingGUI);
         switch (eventType)
         {
             case BtnEvent.CloseGUI:

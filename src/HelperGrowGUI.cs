@@ -266,7 +266,7 @@ public class HelperGrowGUI : IGUI
                     if (MyGUI.Button(new Rect(guiRes.rects[40].x + xx, guiRes.rects[40].y + yy, guiRes.rects[40].width, guiRes.rects[40].height), S._("前往"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && sliderControl1.IsClick)
                     {
                         Control.fightGUI.SwitchModule(zhuShous[i].kaifangMol.id, true);
-                        Control.guiManager.CloseGUI(1101);
+                        Control.guiManager.CloseGUI(GUIDef.GUI_HelperMainGUI);
                         // Break stops drawing the remaining rows for this frame, because the whole
                         // helper window (1101) has just been closed.
                         break;
@@ -315,7 +315,7 @@ public class HelperGrowGUI : IGUI
         switch (eventType)
         {
             case 0:
-                Control.guiManager.CloseGUI(1103);
+                Control.guiManager.CloseGUI(GUIDef.GUI_HelperGrowGUI);
                 break;
             case 1:
                 break;

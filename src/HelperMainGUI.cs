@@ -338,7 +338,7 @@ public class HelperMainGUI : IGUI
         {
             case 0:
                 //关闭该界面
-                Control.guiManager.CloseGUI(1101);
+                Control.guiManager.CloseGUI(GUIDef.GUI_HelperMainGUI);
                 break;
             case 1:
                 iStoreSelectTitle=iSelectTitle;

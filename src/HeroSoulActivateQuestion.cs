@@ -13,11 +13,11 @@ public class HeroSoulActivateQuestion : IGUIEvent
     {
         // Activates the suit, then closes dialog 2.
         Control.heroSoulManager.ACTIVATE(true, suit_id);
-        Control.guiManager.CloseGUI(2);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
     }
 
     public void ProcessCancel()
     {
-        Control.guiManager.CloseGUI(2);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
     }
 }

@@ -15,14 +15,14 @@ public class HeroSoulSwallowQuestion : IGUIEvent
 
     public void ProcessOK()
     {
-        Control.guiManager.CloseGUI(2);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         // The slot index is narrowed to a byte, so indexes above 255 wrap.
         Control.heroSoulManager.SWALLOW(true, mySuits.id, (byte)equip_index, null);
     }
 
     public void ProcessCancel()
     {
-        Control.guiManager.CloseGUI(2);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         // Advancing before the call makes the next check start at the following slot instead of
         // asking about this one again.
         equip_index++;

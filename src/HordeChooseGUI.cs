@@ -114,7 +114,7 @@ public class HordeChooseGUI : IGUI
 			switch (eventType)
 			{
 			case 0:
-				Control.guiManager.CloseGUI(1255);
+				Control.guiManager.CloseGUI(GUIDef.GUI_HordeChooseGUI);
 				break;
 			case 2:
 				Control.hordeManager.HandleJoinHorde(true,2);

@@ -314,7 +314,7 @@ public class HordeTreasureGUI : IGUI
 		Control.audioManager.PlaySound("yx_ui_dianji", 0f, 0f);
 		if (eventType == 0)
 		{
-			Control.guiManager.CloseGUI(1257);
+			Control.guiManager.CloseGUI(GUIDef.GUI_HordeTreasureGUI);
 		}
 		else if (eventType == 1)
 		{

@@ -282,7 +282,7 @@ public class HordeVoteGUI : IGUI
 		}
 		if (eventType == 0)
 		{
-			Control.guiManager.CloseGUI(1256);
+			Control.guiManager.CloseGUI(GUIDef.GUI_HordeVoteGUI);
 		}
 		else if (eventType == 1)
 		{

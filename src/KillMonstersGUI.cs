@@ -428,7 +428,7 @@ public class KillMonstersGUI : IGUI
         Control.audioManager.PlaySound("yx_ui_dianji");
         if (eventType == 0)
         {
-            Control.guiManager.CloseGUI(1205);
+            Control.guiManager.CloseGUI(GUIDef.GUI_KillMonstersGUI);
         }
         else if (eventType == 1)
         {

@@ -4,13 +4,13 @@ public class SignUpLeiTaiQuestion : IGUIEvent
 {
     public void ProcessCancel()
     {
-        Control.guiManager.CloseGUI(2);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
     }
 
     public void ProcessOK()
     {
         Control.arenaManager.HandleSignupLeiTai(true, null);
-        Control.guiManager.CloseGUI(2);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
     }
 }
 
@@ -18,7 +18,7 @@ public class NotifyJoinLeitai : IGUIEvent
 {
     public void ProcessCancel()
     {
-        Control.guiManager.CloseGUI(2);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
         //如果拥有替身娃娃，默认选择替身参战
         if (PlayerManager.player.iTiShenLeftDay > 0)
         {
@@ -34,7 +34,7 @@ public class NotifyJoinLeitai : IGUIEvent
     public void ProcessOK()
     {
         Control.arenaManager.HandleJoinLeiTai(true, 1, null);
-        Control.guiManager.CloseGUI(2);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
     }
 
 }

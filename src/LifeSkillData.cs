@@ -10,12 +10,12 @@ public class OpenHomeBossAsk : IGUIEvent
     public void ProcessOK()
     {
         GuildManager.OpenGuildHomeBoss(true);
-        Control.guiManager.CloseGUI( 2 );
+        Control.guiManager.CloseGUI( GUIDef.GUI_QuestionGUI );
     }
 
     public void ProcessCancel()
     {
-        Control.guiManager.CloseGUI( 2 );
+        Control.guiManager.CloseGUI( GUIDef.GUI_QuestionGUI );
     }
 }
 
@@ -27,11 +27,11 @@ public class EnjoySpaAsk : IGUIEvent
     public void ProcessOK()
     {
         GuildManager.EnjoyGuildSPA(true, GuildSPAType.SPA_1);
-        Control.guiManager.CloseGUI(2);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
     }
 
     public void ProcessCancel()
     {
-        Control.guiManager.CloseGUI(2);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
     }
 }

@@ -613,7 +613,7 @@ public class MagicWeaponManager : MonoBehaviour
         	// Written again unconditionally so the GUI below always sees the derived level.
         	magic_weapon.level = level;
 			// 651 is the GUI id looked up for the weapon screen; it is updated only if open.
-			MagicWeaponGUI gui=(MagicWeaponGUI)Control.guiManager.FindGUI(651);
+			MagicWeaponGUI gui=(MagicWeaponGUI)Control.guiManager.FindGUI(GUIDef.GUI_MagicWeaponGUI);
 			if(gui!=null)
 			{
 				gui.UpdateWeaponModelLevel(magic_weapon);
@@ -758,7 +758,7 @@ public class MagicWeaponManager : MonoBehaviour
             byte refreshType = msg.GetByte();//刷新类型,0表示初始化请求，1-n对应列表index
 
             //重置界面状态
-            BaGuaFuBenGUI gui = (BaGuaFuBenGUI)Control.guiManager.FindGUI(654);
+            BaGuaFuBenGUI gui = (BaGuaFuBenGUI)Control.guiManager.FindGUI(GUIDef.GUI_BaGuaFuBenGUI);
             if (gui != null)
             {
                 // The GUI leaves its waiting state whatever the result.

@@ -461,7 +461,7 @@ public class MapGUI : IGUI
             case 1://voyage: show world map
                 // This window is closed by its own id, 1351 as set in Init, before the world map
                 // opens.
-                Control.guiManager.CloseGUI(1351);
+                Control.guiManager.CloseGUI(GUIDef.GUI_MapGUI);
                 Control.guiManager.OpenGUI(new PilotGUI(0x00));
 
                 break;

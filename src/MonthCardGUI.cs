@@ -314,7 +314,7 @@ public class MonthCardGUI : IGUI
 			if (eventType == 0)
 			{
 				Debuger.Log("关闭月卡界面");
-				Control.guiManager.CloseGUI(963);
+				Control.guiManager.CloseGUI(GUIDef.GUI_MonthCardGUI);
 			}
 			else if (eventType == 3)
 			{

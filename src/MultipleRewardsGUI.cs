@@ -158,7 +158,7 @@ public class MultipleRewardsGUI : IGUI
             Debuger.Log("关闭多倍奖励界面");
             // The window closes itself through the manager by its id, which must match the
             // gdata.id set in Init.
-            Control.guiManager.CloseGUI(964);
+            Control.guiManager.CloseGUI(GUIDef.GUI_MultipleRewardsGUI);
         }
     }
 

@@ -259,7 +259,7 @@ public class NPCQuickSellGUI : IGUI
         switch (eventType)
         {
             case 0:
-                Control.guiManager.CloseGUI(606);
+                Control.guiManager.CloseGUI(GUIDef.GUI_NPCQuickSellGUI);
                 break;
             case 1:
                 Control.packageManager.InitSelectProps(PackageManager.EnumInitPropsType.ViewProps,

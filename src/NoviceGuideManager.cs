@@ -744,7 +744,7 @@ partial class NoviceGuideManager
         {
             return;
         }
-        if (Control.guiManager.FindGUI(106) != null || Control.guiManager.FindGUI(34) != null)
+        if (Control.guiManager.FindGUI(GUIDef.GUI_UsePropsGUI) != null || Control.guiManager.FindGUI(GUIDef.GUI_OpenNewSystemGUI) != null)
         {
             return;
         }

@@ -222,7 +222,7 @@ public class NumberPadGUI : IGUI
 
         if (eventType == -1)
         {
-            Control.guiManager.CloseGUI(12);
+            Control.guiManager.CloseGUI(GUIDef.GUI_NumberPadGUI);
         }
         else if (eventType == 0)//0
         {
@@ -300,7 +300,7 @@ public class NumberPadGUI : IGUI
         {
             // The caller gets the value before the pad closes.
             numPadEvent.ProcessOK(iInput);
-            Control.guiManager.CloseGUI(12);
+            Control.guiManager.CloseGUI(GUIDef.GUI_NumberPadGUI);
         }
     }
 

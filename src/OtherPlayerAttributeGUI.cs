@@ -75,7 +75,7 @@ public class OtherPlayerAttributeGUI : IGUI
     {
         gdata.isShow = true;
 
-        fullGUI = (FullScreenGUI)Control.guiManager.FindGUI(15);
+        fullGUI = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
         // This default is used when the full-screen frame is not found.
         sliderRect = guiRes.rects[20];
         if (fullGUI != null)

@@ -52,7 +52,7 @@ public class OtherPlayerEquipGUI : IGUI
 		this.gdata.isShow = true;
 		if (this.fullGUI == null)
 		{
-			this.fullGUI = (FullScreenGUI)Control.guiManager.FindGUI(15);
+			this.fullGUI = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
 		}
 		if (this.fullGUI != null)
 		{

@@ -115,7 +115,7 @@ public class PackageGUI : IGUI
 	public void Open()
 	{
 		this.gdata.isShow = true;
-		this.fullGUI = (FullScreenGUI)Control.guiManager.FindGUI(15);
+		this.fullGUI = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
 		GuiData data = new GuiData();
 		Rect rect = this.guiRes.rects[37];
 		if (this.fullGUI != null && this.fullGUI.GetGUIData() != null)
@@ -350,7 +350,7 @@ public class PackageGUI : IGUI
 			{
 				// With the stone compose window open inside the full-screen GUI, a matching gem
 				// becomes its main stone instead of opening the detail window.
-				StonesComposeGUI stonesComposeGUI = (StonesComposeGUI)this.fullGUI.GetGUIByID(153);
+				StonesComposeGUI stonesComposeGUI = (StonesComposeGUI)this.fullGUI.GetGUIByID(GUIDef.GUI_StonesComposeGUI);
 				if (stonesComposeGUI != null)
 				{
 					if (this.curShowProps[this.iSelectIndex].iBigType == EnumManager.iEnumPropsBigType[2] && this.curShowProps[this.iSelectIndex].iSecondType == EnumManager.iEnumBaoShiSecondType[1])

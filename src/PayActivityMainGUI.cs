@@ -1077,10 +1077,10 @@ public class PayActivityMainGUI : IGUI
 			return;
 		}
 		// Every event that passes the checks closes window 11 first.
-		Control.guiManager.CloseGUI(11);
+		Control.guiManager.CloseGUI(GUIDef.GUI_TipsInfoGUI);
 		if (eventType == 0)
 		{
-			Control.guiManager.CloseGUI(951);
+			Control.guiManager.CloseGUI(GUIDef.GUI_PayActivityMainGUI);
 			return;
 		}
 		else if (eventType == 3)//打开新界面

@@ -724,7 +724,7 @@ public class PetManager
                 pet.modelShow = model;
                 if (guiEvent == 751)
                 {
-                    PetGUI petg = (PetGUI)Control.guiManager.FindGUI(751);
+                    PetGUI petg = (PetGUI)Control.guiManager.FindGUI(GUIDef.GUI_PetGUI);
                     if (petg != null)
                         petg.SetModel(index, pet.modelShow, pet.fPosY, pet.fPosZ, pet.fRotY);
                 }
@@ -1044,7 +1044,7 @@ public class PetManager
                     {
                         isHadGetInfo = true;
 
-                        PetGUI petgui = (PetGUI)Control.guiManager.FindGUI(751);
+                        PetGUI petgui = (PetGUI)Control.guiManager.FindGUI(GUIDef.GUI_PetGUI);
                         if(petgui != null)
                             petgui.LoadPetResource();//加载所有宠物模型，icon
 
@@ -1583,7 +1583,7 @@ public class PetManager
                             // still reachable.
                             allPets.Remove(pet);
                             --iCurrPetCount;
-                            PetGUI petgui = (PetGUI)Control.guiManager.FindGUI(751);
+                            PetGUI petgui = (PetGUI)Control.guiManager.FindGUI(GUIDef.GUI_PetGUI);
 							if(petgui != null)
                             petgui.ReleasePet(guid2);
                             break;
@@ -1721,7 +1721,7 @@ public class PetManager
                     string info = string.Format("{0}：({1}%)", EnumManager.strEnumAttrName[type], percent * 100);
                     dic.Add(info, value);
                 }
-                PetLightAttrGUI petLight = (PetLightAttrGUI)Control.guiManager.FindGUI(757);
+                PetLightAttrGUI petLight = (PetLightAttrGUI)Control.guiManager.FindGUI(GUIDef.GUI_PetLightAttrGUI);
                 if (petLight != null)
                 {
                     petLight.InitAttrAdded(dic);
@@ -2398,7 +2398,7 @@ public class PetManager
                             }
                         }
                     }
-                    Control.guiManager.CloseGUI(753);
+                    Control.guiManager.CloseGUI(GUIDef.GUI_PetSynthesisPreviewGUI);
                     if (petGUI != null)
                     {
                         petGUI.SetComposePet(1, null);

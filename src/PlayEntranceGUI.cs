@@ -976,7 +976,7 @@ public class PlayEntranceGUI : IGUI
 		}
 		if (eventType == 0)
 		{
-			Control.guiManager.CloseGUI(32);
+			Control.guiManager.CloseGUI(GUIDef.GUI_PlayEntranceGUI);
 		}
 		else if (eventType == 4)
 		{

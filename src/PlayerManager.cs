@@ -417,8 +417,8 @@ public class PlayerManager
         SelectRoleGUI selectR = null;
         CreateRoleGUI createR = null;
 
-        selectR = (SelectRoleGUI)Control.guiManager.FindGUI(54);
-        createR = (CreateRoleGUI)Control.guiManager.FindGUI(55);
+        selectR = (SelectRoleGUI)Control.guiManager.FindGUI(GUIDef.GUI_SelectRoleGUI);
+        createR = (CreateRoleGUI)Control.guiManager.FindGUI(GUIDef.GUI_CreateRoleGUI);
 
         Debuger.Log("【selectR】 = " + selectR + ", 【createR】 = " + createR);
 
@@ -704,9 +704,9 @@ public class PlayerManager
                             elements = AlreadyCreateRoleList[0].elements;
                         }
 
-                        if ((SelectRoleGUI)Control.guiManager.FindGUI(54) != null)                       
+                        if ((SelectRoleGUI)Control.guiManager.FindGUI(GUIDef.GUI_SelectRoleGUI) != null)                       
                         {
-                            ((SelectRoleGUI)Control.guiManager.FindGUI(54)).SetCurSelectRole(true, 0);
+                            ((SelectRoleGUI)Control.guiManager.FindGUI(GUIDef.GUI_SelectRoleGUI)).SetCurSelectRole(true, 0);
                         }
 
                         // When no roles are left, the screen switches to creation and previews the
@@ -774,13 +774,13 @@ public class PlayerManager
                 {
                     case 0://成功
                         string nickName = reMsg.GetString();
-                        if (Control.guiManager.FindGUI(55) != null)
+                        if (Control.guiManager.FindGUI(GUIDef.GUI_CreateRoleGUI) != null)
                         {
-                            ((CreateRoleGUI)Control.guiManager.FindGUI(55)).SetNickName(nickName);
+                            ((CreateRoleGUI)Control.guiManager.FindGUI(GUIDef.GUI_CreateRoleGUI)).SetNickName(nickName);
                         }
-                        if (Control.guiManager.FindGUI(68) != null)
+                        if (Control.guiManager.FindGUI(GUIDef.GUI_ChangeRoleNameGUI) != null)
                         {
-                            ((ChangeRoleNameGUI)Control.guiManager.FindGUI(68)).SetNickName(nickName);
+                            ((ChangeRoleNameGUI)Control.guiManager.FindGUI(GUIDef.GUI_ChangeRoleNameGUI)).SetNickName(nickName);
                         }
 
                         break;
@@ -1410,7 +1410,7 @@ public class PlayerManager
                             }
                         }
 
-                        Control.guiManager.CloseGUI(68);
+                        Control.guiManager.CloseGUI(GUIDef.GUI_ChangeRoleNameGUI);
                         Control.guiManager.OpenGUI(new TipsInfoGUI(2, S._("恭喜您！角色更名成功O(∩_∩)O~"), false));
                         playerState.Draw.ModifyName(nickName);
                         break;

@@ -231,7 +231,7 @@ public class PrerogativeFuBenGUI : IGUI
         Control.audioManager.PlaySound("yx_ui_dianji");
         if (eventType == 0)
         {
-            Control.guiManager.CloseGUI(1201);
+            Control.guiManager.CloseGUI(GUIDef.GUI_PrerogativeFuBenGUI);
         }
         else if (eventType == 1)
         {
@@ -291,7 +291,7 @@ public class LoginPrerogativeFubenQuestion : IGUIEvent
     /// </summary>
     public void ProcessOK()
     {
-        Control.guiManager.CloseGUI(1201);
+        Control.guiManager.CloseGUI(GUIDef.GUI_PrerogativeFuBenGUI);
         Control.playerManager.HandleRecharge();//进入充值页面
         Control.guiManager.CloseGUI();//关闭问题框ui
     }

@@ -58,7 +58,7 @@ public class PrintScreenGUI : IGUI
                 string tempstr = Resource.I_DIR;
                 tempstr = tempstr.Replace("/PrintScreen/", string.Empty);
                 Control.guiManager.OpenGUI(new ShowInfoGUI(string.Format(S._("保存截图文件夹不存在且创建失败,请在{0}文件夹下手动创建PrintScreen文件夹"), tempstr)));
-                Control.guiManager.CloseGUI(22);
+                Control.guiManager.CloseGUI(GUIDef.GUI_PrintScreenGUI);
             }
         }
     }
@@ -245,7 +245,7 @@ public class PrintScreenGUI : IGUI
 
         if (eventType == 1)
         {
-            Control.guiManager.CloseGUI(22);//关闭界面
+            Control.guiManager.CloseGUI(GUIDef.GUI_PrintScreenGUI);//关闭界面
         }
         else if (eventType == 2)
         {

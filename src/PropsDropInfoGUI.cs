@@ -301,7 +301,7 @@ public class PropsDropInfoGUI : IGUI
                                         {
                                                 // Window 602 is closed first so the store opens
                                                 // without it on screen.
-                                                Control.guiManager.CloseGUI(602);
+                                                Control.guiManager.CloseGUI(GUIDef.GUI_StoreBusinessGUI);
                                                 // Target 10 opens the lucky store tab; any other
                                                 // value is cast straight to a store type and the
                                                 // chosen item is preselected there.
@@ -342,7 +342,7 @@ public class PropsDropInfoGUI : IGUI
                                 {
                                         // Window 604 is closed before the auction window opens,
                                         // which searches by the entry's search name.
-                                        Control.guiManager.CloseGUI(604);
+                                        Control.guiManager.CloseGUI(GUIDef.GUI_AuctionMainGUI);
                                         Control.guiManager.OpenGUI(new AuctionMainGUI(curSelectInfo.strSerchName));
                                 }
                         }
@@ -426,7 +426,7 @@ public class PropsDropInfoGUI : IGUI
                                 // 公会
                                 if (Control.fightGUI.OpenModule(BtnFunc.gonghui))
                                 {
-                                        Control.guiManager.CloseGUI(1306);
+                                        Control.guiManager.CloseGUI(GUIDef.GUI_GuildMainGUI);
                                         if (PlayerManager.isInScene)
                                         {
                                                 // Targets 100, 200 and 300 open the treasury, store
@@ -456,7 +456,7 @@ public class PropsDropInfoGUI : IGUI
                                 // 阵营
                                 if (Control.fightGUI.OpenModule(BtnFunc.zhenying))
                                 {
-                                        Control.guiManager.CloseGUI(1251);
+                                        Control.guiManager.CloseGUI(GUIDef.GUI_HordeMainGUI);
                                         if (PlayerManager.isInScene)
                                         {
                                                 // Faction targets follow the same 100, 200 and 300

@@ -589,13 +589,13 @@ public class PropsInfoGUI : IGUI
             //退出
             if (eventType == 0)
             {
-                Control.guiManager.CloseGUI(103);
+                Control.guiManager.CloseGUI(GUIDef.GUI_PropsInfoGUI);
             }
             else if(eventType == 1)    //操作菜单
             {
                 // The window is closed before the action runs, so the action can open its own
                 // window. Free has already run, but MainProps is still held in this object.
-                Control.guiManager.CloseGUI(103);
+                Control.guiManager.CloseGUI(GUIDef.GUI_PropsInfoGUI);
                 GameMenuItem menu = new GameMenuItem();
                 Control.packageManager.CurSelectProps = MainProps;
                 menu.targetProps = MainProps;
@@ -799,7 +799,7 @@ public class PropsInfoGUI : IGUI
         {	//1.1 来自玩家背包
 			// The "store" action is offered only while the warehouse view inside the full-screen
 			// window with id 15 is open.
-			FullScreenGUI fullScreenGUI = (FullScreenGUI)Control.guiManager.FindGUI(15);
+			FullScreenGUI fullScreenGUI = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
 			if (fullScreenGUI != null && fullScreenGUI.GetWareHouseGUI() != null)
 			{	//如果仓库界面打开着的
 				curOperateMenus.Add(EnumMenu.PutOnWareHouse);

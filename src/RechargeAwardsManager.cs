@@ -30,7 +30,7 @@ public class RechargeAwardsManager
 	public void Reset(){
 		// Window 951 is the pay activity main window; its child windows are freed before the data
 		// they show is cleared.
-		IGUI temp = Control.guiManager.FindGUI(951);
+		IGUI temp = Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI);
 		if(temp != null)
 			(temp as PayActivityMainGUI).FreeSonGUI();
 
@@ -227,7 +227,7 @@ public class RechargeAwardsManager
 						Control.guiManager.OpenGUI(new FirstChargeGUI());
 					}
 					else{
-						IGUI temp = Control.guiManager.FindGUI(951);
+						IGUI temp = Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI);
 						if(temp != null)
 							(temp as PayActivityMainGUI).OpenSonGUI(act.type);
 						else
@@ -251,7 +251,7 @@ public class RechargeAwardsManager
 	}
 
 	private void CalcRankSideHeight(ActEnum actEnum, int sh){
-		IGUI temp = Control.guiManager.FindGUI(951);
+		IGUI temp = Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI);
 		if(temp != null){
 			if(actEnum == ActEnum.xiaofeipaixing)
 			{
@@ -621,7 +621,7 @@ public class RechargeAwardsManager
 					xiaofeifanli_ingots = msg.GetInt();
 					xiaofeifanli_next_award = msg.GetInt();
 
-					IGUI temp = Control.guiManager.FindGUI(951);
+					IGUI temp = Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI);
 					if(temp != null)
 						if((temp as PayActivityMainGUI).consumedRebateGUI != null)
 							(temp as PayActivityMainGUI).consumedRebateGUI.CalcSliderPos(xiaofeifanli_ingots);
@@ -629,7 +629,7 @@ public class RechargeAwardsManager
 					chongzhifanli_ingots = msg.GetInt();
 					chongzhifanli_next_award = msg.GetInt();
 
-					IGUI temp = Control.guiManager.FindGUI(951);
+					IGUI temp = Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI);
 					if(temp != null)
 						if((temp as PayActivityMainGUI).rechargeRebateGUI != null)
 							(temp as PayActivityMainGUI).rechargeRebateGUI.CalcSliderPos(chongzhifanli_ingots);

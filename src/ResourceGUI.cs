@@ -301,7 +301,7 @@ public class ResourceGUI : IGUI
         }
         if (eventType == 0)
         {
-            Control.guiManager.CloseGUI(1401);
+            Control.guiManager.CloseGUI(GUIDef.GUI_ResourceGUI);
         }
         else if(eventType == 1)
         {

@@ -564,7 +564,7 @@ public class RewardMainGUI : IGUI
 			// never created, nothing blocks closing.
 			if (this.rewardDailySignGUI == null || this.rewardDailySignGUI.CanCloseThisUI())
 			{
-				Control.guiManager.CloseGUI(552);
+				Control.guiManager.CloseGUI(GUIDef.GUI_RewardMainGUI);
 			}
 		}
 		else if (eventType == 1)

@@ -117,7 +117,7 @@ public class SocialGUI: IGUI {
 	/// </summary>
 	public static void WriteMailToPlayer(int player_id, string player_name, string subject=null)
 	{
-        SocialGUI sg = (SocialGUI)Control.guiManager.FindGUI(901);
+        SocialGUI sg = (SocialGUI)Control.guiManager.FindGUI(GUIDef.GUI_SocialGUI);
         if (null == sg)
         {
             sg = new SocialGUI(1);
@@ -1172,12 +1172,12 @@ public class SocialGUI: IGUI {
 		public void ProcessOK()
 		{
 			SocialManager.Del(true, -1, 6);
-			Control.guiManager.CloseGUI(2);
+			Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
 		}
 		
 		public void ProcessCancel()
 		{
-			Control.guiManager.CloseGUI(2);
+			Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
 		}
 	}
 }

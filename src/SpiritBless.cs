@@ -63,7 +63,7 @@ public class SpiritBlessManager {
 				}
 
 				// The event window may be closed; only refresh it when it is open.
-				PayActivityMainGUI dgui = (PayActivityMainGUI)Control.guiManager.FindGUI(951);
+				PayActivityMainGUI dgui = (PayActivityMainGUI)Control.guiManager.FindGUI(GUIDef.GUI_PayActivityMainGUI);
 				if(dgui != null && dgui.spiritBlessGUI != null){
 					dgui.spiritBlessGUI.UpdateData();
 				}

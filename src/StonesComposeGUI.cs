@@ -78,11 +78,11 @@ public class StonesComposeGUI : IGUI
 			// The new gem's equipment slot and hole come from ComposeSuccess, so it keeps its
 			// embedded state.
 			this.MainStoneChanged(false, this.iPosition, this.iHole);
-			FullScreenGUI fullScreenGUI = (FullScreenGUI)Control.guiManager.FindGUI(15);
+			FullScreenGUI fullScreenGUI = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
 			if (fullScreenGUI != null)
 			{
 				// Keeps the strengthen screen's selected gem in step with the upgraded one.
-				EquipStrengthenGUI equipStrengthenGUI = (EquipStrengthenGUI)fullScreenGUI.GetGUIByID(152);
+				EquipStrengthenGUI equipStrengthenGUI = (EquipStrengthenGUI)fullScreenGUI.GetGUIByID(GUIDef.GUI_EquipStrengthenGUI);
 				if (equipStrengthenGUI != null)
 				{
 					equipStrengthenGUI.UpdateSelectStone(this.stone_one);

@@ -854,7 +854,7 @@ public class StoreBusinessGUI : IGUI
 		// 关闭
 		if(eventType == 0)
 		{
-			Control.guiManager.CloseGUI(602);
+			Control.guiManager.CloseGUI(GUIDef.GUI_StoreBusinessGUI);
 		}
 		// 打开或切换药品消耗品列表
 		else if(eventType == 4)
@@ -890,8 +890,8 @@ public class StoreBusinessGUI : IGUI
 		{
 			// When GUI 15 is already open, only this shop closes, which returns the player to the
 			// view underneath.
-			if(Control.guiManager.FindGUI(15) != null)
-				Control.guiManager.CloseGUI(602);
+			if(Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI) != null)
+				Control.guiManager.CloseGUI(GUIDef.GUI_StoreBusinessGUI);
 			else
 			{
 				Control.guiManager.CloseAllGUI();

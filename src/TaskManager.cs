@@ -578,7 +578,7 @@ public class TaskManager
 
     private void UpdateTaskGUI()
     {
-        TaskGUI tGUI = (TaskGUI)Control.guiManager.FindGUI(801);
+        TaskGUI tGUI = (TaskGUI)Control.guiManager.FindGUI(GUIDef.GUI_TaskGUI);
         if (tGUI != null)
         {
             tGUI.UpdateTaskData();
@@ -587,7 +587,7 @@ public class TaskManager
 
     private void UpdateAchievementTaskGUI()
     {
-        TaskGUI tGUI = (TaskGUI)Control.guiManager.FindGUI(801);
+        TaskGUI tGUI = (TaskGUI)Control.guiManager.FindGUI(GUIDef.GUI_TaskGUI);
         if (tGUI != null)
         {
             tGUI.SetOldAchievementTab();
@@ -597,7 +597,7 @@ public class TaskManager
 
     private void UpdateBusinessRewardGUI()
     {
-        BusinessRewardGUI bGUI = (BusinessRewardGUI)Control.guiManager.FindGUI(802);
+        BusinessRewardGUI bGUI = (BusinessRewardGUI)Control.guiManager.FindGUI(GUIDef.GUI_BusinessRewardGUI);
         if (bGUI != null)
         {
             bGUI.UpdateTaskData();
@@ -606,7 +606,7 @@ public class TaskManager
 
     private void UpdateCampRewardTwoGUI()
     {
-        CampRewardTwoGUI cGUI = (CampRewardTwoGUI)Control.guiManager.FindGUI(804);
+        CampRewardTwoGUI cGUI = (CampRewardTwoGUI)Control.guiManager.FindGUI(GUIDef.GUI_CampRewardTwoGUI);
         if (cGUI != null)
         {
             cGUI.UpdateTaskData();
@@ -615,7 +615,7 @@ public class TaskManager
 
     private void UpdateCampRewardOneGUI()
     {
-        CampRewardOneGUI cGUI = (CampRewardOneGUI)Control.guiManager.FindGUI(803);
+        CampRewardOneGUI cGUI = (CampRewardOneGUI)Control.guiManager.FindGUI(GUIDef.GUI_CampRewardOneGUI);
         if (cGUI != null)
         {
             cGUI.UpdateTaskData();
@@ -1152,7 +1152,7 @@ public class TaskManager
                     LevelGuide();
                     break;
                 case 109://身上装备
-                    IGUI gui109 = Control.guiManager.GetGUIFromID(152, ((int)ItemPack.EType.ENUM_PACK_EQUITS).ToString());
+                    IGUI gui109 = Control.guiManager.GetGUIFromID(GUIDef.GUI_EquipStrengthenGUI, ((int)ItemPack.EType.ENUM_PACK_EQUITS).ToString());
                     if (gui109 != null)
                     {
                         Control.guiManager.OpenGUI(gui109);
@@ -1164,7 +1164,7 @@ public class TaskManager
                     }
                     break;
                 case 110://随身装备
-                    IGUI gui110 = Control.guiManager.GetGUIFromID(152, ((int)ItemPack.EType.ENUM_PACK_BACKBAG).ToString());
+                    IGUI gui110 = Control.guiManager.GetGUIFromID(GUIDef.GUI_EquipStrengthenGUI, ((int)ItemPack.EType.ENUM_PACK_BACKBAG).ToString());
                     if (gui110 != null)
                     {
                         Control.guiManager.OpenGUI(gui110);
@@ -1176,7 +1176,7 @@ public class TaskManager
                     }
                     break;
                 case 111://绑定装备
-                    IGUI gui111 = Control.guiManager.GetGUIFromID(152, ((int)ItemPack.EType.ENUM_PACK_BINDBAG).ToString());
+                    IGUI gui111 = Control.guiManager.GetGUIFromID(GUIDef.GUI_EquipStrengthenGUI, ((int)ItemPack.EType.ENUM_PACK_BINDBAG).ToString());
                     if (gui111 != null)
                     {
                         Control.guiManager.OpenGUI(gui111);
@@ -1188,7 +1188,7 @@ public class TaskManager
                     }
                     break;
                 case 113://成就任务
-                    Control.guiManager.OpenGUI(Control.guiManager.GetGUIFromID(1255, "0"));
+                    Control.guiManager.OpenGUI(Control.guiManager.GetGUIFromID(GUIDef.GUI_HordeChooseGUI, "0"));
                     break;
             }
         }
@@ -1235,7 +1235,7 @@ public class TaskManager
         }
         if (te == null)
         {
-            if (Control.guiManager.FindGUI(801) == null)
+            if (Control.guiManager.FindGUI(GUIDef.GUI_TaskGUI) == null)
             {
                 Control.guiManager.OpenGUI(new TaskGUI(task));
             }

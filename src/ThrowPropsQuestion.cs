@@ -14,7 +14,7 @@ public class ThrowPropsQuestion : IGUIEvent
     {
         Control.packageManager.ThrowProps(true, iPackage, iWeiZhi,null);
         // Closes two windows, the dialog and the prop detail behind it.
-        Control.guiManager.CloseGUI(2);
+        Control.guiManager.CloseGUI(GUIDef.GUI_QuestionGUI);
     }
 
     public void ProcessCancel()

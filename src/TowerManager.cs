@@ -20,8 +20,8 @@ public class TowerManager
         short status = reMsg.Status;
         if (-1 == reqId)
         {
-            if (null != Control.guiManager.FindGUI(253))
-                Control.guiManager.CloseGUI(253);
+            if (null != Control.guiManager.FindGUI(GUIDef.GUI_TowerFightingPromptGUI))
+                Control.guiManager.CloseGUI(GUIDef.GUI_TowerFightingPromptGUI);
             TowerFightingPromptGUI.Instance.InitStatus(status);
         }
         else
@@ -77,7 +77,7 @@ public class TowerManager
                     // kept.
                     TowerGUI.InitAllTowerInfo(reMsg, reType);
                     {
-                        TowerGUI tgui = (TowerGUI)Control.guiManager.FindGUI(254);
+                        TowerGUI tgui = (TowerGUI)Control.guiManager.FindGUI(GUIDef.GUI_TowerGUI);
                         if (null != tgui)
                         {
                             tgui.InitTrialsInfo();

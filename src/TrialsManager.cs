@@ -37,7 +37,7 @@ public class TrialsManager
             {
                 case 0:
                     {
-                        TrialsGUI tgui = (TrialsGUI)Control.guiManager.FindGUI(256);
+                        TrialsGUI tgui = (TrialsGUI)Control.guiManager.FindGUI(GUIDef.GUI_TrialsGUI);
                         if (null != tgui)
                         {
                             tgui.InitTrialsTaskData(reMsg, reType);

@@ -346,7 +346,7 @@ public class UpdateSectionResourceManager : MonoBehaviour
 						this.CheckStatus(j, resReward2);
 					}
 				}
-				IGUI iGUI = Control.guiManager.FindGUI(552);
+				IGUI iGUI = Control.guiManager.FindGUI(GUIDef.GUI_RewardMainGUI);
 				if (iGUI != null)
 				{
 					ResourceGUI resourceGUI = ((RewardMainGUI)iGUI).resourceGUI;

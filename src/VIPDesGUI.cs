@@ -533,13 +533,13 @@ public class VIPDesGUI : IGUI
 		
 		if (eventType == 0) // close Button button clicked.
 		{
-			Control.guiManager.CloseGUI(551);	
+			Control.guiManager.CloseGUI(GUIDef.GUI_VIPDesGUI);	
 		}
 		else if (eventType == 1)
 		{
 			// The window closes before recharge is opened, so the recharge screen is not stacked
 			// under this one.
-			Control.guiManager.CloseGUI(551);	
+			Control.guiManager.CloseGUI(GUIDef.GUI_VIPDesGUI);	
 			Control.playerManager.HandleRecharge();
 		}
 		else if (eventType == 2)

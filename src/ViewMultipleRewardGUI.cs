@@ -217,7 +217,7 @@ public class ViewMultipleRewardGUI: IGUI
 		
 		if (eventType == 0) // close Button button clicked.
 		{
-			Control.guiManager.CloseGUI(558);	
+			Control.guiManager.CloseGUI(GUIDef.GUI_ViewMultipleRewardGUI);	
 		}
 		else if (eventType == 1)
 		{
