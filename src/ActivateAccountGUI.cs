@@ -29,8 +29,8 @@ public class ActivateAccountGUI : IGUI
 		this.guiRes = new GUIResource("ActivateAccountGUI", true, 0, 0);
 		this.gdata.width = this.guiRes.width;
 		this.gdata.height = this.guiRes.height;
-		this.gdata.x = (float)(Screen.width - this.gdata.width) / 2f;
-		this.gdata.y = (float)(Screen.height - this.gdata.height) / 2f;
+		this.gdata.x = (Screen.width - this.gdata.width) / 2f;
+		this.gdata.y = (Screen.height - this.gdata.height) / 2f;
 		// Outside-click test area, fixed at Init. It is not recomputed if the screen size changes.
 		this.rectCloseWindow = new Rect(this.gdata.x, this.gdata.y, this.gdata.width, this.gdata.height);
 	}

@@ -146,11 +146,11 @@ public class CampRewardOneGUI : IGUI
 		stateNoneTex = Resource.LoadUI("ui_anniu61_up", typeof(Texture2D));
 		stateAcceptedTex = Resource.LoadUI("ui_anniu61_up", typeof(Texture2D));
 		stateFinishedTex = Resource.LoadUI("ui_anniu61_up", typeof(Texture2D));
-		contWidth = (float)guiRes.rects[16].width;
+		contWidth = guiRes.rects[16].width;
 		// Slider rects are in screen coordinates (group rect plus window origin). The bar is drawn
 		// later with the origin subtracted again, because it is drawn inside the window group.
-		sliderControl1 = new SliderControl(new Rect((float)guiRes.rects[10].x + (float)gdata.x, (float)guiRes.rects[10].y + (float)gdata.y, guiRes.rects[10].width, guiRes.rects[10].height), Control.inputManager, gdata, guiRes.rects[5].width, 0);
-		sliderControl2 = new SliderControl(new Rect((float)guiRes.rects[16].x + (float)gdata.x, (float)guiRes.rects[16].y + (float)gdata.y, guiRes.rects[16].width, guiRes.rects[16].height), Control.inputManager, gdata, guiRes.rects[5].width, 0);
+		sliderControl1 = new SliderControl(new Rect(guiRes.rects[10].x + gdata.x, guiRes.rects[10].y + gdata.y, guiRes.rects[10].width, guiRes.rects[10].height), Control.inputManager, gdata, guiRes.rects[5].width, 0);
+		sliderControl2 = new SliderControl(new Rect(guiRes.rects[16].x + gdata.x, guiRes.rects[16].y + gdata.y, guiRes.rects[16].width, guiRes.rects[16].height), Control.inputManager, gdata, guiRes.rects[5].width, 0);
 	}
 
 	public void Open()
@@ -226,8 +226,8 @@ public class CampRewardOneGUI : IGUI
 		// One extra row holds the progress label drawn at index 0 above the tasks. An empty list
 		// still reserves that row, and the height never drops below the visible area so the slider
 		// has a valid range.
-		num = (float)(campRewardTasks.Count + 1) * item_height;
-		if (num < (float)guiRes.rects[10].height)
+		num = (campRewardTasks.Count + 1) * item_height;
+		if (num < guiRes.rects[10].height)
 		{
 			sideHeight1 = guiRes.rects[10].height;
 		}
@@ -256,7 +256,7 @@ public class CampRewardOneGUI : IGUI
 	{
 		if (gdata != null && gdata.isShow)
 		{
-			GUI.BeginGroup(new Rect((float)gdata.x, (float)gdata.y, (float)gdata.width, (float)gdata.height));
+			GUI.BeginGroup(new Rect(gdata.x, gdata.y, gdata.width, gdata.height));
 			Window(gdata.id);
 			GUI.EndGroup();
 		}
@@ -275,7 +275,7 @@ public class CampRewardOneGUI : IGUI
 		GUI.DrawTexture(guiRes.rects[14], guiRes.images[14]);
 		GUI.DrawTexture(guiRes.rects[2], guiRes.images[14]);
 		GUI.BeginGroup(guiRes.rects[10]);
-		GUI.BeginGroup(new Rect(0f, sliderY1, guiRes.rects[10].width, (float)guiRes.rects[10].height + sideHeight1));
+		GUI.BeginGroup(new Rect(0f, sliderY1, guiRes.rects[10].width, guiRes.rects[10].height + sideHeight1));
 		loopCount = 0;
 		// Progress label takes row 0, and tasks fill rows from 1 onward. loopCount is both the row
 		// counter and the vertical offset multiplier.
@@ -289,7 +289,7 @@ public class CampRewardOneGUI : IGUI
 		if (showTask != null)
 		{
 			GUI.BeginGroup(guiRes.rects[16]);
-			GUI.BeginGroup(new Rect(0f, sliderY2, guiRes.rects[16].width, (float)guiRes.rects[16].height + sideHeight2));
+			GUI.BeginGroup(new Rect(0f, sliderY2, guiRes.rects[16].width, guiRes.rects[16].height + sideHeight2));
 			float num = 0f;
 			string taskTargetTitle = S._("任务目标");
 			if (flagCalc)
@@ -334,7 +334,7 @@ public class CampRewardOneGUI : IGUI
 			{
 				// Rows step down by the cell size plus a growing Y_12 gap, because offsetY grows
 				// by Y_12 on every wrap.
-				Rect position = new Rect(startX + (float)columnIndex * X_92, num + offsetY + (float)rowIndex * X_92, X_92, X_92);
+				Rect position = new Rect(startX + columnIndex * X_92, num + offsetY + rowIndex * X_92, X_92, X_92);
 				Graphics.DrawRewardInfo(position, showTask.jiangli[j], false);
 				// A tap only counts when the slider reports a click, so a release at the end of a
 				// drag scroll does not open item details.
@@ -353,13 +353,13 @@ public class CampRewardOneGUI : IGUI
 			}
 			// Content height for the scroll limit adds the reward rows, each with its Y_12 gap, to
 			// the title and goal heights measured above.
-			num += (X_92 + Y_12) * (float)reward_lines;
+			num += (X_92 + Y_12) * reward_lines;
 			// Text heights are measured only on the first frame after a task is selected, and the
 			// cached values are reused until CalcContentHeight raises the flag again.
 			if (flagCalc)
 			{
 				flagCalc = false;
-				if (num < (float)guiRes.rects[16].height)
+				if (num < guiRes.rects[16].height)
 				{
 					sideHeight2 = guiRes.rects[16].height;
 				}
@@ -377,12 +377,12 @@ public class CampRewardOneGUI : IGUI
 			}
 			if (sliderControl2.IsNeedDrawBar)
 			{
-				GUI.Label(new Rect(sliderControl2.SliderBarRect().x - (float)gdata.x, sliderControl2.SliderBarRect().y - (float)gdata.y, sliderControl2.SliderBarRect().width, sliderControl2.SliderBarRect().height), string.Empty, CommonStyle.sliderBarStyle);
+				GUI.Label(new Rect(sliderControl2.SliderBarRect().x - gdata.x, sliderControl2.SliderBarRect().y - gdata.y, sliderControl2.SliderBarRect().width, sliderControl2.SliderBarRect().height), string.Empty, CommonStyle.sliderBarStyle);
 			}
 		}
 		if (sliderControl1.IsNeedDrawBar)
 		{
-			GUI.Label(new Rect(sliderControl1.SliderBarRect().x - (float)gdata.x, sliderControl1.SliderBarRect().y - (float)gdata.y, sliderControl1.SliderBarRect().width, sliderControl1.SliderBarRect().height), string.Empty, CommonStyle.sliderBarStyle);
+			GUI.Label(new Rect(sliderControl1.SliderBarRect().x - gdata.x, sliderControl1.SliderBarRect().y - gdata.y, sliderControl1.SliderBarRect().width, sliderControl1.SliderBarRect().height), string.Empty, CommonStyle.sliderBarStyle);
 		}
 	}
 
@@ -397,9 +397,9 @@ public class CampRewardOneGUI : IGUI
 
 	private void DrawTaskGroupLabel(string showStr, int loopCount)
 	{
-		GUI.DrawTexture(new Rect(rect_1.x, rect_1.y + (float)loopCount * item_height, rect_1.width, rect_1.height), guiRes.images[17]);
-		GUI.DrawTexture(new Rect(rect_2.x, rect_2.y + (float)loopCount * item_height, rect_2.width, rect_2.height), guiRes.images[18]);
-		GUI.Label(new Rect(rect_3.x, rect_3.y + (float)loopCount * item_height, rect_3.width, rect_3.height), showStr, CommonText.str24middleStyles[4]);
+		GUI.DrawTexture(new Rect(rect_1.x, rect_1.y + loopCount * item_height, rect_1.width, rect_1.height), guiRes.images[17]);
+		GUI.DrawTexture(new Rect(rect_2.x, rect_2.y + loopCount * item_height, rect_2.width, rect_2.height), guiRes.images[18]);
+		GUI.Label(new Rect(rect_3.x, rect_3.y + loopCount * item_height, rect_3.width, rect_3.height), showStr, CommonText.str24middleStyles[4]);
 	}
 
 	private void DrawTaskItemBtn(int i, int loopCount)
@@ -424,23 +424,23 @@ public class CampRewardOneGUI : IGUI
 		// which does nothing.
 		if (taskIndicator != i)
 		{
-			DrawStateIcon(new Rect(rect_4.x, rect_4.y + (float)loopCount * item_height, rect_4.width, rect_4.height), value.state);
-			if (GUI.Button(new Rect(rect_5.x, rect_5.y + (float)loopCount * item_height, rect_5.width, rect_5.height), string.Empty, taskBtnStyle_1) && sliderControl1.IsClick)
+			DrawStateIcon(new Rect(rect_4.x, rect_4.y + loopCount * item_height, rect_4.width, rect_4.height), value.state);
+			if (GUI.Button(new Rect(rect_5.x, rect_5.y + loopCount * item_height, rect_5.width, rect_5.height), string.Empty, taskBtnStyle_1) && sliderControl1.IsClick)
 			{
 				tempCount = i;
 				GUIEvent(2);
 			}
-			GUI.Label(new Rect(rect_6.x, rect_6.y + (float)loopCount * item_height, rect_6.width, rect_6.height), text, CommonText.str22leftStyles[10]);
+			GUI.Label(new Rect(rect_6.x, rect_6.y + loopCount * item_height, rect_6.width, rect_6.height), text, CommonText.str22leftStyles[10]);
 		}
 		else
 		{
-			DrawStateIcon(new Rect(rect_4.x, rect_4.y + (float)loopCount * item_height, rect_4.width, rect_4.height), value.state);
-			if (GUI.Button(new Rect(rect_5.x, rect_5.y + (float)loopCount * item_height, rect_5.width, rect_5.height), string.Empty, taskBtnStyle_2) && sliderControl1.IsClick)
+			DrawStateIcon(new Rect(rect_4.x, rect_4.y + loopCount * item_height, rect_4.width, rect_4.height), value.state);
+			if (GUI.Button(new Rect(rect_5.x, rect_5.y + loopCount * item_height, rect_5.width, rect_5.height), string.Empty, taskBtnStyle_2) && sliderControl1.IsClick)
 			{
 				tempCount = i;
 				GUIEvent(3);
 			}
-			GUI.Label(new Rect(rect_6.x, rect_6.y + (float)loopCount * item_height, rect_6.width, rect_6.height), text, CommonText.str22leftStyles[10]);
+			GUI.Label(new Rect(rect_6.x, rect_6.y + loopCount * item_height, rect_6.width, rect_6.height), text, CommonText.str22leftStyles[10]);
 		}
 	}
 

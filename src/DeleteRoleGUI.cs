@@ -28,8 +28,8 @@ public class DeleteRoleGUI : IGUI
 		gdata.height = guiRes.height;
 		// Centres the dialog on screen; Draw recomputes the centre each frame, while this stored
 		// position is used by the click-outside check in Action.
-		gdata.x = (float)(Screen.width - gdata.width) / 2f;
-		gdata.y = (float)(Screen.height - gdata.height) / 2f;
+		gdata.x = (Screen.width - gdata.width) / 2f;
+		gdata.y = (Screen.height - gdata.height) / 2f;
 	}
 
 	public void SetGUIResourceList()
@@ -75,7 +75,7 @@ public class DeleteRoleGUI : IGUI
 	{
 		if (gdata != null && gdata.isShow)
 		{
-			GUI.BeginGroup(new Rect((float)(Screen.width - gdata.width) / 2f, (float)(Screen.height - gdata.height) / 2f, gdata.width, gdata.height));
+			GUI.BeginGroup(new Rect((Screen.width - gdata.width) / 2f, (Screen.height - gdata.height) / 2f, gdata.width, gdata.height));
 			Window(gdata.id);
 			GUI.EndGroup();
 		}

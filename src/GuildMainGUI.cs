@@ -239,7 +239,7 @@ public class GuildMainGUI : IGUI
         this.tagRect = this.guildMainGUI.rects[16];
         // The tab grid is one cell tall per tag name, stacked vertically. This matches the single
         // column passed to SelectionGrid.
-        this.tagRect.height = this.guildMainGUI.rects[16].height * (float)this.tag_names.Length;
+        this.tagRect.height = this.guildMainGUI.rects[16].height * this.tag_names.Length;
     }
 
     private Rect OffsetRect(Rect src, float x, float y)
@@ -581,7 +581,7 @@ public class GuildMainGUI : IGUI
             // Agree ratio is agreeing members over current members. For example, 7 of 20 gives
             // 0.35, shown as "35.0%" with the F1 format. This is float division, so a member count
             // of zero yields Infinity or NaN instead of throwing.
-            float num2 = (float)GuildManager.PlayerGuild.change_camp_agree_num / (float)GuildManager.PlayerGuild.current_members_num;
+            float num2 = (float)GuildManager.PlayerGuild.change_camp_agree_num / GuildManager.PlayerGuild.current_members_num;
             string text = (num2 * 100f).ToString("F1") + "%";
             // The format indices are out of order on purpose: {0} is the remaining time and is
             // printed last, while {1} to {3} fill the vote count. Keep the argument array in this
@@ -648,7 +648,7 @@ public class GuildMainGUI : IGUI
             // 400-pixel bar draws 100 pixels. The upgrade_need_exp > 0 guard keeps the division
             // away from zero and routes a value of zero or below to the full-bar "max level"
             // branch.
-            tempRect.width = (float)GuildManager.PlayerGuild.current_exp / (float)GuildManager.PlayerGuild.upgrade_need_exp * gUIResource.rects[78].width;
+            tempRect.width = (float)GuildManager.PlayerGuild.current_exp / GuildManager.PlayerGuild.upgrade_need_exp * gUIResource.rects[78].width;
             GUI.DrawTexture(tempRect, gUIResource.images[78]);
             MyGUI.Label(gUIResource.rects[68], string.Format("{0}/{1}", GuildManager.PlayerGuild.current_exp, GuildManager.PlayerGuild.upgrade_need_exp), CommonText.str14middleStyles[0]);
         }
@@ -1018,7 +1018,7 @@ public class GuildMainGUI : IGUI
             }
             num2 += gUIResource.rects[48].height;
         }
-        this.benefit_slide.MaxLength = (float)GuildManager.GuildBenefits.Count * gUIResource.rects[48].height;
+        this.benefit_slide.MaxLength = GuildManager.GuildBenefits.Count * gUIResource.rects[48].height;
         this.benefit_slide.DrawSlideBar(gUIResource.rects[47], 10f, null);
         GUI.EndGroup();
         Graphics.DrawTextureWithPixBorder(gUIResource.rects[3], gUIResource.images[3], 10);
@@ -1181,7 +1181,7 @@ public class GuildMainGUI : IGUI
             }
             num += gUIResource.rects[48].height;
         }
-        this.activity_slide.MaxLength = (float)GuildManager.GuildActivities.Count * gUIResource.rects[48].height;
+        this.activity_slide.MaxLength = GuildManager.GuildActivities.Count * gUIResource.rects[48].height;
         this.activity_slide.DrawSlideBar(gUIResource.rects[47], 10f, null);
         GUI.EndGroup();
         Graphics.DrawTextureWithPixBorder(gUIResource.rects[3], gUIResource.images[3], 10);
@@ -1307,7 +1307,7 @@ public class GuildMainGUI : IGUI
             }
             num2 += gUIResource.rects[48].height;
         }
-        this.facilities_slide.MaxLength = (float)GuildManager.GuildFacilities.Count * gUIResource.rects[48].height;
+        this.facilities_slide.MaxLength = GuildManager.GuildFacilities.Count * gUIResource.rects[48].height;
         this.facilities_slide.DrawSlideBar(gUIResource.rects[47], 10f, null);
         GUI.EndGroup();
         Graphics.DrawTextureWithPixBorder(gUIResource.rects[3], gUIResource.images[3], 10);

@@ -43,8 +43,8 @@ public class HordeTreasureGUI : IGUI
 		this.gdata.isShow = false;
 		this.gdata.id = GUIDef.GUI_HordeTreasureGUI;
 		this.guiRes = new GUIResource("HordeTreasureGUI", true, -1, -1);
-		this.gdata.width = (float)this.guiRes.width;
-		this.gdata.height = (float)this.guiRes.height;
+		this.gdata.width = this.guiRes.width;
+		this.gdata.height = this.guiRes.height;
 		this.gdata.x = this.guiRes.ox;
 		this.gdata.y = this.guiRes.oy;
 		// The log text width is kept 16 units narrower than the log area.
@@ -54,7 +54,7 @@ public class HordeTreasureGUI : IGUI
 		{
 			// The height is set only if treasure data exists when Init runs. InitData
 			// recalculates it when it later replaces the list.
-			this.totalHeight = (float)this.hordeTreasure.props.Count * this.guiRes.rects[26].height;
+			this.totalHeight = this.hordeTreasure.props.Count * this.guiRes.rects[26].height;
 		}
 		this.slider = new SliderControl(new Rect(this.guiRes.rects[27].x + this.gdata.x, this.guiRes.rects[27].y + this.gdata.y, this.guiRes.rects[27].width, this.guiRes.rects[27].height), Control.inputManager, null);
 		this.logSlide = new Slide(new Rect(this.guiRes.rects[32].x + this.gdata.x, this.guiRes.rects[32].y + this.gdata.y, this.guiRes.rects[32].width, this.guiRes.rects[32].height), Control.inputManager, -1f, SlideType.UpDown, 1000f);
@@ -193,7 +193,7 @@ public class HordeTreasureGUI : IGUI
 					// subtracted to place them in group space. Each row then moves down by one
 					// rects[26] height per index.
 					float x = -this.guiRes.rects[27].x;
-					float y = -this.guiRes.rects[27].y + (float)i * this.guiRes.rects[26].height;
+					float y = -this.guiRes.rects[27].y + i * this.guiRes.rects[26].height;
 					GUI.DrawTexture(new Rect(this.guiRes.rects[9].x + x, this.guiRes.rects[9].y + y, this.guiRes.rects[9].width, this.guiRes.rects[9].height), this.guiRes.images[9]);
 					GUI.DrawTexture(new Rect(this.guiRes.rects[22].x + x, this.guiRes.rects[22].y + y, this.guiRes.rects[22].width, this.guiRes.rects[22].height), this.guiRes.images[22]);
 					// pinzhi indexes the colour-background array here and the name style array
@@ -439,7 +439,7 @@ public class HordeTreasureGUI : IGUI
 				this.hordeTreasure.props.Add(treasureProp);
 			}
 		}
-		this.totalHeight = (this.hordeTreasure.props != null) ? ((float)this.hordeTreasure.props.Count * this.guiRes.rects[26].height) : 0f;
+		this.totalHeight = (this.hordeTreasure.props != null) ? (this.hordeTreasure.props.Count * this.guiRes.rects[26].height) : 0f;
 		int logCount = (int)reMsg.GetShort();
 		Debuger.LogError("logCount: " + logCount);
 		if (logCount > 0)

@@ -8,7 +8,7 @@ public partial class MagicWeaponPiece
     /// For example, fed_count 30 with max_need 120 gives 0.25. Float division by a max_need of 0
     /// gives Infinity or NaN rather than throwing.
     /// </summary>
-    public float updata_percent { get { return (float)fed_count / (float) max_need; } }
+    public float updata_percent { get { return (float)fed_count / max_need; } }
 
     Texture icon_tex;
     bool loaded_icon;

@@ -23,8 +23,8 @@ public class MagicWeaponSwitchGUI : IGUI
 		this.guiData = new GuiData();
 		this.guiData.isShow = false;
 		this.guiData.id = GUIDef.GUI_MagicWeaponSwitchGUI;
-		this.guiData.x = (float)((int)this.guiRes.ox);
-		this.guiData.y = (float)((int)this.guiRes.oy);
+		this.guiData.x = (int)this.guiRes.ox;
+		this.guiData.y = (int)this.guiRes.oy;
 		this.guiData.width = this.guiRes.width;
 		this.guiData.height = this.guiRes.height;
 	}

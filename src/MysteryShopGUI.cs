@@ -47,62 +47,62 @@ public class MysteryShopGUI : IGUI
 		// live in that group's local space. Items step right by gap1, the width of rects[35].
 		this.x1 = this.guiRes.rects[35].x - this.guiRes.rects[34].x;
 		this.y1 = this.guiRes.rects[35].y - this.guiRes.rects[34].y;
-		this.w1 = (float)this.guiRes.rects[3].width;
-		this.h1 = (float)this.guiRes.rects[3].height;
-		this.gap1 = (float)this.guiRes.rects[35].width;
+		this.w1 = this.guiRes.rects[3].width;
+		this.h1 = this.guiRes.rects[3].height;
+		this.gap1 = this.guiRes.rects[35].width;
 		// Every grid cell rect is stored relative to rects[6], the grid group origin. Cells step
 		// by gap2 across and gap3 down, the size of rects[5]. Cell column n sits at x + n·gap2,
 		// for example column 2 at x + 2·gap2.
 		this.x2 = this.guiRes.rects[2].x - this.guiRes.rects[6].x;
 		this.y2 = this.guiRes.rects[2].y - this.guiRes.rects[6].y;
-		this.w2 = (float)this.guiRes.rects[2].width;
-		this.h2 = (float)this.guiRes.rects[2].height;
+		this.w2 = this.guiRes.rects[2].width;
+		this.h2 = this.guiRes.rects[2].height;
 		this.x3 = this.guiRes.rects[36].x - this.guiRes.rects[6].x;
 		this.y3 = this.guiRes.rects[36].y - this.guiRes.rects[6].y;
-		this.w3 = (float)this.guiRes.rects[36].width;
-		this.h3 = (float)this.guiRes.rects[36].height;
+		this.w3 = this.guiRes.rects[36].width;
+		this.h3 = this.guiRes.rects[36].height;
 		this.x4 = this.guiRes.rects[26].x - this.guiRes.rects[6].x;
 		this.y4 = this.guiRes.rects[26].y - this.guiRes.rects[6].y;
-		this.w4 = (float)this.guiRes.rects[26].width;
-		this.h4 = (float)this.guiRes.rects[26].height;
+		this.w4 = this.guiRes.rects[26].width;
+		this.h4 = this.guiRes.rects[26].height;
 		this.x5 = this.guiRes.rects[27].x - this.guiRes.rects[6].x;
 		this.y5 = this.guiRes.rects[27].y - this.guiRes.rects[6].y;
-		this.w5 = (float)this.guiRes.rects[27].width;
-		this.h5 = (float)this.guiRes.rects[27].height;
+		this.w5 = this.guiRes.rects[27].width;
+		this.h5 = this.guiRes.rects[27].height;
 		this.x6 = this.guiRes.rects[28].x - this.guiRes.rects[6].x;
 		this.y6 = this.guiRes.rects[28].y - this.guiRes.rects[6].y;
-		this.w6 = (float)this.guiRes.rects[28].width;
-		this.h6 = (float)this.guiRes.rects[28].height;
+		this.w6 = this.guiRes.rects[28].width;
+		this.h6 = this.guiRes.rects[28].height;
 		this.x7 = this.guiRes.rects[29].x - this.guiRes.rects[6].x;
 		this.y7 = this.guiRes.rects[29].y - this.guiRes.rects[6].y;
-		this.w7 = (float)this.guiRes.rects[29].width;
-		this.h7 = (float)this.guiRes.rects[29].height;
+		this.w7 = this.guiRes.rects[29].width;
+		this.h7 = this.guiRes.rects[29].height;
 		this.x8 = this.guiRes.rects[4].x - this.guiRes.rects[6].x;
 		this.y8 = this.guiRes.rects[4].y - this.guiRes.rects[6].y;
-		this.w8 = (float)this.guiRes.rects[4].width;
-		this.h8 = (float)this.guiRes.rects[4].height;
+		this.w8 = this.guiRes.rects[4].width;
+		this.h8 = this.guiRes.rects[4].height;
 		this.x9 = this.guiRes.rects[19].x - this.guiRes.rects[6].x;
 		this.y9 = this.guiRes.rects[19].y - this.guiRes.rects[6].y;
-		this.w9 = (float)this.guiRes.rects[19].width;
-		this.h9 = (float)this.guiRes.rects[19].height;
-		this.gap2 = (float)this.guiRes.rects[5].width;
-		this.gap3 = (float)this.guiRes.rects[5].height;
+		this.w9 = this.guiRes.rects[19].width;
+		this.h9 = this.guiRes.rects[19].height;
+		this.gap2 = this.guiRes.rects[5].width;
+		this.gap3 = this.guiRes.rects[5].height;
 		// The manager must be initialised before UpdateSliderControl reads showItemList and
 		// buyItemList.
 		Control.mysteryShopManager.Init(true, null);
 		// The sliders are given screen-space rects, panel rect plus the host offset, because they
 		// read the raw input position. pam must be non-null here.
-		this.sliderControl1 = new SliderControl(new Rect(this.guiRes.rects[34].x + (float)MysteryShopGUI.TEMP_X, this.guiRes.rects[34].y + (float)MysteryShopGUI.TEMP_Y, (float)this.guiRes.rects[34].width, (float)this.guiRes.rects[34].height), Control.inputManager, pam.GetGUIData());
-		this.sliderControl2 = new SliderControl(new Rect(this.guiRes.rects[6].x + (float)MysteryShopGUI.TEMP_X, this.guiRes.rects[6].y + (float)MysteryShopGUI.TEMP_Y, (float)this.guiRes.rects[6].width, (float)this.guiRes.rects[6].height), Control.inputManager, pam.GetGUIData());
+		this.sliderControl1 = new SliderControl(new Rect(this.guiRes.rects[34].x + MysteryShopGUI.TEMP_X, this.guiRes.rects[34].y + MysteryShopGUI.TEMP_Y, this.guiRes.rects[34].width, this.guiRes.rects[34].height), Control.inputManager, pam.GetGUIData());
+		this.sliderControl2 = new SliderControl(new Rect(this.guiRes.rects[6].x + MysteryShopGUI.TEMP_X, this.guiRes.rects[6].y + MysteryShopGUI.TEMP_Y, this.guiRes.rects[6].width, this.guiRes.rects[6].height), Control.inputManager, pam.GetGUIData());
 	}
 
 	public void UpdateSliderControl()
 	{
 		this.sliderX1 = 0f;
-		this.sideWidth1 = (float)(Control.mysteryShopManager.showItemList.Count * this.guiRes.rects[35].width);
+		this.sideWidth1 = Control.mysteryShopManager.showItemList.Count * this.guiRes.rects[35].width;
 		// Rounds up to whole rows of three: 7 offers give (7+2)/3 = 3 rows, so the scroll height
 		// is 3 × the row pitch; 0 offers give 0 and the grid does not scroll.
-		this.sideHeight2 = (float)((Control.mysteryShopManager.buyItemList.Count + 2) / 3 * this.guiRes.rects[5].height);
+		this.sideHeight2 = (Control.mysteryShopManager.buyItemList.Count + 2) / 3 * this.guiRes.rects[5].height;
 		// A changed offer list can be shorter than before, so the grid resets to the top rather
 		// than keeping a scroll offset past the new end.
 		this.sliderControl2.SlideToTop();
@@ -151,7 +151,7 @@ public class MysteryShopGUI : IGUI
 		{
 			// Subtracting TEMP_X and TEMP_Y gives the same frame as guiRes.rects, which are
 			// relative to the host window plus its sub-area.
-			Vector2 mousePos = new Vector2(Control.inputManager.ScaledUIMousePosition.x - (float)MysteryShopGUI.TEMP_X, Control.inputManager.ScaledUIMousePosition.y - (float)MysteryShopGUI.TEMP_Y);
+			Vector2 mousePos = new Vector2(Control.inputManager.ScaledUIMousePosition.x - MysteryShopGUI.TEMP_X, Control.inputManager.ScaledUIMousePosition.y - MysteryShopGUI.TEMP_Y);
 			if (!this.guiRes.rects[46].Contains(mousePos))
 			{
 				if (!this.guiRes.rects[32].Contains(mousePos))
@@ -200,12 +200,12 @@ public class MysteryShopGUI : IGUI
 		GUI.BeginGroup(this.guiRes.rects[34]);
 		// The inner group is moved by sliderX1 and made wider by sideWidth1 so that items past the
 		// visible strip are clipped by the outer group.
-		GUI.BeginGroup(new Rect(this.sliderX1, 0f, this.sideWidth1 + (float)this.guiRes.rects[34].width, (float)this.guiRes.rects[34].height));
+		GUI.BeginGroup(new Rect(this.sliderX1, 0f, this.sideWidth1 + this.guiRes.rects[34].width, this.guiRes.rects[34].height));
 		if (Control.mysteryShopManager.showItemList != null)
 		{
 			for (int i = 0; i < Control.mysteryShopManager.showItemList.Count; i++)
 			{
-				Rect rect = new Rect(this.x1 + (float)i * this.gap1, this.y1, this.w1, this.h1);
+				Rect rect = new Rect(this.x1 + i * this.gap1, this.y1, this.w1, this.h1);
 				GUI.DrawTexture(rect, CommonTexture2.PropsBGSquare);
 				GUI.DrawTexture(rect, CommonTexture2.PropsColorBGSquare[(int)Control.mysteryShopManager.showItemList[i].quality]);
 				GUI.DrawTexture(rect, Control.mysteryShopManager.showItemList[i].propsTexture);
@@ -225,7 +225,7 @@ public class MysteryShopGUI : IGUI
 		GUI.BeginGroup(this.guiRes.rects[6]);
 		// The vertical version of the same clipping: the inner group is offset by sliderY2 and
 		// extended by sideHeight2.
-		GUI.BeginGroup(new Rect(0f, this.sliderY2, (float)this.guiRes.rects[6].width, (float)this.guiRes.rects[6].height + this.sideHeight2));
+		GUI.BeginGroup(new Rect(0f, this.sliderY2, this.guiRes.rects[6].width, this.guiRes.rects[6].height + this.sideHeight2));
 		if (Control.mysteryShopManager.buyItemList != null)
 		{
 			int index = 0;
@@ -235,14 +235,14 @@ public class MysteryShopGUI : IGUI
 				// row and column must move together: column wraps after 2 so that it always equals
 				// index % 3.
 				int row = index / 3;
-				Rect bgRect = new Rect(this.x9 + (float)column * this.gap2, this.y9 + (float)row * this.gap3, this.w9, this.h9);
-				Rect iconRect = new Rect(this.x2 + (float)column * this.gap2, this.y2 + (float)row * this.gap3, this.w2, this.h2);
-				Rect nameRect = new Rect(this.x3 + (float)column * this.gap2, this.y3 + (float)row * this.gap3, this.w3, this.h3);
-				Rect countLabelRect = new Rect(this.x4 + (float)column * this.gap2, this.y4 + (float)row * this.gap3, this.w4, this.h4);
-				Rect countRect = new Rect(this.x5 + (float)column * this.gap2, this.y5 + (float)row * this.gap3, this.w5, this.h5);
-				Rect costIconRect = new Rect(this.x6 + (float)column * this.gap2, this.y6 + (float)row * this.gap3, this.w6, this.h6);
-				Rect costRect = new Rect(this.x7 + (float)column * this.gap2, this.y7 + (float)row * this.gap3, this.w7, this.h7);
-				Rect buyRect = new Rect(this.x8 + (float)column * this.gap2, this.y8 + (float)row * this.gap3, this.w8, this.h8);
+				Rect bgRect = new Rect(this.x9 + column * this.gap2, this.y9 + row * this.gap3, this.w9, this.h9);
+				Rect iconRect = new Rect(this.x2 + column * this.gap2, this.y2 + row * this.gap3, this.w2, this.h2);
+				Rect nameRect = new Rect(this.x3 + column * this.gap2, this.y3 + row * this.gap3, this.w3, this.h3);
+				Rect countLabelRect = new Rect(this.x4 + column * this.gap2, this.y4 + row * this.gap3, this.w4, this.h4);
+				Rect countRect = new Rect(this.x5 + column * this.gap2, this.y5 + row * this.gap3, this.w5, this.h5);
+				Rect costIconRect = new Rect(this.x6 + column * this.gap2, this.y6 + row * this.gap3, this.w6, this.h6);
+				Rect costRect = new Rect(this.x7 + column * this.gap2, this.y7 + row * this.gap3, this.w7, this.h7);
+				Rect buyRect = new Rect(this.x8 + column * this.gap2, this.y8 + row * this.gap3, this.w8, this.h8);
 				GUI.DrawTexture(bgRect, this.guiRes.images[19]);
 				GUI.DrawTexture(iconRect, CommonTexture2.PropsBGSquare);
 				GUI.DrawTexture(iconRect, CommonTexture2.PropsColorBGSquare[(int)Control.mysteryShopManager.buyItemList[index].quality]);
