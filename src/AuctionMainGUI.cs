@@ -1419,10 +1419,10 @@ public class AuctionMainGUI : IGUI
                     Control.packageManager.CurSelectProps = wantoSelectProps;
                     // Text colour follows the item's quality. The actual take-down happens only if
                     // the player confirms the question.
-                    string temp1 = Utils.ColorToHex(CommonText.textColors[Control.packageManager.CurSelectProps.iQuality]);
-                    string temp2 = Control.packageManager.CurSelectProps.strName;
-                    int temp3 = Control.packageManager.CurSelectProps.iCurStack;
-                    string hintString = string.Format(S._("确定下架商品？\n\n[<color={0}>{1}</color>]x{2}"), temp1, temp2, temp3);
+                    string qualityColor = Utils.ColorToHex(CommonText.textColors[Control.packageManager.CurSelectProps.iQuality]);
+                    string propName = Control.packageManager.CurSelectProps.strName;
+                    int stackCount = Control.packageManager.CurSelectProps.iCurStack;
+                    string hintString = string.Format(S._("确定下架商品？\n\n[<color={0}>{1}</color>]x{2}"), qualityColor, propName, stackCount);
                     RemoveFromShelfQuestion rfsq = new RemoveFromShelfQuestion();
                     rfsq.SetData(Control.packageManager.CurSelectProps.businessAttr.iBianHao);
                     QuestionGUI gui = new QuestionGUI(hintString, rfsq, false);
@@ -1472,27 +1472,27 @@ public class AuctionMainGUI : IGUI
                         Control.guiManager.OpenGUI(new TipsInfoGUI(2, S._("请输入寄售价格"), CommonText.textColors[7], false));
                         return;
                     }
-                    string temp1 = Utils.ColorToHex(CommonText.textColors[1]);
+                    string priceColor = Utils.ColorToHex(CommonText.textColors[1]);
                     // mainProps is non-null here, because the real list button is drawn only when
                     // an item is chosen.
-                    string temp2 = Utils.ColorToHex(CommonText.textColors[mainProps.iQuality]);
-                    string temp3 = string.Format(S._("是否以<color={0}>{1}</color>钻石的价格寄售物品？\n[<color={2}>{3}</color>]x{4}"), temp1, iPrice, temp2, mainProps.strName, mainProps.iCurStack);
+                    string qualityColor = Utils.ColorToHex(CommonText.textColors[mainProps.iQuality]);
+                    string hintString = string.Format(S._("是否以<color={0}>{1}</color>钻石的价格寄售物品？\n[<color={2}>{3}</color>]x{4}"), priceColor, iPrice, qualityColor, mainProps.strName, mainProps.iCurStack);
                     if (BusinessManager.auctionParm.isOpenExchangeSystem)
                     {
                         if (iCurSelectSellType == 0)
                         {
-                            temp3 = string.Format(S._("{0}\n(出售成功将以钻石结算）"),temp3);
+                            hintString = string.Format(S._("{0}\n(出售成功将以钻石结算）"),hintString);
                         }
                         else if (iCurSelectSellType == 1)
                         {
-                            temp3 = string.Format(S._("{0}\n(出售成功将以星币结算）"), temp3);
+                            hintString = string.Format(S._("{0}\n(出售成功将以星币结算）"), hintString);
                         }
                     }
                     PutOnTheShelfQuestion putOnShelf = new PutOnTheShelfQuestion();
                     // The settlement type and target buyer go with the listing. An id of -1 with
                     // an empty name means anyone may buy.
                     putOnShelf.SetData(mainProps.id, iPrice, iCurSelectSellType, strTargetBuyer, iTargetBuyer);
-                    QuestionGUI gui = new QuestionGUI(temp3, putOnShelf, false);
+                    QuestionGUI gui = new QuestionGUI(hintString, putOnShelf, false);
                     Control.guiManager.OpenGUI(gui);
                 }
                 break;

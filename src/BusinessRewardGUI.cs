@@ -53,7 +53,7 @@ public class BusinessRewardGUI: IGUI
 	private float Y_6 = 6f * Utils.scaleY;
 	private float X_8 = 8f * Utils.scaleX;
 	private float X_27 = 27f * Utils.scaleX;
-	private float X_92 = 92f * Utils.scaleX;
+	private float rewardCellSize = 92f * Utils.scaleX;
 	private float X_10 = 10f * Utils.scaleX;
 	
 	public BusinessRewardGUI()
@@ -330,9 +330,9 @@ public class BusinessRewardGUI: IGUI
 			float n = Y_12;
 			for(int i=0; i<showTask.jiangli.Length; i++)
 			{
-				// Each cell is X_92 square, and X_92 is also used as the row step. Every wrapped
+				// Each cell is rewardCellSize square, and rewardCellSize is also used as the row step. Every wrapped
 				// row adds another Y_12 of vertical gap through n.
-				Rect rect = new Rect(m + k * X_92, posY + n + j * X_92, X_92, X_92);
+				Rect rect = new Rect(m + k * rewardCellSize, posY + n + j * rewardCellSize, rewardCellSize, rewardCellSize);
 				Graphics.DrawRewardInfo(rect, showTask.jiangli[i], false);
 				
 				// The click only counts when the slider reports a click rather than a drag, so
@@ -355,7 +355,7 @@ public class BusinessRewardGUI: IGUI
 			}
 			// This adds the reward rows and their gaps to the running posY, so the scroll height
 			// counts the objectives and section titles above them as well.
-			posY += n + X_92 * reward_lines;
+			posY += n + rewardCellSize * reward_lines;
 			
 			if(flagCalc)
 			{

@@ -90,7 +90,7 @@ public class CampRewardOneGUI : IGUI
 
 	private float X_27 = 27f * Utils.scaleX;
 
-	private float X_92 = 92f * Utils.scaleX;
+	private float rewardCellSize = 92f * Utils.scaleX;
 
 	private float X_10 = 10f * Utils.scaleX;
 
@@ -334,7 +334,7 @@ public class CampRewardOneGUI : IGUI
 			{
 				// Rows step down by the cell size plus a growing Y_12 gap, because offsetY grows
 				// by Y_12 on every wrap.
-				Rect position = new Rect(startX + columnIndex * X_92, num + offsetY + rowIndex * X_92, X_92, X_92);
+				Rect position = new Rect(startX + columnIndex * rewardCellSize, num + offsetY + rowIndex * rewardCellSize, rewardCellSize, rewardCellSize);
 				Graphics.DrawRewardInfo(position, showTask.jiangli[j], false);
 				// A tap only counts when the slider reports a click, so a release at the end of a
 				// drag scroll does not open item details.
@@ -353,7 +353,7 @@ public class CampRewardOneGUI : IGUI
 			}
 			// Content height for the scroll limit adds the reward rows, each with its Y_12 gap, to
 			// the title and goal heights measured above.
-			num += (X_92 + Y_12) * reward_lines;
+			num += (rewardCellSize + Y_12) * reward_lines;
 			// Text heights are measured only on the first frame after a task is selected, and the
 			// cached values are reused until CalcContentHeight raises the flag again.
 			if (flagCalc)

@@ -60,7 +60,7 @@ public class CampRewardTwoGUI : IGUI
     float Y_6 = 6 * Utils.scaleY;  //y 轴6像素适配
     float X_8 = 8 * Utils.scaleX;  //x 轴8像素适配
     float X_27 = 27 * Utils.scaleX;  //x 轴27像素适配
-    float X_92 = 92 * Utils.scaleX;  //x 轴92像素适配
+    float rewardCellSize = 92 * Utils.scaleX;  //x 轴92像素适配
     float X_10 = 10 * Utils.scaleX;  //x 轴10像素适配
     //======================================================
 
@@ -322,7 +322,7 @@ public class CampRewardTwoGUI : IGUI
             float posy = Y_12;
             for (int j = 0; j < showTask.jiangli.Length; j++)
             {
-                Rect rewardRect = new Rect(posx + ix * X_92, currPosY + posy + iy * X_92, X_92, X_92);
+                Rect rewardRect = new Rect(posx + ix * rewardCellSize, currPosY + posy + iy * rewardCellSize, rewardCellSize, rewardCellSize);
                 Graphics.DrawRewardInfo(rewardRect, showTask.jiangli[j], false);
                 // Clicks count only when the slider reports a click and not a drag.
                 if (GUI.Button(rewardRect, string.Empty, GUIStyle.none) && sliderControl2.IsClick)
@@ -340,7 +340,7 @@ public class CampRewardTwoGUI : IGUI
                 }
             }
             // This value is used only when measuring the scroll height below.
-            currPosY += (X_92 + Y_12) * reward_lines;
+            currPosY += (rewardCellSize + Y_12) * reward_lines;
             // The result is fixed the first time it is measured; later frames don't recompute it.
             // If the content is shorter than the viewport, the viewport height is used so
             // scrolling stays still.

@@ -79,8 +79,8 @@ public class EventTimerManager : MonoBehaviour
         {
             isWorking = true;
 
-            float zlzl = Time.realtimeSinceStartup;
-            int t = (int)(zlzl - e.startTime);
+            float now = Time.realtimeSinceStartup;
+            int t = (int)(now - e.startTime);
             e.currentTime = t;
 
             if (t >= e.endTime)

@@ -28,7 +28,7 @@ public class TaskGUI : IGUI
     private float X_8 = 8 * Utils.scaleX;              
     private float X_27 = 27 * Utils.scaleX;              
     private float X_50 = 50 * Utils.scaleX;
-    private float X_92 = 92 * Utils.scaleX;              
+    private float rewardCellSize = 92 * Utils.scaleX;              
     private float X_10 = 10 * Utils.scaleX;
 
     private int taskIndicator = -1;
@@ -957,7 +957,7 @@ public class TaskGUI : IGUI
             float tmpY = Y_12;
             for (int i = 0; i < showTask.jiangli.Length; i++)
             {
-                Rect tmpRect = new Rect(tmpX + y * X_92, drawHeightY + tmpY + x * X_92, X_92, X_92);
+                Rect tmpRect = new Rect(tmpX + y * rewardCellSize, drawHeightY + tmpY + x * rewardCellSize, rewardCellSize, rewardCellSize);
                 Graphics.DrawRewardInfo(tmpRect, showTask.jiangli[i], false);
 
                 // sliderControl2.IsClick separates a tap from the end of a drag scroll, so
@@ -979,7 +979,7 @@ public class TaskGUI : IGUI
             // The reward rows, each one cell plus one Y_12 gap, are added to the running content
             // height, so sideHeight2 covers the title and goal text above as well. With 7 rewards
             // and a scale of 1, the rows add 2 * (92 + 12) = 208.
-            drawHeightY += (X_92 + Y_12) * reward_lines;
+            drawHeightY += (rewardCellSize + Y_12) * reward_lines;
             if (flagCalc)
             {
                 flagCalc = false;
@@ -1099,11 +1099,11 @@ public class TaskGUI : IGUI
             float tmpY = Y_12;
             for (int i = 0; i < showTask.jiangli.Length; i++)
             {
-                // Rows are stepped by X_92 (a horizontal scale) plus an extra Y_12 per finished
+                // Rows are stepped by rewardCellSize (a horizontal scale) plus an extra Y_12 per finished
                 // row, so each new row sits one cell height plus 12 scaled units lower. For
                 // example, with a scale of 1 and 7 rewards, item 6 lands at x = 27 + 1*92, y =
                 // drawHeightY + 12 + 12 + 92.
-                Rect tmpRect = new Rect(tmpX + y * X_92, drawHeightY + tmpY + x * X_92, X_92, X_92);
+                Rect tmpRect = new Rect(tmpX + y * rewardCellSize, drawHeightY + tmpY + x * rewardCellSize, rewardCellSize, rewardCellSize);
                 Graphics.DrawRewardInfo(tmpRect, showTask.jiangli[i], false);
 
                 if (GUI.Button(tmpRect, String.Empty, CommonStyle.rectEmptyButtonStyle) && sliderControl6.IsClick)
@@ -1123,7 +1123,7 @@ public class TaskGUI : IGUI
             // The reward rows, each one cell plus one Y_12 gap, are added to the running content
             // height, so the scroll height covers the title and the event text above as well. With
             // 7 rewards and a scale of 1, the rows add 2 * (92 + 12) = 208.
-            drawHeightY += (X_92 + Y_12) * reward_lines;
+            drawHeightY += (rewardCellSize + Y_12) * reward_lines;
             if (flagCalc)
             {
                 flagCalc = false;
