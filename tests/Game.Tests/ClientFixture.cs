@@ -23,9 +23,9 @@
 //                             constructor when a test looks for tip text, so an earlier test's tip won't do
 //   c.Connect()               connects again (after a test dropped the connection)
 //   c.ToLogin()               to the connected login screen with only a fresh login window: from anywhere
-//                             else into the game and kicked out first (c.Kicked(), as job 12 goes)
+//                             else into the game and kicked out first (c.Kicked(), as a kicked-out player goes)
 //   c.CloseAll()              closes every window (one a frame) and the tips
-//   c.EnterGame()             into the game the way job 8 goes, if not in it yet (in it: closes its windows):
+//   c.EnterGame()             into the game the way a user selects a role, if not in it yet (in it: closes its windows):
 //                             login reply 10101 listing c.Server, connect, select server 0 (select-role scene), role list with role 7
 //                             "Hero" (level 10, Warrior), "开始", game init 10604 (scene 1001, diamonds 100,
 //                             gold 1000, silver 5000, stamina 50/100, move speed 6000, fashion 3001 worn

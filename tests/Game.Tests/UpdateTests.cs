@@ -6,7 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using Xunit;
 
-// Job 1's update: a client without the install package (enable_install 0, a private empty /quabevel) checks its
+// The update: a client without the install package (enable_install 0, a private empty /quabevel) checks its
 // version on the update server (the game-server stand-in's `files`), downloads fl_zip.txt and its zip, unpacks it.
 [Collection("client")]
 public class UpdateTests

@@ -4,15 +4,15 @@ using LitJson;
 using UnityEngine;
 using Xunit;
 
-// Jobs 4-6, 9-11: find/change password, bind e-mail, real-name check, create/delete/rename role.
+// Find/change password, bind e-mail, real-name check, create/delete/rename role.
 // The login server's HTTP calls go to a LoginHttp of this class.
 [Collection("client")]
-public class JobsA2Tests : IDisposable
+public class AccountTests : IDisposable
 {
 	readonly ClientFixture c;
 	readonly LoginHttp http;
 
-	public JobsA2Tests(ClientFixture c)
+	public AccountTests(ClientFixture c)
 	{
 		this.c = c;
 		http = new LoginHttp(c);
@@ -40,7 +40,7 @@ public class JobsA2Tests : IDisposable
 	}
 
 	[Fact]
-	public void Job4FindPasswordOffersSupportContacts()
+	public void FindPasswordOffersSupportContacts()
 	{
 		c.ToLogin();
 		c.Click("设置");
@@ -56,7 +56,7 @@ public class JobsA2Tests : IDisposable
 	[InlineData(0, "恭喜您，密码更改成功！")]
 	[InlineData(-1, "原始账号或密码不正确！")]
 	[InlineData(-5, "未绑定邮箱，不能更改密码！")]
-	public void Job4ChangePasswordSendsBothPasswordsAndShowsResult(int result, string shown)
+	public void ChangePasswordSendsBothPasswordsAndShowsResult(int result, string shown)
 	{
 		c.ToLogin();
 		c.Click("设置");
@@ -77,7 +77,7 @@ public class JobsA2Tests : IDisposable
 
 	// No window opens BindingAccountGUI; it binds by a code the server mails: ask for the code, then bind with it.
 	[Fact]
-	public void Job5BindEmailWithMailedCode()
+	public void BindEmailWithMailedCode()
 	{
 		PlayerManager.strBindingEmail = null; // the login reply's binding_email: none bound
 		Control.guiManager.OpenGUI(new BindingAccountGUI());
@@ -105,7 +105,7 @@ public class JobsA2Tests : IDisposable
 
 	// The login reply's authentication block [need, bound, minor, tips]: an unbound account is asked for its ID.
 	[Fact]
-	public void Job6RealNameCheckAfterLogin()
+	public void RealNameCheckAfterLogin()
 	{
 		c.ToLogin();
 		var login = (UserLoginGUI)Control.guiManager.FindGUI((int)GUIDefine.USERLOGINGUI);
@@ -131,7 +131,7 @@ public class JobsA2Tests : IDisposable
 	}
 
 	[Fact]
-	public void Job9CreateRoleFromAnEmptySlotEntersWithIt()
+	public void CreateRoleFromAnEmptySlotEntersWithIt()
 	{
 		ToRoleList();
 		Rect slot = GUIHost.LastRepaint.SkipWhile(d => d.Text != "Hero").First(d => d.Kind == "button").Rect; // the empty slot under Hero's
@@ -152,7 +152,7 @@ public class JobsA2Tests : IDisposable
 	}
 
 	[Fact]
-	public void Job10DeleteRoleAfterTypedYes()
+	public void DeleteRoleAfterTypedYes()
 	{
 		ToRoleList();
 		c.Click("删除");
@@ -169,7 +169,7 @@ public class JobsA2Tests : IDisposable
 
 	// Two rename cards 30100003 in the bag, the cost the server names: one card; the HUD's portrait opens the character panel.
 	[Fact]
-	public void Job11RenameRoleWithTheCard()
+	public void RenameRoleWithTheCard()
 	{
 		c.EnterGame();
 		c.Reply(ClientFixture.Msg(Protocol.PROPS_INIT_BAG, (short)0, (byte)1, (short)30, (short)30, (short)1, (short)1, 901L, 30100003, "更名卡", (byte)1, "", "", "",
@@ -191,7 +191,7 @@ public class JobsA2Tests : IDisposable
 
 	// A fresh login, the server refusing to name a rename cost: no card is asked for, and the new name is still sent.
 	[Fact]
-	public void Job11RenameRoleWithNoCostSet()
+	public void RenameRoleWithNoCostSet()
 	{
 		c.ToLogin();
 		c.EnterGame();

@@ -1,21 +1,21 @@
 using System;
 using Xunit;
 
-// Jobs 4-18: account (password, e-mail, real name), roles, log out, and the world (move, fight, NPC,
+// Account (password, e-mail, real name), roles, log out, and the world (move, fight, NPC,
 // gather, tasks, guide).
 [Collection("client")]
-public class JobsATests
+public class EnterGameTests
 {
 	readonly ClientFixture c;
 
-	public JobsATests(ClientFixture c)
+	public EnterGameTests(ClientFixture c)
 	{
 		this.c = c;
 		c.CloseTips();
 	}
 
 	[Fact]
-	public void Job8SelectRoleEntersGame()
+	public void SelectRoleEntersGame()
 	{
 		c.ToLogin();
 		c.EnterGame();
@@ -27,7 +27,7 @@ public class JobsATests
 
 	// Each scene brings its own main camera: in the town it follows the player and nothing throws.
 	[Fact]
-	public void Job8EnteringTownCameraFollowsPlayer()
+	public void EnteringTownCameraFollowsPlayer()
 	{
 		c.ToLogin();
 		var log = new System.IO.StringWriter();
@@ -48,7 +48,7 @@ public class JobsATests
 
 	// ti_kaifang.dat opens the guild at level 20: the level-10 player's guild button (the HUD menu's) only tells when.
 	[Fact]
-	public void Job18LockedSystemTellsItsOpeningLevel()
+	public void LockedSystemTellsItsOpeningLevel()
 	{
 		c.EnterGame();
 		c.ClickHud(976, 512, true);
@@ -57,7 +57,7 @@ public class JobsATests
 
 	// Ends back at the connected login screen, where the fixture starts.
 	[Fact]
-	public void Job12KickedOutConfirmsAndReturnsToLogin()
+	public void KickedOutConfirmsAndReturnsToLogin()
 	{
 		c.EnterGame();
 		c.Reply(ClientFixture.Msg(MessageHandler.S2C_LOGOUT, (short)3));

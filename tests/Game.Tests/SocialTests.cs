@@ -2,13 +2,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Social jobs (JOBS.md §2.D): chat, voice chat, friends, mail, feedback, team, guild, guild war, camp.
+// Social jobs: chat, voice chat, friends, mail, feedback, team, guild, guild war, camp.
 [Collection("client")]
-public class JobsCTests : System.IDisposable
+public class SocialTests : System.IDisposable
 {
 	readonly ClientFixture c;
 
-	public JobsCTests(ClientFixture c)
+	public SocialTests(ClientFixture c)
 	{
 		this.c = c;
 		c.EnterGame();
@@ -49,7 +49,7 @@ public class JobsCTests : System.IDisposable
 		c.Click("发送");
 	}
 
-	// Job 28: the HUD's chat lines open the chat window; a line sent on the world channel comes back and shows.
+	// The HUD's chat lines open the chat window; a line sent on the world channel comes back and shows.
 	[Fact]
 	public void ChatSendsALineOnTheWorldChannel()
 	{
@@ -65,7 +65,7 @@ public class JobsCTests : System.IDisposable
 		Assert.True(c.Drawn("输入消息"));
 	}
 
-	// Jobs 28, 30: a name tapped in a chat line opens the player menu; its 添加好友 asks to add that player as a friend.
+	// A name tapped in a chat line opens the player menu; its 添加好友 asks to add that player as a friend.
 	[Fact]
 	public void ChatNameMenuAddsTheSenderAsFriend()
 	{
@@ -98,7 +98,7 @@ public class JobsCTests : System.IDisposable
 		ChatMainGUI.Instance.InputContent = string.Empty;
 	}
 
-	// Job 32: 系统设置 tops the column over the HUD's menu button, unfolded; its 联系客服 opens the feedback window;
+	// 系统设置 tops the column over the HUD's menu button, unfolded; its 联系客服 opens the feedback window;
 	// the typed suggestion goes to the GM and the thanks show.
 	[Fact]
 	public void FeedbackSendsASuggestion()
@@ -117,7 +117,7 @@ public class JobsCTests : System.IDisposable
 		Assert.True(c.Drawn("您的问题已提交成功"));
 	}
 
-	// Job 33: the HUD's task/team block, slid out by its button, on its 组队 tab: the create-team button asks for a
+	// The HUD's task/team block, slid out by its button, on its 组队 tab: the create-team button asks for a
 	// team; the team the server sends shows there.
 	[Fact]
 	public void TeamCreatedShowsOnTheHud()
@@ -146,7 +146,7 @@ public class JobsCTests : System.IDisposable
 		Assert.True(c.Drawn("转移队长失败"));
 	}
 
-	// Job 36: an accepted task whose step leads to the camp choice (guide 113), tapped in the HUD's task block, opens
+	// An accepted task whose step leads to the camp choice (guide 113), tapped in the HUD's task block, opens
 	// the choice; it joins the chosen camp and asks for the camp's data.
 	[Fact]
 	public void CampChoiceJoinsTheCamp()
@@ -171,7 +171,7 @@ public class JobsCTests : System.IDisposable
 		Control.taskManager.tasks.Remove(302);
 	}
 
-	// Job 34: without a guild the HUD menu's guild button opens the guild ranks; applying to a guild of the player's camp marks it applied.
+	// Without a guild the HUD menu's guild button opens the guild ranks; applying to a guild of the player's camp marks it applied.
 	[Fact]
 	public void GuildApplyFromTheRanks()
 	{
@@ -191,7 +191,7 @@ public class JobsCTests : System.IDisposable
 		PlayerManager.player.iLevel = level;
 	}
 
-	// Job 29: a voice line from a team mate shows in the chat window with its length and plays when clicked.
+	// A voice line from a team mate shows in the chat window with its length and plays when clicked.
 	[Fact]
 	public void VoiceLineShowsAndPlays()
 	{
@@ -205,7 +205,7 @@ public class JobsCTests : System.IDisposable
 		Assert.True(ViewBlock.playing_voice_data.data[0] > 0);
 	}
 
-	// Job 29: from the HUD's friends button, friend Buddy's 私聊 opens a private chat; the voice button held for 2.5 s
+	// From the HUD's friends button, friend Buddy's 私聊 opens a private chat; the voice button held for 2.5 s
 	// records (the microphone's quiet room) and, let go, sends the clip cut to whole seconds (3090), whole in its message.
 	[Fact]
 	public void VoiceLineRecordsAndSends()

@@ -7,12 +7,12 @@ using Xunit;
 // The login screen's jobs: register (with the service terms), quick register / quick enter, set language.
 // The login server's HTTP calls go to a LoginHttp of this class.
 [Collection("client")]
-public class JobsLTests : IDisposable
+public class LoginScreenTests : IDisposable
 {
 	readonly ClientFixture c;
 	readonly LoginHttp http;
 
-	public JobsLTests(ClientFixture c)
+	public LoginScreenTests(ClientFixture c)
 	{
 		this.c = c;
 		http = new LoginHttp(c);

@@ -1,13 +1,13 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 38, 39: store and lucky store, auction.
+// Store and lucky store, auction.
 [Collection("client")]
-public class JobsD2Tests
+public class StoreAuctionTests
 {
 	readonly ClientFixture c;
 
-	public JobsD2Tests(ClientFixture c)
+	public StoreAuctionTests(ClientFixture c)
 	{
 		this.c = c;
 		c.CloseTips();
@@ -26,7 +26,7 @@ public class JobsD2Tests
 		c.Reply(ClientFixture.Msg(Protocol.LUCKY_LOTTERY_INIT, pool.ToArray()));
 	}
 
-	// Job 38: the lucky store's 商城 tab asks for the store's goods; the first is chosen, "buy" asks, "OK" buys it for
+	// The lucky store's 商城 tab asks for the store's goods; the first is chosen, "buy" asks, "OK" buys it for
 	// diamonds. Back on 宝库, "draw once" with diamonds asks for this round and pays.
 	[Fact]
 	public void LuckyStoreDrawsAndStoreBuysTheChosenGoodsForDiamonds()
@@ -57,7 +57,7 @@ public class JobsD2Tests
 		Control.guiManager.CloseGUI(602);
 	}
 
-	// Job 39: the HUD's consignment button opens the auction; a listing bought for diamonds leaves it.
+	// The HUD's consignment button opens the auction; a listing bought for diamonds leaves it.
 	[Fact]
 	public void AuctionListingBoughtForDiamonds()
 	{

@@ -3,13 +3,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Group E: GM tools, error report, recharge gate, settings, rank boards, activity centre / spirit bless.
+// GM tools, error report, recharge gate, settings, rank boards, activity centre / spirit bless.
 [Collection("client")]
-public class JobsETests
+public class SystemTests
 {
 	readonly ClientFixture c;
 
-	public JobsETests(ClientFixture c)
+	public SystemTests(ClientFixture c)
 	{
 		this.c = c;
 		c.CloseTips();
@@ -36,7 +36,7 @@ public class JobsETests
 		c.Click("发送");
 	}
 
-	// Job 60: a GM command typed in chat asks for the GM list, then runs on the server.
+	// A GM command typed in chat asks for the GM list, then runs on the server.
 	[Fact]
 	public void GmCommandTypedInChatRunsOnServer()
 	{
@@ -80,7 +80,7 @@ public class JobsETests
 		Assert.Null(c.Server.Take(MessageHandler.C2S_ERROR_REPORT, 100));
 	}
 
-	// Job 52 unpaid: the currency bar's diamond + (over the HUD's bag, a full-screen window) opens no recharge.
+	// Recharge unpaid: the currency bar's diamond + (over the HUD's bag, a full-screen window) opens no recharge.
 	[Fact]
 	public void RechargeStaysClosedWithoutPay()
 	{
@@ -127,7 +127,7 @@ public class JobsETests
 		Assert.True(c.Drawn("设置"));
 	}
 
-	// Job 59: in the login window's 设置, a changed texture quality (not picture quality) asks for a restart on closing.
+	// In the login window's 设置, a changed texture quality (not picture quality) asks for a restart on closing.
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
@@ -146,7 +146,7 @@ public class JobsETests
 		Control.guiManager.CloseGUI((int)GUIType.QUESTION);
 	}
 
-	// Job 58: the rank button of the HUD's unfolded menu (the menu button unfolds its rows, 976,512 among them) opens the boards.
+	// The rank button of the HUD's unfolded menu (the menu button unfolds its rows, 976,512 among them) opens the boards.
 	[Fact]
 	public void RankBoardShowsTheChosenBoardsRows()
 	{
@@ -161,7 +161,7 @@ public class JobsETests
 		Control.guiManager.CloseGUI(0x3E9);
 	}
 
-	// Job 56: with the spirit-bless activity listed, the HUD's 福利 button opens it, which asks for its prizes.
+	// With the spirit-bless activity listed, the HUD's 福利 button opens it, which asks for its prizes.
 	[Fact]
 	public void SpiritBlessShowsPrizesAndSendsShortOfDiamondsToClosedRecharge()
 	{

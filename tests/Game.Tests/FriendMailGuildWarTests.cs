@@ -1,12 +1,12 @@
 using Xunit;
 
-// Social jobs left by group C (JOBS.md §2.D): friends, mail, guild war.
+// Social jobs: friends, mail, guild war.
 [Collection("client")]
-public class JobsC2Tests : System.IDisposable
+public class FriendMailGuildWarTests : System.IDisposable
 {
 	readonly ClientFixture c;
 
-	public JobsC2Tests(ClientFixture c)
+	public FriendMailGuildWarTests(ClientFixture c)
 	{
 		this.c = c;
 		c.EnterGame();
@@ -36,7 +36,7 @@ public class JobsC2Tests : System.IDisposable
 		c.Reply(Msg(Protocol.FRIEND_COUNT, (short)0, friends, (byte)0, (byte)0, (byte)0, (byte)0, (byte)0, friends, (byte)0, (byte)0, (byte)0, (byte)0, (byte)0));
 	}
 
-	// Job 30: the HUD's friends button opens the friend list, paged from the server; blessing a friend marks it blessed.
+	// The HUD's friends button opens the friend list, paged from the server; blessing a friend marks it blessed.
 	[Fact]
 	public void FriendListAndBlessing()
 	{
@@ -53,7 +53,7 @@ public class JobsC2Tests : System.IDisposable
 		SocialManager.Reset();
 	}
 
-	// Job 31: the social window's mail tab lists the new mail; opening one shows its content, and its attachment goes into the player's purse.
+	// The social window's mail tab lists the new mail; opening one shows its content, and its attachment goes into the player's purse.
 	[Fact]
 	public void MailAttachmentCollected()
 	{
@@ -107,7 +107,7 @@ public class JobsC2Tests : System.IDisposable
 		Assert.Equal(100, m.GetInt());
 	}
 
-	// Job 35: in a guild, the guild window's 活动 tab lists the guild war; its bracket takes a bet on a guild, paid in gold.
+	// In a guild, the guild window's 活动 tab lists the guild war; its bracket takes a bet on a guild, paid in gold.
 	[Fact]
 	public void GuildWarBetOnTheBracket()
 	{

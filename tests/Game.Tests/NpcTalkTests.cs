@@ -4,13 +4,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 15: NPC talk and story.
+// NPC talk and story.
 [Collection("client")]
-public class JobsA4Tests
+public class NpcTalkTests
 {
 	readonly ClientFixture c;
 
-	public JobsA4Tests(ClientFixture c)
+	public NpcTalkTests(ClientFixture c)
 	{
 		this.c = c;
 		c.CloseTips();
@@ -46,7 +46,7 @@ public class JobsA4Tests
 	// tapping the NPC's body (under its name) plays story 9001 in GameStoryGUI; the last tap reports the talk
 	// (1422), and the server's sync of the finished event hands in the task.
 	[Fact]
-	public void Job15NpcTalkTaskPlaysStoryAndReportsTalk()
+	public void NpcTalkTaskPlaysStoryAndReportsTalk()
 	{
 		c.EnterGame();
 		c.Reply(ClientFixture.Msg(Protocol.TASK_INIT, (short)0, (short)5, (short)0, (short)5, (short)0, (short)100, (short)0, (short)1,

@@ -4,20 +4,20 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 41 (stage entry, flop), 47 (play entrance); the hero soul window closing after a reset.
+// Stage entry and flop, the play entrance; the hero soul window closing after a reset.
 [Collection("client")]
-public class JobsD3Tests
+public class StageTests
 {
 	readonly ClientFixture c;
 
-	public JobsD3Tests(ClientFixture c)
+	public StageTests(ClientFixture c)
 	{
 		this.c = c;
 		c.CloseTips();
 		c.EnterGame();
 	}
 
-	// Job 41: the HUD's dungeon button loads the chapters; the stage tapped on the chapter map shows its details
+	// The HUD's dungeon button loads the chapters; the stage tapped on the chapter map shows its details
 	// and 进入副本 enters it (its dungeon scene logs in); the clear's 继续 opens the flop, where a free card turns up its
 	// prize; leaving goes back to town.
 	[Fact]
@@ -67,7 +67,7 @@ public class JobsD3Tests
 		Assert.Equal(ComponentEngine.ESceneType.EScene, SceneManager.sceneCore.eSceneType);
 	}
 
-	// Job 47: the HUD's 活动 button opens the play entrance, which asks for the first entry's rewards (ti_kaifang's
+	// The HUD's 活动 button opens the play entrance, which asks for the first entry's rewards (ti_kaifang's
 	// reward id); every entry's tile is drawn in its grid: a tap on the last row's 福利副本 chooses it, and the
 	// world-boss tile opens on the first spot of ti_yewai, shows its rewards, and tracking finds no route.
 	[Fact]

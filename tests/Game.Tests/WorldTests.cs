@@ -3,13 +3,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 13-17: move and teleport, fight and relive, NPC talk, gather and treasure, tasks.
+// Move and teleport, fight and relive, NPC talk, gather and treasure, tasks.
 [Collection("client")]
-public class JobsA3Tests
+public class WorldTests
 {
 	readonly ClientFixture c;
 
-	public JobsA3Tests(ClientFixture c)
+	public WorldTests(ClientFixture c)
 	{
 		this.c = c;
 		c.CloseTips();
@@ -18,7 +18,7 @@ public class JobsA3Tests
 	// W pushes the joystick forward: the move tick starts a walk from the born point (10, 10) and
 	// the town frame sync reports it (position in thousandths) to the server.
 	[Fact]
-	public void Job13JoystickMoveSendsFrameSync()
+	public void JoystickMoveSendsFrameSync()
 	{
 		c.EnterGame();
 		Message m = Walk(MessageID.FrameUpdateSceneReqMessageID);
@@ -48,20 +48,20 @@ public class JobsA3Tests
 	// is charged and closes it; the skill button's touch (dungeon frame 2200 with the attack) is answered by the
 	// player's hit killing the wolf, whose name goes.
 	[Fact]
-	public void Job14FightKillsAndReliveChargesDiamonds()
+	public void FightKillsAndReliveChargesDiamonds()
 	{
 		c.EnterGame();
 		Message gate = Walk(2003);
 		Assert.Equal(new[] { 3, 2 }, new[] { gate.GetInt(), gate.GetInt() });
 		c.Reply(ClientFixture.Msg(12003, (short)0, 7, 10f, 0f, 16f, 10f, 0f, 12f));
-		c.Reply(JobsA4Tests.WorldPushes(2003));
+		c.Reply(NpcTalkTests.WorldPushes(2003));
 		c.Expect(2012);
 		c.Expect(1807);
 		c.Reply(ClientFixture.Msg(Protocol.ACTOR_TRANSFER, 0), ClientFixture.Msg(11807, (short)0, (short)0, 0, 0));
 		for (int i = 0; i < 100 && SceneManager.sceneCore.GetUnitByRefid(301) == null; i++)
 			c.Frames(1);
 		Assert.NotNull(SceneManager.sceneCore.GetUnitByRefid(301));
-		c.Reply(JobsA4Tests.WorldPushes("2012:070000000600000000000000"));
+		c.Reply(NpcTalkTests.WorldPushes("2012:070000000600000000000000"));
 		for (int i = 0; i < 200 && !c.Drawn("剩余复活次数:3"); i++)
 		{
 			System.Threading.Thread.Sleep(10);
@@ -89,7 +89,7 @@ public class JobsA3Tests
 		Assert.Equal(1, attack.GetShort());
 		attack.GetInt();
 		Assert.Equal(100, attack.GetInt());
-		c.Reply(JobsA4Tests.WorldPushes("2200:........0100"));
+		c.Reply(NpcTalkTests.WorldPushes("2200:........0100"));
 		var wolf = SceneManager.sceneCore.GetUnitByRefid(301);
 		for (int i = 0; i < 200 && wolf != null && !wolf.IsDead; i++)
 		{
@@ -112,11 +112,11 @@ public class JobsA3Tests
 	// Gathering: the town's frame sync bears gather point 55 within reach; tapping its button (under its name)
 	// sends the start request, the server's go-ahead shows the bar, the finish costs stamina.
 	[Fact]
-	public void Job16GatherShowsBarAndCostsStamina()
+	public void GatherShowsBarAndCostsStamina()
 	{
 		c.EnterGame();
 		int stamina = PlayerManager.player.iTiLi;
-		c.Reply(JobsA4Tests.WorldPushes(MessageID.GetSceneReqMessageID));
+		c.Reply(NpcTalkTests.WorldPushes(MessageID.GetSceneReqMessageID));
 		for (int i = 0; i < 100 && !c.Drawn("草药"); i++)
 			c.Frames(1);
 		Rect name = GUIHost.LastRepaint.Last(d => d.Text == "草药").Rect;
@@ -134,7 +134,7 @@ public class JobsA3Tests
 	// The task list the server pushes shows in the HUD's task tracker; the HUD menu's 任务 window
 	// accepts the task (接受), which the server confirms.
 	[Fact]
-	public void Job17TaskListTracksAndAccepts()
+	public void TaskListTracksAndAccepts()
 	{
 		c.EnterGame();
 		c.Reply(ClientFixture.Msg(Protocol.TASK_INIT, (short)0, (short)5, (short)0, (short)5, (short)0, (short)100, (short)0, (short)1,

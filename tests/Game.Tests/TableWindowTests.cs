@@ -6,11 +6,11 @@ using Xunit;
 // the minimap picture): each from the town's HUD by clicks, as a user goes. Picture buttons are clicked at
 // their rect's centre on the 1280x720 screen.
 [Collection("client")]
-public class JobsTablesTests
+public class TableWindowTests
 {
 	readonly ClientFixture c;
 
-	public JobsTablesTests(ClientFixture c)
+	public TableWindowTests(ClientFixture c)
 	{
 		this.c = c;
 		c.EnterGame();
@@ -20,7 +20,7 @@ public class JobsTablesTests
 	// The town allows the helper: its HUD button opens the helper window on its growth page (ti_zhushou,
 	// ti_zhushou_fenlei), whose entries offer 前往.
 	[Fact]
-	public void Job18HelperOpensOnItsPages()
+	public void HelperOpensOnItsPages()
 	{
 		c.ClickHud(1066, 602);
 		Assert.True(c.Drawn("公告") && c.Drawn("成长") && c.Drawn("日程") && c.Drawn("周历"));
@@ -31,7 +31,7 @@ public class JobsTablesTests
 
 	// The town allows the warehouse: the bag's 仓库 asks for it (1300, package 2).
 	[Fact]
-	public void Job19WarehouseOpensFromTheBag()
+	public void WarehouseOpensFromTheBag()
 	{
 		c.Reply(ClientFixture.Msg(Protocol.PROPS_INIT_BAG, (short)0, (byte)1, (short)30, (short)30, (short)0)); // the bag asked on entering the game
 		c.ClickHud(1166, 416);
@@ -44,7 +44,7 @@ public class JobsTablesTests
 
 	// The town allows the attribute panel: the HUD portrait opens it.
 	[Fact]
-	public void Job21PortraitOpensTheAttributePanel()
+	public void PortraitOpensTheAttributePanel()
 	{
 		c.ClickHud(9, 12);
 		Assert.False(c.Drawn("当前场景无法查看角色属性"));
@@ -55,9 +55,9 @@ public class JobsTablesTests
 
 	// The store's 商盟 tab lists the shops of ti_npcshop_suoyin; 立即前往 opens shop 9 (3300).
 	[Fact]
-	public void Job37NpcShopTabOpensTheShop()
+	public void NpcShopTabOpensTheShop()
 	{
-		JobsD2Tests.OpenLuckyStore(c); // the store opens on the lucky store's draw
+		StoreAuctionTests.OpenLuckyStore(c); // the store opens on the lucky store's draw
 		c.Click("商盟");
 		Assert.True(c.Drawn("杂货铺") && c.Drawn("出售药品和日常消耗品。"));
 		c.Click("立即前往");
@@ -68,9 +68,9 @@ public class JobsTablesTests
 	// With pay on, the bag's diamond + opens the recharge window, whose VIP picture opens the VIP window: the
 	// VIP-0 player's level and what the next (ti_vip level 1, 100 diamonds) costs.
 	[Fact]
-	public void Job52VipWindowDrawsItsLevels()
+	public void VipWindowDrawsItsLevels()
 	{
-		JobsE2Tests.OpenRechargeFromBag(c);
+		RewardActivityTests.OpenRechargeFromBag(c);
 		c.Reply(ClientFixture.Msg(11009, (short)0, (short)0));
 		var recharge = new GUIResource("RechargeGUI", true);
 		c.ClickAt(recharge.ox + recharge.rects[1].center.x, recharge.oy + recharge.rects[1].center.y);
@@ -99,10 +99,10 @@ public class JobsTablesTests
 			(short)0, (short)0, (short)1, (short)0, 0, (byte)0, (short)99, 10, 0, (short)0, -1, (byte)0));
 	}
 
-	// Job 20: the strengthening window opened by the card shows the cost of level 1 (ti_qianghua: 100 silver) under
+	// The strengthening window opened by the card shows the cost of level 1 (ti_qianghua: 100 silver) under
 	// 消耗材料; 强化 sends 1101 for position 1.
 	[Fact]
-	public void Job20StrengthenCardStrengthensTheWornWeapon()
+	public void StrengthenCardStrengthensTheWornWeapon()
 	{
 		OpenStrengtheningByCard(c);
 		Assert.True(c.Drawn("强化等级：0/10"));

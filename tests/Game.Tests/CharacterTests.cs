@@ -4,11 +4,11 @@ using Xunit;
 
 // Character and item jobs: bag, equipment, attributes, fashion, pets, mounts, magic weapon, hero soul, stamina.
 [Collection("client")]
-public class JobsBTests
+public class CharacterTests
 {
 	readonly ClientFixture c;
 
-	public JobsBTests(ClientFixture c)
+	public CharacterTests(ClientFixture c)
 	{
 		this.c = c;
 		Control.guiManager.CloseAllGUI();
@@ -22,7 +22,7 @@ public class JobsBTests
 			(short)0, (short)0, (short)1, (short)0, 0, (byte)0, (short)2, (short)99, 10, 0, (short)0, -1 };
 	}
 
-	// Job 19: the HUD's bag button opens the bag with 止血草 in its fourth cell; a tap on the cell opens the item's
+	// The HUD's bag button opens the bag with 止血草 in its fourth cell; a tap on the cell opens the item's
 	// details (a tap outside closes them), and 整理 sorts the bag.
 	[Fact]
 	public void BagShowsItemsAndArranges()
@@ -42,14 +42,14 @@ public class JobsBTests
 		Assert.False(c.Drawn("整理"));
 	}
 
-	// Job 20's way (the worn 青铜剑, the bag's 强化武器卡, 使用, 强化): a refused strengthening shows why.
+	// The strengthening card's way (the worn 青铜剑, the bag's 强化武器卡, 使用, 强化): a refused strengthening shows why.
 	[Theory]
 	[InlineData(-3, "提升角色等级，才能继续强化！")]
 	[InlineData(-4, "已强化至满级！")]
 	[InlineData(-6, "该部位未佩戴装备无法进行强化！")]
 	public void StrengthenEquipmentRefusalShowsWhy(short result, string tip)
 	{
-		JobsTablesTests.OpenStrengtheningByCard(c);
+		TableWindowTests.OpenStrengtheningByCard(c);
 		c.Click("强化");
 		c.Expect(1101);
 		c.Reply(ClientFixture.Msg(Protocol.EQUIP_QIANGHUA, result));
@@ -96,7 +96,7 @@ public class JobsBTests
 		Assert.True(c.Drawn("休息"));
 	}
 
-	// Job 25: the magic weapon module opens on 血炼 with the equipped weapon's attribute row; 血炼 re-rolls it and
+	// The magic weapon module opens on 血炼 with the equipped weapon's attribute row; 血炼 re-rolls it and
 	// the row shows the new value.
 	[Fact]
 	public void MagicWeaponBaptizeRaisesTheAttribute()

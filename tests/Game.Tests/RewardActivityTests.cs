@@ -1,13 +1,13 @@
 using UnityEngine;
 using Xunit;
 
-// Group E2: daily sign-in, first charge, month card & invest, prerogative activities, multiple rewards.
+// Daily sign-in, first charge, month card & invest, prerogative activities, multiple rewards.
 [Collection("client")]
-public class JobsE2Tests : System.IDisposable
+public class RewardActivityTests : System.IDisposable
 {
 	readonly ClientFixture c;
 
-	public JobsE2Tests(ClientFixture c)
+	public RewardActivityTests(ClientFixture c)
 	{
 		this.c = c;
 		c.EnterGame();
@@ -26,7 +26,7 @@ public class JobsE2Tests : System.IDisposable
 		return ClientFixture.Msg(type, fields);
 	}
 
-	// Job 51: the server's sign-in calendar (day 3 of 30, day 1 signed); the HUD's reward button opens the
+	// The server's sign-in calendar (day 3 of 30, day 1 signed); the HUD's reward button opens the
 	// sign-in tab, its button signs today in and the day shows signed.
 	[Fact]
 	public void DailySignInSignsToday()
@@ -45,7 +45,7 @@ public class JobsE2Tests : System.IDisposable
 		Control.dailyLoginManager.Reset();
 	}
 
-	// Job 53: a player who has recharged gets the HUD's first-charge button; it asks for the activity, and
+	// A player who has recharged gets the HUD's first-charge button; it asks for the activity, and
 	// 领取奖励 in the window that opens claims the pack, whose 50 diamonds are credited.
 	[Fact]
 	public void FirstChargeClaimsItsPack()
@@ -70,7 +70,7 @@ public class JobsE2Tests : System.IDisposable
 		Control.rechargeAwardsManager.ResetActBtns();
 	}
 
-	// Job 54: the activity centre opens on the month card tab; a bought card's daily reward is claimed and
+	// The activity centre opens on the month card tab; a bought card's daily reward is claimed and
 	// credited, while buying a card meets the closed recharge; the 投资计划 tab lists the plan's returns and one
 	// is claimed.
 	[Fact]
@@ -125,7 +125,7 @@ public class JobsE2Tests : System.IDisposable
 		}
 	}
 
-	// Job 52 with pay enabled: the bag (a full-screen window, under the currency bar) and the bar's diamond +
+	// Recharge with pay enabled: the bag (a full-screen window, under the currency bar) and the bar's diamond +
 	// open the server's products; the product's price button orders it (1010) and, the billing stand-in
 	// answering unpaid, nothing is credited.
 	[Fact]
@@ -142,7 +142,7 @@ public class JobsE2Tests : System.IDisposable
 		Assert.Equal(diamonds, PlayerManager.player.iDiamond);
 	}
 
-	// Job 53: the activity centre opens on the single-recharge tab; its rows list both packs and a pack's
+	// The activity centre opens on the single-recharge tab; its rows list both packs and a pack's
 	// 领取 claims its rewards.
 	[Fact]
 	public void SinglePayTabListsPacksAndClaims()
@@ -171,7 +171,7 @@ public class JobsE2Tests : System.IDisposable
 		Control.rechargeAwardsManager.ResetActBtns();
 	}
 
-	// Job 55: the activity centre opens on the privilege dungeon tab; a dungeon within the player's VIP
+	// The activity centre opens on the privilege dungeon tab; a dungeon within the player's VIP
 	// level is entered (the server turns it down, no entries left); one above it offers the recharge,
 	// which stays closed.
 	[Fact]

@@ -4,11 +4,11 @@ using Xunit;
 
 // Economy and PvE jobs: shops, store, auction, mystery shop, dungeons, tower, trials, arena, athletics, entrances, dig treasure.
 [Collection("client")]
-public class JobsDTests
+public class EconomyPveTests
 {
 	readonly ClientFixture c;
 
-	public JobsDTests(ClientFixture c)
+	public EconomyPveTests(ClientFixture c)
 	{
 		this.c = c;
 		c.CloseTips();
@@ -40,7 +40,7 @@ public class JobsDTests
 		Assert.True(c.Drawn("击杀山贼"));
 	}
 
-	// Job 44: 开始试炼 starts the chosen trial, which counts kills.
+	// 开始试炼 starts the chosen trial, which counts kills.
 	[Fact]
 	public void TrialStartsAndCountsKills()
 	{
@@ -54,7 +54,7 @@ public class JobsDTests
 		c.CloseAll();
 	}
 
-	// Job 49: the play entrance's 全民擂台 opens the arena, which asks the leitai state; in the sign-up time its
+	// The play entrance's 全民擂台 opens the arena, which asks the leitai state; in the sign-up time its
 	// button signs the player up and turns to "已报名".
 	[Fact]
 	public void ArenaSignsUpForLeitai()
@@ -71,7 +71,7 @@ public class JobsDTests
 		c.CloseAll();
 	}
 
-	// Job 50: the play entrance's 战队竞技 opens the athletics window, which asks the athletics info; the reply brings
+	// The play entrance's 战队竞技 opens the athletics window, which asks the athletics info; the reply brings
 	// the grades and the player's team in the ranked period, and the leader's "匹配" queues the team.
 	[Fact]
 	public void AthleticsLeaderQueuesTeamForMatch()
@@ -100,7 +100,7 @@ public class JobsDTests
 			(short)2, 2001, "小还丹", "", (byte)2, (byte)0, 2002, "金创药", "", (byte)3, (byte)1);
 	}
 
-	// Job 48: with the dig-treasure activity listed, the HUD's 福利 button opens it, which asks for the round; 挖宝一次 digs; a refusal shows its tip (a wrong round asks for the round again).
+	// With the dig-treasure activity listed, the HUD's 福利 button opens it, which asks for the round; 挖宝一次 digs; a refusal shows its tip (a wrong round asks for the round again).
 	[Theory]
 	[InlineData(-6, "轮次不匹配", true)]
 	[InlineData(-8, "宝物数量不足", false)]
@@ -127,7 +127,7 @@ public class JobsDTests
 		Control.rechargeAwardsManager.ResetActBtns();
 	}
 
-	// Job 43: the play entrance's 激情塔防 opens the towers, which ask for their info; a tower above the player's level, or
+	// The play entrance's 激情塔防 opens the towers, which ask for their info; a tower above the player's level, or
 	// with no entries left, can't be entered.
 	[Theory]
 	[InlineData(10, 0, 1, null)]
@@ -146,7 +146,7 @@ public class JobsDTests
 		c.CloseAll();
 	}
 
-	// Job 46: the play entrance's 福利副本 opens the welfare dungeons; 进入 enters the chosen zone, counting the run.
+	// The play entrance's 福利副本 opens the welfare dungeons; 进入 enters the chosen zone, counting the run.
 	[Fact]
 	public void WelfareZoneEntryCountsTheRun()
 	{
@@ -163,7 +163,7 @@ public class JobsDTests
 		c.CloseAll();
 	}
 
-	// Job 46 with no welfare dungeon open: the window is still drawn whole, down to its lower row's two buttons under the cards.
+	// With no welfare dungeon open, the welfare dungeons' window is still drawn whole, down to its lower row's two buttons under the cards.
 	[Fact]
 	public void WelfareWindowWithNoZonesIsDrawnWhole()
 	{
@@ -175,7 +175,7 @@ public class JobsDTests
 		c.CloseAll();
 	}
 
-	// Job 37: the HUD's shop button, 商盟: 立即前往 opens the first shop of the directory, which asks for its goods; 购买, 确定 buys for silver.
+	// The HUD's shop button, 商盟: 立即前往 opens the first shop of the directory, which asks for its goods; 购买, 确定 buys for silver.
 	[Fact]
 	public void NpcShopFromTheStoreBuysForSilver()
 	{
@@ -199,7 +199,7 @@ public class JobsDTests
 		Control.guiManager.CloseGUI(606);
 	}
 
-	// Job 45: the play entrance's 八卦阵法 opens the window, which asks for its rewards; 扫荡 sweeps it for an entry.
+	// The play entrance's 八卦阵法 opens the window, which asks for its rewards; 扫荡 sweeps it for an entry.
 	[Fact]
 	public void BaGuaSweepUsesAnEntry()
 	{
@@ -216,7 +216,7 @@ public class JobsDTests
 		c.CloseAll();
 	}
 
-	// Job 41's mop-up, from the trials' 扫荡: refused for want of entries.
+	// The stage mop-up, from the trials' 扫荡: refused for want of entries.
 	[Fact]
 	public void MopUpRefusedShowsTipAndReleasesBagNotice()
 	{
@@ -230,7 +230,7 @@ public class JobsDTests
 		c.CloseAll();
 	}
 
-	// Job 42: the play entrance's first tile, 组队副本, opens the team dungeons.
+	// The play entrance's first tile, 组队副本, opens the team dungeons.
 	[Fact]
 	public void TeamDungeonListAllowsEntryWithBoughtRun()
 	{
@@ -243,7 +243,7 @@ public class JobsDTests
 		c.CloseAll();
 	}
 
-	// Job 40: the HUD's 福利 button opens the activity centre on the mystery shop; 刷新 (confirmed) brings its goods,
+	// The HUD's 福利 button opens the activity centre on the mystery shop; 刷新 (confirmed) brings its goods,
 	// each with its count beside its 数量 label, and 购买 on one buys it.
 	[Fact]
 	public void MysteryShopRefreshesAndBuysAnOffer()
