@@ -71,6 +71,7 @@ public class SocialTests : System.IDisposable
 	{
 		c.Reply(Msg(Protocol.CHAT_MSG, (short)ChatMessageChannel.EMSGTYPE_WORLD, 7L, 9L, "Buddy", (byte)1, 0, "hi there"));
 		c.ClickHud(300, 590); // the chat lines under the HUD
+		c.Click("综合"); // the window keeps the tab an earlier line was sent on
 		c.Click("[Buddy]");
 		Assert.True(c.Drawn("聊天") && c.Drawn("黑名单"));
 		c.Click("添加好友");
