@@ -6,7 +6,7 @@ public class GuildMainGUI : IGUI
 {
     /// <summary>
     /// Confirm dialog handlers. Each one sends its request on OK and closes the dialog on either
-    /// choice. CloseGUI(2) is called with the same argument in every handler.
+    /// choice. CloseGUI(GUIDef.GUI_QuestionGUI) is called in every handler.
     /// </summary>
     private class ChangeCampEvent : IGUIEvent
     {

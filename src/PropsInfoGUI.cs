@@ -144,7 +144,7 @@ public class PropsInfoGUI : IGUI
         InitMenuNames();
         gdata = new GuiData();
         gdata.isShow = false;
-        // This id must match the CloseGUI(103) calls in GUIEvent.
+        // GUIEvent closes the window by this id.
         gdata.id = GUIDef.GUI_PropsInfoGUI;  
         rectUnderBtns = new Rect(0, 0, 0, 0);       //默认按钮为不可用状态矩形
         InitData();
