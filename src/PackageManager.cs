@@ -1405,9 +1405,7 @@ public class PackageManager
 					
 					if (iHole > SelectEquipDevelop.aStones.Length)
 					{
-						Props.StonesAttr[] aNewStones = new Props.StonesAttr[iHole];
-						Array.Copy(SelectEquipDevelop.aStones, aNewStones, SelectEquipDevelop.aStones.Length);
-						SelectEquipDevelop.aStones = aNewStones;
+						Array.Resize(ref SelectEquipDevelop.aStones, iHole);
 					}
 					
 					// 孔位发生了变化
