@@ -126,6 +126,12 @@ public class GUIManager : MonoBehaviour
         DontDestroyOnLoad(this);
     }
 
+    // The one full-screen test that opening, closing and replacing a window share.
+    static bool IsFullScreen(GuiData data)
+    {
+        return (int)data.width >= (int)guiWidth && (int)data.height >= (int)guiHeight;
+    }
+
     void Update()
     {
 
@@ -147,7 +153,7 @@ public class GUIManager : MonoBehaviour
                     // A window counts as full screen when its truncated width and height both
                     // reach the current screen size. The same test is used when opening, so
                     // full_screen_count goes up and down for the same windows.
-                    if ((int)igui.GetGUIData().width >= (int)guiWidth && (int)igui.GetGUIData().height >= (int)guiHeight)
+                    if (IsFullScreen(igui.GetGUIData()))
                     {
 						// Windows 55, 54 and 37 still count as full screen but play no closing
 						// sound. The matching exclusion is applied to the opening sound in
@@ -388,7 +394,7 @@ public class GUIManager : MonoBehaviour
 
             if (old_gui != null)
             {
-                if ((int)old_gui.GetGUIData().width >= (int)guiWidth && (int)old_gui.GetGUIData().height >= (int)guiHeight)
+                if (IsFullScreen(old_gui.GetGUIData()))
                 {
                     full_screen_count--;
                 }
@@ -418,7 +424,7 @@ public class GUIManager : MonoBehaviour
 
         // This is the same full-screen test as on close. Only windows that pass it add to
         // full_screen_count.
-        if ((int)gui.GetGUIData().width >= (int)guiWidth && (int)gui.GetGUIData().height >= (int)guiHeight)
+        if (IsFullScreen(gui.GetGUIData()))
         {
 			if (gui.GetGUIData().id != 55 && gui.GetGUIData().id != 54 && gui.GetGUIData().id != 37)
 			{
