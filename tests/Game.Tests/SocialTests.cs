@@ -227,8 +227,8 @@ public class SocialTests : System.IDisposable
 		Assert.True(c.Drawn("@Buddy:"));
 		Rect button = GUIHost.LastRepaint.FindLast(d => d.Kind == "repeatbutton").Rect;
 		EngineHost.Press(button.center.x, button.center.y);
-		var clock = System.Diagnostics.Stopwatch.StartNew();
-		while (clock.Elapsed.TotalSeconds < 2.5)
+		float end = Time.time + 2.5f;
+		while (Time.time < end)
 			c.Frames(1);
 		Assert.True(c.Drawn("7s"));
 		EngineHost.Release();

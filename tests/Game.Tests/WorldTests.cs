@@ -149,11 +149,12 @@ public class WorldTests
 		Assert.Equal(Task.STATE_ACCEPTED, Control.taskManager.tasks[301].state);
 	}
 
-	// Runs frames (up to 2 s) until text is drawn: sliding panels move with the clock.
+	// Runs frames (up to 2 s of game time) until text is drawn: sliding panels move with the game
+	// clock, which slow frames hold back.
 	bool Shows(string text)
 	{
-		var clock = System.Diagnostics.Stopwatch.StartNew();
-		while (!c.Drawn(text) && clock.Elapsed.TotalSeconds < 2)
+		float end = Time.time + 2f;
+		while (!c.Drawn(text) && Time.time < end)
 			c.Frames(1);
 		return c.Drawn(text);
 	}
