@@ -79,19 +79,19 @@ public class Graphics
     }
     else
     {
-      GUI.DrawTexture(rect, (Texture) tex);
+      GUI.DrawTexture(rect, tex);
     }
     GUI.matrix = matrix;
   }
 
   public static void DrawBoardcastString(string name, float x, float y, GUIStyle s, int size)
   {
-    float num1 = Utils.GetTextLength(name) * (float) size;
+    float textWidth = Utils.GetTextLength(name) * size;
     int depth = GUI.depth;
     GUI.depth = 9000;
     Color color = GUI.color;
     GUI.color = s.normal.textColor;
-    GUI.Label(new Rect(x - num1 / 2f, y, num1 + 8f, (float) (size + 8)), name, s);
+    GUI.Label(new Rect(x - textWidth / 2f, y, textWidth + 8f, size + 8), name, s);
     GUI.color = color;
     GUI.depth = depth;
   }
@@ -117,54 +117,54 @@ public class Graphics
   /// </summary>
   public static void DrawNumber(int value, float x, float y, float type, Texture2D[] tex)
   {
-    if ((Texture2D[]) null == tex)
+    if (null == tex)
       return;
     // Mathf.Abs(int.MinValue) overflows, so that value does not reach the digit loop as a positive
     // number.
-    int num1 = Mathf.Abs(value);
-    int index = 0;
-    int digit = num1;
+    int remaining = Mathf.Abs(value);
+    int digitCount = 0;
+    int digit = remaining;
     // Splits the number into digits, least significant first. For 305 the buffer becomes {5,0,3}
-    // and index ends at 3. Zero and single digits take the else branch, because the loop would
+    // and digitCount ends at 3. Zero and single digits take the else branch, because the loop would
     // stop at once for 0 and store no digit.
-    if (num1 >= 10)
+    if (remaining >= 10)
     {
-      while (num1 != 0)
+      while (remaining != 0)
       {
         digit %= 10;
-        num1 /= 10;
-        Graphics.number[index] = digit;
-        digit = num1;
-        ++index;
+        remaining /= 10;
+        Graphics.number[digitCount] = digit;
+        digit = remaining;
+        ++digitCount;
       }
     }
     else
     {
-      Graphics.number[0] = num1;
-      ++index;
+      Graphics.number[0] = remaining;
+      ++digitCount;
     }
     if (0 <= value)
     {
-      float width = (float) tex[0].width * type * Utils.imageScaleX;
-      float height = (float) tex[0].height * type * Utils.imageScaleY;
+      float width = tex[0].width * type * Utils.imageScaleX;
+      float height = tex[0].height * type * Utils.imageScaleY;
       // Starts half the total width to the left of x so the run is centred. With 3 digits 20 px
       // wide and x = 100, drawing starts at 70. All digits use the width of tex[0].
-      float num2 = x - (float) index * width / 2f;
+      float drawX = x - digitCount * width / 2f;
       // Walks the buffer backwards so the most significant digit is drawn first, on the left.
-      for (int index1 = index - 1; 0 <= index1; num2 += width)
+      for (int digitIndex = digitCount - 1; 0 <= digitIndex; drawX += width)
       {
-        GUI.DrawTexture(new Rect(num2, y - height / 2f, width, height), (Texture) tex[Graphics.number[index1]]);
-        --index1;
+        GUI.DrawTexture(new Rect(drawX, y - height / 2f, width, height), tex[Graphics.number[digitIndex]]);
+        --digitIndex;
       }
     }
     else
     {
-      float width = (float) tex[9 + Mathf.Abs(value)].width * Utils.imageScaleX * type;
-      float height = (float) tex[9 + Mathf.Abs(value)].height * Utils.imageScaleY * type;
-      // index is 1 here, because a negative value is below 10 in magnitude only when it is a glyph
+      float width = tex[9 + Mathf.Abs(value)].width * Utils.imageScaleX * type;
+      float height = tex[9 + Mathf.Abs(value)].height * Utils.imageScaleY * type;
+      // digitCount is 1 here, because a negative value is below 10 in magnitude only when it is a glyph
       // index. The glyph is therefore centred on x using its own width.
-      float num2 = x - (float) index * width / 2f;
-      GUI.DrawTexture(new Rect(num2, y - height / 2f, width, height), (Texture) tex[9 + Mathf.Abs(value)]);
+      float drawX = x - digitCount * width / 2f;
+      GUI.DrawTexture(new Rect(drawX, y - height / 2f, width, height), tex[9 + Mathf.Abs(value)]);
     }
   }
 
@@ -174,37 +174,37 @@ public class Graphics
   /// </summary>
   public static void DrawBattleNumber(int value, float size, float x, float y, float width, float height, Texture2D[] tex)
   {
-    if ((Texture2D[]) null == tex)
+    if (null == tex)
       return;
-    int num1 = Mathf.Abs(value);
-    int index = 0;
-    int digit = num1;
-    if (num1 >= 10)
+    int remaining = Mathf.Abs(value);
+    int digitCount = 0;
+    int digit = remaining;
+    if (remaining >= 10)
     {
-      while (num1 != 0)
+      while (remaining != 0)
       {
         digit %= 10;
-        num1 /= 10;
-        Graphics.number[index] = digit;
-        digit = num1;
-        ++index;
+        remaining /= 10;
+        Graphics.number[digitCount] = digit;
+        digit = remaining;
+        ++digitCount;
       }
     }
     else
     {
-      Graphics.number[0] = num1;
-      ++index;
+      Graphics.number[0] = remaining;
+      ++digitCount;
     }
     if (0 > value)
       return;
-    float width1 = width * size;
-    float height1 = height * size;
+    float digitWidth = width * size;
+    float digitHeight = height * size;
     // Right alignment: for 3 digits of width 20 and x = 100, drawing starts at 40 and ends at 100.
-    float num3 = x - (float) index * width1;
-    for (int index1 = index - 1; 0 <= index1; num3 += width1)
+    float drawX = x - digitCount * digitWidth;
+    for (int digitIndex = digitCount - 1; 0 <= digitIndex; drawX += digitWidth)
     {
-      GUI.DrawTexture(new Rect(num3, y, width1, height1), (Texture) tex[Graphics.number[index1]]);
-      --index1;
+      GUI.DrawTexture(new Rect(drawX, y, digitWidth, digitHeight), tex[Graphics.number[digitIndex]]);
+      --digitIndex;
     }
   }
 
@@ -222,11 +222,11 @@ public class Graphics
   /// </summary>
   public static void DrawStrings(int x, int y, int width, int height, int size, string[] content, GUIStyle style)
   {
-    bool flag1 = false;
-    bool flag2 = false;
-    int num1 = x;
-    int num2 = y;
-    int num3 = size;
+    bool isMarker = false;
+    bool isColorOn = false;
+    int drawX = x;
+    int drawY = y;
+    int advance = size;
     // A marker token ("@", "#", "$", "%") is not drawn. It sets the colour and toggles colour
     // mode. While the mode is on, the following text keeps that colour. The next marker toggles it
     // off, so text after it returns to white. Markers therefore work in pairs, and the closing
@@ -240,42 +240,42 @@ public class Graphics
           // This mutates the caller's style, which is why the colour is reset to white after the
           // loop.
           style.normal.textColor = Color.red;
-          flag1 = true;
-          flag2 = !flag2;
+          isMarker = true;
+          isColorOn = !isColorOn;
         }
         else if (content[index] == "#")
         {
           style.normal.textColor = Color.green;
-          flag1 = true;
-          flag2 = !flag2;
+          isMarker = true;
+          isColorOn = !isColorOn;
         }
         else if (content[index] == "$")
         {
           style.normal.textColor = Color.magenta;
-          flag1 = true;
-          flag2 = !flag2;
+          isMarker = true;
+          isColorOn = !isColorOn;
         }
         else if (content[index] == "%")
         {
           style.normal.textColor = Color.yellow;
-          flag1 = true;
-          flag2 = !flag2;
+          isMarker = true;
+          isColorOn = !isColorOn;
         }
         else
         {
-          flag1 = false;
-          if (!flag2)
+          isMarker = false;
+          if (!isColorOn)
             style.normal.textColor = Color.white;
         }
-        if (!flag1)
+        if (!isMarker)
         {
-          GUI.Label(new Rect((float) num1, (float) num2, (float) width, (float) height), content[index], style);
-          num1 += num3;
+          GUI.Label(new Rect(drawX, drawY, width, height), content[index], style);
+          drawX += advance;
           // Wraps once the next cell would go past the right edge, x + width.
-          if (num1 > x + width - num3)
+          if (drawX > x + width - advance)
           {
-            num1 = x;
-            num2 += num3 + 2;
+            drawX = x;
+            drawY += advance + 2;
           }
         }
       }
@@ -291,11 +291,11 @@ public class Graphics
   /// </summary>
   public static void DrawStrings2(int x, int y, int width, int height, int size, string[] content, GUIStyle style)
   {
-    bool flag1 = false;
-    bool flag2 = false;
-    int num1 = x;
-    int num2 = y;
-    int num3 = size;
+    bool isMarker = false;
+    bool isColorOn = false;
+    int drawX = x;
+    int drawY = y;
+    int advance = size;
     if (null != content)
     {
       for (int index = 0; index < content.Length; ++index)
@@ -303,65 +303,65 @@ public class Graphics
         if (content[index] == "@")
         {
           style.normal.textColor = CommonText.textColors[1];
-          flag1 = true;
-          flag2 = !flag2;
+          isMarker = true;
+          isColorOn = !isColorOn;
         }
         else if (content[index] == "#")
         {
           style.normal.textColor = CommonText.textColors[2];
-          flag1 = true;
-          flag2 = !flag2;
+          isMarker = true;
+          isColorOn = !isColorOn;
         }
         else if (content[index] == "$")
         {
           style.normal.textColor = CommonText.textColors[3];
-          flag1 = true;
-          flag2 = !flag2;
+          isMarker = true;
+          isColorOn = !isColorOn;
         }
         else if (content[index] == "%")
         {
           style.normal.textColor = CommonText.textColors[4];
-          flag1 = true;
-          flag2 = !flag2;
+          isMarker = true;
+          isColorOn = !isColorOn;
         }
         else if (content[index] == "^")
         {
           style.normal.textColor = CommonText.textColors[5];
-          flag1 = true;
-          flag2 = !flag2;
+          isMarker = true;
+          isColorOn = !isColorOn;
         }
         else if (content[index] == "&")
         {
           style.normal.textColor = CommonText.textColors[6];
-          flag1 = true;
-          flag2 = !flag2;
+          isMarker = true;
+          isColorOn = !isColorOn;
         }
         else if (content[index] == "*")
         {
           style.normal.textColor = CommonText.textColors[7];
-          flag1 = true;
-          flag2 = !flag2;
+          isMarker = true;
+          isColorOn = !isColorOn;
         }
         else if (content[index] == "~")
         {
           style.normal.textColor = Color.black;
-          flag1 = true;
-          flag2 = !flag2;
+          isMarker = true;
+          isColorOn = !isColorOn;
         }
         else
         {
-          flag1 = false;
-          if (!flag2)
+          isMarker = false;
+          if (!isColorOn)
             style.normal.textColor = CommonText.textColors[0];
         }
-        if (!flag1)
+        if (!isMarker)
         {
-          GUI.Label(new Rect((float) num1, (float) num2, (float) width, (float) height), content[index], style);
-          num1 += num3;
-          if (num1 > x + width - num3)
+          GUI.Label(new Rect(drawX, drawY, width, height), content[index], style);
+          drawX += advance;
+          if (drawX > x + width - advance)
           {
-            num1 = x;
-            num2 += num3 + 2;
+            drawX = x;
+            drawY += advance + 2;
           }
         }
       }
@@ -378,15 +378,15 @@ public class Graphics
   {
     if ((double) now_value > (double) max_value)
       now_value = max_value;
-    GUI.DrawTexture(new Rect(rectBG.x, rectBG.y, rectBG.width, rectBG.height), (Texture) Resource.loadingBg);
+    GUI.DrawTexture(new Rect(rectBG.x, rectBG.y, rectBG.width, rectBG.height), Resource.loadingBg);
     // The group clips a full-width bar texture to the filled fraction, so the bar art is cut off
     // instead of stretched.
     GUI.BeginGroup(new Rect(rectBar.x, rectBar.y, rectBar.width * (now_value / max_value), rectBar.height));
-    GUI.DrawTexture(new Rect(0.0f, 0.0f, rectBar.width, rectBar.height), (Texture) Resource.loadingBar);
+    GUI.DrawTexture(new Rect(0.0f, 0.0f, rectBar.width, rectBar.height), Resource.loadingBar);
     GUI.EndGroup();
     float num1 = 10f;
-    float num2 = 4.5f;
-    float num3 = 8f;
+    float minSpeed = 4.5f;
+    float maxSpeed = 8f;
     float num4 = num1 / 100f;
     // Values of 1 or below reset the progress sample. After that, each gain of at least 1 unit
     // re-derives the sprite's frame speed from how fast progress is moving. The speed is clamped
@@ -399,13 +399,13 @@ public class Graphics
     }
     else if ((double) now_value - (double) Graphics.fLoadingStorePercent >= 1.0)
     {
-      Graphics.fLoadingSpiritActionSpeed = num4 / (Time.time - Graphics.fLoadingStoreTime) * num2;
+      Graphics.fLoadingSpiritActionSpeed = num4 / (Time.time - Graphics.fLoadingStoreTime) * minSpeed;
       Graphics.fLoadingStorePercent = now_value;
       Graphics.fLoadingStoreTime = Time.time;
-      if ((double) Graphics.fLoadingSpiritActionSpeed > (double) num3)
-        Graphics.fLoadingSpiritActionSpeed = num3;
-      if ((double) Graphics.fLoadingSpiritActionSpeed < (double) num2)
-        Graphics.fLoadingSpiritActionSpeed = num2;
+      if ((double) Graphics.fLoadingSpiritActionSpeed > (double) maxSpeed)
+        Graphics.fLoadingSpiritActionSpeed = maxSpeed;
+      if ((double) Graphics.fLoadingSpiritActionSpeed < (double) minSpeed)
+        Graphics.fLoadingSpiritActionSpeed = minSpeed;
     }
     // The frame number comes from absolute time times the speed, so the 1×3 sprite sheet cycles
     // continuously. The sprite's x follows the fill fraction.
@@ -420,7 +420,7 @@ public class Graphics
   {
     GL.PushMatrix();
     GL.Begin(1);
-    GL.Color(new Color((float) r, (float) g, (float) b, 1f));
+    GL.Color(new Color(r, g, b, 1f));
     GL.Vertex3(p1.x, p1.y, p1.z);
     GL.Vertex3(p2.x, p2.y, p2.z);
     GL.End();
@@ -434,38 +434,38 @@ public class Graphics
   /// </summary>
   public static void DrawNineGird(int x, int y, int width, int height, Texture2D tex)
   {
-    int num1 = 50;
-    int num2 = width / num1;
-    int num3 = height / num1;
-    for (int index = 0; index < num2; ++index)
+    int tileSize = 50;
+    int xTileCount = width / tileSize;
+    int yTileCount = height / tileSize;
+    for (int index = 0; index < xTileCount; ++index)
     {
-      GUI.BeginGroup(new Rect((float) (x + index * num1), (float) y, (float) num1, (float) num1));
-      GUI.DrawTexture(new Rect((float) -num1, 0.0f, (float) num1, (float) num1), (Texture) tex);
+      GUI.BeginGroup(new Rect(x + index * tileSize, y, tileSize, tileSize));
+      GUI.DrawTexture(new Rect(-tileSize, 0.0f, tileSize, tileSize), tex);
       GUI.EndGroup();
-      GUI.BeginGroup(new Rect((float) (x + index * num1), (float) (y + height - num1), (float) num1, (float) num1));
-      GUI.DrawTexture(new Rect((float) -num1, (float) -(num1 + num1), (float) num1, (float) num1), (Texture) tex);
+      GUI.BeginGroup(new Rect(x + index * tileSize, y + height - tileSize, tileSize, tileSize));
+      GUI.DrawTexture(new Rect(-tileSize, -(tileSize + tileSize), tileSize, tileSize), tex);
       GUI.EndGroup();
     }
-    for (int index = 0; index < num3; ++index)
+    for (int index = 0; index < yTileCount; ++index)
     {
-      GUI.BeginGroup(new Rect((float) x, (float) (y + index * num1), (float) num1, (float) num1));
-      GUI.DrawTexture(new Rect(0.0f, (float) -num1, (float) num1, (float) num1), (Texture) tex);
+      GUI.BeginGroup(new Rect(x, y + index * tileSize, tileSize, tileSize));
+      GUI.DrawTexture(new Rect(0.0f, -tileSize, tileSize, tileSize), tex);
       GUI.EndGroup();
-      GUI.BeginGroup(new Rect((float) (x + width - num1), (float) (y + index * num1), (float) num1, (float) num1));
-      GUI.DrawTexture(new Rect((float) -(num1 + num1), (float) -num1, (float) num1, (float) num1), (Texture) tex);
+      GUI.BeginGroup(new Rect(x + width - tileSize, y + index * tileSize, tileSize, tileSize));
+      GUI.DrawTexture(new Rect(-(tileSize + tileSize), -tileSize, tileSize, tileSize), tex);
       GUI.EndGroup();
     }
-    GUI.BeginGroup(new Rect((float) x, (float) y, (float) num1, (float) num1));
-    GUI.DrawTexture(new Rect(0.0f, 0.0f, (float) num1, (float) num1), (Texture) tex);
+    GUI.BeginGroup(new Rect(x, y, tileSize, tileSize));
+    GUI.DrawTexture(new Rect(0.0f, 0.0f, tileSize, tileSize), tex);
     GUI.EndGroup();
-    GUI.BeginGroup(new Rect((float) (x + width - num1), (float) y, (float) num1, (float) num1));
-    GUI.DrawTexture(new Rect((float) -(tex.width - num1), 0.0f, (float) num1, (float) num1), (Texture) tex);
+    GUI.BeginGroup(new Rect(x + width - tileSize, y, tileSize, tileSize));
+    GUI.DrawTexture(new Rect(-(tex.width - tileSize), 0.0f, tileSize, tileSize), tex);
     GUI.EndGroup();
-    GUI.BeginGroup(new Rect((float) x, (float) (y + height - num1), (float) num1, (float) num1));
-    GUI.DrawTexture(new Rect(0.0f, (float) -(tex.height - num1), (float) num1, (float) num1), (Texture) tex);
+    GUI.BeginGroup(new Rect(x, y + height - tileSize, tileSize, tileSize));
+    GUI.DrawTexture(new Rect(0.0f, -(tex.height - tileSize), tileSize, tileSize), tex);
     GUI.EndGroup();
-    GUI.BeginGroup(new Rect((float) (x + width - num1), (float) (y + height - num1), (float) num1, (float) num1));
-    GUI.DrawTexture(new Rect((float) -(tex.width - num1), (float) -(tex.height - num1), (float) num1, (float) num1), (Texture) tex);
+    GUI.BeginGroup(new Rect(x + width - tileSize, y + height - tileSize, tileSize, tileSize));
+    GUI.DrawTexture(new Rect(-(tex.width - tileSize), -(tex.height - tileSize), tileSize, tileSize), tex);
     GUI.EndGroup();
   }
 
@@ -475,23 +475,23 @@ public class Graphics
   /// </summary>
   public static void DrawRotateAni(float x, float y, Texture2D tex)
   {
-    int val1 = (int) ((double) tex.width * (double) Utils.scaleY);
-    int val2 = (int) ((double) tex.height * (double) Utils.scaleY);
-    int num1 = val1 / 2;
-    int num2 = val2 / 2;
-    float num3;
-    float num4;
+    int drawWidth = (int) ((double) tex.width * (double) Utils.scaleY);
+    int drawHeight = (int) ((double) tex.height * (double) Utils.scaleY);
+    int halfWidth = drawWidth / 2;
+    int halfHeight = drawHeight / 2;
+    float centerX;
+    float centerY;
     if ((double) x == -1.0 || (double) y == -1.0)
     {
-      num3 = (float) ((Screen.width - val1) / 2 + num1);
-      num4 = (float) ((Screen.height - val2) / 2 + num2);
+      centerX = (float) ((Screen.width - drawWidth) / 2 + halfWidth);
+      centerY = (float) ((Screen.height - drawHeight) / 2 + halfHeight);
     }
     else
     {
-      num3 = x + (float) num1;
-      num4 = y + (float) num2;
+      centerX = x + halfWidth;
+      centerY = y + halfHeight;
     }
-    Graphics.DrawRotateTexture(new Rect(num3 - (float) num1, num4 - (float) num2, (float) val1, (float) val2), 200f * Time.time, tex);
+    Graphics.DrawRotateTexture(new Rect(centerX - halfWidth, centerY - halfHeight, drawWidth, drawHeight), 200f * Time.time, tex);
   }
 
   public static void DrawMirrorImage(Rect r, int type, Texture2D tex)
@@ -506,9 +506,9 @@ public class Graphics
   public static void DrawMirrorImage(float x, float y, float w, float h, int type, Texture2D tex)
   {
     if (1 == type)
-      GUI.DrawTexture(new Rect(x + w, y, -w, h), (Texture) tex);
+      GUI.DrawTexture(new Rect(x + w, y, -w, h), tex);
     else
-      GUI.DrawTexture(new Rect(x, y + h, w, -h), (Texture) tex);
+      GUI.DrawTexture(new Rect(x, y + h, w, -h), tex);
   }
 
   /// <summary>
@@ -528,15 +528,15 @@ public class Graphics
   /// </summary>
   public static void DrawMoveHand(Texture2D tex)
   {
-    float num1 = (float) Screen.width / 1280f;
-    float num2 = (float) Screen.height / 720f;
-    float width = (float) tex.width * num1;
-    float height = (float) tex.height * num2;
-    Vector2 vector2 = Graphics.endv - Graphics.movev;
-    Vector2 normalized = vector2.normalized;
-    Vector2 vector1 = normalized * 200f * Utils.scaleX * Time.deltaTime;
-    Graphics.movev += vector1;
-    GUI.DrawTexture(new Rect(Graphics.movev.x, Graphics.movev.y, width, height), (Texture) tex);
+    float baseScaleX = Screen.width / 1280f;
+    float baseScaleY = Screen.height / 720f;
+    float width = tex.width * baseScaleX;
+    float height = tex.height * baseScaleY;
+    Vector2 toEnd = Graphics.endv - Graphics.movev;
+    Vector2 normalized = toEnd.normalized;
+    Vector2 step = normalized * 200f * Utils.scaleX * Time.deltaTime;
+    Graphics.movev += step;
+    GUI.DrawTexture(new Rect(Graphics.movev.x, Graphics.movev.y, width, height), tex);
     // This 4 px threshold must stay above one frame's step. Otherwise the hand can overshoot and
     // then oscillate around endv. At 200 px/s and 30 fps, a step is about 6.7 px, so under heavy
     // scaling or low frame rates it can overshoot.
@@ -557,12 +557,12 @@ public class Graphics
     if (Event.current.type != EventType.Repaint)
       return;
     Rect r = new Rect(screenRect.x + picPosition.x, screenRect.y + picPosition.y, picPosition.width, picPosition.height);
-    float val1_1 = Mathf.Max(screenRect.x, r.x);
-    float val1_2 = Mathf.Max(screenRect.y, r.y);
-    screenRect.width = Mathf.Min(screenRect.xMax, r.xMax) - val1_1;
-    screenRect.height = Mathf.Min(screenRect.yMax, r.yMax) - val1_2;
-    screenRect.x = val1_1;
-    screenRect.y = val1_2;
+    float clipX = Mathf.Max(screenRect.x, r.x);
+    float clipY = Mathf.Max(screenRect.y, r.y);
+    screenRect.width = Mathf.Min(screenRect.xMax, r.xMax) - clipX;
+    screenRect.height = Mathf.Min(screenRect.yMax, r.yMax) - clipY;
+    screenRect.x = clipX;
+    screenRect.y = clipY;
     // Nothing is drawn when the picture falls completely outside the clip area.
     if ((double) screenRect.width <= 0.0 || (double) screenRect.height <= 0.0)
       return;
@@ -574,7 +574,7 @@ public class Graphics
 
   public static void DrawGrayTexture(Rect rect, Texture texture)
   {
-    if ((UnityEngine.Object) texture == (UnityEngine.Object) null)
+    if (texture == null)
       return;
     // The picture covers the rect exactly, so the grey shader is applied to the whole texture with
     // no cropping.
@@ -588,7 +588,7 @@ public class Graphics
 
   public static void DrawTexture(Rect screenRect, Texture texture, Rect picPosition)
   {
-    Graphics.DrawTexture(screenRect, texture, picPosition, (Material) null);
+    Graphics.DrawTexture(screenRect, texture, picPosition, null);
   }
 
   /// <summary>
@@ -614,12 +614,12 @@ public class Graphics
   /// </summary>
   public static void DrawScaleTexture(Rect screenRect, Vector2 scale, Texture texture)
   {
-    float num1 = screenRect.width * scale.x;
-    float num2 = screenRect.height * scale.y;
-    screenRect.x -= (num1 - screenRect.width) * 0.5f;
-    screenRect.y -= (num2 - screenRect.height) * 0.5f;
-    screenRect.width = num1;
-    screenRect.height = num2;
+    float scaledWidth = screenRect.width * scale.x;
+    float scaledHeight = screenRect.height * scale.y;
+    screenRect.x -= (scaledWidth - screenRect.width) * 0.5f;
+    screenRect.y -= (scaledHeight - screenRect.height) * 0.5f;
+    screenRect.width = scaledWidth;
+    screenRect.height = scaledHeight;
     GUI.DrawTexture(screenRect, texture);
   }
 
@@ -629,22 +629,22 @@ public class Graphics
   /// </summary>
   public static void DrawFrameTexture(Rect screenRect, Texture texture, int row, int col, int frame, Material mat = null)
   {
-    if ((UnityEngine.Object) texture == (UnityEngine.Object) null || Event.current.type != EventType.Repaint)
+    if (texture == null || Event.current.type != EventType.Repaint)
       return;
     int num = row * col;
     int index = frame % num;
-    float height = 1f / (float) row;
-    float width = 1f / (float) col;
+    float height = 1f / row;
+    float width = 1f / col;
     // UV v is bottom-up, so frame rows are counted from the top by flipping the row index. The row
     // is found by dividing index by row, which gives row-major order only when the sheet is
     // square. Every caller here uses 1×3 or 2×2 sheets.
-    Rect r = new Rect(width * ((float) (index % col)), row > 1 ? height * (float) (row - index / row - 1) : 0.0f, width, height);
+    Rect r = new Rect(width * (index % col), row > 1 ? height * (float) (row - index / row - 1) : 0.0f, width, height);
     UnityEngine.Graphics.DrawTexture(screenRect, texture, r, 0, 0, 0, 0, mat);
   }
 
   public static void DrawShockTexture(Rect screenRect, Texture texture, float interval = 1.5f, float range = 10f)
   {
-    if ((UnityEngine.Object) texture == (UnityEngine.Object) null || Event.current.type != EventType.Repaint)
+    if (texture == null || Event.current.type != EventType.Repaint)
       return;
     int num = 1;
     // The result is 1 during roughly the upper part of each sine cycle and 0 otherwise, so the
@@ -673,19 +673,19 @@ public class Graphics
     // This writes to a shared style, so the texture and border persist until the next call changes
     // them.
     CommonStyle.borderStyle.normal.background = tex;
-    int num;
+    int border;
     if ((double) Utils.scaleX >= 1.0 && (double) Utils.scaleY >= 1.0)
     {
-      num = iPix;
+      border = iPix;
     }
     else
     {
-      float num1 = (double) Utils.scaleX <= (double) Utils.scaleY ? Utils.scaleX : Utils.scaleY;
-      num = (int) ((double) iPix * (double) num1);
+      float minScale = (double) Utils.scaleX <= (double) Utils.scaleY ? Utils.scaleX : Utils.scaleY;
+      border = (int) ((double) iPix * (double) minScale);
     }
-    if ((double) num * 2.0 > (double) rect.width || (double) num * 2.0 > (double) rect.height)
-      num = 0;
-    CommonStyle.borderStyle.border = new RectOffset(num, num, num, num);
+    if ((double) border * 2.0 > (double) rect.width || (double) border * 2.0 > (double) rect.height)
+      border = 0;
+    CommonStyle.borderStyle.border = new RectOffset(border, border, border, border);
     GUI.Label(rect, string.Empty, CommonStyle.borderStyle);
   }
 
@@ -693,57 +693,57 @@ public class Graphics
   {
     if (type == 0)
     {
-      GUI.DrawTexture(new Rect(0.0f, 0.0f, (float) Screen.width, (float) Screen.height), (Texture) Resource.uibgTexture[0]);
+      GUI.DrawTexture(new Rect(0.0f, 0.0f, Screen.width, Screen.height), Resource.uibgTexture[0]);
     }
     else if (type == 1)
     {
       // Type 1 covers four bands around an open area, from 18 to 282 by 62 to 462 in base units,
       // so that window stays uncovered.
-      GUI.DrawTexture(new Rect(0.0f, 0.0f, (float) Screen.width, 62f * Utils.scaleY), (Texture) Resource.uibgTexture[5]);
-      GUI.DrawTexture(new Rect(0.0f, 462f * Utils.scaleY, (float) Screen.width, (float) Screen.height - 462f * Utils.scaleY), (Texture) Resource.uibgTexture[5]);
-      GUI.DrawTexture(new Rect(0.0f, 0.0f, 18f * Utils.scaleX, (float) Screen.height), (Texture) Resource.uibgTexture[5]);
-      GUI.DrawTexture(new Rect(282f * Utils.scaleX, 0.0f, (float) Screen.width - 282f * Utils.scaleX, (float) Screen.height), (Texture) Resource.uibgTexture[5]);
+      GUI.DrawTexture(new Rect(0.0f, 0.0f, Screen.width, 62f * Utils.scaleY), Resource.uibgTexture[5]);
+      GUI.DrawTexture(new Rect(0.0f, 462f * Utils.scaleY, Screen.width, Screen.height - 462f * Utils.scaleY), Resource.uibgTexture[5]);
+      GUI.DrawTexture(new Rect(0.0f, 0.0f, 18f * Utils.scaleX, Screen.height), Resource.uibgTexture[5]);
+      GUI.DrawTexture(new Rect(282f * Utils.scaleX, 0.0f, Screen.width - 282f * Utils.scaleX, Screen.height), Resource.uibgTexture[5]);
     }
     else
     {
       if (type != 2)
         return;
-      GUI.DrawTexture(new Rect(0.0f, 0.0f, (float) Screen.width, (float) Screen.height), (Texture) Resource.uibgTexture[5]);
+      GUI.DrawTexture(new Rect(0.0f, 0.0f, Screen.width, Screen.height), Resource.uibgTexture[5]);
     }
   }
 
   public static void DrawUIGBElement(int type)
   {
     // Corner pieces are scaled from a 1280×720 base layout, separately on each axis.
-    float num1 = (float) Screen.width / 1280f;
-    float num2 = (float) Screen.height / 720f;
+    float baseScaleX = Screen.width / 1280f;
+    float baseScaleY = Screen.height / 720f;
     if (type == 0)
     {
-      float width = (float) Resource.uibgTexture[1].width * num1;
-      float height = (float) Resource.uibgTexture[1].height * num2;
-      GUI.DrawTexture(new Rect(0.0f, 0.0f, width, height), (Texture) Resource.uibgTexture[1]);
+      float width = Resource.uibgTexture[1].width * baseScaleX;
+      float height = Resource.uibgTexture[1].height * baseScaleY;
+      GUI.DrawTexture(new Rect(0.0f, 0.0f, width, height), Resource.uibgTexture[1]);
     }
     if (type == 0 || type == 1)
     {
-      float width = (float) Resource.uibgTexture[2].width * num1;
-      float height = (float) Resource.uibgTexture[2].height * num2;
-      float x = (float) Screen.width - width;
-      GUI.DrawTexture(new Rect(x, 0.0f, width, height), (Texture) Resource.uibgTexture[2]);
+      float width = Resource.uibgTexture[2].width * baseScaleX;
+      float height = Resource.uibgTexture[2].height * baseScaleY;
+      float x = Screen.width - width;
+      GUI.DrawTexture(new Rect(x, 0.0f, width, height), Resource.uibgTexture[2]);
     }
     if (type == 0 || type == 1)
     {
-      float width = (float) Resource.uibgTexture[3].width * num1;
-      float height = (float) Resource.uibgTexture[3].height * num2;
-      float y = (float) Screen.height - height;
-      GUI.DrawTexture(new Rect(0.0f, y, width, height), (Texture) Resource.uibgTexture[3]);
+      float width = Resource.uibgTexture[3].width * baseScaleX;
+      float height = Resource.uibgTexture[3].height * baseScaleY;
+      float y = Screen.height - height;
+      GUI.DrawTexture(new Rect(0.0f, y, width, height), Resource.uibgTexture[3]);
     }
     if (type != 0)
       return;
-    float width1 = (float) Resource.uibgTexture[4].width * num1;
-    float height1 = (float) Resource.uibgTexture[4].height * num2;
-    float x1 = (float) Screen.width - width1;
-    float y1 = (float) Screen.height - height1;
-    GUI.DrawTexture(new Rect(x1, y1, width1, height1), (Texture) Resource.uibgTexture[4]);
+    float cornerWidth = Resource.uibgTexture[4].width * baseScaleX;
+    float cornerHeight = Resource.uibgTexture[4].height * baseScaleY;
+    float cornerX = Screen.width - cornerWidth;
+    float cornerY = Screen.height - cornerHeight;
+    GUI.DrawTexture(new Rect(cornerX, cornerY, cornerWidth, cornerHeight), Resource.uibgTexture[4]);
   }
 
   /// <summary>
@@ -752,42 +752,42 @@ public class Graphics
   /// </summary>
   public static void DrawUIGBElement(int type, int width, int height)
   {
-    float num1 = (float) width / 1280f;
-    float num2 = (float) height / 720f;
+    float baseScaleX = width / 1280f;
+    float baseScaleY = height / 720f;
     if (GUIManager.is43Screen)
     {
-      GUI.DrawTexture(new Rect(0.0f, 0.0f, (float) width, (float) Resource.uibgTexture[6].height), (Texture) Resource.uibgTexture[6]);
-      GUI.DrawTexture(new Rect(0.0f, (float) height - (float) Resource.uibgTexture[9].height, (float) width, (float) Resource.uibgTexture[9].height), (Texture) Resource.uibgTexture[9]);
-      GUI.DrawTexture(new Rect(0.0f, 0.0f, (float) Resource.uibgTexture[7].width, (float) height), (Texture) Resource.uibgTexture[7]);
-      GUI.DrawTexture(new Rect((float) width - (float) Resource.uibgTexture[8].width, 0.0f, (float) Resource.uibgTexture[8].width, (float) height), (Texture) Resource.uibgTexture[8]);
+      GUI.DrawTexture(new Rect(0.0f, 0.0f, width, Resource.uibgTexture[6].height), Resource.uibgTexture[6]);
+      GUI.DrawTexture(new Rect(0.0f, (float) height - (float) Resource.uibgTexture[9].height, width, Resource.uibgTexture[9].height), Resource.uibgTexture[9]);
+      GUI.DrawTexture(new Rect(0.0f, 0.0f, Resource.uibgTexture[7].width, height), Resource.uibgTexture[7]);
+      GUI.DrawTexture(new Rect((float) width - (float) Resource.uibgTexture[8].width, 0.0f, Resource.uibgTexture[8].width, height), Resource.uibgTexture[8]);
     }
     if (type == 0)
     {
-      float width1 = (float) Resource.uibgTexture[1].width * num1;
-      float height1 = (float) Resource.uibgTexture[1].height * num2;
-      GUI.DrawTexture(new Rect(0.0f, 0.0f, width1, height1), (Texture) Resource.uibgTexture[1]);
+      float pieceWidth = Resource.uibgTexture[1].width * baseScaleX;
+      float pieceHeight = Resource.uibgTexture[1].height * baseScaleY;
+      GUI.DrawTexture(new Rect(0.0f, 0.0f, pieceWidth, pieceHeight), Resource.uibgTexture[1]);
     }
     if (type == 0 || type == 1)
     {
-      float width1 = (float) Resource.uibgTexture[2].width * num1;
-      float height1 = (float) Resource.uibgTexture[2].height * num2;
-      float x = (float) width - width1;
-      GUI.DrawTexture(new Rect(x, 0.0f, width1, height1), (Texture) Resource.uibgTexture[2]);
+      float pieceWidth = Resource.uibgTexture[2].width * baseScaleX;
+      float pieceHeight = Resource.uibgTexture[2].height * baseScaleY;
+      float x = width - pieceWidth;
+      GUI.DrawTexture(new Rect(x, 0.0f, pieceWidth, pieceHeight), Resource.uibgTexture[2]);
     }
     if (type == 0 || type == 1)
     {
-      float width1 = (float) Resource.uibgTexture[3].width * num1;
-      float height1 = (float) Resource.uibgTexture[3].height * num2;
-      float y = (float) height - height1;
-      GUI.DrawTexture(new Rect(0.0f, y, width1, height1), (Texture) Resource.uibgTexture[3]);
+      float pieceWidth = Resource.uibgTexture[3].width * baseScaleX;
+      float pieceHeight = Resource.uibgTexture[3].height * baseScaleY;
+      float y = height - pieceHeight;
+      GUI.DrawTexture(new Rect(0.0f, y, pieceWidth, pieceHeight), Resource.uibgTexture[3]);
     }
     if (type != 0)
       return;
-    float width2 = (float) Resource.uibgTexture[4].width * num1;
-    float height2 = (float) Resource.uibgTexture[4].height * num2;
-    float x1 = (float) width - width2;
-    float y1 = (float) height - height2;
-    GUI.DrawTexture(new Rect(x1, y1, width2, height2), (Texture) Resource.uibgTexture[4]);
+    float cornerWidth = Resource.uibgTexture[4].width * baseScaleX;
+    float cornerHeight = Resource.uibgTexture[4].height * baseScaleY;
+    float cornerX = width - cornerWidth;
+    float cornerY = height - cornerHeight;
+    GUI.DrawTexture(new Rect(cornerX, cornerY, cornerWidth, cornerHeight), Resource.uibgTexture[4]);
   }
 
   /// <summary>
@@ -800,22 +800,22 @@ public class Graphics
     h1 *= Utils.scaleY;
     w2 *= Utils.scaleX;
     h2 *= Utils.scaleY;
-    float num3 = (double) w != 0.0 ? w : (float) Screen.width;
-    float num4 = (double) h != 0.0 ? h : (float) Screen.height;
+    float areaWidth = (double) w != 0.0 ? w : Screen.width;
+    float areaHeight = (double) h != 0.0 ? h : Screen.height;
     if (type == 0 || type == 2)
-      GUI.DrawTexture(new Rect(x, y, w1, h1), (Texture) Resource.uibgTexture[1]);
-    float num5 = num3 - w1;
-    GUI.DrawTexture(new Rect(x + num5, y, w1, h1), (Texture) Resource.uibgTexture[2]);
+      GUI.DrawTexture(new Rect(x, y, w1, h1), Resource.uibgTexture[1]);
+    float topRightOffsetX = areaWidth - w1;
+    GUI.DrawTexture(new Rect(x + topRightOffsetX, y, w1, h1), Resource.uibgTexture[2]);
     if (type == 0 || type == 1)
     {
-      float num6 = num4 - h2;
-      GUI.DrawTexture(new Rect(x, num6, w2, h2), (Texture) Resource.uibgTexture[3]);
+      float bottomLeftY = areaHeight - h2;
+      GUI.DrawTexture(new Rect(x, bottomLeftY, w2, h2), Resource.uibgTexture[3]);
     }
     if (type != 0)
       return;
-    float num7 = num3 - w2;
-    float num8 = num4 - h2;
-    GUI.DrawTexture(new Rect(x + num7, num8, w2, h2), (Texture) Resource.uibgTexture[4]);
+    float bottomRightOffsetX = areaWidth - w2;
+    float bottomRightY = areaHeight - h2;
+    GUI.DrawTexture(new Rect(x + bottomRightOffsetX, bottomRightY, w2, h2), Resource.uibgTexture[4]);
   }
 
   /// <summary>
@@ -824,9 +824,9 @@ public class Graphics
   /// </summary>
   public static void DrawHighLightTexture(Rect rect, Texture texture)
   {
-    if ((UnityEngine.Object) texture == (UnityEngine.Object) null || Event.current.type != EventType.Repaint)
+    if (texture == null || Event.current.type != EventType.Repaint)
       return;
-    if ((UnityEngine.Object) Graphics.highlightTextureMaterial == (UnityEngine.Object) null)
+    if (Graphics.highlightTextureMaterial == null)
     {
       Graphics.highlightTextureMaterial = new Material(Shader.Find("TalraLia/UI Effect/HighLight"));
       Graphics.highlightTextureMaterial.SetFloat("_LightWidth", 0.1f);
@@ -839,7 +839,7 @@ public class Graphics
 
   public static void DrawFlashTexture(Rect rect, Texture texture, float speed = 3f)
   {
-    if ((UnityEngine.Object) texture == (UnityEngine.Object) null || Event.current.type != EventType.Repaint)
+    if (texture == null || Event.current.type != EventType.Repaint)
       return;
     // Alpha oscillates between 0.6 and 1.4. Values above 1 are left to the shader to clamp.
     float a = 0.6f + (Mathf.Sin(Time.time * speed) + 1f) * 0.4f;
@@ -851,18 +851,18 @@ public class Graphics
   {
     if (Event.current.type != EventType.Repaint)
       return;
-    Color color1 = GUI.color;
+    Color color = GUI.color;
     // Alpha ranges from 0.3 to 1.7, based on the current GUI colour, which is restored afterwards.
     float a = 0.3f + (Mathf.Sin(Time.time * 3f) + 1f) * 0.7f;
-    Color color2 = new Color(color1.r, color1.g, color1.b, a);
-    GUI.color = color2;
+    Color flashColor = new Color(color.r, color.g, color.b, a);
+    GUI.color = flashColor;
     MyGUI.Label(rect, strContent, style);
-    GUI.color = color1;
+    GUI.color = color;
   }
 
   public static void DrawFlashTexture(Rect screenRect, Rect rect, Texture texture)
   {
-    if ((UnityEngine.Object) texture == (UnityEngine.Object) null || Event.current.type != EventType.Repaint)
+    if (texture == null || Event.current.type != EventType.Repaint)
       return;
     // This shares flashTextureMaterial with the other DrawFlashTexture, so each call overwrites
     // the tint for that frame.
@@ -877,7 +877,7 @@ public class Graphics
   /// </summary>
   public static void DrawLogoImage()
   {
-    if ((UnityEngine.Object) Resource.logoTexture == (UnityEngine.Object) null)
+    if (Resource.logoTexture == null)
     {
       Resource.LoadLogoTexture(true);
     }
@@ -886,15 +886,15 @@ public class Graphics
       // Both sizes use scaleX, which keeps the 450:149 logo aspect ratio.
       float width = 450f * Utils.scaleX;
       float height = 149f * Utils.scaleX;
-      Graphics.DrawEffectImage(new Rect(((float) Screen.width - width) / 2f, 80f * Utils.scaleY, width, height), Resource.logoTexture);
+      Graphics.DrawEffectImage(new Rect((Screen.width - width) / 2f, 80f * Utils.scaleY, width, height), Resource.logoTexture);
     }
   }
 
   public static void DrawEffectImage(Rect rect, Texture2D texture, float fFrameTimeRate = 0.5f)
   {
-    if ((UnityEngine.Object) texture == (UnityEngine.Object) null || Event.current.type != EventType.Repaint)
+    if (texture == null || Event.current.type != EventType.Repaint)
       return;
-    if ((UnityEngine.Object) Resource.logoEffectMat == (UnityEngine.Object) null)
+    if (Resource.logoEffectMat == null)
     {
       Resource.logoEffectMat = new Material(Shader.Find("TalraLia/UI Effect/HighLight"));
       Resource.logoEffectMat.SetFloat("_LightWidth", 0.1f);
@@ -902,7 +902,7 @@ public class Graphics
       Resource.logoEffectMat.SetFloat("_LightAngel", 0.2f);
     }
     Resource.logoEffectMat.SetFloat("_LightPos", Time.time * fFrameTimeRate);
-    UnityEngine.Graphics.DrawTexture(rect, (Texture) texture, Resource.logoEffectMat);
+    UnityEngine.Graphics.DrawTexture(rect, texture, Resource.logoEffectMat);
   }
 
   /// <summary>
@@ -912,9 +912,9 @@ public class Graphics
   /// </summary>
   public static void AddIconReadyToFly(Rect rectS, Rect rectT, string strIcon, Texture2D icon = null, float fWaitTime = 0.5f, float fFlyTime = 0.7f, float fArriveWaitTime = 0f, float fScaleBigSize = 1.3f)
   {
-    if ((UnityEngine.Object) icon == (UnityEngine.Object) null && strIcon == null)
+    if (icon == null && strIcon == null)
       return;
-    if ((UnityEngine.Object) icon == (UnityEngine.Object) null)
+    if (icon == null)
       icon = Resource.GetIcon(strIcon, 1, 1, false, false);
     if (Graphics.lFlyIcons == null)
       Graphics.lFlyIcons = new List<Graphics.FlyIcon>();
@@ -1008,8 +1008,8 @@ public class Graphics
           else
             Graphics.lFlyIcons[index].rectNow.height = Graphics.lFlyIcons[index].rectT.height;
         }
-        if ((UnityEngine.Object) Graphics.lFlyIcons[index].texIcon != (UnityEngine.Object) null)
-          GUI.DrawTexture(Graphics.lFlyIcons[index].rectNow, (Texture) Graphics.lFlyIcons[index].texIcon);
+        if (Graphics.lFlyIcons[index].texIcon != null)
+          GUI.DrawTexture(Graphics.lFlyIcons[index].rectNow, Graphics.lFlyIcons[index].texIcon);
         // On arrival, the icon waits fArriveWaitTime and then releases its texture. Icons loaded
         // by name are freed through Resource. Passed-in textures are unloaded.
         if (Graphics.lFlyIcons[index].isXarrived && Graphics.lFlyIcons[index].isYarrived)
@@ -1019,15 +1019,15 @@ public class Graphics
           Graphics.lFlyIcons[index].fArriveWaitTime -= Time.deltaTime;
           if ((double) Graphics.lFlyIcons[index].fArriveWaitTime > 0.0)
             flag = false;
-          if (flag && (UnityEngine.Object) Graphics.lFlyIcons[index].texIcon != (UnityEngine.Object) null)
+          if (flag && Graphics.lFlyIcons[index].texIcon != null)
           {
             if (Graphics.lFlyIcons[index].strIcon != null)
             {
               Resource.FreeIcon(Graphics.lFlyIcons[index].strIcon);
-              Graphics.lFlyIcons[index].texIcon = (Texture2D) null;
+              Graphics.lFlyIcons[index].texIcon = null;
             }
             else
-              Resources.UnloadAsset((UnityEngine.Object) Graphics.lFlyIcons[index].texIcon);
+              Resources.UnloadAsset(Graphics.lFlyIcons[index].texIcon);
             // Only one icon is removed per frame. The break avoids skipping the next element after
             // RemoveAt.
             Graphics.lFlyIcons.RemoveAt(index);
@@ -1065,14 +1065,14 @@ public class Graphics
     else if (gdata != null)
     {
       flyString.iFlyHight = (int) (80.0 * (double) Utils.scaleY);
-      flyString.rectContent = new Rect(0.0f, ((float) gdata.height - (float) flyString.iFlyHight) * 0.5f, (float) gdata.width, (float) flyString.iFlyHight);
-      flyString.rectNow = new Rect(0.0f, ((float) gdata.height - (float) flyString.iFlyHight) * 0.5f, (float) gdata.width, (float) flyString.iFlyHight);
+      flyString.rectContent = new Rect(0.0f, ((float) gdata.height - flyString.iFlyHight) * 0.5f, (float) gdata.width, flyString.iFlyHight);
+      flyString.rectNow = new Rect(0.0f, ((float) gdata.height - flyString.iFlyHight) * 0.5f, (float) gdata.width, flyString.iFlyHight);
     }
     else
     {
       flyString.iFlyHight = (int) (80.0 * (double) Utils.scaleY);
-      flyString.rectContent = new Rect(0.0f, ((float) Screen.height - (float) flyString.iFlyHight) * 0.5f, (float) Screen.width, (float) flyString.iFlyHight);
-      flyString.rectNow = new Rect(0.0f, ((float) Screen.height - (float) flyString.iFlyHight) * 0.5f, (float) Screen.width, (float) flyString.iFlyHight);
+      flyString.rectContent = new Rect(0.0f, ((float) Screen.height - (float) flyString.iFlyHight) * 0.5f, Screen.width, flyString.iFlyHight);
+      flyString.rectNow = new Rect(0.0f, ((float) Screen.height - (float) flyString.iFlyHight) * 0.5f, Screen.width, flyString.iFlyHight);
     }
     if (ihight == -1)
       flyString.iFlyHight = 0;
@@ -1080,7 +1080,7 @@ public class Graphics
       flyString.iFlyHight = (int) ((double) ihight * (double) Utils.scaleY);
     // The rise and fade speeds are halved, so the motion lasts about twice fFlyTime. An fFlyTime
     // of 0 gives infinite speeds.
-    flyString.fSpeed = Mathf.Abs((float) flyString.iFlyHight / fFlyTime * 0.5f);
+    flyString.fSpeed = Mathf.Abs(flyString.iFlyHight / fFlyTime * 0.5f);
     flyString.fAlphaSpeed = Mathf.Abs(0.8f / fFlyTime * 0.5f);
     if (style != null)
     {
@@ -1129,7 +1129,7 @@ public class Graphics
       // string is removed per frame.
       if ((double) Time.time - (double) Graphics.lFlyStrings[index].fStoreTime >= (double) Graphics.lFlyStrings[index].fFlyTime && (double) Graphics.lFlyStrings[index].rectContent.y - (double) Graphics.lFlyStrings[index].rectNow.y >= (double) Graphics.lFlyStrings[index].iFlyHight)
       {
-        Graphics.lFlyStrings[index] = (Graphics.FlyString) null;
+        Graphics.lFlyStrings[index] = null;
         Graphics.lFlyStrings.RemoveAt(index);
         break;
       }
@@ -1160,29 +1160,29 @@ public class Graphics
     {
       for (int index = 0; index < Graphics.lFlyIcons.Count; ++index)
       {
-        if (Graphics.lFlyIcons[index] != null && !((UnityEngine.Object) Graphics.lFlyIcons[index].texIcon == (UnityEngine.Object) null))
+        if (Graphics.lFlyIcons[index] != null && !(Graphics.lFlyIcons[index].texIcon == null))
         {
           if (Graphics.lFlyIcons[index].strIcon != null)
           {
             Resource.FreeIcon(Graphics.lFlyIcons[index].strIcon);
-            Graphics.lFlyIcons[index].texIcon = (Texture2D) null;
+            Graphics.lFlyIcons[index].texIcon = null;
           }
           else
-            Resources.UnloadAsset((UnityEngine.Object) Graphics.lFlyIcons[index].texIcon);
+            Resources.UnloadAsset(Graphics.lFlyIcons[index].texIcon);
         }
       }
       Graphics.lFlyIcons.Clear();
-      Graphics.lFlyIcons = (List<Graphics.FlyIcon>) null;
+      Graphics.lFlyIcons = null;
     }
     if (Graphics.lFlyStrings != null)
     {
       Graphics.lFlyStrings.Clear();
-      Graphics.lFlyStrings = (List<Graphics.FlyString>) null;
+      Graphics.lFlyStrings = null;
     }
     if (Graphics.lFlyWaitStrings == null)
       return;
     Graphics.lFlyWaitStrings.Clear();
-    Graphics.lFlyWaitStrings = (List<Graphics.FlyString>) null;
+    Graphics.lFlyWaitStrings = null;
   }
 
   /// <summary>
@@ -1191,12 +1191,12 @@ public class Graphics
   public static void Generate3dRectMesh(out Mesh mesh, float fWidth, float fLength)
   {
     mesh = new Mesh();
-    Vector3[] vector3Array = new Vector3[4]{ new Vector3(-fWidth * 0.5f, 0.0f, 0.0f), new Vector3(fWidth * 0.5f, 0.0f, 0.0f), new Vector3(-fWidth * 0.5f, 0.0f, fLength), new Vector3(fWidth * 0.5f, 0.0f, fLength) };
-    Vector2[] vector2Array = new Vector2[4]{ new Vector2(0.0f, 1f), new Vector2(1f, 1f), new Vector2(0.0f, 0.0f), new Vector2(1f, 0.0f) };
-    int[] numArray = new int[6]{ 0, 2, 1, 1, 2, 3 };
-    mesh.vertices = vector3Array;
-    mesh.uv = vector2Array;
-    mesh.triangles = numArray;
+    Vector3[] vertices = new Vector3[4]{ new Vector3(-fWidth * 0.5f, 0.0f, 0.0f), new Vector3(fWidth * 0.5f, 0.0f, 0.0f), new Vector3(-fWidth * 0.5f, 0.0f, fLength), new Vector3(fWidth * 0.5f, 0.0f, fLength) };
+    Vector2[] uvs = new Vector2[4]{ new Vector2(0.0f, 1f), new Vector2(1f, 1f), new Vector2(0.0f, 0.0f), new Vector2(1f, 0.0f) };
+    int[] triangles = new int[6]{ 0, 2, 1, 1, 2, 3 };
+    mesh.vertices = vertices;
+    mesh.uv = uvs;
+    mesh.triangles = triangles;
   }
 
   /// <summary>
@@ -1208,54 +1208,54 @@ public class Graphics
   public static void Generate3dFanMesh(out Mesh mesh, float fAngel = 360f)
   {
     mesh = new Mesh();
-    int num1 = (int) ((double) fAngel / 10.0);
-    float num2 = (float) (int) ((double) fAngel % 10.0) * ((float) Math.PI / 180f);
-    int num3 = num1 + ((double) num2 > 0.0 ? 1 : 0);
+    int fullSegmentCount = (int) ((double) fAngel / 10.0);
+    float remainderAngle = (float) (int) ((double) fAngel % 10.0) * ((float) Math.PI / 180f);
+    int segmentCount = fullSegmentCount + ((double) remainderAngle > 0.0 ? 1 : 0);
     // Vertices are the centre, the start edge, then one per segment. For 95° that is 9 full
     // segments plus 5°, so 10 segments and 12 vertices.
-    int num4 = Mathf.Clamp(num3 + 2, 3, (int) ushort.MaxValue);
-    Vector3[] vector3Array = new Vector3[num4];
-    Vector2[] vector2Array = new Vector2[num4];
-    float num5 = ((float) Math.PI / 180f) * (-fAngel * 0.5f);
-    vector3Array[0] = Vector3.zero;
-    vector2Array[0] = Vector2.zero;
-    vector3Array[1].x = Mathf.Sin(num5);
-    vector3Array[1].y = 0.0f;
-    vector3Array[1].z = Mathf.Cos(num5);
-    vector2Array[1].x = (vector3Array[1].x + 1f) * 0.5f;
-    vector2Array[1].y = (float) -(((double) vector3Array[1].z - 1.0) * 0.5);
+    int vertexCount = Mathf.Clamp(segmentCount + 2, 3, ushort.MaxValue);
+    Vector3[] vertices = new Vector3[vertexCount];
+    Vector2[] uvs = new Vector2[vertexCount];
+    float angle = ((float) Math.PI / 180f) * (-fAngel * 0.5f);
+    vertices[0] = Vector3.zero;
+    uvs[0] = Vector2.zero;
+    vertices[1].x = Mathf.Sin(angle);
+    vertices[1].y = 0.0f;
+    vertices[1].z = Mathf.Cos(angle);
+    uvs[1].x = (vertices[1].x + 1f) * 0.5f;
+    uvs[1].y = (float) -(((double) vertices[1].z - 1.0) * 0.5);
     int index = 1;
-    while (index < num1 + 1)
+    while (index < fullSegmentCount + 1)
     {
       // This is 10° in radians, the same step used to count the segments.
-      num5 += 0.1745329f;
-      vector3Array[index + 1].x = Mathf.Sin(num5);
-      vector3Array[index + 1].y = 0.0f;
-      vector3Array[index + 1].z = Mathf.Cos(num5);
-      vector2Array[index + 1].x = (vector3Array[index + 1].x + 1f) * 0.5f;
-      vector2Array[index + 1].y = (float) -(((double) vector3Array[index + 1].z - 1.0) * 0.5);
+      angle += 0.1745329f;
+      vertices[index + 1].x = Mathf.Sin(angle);
+      vertices[index + 1].y = 0.0f;
+      vertices[index + 1].z = Mathf.Cos(angle);
+      uvs[index + 1].x = (vertices[index + 1].x + 1f) * 0.5f;
+      uvs[index + 1].y = (float) -(((double) vertices[index + 1].z - 1.0) * 0.5);
       ++index;
     }
-    if ((double) num2 > 0.0)
+    if ((double) remainderAngle > 0.0)
     {
-      vector3Array[index + 1].x = Mathf.Sin(num5 + num2);
-      vector3Array[index + 1].y = 0.0f;
-      vector3Array[index + 1].z = Mathf.Cos(num5 + num2);
-      vector2Array[index + 1].x = (vector3Array[index + 1].x + 1f) * 0.5f;
-      vector2Array[index + 1].y = (float) -(((double) vector3Array[index + 1].z - 1.0) * 0.5);
+      vertices[index + 1].x = Mathf.Sin(angle + remainderAngle);
+      vertices[index + 1].y = 0.0f;
+      vertices[index + 1].z = Mathf.Cos(angle + remainderAngle);
+      uvs[index + 1].x = (vertices[index + 1].x + 1f) * 0.5f;
+      uvs[index + 1].y = (float) -(((double) vertices[index + 1].z - 1.0) * 0.5);
     }
-    mesh.vertices = vector3Array;
-    mesh.uv = vector2Array;
-    int[] numArray = new int[num3 * 3];
-    for (int index1 = 0; index1 < num3; ++index1)
+    mesh.vertices = vertices;
+    mesh.uv = uvs;
+    int[] triangles = new int[segmentCount * 3];
+    for (int segmentIndex = 0; segmentIndex < segmentCount; ++segmentIndex)
     {
-      numArray[index1 * 3] = 0;
+      triangles[segmentIndex * 3] = 0;
       // With 360°, the modulo would wrap the last index back to the start vertex. For smaller
       // angles all indices stay in range.
-      numArray[index1 * 3 + 1] = (index1 + 1) % vector3Array.Length;
-      numArray[index1 * 3 + 2] = (index1 + 2) % vector3Array.Length;
+      triangles[segmentIndex * 3 + 1] = (segmentIndex + 1) % vertices.Length;
+      triangles[segmentIndex * 3 + 2] = (segmentIndex + 2) % vertices.Length;
     }
-    mesh.triangles = numArray;
+    mesh.triangles = triangles;
   }
 
   /// <summary>
@@ -1265,60 +1265,60 @@ public class Graphics
   public static Mesh Generate3dSquareMesh(Vector3 size)
   {
     Mesh mesh = new Mesh();
-    Vector3[] vector3Array = new Vector3[16];
-    Vector2[] vector2Array = new Vector2[16];
-    int[] numArray = new int[24];
+    Vector3[] vertices = new Vector3[16];
+    Vector2[] uvs = new Vector2[16];
+    int[] triangles = new int[24];
     float x = size.x * 0.5f;
     float y = size.y * 0.5f;
     float z = size.z * 0.5f;
-    vector3Array[0] = new Vector3(-x, y, -z);
-    vector3Array[1] = new Vector3(-x, -y, -z);
-    vector3Array[2] = new Vector3(x, y, -z);
-    vector3Array[3] = new Vector3(x, -y, -z);
-    vector3Array[4] = new Vector3(x, y, -z);
-    vector3Array[5] = new Vector3(x, -y, -z);
-    vector3Array[6] = new Vector3(x, y, z);
-    vector3Array[7] = new Vector3(x, -y, z);
-    vector3Array[8] = new Vector3(x, y, z);
-    vector3Array[9] = new Vector3(x, -y, z);
-    vector3Array[10] = new Vector3(-x, y, z);
-    vector3Array[11] = new Vector3(-x, -y, z);
-    vector3Array[12] = new Vector3(-x, y, z);
-    vector3Array[13] = new Vector3(-x, -y, z);
-    vector3Array[14] = new Vector3(-x, y, -z);
-    vector3Array[15] = new Vector3(-x, -y, -z);
-    float num1 = size.x / size.y;
-    float num2 = size.z / size.y;
-    vector2Array[0] = new Vector2(0.0f, 1f);
-    vector2Array[1] = new Vector2(0.0f, 0.0f);
-    vector2Array[2] = new Vector2(num1, 1f);
-    vector2Array[3] = new Vector2(num1, 0.0f);
-    vector2Array[4] = new Vector2(0.0f, 1f);
-    vector2Array[5] = new Vector2(0.0f, 0.0f);
-    vector2Array[6] = new Vector2(num2, 1f);
-    vector2Array[7] = new Vector2(num2, 0.0f);
-    vector2Array[8] = new Vector2(0.0f, 1f);
-    vector2Array[9] = new Vector2(0.0f, 0.0f);
-    vector2Array[10] = new Vector2(num1, 1f);
-    vector2Array[11] = new Vector2(num1, 0.0f);
-    vector2Array[12] = new Vector2(0.0f, 1f);
-    vector2Array[13] = new Vector2(0.0f, 0.0f);
-    vector2Array[14] = new Vector2(num2, 1f);
-    vector2Array[15] = new Vector2(num2, 0.0f);
+    vertices[0] = new Vector3(-x, y, -z);
+    vertices[1] = new Vector3(-x, -y, -z);
+    vertices[2] = new Vector3(x, y, -z);
+    vertices[3] = new Vector3(x, -y, -z);
+    vertices[4] = new Vector3(x, y, -z);
+    vertices[5] = new Vector3(x, -y, -z);
+    vertices[6] = new Vector3(x, y, z);
+    vertices[7] = new Vector3(x, -y, z);
+    vertices[8] = new Vector3(x, y, z);
+    vertices[9] = new Vector3(x, -y, z);
+    vertices[10] = new Vector3(-x, y, z);
+    vertices[11] = new Vector3(-x, -y, z);
+    vertices[12] = new Vector3(-x, y, z);
+    vertices[13] = new Vector3(-x, -y, z);
+    vertices[14] = new Vector3(-x, y, -z);
+    vertices[15] = new Vector3(-x, -y, -z);
+    float uAlongX = size.x / size.y;
+    float uAlongZ = size.z / size.y;
+    uvs[0] = new Vector2(0.0f, 1f);
+    uvs[1] = new Vector2(0.0f, 0.0f);
+    uvs[2] = new Vector2(uAlongX, 1f);
+    uvs[3] = new Vector2(uAlongX, 0.0f);
+    uvs[4] = new Vector2(0.0f, 1f);
+    uvs[5] = new Vector2(0.0f, 0.0f);
+    uvs[6] = new Vector2(uAlongZ, 1f);
+    uvs[7] = new Vector2(uAlongZ, 0.0f);
+    uvs[8] = new Vector2(0.0f, 1f);
+    uvs[9] = new Vector2(0.0f, 0.0f);
+    uvs[10] = new Vector2(uAlongX, 1f);
+    uvs[11] = new Vector2(uAlongX, 0.0f);
+    uvs[12] = new Vector2(0.0f, 1f);
+    uvs[13] = new Vector2(0.0f, 0.0f);
+    uvs[14] = new Vector2(uAlongZ, 1f);
+    uvs[15] = new Vector2(uAlongZ, 0.0f);
     for (int index = 0; index < 4; ++index)
     {
-      int num3 = index * 6;
-      int num4 = index * 4;
-      numArray[num3] = num4 + 1;
-      numArray[num3 + 1] = num4;
-      numArray[num3 + 2] = num4 + 2;
-      numArray[num3 + 3] = num4 + 1;
-      numArray[num3 + 4] = num4 + 2;
-      numArray[num3 + 5] = num4 + 3;
+      int triangleStart = index * 6;
+      int baseVertex = index * 4;
+      triangles[triangleStart] = baseVertex + 1;
+      triangles[triangleStart + 1] = baseVertex;
+      triangles[triangleStart + 2] = baseVertex + 2;
+      triangles[triangleStart + 3] = baseVertex + 1;
+      triangles[triangleStart + 4] = baseVertex + 2;
+      triangles[triangleStart + 5] = baseVertex + 3;
     }
-    mesh.vertices = vector3Array;
-    mesh.uv = vector2Array;
-    mesh.triangles = numArray;
+    mesh.vertices = vertices;
+    mesh.uv = uvs;
+    mesh.triangles = triangles;
     return mesh;
   }
 
@@ -1329,36 +1329,36 @@ public class Graphics
   public static Mesh Generate3dCircularMesh(float radius = 0.5f, float height = 1f)
   {
     height *= 0.5f;
-    float num1 = radius * 2f;
+    float diameter = radius * 2f;
     Mesh mesh = new Mesh();
-    Vector3[] vector3Array = new Vector3[96];
-    Vector2[] vector2Array = new Vector2[96];
-    int[] numArray = new int[288];
-    float num2 = 0.1308997f;
-    float num3 = 0.01052632f;
+    Vector3[] vertices = new Vector3[96];
+    Vector2[] uvs = new Vector2[96];
+    int[] triangles = new int[288];
+    float angleStep = 0.1308997f;
+    float uStep = 0.01052632f;
     for (int index = 0; index < 48; ++index)
     {
-      vector3Array[index * 2 + 1].x = vector3Array[index * 2].x = Mathf.Sin((float) index * num2) * radius;
-      vector3Array[index * 2].y = height;
-      vector3Array[index * 2 + 1].z = vector3Array[index * 2].z = Mathf.Cos((float) index * num2) * radius;
-      vector3Array[index * 2 + 1].y = -height;
-      vector2Array[index * 2] = new Vector2((float) index * num3 * num1, 1f);
-      vector2Array[index * 2 + 1] = new Vector2((float) index * num3 * num1, 0.0f);
+      vertices[index * 2 + 1].x = vertices[index * 2].x = Mathf.Sin(index * angleStep) * radius;
+      vertices[index * 2].y = height;
+      vertices[index * 2 + 1].z = vertices[index * 2].z = Mathf.Cos(index * angleStep) * radius;
+      vertices[index * 2 + 1].y = -height;
+      uvs[index * 2] = new Vector2(index * uStep * diameter, 1f);
+      uvs[index * 2 + 1] = new Vector2(index * uStep * diameter, 0.0f);
     }
     for (int index = 0; index < 48; ++index)
     {
-      numArray[index * 6] = index * 2;
+      triangles[index * 6] = index * 2;
       // The last segment wraps to vertices 0 and 1 to close the ring, so those vertices share the
       // u of the first ones.
-      numArray[index * 6 + 1] = (index * 2 + 1) % vector3Array.Length;
-      numArray[index * 6 + 2] = (index * 2 + 2) % vector3Array.Length;
-      numArray[index * 6 + 3] = (index * 2 + 2) % vector3Array.Length;
-      numArray[index * 6 + 4] = (index * 2 + 1) % vector3Array.Length;
-      numArray[index * 6 + 5] = (index * 2 + 3) % vector3Array.Length;
+      triangles[index * 6 + 1] = (index * 2 + 1) % vertices.Length;
+      triangles[index * 6 + 2] = (index * 2 + 2) % vertices.Length;
+      triangles[index * 6 + 3] = (index * 2 + 2) % vertices.Length;
+      triangles[index * 6 + 4] = (index * 2 + 1) % vertices.Length;
+      triangles[index * 6 + 5] = (index * 2 + 3) % vertices.Length;
     }
-    mesh.vertices = vector3Array;
-    mesh.uv = vector2Array;
-    mesh.triangles = numArray;
+    mesh.vertices = vertices;
+    mesh.uv = uvs;
+    mesh.triangles = triangles;
     return mesh;
   }
 
@@ -1370,26 +1370,26 @@ public class Graphics
   {
     if (color == Color.red)
     {
-      GUI.DrawTexture(new Rect(rect.x, rect.y, rect.width, 1f), (Texture) CommonTexture2.RGBTex[0]);
-      GUI.DrawTexture(new Rect(rect.x, rect.y, 1f, rect.height), (Texture) CommonTexture2.RGBTex[0]);
-      GUI.DrawTexture(new Rect(rect.x + rect.width, rect.y, 1f, rect.height), (Texture) CommonTexture2.RGBTex[0]);
-      GUI.DrawTexture(new Rect(rect.x, rect.y + rect.height, rect.width, 1f), (Texture) CommonTexture2.RGBTex[0]);
+      GUI.DrawTexture(new Rect(rect.x, rect.y, rect.width, 1f), CommonTexture2.RGBTex[0]);
+      GUI.DrawTexture(new Rect(rect.x, rect.y, 1f, rect.height), CommonTexture2.RGBTex[0]);
+      GUI.DrawTexture(new Rect(rect.x + rect.width, rect.y, 1f, rect.height), CommonTexture2.RGBTex[0]);
+      GUI.DrawTexture(new Rect(rect.x, rect.y + rect.height, rect.width, 1f), CommonTexture2.RGBTex[0]);
     }
     else if (color == Color.green)
     {
-      GUI.DrawTexture(new Rect(rect.x, rect.y, rect.width, 1f), (Texture) CommonTexture2.RGBTex[1]);
-      GUI.DrawTexture(new Rect(rect.x, rect.y, 1f, rect.height), (Texture) CommonTexture2.RGBTex[1]);
-      GUI.DrawTexture(new Rect(rect.x + rect.width, rect.y, 1f, rect.height), (Texture) CommonTexture2.RGBTex[1]);
-      GUI.DrawTexture(new Rect(rect.x, rect.y + rect.height, rect.width, 1f), (Texture) CommonTexture2.RGBTex[1]);
+      GUI.DrawTexture(new Rect(rect.x, rect.y, rect.width, 1f), CommonTexture2.RGBTex[1]);
+      GUI.DrawTexture(new Rect(rect.x, rect.y, 1f, rect.height), CommonTexture2.RGBTex[1]);
+      GUI.DrawTexture(new Rect(rect.x + rect.width, rect.y, 1f, rect.height), CommonTexture2.RGBTex[1]);
+      GUI.DrawTexture(new Rect(rect.x, rect.y + rect.height, rect.width, 1f), CommonTexture2.RGBTex[1]);
     }
     else
     {
       if (color != Color.blue)
         return;
-      GUI.DrawTexture(new Rect(rect.x, rect.y, rect.width, 1f), (Texture) CommonTexture2.RGBTex[2]);
-      GUI.DrawTexture(new Rect(rect.x, rect.y, 1f, rect.height), (Texture) CommonTexture2.RGBTex[2]);
-      GUI.DrawTexture(new Rect(rect.x + rect.width, rect.y, 1f, rect.height), (Texture) CommonTexture2.RGBTex[2]);
-      GUI.DrawTexture(new Rect(rect.x, rect.y + rect.height, rect.width, 1f), (Texture) CommonTexture2.RGBTex[2]);
+      GUI.DrawTexture(new Rect(rect.x, rect.y, rect.width, 1f), CommonTexture2.RGBTex[2]);
+      GUI.DrawTexture(new Rect(rect.x, rect.y, 1f, rect.height), CommonTexture2.RGBTex[2]);
+      GUI.DrawTexture(new Rect(rect.x + rect.width, rect.y, 1f, rect.height), CommonTexture2.RGBTex[2]);
+      GUI.DrawTexture(new Rect(rect.x, rect.y + rect.height, rect.width, 1f), CommonTexture2.RGBTex[2]);
     }
   }
 
@@ -1401,177 +1401,177 @@ public class Graphics
   public static Mesh MakeLineMesh(Vector3[] points, float line_width, float uv_scale)
   {
     if (points.Length < 2)
-      return (Mesh) null;
-    List<Vector3> vector3List = new List<Vector3>();
-    List<Vector2> vector2List = new List<Vector2>();
-    List<int> intList = new List<int>();
-    float num1 = 0.0f;
-    float num2 = line_width * 0.5f;
-    int num3 = points.Length - 1;
-    Vector3 zero = Vector3.zero;
-    Vector3 vector3_1 = Vector3.zero;
-    Vector3 vector3_2 = Vector3.right * num2;
-    for (int index = 0; index < num3; ++index)
+      return null;
+    List<Vector3> vertexList = new List<Vector3>();
+    List<Vector2> uvList = new List<Vector2>();
+    List<int> triangleList = new List<int>();
+    float u = 0.0f;
+    float halfWidth = line_width * 0.5f;
+    int lastIndex = points.Length - 1;
+    Vector3 previousSegment = Vector3.zero;
+    Vector3 segment = Vector3.zero;
+    Vector3 offset = Vector3.right * halfWidth;
+    for (int index = 0; index < lastIndex; ++index)
     {
-      vector3_1 = points[index + 1] - points[index];
-      Vector3 vector3_3 = vector3_1.normalized + zero.normalized;
+      segment = points[index + 1] - points[index];
+      Vector3 jointDirection = segment.normalized + previousSegment.normalized;
       // The offset uses the normalised sum of the segment directions, so its length is half the
       // line width.
-      vector3_2 = Vector3.Cross(Vector3.up, vector3_3.normalized) * num2;
-      zero = vector3_1;
-      vector3List.Add(points[index] - vector3_2);
-      vector3List.Add(points[index] + vector3_2);
-      vector2List.Add(new Vector2(num1, 1f));
-      vector2List.Add(new Vector2(num1, 0.0f));
-      num1 += vector3_1.magnitude / uv_scale;
-      int num4 = index * 2;
-      intList.Add(num4 + 1);
-      intList.Add(num4);
-      intList.Add(num4 + 2);
-      intList.Add(num4 + 2);
-      intList.Add(num4 + 3);
-      intList.Add(num4 + 1);
+      offset = Vector3.Cross(Vector3.up, jointDirection.normalized) * halfWidth;
+      previousSegment = segment;
+      vertexList.Add(points[index] - offset);
+      vertexList.Add(points[index] + offset);
+      uvList.Add(new Vector2(u, 1f));
+      uvList.Add(new Vector2(u, 0.0f));
+      u += segment.magnitude / uv_scale;
+      int baseVertex = index * 2;
+      triangleList.Add(baseVertex + 1);
+      triangleList.Add(baseVertex);
+      triangleList.Add(baseVertex + 2);
+      triangleList.Add(baseVertex + 2);
+      triangleList.Add(baseVertex + 3);
+      triangleList.Add(baseVertex + 1);
     }
     // The end vertex pair uses the normalised direction of the last segment.
-    vector3_2 = Vector3.Cross(Vector3.up, zero.normalized) * line_width * 0.5f;
-    vector3List.Add(points[num3] - vector3_2);
-    vector3List.Add(points[num3] + vector3_2);
-    vector2List.Add(new Vector2(num1, 1f));
-    vector2List.Add(new Vector2(num1, 0.0f));
-    return new Mesh() { vertices = vector3List.ToArray(), uv = vector2List.ToArray(), triangles = intList.ToArray() };
+    offset = Vector3.Cross(Vector3.up, previousSegment.normalized) * line_width * 0.5f;
+    vertexList.Add(points[lastIndex] - offset);
+    vertexList.Add(points[lastIndex] + offset);
+    uvList.Add(new Vector2(u, 1f));
+    uvList.Add(new Vector2(u, 0.0f));
+    return new Mesh() { vertices = vertexList.ToArray(), uv = uvList.ToArray(), triangles = triangleList.ToArray() };
   }
 
   public static void DrawPropsInfo(Rect rectIcon, Props prop, bool isExistNumBG = false)
   {
     if (prop == null)
       return;
-    GUI.DrawTexture(rectIcon, (Texture) CommonTexture2.PropsColorBGSquare[prop.iQuality]);
+    GUI.DrawTexture(rectIcon, CommonTexture2.PropsColorBGSquare[prop.iQuality]);
     // When the picture is missing, this frame requests it and skips drawing the icon. It appears
     // on a later frame.
-    if ((UnityEngine.Object) prop.texPicture == (UnityEngine.Object) null)
+    if (prop.texPicture == null)
       prop.texPicture = Resource.GetIcon(prop.strPictureName, 1, 1, false, false);
     else
-      GUI.DrawTexture(rectIcon, (Texture) prop.texPicture);
-    GUIStyle[] guiStyleArray1;
-    GUIStyle[] guiStyleArray2;
+      GUI.DrawTexture(rectIcon, prop.texPicture);
+    GUIStyle[] numberStyles;
+    GUIStyle[] nameStyles;
     // Icons up to 70 scaled px use 16 px text, and larger ones use 18 px.
     if ((double) rectIcon.width <= 70.0 * (double) Utils.scaleX)
     {
       if (isExistNumBG)
       {
-        guiStyleArray1 = CommonText.str16middleStyles;
-        guiStyleArray2 = CommonText.str16middleStyles;
+        numberStyles = CommonText.str16middleStyles;
+        nameStyles = CommonText.str16middleStyles;
       }
       else
       {
-        guiStyleArray1 = CommonText.str16rightStyles;
-        guiStyleArray2 = CommonText.str16leftStyles;
+        numberStyles = CommonText.str16rightStyles;
+        nameStyles = CommonText.str16leftStyles;
       }
     }
     else if (isExistNumBG)
     {
-      guiStyleArray1 = CommonText.str18middleStyles;
-      guiStyleArray2 = CommonText.str18middleStyles;
+      numberStyles = CommonText.str18middleStyles;
+      nameStyles = CommonText.str18middleStyles;
     }
     else
     {
-      guiStyleArray1 = CommonText.str18rightStyles;
-      guiStyleArray2 = CommonText.str18leftStyles;
+      numberStyles = CommonText.str18rightStyles;
+      nameStyles = CommonText.str18leftStyles;
     }
-    float fontSize = (float) guiStyleArray1[0].fontSize;
-    float num1 = fontSize * 0.5f;
-    float num2 = fontSize * 1.6f;
+    float fontSize = numberStyles[0].fontSize;
+    float halfFontSize = fontSize * 0.5f;
+    float labelOffsetY = fontSize * 1.6f;
     if (isExistNumBG)
     {
       if (prop.iCurStack > 1)
       {
-        GUI.DrawTexture(rectIcon, (Texture) CommonTexture2.NumBG);
-        MyGUI.Label(new Rect(rectIcon.x, rectIcon.y + rectIcon.height - num2, rectIcon.width, fontSize), prop.iCurStack.ToString(), guiStyleArray1[0]);
+        GUI.DrawTexture(rectIcon, CommonTexture2.NumBG);
+        MyGUI.Label(new Rect(rectIcon.x, rectIcon.y + rectIcon.height - labelOffsetY, rectIcon.width, fontSize), prop.iCurStack.ToString(), numberStyles[0]);
       }
     }
     else
     {
       if (prop.iBigType == EnumManager.iEnumPropsBigType[3] && prop.iSecondType == EnumManager.iEnumDaoJuSecondType[5])
       {
-        GUI.BeginGroup(new Rect(rectIcon.x + num1, rectIcon.y + rectIcon.height - num2, fontSize * 2f + 2f, fontSize + 2f));
-        MyGUI.Label(new Rect(1f, 1f, fontSize * (float) prop.strName.Length + 2f, fontSize + 2f), prop.strName, guiStyleArray2[10]);
+        GUI.BeginGroup(new Rect(rectIcon.x + halfFontSize, rectIcon.y + rectIcon.height - labelOffsetY, fontSize * 2f + 2f, fontSize + 2f));
+        MyGUI.Label(new Rect(1f, 1f, fontSize * prop.strName.Length + 2f, fontSize + 2f), prop.strName, nameStyles[10]);
         GUI.EndGroup();
       }
       if (prop.iCurStack > 1)
-        MyGUI.Label(new Rect(rectIcon.x - num1, rectIcon.y + rectIcon.height - num2, rectIcon.width, fontSize), prop.iCurStack.ToString(), guiStyleArray1[0]);
+        MyGUI.Label(new Rect(rectIcon.x - halfFontSize, rectIcon.y + rectIcon.height - labelOffsetY, rectIcon.width, fontSize), prop.iCurStack.ToString(), numberStyles[0]);
     }
     if (prop.iBigType == EnumManager.iEnumPropsBigType[1] && prop.iCurNaiJiu <= 0)
       Graphics.DrawFlashLable(rectIcon, S._("修理"), CommonText.str20middleStyles[7]);
     if (prop.isCanBeUse)
       return;
-    GUI.DrawTexture(rectIcon, (Texture) CommonTexture2.CannotUseSquare);
+    GUI.DrawTexture(rectIcon, CommonTexture2.CannotUseSquare);
   }
 
   public static void DrawRewardInfo(Rect rectIcon, Reward reward, bool isExistNumBG = false)
   {
     if (reward == null)
       return;
-    GUI.DrawTexture(rectIcon, (Texture) CommonTexture2.PropsColorBGSquare[reward.iQuality]);
+    GUI.DrawTexture(rectIcon, CommonTexture2.PropsColorBGSquare[reward.iQuality]);
     // For type 1, ids from 1 to 128 draw a built-in currency icon instead of a loaded one. Ids
     // outside the array draw only the background.
     if (reward.iType == 1 && reward.id <= 128)
     {
       if (reward.id >= 1 && reward.id < CommonIcon.EconomicIcon.Length)
-        GUI.DrawTexture(rectIcon, (Texture) CommonIcon.EconomicIcon[reward.id]);
+        GUI.DrawTexture(rectIcon, CommonIcon.EconomicIcon[reward.id]);
     }
-    else if ((UnityEngine.Object) reward.texIcon == (UnityEngine.Object) null)
+    else if (reward.texIcon == null)
       reward.texIcon = Resource.GetIcon(reward.strIcon, 1, 1, false, false);
     else
-      GUI.DrawTexture(rectIcon, (Texture) reward.texIcon);
-    GUIStyle[] guiStyleArray1;
-    GUIStyle[] guiStyleArray2;
+      GUI.DrawTexture(rectIcon, reward.texIcon);
+    GUIStyle[] numberStyles;
+    GUIStyle[] nameStyles;
     if ((double) rectIcon.width <= 70.0 * (double) Utils.scaleX)
     {
       if (isExistNumBG)
       {
-        guiStyleArray1 = CommonText.str16middleStyles;
-        guiStyleArray2 = CommonText.str16middleStyles;
+        numberStyles = CommonText.str16middleStyles;
+        nameStyles = CommonText.str16middleStyles;
       }
       else
       {
-        guiStyleArray1 = CommonText.str16rightStyles;
-        guiStyleArray2 = CommonText.str16leftStyles;
+        numberStyles = CommonText.str16rightStyles;
+        nameStyles = CommonText.str16leftStyles;
       }
     }
     else if (isExistNumBG)
     {
-      guiStyleArray1 = CommonText.str18middleStyles;
-      guiStyleArray2 = CommonText.str18middleStyles;
+      numberStyles = CommonText.str18middleStyles;
+      nameStyles = CommonText.str18middleStyles;
     }
     else
     {
-      guiStyleArray1 = CommonText.str18rightStyles;
-      guiStyleArray2 = CommonText.str18leftStyles;
+      numberStyles = CommonText.str18rightStyles;
+      nameStyles = CommonText.str18leftStyles;
     }
-    float fontSize = (float) guiStyleArray1[0].fontSize;
-    float num1 = fontSize * 0.5f;
-    float num2 = fontSize * 1.6f;
+    float fontSize = numberStyles[0].fontSize;
+    float halfFontSize = fontSize * 0.5f;
+    float labelOffsetY = fontSize * 1.6f;
     if (isExistNumBG)
     {
       if (reward.iNum <= 0)
         return;
-      GUI.DrawTexture(rectIcon, (Texture) CommonTexture2.NumBG);
-      MyGUI.Label(new Rect(rectIcon.x, rectIcon.y + rectIcon.height - num2, rectIcon.width, fontSize), Utils.ValueFormatToMillion(reward.iNum), guiStyleArray1[0]);
+      GUI.DrawTexture(rectIcon, CommonTexture2.NumBG);
+      MyGUI.Label(new Rect(rectIcon.x, rectIcon.y + rectIcon.height - labelOffsetY, rectIcon.width, fontSize), Utils.ValueFormatToMillion(reward.iNum), numberStyles[0]);
     }
     else
     {
       // The category is taken from the leading digits of the id, which may be 6 or 7 digits long.
-      int num3 = reward.id / 100000;
-      int num4 = reward.id / 1000000;
-      if (num3 == 305 || num4 == 305)
+      int shortIdCategory = reward.id / 100000;
+      int longIdCategory = reward.id / 1000000;
+      if (shortIdCategory == 305 || longIdCategory == 305)
       {
-        GUI.BeginGroup(new Rect(rectIcon.x + num1, rectIcon.y + rectIcon.height - num2, fontSize * 2f + 2f, fontSize + 2f));
-        MyGUI.Label(new Rect(1f, 1f, fontSize * (float) reward.strName.Length + 2f, fontSize + 2f), reward.strName, guiStyleArray2[10]);
+        GUI.BeginGroup(new Rect(rectIcon.x + halfFontSize, rectIcon.y + rectIcon.height - labelOffsetY, fontSize * 2f + 2f, fontSize + 2f));
+        MyGUI.Label(new Rect(1f, 1f, fontSize * reward.strName.Length + 2f, fontSize + 2f), reward.strName, nameStyles[10]);
         GUI.EndGroup();
       }
       if (reward.iNum <= 0)
         return;
-      MyGUI.Label(new Rect(rectIcon.x - fontSize / 2f, rectIcon.y + rectIcon.height - fontSize * 1.5f, rectIcon.width, fontSize), Utils.ValueFormatToMillion(reward.iNum), guiStyleArray1[0]);
+      MyGUI.Label(new Rect(rectIcon.x - fontSize / 2f, rectIcon.y + rectIcon.height - fontSize * 1.5f, rectIcon.width, fontSize), Utils.ValueFormatToMillion(reward.iNum), numberStyles[0]);
     }
   }
 
@@ -1593,14 +1593,14 @@ public class Graphics
   /// </summary>
   public static void DrawMissionComplete()
   {
-    if (!Graphics.isMissionCompPlaying || CommonTexture2.MissionComplete == null || !((UnityEngine.Object) CommonTexture2.MissionComplete[0] != (UnityEngine.Object) null))
+    if (!Graphics.isMissionCompPlaying || CommonTexture2.MissionComplete == null || !(CommonTexture2.MissionComplete[0] != null))
       return;
-    float x = ((float) Screen.width - (float) CommonTexture2.MissionComplete[0].width * Utils.fightGUIScale) * 0.5f;
-    float num1 = 0.0f;
-    float width = (float) CommonTexture2.MissionComplete[0].width * Utils.fightGUIScale;
-    float height = (float) CommonTexture2.MissionComplete[0].height * Utils.fightGUIScale;
-    if (Graphics.iMissionCompTexIndex >= 0 && Graphics.iMissionCompTexIndex < CommonTexture2.MissionComplete.Length && (UnityEngine.Object) CommonTexture2.MissionComplete[Graphics.iMissionCompTexIndex] != (UnityEngine.Object) null)
-      GUI.DrawTexture(new Rect(x, num1, width, height), (Texture) CommonTexture2.MissionComplete[Graphics.iMissionCompTexIndex]);
+    float x = (Screen.width - CommonTexture2.MissionComplete[0].width * Utils.fightGUIScale) * 0.5f;
+    float y = 0.0f;
+    float width = CommonTexture2.MissionComplete[0].width * Utils.fightGUIScale;
+    float height = CommonTexture2.MissionComplete[0].height * Utils.fightGUIScale;
+    if (Graphics.iMissionCompTexIndex >= 0 && Graphics.iMissionCompTexIndex < CommonTexture2.MissionComplete.Length && CommonTexture2.MissionComplete[Graphics.iMissionCompTexIndex] != null)
+      GUI.DrawTexture(new Rect(x, y, width, height), CommonTexture2.MissionComplete[Graphics.iMissionCompTexIndex]);
     if ((double) Time.time - (double) Graphics.fMissionCompTimeStore <= (double) Graphics.fMissionCompTimeSpace)
       return;
     if (Graphics.iMissionCompTexIndex + 1 < CommonTexture2.MissionComplete.Length)
@@ -1629,7 +1629,7 @@ public class Graphics
       return;
     float x = 0.0f;
     float y = 115f * Utils.fightGUIScale;
-    float width = (float) Screen.width;
+    float width = Screen.width;
     float height = 40f * Utils.fightGUIScale;
     if ((double) Time.time - (double) Graphics.fMissionProgTimeStore <= (double) Graphics.fMissionProgTimeStay)
     {
@@ -1638,10 +1638,10 @@ public class Graphics
     else
     {
       Graphics.fMissionProgressAlpah -= Time.deltaTime * 0.5f;
-      Color color1 = GUI.color;
+      Color color = GUI.color;
       GUI.color = new Color(1f, 1f, 1f, Graphics.fMissionProgressAlpah);
       MyGUI.Label(new Rect(x, y, width, height), Graphics.strMissionProgress, CommonText.str22middleStyles[0]);
-      GUI.color = color1;
+      GUI.color = color;
     }
   }
 
@@ -1651,12 +1651,12 @@ public class Graphics
   /// </summary>
   public static void StartCameraRotateGuid()
   {
-    float num1 = (float) (CommonTexture2.RotateCameraGuid.width / 2) * Utils.scaleX;
-    float num2 = (float) (CommonTexture2.RotateCameraGuid.height / 2) * Utils.scaleX;
-    Graphics.rectRotateCamera = new Rect(((float) Screen.width - num1) / 2f, ((float) Screen.height - num2) / 2f, num1, num2);
-    float num3 = (float) (CommonTexture2.ScaleCameraGuid.width / 2) * Utils.scaleX;
-    float num4 = (float) (CommonTexture2.ScaleCameraGuid.height / 2) * Utils.scaleX;
-    Graphics.rectScaleCamera = new Rect(((float) Screen.width - num3) / 2f, ((float) Screen.height - num4) / 2f, num3, num4);
+    float rotateGuideWidth = (float) (CommonTexture2.RotateCameraGuid.width / 2) * Utils.scaleX;
+    float rotateGuideHeight = (float) (CommonTexture2.RotateCameraGuid.height / 2) * Utils.scaleX;
+    Graphics.rectRotateCamera = new Rect((Screen.width - rotateGuideWidth) / 2f, (Screen.height - rotateGuideHeight) / 2f, rotateGuideWidth, rotateGuideHeight);
+    float scaleGuideWidth = (float) (CommonTexture2.ScaleCameraGuid.width / 2) * Utils.scaleX;
+    float scaleGuideHeight = (float) (CommonTexture2.ScaleCameraGuid.height / 2) * Utils.scaleX;
+    Graphics.rectScaleCamera = new Rect((Screen.width - scaleGuideWidth) / 2f, (Screen.height - scaleGuideHeight) / 2f, scaleGuideWidth, scaleGuideHeight);
     Graphics.fStoreStartRotateTime = Time.time + Graphics.fDelayShowRotateTime;
     Graphics.isShowRotateGuid = true;
     Graphics.isShowScaleGuid = false;
@@ -1675,7 +1675,7 @@ public class Graphics
     {
       if ((double) Time.time - (double) Graphics.fStoreStartRotateTime < (double) Graphics.fRotateStepTime)
       {
-        Graphics.DrawFrameTexture(Graphics.rectRotateCamera, (Texture) CommonTexture2.RotateCameraGuid, 2, 2, (int) ((double) Time.time * 4.0));
+        Graphics.DrawFrameTexture(Graphics.rectRotateCamera, CommonTexture2.RotateCameraGuid, 2, 2, (int) ((double) Time.time * 4.0));
       }
       else
       {
@@ -1691,7 +1691,7 @@ public class Graphics
       return;
     if ((double) Time.time - (double) Graphics.fStoreStartScaleTime < (double) Graphics.fScaleStepTime)
     {
-      Graphics.DrawFrameTexture(Graphics.rectScaleCamera, (Texture) CommonTexture2.ScaleCameraGuid, 2, 2, (int) ((double) Time.time * 4.0));
+      Graphics.DrawFrameTexture(Graphics.rectScaleCamera, CommonTexture2.ScaleCameraGuid, 2, 2, (int) ((double) Time.time * 4.0));
     }
     else
     {
