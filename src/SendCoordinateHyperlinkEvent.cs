@@ -74,10 +74,10 @@ public class SendCoordinateHyperlinkEvent : ChatHyperlinkEvent
 
 	public override void OnClick(ChatHyperlink hyperlink_data)
 	{
-		float num;
-		float num2;
+		float worldX;
+		float worldZ;
 		// The stored x and z are converted back into world space before travelling; y is set to 0.
-		Utils.CoordinateConversionReversion(((Vector3)hyperlink_data.extern_data).x, ((Vector3)hyperlink_data.extern_data).z, out num, out num2);
-		TransmitManager.TrackWildWorld((int)hyperlink_data.lFirst, new Vector3(num, 0f, num2), null, hyperlink_data.iThird);
+		Utils.CoordinateConversionReversion(((Vector3)hyperlink_data.extern_data).x, ((Vector3)hyperlink_data.extern_data).z, out worldX, out worldZ);
+		TransmitManager.TrackWildWorld((int)hyperlink_data.lFirst, new Vector3(worldX, 0f, worldZ), null, hyperlink_data.iThird);
 	}
 }
