@@ -60,7 +60,7 @@ public class MonthCardGUI : IGUI
 		// slider, which reads the mouse in screen space rather than inside the GUI groups.
 		this.TEMP_X = (int)this.pam.GetGUIData().x + (int)this.pam.SonGUIRect.x;
 		this.TEMP_Y = (int)this.pam.GetGUIData().y + (int)this.pam.SonGUIRect.y;
-		this.monthCardSlider = new SliderControl(new Rect(this.guiRes.rects[38].x + (float)this.TEMP_X, this.guiRes.rects[38].y + (float)this.TEMP_Y, this.guiRes.rects[38].width, this.guiRes.rects[38].height), Control.inputManager, this.pam.GetGUIData());
+		this.monthCardSlider = new SliderControl(new Rect(this.guiRes.rects[38].x + this.TEMP_X, this.guiRes.rects[38].y + this.TEMP_Y, this.guiRes.rects[38].width, this.guiRes.rects[38].height), Control.inputManager, this.pam.GetGUIData());
 		// Requests the card data; drawing stays off until UpdateData sees the manager's activity
 		// and sets drawFlag.
 		Control.monthCardManager.HandleInitMonthCard(true, null);
@@ -73,7 +73,7 @@ public class MonthCardGUI : IGUI
 			this.monthCardActivity = Control.monthCardManager.monthCardActivity;
 			// Scroll height is one row per card: for example 3 cards with a row height of 120 give
 			// 360.
-			this.monthTotalHeight = (float)this.monthCardActivity.monthCards.Length * this.guiRes.rects[40].height;
+			this.monthTotalHeight = this.monthCardActivity.monthCards.Length * this.guiRes.rects[40].height;
 			this.LoadIcon();
 			this.drawFlag = true;
 		}
@@ -202,7 +202,7 @@ public class MonthCardGUI : IGUI
 				// origin moves them into the list group; each row then moves down by one row
 				// height per index.
 				float xOff = -this.guiRes.rects[38].x;
-				float yOff = -this.guiRes.rects[38].y + (float)i * this.guiRes.rects[40].height;
+				float yOff = -this.guiRes.rects[38].y + i * this.guiRes.rects[40].height;
 				Graphics.DrawTextureWithPixBorder(new Rect(this.guiRes.rects[15].x + xOff, this.guiRes.rects[15].y + yOff, this.guiRes.rects[15].width, this.guiRes.rects[15].height), this.guiRes.images[15], 30);
 				GUI.DrawTexture(new Rect(this.guiRes.rects[16].x + xOff, this.guiRes.rects[16].y + yOff, this.guiRes.rects[16].width, this.guiRes.rects[16].height), this.guiRes.images[16]);
 				GUI.DrawTexture(new Rect(this.guiRes.rects[6].x + xOff, this.guiRes.rects[6].y + yOff, this.guiRes.rects[6].width, this.guiRes.rects[6].height), this.monthCardActivity.monthCards[i].texture);
@@ -278,13 +278,13 @@ public class MonthCardGUI : IGUI
 				{
 					// Rewards are laid out left to right, one rect-19 width apart, moved into the
 					// rect-4 group's local space.
-					float num = -this.guiRes.rects[19].x + (float)j * this.guiRes.rects[19].width;
-					float num2 = -this.guiRes.rects[19].y;
-					Rect rect = new Rect(this.guiRes.rects[27].x + num, this.guiRes.rects[27].y + num2, this.guiRes.rects[27].width, this.guiRes.rects[27].height);
+					float rewardOffsetX = -this.guiRes.rects[19].x + j * this.guiRes.rects[19].width;
+					float rewardOffsetY = -this.guiRes.rects[19].y;
+					Rect rect = new Rect(this.guiRes.rects[27].x + rewardOffsetX, this.guiRes.rects[27].y + rewardOffsetY, this.guiRes.rects[27].width, this.guiRes.rects[27].height);
 					Graphics.DrawRewardInfo(rect, this.monthCardActivity.monthCards[i].rewards[j], false);
 					// A click opens the preview only when the slider reports a click rather than a
 					// drag, so scrolling over a reward does not trigger it.
-					if (GUI.Button(new Rect(this.guiRes.rects[27].x + num, this.guiRes.rects[27].y + num2, this.guiRes.rects[27].width, this.guiRes.rects[27].height), string.Empty, CommonStyle.rectEmptyButtonStyle) && this.monthCardSlider.IsClick)
+					if (GUI.Button(new Rect(this.guiRes.rects[27].x + rewardOffsetX, this.guiRes.rects[27].y + rewardOffsetY, this.guiRes.rects[27].width, this.guiRes.rects[27].height), string.Empty, CommonStyle.rectEmptyButtonStyle) && this.monthCardSlider.IsClick)
 					{
 						this.curSelectReward = this.monthCardActivity.monthCards[i].rewards[j];
 						this.GUIEvent(6);
