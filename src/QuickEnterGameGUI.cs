@@ -70,8 +70,8 @@ public class QuickEnterGameGUI : IGUI
             // without registering.
             if (Control.inputManager.GetMouseButtonDown(0))
             {
-                Rect rect1 = new Rect(gdata.x, gdata.y, gdata.width, gdata.height);
-                if (!rect1.Contains(mp))
+                Rect windowRect = new Rect(gdata.x, gdata.y, gdata.width, gdata.height);
+                if (!windowRect.Contains(mp))
                 {
                     GUIEvent(0);
                     return;
