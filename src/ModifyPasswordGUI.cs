@@ -260,12 +260,12 @@ public class ModifyPasswordGUI : IGUI
 	/// </summary>
 	public string[] GetUserAndPwd()
 	{
-		string text = this.username;
-		string text2 = this.firstpassword;
+		string userName = this.username;
+		string newPassword = this.firstpassword;
 		string[] array = new string[]
 		{
-			text,
-			text2
+			userName,
+			newPassword
 		};
 		this.username = string.Empty;
 		this.oldpassword = string.Empty;
