@@ -190,11 +190,11 @@ public class FashionManager
     /// </summary>
     public void InitFashionDress(Message msg)
     {
-        int num = msg.GetShort();
-        if (num > 0)
+        int slotCount = msg.GetShort();
+        if (slotCount > 0)
         {
-            DressFashion = new FashionDress[num];
-            for (int i = 0; i < num; i++)
+            DressFashion = new FashionDress[slotCount];
+            for (int i = 0; i < slotCount; i++)
             {
                 FashionDress fashionDress = new FashionDress();
                 fashionDress.iPosition = msg.GetByte();
@@ -206,13 +206,13 @@ public class FashionManager
                 // Only the element data is changed here. The character is not rebuilt while
                 // logging in.
                 CharacterDownloader.ModifyCharacterElement(ref PlayerManager.player.element, dress.modelname, string.Empty);
-                int num2 = msg.GetShort();
+                int attrCount = msg.GetShort();
                 Dictionary<int, FashionManager.FashoinAttr> dictionary = new Dictionary<int, FashionManager.FashoinAttr>();
-                if (num2 > 0)
+                if (attrCount > 0)
                 {
-                    for (int j = 0; j < num2; j++)
+                    for (int j = 0; j < attrCount; j++)
                     {
-                        int key = (int)msg.GetByte();
+                        int key = msg.GetByte();
                         FashionManager.FashoinAttr value = new FashionManager.FashoinAttr();
                         value.curentValue = msg.GetInt();
                         value.nextLevelValue = msg.GetInt();
@@ -251,71 +251,71 @@ public class FashionManager
             }
             // The reply starts with a result code: 0 is success, -1 is failure and -2 is a server
             // error. Any other code is ignored silently.
-            int num = (int)reMsg.GetShort();
-            Debuger.Log("获取所有时装初始化信息  result =  " + num);
-            switch (num)
+            int result = reMsg.GetShort();
+            Debuger.Log("获取所有时装初始化信息  result =  " + result);
+            switch (result)
             {
                 case 0:
                     {
-                        int num3 = (int)reMsg.GetShort();
-                        Debuger.LogError("时装数组长度: " + num3);
-                        if (num3 > 0)
+                        int positionCount = reMsg.GetShort();
+                        Debuger.LogError("时装数组长度: " + positionCount);
+                        if (positionCount > 0)
                         {
-                            for (int i = 0; i < num3; i++)
+                            for (int i = 0; i < positionCount; i++)
                             {
                                 // The list reference is cleared for each position, so every
                                 // FashionDress gets its own list. If this were moved out of the
                                 // loop, positions with no fashions would share the previous
                                 // position's list.
                                 fashionList = null;
-                                int num2 = (int)reMsg.GetByte();
-                                Debuger.LogError("获取部位bu_wei" + num2);
-                                int num4 = (int)reMsg.GetShort();
-                                int num5 = (int)reMsg.GetShort();
-                                int num6 = (int)reMsg.GetShort();
-                                int num7 = (int)reMsg.GetByte();
-                                int num9 = reMsg.GetInt();
-                                int num13 = (int)reMsg.GetShort();
-                                Debuger.Log("fashionsCount" + num13);
-                                int num14 = 0;
-                                int num16 = 0;
-                                if (num13 > 0)
+                                int position = reMsg.GetByte();
+                                Debuger.LogError("获取部位bu_wei" + position);
+                                int qianghuaLevel = reMsg.GetShort();
+                                int maxQianghuaLevel = reMsg.GetShort();
+                                int needRoleLevel = reMsg.GetShort();
+                                int costType = reMsg.GetByte();
+                                int costCount = reMsg.GetInt();
+                                int fashionCount = reMsg.GetShort();
+                                Debuger.Log("fashionsCount" + fashionCount);
+                                int activeLevel = 0;
+                                int maxAttrCount = 0;
+                                if (fashionCount > 0)
                                 {
                                     fashionList = new List<Fashions>();
-                                    for (int j = 0; j < num13; j++)
+                                    for (int j = 0; j < fashionCount; j++)
                                     {
                                         Fashions item = new Fashions();
                                         item.id = reMsg.GetInt();
-                                        item.type = (int)reMsg.GetByte();
-                                        item.level = (int)reMsg.GetByte();
+                                        item.type = reMsg.GetByte();
+                                        item.level = reMsg.GetByte();
                                         item.icon = reMsg.GetString();
-                                        item.pinzhi = (int)reMsg.GetByte();
+                                        item.pinzhi = reMsg.GetByte();
                                         item.name = reMsg.GetString();
                                         item.model_name = reMsg.GetString();
                                         item.shengyu_time = reMsg.GetFloat();
-                                        int num18 = (int)reMsg.GetShort();
+                                        int listAttrCount = reMsg.GetShort();
                                         // Tracks the largest attribute count among this position's
                                         // fashions. For counts 2, 5 and 3 the result is 5, which
                                         // sizes the attribute display of the slot.
-                                        if (num18 > num16)
+                                        if (listAttrCount > maxAttrCount)
                                         {
-                                            num16 = num18;
+                                            maxAttrCount = listAttrCount;
                                         }
                                         item.listAttrs = new List<string>();
-                                        for (int k = 0; k < num18; k++)
+                                        for (int k = 0; k < listAttrCount; k++)
                                         {
                                             int attrType = reMsg.GetInt();
                                             int attrValue = reMsg.GetInt();
                                             item.listAttrs.Add(EnumManager.GetAttrString((EnumManager.EnumAttrType)
                                                 attrType, attrValue));
                                         }
-                                        item.hecheng_falg = (int)reMsg.GetShort();
-                                        item.juese_dengji = (int)reMsg.GetInt();
+                                        item.hecheng_falg = reMsg.GetShort();
+                                        item.juese_dengji = reMsg.GetInt();
                                         item.needshizhuang_name = reMsg.GetString();
-                                        item.cailiao_id = (int)reMsg.GetInt();
-                                        item.cailiao_shuliang = (int)reMsg.GetShort();
+                                        item.cailiao_id = reMsg.GetInt();
+                                        item.cailiao_shuliang = reMsg.GetShort();
                                         item.cailiao_icon = reMsg.GetString();
-                                        item.cailiao_pinzhi = (int)reMsg.GetByte();
+                                        item.cailiao_pinzhi = reMsg.GetByte();
                                         // A positive remaining time makes the fashion
                                         // time-limited. A countdown event is registered, and on
                                         // expiry it identifies the fashion by position and id.
@@ -323,7 +323,7 @@ public class FashionManager
                                         {
                                             item.limitTimeEvent = new FashionDressLimitTimeEvent((int)
                                                 item.shengyu_time);
-                                            item.limitTimeEvent.SetFashionGuid(num2, item.id);
+                                            item.limitTimeEvent.SetFashionGuid(position, item.id);
                                             Control.eventTimerManager.Add(item.limitTimeEvent);
                                         }
                                         fashionList.Add(item);
@@ -332,9 +332,9 @@ public class FashionManager
                                         // (flag 1), 7 (flag 0) and 5 (flag 2) it is 5, because the
                                         // unowned level-7 item is ignored.
                                         if ((item.hecheng_falg == 1 || item.hecheng_falg == 2) &&
-                                            item.level > num14)
+                                            item.level > activeLevel)
                                         {
-                                            num14 = item.level;
+                                            activeLevel = item.level;
                                         }
                                     }
                                 }
@@ -345,22 +345,22 @@ public class FashionManager
                                 foreach (FashionDress fashionDress in DressFashion)
                                 {
                                     Debuger.Log("身着时装的iPosition： " + fashionDress.iPosition);
-                                    if (fashionDress.iPosition == num2)
+                                    if (fashionDress.iPosition == position)
                                     {
-                                        fashionDress.qianghua_dengji = num4;
-                                        fashionDress.maxqianghua_dengji = num5;
-                                        fashionDress.needjuese_dengji = num6;
-                                        fashionDress.xiaohao_type = num7;
-                                        fashionDress.xiaohao_shuliang = num9;
-                                        fashionDress.activeLevel = num14;
-                                        Debuger.Log("--->activeLevel:" + num14);
+                                        fashionDress.qianghua_dengji = qianghuaLevel;
+                                        fashionDress.maxqianghua_dengji = maxQianghuaLevel;
+                                        fashionDress.needjuese_dengji = needRoleLevel;
+                                        fashionDress.xiaohao_type = costType;
+                                        fashionDress.xiaohao_shuliang = costCount;
+                                        fashionDress.activeLevel = activeLevel;
+                                        Debuger.Log("--->activeLevel:" + activeLevel);
                                         // The slot keeps this same list instance, so later
                                         // handlers that change flags on it also change what the
                                         // slot shows.
                                         fashionDress.fashionList = fashionList;
-                                        if (num16 > fashionDress.iMaxAttrCount)
+                                        if (maxAttrCount > fashionDress.iMaxAttrCount)
                                         {
-                                            fashionDress.iMaxAttrCount = num16;
+                                            fashionDress.iMaxAttrCount = maxAttrCount;
                                         }
                                         break;
                                     }
@@ -417,22 +417,22 @@ public class FashionManager
         }
         else
         {
-            int num = (int)reMsg.GetShort();
-            Debuger.Log("收到合成时装  result =  " + num);
-            switch (num)
+            int result = reMsg.GetShort();
+            Debuger.Log("收到合成时装  result =  " + result);
+            switch (result)
             {
                 case 0:
                     {
                         int fashionId = reMsg.GetInt();
-                        int num2 = (int)reMsg.GetByte();
-                        int num3 = (int)reMsg.GetByte();
-                        Debuger.LogError(string.Format("收到合成时装buwei:{0},时装等级:{1}", num2, num3));
+                        int position = reMsg.GetByte();
+                        int activeLevel = reMsg.GetByte();
+                        Debuger.LogError(string.Format("收到合成时装buwei:{0},时装等级:{1}", position, activeLevel));
                         Dictionary<int, FashionManager.FashoinAttr> dictionary =
                             new Dictionary<int, FashionManager.FashoinAttr>();
-                        int num4 = (int)reMsg.GetShort();
-                        if (num4 > 0)
+                        int attrCount = reMsg.GetShort();
+                        if (attrCount > 0)
                         {
-                            for (int i = 0; i < num4; i++)
+                            for (int i = 0; i < attrCount; i++)
                             {
                                 int key = reMsg.GetInt();
                                 FashionManager.FashoinAttr value = new FashionManager.FashoinAttr();
@@ -443,9 +443,9 @@ public class FashionManager
                         }
                         foreach (FashionDress fashionDress in DressFashion)
                         {
-                            if (fashionDress.iPosition == num2)
+                            if (fashionDress.iPosition == position)
                             {
-                                fashionDress.activeLevel = num3;
+                                fashionDress.activeLevel = activeLevel;
                                 if (dictionary != null)
                                 {
                                     fashionDress.fashoinAttr = dictionary;
@@ -515,10 +515,10 @@ public class FashionManager
         {
             // In the upgrade reply, the position byte comes before the result code, unlike the
             // other replies. It is read even on failure so that case -3 can look up the slot.
-            int num = (int)reMsg.GetByte();
-            int num2 = (int)reMsg.GetShort();
-            Debuger.Log("收到强化时装  result =  " + num2);
-            switch (num2)
+            int position = reMsg.GetByte();
+            int result = reMsg.GetShort();
+            Debuger.Log("收到强化时装  result =  " + result);
+            switch (result)
             {
                 case 0:
                     {
@@ -526,10 +526,10 @@ public class FashionManager
                         int qianghuaLevel = reMsg.GetInt();
                         Dictionary<int, FashionManager.FashoinAttr> dictionary =
                             new Dictionary<int, FashionManager.FashoinAttr>();
-                        int num3 = (int)reMsg.GetShort();
-                        if (num3 > 0)
+                        int attrCount = reMsg.GetShort();
+                        if (attrCount > 0)
                         {
-                            for (int i = 0; i < num3; i++)
+                            for (int i = 0; i < attrCount; i++)
                             {
                                 int key = reMsg.GetInt();
                                 FashionManager.FashoinAttr value = new FashionManager.FashoinAttr();
@@ -538,14 +538,14 @@ public class FashionManager
                                 dictionary.Add(key, value);
                             }
                         }
-                        int num4 = (int)reMsg.GetByte();
+                        int costType = reMsg.GetByte();
                         int costCount = reMsg.GetInt();
-                        int num5 = (int)reMsg.GetShort();
+                        int needRoleLevel = reMsg.GetShort();
                         int type = 0;
-                        int num6 = 0;
+                        int spentCount = 0;
                         foreach (FashionDress fashionDress in DressFashion)
                         {
-                            if (fashionDress.iPosition == num)
+                            if (fashionDress.iPosition == position)
                             {
                                 if (dictionary != null)
                                 {
@@ -560,10 +560,10 @@ public class FashionManager
                                     // cost of the next level. If 500 of type X was shown, 500 of
                                     // type X is deducted.
                                     type = fashionDress.xiaohao_type;
-                                    num6 = fashionDress.xiaohao_shuliang;
-                                    fashionDress.xiaohao_type = num4;
+                                    spentCount = fashionDress.xiaohao_shuliang;
+                                    fashionDress.xiaohao_type = costType;
                                     fashionDress.xiaohao_shuliang = costCount;
-                                    fashionDress.needjuese_dengji = num5;
+                                    fashionDress.needjuese_dengji = needRoleLevel;
                                     Debuger.Log("--->强化时装成功");
                                     Debuger.Log("--->强化xiaohao_shuliang" + costCount);
                                     FullScreenGUI fullScreenGUI = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
@@ -590,7 +590,7 @@ public class FashionManager
                         // already applied the charge, so this only keeps the client balance in
                         // step.
                         PlayerManager.player.AddOrReduceEconomicValue(
-                            (EnumManager.EnumEconomicValue)type, -num6, 1, "时装强化消耗");
+                            (EnumManager.EnumEconomicValue)type, -spentCount, 1, "时装强化消耗");
                         CheckWhichFashionCanDevelop();
                         break;
                     }
@@ -609,18 +609,18 @@ public class FashionManager
                     }
                 case -3:
                     {
-                        int num7 = 0;
+                        int needRoleLevel = 0;
                         foreach (FashionDress fashionDress in DressFashion)
                         {
-                            if (fashionDress.iPosition == num)
+                            if (fashionDress.iPosition == position)
                             {
                                 // Shows the level requirement already stored for the slot. This
                                 // reply carries no new value.
-                                num7 = fashionDress.needjuese_dengji;
+                                needRoleLevel = fashionDress.needjuese_dengji;
                             }
                         }
                         Control.guiManager.OpenGUI(new TipsInfoGUI(2f,
-                            string.Format(S._("角色需达到{0}级才能继续强化!"), num7), CommonText.textColors[7]));
+                            string.Format(S._("角色需达到{0}级才能继续强化!"), needRoleLevel), CommonText.textColors[7]));
                         break;
                     }
                 case -4:
@@ -657,19 +657,19 @@ public class FashionManager
         }
         else
         {
-            int num = (int)reMsg.GetShort();
-            Debuger.Log("收到更换时装  result =  " + num);
-            switch (num)
+            int result = reMsg.GetShort();
+            Debuger.Log("收到更换时装  result =  " + result);
+            switch (result)
             {
                 case 0:
                     {
-                        int num2 = (int)reMsg.GetByte();
-                        int num3 = reMsg.GetInt();
-                        Debuger.Log("收到更换时装bu_wei =  " + num2);
-                        Debuger.Log("收到更换时装returnid =  " + num3);
+                        int position = reMsg.GetByte();
+                        int fashionId = reMsg.GetInt();
+                        Debuger.Log("收到更换时装bu_wei =  " + position);
+                        Debuger.Log("收到更换时装returnid =  " + fashionId);
                         foreach (FashionDress fashionDress in DressFashion)
                         {
-                            if (fashionDress.iPosition == num2)
+                            if (fashionDress.iPosition == position)
                             {
                                 foreach (Fashions oldFashions in fashionDress.fashionList)
                                 {
@@ -686,11 +686,11 @@ public class FashionManager
                                 // A positive returned id is the fashion now worn. Zero or less
                                 // means the slot was emptied and the character falls back to the
                                 // profession's base model.
-                                if (num3 > 0)
+                                if (fashionId > 0)
                                 {
                                     foreach (Fashions newFashions in fashionDress.fashionList)
                                     {
-                                        if (newFashions.id == num3)
+                                        if (newFashions.id == fashionId)
                                         {
                                             newFashions.hecheng_falg = 2;
                                             // The slot's dress record is rewritten in place from
@@ -717,7 +717,7 @@ public class FashionManager
                                 {
                                     foreach (Fashions otherFashions in fashionDress.fashionList)
                                     {
-                                        if (otherFashions.id == num3 &&
+                                        if (otherFashions.id == fashionId &&
                                             otherFashions.hecheng_falg != -1)
                                         {
                                             otherFashions.hecheng_falg = 1;
@@ -845,23 +845,23 @@ public class FashionManager
         }
         else
         {
-            int num = (int)reMsg.GetShort();
-            Debuger.Log("收到删除时装  result =  " + num);
-            switch (num)
+            int result = reMsg.GetShort();
+            Debuger.Log("收到删除时装  result =  " + result);
+            switch (result)
             {
                 case 0:
                     {
-                        int num2 = (int)reMsg.GetByte();
-                        int num3 = reMsg.GetInt();
-                        int num4 = (int)reMsg.GetByte();
-                        Debuger.Log("时装等级(最高的): " + num4);
+                        int position = reMsg.GetByte();
+                        int fashionId = reMsg.GetInt();
+                        int activeLevel = reMsg.GetByte();
+                        Debuger.Log("时装等级(最高的): " + activeLevel);
                         Dictionary<int, FashionManager.FashoinAttr> dictionary =
                             new Dictionary<int, FashionManager.FashoinAttr>();
-                        int num5 = (int)reMsg.GetShort();
-                        Debuger.Log("时装属性长度: " + num5);
-                        if (num5 > 0)
+                        int attrCount = reMsg.GetShort();
+                        Debuger.Log("时装属性长度: " + attrCount);
+                        if (attrCount > 0)
                         {
-                            for (int i = 0; i < num5; i++)
+                            for (int i = 0; i < attrCount; i++)
                             {
                                 int key = reMsg.GetInt();
                                 FashionManager.FashoinAttr value = new FashionManager.FashoinAttr();
@@ -872,7 +872,7 @@ public class FashionManager
                         }
                         foreach (FashionDress fashionDress in DressFashion)
                         {
-                            if (fashionDress.iPosition == num2)
+                            if (fashionDress.iPosition == position)
                             {
                                 // The panel's selection returns to the first entry because the
                                 // deleted item may have been the selected one.
@@ -883,7 +883,7 @@ public class FashionManager
                                 {
                                     fashionStrengthenGUI.selectIndex = 0;
                                 }
-                                fashionDress.activeLevel = num4;
+                                fashionDress.activeLevel = activeLevel;
                                 if (dictionary != null)
                                 {
                                     fashionDress.fashoinAttr = dictionary;
@@ -897,7 +897,7 @@ public class FashionManager
                                 {
                                     foreach (Fashions fashions in fashionDress.fashionList)
                                     {
-                                        if (fashions.id == num3)
+                                        if (fashions.id == fashionId)
                                         {
                                             // The item is removed and the loop is left at once.
                                             // Carrying on with a foreach after changing the list
@@ -920,7 +920,7 @@ public class FashionManager
                                 // If the deleted fashion was the one worn, the slot is marked
                                 // empty and its icon is released. The character model is not
                                 // changed here.
-                                if (fashionDress.dress.id == num3)
+                                if (fashionDress.dress.id == fashionId)
                                 {
                                     fashionDress.dress.id = -1;
                                     Resource.FreeIcon(fashionDress.dress.icon);
@@ -967,22 +967,22 @@ public class FashionManager
         }
         else
         {
-            int num = (int)reMsg.GetShort();
-            Debuger.Log("收到使用时装  result =  " + num);
-            switch (num)
+            int result = reMsg.GetShort();
+            Debuger.Log("收到使用时装  result =  " + result);
+            switch (result)
             {
                 case 0:
                     {
-                        int num2 = (int)reMsg.GetByte();
-                        Debuger.LogError("获取使用的时装部位  result =  " + num2);
-                        int num3 = (int)reMsg.GetByte();
-                        Debuger.LogError("--->收到时装等级  result =  " + num3);
+                        int position = reMsg.GetByte();
+                        Debuger.LogError("获取使用的时装部位  result =  " + position);
+                        int activeLevel = reMsg.GetByte();
+                        Debuger.LogError("--->收到时装等级  result =  " + activeLevel);
                         Dictionary<int, FashionManager.FashoinAttr> dictionary =
                             new Dictionary<int, FashionManager.FashoinAttr>();
-                        int num4 = (int)reMsg.GetShort();
-                        if (num4 > 0)
+                        int attrCount = reMsg.GetShort();
+                        if (attrCount > 0)
                         {
-                            for (int i = 0; i < num4; i++)
+                            for (int i = 0; i < attrCount; i++)
                             {
                                 int key = reMsg.GetInt();
                                 FashionManager.FashoinAttr value = new FashionManager.FashoinAttr();
@@ -993,23 +993,23 @@ public class FashionManager
                         }
                         Fashions fashions = new Fashions();
                         fashions.id = reMsg.GetInt();
-                        fashions.level = (int)reMsg.GetByte();
-                        fashions.type = (int)reMsg.GetByte();
+                        fashions.level = reMsg.GetByte();
+                        fashions.type = reMsg.GetByte();
                         fashions.icon = reMsg.GetString();
-                        fashions.pinzhi = (int)reMsg.GetByte();
+                        fashions.pinzhi = reMsg.GetByte();
                         fashions.name = reMsg.GetString();
                         fashions.model_name = reMsg.GetString();
                         fashions.shengyu_time = reMsg.GetFloat();
-                        short num5 = reMsg.GetShort();
-                        int num6 = 0;
-                        // num6 ends up as the attribute count, or 0 when the count is negative. It
+                        short listAttrCount = reMsg.GetShort();
+                        int maxAttrCount = 0;
+                        // maxAttrCount ends up as the attribute count, or 0 when the count is negative. It
                         // only ever raises the slot's maximum attribute count.
-                        if (num5 > num6)
+                        if (listAttrCount > maxAttrCount)
                         {
-                            num6 = (int)num5;
+                            maxAttrCount = listAttrCount;
                         }
                         fashions.listAttrs = new List<string>();
-                        for (int j = 0; j < (int)num5; j++)
+                        for (int j = 0; j < listAttrCount; j++)
                         {
                             int attrType = reMsg.GetInt();
                             int attrValue = reMsg.GetInt();
@@ -1022,19 +1022,19 @@ public class FashionManager
                         if (fashions.shengyu_time > 0f)
                         {
                             fashions.limitTimeEvent = new FashionDressLimitTimeEvent((int)fashions.shengyu_time);
-                            fashions.limitTimeEvent.SetFashionGuid(num2, fashions.id);
+                            fashions.limitTimeEvent.SetFashionGuid(position, fashions.id);
                             // The new countdown is registered before the list is checked, so it
                             // runs even when an existing entry keeps its own timer.
                             Control.eventTimerManager.Add(fashions.limitTimeEvent);
                         }
-                        bool flag1 = false;
+                        bool alreadyListed = false;
                         foreach (FashionDress fashionDress in DressFashion)
                         {
-                            if (fashionDress.iPosition == num2)
+                            if (fashionDress.iPosition == position)
                             {
-                                if (num6 > fashionDress.iMaxAttrCount)
+                                if (maxAttrCount > fashionDress.iMaxAttrCount)
                                 {
-                                    fashionDress.iMaxAttrCount = num6;
+                                    fashionDress.iMaxAttrCount = maxAttrCount;
                                 }
                                 if (fashionDress.fashionList == null)
                                 {
@@ -1046,7 +1046,7 @@ public class FashionManager
                                     {
                                         if (item.id == fashions.id)
                                         {
-                                            flag1 = true;
+                                            alreadyListed = true;
                                             // An entry that already exists and is expired (-1) or
                                             // only composable (0) becomes owned. A worn entry
                                             // keeps flag 2.
@@ -1081,7 +1081,7 @@ public class FashionManager
                                     }
                                     // The list is appended to only when no entry has the same id.
                                     // This keeps ids unique within a position.
-                                    if (!flag1)
+                                    if (!alreadyListed)
                                     {
                                         Debuger.Log("列表中不存在,添加到列表中");
                                         fashionDress.fashionList.Add(fashions);
@@ -1106,7 +1106,7 @@ public class FashionManager
                                     dress.iconDress = Resource.GetIcon(fashions.icon, 1, 1, false, false);
                                     fashionDress.dress = dress;
                                 }
-                                fashionDress.activeLevel = num3;
+                                fashionDress.activeLevel = activeLevel;
                                 // Here the attribute map is replaced only when the reply carries
                                 // entries. An empty list keeps the previous attributes, unlike the
                                 // other handlers.
@@ -1195,9 +1195,9 @@ public class FashionManager
         }
         else
         {
-            int num = (int)reMsg.GetShort();
-            Debuger.Log("收到分解时装  result =  " + num);
-            switch (num)
+            int result = reMsg.GetShort();
+            Debuger.Log("收到分解时装  result =  " + result);
+            switch (result)
             {
                 // A successful break-down changes nothing here. The items received are expected to
                 // arrive through inventory updates.
@@ -1244,101 +1244,101 @@ public class FashionManager
         else if (reMsg != null)
         {
             string text = null;
-            short num = reMsg.GetShort();
-            Debuger.Log("初始化鉴定数据...result:" + num);
-            switch (num)
+            short result = reMsg.GetShort();
+            Debuger.Log("初始化鉴定数据...result:" + result);
+            switch (result)
             {
                 case 0:
                     {
-                        short num2 = reMsg.GetShort();
-                        if (num2 > 0)
+                        short slotCount = reMsg.GetShort();
+                        if (slotCount > 0)
                         {
                             // All slots are created before any entry is parsed, so the server may
                             // list positions in any order and every slot is non-null even if its
                             // entry never arrives. CalculateFashionScore and CheckCanJianDing rely
                             // on this.
-                            fashionIdentifData = new IdentifData[num2];
-                            for (int k = 0; k < num2; k++)
+                            fashionIdentifData = new IdentifData[slotCount];
+                            for (int k = 0; k < slotCount; k++)
                             {
                                 fashionIdentifData[k] = new IdentifData();
                             }
-                            for (int i = 0; i < num2; i++)
+                            for (int i = 0; i < slotCount; i++)
                             {
                                 byte b = reMsg.GetByte();
                                 // Appraisal slots are indexed by position minus one, so the entry
                                 // for position 3 goes into slot 2. Every position byte in the
                                 // reply must lie between 1 and the slot count read just above.
-                                fashionIdentifData[(int)(b - 1)].iPosition = (int)b;
-                                short num3 = reMsg.GetShort();
-                                if (num3 > 0)
+                                fashionIdentifData[b - 1].iPosition = b;
+                                short identifAttrCount = reMsg.GetShort();
+                                if (identifAttrCount > 0)
                                 {
-                                    fashionIdentifData[(int)(b - 1)].aAttr = new IdentifAttr[num3];
-                                    for (int num4 = 0; num4 < num3; num4++)
+                                    fashionIdentifData[b - 1].aAttr = new IdentifAttr[identifAttrCount];
+                                    for (int attrIndex = 0; attrIndex < identifAttrCount; attrIndex++)
                                     {
-                                        fashionIdentifData[(int)(b - 1)].aAttr[num4] = new IdentifAttr();
-                                        fashionIdentifData[(int)(b - 1)].aAttr[num4].iBianHao =
-                                            (int)reMsg.GetShort();
-                                        fashionIdentifData[(int)(b - 1)].aAttr[num4].iQuality =
-                                            (int)reMsg.GetByte();
-                                        fashionIdentifData[(int)(b - 1)].aAttr[num4].iType = (int)reMsg.GetByte();
-                                        fashionIdentifData[(int)(b - 1)].aAttr[num4].fValue = (int)reMsg.GetInt();
+                                        fashionIdentifData[b - 1].aAttr[attrIndex] = new IdentifAttr();
+                                        fashionIdentifData[b - 1].aAttr[attrIndex].iBianHao =
+                                            reMsg.GetShort();
+                                        fashionIdentifData[b - 1].aAttr[attrIndex].iQuality =
+                                            reMsg.GetByte();
+                                        fashionIdentifData[b - 1].aAttr[attrIndex].iType = reMsg.GetByte();
+                                        fashionIdentifData[b - 1].aAttr[attrIndex].fValue = reMsg.GetInt();
                                     }
                                 }
-                                byte b2 = reMsg.GetByte();
-                                if (b2 == 0)
+                                byte lockByte = reMsg.GetByte();
+                                if (lockByte == 0)
                                 {
-                                    fashionIdentifData[(int)(b - 1)].isLock = false;
+                                    fashionIdentifData[b - 1].isLock = false;
                                 }
                                 else
                                 {
-                                    fashionIdentifData[(int)(b - 1)].isLock = true;
+                                    fashionIdentifData[b - 1].isLock = true;
                                 }
-                                fashionIdentifData[(int)(b - 1)].iNeedLevel = (int)reMsg.GetShort();
-                                short num5 = reMsg.GetShort();
+                                fashionIdentifData[b - 1].iNeedLevel = reMsg.GetShort();
+                                short costEntryCount = reMsg.GetShort();
                                 // Each cost entry starts with a type byte. Type 0 fills the lock
                                 // cost and type 1 fills the base cost. A later entry of the same
                                 // type replaces the earlier one.
-                                for (int j = 0; j < num5; j++)
+                                for (int j = 0; j < costEntryCount; j++)
                                 {
-                                    int num6 = (int)reMsg.GetByte();
-                                    if (num6 == 0)
+                                    int costKind = reMsg.GetByte();
+                                    if (costKind == 0)
                                     {
-                                        fashionIdentifData[(int)(b - 1)].lockCost = new IdentifCost();
-                                        fashionIdentifData[(int)(b - 1)].lockCost.iType = num6;
-                                        fashionIdentifData[(int)(b - 1)].lockCost.iPropsID = (int)reMsg.GetInt();
-                                        fashionIdentifData[(int)(b - 1)].lockCost.strName = reMsg.GetString();
-                                        fashionIdentifData[(int)(b - 1)].lockCost.iQuality = (int)reMsg.GetByte();
-                                        fashionIdentifData[(int)(b - 1)].lockCost.strIcon = reMsg.GetString();
-                                        fashionIdentifData[(int)(b - 1)].lockCost.texIcon = Resource.GetIcon(
-                                            fashionIdentifData[(int)(b - 1)].lockCost.strIcon, 1, 1, false, false);
-                                        fashionIdentifData[(int)(b - 1)].lockCost.iCostCount = (int)reMsg.GetInt();
+                                        fashionIdentifData[b - 1].lockCost = new IdentifCost();
+                                        fashionIdentifData[b - 1].lockCost.iType = costKind;
+                                        fashionIdentifData[b - 1].lockCost.iPropsID = reMsg.GetInt();
+                                        fashionIdentifData[b - 1].lockCost.strName = reMsg.GetString();
+                                        fashionIdentifData[b - 1].lockCost.iQuality = reMsg.GetByte();
+                                        fashionIdentifData[b - 1].lockCost.strIcon = reMsg.GetString();
+                                        fashionIdentifData[b - 1].lockCost.texIcon = Resource.GetIcon(
+                                            fashionIdentifData[b - 1].lockCost.strIcon, 1, 1, false, false);
+                                        fashionIdentifData[b - 1].lockCost.iCostCount = reMsg.GetInt();
                                         // The owned count is a snapshot of the inventory at load
                                         // time. CalculateIdentifNewHave refreshes it later.
-                                        fashionIdentifData[(int)(b - 1)].lockCost.IHaveCount =
+                                        fashionIdentifData[b - 1].lockCost.IHaveCount =
                                             Control.packageManager.GetPropsMoneyCountByID(
-                                                fashionIdentifData[(int)(b - 1)].lockCost.iPropsID, 1);
+                                                fashionIdentifData[b - 1].lockCost.iPropsID, 1);
                                     }
-                                    else if (num6 == 1)
+                                    else if (costKind == 1)
                                     {
-                                        fashionIdentifData[(int)(b - 1)].baseCost = new IdentifCost();
-                                        fashionIdentifData[(int)(b - 1)].baseCost.iType = num6;
-                                        fashionIdentifData[(int)(b - 1)].baseCost.iPropsID = (int)reMsg.GetInt();
-                                        fashionIdentifData[(int)(b - 1)].baseCost.strName = reMsg.GetString();
-                                        fashionIdentifData[(int)(b - 1)].baseCost.iQuality = (int)reMsg.GetByte();
-                                        fashionIdentifData[(int)(b - 1)].baseCost.strIcon = reMsg.GetString();
-                                        fashionIdentifData[(int)(b - 1)].baseCost.texIcon = Resource.GetIcon(
-                                            fashionIdentifData[(int)(b - 1)].baseCost.strIcon, 1, 1, false, false);
-                                        fashionIdentifData[(int)(b - 1)].baseCost.iCostCount = (int)reMsg.GetInt();
-                                        fashionIdentifData[(int)(b - 1)].baseCost.IHaveCount =
+                                        fashionIdentifData[b - 1].baseCost = new IdentifCost();
+                                        fashionIdentifData[b - 1].baseCost.iType = costKind;
+                                        fashionIdentifData[b - 1].baseCost.iPropsID = reMsg.GetInt();
+                                        fashionIdentifData[b - 1].baseCost.strName = reMsg.GetString();
+                                        fashionIdentifData[b - 1].baseCost.iQuality = reMsg.GetByte();
+                                        fashionIdentifData[b - 1].baseCost.strIcon = reMsg.GetString();
+                                        fashionIdentifData[b - 1].baseCost.texIcon = Resource.GetIcon(
+                                            fashionIdentifData[b - 1].baseCost.strIcon, 1, 1, false, false);
+                                        fashionIdentifData[b - 1].baseCost.iCostCount = reMsg.GetInt();
+                                        fashionIdentifData[b - 1].baseCost.IHaveCount =
                                             Control.packageManager.GetPropsMoneyCountByID(
-                                                fashionIdentifData[(int)(b - 1)].baseCost.iPropsID, 1);
+                                                fashionIdentifData[b - 1].baseCost.iPropsID, 1);
                                     }
                                 }
                             }
                         }
                         // The max-quality byte follows the slot block, so it is read even when the
                         // slot count is zero. It overwrites the default of 4.
-                        iMaxIdentifQuality = (int)reMsg.GetByte();
+                        iMaxIdentifQuality = reMsg.GetByte();
                         CalculateTotalAttr();
                         CheckWhichFashionCanDevelop();
                         break;
@@ -1379,26 +1379,26 @@ public class FashionManager
         else if (reMsg != null)
         {
             string text = null;
-            short num = (short)reMsg.GetShort();
-            Debuger.Log("鉴定结果...result:" + num);
-            switch (num)
+            short result = reMsg.GetShort();
+            Debuger.Log("鉴定结果...result:" + result);
+            switch (result)
             {
                 case 0:
                     {
-                        int num2 = (int)reMsg.GetByte();
-                        int num3 = (int)reMsg.GetShort();
+                        int position = reMsg.GetByte();
+                        int identifAttrCount = reMsg.GetShort();
                         // The position byte is converted to a slot index as position minus one.
                         // When appraisal data is not loaded, the new attributes are left unread.
-                        if (fashionIdentifData != null && fashionIdentifData[num2 - 1] != null)
+                        if (fashionIdentifData != null && fashionIdentifData[position - 1] != null)
                         {
-                            fashionIdentifData[num2 - 1].aAttr = new IdentifAttr[num3];
-                            for (int i = 0; i < num3; i++)
+                            fashionIdentifData[position - 1].aAttr = new IdentifAttr[identifAttrCount];
+                            for (int i = 0; i < identifAttrCount; i++)
                             {
-                                fashionIdentifData[num2 - 1].aAttr[i] = new IdentifAttr();
-                                fashionIdentifData[num2 - 1].aAttr[i].iBianHao = (int)reMsg.GetShort();
-                                fashionIdentifData[num2 - 1].aAttr[i].iQuality = (int)reMsg.GetByte();
-                                fashionIdentifData[num2 - 1].aAttr[i].iType = (int)reMsg.GetByte();
-                                fashionIdentifData[num2 - 1].aAttr[i].fValue = (int)reMsg.GetInt();
+                                fashionIdentifData[position - 1].aAttr[i] = new IdentifAttr();
+                                fashionIdentifData[position - 1].aAttr[i].iBianHao = reMsg.GetShort();
+                                fashionIdentifData[position - 1].aAttr[i].iQuality = reMsg.GetByte();
+                                fashionIdentifData[position - 1].aAttr[i].iType = reMsg.GetByte();
+                                fashionIdentifData[position - 1].aAttr[i].fValue = reMsg.GetInt();
                             }
                         }
                         CalculateTotalAttr();
@@ -1608,15 +1608,15 @@ public class FashionManager
                 {
                     continue;
                 }
-                for (int num = 0; num < fashionIdentifData[j].aAttr.Length; num++)
+                for (int attrIndex = 0; attrIndex < fashionIdentifData[j].aAttr.Length; attrIndex++)
                 {
-                    if (fashionIdentifData[j].aAttr[num] == null)
+                    if (fashionIdentifData[j].aAttr[attrIndex] == null)
                     {
                         continue;
                     }
-                    int iType = fashionIdentifData[j].aAttr[num].iType;
-                    int fValue = fashionIdentifData[j].aAttr[num].fValue;
-                    iFashionScore += (int)Control.equipmentManager.CalCulateAttrScore(iType, fValue);
+                    int iType = fashionIdentifData[j].aAttr[attrIndex].iType;
+                    int fValue = fashionIdentifData[j].aAttr[attrIndex].fValue;
+                    iFashionScore += Control.equipmentManager.CalCulateAttrScore(iType, fValue);
                 }
             }
         }
