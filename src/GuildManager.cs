@@ -1897,11 +1897,11 @@ public static class GuildManager
 					//若修改公会成员缓存，必须会长、副会长都需要修改;
 					if( guilds_member_cache.ContainsKey(player_guild.id) )
 					{
-						GuildMember item1 = guilds_member_cache[player_guild.id].Find( match => match.id == operator_id );
-						if( item1 != null )
+						GuildMember old_leader = guilds_member_cache[player_guild.id].Find( match => match.id == operator_id );
+						if( old_leader != null )
 						{
-							item1.duty_type = GuildDutyType.FuHuiZhang;
-							item1.duty = guild_base_data.duty_infos[GuildDutyType.FuHuiZhang];
+							old_leader.duty_type = GuildDutyType.FuHuiZhang;
+							old_leader.duty = guild_base_data.duty_infos[GuildDutyType.FuHuiZhang];
 						}
 					}
 				}
@@ -1927,11 +1927,11 @@ public static class GuildManager
 				// including a new leader.
 				if( player_guild != null && guilds_member_cache.ContainsKey(player_guild.id) )
 				{
-					GuildMember item2 = guilds_member_cache[player_guild.id].Find( match => match.id == player_id );
-					if( item2 != null )
+					GuildMember target_member = guilds_member_cache[player_guild.id].Find( match => match.id == player_id );
+					if( target_member != null )
 					{
-						item2.duty_type = duty_type;
-						item2.duty = guild_base_data.duty_infos[duty_type];
+						target_member.duty_type = duty_type;
+						target_member.duty = guild_base_data.duty_infos[duty_type];
 					}
 				}
 				break;
@@ -2367,20 +2367,20 @@ public static class GuildManager
 			// The remaining draws are counted down locally; the reply does not carry the new
 			// count.
 			treasury_draw_lottery_times --;
-			GuildTreasuryItem item1 = new GuildTreasuryItem();
-			item1.id = msg.GetInt();
-			item1.name = msg.GetString();
-			item1.quality = msg.GetByte();
-			item1.num = msg.GetInt();
-			item1.rare_flag = msg.GetByte();
+			GuildTreasuryItem treasury_item = new GuildTreasuryItem();
+			treasury_item.id = msg.GetInt();
+			treasury_item.name = msg.GetString();
+			treasury_item.quality = msg.GetByte();
+			treasury_item.num = msg.GetInt();
+			treasury_item.rare_flag = msg.GetByte();
 
 			// Item ids below 128 are taken as an economic value type and added to the player's
 			// balance; other ids are not credited here.
-			if( item1.id < 128 )
+			if( treasury_item.id < 128 )
 			{
-				PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)item1.id, item1.num,1,"公会宝库抽奖获得");
+				PlayerManager.player.AddOrReduceEconomicValue((EnumManager.EnumEconomicValue)treasury_item.id, treasury_item.num,1,"公会宝库抽奖获得");
 				//提示客户端抽取到的游戏币;
-				Control.guiManager.OpenGUI(new GetPropMoneySpecialGUI(item1.id,item1.num,2));
+				Control.guiManager.OpenGUI(new GetPropMoneySpecialGUI(treasury_item.id,treasury_item.num,2));
 			}
 			//扣除贡献积分;
 			PlayerManager.player.AddOrReduceEconomicValue(EnumManager.EnumEconomicValue.GongHuiGX, -origin_value,1,"公会宝库抽奖消耗");
