@@ -568,7 +568,7 @@ public class GuildMainGUI : IGUI
             // data was fetched. For example, a deadline of 3600 fetched at Time.time 100 shows
             // 3600 - (160 - 100) = 3540 when Time.time is 160. Time.time is cast to int before
             // subtracting, so the countdown moves in whole seconds.
-            int num = GuildManager.PlayerGuild.change_camp_deadline - ((int)Time.time - GuildManager.PlayerGuild.get_data_time);
+            int campDeadlineLeft = GuildManager.PlayerGuild.change_camp_deadline - ((int)Time.time - GuildManager.PlayerGuild.get_data_time);
             if (GuildManager.PlayerGuild.is_agree_change_camp)
             {
                 Graphics.DrawGrayTexture(gUIResource.rects[39], CommonStyle.buttonStyle.normal.background);
@@ -581,14 +581,14 @@ public class GuildMainGUI : IGUI
             // Agree ratio is agreeing members over current members. For example, 7 of 20 gives
             // 0.35, shown as "35.0%" with the F1 format. This is float division, so a member count
             // of zero yields Infinity or NaN instead of throwing.
-            float num2 = (float)GuildManager.PlayerGuild.change_camp_agree_num / GuildManager.PlayerGuild.current_members_num;
-            string text = (num2 * 100f).ToString("F1") + "%";
+            float agreeRatio = (float)GuildManager.PlayerGuild.change_camp_agree_num / GuildManager.PlayerGuild.current_members_num;
+            string text = (agreeRatio * 100f).ToString("F1") + "%";
             // The format indices are out of order on purpose: {0} is the remaining time and is
             // printed last, while {1} to {3} fill the vote count. Keep the argument array in this
             // order if the template changes.
             GUI.Label(gUIResource.rects[74], string.Format(S._("投票人数：<color=red>{1}/{2}({3})</color>\n剩余时间：<color=red>{0}</color>"), new object[]
             {
-                Utils.TimeFormateToSMHDSimple(num),
+                Utils.TimeFormateToSMHDSimple(campDeadlineLeft),
                 GuildManager.PlayerGuild.change_camp_agree_num,
                 GuildManager.PlayerGuild.current_members_num,
                 text
@@ -599,8 +599,8 @@ public class GuildMainGUI : IGUI
             GUI.DrawTexture(gUIResource.rects[8], gUIResource.images[3]);
             // This uses the same elapsed-time rule as the deadline countdown. The transfer button
             // unlocks once the cooldown minus the elapsed seconds reaches zero or below.
-            int num3 = GuildManager.PlayerGuild.change_camp_cd - ((int)Time.time - GuildManager.PlayerGuild.get_data_time);
-            if (num3 <= 0)
+            int campCooldownLeft = GuildManager.PlayerGuild.change_camp_cd - ((int)Time.time - GuildManager.PlayerGuild.get_data_time);
+            if (campCooldownLeft <= 0)
             {
                 if (MyGUI.Button(gUIResource.rects[39], S._("转移"), CommonStyle.buttonStyle, CommonText.outLineColors[1]))
                 {
@@ -609,7 +609,7 @@ public class GuildMainGUI : IGUI
             }
             else
             {
-                MyGUI.Label(gUIResource.rects[74], string.Format(S._("冷却时间：<color=red>{0}</color>"), Utils.TimeFormateToSMHDSimple(num3)), CommonText.str16upperleftStyles[0]);
+                MyGUI.Label(gUIResource.rects[74], string.Format(S._("冷却时间：<color=red>{0}</color>"), Utils.TimeFormateToSMHDSimple(campCooldownLeft)), CommonText.str16upperleftStyles[0]);
                 Graphics.DrawGrayTexture(gUIResource.rects[39], CommonStyle.buttonStyle.normal.background);
                 MyGUI.Label(gUIResource.rects[39], S._("转移"), CommonText.str24middleStyles[10]);
             }
@@ -724,7 +724,7 @@ public class GuildMainGUI : IGUI
         GUI.Label(gUIResource.rects[27], S._("公会总贡献"), CommonText.str22middleStyles[0]);
         GUI.Label(gUIResource.rects[28], S._("入会时长"), CommonText.str22middleStyles[0]);
         GUI.Label(gUIResource.rects[34], S._("最后登录"), CommonText.str22middleStyles[0]);
-        int num = 0;
+        int onlineCount = 0;
         List<GuildMember> list = null;
         if (GuildManager.PlayerGuild != null && GuildManager.GuildsMemberCache.ContainsKey(GuildManager.PlayerGuild.id))
         {
@@ -733,104 +733,104 @@ public class GuildMainGUI : IGUI
         // The first flag allows any member to impeach. The second flag allows a vice-leader to
         // impeach. Both start false, so if no member list is cached yet the impeach button only
         // shows the explanation.
-        bool flag = false;
-        bool flag2 = false;
+        bool anyoneCanImpeach = false;
+        bool viceCanImpeach = false;
         if (list != null)
         {
-            flag = true;
-            flag2 = true;
+            anyoneCanImpeach = true;
+            viceCanImpeach = true;
             // Text style index per row. The leader overrides the self style, which overrides the
             // online or offline style, because the checks run in that order.
-            int num2 = 9;
+            int styleIndex = 9;
             GUI.BeginGroup(gUIResource.rects[47]);
-            float num3 = -gUIResource.rects[47].x;
+            float offsetX = -gUIResource.rects[47].x;
             // Row origin in the group's local space. Subtracting the group rect's x and y cancels
             // the absolute layout coordinates of the row rects. The slide position then shifts
             // every row vertically.
-            float num4 = this.member_slide.CurrSlidePos - gUIResource.rects[47].y;
+            float offsetY = this.member_slide.CurrSlidePos - gUIResource.rects[47].y;
             for (int i = 0; i < list.Count; i++)
             {
                 if (list[i].is_online)
                 {
-                    num2 = 0;
-                    num++;
+                    styleIndex = 0;
+                    onlineCount++;
                 }
                 else
                 {
-                    num2 = 9;
+                    styleIndex = 9;
                 }
                 if (list[i].id == PlayerManager.player.id)
                 {
-                    num2 = 11;
+                    styleIndex = 11;
                 }
                 if (list[i].id == GuildManager.PlayerGuild.leader_id)
                 {
-                    num2 = 5;
+                    styleIndex = 5;
                 }
-                Graphics.DrawTextureWithPixBorder(this.OffsetRect(gUIResource.rects[35], num3, num4), gUIResource.images[35], 10);
-                GUI.DrawTexture(this.OffsetRect(gUIResource.rects[36], num3, num4), gUIResource.images[36]);
-                GUI.DrawTexture(this.OffsetRect(gUIResource.rects[37], num3, num4), CommonIcon.ProfessorIcon[(int)list[i].profession]);
+                Graphics.DrawTextureWithPixBorder(this.OffsetRect(gUIResource.rects[35], offsetX, offsetY), gUIResource.images[35], 10);
+                GUI.DrawTexture(this.OffsetRect(gUIResource.rects[36], offsetX, offsetY), gUIResource.images[36]);
+                GUI.DrawTexture(this.OffsetRect(gUIResource.rects[37], offsetX, offsetY), CommonIcon.ProfessorIcon[list[i].profession]);
                 if(list[i].vip_lv > 0)
                 {
-                    GUI.DrawTexture(this.OffsetRect(gUIResource.rects[52], num3, num4), CommonTexture2.VipIcon[(int)list[i].vip_lv]);
+                    GUI.DrawTexture(this.OffsetRect(gUIResource.rects[52], offsetX, offsetY), CommonTexture2.VipIcon[list[i].vip_lv]);
                 }
-                GUI.Label(this.OffsetRect(gUIResource.rects[39], num3, num4), list[i].name, CommonText.str20middleStyles[num2]);
-                GUI.Label(this.OffsetRect(gUIResource.rects[40], num3, num4), list[i].level.ToString(), CommonText.str20middleStyles[num2]);
-                GUI.Label(this.OffsetRect(gUIResource.rects[41], num3, num4), GuildManager.GuildBaseData.duty_infos[list[i].duty_type].name, CommonText.str20middleStyles[num2]);
-                GUI.Label(this.OffsetRect(gUIResource.rects[42], num3, num4), list[i].force_value.ToString(), CommonText.str20middleStyles[num2]);
-                GUI.Label(this.OffsetRect(gUIResource.rects[43], num3, num4), (list[i].rank > 0) ? list[i].rank.ToString() : S._("未上榜"), CommonText.str20middleStyles[num2]);
-                GUI.Label(this.OffsetRect(gUIResource.rects[44], num3, num4), list[i].contribution_value.ToString(), CommonText.str20middleStyles[num2]);
-                GUI.Label(this.OffsetRect(gUIResource.rects[45], num3, num4), string.Format(S._("{0}天"), list[i].join_days), CommonText.str20middleStyles[num2]);
+                GUI.Label(this.OffsetRect(gUIResource.rects[39], offsetX, offsetY), list[i].name, CommonText.str20middleStyles[styleIndex]);
+                GUI.Label(this.OffsetRect(gUIResource.rects[40], offsetX, offsetY), list[i].level.ToString(), CommonText.str20middleStyles[styleIndex]);
+                GUI.Label(this.OffsetRect(gUIResource.rects[41], offsetX, offsetY), GuildManager.GuildBaseData.duty_infos[list[i].duty_type].name, CommonText.str20middleStyles[styleIndex]);
+                GUI.Label(this.OffsetRect(gUIResource.rects[42], offsetX, offsetY), list[i].force_value.ToString(), CommonText.str20middleStyles[styleIndex]);
+                GUI.Label(this.OffsetRect(gUIResource.rects[43], offsetX, offsetY), (list[i].rank > 0) ? list[i].rank.ToString() : S._("未上榜"), CommonText.str20middleStyles[styleIndex]);
+                GUI.Label(this.OffsetRect(gUIResource.rects[44], offsetX, offsetY), list[i].contribution_value.ToString(), CommonText.str20middleStyles[styleIndex]);
+                GUI.Label(this.OffsetRect(gUIResource.rects[45], offsetX, offsetY), string.Format(S._("{0}天"), list[i].join_days), CommonText.str20middleStyles[styleIndex]);
                 if (list[i].last_login_days == 0)
                 {
-                    GUI.Label(this.OffsetRect(gUIResource.rects[46], num3, num4), S._("今天"), CommonText.str20middleStyles[num2]);
+                    GUI.Label(this.OffsetRect(gUIResource.rects[46], offsetX, offsetY), S._("今天"), CommonText.str20middleStyles[styleIndex]);
                 }
                 else
                 {
                     if (list[i].last_login_days > 7)
                     {
-                        GUI.Label(this.OffsetRect(gUIResource.rects[46], num3, num4), S._("超过7天"), CommonText.str20middleStyles[num2]);
+                        GUI.Label(this.OffsetRect(gUIResource.rects[46], offsetX, offsetY), S._("超过7天"), CommonText.str20middleStyles[styleIndex]);
                     }
                     else
                     {
-                        GUI.Label(this.OffsetRect(gUIResource.rects[46], num3, num4), string.Format(S._("{0}天前"), list[i].last_login_days), CommonText.str20middleStyles[num2]);
+                        GUI.Label(this.OffsetRect(gUIResource.rects[46], offsetX, offsetY), string.Format(S._("{0}天前"), list[i].last_login_days), CommonText.str20middleStyles[styleIndex]);
                     }
                 }
                 // The click only counts when the slide reports a tap and not a drag, and never for
                 // the player's own row. The button still consumes the event for the player's own
                 // row.
-                if (GUI.Button(this.OffsetRect(gUIResource.rects[48], num3, num4), string.Empty, CommonStyle.rectEmptyButtonStyle) && list[i].id != PlayerManager.player.id && this.member_slide.IsClick)
+                if (GUI.Button(this.OffsetRect(gUIResource.rects[48], offsetX, offsetY), string.Empty, CommonStyle.rectEmptyButtonStyle) && list[i].id != PlayerManager.player.id && this.member_slide.IsClick)
                 {
-                    List<SocialMenuItem> list2 = new List<SocialMenuItem>(SocialStaticInfo.AllSocialMenuItemLists[5]);
+                    List<SocialMenuItem> menuItems = new List<SocialMenuItem>(SocialStaticInfo.AllSocialMenuItemLists[5]);
                     if (list[i].is_online)
                     {
-                        list2.Add(SocialMenuItem.chat);
+                        menuItems.Add(SocialMenuItem.chat);
                     }
                     else
                     {
-                        list2.Add(SocialMenuItem.mail);
+                        menuItems.Add(SocialMenuItem.mail);
                     }
                     // The lambda captures the loop variable i. That is fine here because Find runs
                     // at once, inside the same iteration.
                     if (SocialManager.Friends.Find((SocialBody item) => item.id == list[i].id) == null)
                     {
-                        list2.Add(SocialMenuItem.addFriend);
+                        menuItems.Add(SocialMenuItem.addFriend);
                     }
                     // Management entries appear only for members of strictly lower duty level.
                     // Equal ranks cannot manage each other.
                     if (GuildManager.PlayerDuty.level > list[i].duty.level)
                     {
-                        list2.Add(SocialMenuItem.changeJob);
+                        menuItems.Add(SocialMenuItem.changeJob);
                         if (GuildManager.PlayerDuty.authorities.Contains(GuildAuthority.FireMember))
                         {
-                            list2.Add(SocialMenuItem.fireMember);
+                            menuItems.Add(SocialMenuItem.fireMember);
                         }
                         if (GuildManager.PlayerDuty.type == GuildDutyType.HuiZhang)
                         {
-                            list2.Add(SocialMenuItem.changeChairman);
+                            menuItems.Add(SocialMenuItem.changeChairman);
                         }
                     }
-                    Control.guiManager.OpenGUI(new GameMenuGUI(Control.inputManager.ScaledScreenMousePosition, list[i], new GameMenuGUI.OnCallBack(this.OnManagerMember), list2.ToArray(), string.Format("LV{0} {1}", list[i].level, list[i].name)));
+                    Control.guiManager.OpenGUI(new GameMenuGUI(Control.inputManager.ScaledScreenMousePosition, list[i], new GameMenuGUI.OnCallBack(this.OnManagerMember), menuItems.ToArray(), string.Format("LV{0} {1}", list[i].level, list[i].name)));
                 }
                 // Any member whose last login is within the impeachment window clears the flags. A
                 // recently active leader clears both flags, which blocks all impeachment. A
@@ -840,15 +840,15 @@ public class GuildMainGUI : IGUI
                 {
                     if (list[i].duty_type == GuildDutyType.HuiZhang)
                     {
-                        flag = false;
-                        flag2 = false;
+                        anyoneCanImpeach = false;
+                        viceCanImpeach = false;
                     }
                     if (list[i].duty_type == GuildDutyType.FuHuiZhang)
                     {
-                        flag = false;
+                        anyoneCanImpeach = false;
                     }
                 }
-                num4 += gUIResource.rects[48].height;
+                offsetY += gUIResource.rects[48].height;
             }
             
             // Scroll length equals row height times row count, so an empty list gives zero length.
@@ -860,7 +860,7 @@ public class GuildMainGUI : IGUI
         Graphics.DrawTextureWithPixBorder(gUIResource.rects[3], gUIResource.images[38], 10);
         if (list != null)
         {
-            GUI.Label(gUIResource.rects[7], string.Format(S._("在线成员：{0}/{1}"), num, list.Count), CommonText.str20leftStyles[0]);
+            GUI.Label(gUIResource.rects[7], string.Format(S._("在线成员：{0}/{1}"), onlineCount, list.Count), CommonText.str20leftStyles[0]);
         }
         GUI.DrawTexture(gUIResource.rects[49], gUIResource.images[49]);
         string text = string.Format("<color={0}>{1}</color>", CommonText.strTextColors[4], PlayerManager.player.iGongHuiGX.ToString());
@@ -895,9 +895,9 @@ public class GuildMainGUI : IGUI
         // confirm while the second flag holds. Every other case opens the rules text.
         if (MyGUI.Button(gUIResource.rects[18], S._("弹劾"), CommonStyle.buttonStyle21, default(Color)))
         {
-            if (!flag)
+            if (!anyoneCanImpeach)
             {
-                if (flag2 && GuildManager.PlayerDuty.type == GuildDutyType.FuHuiZhang)
+                if (viceCanImpeach && GuildManager.PlayerDuty.type == GuildDutyType.FuHuiZhang)
                 {
                     Control.guiManager.OpenGUI(new QuestionGUI(string.Format(S._("您确定要弹劾当前会长?\n<color=#ffff00ff>弹劾需要消耗{0}{1}</color>"), GuildManager.GuildBaseData.impeach_value_count_req, EnumManager.strEnumEconomicValue[(int)GuildManager.GuildBaseData.impeach_value_type_req]), new GuildMainGUI.ImpeachLeaderEvent(), false, -1f, true));
                     return;
@@ -917,35 +917,35 @@ public class GuildMainGUI : IGUI
         GUIResource gUIResource = this.guildBenefitsGUI;
         GUI.DrawTexture(gUIResource.rects[5], gUIResource.images[5]);
         GUI.BeginGroup(gUIResource.rects[47]);
-        float num = -gUIResource.rects[47].x;
-        float num2 = this.benefit_slide.CurrSlidePos - gUIResource.rects[47].y;
+        float offsetX = -gUIResource.rects[47].x;
+        float offsetY = this.benefit_slide.CurrSlidePos - gUIResource.rects[47].y;
         for (int i = 0; i < GuildManager.GuildBenefits.Count; i++)
         {
-            Graphics.DrawTextureWithPixBorder(this.OffsetRect(gUIResource.rects[35], num, num2), gUIResource.images[35], 10);
+            Graphics.DrawTextureWithPixBorder(this.OffsetRect(gUIResource.rects[35], offsetX, offsetY), gUIResource.images[35], 10);
             if (GuildManager.GuildBenefits[i].Icon)
             {
-                GUI.DrawTexture(this.OffsetRect(gUIResource.rects[20], num, num2), GuildManager.GuildBenefits[i].Icon);
+                GUI.DrawTexture(this.OffsetRect(gUIResource.rects[20], offsetX, offsetY), GuildManager.GuildBenefits[i].Icon);
             }
-            Graphics.DrawShockTexture(this.OffsetRect(gUIResource.rects[23], num, num2), gUIResource.images[23], 1.5f, 10f);
-            GUI.Label(this.OffsetRect(gUIResource.rects[46], num, num2), GuildManager.GuildBenefits[i].name, CommonText.str22middleStyles[17]);
-            GUI.Label(this.OffsetRect(gUIResource.rects[13], num, num2), GuildManager.GuildBenefits[i].desc, CommonText.str20leftStyles[0]);
+            Graphics.DrawShockTexture(this.OffsetRect(gUIResource.rects[23], offsetX, offsetY), gUIResource.images[23], 1.5f, 10f);
+            GUI.Label(this.OffsetRect(gUIResource.rects[46], offsetX, offsetY), GuildManager.GuildBenefits[i].name, CommonText.str22middleStyles[17]);
+            GUI.Label(this.OffsetRect(gUIResource.rects[13], offsetX, offsetY), GuildManager.GuildBenefits[i].desc, CommonText.str20leftStyles[0]);
             switch (GuildManager.GuildBenefits[i].type)
             {
                 case GuildBenefitType.Treasury:
-                    if (MyGUI.Button(this.OffsetRect(gUIResource.rects[18], num, num2), S._("打开"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.benefit_slide.IsClick)
+                    if (MyGUI.Button(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), S._("打开"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.benefit_slide.IsClick)
                     {
                         Control.guiManager.OpenGUI(new GuildTreasuryGUI());
                     }
                     break;
                 case GuildBenefitType.Store:
-                    if (MyGUI.Button(this.OffsetRect(gUIResource.rects[18], num, num2), S._("打开"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.benefit_slide.IsClick)
+                    if (MyGUI.Button(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), S._("打开"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.benefit_slide.IsClick)
                     {
                         int store_npc_id = GuildManager.PlayerGuild.store_npc_id;
                         Control.guiManager.OpenGUI(new NPCBusinessGUI(store_npc_id, S._("公会商店")));
                     }
                     break;
                 case GuildBenefitType.SPA:
-                    if (MyGUI.Button(this.OffsetRect(gUIResource.rects[18], num, num2), S._("前往"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.benefit_slide.IsClick)
+                    if (MyGUI.Button(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), S._("前往"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.benefit_slide.IsClick)
                     {
                         Control.guiManager.CloseAllGUI();
                         Control.npcManager.TrackNPC(GuildManager.PlayerGuild.spa_npc_id, false);
@@ -956,17 +956,17 @@ public class GuildMainGUI : IGUI
                     }
                     break;
                 case GuildBenefitType.Dividends:
-                    GUI.DrawTexture(this.OffsetRect(gUIResource.rects[31], num, num2), gUIResource.images[31]);
-                    GUI.DrawTexture(this.OffsetRect(gUIResource.rects[27], num, num2), gUIResource.images[27]);
-                    GUI.Label(this.OffsetRect(gUIResource.rects[26], num, num2), GuildManager.GuildBenefits[i].gold_coin_num.ToString(), CommonText.str20middleStyles[0]);
-                    GUI.DrawTexture(this.OffsetRect(gUIResource.rects[1], num, num2), gUIResource.images[31]);
-                    GUI.DrawTexture(this.OffsetRect(gUIResource.rects[2], num, num2), gUIResource.images[2]);
-                    GUI.Label(this.OffsetRect(gUIResource.rects[6], num, num2), GuildManager.GuildBenefits[i].silver_coin_num.ToString(), CommonText.str20middleStyles[0]);
+                    GUI.DrawTexture(this.OffsetRect(gUIResource.rects[31], offsetX, offsetY), gUIResource.images[31]);
+                    GUI.DrawTexture(this.OffsetRect(gUIResource.rects[27], offsetX, offsetY), gUIResource.images[27]);
+                    GUI.Label(this.OffsetRect(gUIResource.rects[26], offsetX, offsetY), GuildManager.GuildBenefits[i].gold_coin_num.ToString(), CommonText.str20middleStyles[0]);
+                    GUI.DrawTexture(this.OffsetRect(gUIResource.rects[1], offsetX, offsetY), gUIResource.images[31]);
+                    GUI.DrawTexture(this.OffsetRect(gUIResource.rects[2], offsetX, offsetY), gUIResource.images[2]);
+                    GUI.Label(this.OffsetRect(gUIResource.rects[6], offsetX, offsetY), GuildManager.GuildBenefits[i].silver_coin_num.ToString(), CommonText.str20middleStyles[0]);
                     // Claim needs get_flag 1 and a nonzero amount. get_flag 2 shows "claimed". Any
                     // other value shows a greyed claim label.
                     if (GuildManager.GuildBenefits[i].get_flag == 1 && (GuildManager.GuildBenefits[i].silver_coin_num > 0 || GuildManager.GuildBenefits[i].gold_coin_num > 0))
                     {
-                        if (MyGUI.Button(this.OffsetRect(gUIResource.rects[18], num, num2), S._("领取"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.benefit_slide.IsClick)
+                        if (MyGUI.Button(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), S._("领取"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.benefit_slide.IsClick)
                         {
                             GuildManager.PickGuildBenefit(true, 1, null);
                         }
@@ -975,20 +975,20 @@ public class GuildMainGUI : IGUI
                     {
                         if (GuildManager.GuildBenefits[i].get_flag == 2)
                         {
-                            Graphics.DrawGrayTexture(this.OffsetRect(gUIResource.rects[18], num, num2), CommonStyle.buttonStyle.normal.background);
-                            MyGUI.Label(this.OffsetRect(gUIResource.rects[18], num, num2), S._("已领取"), CommonText.str24middleStyles[10]);
+                            Graphics.DrawGrayTexture(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), CommonStyle.buttonStyle.normal.background);
+                            MyGUI.Label(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), S._("已领取"), CommonText.str24middleStyles[10]);
                         }
                         else
                         {
-                            Graphics.DrawGrayTexture(this.OffsetRect(gUIResource.rects[18], num, num2), CommonStyle.buttonStyle.normal.background);
-                            MyGUI.Label(this.OffsetRect(gUIResource.rects[18], num, num2), S._("领取"), CommonText.str24middleStyles[10]);
+                            Graphics.DrawGrayTexture(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), CommonStyle.buttonStyle.normal.background);
+                            MyGUI.Label(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), S._("领取"), CommonText.str24middleStyles[10]);
                         }
                     }
                     break;
                 case GuildBenefitType.LandYields:
                     if (GuildManager.GuildBenefits[i].get_flag == 1 && (GuildManager.GuildBenefits[i].silver_coin_num > 0 || GuildManager.GuildBenefits[i].gold_coin_num > 0))
                     {
-                        if (MyGUI.Button(this.OffsetRect(gUIResource.rects[18], num, num2), S._("领取"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.benefit_slide.IsClick)
+                        if (MyGUI.Button(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), S._("领取"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.benefit_slide.IsClick)
                         {
                             GuildManager.PickGuildBenefit(true, 2, null);
                         }
@@ -997,26 +997,26 @@ public class GuildMainGUI : IGUI
                     {
                         if (GuildManager.GuildBenefits[i].get_flag == 2)
                         {
-                            Graphics.DrawGrayTexture(this.OffsetRect(gUIResource.rects[18], num, num2), CommonStyle.buttonStyle.normal.background);
-                            MyGUI.Label(this.OffsetRect(gUIResource.rects[18], num, num2), S._("已领取"), CommonText.str24middleStyles[10]);
+                            Graphics.DrawGrayTexture(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), CommonStyle.buttonStyle.normal.background);
+                            MyGUI.Label(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), S._("已领取"), CommonText.str24middleStyles[10]);
                         }
                         else
                         {
-                            Graphics.DrawGrayTexture(this.OffsetRect(gUIResource.rects[18], num, num2), CommonStyle.buttonStyle.normal.background);
-                            MyGUI.Label(this.OffsetRect(gUIResource.rects[18], num, num2), S._("领取"), CommonText.str24middleStyles[10]);
+                            Graphics.DrawGrayTexture(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), CommonStyle.buttonStyle.normal.background);
+                            MyGUI.Label(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), S._("领取"), CommonText.str24middleStyles[10]);
                         }
                     }
                     break;
             }
             if (GuildManager.GuildBenefits[i].can_get)
             {
-                GUI.DrawTexture(this.OffsetRect(gUIResource.rects[8], num, num2), gUIResource.images[8]);
+                GUI.DrawTexture(this.OffsetRect(gUIResource.rects[8], offsetX, offsetY), gUIResource.images[8]);
             }
-            if (GUI.Button(this.OffsetRect(gUIResource.rects[32], num, num2), string.Empty, CommonStyle.rectEmptyButtonStyle) && this.benefit_slide.IsClick)
+            if (GUI.Button(this.OffsetRect(gUIResource.rects[32], offsetX, offsetY), string.Empty, CommonStyle.rectEmptyButtonStyle) && this.benefit_slide.IsClick)
             {
                 Control.guiManager.OpenGUI(new ExplainGUI(GuildManager.GuildBenefits[i].context, GuildManager.GuildBenefits[i].name, 1f));
             }
-            num2 += gUIResource.rects[48].height;
+            offsetY += gUIResource.rects[48].height;
         }
         this.benefit_slide.MaxLength = GuildManager.GuildBenefits.Count * gUIResource.rects[48].height;
         this.benefit_slide.DrawSlideBar(gUIResource.rects[47], 10f, null);
@@ -1029,26 +1029,26 @@ public class GuildMainGUI : IGUI
         GUIResource gUIResource = this.guildActivityGUI;
         GUI.DrawTexture(gUIResource.rects[5], gUIResource.images[5]);
         GUI.BeginGroup(gUIResource.rects[47]);
-        float num = this.activity_slide.CurrSlidePos - gUIResource.rects[47].y;
+        float offsetY = this.activity_slide.CurrSlidePos - gUIResource.rects[47].y;
         for (int i = 0; i < GuildManager.GuildActivities.Count; i++)
         {
-            float num2 = -gUIResource.rects[47].x;
-            Graphics.DrawTextureWithPixBorder(this.OffsetRect(gUIResource.rects[35], num2, num), gUIResource.images[35], 10);
+            float offsetX = -gUIResource.rects[47].x;
+            Graphics.DrawTextureWithPixBorder(this.OffsetRect(gUIResource.rects[35], offsetX, offsetY), gUIResource.images[35], 10);
             if (GuildManager.GuildActivities[i].Icon)
             {
-                GUI.DrawTexture(this.OffsetRect(gUIResource.rects[20], num2, num), GuildManager.GuildActivities[i].Icon);
+                GUI.DrawTexture(this.OffsetRect(gUIResource.rects[20], offsetX, offsetY), GuildManager.GuildActivities[i].Icon);
             }
-            if (MyGUI.Button(this.OffsetRect(gUIResource.rects[20], num2, num), string.Empty, CommonStyle.rectEmptyButtonStyle, default(Color)) && this.activity_slide.IsClick)
+            if (MyGUI.Button(this.OffsetRect(gUIResource.rects[20], offsetX, offsetY), string.Empty, CommonStyle.rectEmptyButtonStyle, default(Color)) && this.activity_slide.IsClick)
             {
                 Control.guiManager.OpenGUI(new ExplainGUI(GuildManager.GuildActivities[i].content, GuildManager.GuildActivities[i].name, 1f));
             }
-            Graphics.DrawShockTexture(this.OffsetRect(gUIResource.rects[27], num2, num), gUIResource.images[27], 1.5f, 10f);
-            GUI.Label(this.OffsetRect(gUIResource.rects[17], num2, num), GuildManager.GuildActivities[i].open_time_desc, CommonText.str20middleStyles[4]);
-            GUI.Label(this.OffsetRect(gUIResource.rects[13], num2, num), GuildManager.GuildActivities[i].desc, CommonText.str20upperleftStyles[0]);
+            Graphics.DrawShockTexture(this.OffsetRect(gUIResource.rects[27], offsetX, offsetY), gUIResource.images[27], 1.5f, 10f);
+            GUI.Label(this.OffsetRect(gUIResource.rects[17], offsetX, offsetY), GuildManager.GuildActivities[i].open_time_desc, CommonText.str20middleStyles[4]);
+            GUI.Label(this.OffsetRect(gUIResource.rects[13], offsetX, offsetY), GuildManager.GuildActivities[i].desc, CommonText.str20upperleftStyles[0]);
             switch (GuildManager.GuildActivities[i].type)
             {
                 case GuildActivityType.Mission:
-                    if (MyGUI.Button(this.OffsetRect(gUIResource.rects[18], num2, num), S._("参与"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.activity_slide.IsClick)
+                    if (MyGUI.Button(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), S._("参与"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.activity_slide.IsClick)
                     {
                          Control.guiManager.OpenGUI(new TaskGUI(1));                     
                     }
@@ -1062,76 +1062,76 @@ public class GuildMainGUI : IGUI
                         {
                             if (GuildManager.PlayerDuty.authorities.Contains(GuildAuthority.StartPlunder))
                             {
-                                if (MyGUI.Button(this.OffsetRect(gUIResource.rects[21], num2, num), S._("发起"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.activity_slide.IsClick)
+                                if (MyGUI.Button(this.OffsetRect(gUIResource.rects[21], offsetX, offsetY), S._("发起"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.activity_slide.IsClick)
                                 {
                                     Control.guiManager.OpenGUI(new GuildRankGUI(S._("选择掠夺公会"), S._("掠夺"), false, new GuildRankGUI.OnSelectGuild(this.OnSelectRobTarget)));
                                 }
                             }
                             else
                             {
-                                Graphics.DrawGrayTexture(this.OffsetRect(gUIResource.rects[21], num2, num), CommonStyle.buttonStyle.normal.background);
-                                MyGUI.Label(this.OffsetRect(gUIResource.rects[21], num2, num), S._("参战"), CommonText.str24middleStyles[10]);
+                                Graphics.DrawGrayTexture(this.OffsetRect(gUIResource.rects[21], offsetX, offsetY), CommonStyle.buttonStyle.normal.background);
+                                MyGUI.Label(this.OffsetRect(gUIResource.rects[21], offsetX, offsetY), S._("参战"), CommonText.str24middleStyles[10]);
                             }
                         }
                         else
                         {
-                            if (MyGUI.Button(this.OffsetRect(gUIResource.rects[21], num2, num), S._("参战"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.activity_slide.IsClick)
+                            if (MyGUI.Button(this.OffsetRect(gUIResource.rects[21], offsetX, offsetY), S._("参战"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.activity_slide.IsClick)
                             {
                                 GuildManager.LoginGuildHome(true, 2, null);
                             }
-                            GUI.DrawTexture(this.OffsetRect(gUIResource.rects[11], num2, num), gUIResource.images[8]);
+                            GUI.DrawTexture(this.OffsetRect(gUIResource.rects[11], offsetX, offsetY), gUIResource.images[8]);
                         }
                         if (GuildManager.GuildActivities[i].state == 2 || GuildManager.GuildActivities[i].state == 3)
                         {
-                            if (MyGUI.Button(this.OffsetRect(gUIResource.rects[18], num2, num), S._("防守"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.activity_slide.IsClick)
+                            if (MyGUI.Button(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), S._("防守"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.activity_slide.IsClick)
                             {
                                 GuildManager.LoginGuildHome(true, 1, null);
                             }
-                            GUI.DrawTexture(this.OffsetRect(gUIResource.rects[8], num2, num), gUIResource.images[8]);
+                            GUI.DrawTexture(this.OffsetRect(gUIResource.rects[8], offsetX, offsetY), gUIResource.images[8]);
                         }
                         else
                         {
-                            Graphics.DrawGrayTexture(this.OffsetRect(gUIResource.rects[18], num2, num), CommonStyle.buttonStyle.normal.background);
-                            MyGUI.Label(this.OffsetRect(gUIResource.rects[18], num2, num), S._("防守"), CommonText.str24middleStyles[10]);
+                            Graphics.DrawGrayTexture(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), CommonStyle.buttonStyle.normal.background);
+                            MyGUI.Label(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), S._("防守"), CommonText.str24middleStyles[10]);
                         }
                         break;
                     }
                 case GuildActivityType.HomeBoss:
-                    if (MyGUI.Button(this.OffsetRect(gUIResource.rects[21], num2, num), S._("查看"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.activity_slide.IsClick)
+                    if (MyGUI.Button(this.OffsetRect(gUIResource.rects[21], offsetX, offsetY), S._("查看"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.activity_slide.IsClick)
                     {
                         Control.guiManager.OpenGUI(new GuildHomeBossGUI());
                     }
                     if (GuildManager.GuildActivities[i].state == 1)
                     {
-                        if (MyGUI.Button(this.OffsetRect(gUIResource.rects[18], num2, num), S._("参战"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.activity_slide.IsClick)
+                        if (MyGUI.Button(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), S._("参战"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.activity_slide.IsClick)
                         {
                             GuildManager.LoginGuildHome(true, 3, null);
                         }
-                        GUI.DrawTexture(this.OffsetRect(gUIResource.rects[8], num2, num), gUIResource.images[8]);
+                        GUI.DrawTexture(this.OffsetRect(gUIResource.rects[8], offsetX, offsetY), gUIResource.images[8]);
                     }
                     else
                     {
-                        Graphics.DrawGrayTexture(this.OffsetRect(gUIResource.rects[18], num2, num), CommonStyle.buttonStyle.normal.background);
-                        MyGUI.Label(this.OffsetRect(gUIResource.rects[18], num2, num), S._("参战"), CommonText.str24middleStyles[10]);
+                        Graphics.DrawGrayTexture(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), CommonStyle.buttonStyle.normal.background);
+                        MyGUI.Label(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), S._("参战"), CommonText.str24middleStyles[10]);
                     }
                     break;
                 case GuildActivityType.HomeRobber:
-                    if (MyGUI.Button(this.OffsetRect(gUIResource.rects[21], num2, num), S._("查看"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.activity_slide.IsClick)
+                    if (MyGUI.Button(this.OffsetRect(gUIResource.rects[21], offsetX, offsetY), S._("查看"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.activity_slide.IsClick)
                     {
                         Control.guiManager.OpenGUI(new GuildHomeRoberGUI());
                     }
                     if (GuildManager.GuildActivities[i].state == 1)
                     {
-                        if (MyGUI.Button(this.OffsetRect(gUIResource.rects[18], num2, num), S._("参战"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.activity_slide.IsClick)
+                        if (MyGUI.Button(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), S._("参战"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.activity_slide.IsClick)
                         {
                             GuildManager.LoginGuildHome(true, 4, null);
                         }
-                        GUI.DrawTexture(this.OffsetRect(gUIResource.rects[8], num2, num), gUIResource.images[8]);
+                        GUI.DrawTexture(this.OffsetRect(gUIResource.rects[8], offsetX, offsetY), gUIResource.images[8]);
                     }
                     else
                     {
-                        Graphics.DrawGrayTexture(this.OffsetRect(gUIResource.rects[18], num2, num), CommonStyle.buttonStyle.normal.background);
-                        MyGUI.Label(this.OffsetRect(gUIResource.rects[18], num2, num), S._("参战"), CommonText.str24middleStyles[10]);
+                        Graphics.DrawGrayTexture(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), CommonStyle.buttonStyle.normal.background);
+                        MyGUI.Label(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), S._("参战"), CommonText.str24middleStyles[10]);
                     }
                     break;
                 case GuildActivityType.LandWar:
@@ -1141,45 +1141,45 @@ public class GuildMainGUI : IGUI
                     // state 1.
                     if (GuildManager.GuildActivities[i].state > 0)
                     {
-                        if (MyGUI.Button(this.OffsetRect(gUIResource.rects[21], num2, num), S._("查看"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.activity_slide.IsClick)
+                        if (MyGUI.Button(this.OffsetRect(gUIResource.rects[21], offsetX, offsetY), S._("查看"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.activity_slide.IsClick)
                         {
                             Control.guiManager.OpenGUI(new MatchTreeGUI(GuildManager.DragonTigerMatch));
                         }
                     }
                     else
                     {
-                        Graphics.DrawGrayTexture(this.OffsetRect(gUIResource.rects[21], num2, num), CommonStyle.buttonStyle.normal.background);
-                        MyGUI.Label(this.OffsetRect(gUIResource.rects[21], num2, num), S._("查看"), CommonText.str24middleStyles[10]);
+                        Graphics.DrawGrayTexture(this.OffsetRect(gUIResource.rects[21], offsetX, offsetY), CommonStyle.buttonStyle.normal.background);
+                        MyGUI.Label(this.OffsetRect(gUIResource.rects[21], offsetX, offsetY), S._("查看"), CommonText.str24middleStyles[10]);
                     }
                     if (GuildManager.GuildActivities[i].state == 1)
                     {
-                        if (MyGUI.Button(this.OffsetRect(gUIResource.rects[18], num2, num), S._("参战"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.activity_slide.IsClick)
+                        if (MyGUI.Button(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), S._("参战"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.activity_slide.IsClick)
                         {
                             Control.guiManager.OpenGUI(new BattleConfigGUI(new GuildBattleConfigEvent(GuildManager.GuildActivities[i])));
                         }
-                        GUI.DrawTexture(this.OffsetRect(gUIResource.rects[8], num2, num), gUIResource.images[8]);
+                        GUI.DrawTexture(this.OffsetRect(gUIResource.rects[8], offsetX, offsetY), gUIResource.images[8]);
                     }
                     else
                     {
-                        Graphics.DrawGrayTexture(this.OffsetRect(gUIResource.rects[18], num2, num), CommonStyle.buttonStyle.normal.background);
-                        MyGUI.Label(this.OffsetRect(gUIResource.rects[18], num2, num), S._("参战"), CommonText.str24middleStyles[10]);
+                        Graphics.DrawGrayTexture(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), CommonStyle.buttonStyle.normal.background);
+                        MyGUI.Label(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), S._("参战"), CommonText.str24middleStyles[10]);
                     }
                     break;
             }
-            GUI.Label(this.OffsetRect(gUIResource.rects[46], num2, num), S._("可获得奖励:"), CommonText.str24leftStyles[4]);
+            GUI.Label(this.OffsetRect(gUIResource.rects[46], offsetX, offsetY), S._("可获得奖励:"), CommonText.str24leftStyles[4]);
             for (int j = 0; j < GuildManager.GuildActivities[i].rewards.Count; j++)
             {
-                Graphics.DrawRewardInfo(this.OffsetRect(gUIResource.rects[9], num2, num), GuildManager.GuildActivities[i].rewards[j], false);
-                if (GUI.Button(this.OffsetRect(gUIResource.rects[9], num2, num), string.Empty, CommonStyle.rectEmptyButtonStyle) && this.activity_slide.IsClick)
+                Graphics.DrawRewardInfo(this.OffsetRect(gUIResource.rects[9], offsetX, offsetY), GuildManager.GuildActivities[i].rewards[j], false);
+                if (GUI.Button(this.OffsetRect(gUIResource.rects[9], offsetX, offsetY), string.Empty, CommonStyle.rectEmptyButtonStyle) && this.activity_slide.IsClick)
                 {
                     Control.audioManager.PlaySound("yx_ui_dianji", 0f, 0f);
                     Control.packageManager.ViewReward(GuildManager.GuildActivities[i].rewards[j]);
                 }
-                // Reward icons advance horizontally by num2. num2 is reset at the start of each
+                // Reward icons advance horizontally by offsetX. offsetX is reset at the start of each
                 // row, so this does not leak into the next row.
-                num2 += gUIResource.rects[7].width;
+                offsetX += gUIResource.rects[7].width;
             }
-            num += gUIResource.rects[48].height;
+            offsetY += gUIResource.rects[48].height;
         }
         this.activity_slide.MaxLength = GuildManager.GuildActivities.Count * gUIResource.rects[48].height;
         this.activity_slide.DrawSlideBar(gUIResource.rects[47], 10f, null);
@@ -1192,120 +1192,120 @@ public class GuildMainGUI : IGUI
         GUIResource gUIResource = this.guildFacilityGUI;
         GUI.DrawTexture(gUIResource.rects[5], gUIResource.images[5]);
         GUI.BeginGroup(gUIResource.rects[47]);
-        float num = -gUIResource.rects[47].x;
-        float num2 = this.facilities_slide.CurrSlidePos - gUIResource.rects[47].y;
+        float offsetX = -gUIResource.rects[47].x;
+        float offsetY = this.facilities_slide.CurrSlidePos - gUIResource.rects[47].y;
         for (int i = 0; i < GuildManager.GuildFacilities.Count; i++)
         {
             GuildFacility guildFacility = GuildManager.GuildFacilities[i];
             // The upgrade button stays enabled only if a next level exists, the guild level meets
             // the requirement, and the guild funds cover the cost. Each failed check clears the
             // flag.
-            bool flag = true;
-            GUI.DrawTexture(this.OffsetRect(gUIResource.rects[35], num, num2), gUIResource.images[35]);
+            bool canUpgrade = true;
+            GUI.DrawTexture(this.OffsetRect(gUIResource.rects[35], offsetX, offsetY), gUIResource.images[35]);
             if (guildFacility.Icon)
             {
-                GUI.DrawTexture(this.OffsetRect(gUIResource.rects[20], num, num2), guildFacility.Icon);
+                GUI.DrawTexture(this.OffsetRect(gUIResource.rects[20], offsetX, offsetY), guildFacility.Icon);
             }
-            Graphics.DrawShockTexture(this.OffsetRect(gUIResource.rects[34], num, num2), gUIResource.images[34], 1.5f, 10f);
-            if (GUI.Button(this.OffsetRect(gUIResource.rects[32], num, num2), string.Empty, CommonStyle.rectEmptyButtonStyle) && this.facilities_slide.IsClick)
+            Graphics.DrawShockTexture(this.OffsetRect(gUIResource.rects[34], offsetX, offsetY), gUIResource.images[34], 1.5f, 10f);
+            if (GUI.Button(this.OffsetRect(gUIResource.rects[32], offsetX, offsetY), string.Empty, CommonStyle.rectEmptyButtonStyle) && this.facilities_slide.IsClick)
             {
                 Control.guiManager.OpenGUI(new ExplainGUI(guildFacility.desc, guildFacility.name, 1f));
             }
-            GUI.Label(this.OffsetRect(gUIResource.rects[13], num, num2), string.Format("{0}[Lv.{1}]", guildFacility.name, guildFacility.level), CommonText.str20leftStyles[17]);
+            GUI.Label(this.OffsetRect(gUIResource.rects[13], offsetX, offsetY), string.Format("{0}[Lv.{1}]", guildFacility.name, guildFacility.level), CommonText.str20leftStyles[17]);
             if (guildFacility.upgrade_guild_lv_req > 0)
             {
                 string text = string.Format(S._("公会达到{0}级"), guildFacility.upgrade_guild_lv_req);
-                GUI.Label(this.OffsetRect(gUIResource.rects[24], num, num2), S._("升级需求：") + text, CommonText.str18leftStyles[10]);
+                GUI.Label(this.OffsetRect(gUIResource.rects[24], offsetX, offsetY), S._("升级需求：") + text, CommonText.str18leftStyles[10]);
                 if (guildFacility.upgrade_guild_lv_req > GuildManager.PlayerGuild.level)
                 {
-                    flag = false;
+                    canUpgrade = false;
                 }
-                GUI.DrawTexture(this.OffsetRect(gUIResource.rects[31], num, num2), gUIResource.images[31]);
+                GUI.DrawTexture(this.OffsetRect(gUIResource.rects[31], offsetX, offsetY), gUIResource.images[31]);
                 // A cost type of 1 is paid from gold_coin_num. Any other value is paid from
                 // silver_coin_num, and the confirmation text uses the same split.
                 if (guildFacility.upgrade_cost_type == 1)
                 {
-                    GUI.DrawTexture(this.OffsetRect(gUIResource.rects[27], num, num2), gUIResource.images[27]);
+                    GUI.DrawTexture(this.OffsetRect(gUIResource.rects[27], offsetX, offsetY), gUIResource.images[27]);
                     if (guildFacility.upgrade_cost_count > GuildManager.PlayerGuild.gold_coin_num)
                     {
-                        GUI.Label(this.OffsetRect(gUIResource.rects[26], num, num2), guildFacility.upgrade_cost_count.ToString(), CommonText.str18middleStyles[7]);
-                        flag = false;
+                        GUI.Label(this.OffsetRect(gUIResource.rects[26], offsetX, offsetY), guildFacility.upgrade_cost_count.ToString(), CommonText.str18middleStyles[7]);
+                        canUpgrade = false;
                     }
                     else
                     {
-                        GUI.Label(this.OffsetRect(gUIResource.rects[26], num, num2), guildFacility.upgrade_cost_count.ToString(), CommonText.str18middleStyles[0]);
+                        GUI.Label(this.OffsetRect(gUIResource.rects[26], offsetX, offsetY), guildFacility.upgrade_cost_count.ToString(), CommonText.str18middleStyles[0]);
                     }
                 }
                 else
                 {
-                    GUI.DrawTexture(this.OffsetRect(gUIResource.rects[27], num, num2), gUIResource.images[29]);
+                    GUI.DrawTexture(this.OffsetRect(gUIResource.rects[27], offsetX, offsetY), gUIResource.images[29]);
                     if (guildFacility.upgrade_cost_count > GuildManager.PlayerGuild.silver_coin_num)
                     {
-                        GUI.Label(this.OffsetRect(gUIResource.rects[26], num, num2), guildFacility.upgrade_cost_count.ToString(), CommonText.str18middleStyles[7]);
-                        flag = false;
+                        GUI.Label(this.OffsetRect(gUIResource.rects[26], offsetX, offsetY), guildFacility.upgrade_cost_count.ToString(), CommonText.str18middleStyles[7]);
+                        canUpgrade = false;
                     }
                     else
                     {
-                        GUI.Label(this.OffsetRect(gUIResource.rects[26], num, num2), guildFacility.upgrade_cost_count.ToString(), CommonText.str18middleStyles[0]);
+                        GUI.Label(this.OffsetRect(gUIResource.rects[26], offsetX, offsetY), guildFacility.upgrade_cost_count.ToString(), CommonText.str18middleStyles[0]);
                     }
                 }
             }
             else
             {
-                flag = false;
-                GUI.Label(this.OffsetRect(gUIResource.rects[24], num, num2), string.Format(S._("已满级"), guildFacility.upgrade_guild_lv_req), CommonText.str20leftStyles[1]);
+                canUpgrade = false;
+                GUI.Label(this.OffsetRect(gUIResource.rects[24], offsetX, offsetY), string.Format(S._("已满级"), guildFacility.upgrade_guild_lv_req), CommonText.str20leftStyles[1]);
             }
             // A negative stat hides its row. A zero or negative next value shows the current value
             // marked as full.
             if (guildFacility.max_hp >= 0)
             {
-                GUI.DrawTexture(this.OffsetRect(gUIResource.rects[36], num, num2), gUIResource.images[36]);
+                GUI.DrawTexture(this.OffsetRect(gUIResource.rects[36], offsetX, offsetY), gUIResource.images[36]);
                 if (guildFacility.next_max_hp > 0)
                 {
-                    GUI.Label(this.OffsetRect(gUIResource.rects[17], num, num2), string.Format("{0}—>{1}", guildFacility.max_hp, guildFacility.next_max_hp), CommonText.str18leftStyles[17]);
+                    GUI.Label(this.OffsetRect(gUIResource.rects[17], offsetX, offsetY), string.Format("{0}—>{1}", guildFacility.max_hp, guildFacility.next_max_hp), CommonText.str18leftStyles[17]);
                 }
                 else
                 {
-                    GUI.Label(this.OffsetRect(gUIResource.rects[17], num, num2), string.Format(S._("{0}(满)"), guildFacility.max_hp), CommonText.str18leftStyles[17]);
+                    GUI.Label(this.OffsetRect(gUIResource.rects[17], offsetX, offsetY), string.Format(S._("{0}(满)"), guildFacility.max_hp), CommonText.str18leftStyles[17]);
                 }
             }
             if (guildFacility.attack_value >= 0)
             {
-                GUI.DrawTexture(this.OffsetRect(gUIResource.rects[37], num, num2), gUIResource.images[37]);
+                GUI.DrawTexture(this.OffsetRect(gUIResource.rects[37], offsetX, offsetY), gUIResource.images[37]);
                 if (guildFacility.next_attack_value > 0)
                 {
-                    GUI.Label(this.OffsetRect(gUIResource.rects[40], num, num2), string.Format("{0}—>{1}", guildFacility.attack_value, guildFacility.next_attack_value), CommonText.str18leftStyles[17]);
+                    GUI.Label(this.OffsetRect(gUIResource.rects[40], offsetX, offsetY), string.Format("{0}—>{1}", guildFacility.attack_value, guildFacility.next_attack_value), CommonText.str18leftStyles[17]);
                 }
                 else
                 {
-                    GUI.Label(this.OffsetRect(gUIResource.rects[40], num, num2), string.Format(S._("{0}(满)"), guildFacility.attack_value), CommonText.str18leftStyles[17]);
+                    GUI.Label(this.OffsetRect(gUIResource.rects[40], offsetX, offsetY), string.Format(S._("{0}(满)"), guildFacility.attack_value), CommonText.str18leftStyles[17]);
                 }
             }
             if (guildFacility.defend_value >= 0)
             {
-                GUI.DrawTexture(this.OffsetRect(gUIResource.rects[39], num, num2), gUIResource.images[39]);
+                GUI.DrawTexture(this.OffsetRect(gUIResource.rects[39], offsetX, offsetY), gUIResource.images[39]);
                 if (guildFacility.next_defend_value > 0)
                 {
-                    GUI.Label(this.OffsetRect(gUIResource.rects[41], num, num2), string.Format("{0}—>{1}", guildFacility.defend_value, guildFacility.next_defend_value), CommonText.str18leftStyles[17]);
+                    GUI.Label(this.OffsetRect(gUIResource.rects[41], offsetX, offsetY), string.Format("{0}—>{1}", guildFacility.defend_value, guildFacility.next_defend_value), CommonText.str18leftStyles[17]);
                 }
                 else
                 {
-                    GUI.Label(this.OffsetRect(gUIResource.rects[41], num, num2), string.Format(S._("{0}(满)"), guildFacility.defend_value), CommonText.str18leftStyles[17]);
+                    GUI.Label(this.OffsetRect(gUIResource.rects[41], offsetX, offsetY), string.Format(S._("{0}(满)"), guildFacility.defend_value), CommonText.str18leftStyles[17]);
                 }
             }
-            if (flag)
+            if (canUpgrade)
             {
-                if (MyGUI.Button(this.OffsetRect(gUIResource.rects[18], num, num2), S._("升级"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.facilities_slide.IsClick)
+                if (MyGUI.Button(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), S._("升级"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.facilities_slide.IsClick)
                 {
                     Control.guiManager.OpenGUI(new QuestionGUI(string.Format(S._("您确定花费<color=yellow>{0}{1}</color>的公会资金用于升级\n<color=green>[{2}]</color>?"), guildFacility.upgrade_cost_count, (guildFacility.upgrade_cost_type == 1) ? S._("金币") : S._("银币"), guildFacility.name), new GuildMainGUI.UpgradeFacility(guildFacility.type), false, -1f, true));
                 }
             }
             else
             {
-                Graphics.DrawGrayTexture(this.OffsetRect(gUIResource.rects[18], num, num2), CommonStyle.buttonStyle.normal.background);
-                MyGUI.Label(this.OffsetRect(gUIResource.rects[18], num, num2), S._("升级"), CommonText.str24middleStyles[10]);
+                Graphics.DrawGrayTexture(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), CommonStyle.buttonStyle.normal.background);
+                MyGUI.Label(this.OffsetRect(gUIResource.rects[18], offsetX, offsetY), S._("升级"), CommonText.str24middleStyles[10]);
             }
-            num2 += gUIResource.rects[48].height;
+            offsetY += gUIResource.rects[48].height;
         }
         this.facilities_slide.MaxLength = GuildManager.GuildFacilities.Count * gUIResource.rects[48].height;
         this.facilities_slide.DrawSlideBar(gUIResource.rects[47], 10f, null);
@@ -1347,27 +1347,27 @@ public class GuildMainGUI : IGUI
             }
             case SocialMenuItem.changeJob:
             {
-                List<SocialMenuItem> list = new List<SocialMenuItem>();
-                List<GuildDuty> list2 = new List<GuildDuty>(GuildManager.GuildBaseData.duty_infos.Values);
+                List<SocialMenuItem> menuItems = new List<SocialMenuItem>();
+                List<GuildDuty> duties = new List<GuildDuty>(GuildManager.GuildBaseData.duty_infos.Values);
                 // Duties are sorted by type so the menu order stays stable. Dictionary value order
                 // is not guaranteed.
-                list2.Sort((GuildDuty d1, GuildDuty d2) => d1.type.CompareTo(d2.type));
-                for (int i = 0; i < list2.Count; i++)
+                duties.Sort((GuildDuty d1, GuildDuty d2) => d1.type.CompareTo(d2.type));
+                for (int i = 0; i < duties.Count; i++)
                 {
                     // Only ranks below the acting player's own rank are offered. The two basic
                     // member ranks and the member's current duty are left out.
-                    if (list2[i].level < GuildManager.PlayerDuty.level && list2[i].type != GuildDutyType.XinChengYuan && list2[i].type != GuildDutyType.ChengYuan && list2[i].type != guildMember.duty_type)
+                    if (duties[i].level < GuildManager.PlayerDuty.level && duties[i].type != GuildDutyType.XinChengYuan && duties[i].type != GuildDutyType.ChengYuan && duties[i].type != guildMember.duty_type)
                     {
-                        list.Add(GuildManager.GuildDutyTypeToSocialMenuItem[list2[i].type]);
+                        menuItems.Add(GuildManager.GuildDutyTypeToSocialMenuItem[duties[i].type]);
                     }
                 }
                 // The cancel entry is offered only when the member currently holds a duty above
                 // the basic ranks.
                 if (guildMember.duty_type != GuildDutyType.XinChengYuan && guildMember.duty_type != GuildDutyType.ChengYuan)
                 {
-                    list.Add(SocialMenuItem.cancel);
+                    menuItems.Add(SocialMenuItem.cancel);
                 }
-                Control.guiManager.OpenGUI(new GameMenuGUI(Control.inputManager.ScaledScreenMousePosition, guildMember, new GameMenuGUI.OnCallBack(this.OnAdjustDuty), list.ToArray(), string.Format("LV{0} {1}", guildMember.level, guildMember.name)));
+                Control.guiManager.OpenGUI(new GameMenuGUI(Control.inputManager.ScaledScreenMousePosition, guildMember, new GameMenuGUI.OnCallBack(this.OnAdjustDuty), menuItems.ToArray(), string.Format("LV{0} {1}", guildMember.level, guildMember.name)));
                 break;
             }
             case SocialMenuItem.fireMember:
@@ -1401,9 +1401,9 @@ public class GuildMainGUI : IGUI
     private void OnAdjustDuty(SocialMenuItem menu_item, int item_index, object obj)
     {
         GuildMember guildMember = (GuildMember)obj;
-        List<GuildDuty> list = new List<GuildDuty>(GuildManager.GuildBaseData.duty_infos.Values);
+        List<GuildDuty> duties = new List<GuildDuty>(GuildManager.GuildBaseData.duty_infos.Values);
         // A menu item with no matching duty, such as cancel, sends -1 to the server.
-        GuildDuty guildDuty = list.Find((GuildDuty item) => item.type == GuildManager.SocialMenuItemToGuildDutyType[menu_item]);
+        GuildDuty guildDuty = duties.Find((GuildDuty item) => item.type == GuildManager.SocialMenuItemToGuildDutyType[menu_item]);
         if (guildDuty != null)
         {
             // The duty type goes to the server as its byte value in decimal text.
@@ -1455,9 +1455,9 @@ public class GuildMainGUI : IGUI
 
     public void SetFoucs(bool ok)
     {
-        Slide expr_01 = this.member_slide;
+        Slide memberSlide = this.member_slide;
         // One assignment chain sets focus and enables all four slides together, so lists stop
         // taking input while another screen has focus.
-        this.guiData.isFocus = (this.benefit_slide.Enable = (this.activity_slide.Enable = (this.facilities_slide.Enable = (expr_01.Enable = ok))));
+        this.guiData.isFocus = (this.benefit_slide.Enable = (this.activity_slide.Enable = (this.facilities_slide.Enable = (memberSlide.Enable = ok))));
     }
 }
