@@ -185,19 +185,19 @@ public class EquipStrengthenGUI : IGUI
 		// take absolute screen coordinates while the resource rects are relative.
 		fullGUI = (FullScreenGUI)Control.guiManager.FindGUI(GUIDef.GUI_FullScreenGUI);
 		GuiData guiData = new GuiData();
-		Rect position = StonesRes.rects[26];
-		Rect position2 = EquipFixRes.rects[34];
+		Rect stonesSliderRect = StonesRes.rects[26];
+		Rect fixSliderRect = EquipFixRes.rects[34];
 		if (fullGUI != null && fullGUI.GetGUIData() != null)
 		{
 			guiData = fullGUI.GetGUIData();
 			if (guiData != null)
 			{
-				position = new Rect(guiData.x + position.x, guiData.y + position.y, position.width, position.height);
-				position2 = new Rect(guiData.x + position2.x, guiData.y + position2.y, position2.width, position2.height);
+				stonesSliderRect = new Rect(guiData.x + stonesSliderRect.x, guiData.y + stonesSliderRect.y, stonesSliderRect.width, stonesSliderRect.height);
+				fixSliderRect = new Rect(guiData.x + fixSliderRect.x, guiData.y + fixSliderRect.y, fixSliderRect.width, fixSliderRect.height);
 			}
 		}
-		sliderControl_Stones = new SliderControl(position, Control.inputManager, guiData, StonesRes.rects[44].width, 0);
-		sliderControl_Fix = new SliderControl(position2, Control.inputManager, guiData);
+		sliderControl_Stones = new SliderControl(stonesSliderRect, Control.inputManager, guiData, StonesRes.rects[44].width, 0);
+		sliderControl_Fix = new SliderControl(fixSliderRect, Control.inputManager, guiData);
 		InitStonesFromPackage();
 	}
 
@@ -386,8 +386,8 @@ public class EquipStrengthenGUI : IGUI
 			// The grid is one button row tall for each name, so only the first three tabs are
 			// selectable here. The repair and strengthen tabs are reached through the constructor
 			// or SetTargetEquip.
-			Rect position = new Rect(StrengRes.rects[16].x, StrengRes.rects[16].y, StrengRes.rects[16].width, StrengRes.rects[16].height * (float)strGridNames.Length);
-			iGridIndex = MyGUI.SelectionGrid(position, iGridIndex, strGridNames, 1, CommonStyle.buttonStyle3, default(Color));
+			Rect gridRect = new Rect(StrengRes.rects[16].x, StrengRes.rects[16].y, StrengRes.rects[16].width, StrengRes.rects[16].height * strGridNames.Length);
+			iGridIndex = MyGUI.SelectionGrid(gridRect, iGridIndex, strGridNames, 1, CommonStyle.buttonStyle3, default(Color));
 			GUI.enabled = enabled;
 			// A changed tab is handled at once and the rest of the frame is skipped, so the hints
 			// are not drawn for a tab that is being left.
@@ -400,16 +400,16 @@ public class EquipStrengthenGUI : IGUI
 			// guards the iPosition - 1 index.
 			if (targetEquip != null && targetEquip.id > 0 && EquipmentManager.DressEquipDevelop != null && EquipmentManager.DressEquipDevelop.Length >= targetEquip.iPosition && EquipmentManager.DressEquipDevelop[targetEquip.iPosition - 1] != null)
 			{
-				int num = targetEquip.iPosition - 1;
-				if (EquipmentManager.DressEquipDevelop[num].isCanInsertNow)
+				int slotIndex = targetEquip.iPosition - 1;
+				if (EquipmentManager.DressEquipDevelop[slotIndex].isCanInsertNow)
 				{
 					GUI.DrawTexture(rectCanDevelop[1], StrengRes.images[48]);
 				}
-				if (EquipmentManager.DressEquipDevelop[num].isCanFengLingNow)
+				if (EquipmentManager.DressEquipDevelop[slotIndex].isCanFengLingNow)
 				{
 					GUI.DrawTexture(rectCanDevelop[2], StrengRes.images[48]);
 				}
-				if (EquipmentManager.DressEquipDevelop[num].isCanHitStarsNow)
+				if (EquipmentManager.DressEquipDevelop[slotIndex].isCanHitStarsNow)
 				{
 					GUI.DrawTexture(rectCanDevelop[0], StrengRes.images[48]);
 				}
@@ -443,7 +443,7 @@ public class EquipStrengthenGUI : IGUI
 		MyGUI.Label(EquipFixRes.rects[13], S._("材料合成"), CommonText.str22middleStyles[4]);
 		if (EquipmentManager.listFixComposeData != null && EquipmentManager.listFixComposeData.Count > 0)
 		{
-			fTotalHeight_Fix = (float)EquipmentManager.listFixComposeData.Count * EquipFixRes.rects[35].height;
+			fTotalHeight_Fix = EquipmentManager.listFixComposeData.Count * EquipFixRes.rects[35].height;
 			GUI.BeginGroup(EquipFixRes.rects[34]);
 			GUI.BeginGroup(new Rect(0f, fSliderY_Fix, EquipFixRes.rects[34].width, fTotalHeight_Fix));
 			for (int i = 0; i < EquipmentManager.listFixComposeData.Count; i++)
@@ -453,89 +453,89 @@ public class EquipStrengthenGUI : IGUI
 					continue;
 				}
 				// The groups start at rects[34], so the positions from the resource file are
-				// shifted back by its origin. num2 also adds one row height per entry.
-				float num = 0f - EquipFixRes.rects[34].x;
-				float num2 = (float)i * EquipFixRes.rects[35].height - EquipFixRes.rects[34].y;
-				Rect position = new Rect(EquipFixRes.rects[15].x + num, EquipFixRes.rects[15].y + num2, EquipFixRes.rects[15].width, EquipFixRes.rects[15].height);
-				Rect position2 = new Rect(position.x, position.y + position.height - 30f * Utils.scaleY, position.width, 30f * Utils.scaleY);
-				GUI.DrawTexture(position, EquipFixRes.images[15]);
+				// shifted back by its origin. offsetY also adds one row height per entry.
+				float offsetX = 0f - EquipFixRes.rects[34].x;
+				float offsetY = i * EquipFixRes.rects[35].height - EquipFixRes.rects[34].y;
+				Rect firstIconRect = new Rect(EquipFixRes.rects[15].x + offsetX, EquipFixRes.rects[15].y + offsetY, EquipFixRes.rects[15].width, EquipFixRes.rects[15].height);
+				Rect firstCountRect = new Rect(firstIconRect.x, firstIconRect.y + firstIconRect.height - 30f * Utils.scaleY, firstIconRect.width, 30f * Utils.scaleY);
+				GUI.DrawTexture(firstIconRect, EquipFixRes.images[15]);
 				if (EquipmentManager.listFixComposeData[i].texFirstIcon != null)
 				{
-					GUI.DrawTexture(position, EquipmentManager.listFixComposeData[i].texFirstIcon);
-					GUI.DrawTexture(position, CommonTexture2.NumBG);
+					GUI.DrawTexture(firstIconRect, EquipmentManager.listFixComposeData[i].texFirstIcon);
+					GUI.DrawTexture(firstIconRect, CommonTexture2.NumBG);
 				}
 				if (EquipmentManager.listFixComposeData[i].iFirstPropsHave >= EquipmentManager.listFixComposeData[i].iFirstPropsNeed)
 				{
-					MyGUI.Label(position2, EquipmentManager.listFixComposeData[i].iFirstPropsHave + "/" + EquipmentManager.listFixComposeData[i].iFirstPropsNeed, CommonText.str16middleStyles[0]);
+					MyGUI.Label(firstCountRect, EquipmentManager.listFixComposeData[i].iFirstPropsHave + "/" + EquipmentManager.listFixComposeData[i].iFirstPropsNeed, CommonText.str16middleStyles[0]);
 				}
 				else
 				{
-					MyGUI.Label(position2, EquipmentManager.listFixComposeData[i].iFirstPropsHave + "/" + EquipmentManager.listFixComposeData[i].iFirstPropsNeed, CommonText.str16middleStyles[7]);
+					MyGUI.Label(firstCountRect, EquipmentManager.listFixComposeData[i].iFirstPropsHave + "/" + EquipmentManager.listFixComposeData[i].iFirstPropsNeed, CommonText.str16middleStyles[7]);
 				}
 				// IsClick filters out button releases that end a scroll drag, so scrolling the
 				// list does not trigger a compose.
-				if (GUI.Button(position, string.Empty, CommonStyle.rectEmptyButtonStyle) && sliderControl_Fix.IsClick)
+				if (GUI.Button(firstIconRect, string.Empty, CommonStyle.rectEmptyButtonStyle) && sliderControl_Fix.IsClick)
 				{
 					iCurSelectFixComposePropID = EquipmentManager.listFixComposeData[i].iFirstPropsID;
 					GUIEvent(501);
 				}
-				Rect position3 = new Rect(EquipFixRes.rects[18].x + num, EquipFixRes.rects[18].y + num2, EquipFixRes.rects[18].width, EquipFixRes.rects[18].height);
-				Rect position4 = new Rect(position3.x, position3.y + position3.height - 30f * Utils.scaleY, position3.width, 30f * Utils.scaleY);
-				GUI.DrawTexture(position3, EquipFixRes.images[15]);
+				Rect secondIconRect = new Rect(EquipFixRes.rects[18].x + offsetX, EquipFixRes.rects[18].y + offsetY, EquipFixRes.rects[18].width, EquipFixRes.rects[18].height);
+				Rect secondCountRect = new Rect(secondIconRect.x, secondIconRect.y + secondIconRect.height - 30f * Utils.scaleY, secondIconRect.width, 30f * Utils.scaleY);
+				GUI.DrawTexture(secondIconRect, EquipFixRes.images[15]);
 				if (EquipmentManager.listFixComposeData[i].texSecondIcon != null)
 				{
-					GUI.DrawTexture(position3, EquipmentManager.listFixComposeData[i].texSecondIcon);
-					GUI.DrawTexture(position3, CommonTexture2.NumBG);
+					GUI.DrawTexture(secondIconRect, EquipmentManager.listFixComposeData[i].texSecondIcon);
+					GUI.DrawTexture(secondIconRect, CommonTexture2.NumBG);
 				}
 				if (EquipmentManager.listFixComposeData[i].iSecondPropsHave >= EquipmentManager.listFixComposeData[i].iSecondPropsNeed)
 				{
-					MyGUI.Label(position4, EquipmentManager.listFixComposeData[i].iSecondPropsHave + "/" + EquipmentManager.listFixComposeData[i].iSecondPropsNeed, CommonText.str16middleStyles[0]);
+					MyGUI.Label(secondCountRect, EquipmentManager.listFixComposeData[i].iSecondPropsHave + "/" + EquipmentManager.listFixComposeData[i].iSecondPropsNeed, CommonText.str16middleStyles[0]);
 				}
 				else
 				{
-					MyGUI.Label(position4, EquipmentManager.listFixComposeData[i].iSecondPropsHave + "/" + EquipmentManager.listFixComposeData[i].iSecondPropsNeed, CommonText.str16middleStyles[7]);
+					MyGUI.Label(secondCountRect, EquipmentManager.listFixComposeData[i].iSecondPropsHave + "/" + EquipmentManager.listFixComposeData[i].iSecondPropsNeed, CommonText.str16middleStyles[7]);
 				}
-				if (GUI.Button(position3, string.Empty, CommonStyle.rectEmptyButtonStyle) && sliderControl_Fix.IsClick)
+				if (GUI.Button(secondIconRect, string.Empty, CommonStyle.rectEmptyButtonStyle) && sliderControl_Fix.IsClick)
 				{
 					iCurSelectFixComposePropID = EquipmentManager.listFixComposeData[i].iSecondPropsID;
 					GUIEvent(501);
 				}
-				GUI.DrawTexture(new Rect(EquipFixRes.rects[19].x + num, EquipFixRes.rects[19].y + num2, EquipFixRes.rects[19].width, EquipFixRes.rects[19].height), EquipFixRes.images[19]);
+				GUI.DrawTexture(new Rect(EquipFixRes.rects[19].x + offsetX, EquipFixRes.rects[19].y + offsetY, EquipFixRes.rects[19].width, EquipFixRes.rects[19].height), EquipFixRes.images[19]);
 				int iEnumEIndex = EquipmentManager.listFixComposeData[i].iCostMoneyType;
-				Rect position5 = new Rect(EquipFixRes.rects[20].x + num, EquipFixRes.rects[20].y + num2, EquipFixRes.rects[20].width, EquipFixRes.rects[20].height);
-				Rect position6 = new Rect(position5.x, position5.y + position5.height - 30f * Utils.scaleY, position5.width, 30f * Utils.scaleY);
-				GUI.DrawTexture(position5, EquipFixRes.images[15]);
+				Rect moneyIconRect = new Rect(EquipFixRes.rects[20].x + offsetX, EquipFixRes.rects[20].y + offsetY, EquipFixRes.rects[20].width, EquipFixRes.rects[20].height);
+				Rect moneyCountRect = new Rect(moneyIconRect.x, moneyIconRect.y + moneyIconRect.height - 30f * Utils.scaleY, moneyIconRect.width, 30f * Utils.scaleY);
+				GUI.DrawTexture(moneyIconRect, EquipFixRes.images[15]);
 				if (EquipmentManager.listFixComposeData[i].iCostMoneyType > 0 && EquipmentManager.listFixComposeData[i].iCostMoneyType < CommonIcon.EconomicIcon.Length)
 				{
-					GUI.DrawTexture(position5, CommonIcon.EconomicIcon[iEnumEIndex]);
+					GUI.DrawTexture(moneyIconRect, CommonIcon.EconomicIcon[iEnumEIndex]);
 				}
 				if (PlayerManager.player.GetEconomicValue((EnumManager.EnumEconomicValue)iEnumEIndex) >= EquipmentManager.listFixComposeData[i].iCostMoneyCount)
 				{
-					MyGUI.Label(position6, EquipmentManager.listFixComposeData[i].iCostMoneyCount.ToString(), CommonText.str16middleStyles[0]);
+					MyGUI.Label(moneyCountRect, EquipmentManager.listFixComposeData[i].iCostMoneyCount.ToString(), CommonText.str16middleStyles[0]);
 				}
 				else
 				{
-					MyGUI.Label(position6, EquipmentManager.listFixComposeData[i].iCostMoneyCount.ToString(), CommonText.str16middleStyles[7]);
+					MyGUI.Label(moneyCountRect, EquipmentManager.listFixComposeData[i].iCostMoneyCount.ToString(), CommonText.str16middleStyles[7]);
 				}
-				GUI.DrawTexture(new Rect(EquipFixRes.rects[22].x + num, EquipFixRes.rects[22].y + num2, EquipFixRes.rects[22].width, EquipFixRes.rects[22].height), EquipFixRes.images[22]);
-				Rect position7 = new Rect(EquipFixRes.rects[25].x + num, EquipFixRes.rects[25].y + num2, EquipFixRes.rects[25].width, EquipFixRes.rects[25].height);
-				Rect position8 = new Rect(position7.x, position7.y + position7.height - 30f * Utils.scaleY, position7.width, 30f * Utils.scaleY);
-				GUI.DrawTexture(position7, EquipFixRes.images[25]);
+				GUI.DrawTexture(new Rect(EquipFixRes.rects[22].x + offsetX, EquipFixRes.rects[22].y + offsetY, EquipFixRes.rects[22].width, EquipFixRes.rects[22].height), EquipFixRes.images[22]);
+				Rect composeIconRect = new Rect(EquipFixRes.rects[25].x + offsetX, EquipFixRes.rects[25].y + offsetY, EquipFixRes.rects[25].width, EquipFixRes.rects[25].height);
+				Rect composeCountRect = new Rect(composeIconRect.x, composeIconRect.y + composeIconRect.height - 30f * Utils.scaleY, composeIconRect.width, 30f * Utils.scaleY);
+				GUI.DrawTexture(composeIconRect, EquipFixRes.images[25]);
 				if (EquipmentManager.listFixComposeData[i].texComposeIcon != null)
 				{
-					GUI.DrawTexture(position7, EquipmentManager.listFixComposeData[i].texComposeIcon);
-					GUI.DrawTexture(position7, CommonTexture2.NumBG);
+					GUI.DrawTexture(composeIconRect, EquipmentManager.listFixComposeData[i].texComposeIcon);
+					GUI.DrawTexture(composeIconRect, CommonTexture2.NumBG);
 				}
-				MyGUI.Label(position8, EquipmentManager.listFixComposeData[i].iComposePropsCount.ToString(), CommonText.str16middleStyles[0]);
-				if (GUI.Button(position7, string.Empty, CommonStyle.rectEmptyButtonStyle) && sliderControl_Fix.IsClick)
+				MyGUI.Label(composeCountRect, EquipmentManager.listFixComposeData[i].iComposePropsCount.ToString(), CommonText.str16middleStyles[0]);
+				if (GUI.Button(composeIconRect, string.Empty, CommonStyle.rectEmptyButtonStyle) && sliderControl_Fix.IsClick)
 				{
 					iCurSelectFixComposePropID = EquipmentManager.listFixComposeData[i].iComposePropsID;
 					GUIEvent(501);
 				}
-				Rect position9 = new Rect(EquipFixRes.rects[26].x + num, EquipFixRes.rects[26].y + num2, EquipFixRes.rects[26].width, EquipFixRes.rects[26].height);
+				Rect composeButtonRect = new Rect(EquipFixRes.rects[26].x + offsetX, EquipFixRes.rects[26].y + offsetY, EquipFixRes.rects[26].width, EquipFixRes.rects[26].height);
 				if (EquipmentManager.listFixComposeData[i].iFirstPropsHave >= EquipmentManager.listFixComposeData[i].iFirstPropsNeed && EquipmentManager.listFixComposeData[i].iSecondPropsHave >= EquipmentManager.listFixComposeData[i].iSecondPropsNeed && EquipmentManager.listFixComposeData[i].iCostMoneyCount <= PlayerManager.player.GetEconomicValue((EnumManager.EnumEconomicValue)iEnumEIndex))
 				{
-					if (MyGUI.Button(position9, S._("合成"), CommonStyle.buttonStyle34, default(Color)) && sliderControl_Fix.IsClick)
+					if (MyGUI.Button(composeButtonRect, S._("合成"), CommonStyle.buttonStyle34, default(Color)) && sliderControl_Fix.IsClick)
 					{
 						iCurSelectComposeBianHao = EquipmentManager.listFixComposeData[i].iBianHao;
 						GUIEvent(500);
@@ -543,10 +543,10 @@ public class EquipStrengthenGUI : IGUI
 				}
 				else
 				{
-					Graphics.DrawGrayTexture(position9, EquipFixRes.images[26]);
-					MyGUI.Label(position9, S._("合成"), CommonText.str20middleStyles[0]);
+					Graphics.DrawGrayTexture(composeButtonRect, EquipFixRes.images[26]);
+					MyGUI.Label(composeButtonRect, S._("合成"), CommonText.str20middleStyles[0]);
 				}
-				GUI.DrawTexture(new Rect(EquipFixRes.rects[28].x + num, EquipFixRes.rects[28].y + num2, EquipFixRes.rects[28].width, EquipFixRes.rects[28].height), EquipFixRes.images[28]);
+				GUI.DrawTexture(new Rect(EquipFixRes.rects[28].x + offsetX, EquipFixRes.rects[28].y + offsetY, EquipFixRes.rects[28].width, EquipFixRes.rects[28].height), EquipFixRes.images[28]);
 			}
 			GUI.EndGroup();
 			GUI.EndGroup();
@@ -569,7 +569,7 @@ public class EquipStrengthenGUI : IGUI
 				GUIEvent(503);
 			}
 			GUI.DrawTexture(EquipFixRes.rects[17], EquipFixRes.images[25]);
-			Rect position10 = new Rect(EquipFixRes.rects[17].x, EquipFixRes.rects[17].y + EquipFixRes.rects[17].height - 30f * Utils.scaleY, EquipFixRes.rects[17].width, 30f * Utils.scaleY);
+			Rect fixCostCountRect = new Rect(EquipFixRes.rects[17].x, EquipFixRes.rects[17].y + EquipFixRes.rects[17].height - 30f * Utils.scaleY, EquipFixRes.rects[17].width, 30f * Utils.scaleY);
 			if (EquipmentManager.curFixCostData.texIcon != null)
 			{
 				GUI.DrawTexture(EquipFixRes.rects[17], EquipmentManager.curFixCostData.texIcon);
@@ -579,11 +579,11 @@ public class EquipStrengthenGUI : IGUI
 			// needs 6.
 			if (EquipmentManager.curFixCostData.iHaveCount >= EquipmentManager.curFixCostData.iCurSelectFixTime * EquipmentManager.curFixCostData.iNeedCount)
 			{
-				MyGUI.Label(position10, EquipmentManager.curFixCostData.iHaveCount + "/" + EquipmentManager.curFixCostData.iCurSelectFixTime * EquipmentManager.curFixCostData.iNeedCount, CommonText.str16middleStyles[0]);
+				MyGUI.Label(fixCostCountRect, EquipmentManager.curFixCostData.iHaveCount + "/" + EquipmentManager.curFixCostData.iCurSelectFixTime * EquipmentManager.curFixCostData.iNeedCount, CommonText.str16middleStyles[0]);
 			}
 			else
 			{
-				MyGUI.Label(position10, EquipmentManager.curFixCostData.iHaveCount + "/" + EquipmentManager.curFixCostData.iCurSelectFixTime * EquipmentManager.curFixCostData.iNeedCount, CommonText.str16middleStyles[7]);
+				MyGUI.Label(fixCostCountRect, EquipmentManager.curFixCostData.iHaveCount + "/" + EquipmentManager.curFixCostData.iCurSelectFixTime * EquipmentManager.curFixCostData.iNeedCount, CommonText.str16middleStyles[7]);
 			}
 			if (GUI.Button(EquipFixRes.rects[17], string.Empty, CommonStyle.rectEmptyButtonStyle))
 			{
@@ -645,36 +645,36 @@ public class EquipStrengthenGUI : IGUI
 			}
 			if (targetEquip.iCurStrengLevel > 0 && targetEquip.strengAttr != null)
 			{
-				int num = 0;
-				foreach (KeyValuePair<int, int> item in targetEquip.strengAttr)
+				int row = 0;
+				foreach (KeyValuePair<int, int> attr in targetEquip.strengAttr)
 				{
-					float num2 = (float)num * StrengRes.rects[15].height;
-					GUI.Label(new Rect(StrengRes.rects[37].x, StrengRes.rects[37].y + num2, StrengRes.rects[37].width, StrengRes.rects[37].height), EnumManager.strEnumAttrName[item.Key] + "：", CommonText.str18leftStyles[14]);
-					GUI.Label(new Rect(StrengRes.rects[42].x, StrengRes.rects[42].y + num2, StrengRes.rects[42].width, StrengRes.rects[42].height), EnumManager.GetAttrString((EnumManager.EnumAttrType)item.Key, item.Value, false, true), CommonText.str20leftStyles[9]);
+					float rowY = row * StrengRes.rects[15].height;
+					GUI.Label(new Rect(StrengRes.rects[37].x, StrengRes.rects[37].y + rowY, StrengRes.rects[37].width, StrengRes.rects[37].height), EnumManager.strEnumAttrName[attr.Key] + "：", CommonText.str18leftStyles[14]);
+					GUI.Label(new Rect(StrengRes.rects[42].x, StrengRes.rects[42].y + rowY, StrengRes.rects[42].width, StrengRes.rects[42].height), EnumManager.GetAttrString((EnumManager.EnumAttrType)attr.Key, attr.Value, false, true), CommonText.str20leftStyles[9]);
 					if (targetEquip.iCurStrengLevel >= targetEquip.iMaxStrengLevel)
 					{
-						GUI.DrawTexture(new Rect(StrengRes.rects[18].x, StrengRes.rects[18].y + num2, StrengRes.rects[18].width, StrengRes.rects[18].height), StrengRes.images[29]);
-						GUI.Label(new Rect(StrengRes.rects[50].x, StrengRes.rects[50].y + num2, StrengRes.rects[50].width, StrengRes.rects[50].height), EnumManager.GetAttrString((EnumManager.EnumAttrType)item.Key, item.Value, false, true), CommonText.str20leftStyles[4]);
+						GUI.DrawTexture(new Rect(StrengRes.rects[18].x, StrengRes.rects[18].y + rowY, StrengRes.rects[18].width, StrengRes.rects[18].height), StrengRes.images[29]);
+						GUI.Label(new Rect(StrengRes.rects[50].x, StrengRes.rects[50].y + rowY, StrengRes.rects[50].width, StrengRes.rects[50].height), EnumManager.GetAttrString((EnumManager.EnumAttrType)attr.Key, attr.Value, false, true), CommonText.str20leftStyles[4]);
 					}
-					num++;
+					row++;
 				}
 			}
 			if (targetEquip.iCurStrengLevel < targetEquip.iMaxStrengLevel && targetEquip.strengAttr_NextLevel != null)
 			{
-				int num3 = 0;
-				foreach (KeyValuePair<int, int> item2 in targetEquip.strengAttr_NextLevel)
+				int nextRow = 0;
+				foreach (KeyValuePair<int, int> nextAttr in targetEquip.strengAttr_NextLevel)
 				{
-					float num4 = (float)num3 * StrengRes.rects[15].height;
+					float nextRowY = nextRow * StrengRes.rects[15].height;
 					// At level 0 there are no current attributes, so the next-level names are
 					// paired with a current value of 0.
 					if (targetEquip.iCurStrengLevel <= 0)
 					{
-						GUI.Label(new Rect(StrengRes.rects[37].x, StrengRes.rects[37].y + num4, StrengRes.rects[37].width, StrengRes.rects[37].height), EnumManager.strEnumAttrName[item2.Key] + "：", CommonText.str18leftStyles[14]);
-						GUI.Label(new Rect(StrengRes.rects[42].x, StrengRes.rects[42].y + num4, StrengRes.rects[42].width, StrengRes.rects[42].height), "0", CommonText.str20leftStyles[9]);
+						GUI.Label(new Rect(StrengRes.rects[37].x, StrengRes.rects[37].y + nextRowY, StrengRes.rects[37].width, StrengRes.rects[37].height), EnumManager.strEnumAttrName[nextAttr.Key] + "：", CommonText.str18leftStyles[14]);
+						GUI.Label(new Rect(StrengRes.rects[42].x, StrengRes.rects[42].y + nextRowY, StrengRes.rects[42].width, StrengRes.rects[42].height), "0", CommonText.str20leftStyles[9]);
 					}
-					GUI.DrawTexture(new Rect(StrengRes.rects[18].x, StrengRes.rects[18].y + num4, StrengRes.rects[18].width, StrengRes.rects[18].height), StrengRes.images[29]);
-					GUI.Label(new Rect(StrengRes.rects[50].x, StrengRes.rects[50].y + num4, StrengRes.rects[50].width, StrengRes.rects[50].height), EnumManager.GetAttrString((EnumManager.EnumAttrType)item2.Key, item2.Value, false, true), CommonText.str20leftStyles[4]);
-					num3++;
+					GUI.DrawTexture(new Rect(StrengRes.rects[18].x, StrengRes.rects[18].y + nextRowY, StrengRes.rects[18].width, StrengRes.rects[18].height), StrengRes.images[29]);
+					GUI.Label(new Rect(StrengRes.rects[50].x, StrengRes.rects[50].y + nextRowY, StrengRes.rects[50].width, StrengRes.rects[50].height), EnumManager.GetAttrString((EnumManager.EnumAttrType)nextAttr.Key, nextAttr.Value, false, true), CommonText.str20leftStyles[4]);
+					nextRow++;
 				}
 			}
 			GUI.DrawTexture(StrengRes.rects[22], StrengRes.images[12]);
@@ -729,27 +729,27 @@ public class EquipStrengthenGUI : IGUI
 		MyGUI.Label(HitStarsRes.rects[35], S._("详细属性"), CommonText.str16middleStyles[10]);
 		for (int i = 0; i < 10; i++)
 		{
-			float num = (float)i * HitStarsRes.rects[10].width;
-			GUI.DrawTexture(new Rect(HitStarsRes.rects[61].x + num, HitStarsRes.rects[61].y, HitStarsRes.rects[61].width, HitStarsRes.rects[61].height), HitStarsRes.images[61]);
+			float starX = i * HitStarsRes.rects[10].width;
+			GUI.DrawTexture(new Rect(HitStarsRes.rects[61].x + starX, HitStarsRes.rects[61].y, HitStarsRes.rects[61].width, HitStarsRes.rects[61].height), HitStarsRes.images[61]);
 		}
-		// Stars come in tiers of 10. num2 is the tier, which picks the star icon; num3 is how many
-		// stars in the current tier are filled. For example, level 23 gives 3 stars of icon 2 over
-		// a row of icon 1.
-		int num2 = targetEquip.iCurStarsLevel / 10;
-		int num3 = targetEquip.iCurStarsLevel % 10;
-		for (int j = 0; j < num3; j++)
+		// Stars come in tiers of 10. starTier is the tier, which picks the star icon;
+		// filledStarCount is how many stars in the current tier are filled. For example, level 23
+		// gives 3 stars of icon 2 over a row of icon 1.
+		int starTier = targetEquip.iCurStarsLevel / 10;
+		int filledStarCount = targetEquip.iCurStarsLevel % 10;
+		for (int j = 0; j < filledStarCount; j++)
 		{
-			float num4 = (float)j * HitStarsRes.rects[10].width;
-			GUI.DrawTexture(new Rect(HitStarsRes.rects[61].x + num4, HitStarsRes.rects[61].y, HitStarsRes.rects[61].width, HitStarsRes.rects[61].height), CommonTexture2.StarsIcon[num2]);
+			float starX = j * HitStarsRes.rects[10].width;
+			GUI.DrawTexture(new Rect(HitStarsRes.rects[61].x + starX, HitStarsRes.rects[61].y, HitStarsRes.rects[61].width, HitStarsRes.rects[61].height), CommonTexture2.StarsIcon[starTier]);
 		}
 		// From tier 1 up, the unfilled positions show the previous tier's icon rather than staying
 		// empty.
-		if (num2 >= 1)
+		if (starTier >= 1)
 		{
-			for (int k = num3; k < 10; k++)
+			for (int k = filledStarCount; k < 10; k++)
 			{
-				float num5 = (float)k * HitStarsRes.rects[10].width;
-				GUI.DrawTexture(new Rect(HitStarsRes.rects[61].x + num5, HitStarsRes.rects[61].y, HitStarsRes.rects[61].width, HitStarsRes.rects[61].height), CommonTexture2.StarsIcon[num2 - 1]);
+				float starX = k * HitStarsRes.rects[10].width;
+				GUI.DrawTexture(new Rect(HitStarsRes.rects[61].x + starX, HitStarsRes.rects[61].y, HitStarsRes.rects[61].width, HitStarsRes.rects[61].height), CommonTexture2.StarsIcon[starTier - 1]);
 			}
 		}
 		if (targetEquip.iCurStarsLevel < targetEquip.iMaxStarsLevel)
@@ -762,34 +762,34 @@ public class EquipStrengthenGUI : IGUI
 		}
 		if (targetEquip.iCurStarsLevel > 0 && targetEquip.starsAttr != null)
 		{
-			int num6 = 0;
-			foreach (KeyValuePair<int, int> item in targetEquip.starsAttr)
+			int row = 0;
+			foreach (KeyValuePair<int, int> attr in targetEquip.starsAttr)
 			{
-				float num7 = (float)num6 * HitStarsRes.rects[15].height;
-				GUI.Label(new Rect(HitStarsRes.rects[58].x, HitStarsRes.rects[58].y + num7, HitStarsRes.rects[58].width, HitStarsRes.rects[58].height), EnumManager.strEnumAttrName[item.Key] + "：", CommonText.str18leftStyles[14]);
-				GUI.Label(new Rect(HitStarsRes.rects[38].x, HitStarsRes.rects[38].y + num7, HitStarsRes.rects[38].width, HitStarsRes.rects[38].height), EnumManager.GetAttrString((EnumManager.EnumAttrType)item.Key, item.Value, false, true), CommonText.str20leftStyles[9]);
+				float rowY = row * HitStarsRes.rects[15].height;
+				GUI.Label(new Rect(HitStarsRes.rects[58].x, HitStarsRes.rects[58].y + rowY, HitStarsRes.rects[58].width, HitStarsRes.rects[58].height), EnumManager.strEnumAttrName[attr.Key] + "：", CommonText.str18leftStyles[14]);
+				GUI.Label(new Rect(HitStarsRes.rects[38].x, HitStarsRes.rects[38].y + rowY, HitStarsRes.rects[38].width, HitStarsRes.rects[38].height), EnumManager.GetAttrString((EnumManager.EnumAttrType)attr.Key, attr.Value, false, true), CommonText.str20leftStyles[9]);
 				if (targetEquip.iCurStarsLevel >= targetEquip.iMaxStarsLevel)
 				{
-					GUI.DrawTexture(new Rect(HitStarsRes.rects[30].x, HitStarsRes.rects[30].y + num7, HitStarsRes.rects[30].width, HitStarsRes.rects[30].height), HitStarsRes.images[30]);
-					GUI.Label(new Rect(HitStarsRes.rects[50].x, HitStarsRes.rects[50].y + num7, HitStarsRes.rects[50].width, HitStarsRes.rects[50].height), EnumManager.GetAttrString((EnumManager.EnumAttrType)item.Key, item.Value, false, true), CommonText.str20leftStyles[4]);
+					GUI.DrawTexture(new Rect(HitStarsRes.rects[30].x, HitStarsRes.rects[30].y + rowY, HitStarsRes.rects[30].width, HitStarsRes.rects[30].height), HitStarsRes.images[30]);
+					GUI.Label(new Rect(HitStarsRes.rects[50].x, HitStarsRes.rects[50].y + rowY, HitStarsRes.rects[50].width, HitStarsRes.rects[50].height), EnumManager.GetAttrString((EnumManager.EnumAttrType)attr.Key, attr.Value, false, true), CommonText.str20leftStyles[4]);
 				}
-				num6++;
+				row++;
 			}
 		}
 		if (targetEquip.iCurStarsLevel < targetEquip.iMaxStarsLevel && targetEquip.starsAttr_NextLevel != null)
 		{
-			int num8 = 0;
-			foreach (KeyValuePair<int, int> item2 in targetEquip.starsAttr_NextLevel)
+			int nextRow = 0;
+			foreach (KeyValuePair<int, int> nextAttr in targetEquip.starsAttr_NextLevel)
 			{
-				float num9 = (float)num8 * HitStarsRes.rects[15].height;
+				float nextRowY = nextRow * HitStarsRes.rects[15].height;
 				if (targetEquip.iCurStarsLevel <= 0)
 				{
-					GUI.Label(new Rect(HitStarsRes.rects[58].x, HitStarsRes.rects[58].y + num9, HitStarsRes.rects[58].width, HitStarsRes.rects[58].height), EnumManager.strEnumAttrName[item2.Key] + "：", CommonText.str18leftStyles[14]);
-					GUI.Label(new Rect(HitStarsRes.rects[38].x, HitStarsRes.rects[38].y + num9, HitStarsRes.rects[38].width, HitStarsRes.rects[38].height), "0", CommonText.str20leftStyles[9]);
+					GUI.Label(new Rect(HitStarsRes.rects[58].x, HitStarsRes.rects[58].y + nextRowY, HitStarsRes.rects[58].width, HitStarsRes.rects[58].height), EnumManager.strEnumAttrName[nextAttr.Key] + "：", CommonText.str18leftStyles[14]);
+					GUI.Label(new Rect(HitStarsRes.rects[38].x, HitStarsRes.rects[38].y + nextRowY, HitStarsRes.rects[38].width, HitStarsRes.rects[38].height), "0", CommonText.str20leftStyles[9]);
 				}
-				GUI.DrawTexture(new Rect(HitStarsRes.rects[30].x, HitStarsRes.rects[30].y + num9, HitStarsRes.rects[30].width, HitStarsRes.rects[30].height), HitStarsRes.images[30]);
-				GUI.Label(new Rect(HitStarsRes.rects[50].x, HitStarsRes.rects[50].y + num9, HitStarsRes.rects[50].width, HitStarsRes.rects[50].height), EnumManager.GetAttrString((EnumManager.EnumAttrType)item2.Key, item2.Value, false, true), CommonText.str20leftStyles[4]);
-				num8++;
+				GUI.DrawTexture(new Rect(HitStarsRes.rects[30].x, HitStarsRes.rects[30].y + nextRowY, HitStarsRes.rects[30].width, HitStarsRes.rects[30].height), HitStarsRes.images[30]);
+				GUI.Label(new Rect(HitStarsRes.rects[50].x, HitStarsRes.rects[50].y + nextRowY, HitStarsRes.rects[50].width, HitStarsRes.rects[50].height), EnumManager.GetAttrString((EnumManager.EnumAttrType)nextAttr.Key, nextAttr.Value, false, true), CommonText.str20leftStyles[4]);
+				nextRow++;
 			}
 		}
 		GUI.Label(HitStarsRes.rects[54], string.Format(S._("成功率：<color={0}>{1}%</color>（失败一次+{2}%）"), CommonText.strTextColors[6], (fHitStarTotalRate * 100f).ToString("F2"), (fHitStarAddRate * 100f).ToString("F2")), CommonText.str16leftStyles[13]);
@@ -881,68 +881,68 @@ public class EquipStrengthenGUI : IGUI
 		{
 			for (int i = 1; i < targetEquip.aFengLingAttr.Length; i++)
 			{
-				float num = (float)(i - 1) * FengLingRes.rects[35].height;
+				float rowY = (i - 1) * FengLingRes.rects[35].height;
 				if (targetEquip.aFengLingAttr[i] == null)
 				{
 					continue;
 				}
 				if (targetEquip.aFengLingAttr[i].iOpenHoleNeedLevel > PlayerManager.player.iLevel)
 				{
-					GUI.DrawTexture(new Rect(FengLingRes.rects[12].x, FengLingRes.rects[12].y + num, FengLingRes.rects[12].width, FengLingRes.rects[12].height), FengLingRes.images[12]);
-					string text = string.Format(S._("角色达到{0}级开放"), targetEquip.aFengLingAttr[i].iOpenHoleNeedLevel);
-					GUI.Label(new Rect(FengLingRes.rects[12].x, FengLingRes.rects[12].y + num, FengLingRes.rects[12].width, FengLingRes.rects[12].height), text, CommonText.str18middleStyles[7]);
+					GUI.DrawTexture(new Rect(FengLingRes.rects[12].x, FengLingRes.rects[12].y + rowY, FengLingRes.rects[12].width, FengLingRes.rects[12].height), FengLingRes.images[12]);
+					string openLevelHint = string.Format(S._("角色达到{0}级开放"), targetEquip.aFengLingAttr[i].iOpenHoleNeedLevel);
+					GUI.Label(new Rect(FengLingRes.rects[12].x, FengLingRes.rects[12].y + rowY, FengLingRes.rects[12].width, FengLingRes.rects[12].height), openLevelHint, CommonText.str18middleStyles[7]);
 					continue;
 				}
 				if (targetEquip.aFengLingAttr[i].iType > 0)
 				{
 					int iLevel = targetEquip.aFengLingAttr[i].iLevel;
 					int iMaxLevel = targetEquip.aFengLingAttr[i].iMaxLevel;
-					GUI.Label(new Rect(FengLingRes.rects[38].x, FengLingRes.rects[38].y + num, FengLingRes.rects[38].width, FengLingRes.rects[38].height), string.Format(S._("等级:<color={0}>{1}/{2}</color>"), CommonText.strTextColors[5], iLevel, iMaxLevel), CommonText.str16leftStyles[9]);
+					GUI.Label(new Rect(FengLingRes.rects[38].x, FengLingRes.rects[38].y + rowY, FengLingRes.rects[38].width, FengLingRes.rects[38].height), string.Format(S._("等级:<color={0}>{1}/{2}</color>"), CommonText.strTextColors[5], iLevel, iMaxLevel), CommonText.str16leftStyles[9]);
 					if (EquipmentManager.tableFengLing != null)
 					{
-						string text2 = string.Empty;
+						string levelHint = string.Empty;
 						if (EquipmentManager.tableFengLing.dicNeedLevel != null && EquipmentManager.tableFengLing.dicNeedLevel.ContainsKey(iLevel))
 						{
-							int num2 = EquipmentManager.tableFengLing.dicNeedLevel[iLevel];
-							if (num2 > PlayerManager.player.iLevel)
+							int needLevel = EquipmentManager.tableFengLing.dicNeedLevel[iLevel];
+							if (needLevel > PlayerManager.player.iLevel)
 							{
-								text2 = string.Format(S._("升级需求{0}级"), num2);
-								GUI.Label(new Rect(FengLingRes.rects[16].x, FengLingRes.rects[16].y + num, FengLingRes.rects[16].width, FengLingRes.rects[16].height), text2, CommonText.str14leftStyles[7]);
+								levelHint = string.Format(S._("升级需求{0}级"), needLevel);
+								GUI.Label(new Rect(FengLingRes.rects[16].x, FengLingRes.rects[16].y + rowY, FengLingRes.rects[16].width, FengLingRes.rects[16].height), levelHint, CommonText.str14leftStyles[7]);
 							}
 						}
 						// The required player level takes priority. The spirit-energy cost is only
 						// shown when no level requirement is pending.
-						if (text2 == string.Empty && EquipmentManager.tableFengLing.dicNeedLingQi != null && EquipmentManager.tableFengLing.dicNeedLingQi.ContainsKey(iLevel))
+						if (levelHint == string.Empty && EquipmentManager.tableFengLing.dicNeedLingQi != null && EquipmentManager.tableFengLing.dicNeedLingQi.ContainsKey(iLevel))
 						{
-							int num3 = EquipmentManager.tableFengLing.dicNeedLingQi[iLevel];
-							if (num3 > 0)
+							int needLingQi = EquipmentManager.tableFengLing.dicNeedLingQi[iLevel];
+							if (needLingQi > 0)
 							{
-								GUI.Label(new Rect(FengLingRes.rects[16].x, FengLingRes.rects[16].y + num, FengLingRes.rects[16].width, FengLingRes.rects[16].height), string.Format(S._("升级需求{0}灵气"), num3), CommonText.str14leftStyles[5]);
+								GUI.Label(new Rect(FengLingRes.rects[16].x, FengLingRes.rects[16].y + rowY, FengLingRes.rects[16].width, FengLingRes.rects[16].height), string.Format(S._("升级需求{0}灵气"), needLingQi), CommonText.str14leftStyles[5]);
 							}
 						}
 					}
-					GUI.DrawTexture(new Rect(FengLingRes.rects[12].x, FengLingRes.rects[12].y + num, FengLingRes.rects[12].width, FengLingRes.rects[12].height), FengLingRes.images[12]);
+					GUI.DrawTexture(new Rect(FengLingRes.rects[12].x, FengLingRes.rects[12].y + rowY, FengLingRes.rects[12].width, FengLingRes.rects[12].height), FengLingRes.images[12]);
 					string attrString = EnumManager.GetAttrString((EnumManager.EnumAttrType)targetEquip.aFengLingAttr[i].iType, targetEquip.aFengLingAttr[i].iValue, true, false);
 					int iQuality = targetEquip.aFengLingAttr[i].iQuality;
-					GUI.Label(new Rect(FengLingRes.rects[46].x, FengLingRes.rects[46].y + num, FengLingRes.rects[46].width, FengLingRes.rects[46].height), attrString, CommonText.str18leftStyles[iQuality]);
+					GUI.Label(new Rect(FengLingRes.rects[46].x, FengLingRes.rects[46].y + rowY, FengLingRes.rects[46].width, FengLingRes.rects[46].height), attrString, CommonText.str18leftStyles[iQuality]);
 					// While slot 0 holds a gathered attribute, every open hole becomes a seal
 					// target (event 302). Only when slot 0 is empty does the level-up button (303)
 					// appear.
 					if (targetEquip.aFengLingAttr[0].iType > 0)
 					{
-						Rect position = new Rect(FengLingRes.rects[27].x, FengLingRes.rects[27].y + num, FengLingRes.rects[27].width, FengLingRes.rects[27].height);
-						if (GUI.Button(position, string.Empty, CommonStyle.buttonStyle33))
+						Rect sealButtonRect = new Rect(FengLingRes.rects[27].x, FengLingRes.rects[27].y + rowY, FengLingRes.rects[27].width, FengLingRes.rects[27].height);
+						if (GUI.Button(sealButtonRect, string.Empty, CommonStyle.buttonStyle33))
 						{
 							iFengLingHole = i;
 							GUIEvent(302);
 						}
 						float angle = (0f - Time.time) * 200f;
-						Graphics.DrawRotateTexture(position, angle, FengLingRes.images[8]);
+						Graphics.DrawRotateTexture(sealButtonRect, angle, FengLingRes.images[8]);
 					}
 					else if (targetEquip.aFengLingAttr[i].isCanLevelUp)
 					{
-						Rect position2 = new Rect(FengLingRes.rects[27].x, FengLingRes.rects[27].y + num, FengLingRes.rects[27].width, FengLingRes.rects[27].height);
-						if (GUI.Button(position2, string.Empty, CommonStyle.buttonStyle33))
+						Rect levelUpButtonRect = new Rect(FengLingRes.rects[27].x, FengLingRes.rects[27].y + rowY, FengLingRes.rects[27].width, FengLingRes.rects[27].height);
+						if (GUI.Button(levelUpButtonRect, string.Empty, CommonStyle.buttonStyle33))
 						{
 							iFengLingHole = i;
 							iFengLingCurSelectLevel = iLevel;
@@ -950,32 +950,32 @@ public class EquipStrengthenGUI : IGUI
 						}
 						if (Time.time % 1f <= 0.5f)
 						{
-							GUI.DrawTexture(position2, FengLingRes.images[7]);
+							GUI.DrawTexture(levelUpButtonRect, FengLingRes.images[7]);
 						}
 						else
 						{
-							GUI.DrawTexture(new Rect(position2.x, position2.y - position2.height * 0.1f, position2.width, position2.height), FengLingRes.images[7]);
+							GUI.DrawTexture(new Rect(levelUpButtonRect.x, levelUpButtonRect.y - levelUpButtonRect.height * 0.1f, levelUpButtonRect.width, levelUpButtonRect.height), FengLingRes.images[7]);
 						}
 					}
 				}
 				else
 				{
-					GUI.DrawTexture(new Rect(FengLingRes.rects[12].x, FengLingRes.rects[12].y + num, FengLingRes.rects[12].width, FengLingRes.rects[12].height), FengLingRes.images[12]);
+					GUI.DrawTexture(new Rect(FengLingRes.rects[12].x, FengLingRes.rects[12].y + rowY, FengLingRes.rects[12].width, FengLingRes.rects[12].height), FengLingRes.images[12]);
 					if (targetEquip.aFengLingAttr[0].iType > 0)
 					{
-						Rect position3 = new Rect(FengLingRes.rects[27].x, FengLingRes.rects[27].y + num, FengLingRes.rects[27].width, FengLingRes.rects[27].height);
-						if (GUI.Button(position3, string.Empty, CommonStyle.buttonStyle33))
+						Rect sealButtonRect = new Rect(FengLingRes.rects[27].x, FengLingRes.rects[27].y + rowY, FengLingRes.rects[27].width, FengLingRes.rects[27].height);
+						if (GUI.Button(sealButtonRect, string.Empty, CommonStyle.buttonStyle33))
 						{
 							iFengLingHole = i;
 							GUIEvent(302);
 						}
 						if (Time.time % 1f <= 0.5f)
 						{
-							GUI.DrawTexture(position3, FengLingRes.images[9]);
+							GUI.DrawTexture(sealButtonRect, FengLingRes.images[9]);
 						}
 						else
 						{
-							GUI.DrawTexture(new Rect(position3.x - position3.width * 0.1f, position3.y, position3.width, position3.height), FengLingRes.images[9]);
+							GUI.DrawTexture(new Rect(sealButtonRect.x - sealButtonRect.width * 0.1f, sealButtonRect.y, sealButtonRect.width, sealButtonRect.height), FengLingRes.images[9]);
 						}
 					}
 				}
@@ -1079,31 +1079,31 @@ public class EquipStrengthenGUI : IGUI
 		{
 			for (int i = 0; i < targetEquip.aStonesAttr.Length; i++)
 			{
-				float num = i * StonesRes.rects[27].width;
+				float slotX = i * StonesRes.rects[27].width;
 				if (targetEquip.aStonesAttr[i] == null || targetEquip.aStonesAttr[i].iPropsId <= 0)
 				{
 					continue;
 				}
 				if (targetEquip.aStonesAttr[i].texIcon != null)
 				{
-					GUI.DrawTexture(new Rect(StonesRes.rects[23].x + num, StonesRes.rects[23].y, StonesRes.rects[23].width, StonesRes.rects[23].height), targetEquip.aStonesAttr[i].texIcon);
+					GUI.DrawTexture(new Rect(StonesRes.rects[23].x + slotX, StonesRes.rects[23].y, StonesRes.rects[23].width, StonesRes.rects[23].height), targetEquip.aStonesAttr[i].texIcon);
 				}
 				// Inserted stones are matched by item type id, because the StonesAttr built in
 				// event 400 has no instance id.
 				if (isSelectInsert && curSelectStone != null && curSelectStone.iPropsId == targetEquip.aStonesAttr[i].iPropsId)
 				{
-					GUI.DrawTexture(new Rect(StonesRes.rects[66].x + num, StonesRes.rects[66].y, StonesRes.rects[66].width, StonesRes.rects[66].height), StonesRes.images[66]);
+					GUI.DrawTexture(new Rect(StonesRes.rects[66].x + slotX, StonesRes.rects[66].y, StonesRes.rects[66].width, StonesRes.rects[66].height), StonesRes.images[66]);
 				}
 				// Stones at level 20 or above show a fixed label instead of their number.
 				if (targetEquip.aStonesAttr[i].iPropsLevel >= 20)
 				{
-					MyGUI.Label(new Rect(StonesRes.rects[23].x + num, StonesRes.rects[23].y, StonesRes.rects[23].width, StonesRes.rects[23].height), S._("传奇"), CommonText.str18lowerrightStyles[5]);
+					MyGUI.Label(new Rect(StonesRes.rects[23].x + slotX, StonesRes.rects[23].y, StonesRes.rects[23].width, StonesRes.rects[23].height), S._("传奇"), CommonText.str18lowerrightStyles[5]);
 				}
 				else
 				{
-					MyGUI.Label(new Rect(StonesRes.rects[23].x + num, StonesRes.rects[23].y, StonesRes.rects[23].width, StonesRes.rects[23].height), $"Lv.{targetEquip.aStonesAttr[i].iPropsLevel}", CommonText.str18lowerrightStyles[0]);
+					MyGUI.Label(new Rect(StonesRes.rects[23].x + slotX, StonesRes.rects[23].y, StonesRes.rects[23].width, StonesRes.rects[23].height), $"Lv.{targetEquip.aStonesAttr[i].iPropsLevel}", CommonText.str18lowerrightStyles[0]);
 				}
-				if (GUI.Button(new Rect(StonesRes.rects[23].x + num, StonesRes.rects[23].y, StonesRes.rects[23].width, StonesRes.rects[23].height), string.Empty, CommonStyle.rectEmptyButtonStyle))
+				if (GUI.Button(new Rect(StonesRes.rects[23].x + slotX, StonesRes.rects[23].y, StonesRes.rects[23].width, StonesRes.rects[23].height), string.Empty, CommonStyle.rectEmptyButtonStyle))
 				{
 					iSelectStoneIndex = i;
 					GUIEvent(400);
@@ -1112,22 +1112,22 @@ public class EquipStrengthenGUI : IGUI
 				{
 					continue;
 				}
-				GUI.DrawTexture(new Rect(StonesRes.rects[29].x + num, StonesRes.rects[29].y, StonesRes.rects[29].width, StonesRes.rects[29].height), StonesRes.images[29]);
-				List<string> list = new List<string>();
-				List<string> list2 = new List<string>();
-				foreach (KeyValuePair<int, int> item in targetEquip.aStonesAttr[i].dicAttr)
+				GUI.DrawTexture(new Rect(StonesRes.rects[29].x + slotX, StonesRes.rects[29].y, StonesRes.rects[29].width, StonesRes.rects[29].height), StonesRes.images[29]);
+				List<string> attrNames = new List<string>();
+				List<string> attrValues = new List<string>();
+				foreach (KeyValuePair<int, int> attr in targetEquip.aStonesAttr[i].dicAttr)
 				{
-					list.Add(EnumManager.strEnumAttrName[item.Key]);
-					list2.Add(EnumManager.GetAttrString((EnumManager.EnumAttrType)item.Key, item.Value, false, true));
+					attrNames.Add(EnumManager.strEnumAttrName[attr.Key]);
+					attrValues.Add(EnumManager.GetAttrString((EnumManager.EnumAttrType)attr.Key, attr.Value, false, true));
 				}
-				int count = list.Count;
+				int count = attrNames.Count;
 				// Cycles through the stone's attributes once per second, so a stone with several
 				// attributes shows each in turn. For example, with 3 attributes at Time.time 7.4
 				// the index is (int)(7.4 % 3) = 1.
-				int index = (int)(Time.time % (float)count);
-				string arg = list[index];
-				string arg2 = list2[index];
-				GUI.Label(new Rect(StonesRes.rects[28].x + num, StonesRes.rects[28].y, StonesRes.rects[28].width, StonesRes.rects[28].height), string.Format("<color={0}>{1}</color>\n+<color={2}>{3}</color>", CommonText.strTextColors[4], arg, CommonText.strTextColors[1], arg2), CommonText.str16middleStyles[0]);
+				int index = (int)(Time.time % count);
+				string attrName = attrNames[index];
+				string attrValue = attrValues[index];
+				GUI.Label(new Rect(StonesRes.rects[28].x + slotX, StonesRes.rects[28].y, StonesRes.rects[28].width, StonesRes.rects[28].height), string.Format("<color={0}>{1}</color>\n+<color={2}>{3}</color>", CommonText.strTextColors[4], attrName, CommonText.strTextColors[1], attrValue), CommonText.str16middleStyles[0]);
 			}
 		}
 		GUI.DrawTexture(StonesRes.rects[31], StonesRes.images[31]);
@@ -1148,41 +1148,41 @@ public class EquipStrengthenGUI : IGUI
 			for (int j = 0; j < iDrawBGCount; j++)
 			{
 				// Column offset: slot j=9 with 4 per line falls in column 1.
-				float num2 = j % iPerLineCount * StonesRes.rects[46].width;
+				float columnX = j % iPerLineCount * StonesRes.rects[46].width;
 				// Row offset: subtracting the column first gives a whole row number. For example,
 				// slot j=9 with 4 per line gives (9 - 1) / 4 = 2 rows down.
-				float num3 = (float)(j - j % iPerLineCount) / (float)iPerLineCount * StonesRes.rects[46].height;
-				Rect position = new Rect(StonesRes.rects[10].x - StonesRes.rects[26].x + num2, StonesRes.rects[10].y - StonesRes.rects[26].y + num3, StonesRes.rects[10].width, StonesRes.rects[10].height);
-				Rect position2 = new Rect(StonesRes.rects[22].x - StonesRes.rects[26].x + num2, StonesRes.rects[22].y - StonesRes.rects[26].y + num3, StonesRes.rects[22].width, StonesRes.rects[22].height);
-				GUI.DrawTexture(position, StonesRes.images[10]);
+				float rowY = (float)(j - j % iPerLineCount) / (float)iPerLineCount * StonesRes.rects[46].height;
+				Rect slotRect = new Rect(StonesRes.rects[10].x - StonesRes.rects[26].x + columnX, StonesRes.rects[10].y - StonesRes.rects[26].y + rowY, StonesRes.rects[10].width, StonesRes.rects[10].height);
+				Rect slotLabelRect = new Rect(StonesRes.rects[22].x - StonesRes.rects[26].x + columnX, StonesRes.rects[22].y - StonesRes.rects[26].y + rowY, StonesRes.rects[22].width, StonesRes.rects[22].height);
+				GUI.DrawTexture(slotRect, StonesRes.images[10]);
 				if (j >= aPackageStones.Length)
 				{
 					continue;
 				}
 				if (aPackageStones[j] != null)
 				{
-					GUI.DrawTexture(position, CommonTexture2.PropsColorBGSquare[aPackageStones[j].iQuality]);
+					GUI.DrawTexture(slotRect, CommonTexture2.PropsColorBGSquare[aPackageStones[j].iQuality]);
 					if (aPackageStones[j].texPicture != null)
 					{
-						GUI.DrawTexture(position, aPackageStones[j].texPicture);
+						GUI.DrawTexture(slotRect, aPackageStones[j].texPicture);
 					}
 					if (aPackageStones[j].iPropsLevel >= 20)
 					{
-						MyGUI.Label(position2, S._("传奇"), CommonText.str18leftStyles[5]);
+						MyGUI.Label(slotLabelRect, S._("传奇"), CommonText.str18leftStyles[5]);
 					}
 					else
 					{
-						MyGUI.Label(position2, $"Lv.{aPackageStones[j].iPropsLevel}", CommonText.str20leftStyles[0]);
+						MyGUI.Label(slotLabelRect, $"Lv.{aPackageStones[j].iPropsLevel}", CommonText.str20leftStyles[0]);
 					}
 					if (aPackageStones[j].iCurStack > 1)
 					{
-						MyGUI.Label(position2, aPackageStones[j].iCurStack.ToString(), CommonText.str20rightStyles[0]);
+						MyGUI.Label(slotLabelRect, aPackageStones[j].iCurStack.ToString(), CommonText.str20rightStyles[0]);
 					}
 					if (!aPackageStones[j].isCanBeUse)
 					{
-						GUI.DrawTexture(position, CommonTexture2.CannotUseSquare);
+						GUI.DrawTexture(slotRect, CommonTexture2.CannotUseSquare);
 					}
-					if (GUI.Button(position, string.Empty, CommonStyle.rectEmptyButtonStyle) && sliderControl_Stones.IsClick)
+					if (GUI.Button(slotRect, string.Empty, CommonStyle.rectEmptyButtonStyle) && sliderControl_Stones.IsClick)
 					{
 						iSelectStoneIndex = j;
 						GUIEvent(401);
@@ -1191,7 +1191,7 @@ public class EquipStrengthenGUI : IGUI
 					// type are told apart.
 					if (isSelectPackage && curSelectStone != null && curSelectStone.id == aPackageStones[j].id)
 					{
-						GUI.DrawTexture(position, CommonTexture2.SelectFrameSquare);
+						GUI.DrawTexture(slotRect, CommonTexture2.SelectFrameSquare);
 					}
 				}
 			}
@@ -1441,25 +1441,25 @@ public class EquipStrengthenGUI : IGUI
 		else if (eventType == 301)
 		{
 			string content = string.Format(S._("是否将[{0}]\n\n提炼成{1}点灵气？"), strCurGetLingXing, iFengLingGetLingQi);
-			FengLingTiLianQuestion obj = new FengLingTiLianQuestion();
-			obj.SetData(targetEquip.iPosition);
-			QuestionGUI open = new QuestionGUI(content, obj);
-			Control.guiManager.OpenGUI(open);
+			FengLingTiLianQuestion question = new FengLingTiLianQuestion();
+			question.SetData(targetEquip.iPosition);
+			QuestionGUI questionGUI = new QuestionGUI(content, question);
+			Control.guiManager.OpenGUI(questionGUI);
 		}
 		else if (eventType == 3010)
 		{
-			string content2 = string.Format(S._("是否将[{0}]\n\n提炼成{1}点灵气？"), strCurGetLingXing, iFengLingGetLingQi);
-			FengLingTiLianQuestion obj2 = new FengLingTiLianQuestion();
+			string content = string.Format(S._("是否将[{0}]\n\n提炼成{1}点灵气？"), strCurGetLingXing, iFengLingGetLingQi);
+			FengLingTiLianQuestion question = new FengLingTiLianQuestion();
 			// The question is removed from the skip-confirmation list so the dialog cannot be
 			// bypassed for valuable attributes. This also clears the player's skip choice for
 			// ordinary refines.
-			if (Config.listWithOutQuestion.Contains(obj2.ToString()))
+			if (Config.listWithOutQuestion.Contains(question.ToString()))
 			{
-				Config.listWithOutQuestion.Remove(obj2.ToString());
+				Config.listWithOutQuestion.Remove(question.ToString());
 			}
-			obj2.SetData(targetEquip.iPosition);
-			QuestionGUI open2 = new QuestionGUI(content2, obj2);
-			Control.guiManager.OpenGUI(open2);
+			question.SetData(targetEquip.iPosition);
+			QuestionGUI questionGUI = new QuestionGUI(content, question);
+			Control.guiManager.OpenGUI(questionGUI);
 		}
 		else if (eventType == 302)
 		{
@@ -1469,7 +1469,7 @@ public class EquipStrengthenGUI : IGUI
 				return;
 			}
 			FoundFengLingTargetInfo(targetEquip.iPosition, iFengLingHole);
-			bool flag = false;
+			bool needConfirm = false;
 			// Confirmation is asked only when sealing would overwrite an existing attribute of a
 			// different type, or the same type at a higher quality. An empty hole (type 0) or a
 			// same-type upgrade seals directly.
@@ -1477,30 +1477,30 @@ public class EquipStrengthenGUI : IGUI
 			{
 				if (iCurGetLingXingType != iTargetLingXingType)
 				{
-					flag = true;
+					needConfirm = true;
 				}
 				if (iCurGetLingXingType == iTargetLingXingType && iCurGetLingXingQuality < iTargetLingXingQuality)
 				{
-					flag = true;
+					needConfirm = true;
 				}
 			}
-			if (flag)
+			if (needConfirm)
 			{
-				string content3 = string.Empty;
+				string content = string.Empty;
 				if (strTargetLingXing != string.Empty)
 				{
-					content3 = string.Format(S._("是否将[{0}]\n\n替换成[{1}]?"), strTargetLingXing, strCurGetLingXing);
+					content = string.Format(S._("是否将[{0}]\n\n替换成[{1}]?"), strTargetLingXing, strCurGetLingXing);
 				}
 				else
 				{
-					content3 = string.Format(S._("是否将[{0}]封入该孔中?"), strCurGetLingXing);
+					content = string.Format(S._("是否将[{0}]封入该孔中?"), strCurGetLingXing);
 				}
-				FengLingQuestion obj3 = new FengLingQuestion();
-				obj3.SetData(targetEquip.iPosition, iFengLingHole);
+				FengLingQuestion question = new FengLingQuestion();
+				question.SetData(targetEquip.iPosition, iFengLingHole);
 				// The dialog defaults to "no" because accepting replaces the attribute already in
 				// the hole.
-				QuestionGUI open3 = new QuestionGUI(content3, obj3, false);
-				Control.guiManager.OpenGUI(open3);
+				QuestionGUI questionGUI = new QuestionGUI(content, question, false);
+				Control.guiManager.OpenGUI(questionGUI);
 			}
 			else
 			{
@@ -1635,8 +1635,8 @@ public class EquipStrengthenGUI : IGUI
 		}
 		else if (eventType == 406)
 		{
-			StoreBusinessGUI open4 = new StoreBusinessGUI(BusinessManager.EnumStoreType.StoneStore);
-			Control.guiManager.OpenGUI(open4);
+			StoreBusinessGUI storeGUI = new StoreBusinessGUI(BusinessManager.EnumStoreType.StoneStore);
+			Control.guiManager.OpenGUI(storeGUI);
 		}
 		else if (eventType == 407)
 		{
@@ -1713,7 +1713,7 @@ public class EquipStrengthenGUI : IGUI
 	{
 		if (isSelectInsert)
 		{
-			string empty = string.Empty;
+			string attrText = string.Empty;
 			if (targetEquip.aStonesAttr[iSelectStoneIndex].dicAttr != null && targetEquip.aStonesAttr[iSelectStoneIndex].dicAttr.Count > 0)
 			{
 				Dictionary<int, int>.Enumerator enumerator = targetEquip.aStonesAttr[iSelectStoneIndex].dicAttr.GetEnumerator();
@@ -1724,29 +1724,29 @@ public class EquipStrengthenGUI : IGUI
 					if (attrString != null)
 					{
 						// Attributes are separated by a full-width space to suit the CJK text.
-						empty = empty + attrString + "\u3000";
+						attrText = attrText + attrString + "\u3000";
 					}
 				}
 			}
-			strCurShowDes = string.Format("<color={0}>{1}\u3000{2}</color>\n<color={3}>{4}</color>", CommonText.strTextColors[4], targetEquip.aStonesAttr[iSelectStoneIndex].strName, empty, CommonText.strTextColors[14], targetEquip.aStonesAttr[iSelectStoneIndex].strDes);
+			strCurShowDes = string.Format("<color={0}>{1}\u3000{2}</color>\n<color={3}>{4}</color>", CommonText.strTextColors[4], targetEquip.aStonesAttr[iSelectStoneIndex].strName, attrText, CommonText.strTextColors[14], targetEquip.aStonesAttr[iSelectStoneIndex].strDes);
 		}
 		else if (isSelectPackage)
 		{
-			string empty2 = string.Empty;
+			string attrText = string.Empty;
 			if (aPackageStones[iSelectStoneIndex].baseAttr != null && aPackageStones[iSelectStoneIndex].baseAttr.Count > 0)
 			{
-				Dictionary<int, int>.Enumerator enumerator2 = aPackageStones[iSelectStoneIndex].baseAttr.GetEnumerator();
-				while (enumerator2.MoveNext())
+				Dictionary<int, int>.Enumerator enumerator = aPackageStones[iSelectStoneIndex].baseAttr.GetEnumerator();
+				while (enumerator.MoveNext())
 				{
-					KeyValuePair<int, int> current2 = enumerator2.Current;
-					string attrString2 = EnumManager.GetAttrString((EnumManager.EnumAttrType)current2.Key, current2.Value, false, false);
-					if (attrString2 != null)
+					KeyValuePair<int, int> current = enumerator.Current;
+					string attrString = EnumManager.GetAttrString((EnumManager.EnumAttrType)current.Key, current.Value, false, false);
+					if (attrString != null)
 					{
-						empty2 += attrString2;
+						attrText += attrString;
 					}
 				}
 			}
-			strCurShowDes = string.Format("<color={0}>{1}\u3000{2}</color>\n<color={3}>{4}</color>", CommonText.strTextColors[4], aPackageStones[iSelectStoneIndex].strName, empty2, CommonText.strTextColors[14], aPackageStones[iSelectStoneIndex].strDes);
+			strCurShowDes = string.Format("<color={0}>{1}\u3000{2}</color>\n<color={3}>{4}</color>", CommonText.strTextColors[4], aPackageStones[iSelectStoneIndex].strName, attrText, CommonText.strTextColors[14], aPackageStones[iSelectStoneIndex].strDes);
 		}
 	}
 
@@ -1796,44 +1796,44 @@ public class EquipStrengthenGUI : IGUI
 		list.Add(EnumManager.iEnumPropsBigType[2]);
 		aPackageStones = Control.packageManager.GetPropsWithBigType(list);
 		InitStonesIcon();
-		float num = 0f;
+		float rowCount = 0f;
 		iDrawBGCount = 0;
 		if (aPackageStones != null && aPackageStones.Length > 0)
 		{
 			// The number of rows is rounded up, so a partial last row still gets drawn. For
 			// example, 9 stones at 4 per line gives Ceil(2.25) = 3 rows.
-			num = (int)Mathf.Ceil((float)aPackageStones.Length / (float)iPerLineCount);
+			rowCount = (int)Mathf.Ceil((float)aPackageStones.Length / (float)iPerLineCount);
 		}
 		// The grid always shows at least iMinCol rows of empty backgrounds, even when there are
 		// few or no stones.
-		if (num < (float)iMinCol)
+		if (rowCount < iMinCol)
 		{
-			num = iMinCol;
+			rowCount = iMinCol;
 		}
 		// Background slots fill whole rows, so iDrawBGCount can exceed aPackageStones.Length.
 		// DrawStones skips the stone drawing for the extra slots.
-		iDrawBGCount = (int)num * iPerLineCount;
-		fTotalHeight_Stones = num * StonesRes.rects[46].height;
+		iDrawBGCount = (int)rowCount * iPerLineCount;
+		fTotalHeight_Stones = rowCount * StonesRes.rects[46].height;
 		// When the compose window is not open, a package stone is always selected after a reload.
 		// The manager's current stone is preferred; otherwise slot 0 is used. With an empty array,
 		// no stone is selected.
 		if (!isOpenStoneCompose && aPackageStones != null && aPackageStones.Length > 0)
 		{
-			bool flag = false;
+			bool foundSelected = false;
 			if (Control.packageManager.CurSelectStone != null)
 			{
 				for (int i = 0; i < aPackageStones.Length; i++)
 				{
 					if (aPackageStones[i] != null && aPackageStones[i].id == Control.packageManager.CurSelectStone.id)
 					{
-						flag = true;
+						foundSelected = true;
 						iSelectStoneIndex = i;
 						ClickPackageStone();
 						break;
 					}
 				}
 			}
-			if (!flag)
+			if (!foundSelected)
 			{
 				iSelectStoneIndex = 0;
 				ClickPackageStone();
@@ -2222,7 +2222,7 @@ public class EquipStrengthenGUI : IGUI
 				// The durability added per repair is rounded up, so even a tiny rate adds at least
 				// 1 when max durability is positive. For example, max 250 at rate 0.1 gives 25 per
 				// repair.
-				EquipmentManager.curFixCostData.iPerAddNaijiu = (int)Mathf.Ceil((float)targetEquip.iMaxNaiJiu * EquipmentManager.curFixCostData.fFixRate);
+				EquipmentManager.curFixCostData.iPerAddNaijiu = (int)Mathf.Ceil(targetEquip.iMaxNaiJiu * EquipmentManager.curFixCostData.fFixRate);
 				iAddNaiJiu = EquipmentManager.curFixCostData.iPerAddNaijiu;
 			}
 		}
