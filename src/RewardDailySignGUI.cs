@@ -103,31 +103,31 @@ public class RewardDailySignGUI : IGUI
 		{
 			// Column is i % 7 and row is i / 7, each stepped by the size of rects[33]. Cell 9 sits
 			// in column 2, row 1, so it moves right two cell widths and down one cell height.
-			float num = (float)(i % 7) * this.guiRes.rects[33].width;
-			float num2 = (float)((i - i % 7) / 7) * this.guiRes.rects[33].height;
-			this.rectAllDays[i] = new Rect(this.guiRes.rects[95].x + num, this.guiRes.rects[95].y + num2, this.guiRes.rects[95].width, this.guiRes.rects[95].height);
-			this.rectAllDayNames[i] = new Rect(this.guiRes.rects[36].x + num, this.guiRes.rects[36].y + num2, this.guiRes.rects[36].width, this.guiRes.rects[36].height);
-			this.rectAllDayRewards[i] = new Rect(this.guiRes.rects[40].x + num, this.guiRes.rects[40].y + num2, this.guiRes.rects[40].width, this.guiRes.rects[40].height);
+			float cellX = (i % 7) * this.guiRes.rects[33].width;
+			float cellY = ((i - i % 7) / 7) * this.guiRes.rects[33].height;
+			this.rectAllDays[i] = new Rect(this.guiRes.rects[95].x + cellX, this.guiRes.rects[95].y + cellY, this.guiRes.rects[95].width, this.guiRes.rects[95].height);
+			this.rectAllDayNames[i] = new Rect(this.guiRes.rects[36].x + cellX, this.guiRes.rects[36].y + cellY, this.guiRes.rects[36].width, this.guiRes.rects[36].height);
+			this.rectAllDayRewards[i] = new Rect(this.guiRes.rects[40].x + cellX, this.guiRes.rects[40].y + cellY, this.guiRes.rects[40].width, this.guiRes.rects[40].height);
 		}
 		this.rectMonthReward = new Rect[5];
 		this.rectMonthNum = new Rect[5];
 		this.rectMonthBG = new Rect[5];
 		for (int j = 0; j < this.rectMonthReward.Length; j++)
 		{
-			float num3 = (float)j * this.guiRes.rects[162].width;
-			this.rectMonthReward[j] = new Rect(this.guiRes.rects[38].x + num3, this.guiRes.rects[38].y, this.guiRes.rects[38].width, this.guiRes.rects[38].height);
-			this.rectMonthNum[j] = new Rect(this.guiRes.rects[35].x + num3, this.guiRes.rects[35].y, this.guiRes.rects[35].width, this.guiRes.rects[35].height);
-			this.rectMonthBG[j] = new Rect(this.guiRes.rects[1].x + num3, this.guiRes.rects[1].y, this.guiRes.rects[1].width, this.guiRes.rects[1].height);
+			float slotX = j * this.guiRes.rects[162].width;
+			this.rectMonthReward[j] = new Rect(this.guiRes.rects[38].x + slotX, this.guiRes.rects[38].y, this.guiRes.rects[38].width, this.guiRes.rects[38].height);
+			this.rectMonthNum[j] = new Rect(this.guiRes.rects[35].x + slotX, this.guiRes.rects[35].y, this.guiRes.rects[35].width, this.guiRes.rects[35].height);
+			this.rectMonthBG[j] = new Rect(this.guiRes.rects[1].x + slotX, this.guiRes.rects[1].y, this.guiRes.rects[1].width, this.guiRes.rects[1].height);
 		}
 		this.rectDayReward = new Rect[5];
 		this.rectDayNum = new Rect[5];
 		this.rectDayBG = new Rect[5];
 		for (int k = 0; k < this.rectDayReward.Length; k++)
 		{
-			float num4 = (float)k * this.guiRes.rects[163].width;
-			this.rectDayReward[k] = new Rect(this.guiRes.rects[37].x + num4, this.guiRes.rects[37].y, this.guiRes.rects[37].width, this.guiRes.rects[37].height);
-			this.rectDayNum[k] = new Rect(this.guiRes.rects[126].x + num4, this.guiRes.rects[126].y, this.guiRes.rects[126].width, this.guiRes.rects[126].height);
-			this.rectDayBG[k] = new Rect(this.guiRes.rects[8].x + num4, this.guiRes.rects[8].y, this.guiRes.rects[8].width, this.guiRes.rects[8].height);
+			float slotX = k * this.guiRes.rects[163].width;
+			this.rectDayReward[k] = new Rect(this.guiRes.rects[37].x + slotX, this.guiRes.rects[37].y, this.guiRes.rects[37].width, this.guiRes.rects[37].height);
+			this.rectDayNum[k] = new Rect(this.guiRes.rects[126].x + slotX, this.guiRes.rects[126].y, this.guiRes.rects[126].width, this.guiRes.rects[126].height);
+			this.rectDayBG[k] = new Rect(this.guiRes.rects[8].x + slotX, this.guiRes.rects[8].y, this.guiRes.rects[8].width, this.guiRes.rects[8].height);
 		}
 		// The VIP permission, when present, overrides the monthly total of make-up check-ins.
 		// Otherwise DailyLoginManager keeps whatever total it already holds.
@@ -198,27 +198,27 @@ public class RewardDailySignGUI : IGUI
 				// Calendar cell index: the weekday offset of day 1 plus the zero-based day. With
 				// rectAllDays holding 42 cells (6 rows of 7), a month starting on Saturday (offset
 				// 6) with 31 days reaches index 36.
-				int num = DailyLoginManager.iFirstDayWeek + i;
+				int cellIndex = DailyLoginManager.iFirstDayWeek + i;
 				if (DailyLoginManager.aLoginDays[i].iDay == DailyLoginManager.iCurDay)
 				{
-					GUI.DrawTexture(this.rectAllDays[num], this.texCanSign);
+					GUI.DrawTexture(this.rectAllDays[cellIndex], this.texCanSign);
 				}
-				string text = string.Empty + (i + 1);
+				string dayText = string.Empty + (i + 1);
 				// Columns 0 and 6 are Sunday and Saturday, following the header labels drawn in
 				// ShowArea. Those days get a different text style.
-				if (num % 7 == 0 || num % 7 == 6)
+				if (cellIndex % 7 == 0 || cellIndex % 7 == 6)
 				{
-					MyGUI.Label(this.rectAllDays[num], text, CommonText.str20middleStyles[7]);
+					MyGUI.Label(this.rectAllDays[cellIndex], dayText, CommonText.str20middleStyles[7]);
 				}
 				else
 				{
-					MyGUI.Label(this.rectAllDays[num], text, CommonText.str20middleStyles[10]);
+					MyGUI.Label(this.rectAllDays[cellIndex], dayText, CommonText.str20middleStyles[10]);
 				}
 				if (this.iSelectSginDay == i + 1)
 				{
-					GUI.DrawTexture(this.rectAllDays[num], this.texSelect);
+					GUI.DrawTexture(this.rectAllDays[cellIndex], this.texSelect);
 				}
-				if (GUI.Button(this.rectAllDays[num], string.Empty, CommonStyle.rectEmptyButtonStyle))
+				if (GUI.Button(this.rectAllDays[cellIndex], string.Empty, CommonStyle.rectEmptyButtonStyle))
 				{
 					this.iSelectSginDay = DailyLoginManager.aLoginDays[i].iDay;
 					this.aSelectRewards = DailyLoginManager.aLoginDays[i].aRewards;
@@ -228,71 +228,71 @@ public class RewardDailySignGUI : IGUI
 						this.GUIEvent(3);
 					}
 				}
-				string text2 = string.Empty;
+				string specialDayName = string.Empty;
 				if (DailyLoginManager.aLoginDays[i].isSpecialDay)
 				{
-					bool flag = false;
+					bool hasIcon = false;
 					Texture2D icon = null;
 					if (DailyLoginManager.aLoginDays[i].aRewards != null && DailyLoginManager.aLoginDays[i].aRewards.Length > 0)
 					{
 						// Only the last reward in the list supplies the icon. When there is no
 						// reward or the last entry is null, the generic texCanGet texture is used
 						// instead.
-						int num2 = DailyLoginManager.aLoginDays[i].aRewards.Length - 1;
-						if (DailyLoginManager.aLoginDays[i].aRewards[num2] != null && (UnityEngine.Object)icon == (UnityEngine.Object)null && !flag)
+						int lastIndex = DailyLoginManager.aLoginDays[i].aRewards.Length - 1;
+						if (DailyLoginManager.aLoginDays[i].aRewards[lastIndex] != null && icon == null && !hasIcon)
 						{
-							icon = Resource.GetIcon(DailyLoginManager.aLoginDays[i].aRewards[num2].strIcon);
-							flag = true;
+							icon = Resource.GetIcon(DailyLoginManager.aLoginDays[i].aRewards[lastIndex].strIcon);
+							hasIcon = true;
 						}
 					}
-					if (!flag)
+					if (!hasIcon)
 					{
 						if (DailyLoginManager.aLoginDays[i].isSign)
 						{
-							GUI.DrawTexture(this.rectAllDayRewards[num], this.texCanGet);
+							GUI.DrawTexture(this.rectAllDayRewards[cellIndex], this.texCanGet);
 						}
 						else
 						{
 							// Days not yet signed get a shaking icon to draw attention. Signed
 							// days are drawn still.
-							Graphics.DrawShockTexture(this.rectAllDayRewards[num], this.texCanGet, 1.5f, 10f);
+							Graphics.DrawShockTexture(this.rectAllDayRewards[cellIndex], this.texCanGet, 1.5f, 10f);
 						}
 					}
 					else if (DailyLoginManager.aLoginDays[i].isSign)
 					{
-						GUI.DrawTexture(this.rectAllDayRewards[num], icon);
+						GUI.DrawTexture(this.rectAllDayRewards[cellIndex], icon);
 					}
 					else
 					{
-						Graphics.DrawShockTexture(this.rectAllDayRewards[num], icon, 1.5f, 10f);
+						Graphics.DrawShockTexture(this.rectAllDayRewards[cellIndex], icon, 1.5f, 10f);
 					}
 					if (DailyLoginManager.aLoginDays[i].isSign)
 					{
-						GUI.DrawTexture(this.rectAllDays[num], this.guiRes.images[25]);
+						GUI.DrawTexture(this.rectAllDays[cellIndex], this.guiRes.images[25]);
 					}
-					text2 = DailyLoginManager.aLoginDays[i].strSpecialDay;
+					specialDayName = DailyLoginManager.aLoginDays[i].strSpecialDay;
 					// Special-day names longer than four characters are cut to four plus a dot, so
 					// "ABCDEFG" becomes "ABCD.". This keeps the name inside its small cell.
-					if (text2.Length > 4)
+					if (specialDayName.Length > 4)
 					{
-						text2 = text2.Substring(0, 4);
-						text2 += ".";
+						specialDayName = specialDayName.Substring(0, 4);
+						specialDayName += ".";
 					}
-					MyGUI.Label(this.rectAllDayNames[num], text2, CommonText.str14middleStyles[0]);
+					MyGUI.Label(this.rectAllDayNames[cellIndex], specialDayName, CommonText.str14middleStyles[0]);
 				}
 				else if (DailyLoginManager.aLoginDays[i].isSign)
 				{
-					GUI.DrawTexture(this.rectAllDays[num], this.guiRes.images[25]);
+					GUI.DrawTexture(this.rectAllDays[cellIndex], this.guiRes.images[25]);
 				}
 			}
 			// Remaining make-up check-ins. This is clamped at zero so the label never shows a
 			// negative count, even when the used count goes above the VIP total.
-			int num3 = DailyLoginManager.iTotalBuQian - DailyLoginManager.iAlreadyBuQian;
-			if (num3 < 0)
+			int remainingBuQian = DailyLoginManager.iTotalBuQian - DailyLoginManager.iAlreadyBuQian;
+			if (remainingBuQian < 0)
 			{
-				num3 = 0;
+				remainingBuQian = 0;
 			}
-			GUI.Label(this.guiRes.rects[148], string.Format(S._("本月累计签到<color={0}>{1}</color>天，剩余补签<color={2}>{3}</color>次，签到天数越多奖励越丰厚哦！"), CommonText.strTextColors[1], DailyLoginManager.iTotalSignDays, CommonText.strTextColors[7], num3), CommonText.str16leftStyles[0]);
+			GUI.Label(this.guiRes.rects[148], string.Format(S._("本月累计签到<color={0}>{1}</color>天，剩余补签<color={2}>{3}</color>次，签到天数越多奖励越丰厚哦！"), CommonText.strTextColors[1], DailyLoginManager.iTotalSignDays, CommonText.strTextColors[7], remainingBuQian), CommonText.str16leftStyles[0]);
 			if (this.iSelectSginDay == DailyLoginManager.iCurDay)
 			{
 				// The selected day number is 1-based and aLoginDays is 0-based, so day 1 reads
@@ -318,7 +318,7 @@ public class RewardDailySignGUI : IGUI
 				{
 					// When no make-up uses are left, the button is drawn grayed out, and an
 					// invisible button on top shows a tip instead of sending the request.
-					if (num3 == 0)
+					if (remainingBuQian == 0)
 					{
 						Graphics.DrawGrayTexture(this.guiRes.rects[12], CommonStyle.buttonStyle.normal.background);
 						MyGUI.Label(this.guiRes.rects[12], S._("补签"), CommonText.str24middleStyles[10]);
@@ -349,7 +349,7 @@ public class RewardDailySignGUI : IGUI
 		Graphics.DrawTextureWithPixBorder(this.guiRes.rects[15], this.guiRes.images[14], 50);
 		GUI.DrawTexture(this.guiRes.rects[63], this.guiRes.images[63]);
 		GUI.DrawTexture(this.guiRes.rects[21], this.guiRes.images[21]);
-		bool flag2 = false;
+		bool hasClaimableDaily = false;
 		if (DailyLoginManager.aDailyLoginRewards != null)
 		{
 			// The layout has five fixed slots. Reward entries past the fifth are not drawn, and
@@ -360,19 +360,19 @@ public class RewardDailySignGUI : IGUI
 				{
 					GUI.DrawTexture(this.rectDayBG[j], this.guiRes.images[8]);
 					int iLoginDays = DailyLoginManager.aDailyLoginRewards[j].iLoginDays;
-					bool flag3 = false;
+					bool hasIcon = false;
 					// Quality defaults to 1 so PropsColorBGSquare always gets a valid index when
 					// no reward icon was found.
-					int num4 = 1;
-					Texture2D icon2 = null;
+					int iconQuality = 1;
+					Texture2D icon = null;
 					if (DailyLoginManager.aDailyLoginRewards[j].aRewards != null && DailyLoginManager.aDailyLoginRewards[j].aRewards.Length > 0)
 					{
-						int num5 = DailyLoginManager.aDailyLoginRewards[j].aRewards.Length - 1;
-						if (DailyLoginManager.aDailyLoginRewards[j].aRewards[num5] != null && (UnityEngine.Object)icon2 == (UnityEngine.Object)null && !flag3)
+						int lastIndex = DailyLoginManager.aDailyLoginRewards[j].aRewards.Length - 1;
+						if (DailyLoginManager.aDailyLoginRewards[j].aRewards[lastIndex] != null && icon == null && !hasIcon)
 						{
-							icon2 = Resource.GetIcon(DailyLoginManager.aDailyLoginRewards[j].aRewards[num5].strIcon);
-							num4 = DailyLoginManager.aDailyLoginRewards[j].aRewards[num5].iQuality;
-							flag3 = true;
+							icon = Resource.GetIcon(DailyLoginManager.aDailyLoginRewards[j].aRewards[lastIndex].strIcon);
+							iconQuality = DailyLoginManager.aDailyLoginRewards[j].aRewards[lastIndex].iQuality;
+							hasIcon = true;
 						}
 					}
 					// iFlag values as this screen reads them: 0 means already claimed (overlay
@@ -380,14 +380,14 @@ public class RewardDailySignGUI : IGUI
 					// means not yet reached (dim number style).
 					if (DailyLoginManager.aDailyLoginRewards[j].iFlag == 0)
 					{
-						if (!flag3)
+						if (!hasIcon)
 						{
 							GUI.DrawTexture(this.rectDayReward[j], this.texAlreadyGet);
 						}
-						else if ((UnityEngine.Object)icon2 != (UnityEngine.Object)null)
+						else if (icon != null)
 						{
-							GUI.DrawTexture(this.rectDayBG[j], CommonTexture2.PropsColorBGSquare[num4]);
-							GUI.DrawTexture(this.rectDayBG[j], icon2);
+							GUI.DrawTexture(this.rectDayBG[j], CommonTexture2.PropsColorBGSquare[iconQuality]);
+							GUI.DrawTexture(this.rectDayBG[j], icon);
 						}
 						GUI.DrawTexture(this.rectDayBG[j], this.guiRes.images[3]);
 						GUI.Label(this.rectDayNum[j], string.Format(S._("{0}天"), iLoginDays), CommonText.str22middleStyles[12]);
@@ -395,28 +395,28 @@ public class RewardDailySignGUI : IGUI
 					else if (DailyLoginManager.aDailyLoginRewards[j].iFlag == 1)
 					{
 						// Any claimable entry turns on the shared claim button below.
-						flag2 = true;
-						if (!flag3)
+						hasClaimableDaily = true;
+						if (!hasIcon)
 						{
 							Graphics.DrawShockTexture(this.rectDayReward[j], this.texCanGet, 1.5f, 10f);
 						}
-						else if ((UnityEngine.Object)icon2 != (UnityEngine.Object)null)
+						else if (icon != null)
 						{
-							GUI.DrawTexture(this.rectDayBG[j], CommonTexture2.PropsColorBGSquare[num4]);
-							Graphics.DrawShockTexture(this.rectDayBG[j], icon2, 1.5f, 10f);
+							GUI.DrawTexture(this.rectDayBG[j], CommonTexture2.PropsColorBGSquare[iconQuality]);
+							Graphics.DrawShockTexture(this.rectDayBG[j], icon, 1.5f, 10f);
 						}
 						GUI.Label(this.rectDayNum[j], string.Format(S._("{0}天"), iLoginDays), CommonText.str22middleStyles[12]);
 					}
 					else if (DailyLoginManager.aDailyLoginRewards[j].iFlag == 2)
 					{
-						if (!flag3)
+						if (!hasIcon)
 						{
 							GUI.DrawTexture(this.rectDayReward[j], this.texCannotGet);
 						}
-						else if ((UnityEngine.Object)icon2 != (UnityEngine.Object)null)
+						else if (icon != null)
 						{
-							GUI.DrawTexture(this.rectDayBG[j], CommonTexture2.PropsColorBGSquare[num4]);
-							GUI.DrawTexture(this.rectDayBG[j], icon2);
+							GUI.DrawTexture(this.rectDayBG[j], CommonTexture2.PropsColorBGSquare[iconQuality]);
+							GUI.DrawTexture(this.rectDayBG[j], icon);
 						}
 						GUI.Label(this.rectDayNum[j], string.Format(S._("{0}天"), iLoginDays), CommonText.str22middleStyles[9]);
 					}
@@ -431,7 +431,7 @@ public class RewardDailySignGUI : IGUI
 				}
 			}
 		}
-		if (flag2)
+		if (hasClaimableDaily)
 		{
 			if (MyGUI.Button(this.guiRes.rects[9], S._("领取"), CommonStyle.buttonStyle, CommonText.outLineColors[1]))
 			{
@@ -446,7 +446,7 @@ public class RewardDailySignGUI : IGUI
 		Graphics.DrawTextureWithPixBorder(this.guiRes.rects[17], this.guiRes.images[14], 50);
 		GUI.DrawTexture(this.guiRes.rects[7], this.guiRes.images[63]);
 		GUI.DrawTexture(this.guiRes.rects[22], this.guiRes.images[22]);
-		bool flag4 = false;
+		bool hasClaimableMonthly = false;
 		if (DailyLoginManager.aMonthLoginRewards != null)
 		{
 			for (int k = 0; k < this.rectMonthReward.Length; k++)
@@ -454,71 +454,71 @@ public class RewardDailySignGUI : IGUI
 				if (k <= DailyLoginManager.aMonthLoginRewards.Length - 1)
 				{
 					GUI.DrawTexture(this.rectMonthBG[k], this.guiRes.images[8]);
-					int iLoginDays2 = DailyLoginManager.aMonthLoginRewards[k].iLoginDays;
-					bool flag5 = false;
-					int num6 = 1;
-					Texture2D icon3 = null;
+					int iLoginDays = DailyLoginManager.aMonthLoginRewards[k].iLoginDays;
+					bool hasIcon = false;
+					int iconQuality = 1;
+					Texture2D icon = null;
 					if (DailyLoginManager.aMonthLoginRewards[k].aRewards != null && DailyLoginManager.aMonthLoginRewards[k].aRewards.Length > 0)
 					{
-						int num7 = DailyLoginManager.aMonthLoginRewards[k].aRewards.Length - 1;
-						if (DailyLoginManager.aMonthLoginRewards[k].aRewards[num7] != null && (UnityEngine.Object)icon3 == (UnityEngine.Object)null && !flag5)
+						int lastIndex = DailyLoginManager.aMonthLoginRewards[k].aRewards.Length - 1;
+						if (DailyLoginManager.aMonthLoginRewards[k].aRewards[lastIndex] != null && icon == null && !hasIcon)
 						{
-							icon3 = Resource.GetIcon(DailyLoginManager.aMonthLoginRewards[k].aRewards[num7].strIcon);
-							flag5 = true;
-							num6 = DailyLoginManager.aMonthLoginRewards[k].aRewards[num7].iQuality;
+							icon = Resource.GetIcon(DailyLoginManager.aMonthLoginRewards[k].aRewards[lastIndex].strIcon);
+							hasIcon = true;
+							iconQuality = DailyLoginManager.aMonthLoginRewards[k].aRewards[lastIndex].iQuality;
 						}
 					}
 					if (DailyLoginManager.aMonthLoginRewards[k].iFlag == 0)
 					{
-						if (!flag5)
+						if (!hasIcon)
 						{
 							GUI.DrawTexture(this.rectMonthReward[k], this.texAlreadyGet);
 						}
 						else
 						{
-							GUI.DrawTexture(this.rectMonthBG[k], CommonTexture2.PropsColorBGSquare[num6]);
-							GUI.DrawTexture(this.rectMonthBG[k], icon3);
+							GUI.DrawTexture(this.rectMonthBG[k], CommonTexture2.PropsColorBGSquare[iconQuality]);
+							GUI.DrawTexture(this.rectMonthBG[k], icon);
 						}
 						GUI.DrawTexture(this.rectMonthBG[k], this.guiRes.images[3]);
-						GUI.Label(this.rectMonthNum[k], string.Format(S._("{0}天"), iLoginDays2), CommonText.str22middleStyles[12]);
+						GUI.Label(this.rectMonthNum[k], string.Format(S._("{0}天"), iLoginDays), CommonText.str22middleStyles[12]);
 					}
 					else if (DailyLoginManager.aMonthLoginRewards[k].iFlag == 1)
 					{
-						flag4 = true;
-						if (!flag5)
+						hasClaimableMonthly = true;
+						if (!hasIcon)
 						{
 							Graphics.DrawShockTexture(this.rectMonthReward[k], this.texCanGet, 1.5f, 10f);
 						}
 						else
 						{
-							GUI.DrawTexture(this.rectMonthBG[k], CommonTexture2.PropsColorBGSquare[num6]);
-							Graphics.DrawShockTexture(this.rectMonthBG[k], icon3, 1.5f, 10f);
+							GUI.DrawTexture(this.rectMonthBG[k], CommonTexture2.PropsColorBGSquare[iconQuality]);
+							Graphics.DrawShockTexture(this.rectMonthBG[k], icon, 1.5f, 10f);
 						}
-						GUI.Label(this.rectMonthNum[k], string.Format(S._("{0}天"), iLoginDays2), CommonText.str22middleStyles[12]);
+						GUI.Label(this.rectMonthNum[k], string.Format(S._("{0}天"), iLoginDays), CommonText.str22middleStyles[12]);
 					}
 					else if (DailyLoginManager.aMonthLoginRewards[k].iFlag == 2)
 					{
-						if (!flag5)
+						if (!hasIcon)
 						{
 							GUI.DrawTexture(this.rectMonthReward[k], this.texCannotGet);
 						}
 						else
 						{
-							GUI.DrawTexture(this.rectMonthBG[k], CommonTexture2.PropsColorBGSquare[num6]);
-							GUI.DrawTexture(this.rectMonthBG[k], icon3);
+							GUI.DrawTexture(this.rectMonthBG[k], CommonTexture2.PropsColorBGSquare[iconQuality]);
+							GUI.DrawTexture(this.rectMonthBG[k], icon);
 						}
-						GUI.Label(this.rectMonthNum[k], string.Format(S._("{0}天"), iLoginDays2), CommonText.str22middleStyles[9]);
+						GUI.Label(this.rectMonthNum[k], string.Format(S._("{0}天"), iLoginDays), CommonText.str22middleStyles[9]);
 					}
 					if (GUI.Button(this.rectMonthBG[k], string.Empty, CommonStyle.rectEmptyButtonStyle))
 					{
-						this.iSelectMonthRewardDay = iLoginDays2;
+						this.iSelectMonthRewardDay = iLoginDays;
 						this.aSelectRewards = DailyLoginManager.aMonthLoginRewards[k].aRewards;
 						this.GUIEvent(7);
 					}
 				}
 			}
 		}
-		if (flag4)
+		if (hasClaimableMonthly)
 		{
 			if (MyGUI.Button(this.guiRes.rects[138], S._("领取"), CommonStyle.buttonStyle, CommonText.outLineColors[1]))
 			{
@@ -590,18 +590,18 @@ public class RewardDailySignGUI : IGUI
 					// Only the first claimable tier is sent per click. Its login-day count travels
 					// as a byte, so a value above 255 would wrap around. Zero means nothing is
 					// claimable, and no request is sent.
-					byte b = 0;
+					byte claimDays = 0;
 					for (int i = 0; i < DailyLoginManager.aDailyLoginRewards.Length; i++)
 					{
 						if (DailyLoginManager.aDailyLoginRewards[i].iFlag == 1)
 						{
-							b = (byte)DailyLoginManager.aDailyLoginRewards[i].iLoginDays;
+							claimDays = (byte)DailyLoginManager.aDailyLoginRewards[i].iLoginDays;
 							break;
 						}
 					}
-					if (b != 0)
+					if (claimDays != 0)
 					{
-						Control.dailyLoginManager.GetDailyLoginReward(true, b);
+						Control.dailyLoginManager.GetDailyLoginReward(true, claimDays);
 					}
 				}
 			}
@@ -616,18 +616,18 @@ public class RewardDailySignGUI : IGUI
 				{
 					// Same single-tier claim rule as the consecutive-login rewards, applied to the
 					// monthly total tiers.
-					byte b2 = 0;
+					byte claimDays = 0;
 					for (int j = 0; j < DailyLoginManager.aMonthLoginRewards.Length; j++)
 					{
 						if (DailyLoginManager.aMonthLoginRewards[j].iFlag == 1)
 						{
-							b2 = (byte)DailyLoginManager.aMonthLoginRewards[j].iLoginDays;
+							claimDays = (byte)DailyLoginManager.aMonthLoginRewards[j].iLoginDays;
 							break;
 						}
 					}
-					if (b2 != 0)
+					if (claimDays != 0)
 					{
-						Control.dailyLoginManager.GetMonthLoginReward(true, b2);
+						Control.dailyLoginManager.GetMonthLoginReward(true, claimDays);
 					}
 				}
 			}
@@ -652,9 +652,9 @@ public class RewardDailySignGUI : IGUI
 			{
 				if (DailyLoginManager.aMonthLoginRewards[i].iFlag == 1)
 				{
-					CloseRewardGUIQuestion event_ = new CloseRewardGUIQuestion();
-					QuestionGUI gui = new QuestionGUI(S._("您还有月签到奖励尚未领取，稍后再来领取吗？"), event_);
-					Control.guiManager.OpenGUI(gui);
+					CloseRewardGUIQuestion question = new CloseRewardGUIQuestion();
+					QuestionGUI questionGUI = new QuestionGUI(S._("您还有月签到奖励尚未领取，稍后再来领取吗？"), question);
+					Control.guiManager.OpenGUI(questionGUI);
 					return false;
 				}
 			}
@@ -665,9 +665,9 @@ public class RewardDailySignGUI : IGUI
 			{
 				if (DailyLoginManager.aDailyLoginRewards[j].iFlag == 1)
 				{
-					CloseRewardGUIQuestion event_2 = new CloseRewardGUIQuestion();
-					QuestionGUI gui2 = new QuestionGUI(S._("您还有连续登录奖励尚未领取，稍后再来领取吗？"), event_2);
-					Control.guiManager.OpenGUI(gui2);
+					CloseRewardGUIQuestion question = new CloseRewardGUIQuestion();
+					QuestionGUI questionGUI = new QuestionGUI(S._("您还有连续登录奖励尚未领取，稍后再来领取吗？"), question);
+					Control.guiManager.OpenGUI(questionGUI);
 					return false;
 				}
 			}
@@ -676,9 +676,9 @@ public class RewardDailySignGUI : IGUI
 		// aLoginDays is set.
 		if (DailyLoginManager.aLoginDays != null && !DailyLoginManager.aLoginDays[DailyLoginManager.iCurDay - 1].isSign)
 		{
-			CloseRewardGUIQuestion event_3 = new CloseRewardGUIQuestion();
-			QuestionGUI gui3 = new QuestionGUI(S._("您今日还未进行签到，稍后再来签到吗？"), event_3);
-			Control.guiManager.OpenGUI(gui3);
+			CloseRewardGUIQuestion question = new CloseRewardGUIQuestion();
+			QuestionGUI questionGUI = new QuestionGUI(S._("您今日还未进行签到，稍后再来签到吗？"), question);
+			Control.guiManager.OpenGUI(questionGUI);
 			return false;
 		}
 		return true;
