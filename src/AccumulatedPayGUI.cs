@@ -45,24 +45,24 @@ public class AccumulatedPayGUI : IGUI
 		this.gdata.isShow = false;
 		this.gdata.id = GUIDef.GUI_AccumulatedPayGUI;
 		this.guiRes = new GUIResource("AccumulatedPayGUI", true, 0, 0);
-		this.gdata.x = (float)((int)this.guiRes.ox);
-		this.gdata.y = (float)((int)this.guiRes.oy);
+		this.gdata.x = (int)this.guiRes.ox;
+		this.gdata.y = (int)this.guiRes.oy;
 		this.gdata.width = this.guiRes.width;
 		this.gdata.height = this.guiRes.height;
 		// Only activity 3 is read. If it is absent, act stays null and ShowArea draws no rows.
 		if (Control.rechargeAwardsManager.acts.TryGetValue(3, out this.act))
 		{
-			int num = 0;
+			int suitCount = 0;
 			if (this.act.packs != null)
 			{
 				this.actTimeDes = string.Format(S.@_("活动时间：{0}至{1}"), this.act.start_time, this.act.end_time);
 				foreach (Pack current in this.act.packs)
 				{
-					num += current.suits.Count;
+					suitCount += current.suits.Count;
 				}
 				// Scroll range is one row height per suit across all packs, e.g. 2 packs with 3
 				// and 1 suits and row height 80 give 320.
-				this.sideHeight = (float)num * this.guiRes.rects[14].height;
+				this.sideHeight = suitCount * this.guiRes.rects[14].height;
 			}
 			else
 			{
@@ -83,7 +83,7 @@ public class AccumulatedPayGUI : IGUI
 		// coordinates while drawing happens inside nested groups.
 		this.TEMP_X = (int)this.pam.GetGUIData().x + (int)this.pam.SonGUIRect.x;
 		this.TEMP_Y = (int)this.pam.GetGUIData().y + (int)this.pam.SonGUIRect.y;
-		this.sliderControl = new SliderControl(new Rect(this.guiRes.rects[16].x + (float)this.TEMP_X, this.guiRes.rects[16].y + (float)this.TEMP_Y, this.guiRes.rects[16].width, this.guiRes.rects[16].height), Control.inputManager, this.pam.GetGUIData());
+		this.sliderControl = new SliderControl(new Rect(this.guiRes.rects[16].x + this.TEMP_X, this.guiRes.rects[16].y + this.TEMP_Y, this.guiRes.rects[16].width, this.guiRes.rects[16].height), Control.inputManager, this.pam.GetGUIData());
 		// Start at the top so the first row shows on every Init.
 		this.sliderControl.SlideToTop();
 	}
@@ -149,59 +149,59 @@ public class AccumulatedPayGUI : IGUI
 		GUI.BeginGroup(new Rect(0f, this.sliderY, this.guiRes.rects[16].width, this.guiRes.rects[16].height + this.sideHeight));
 		if (this.act != null && this.act.packs != null)
 		{
-			float num = 0f;
-			int num2 = 0;
+			float rowY = 0f;
+			int rowIndex = 0;
 			for (int i = 0; i < this.act.packs.Length; i++)
 			{
 				for (int j = 0; j < this.act.packs[i].suits.Count; j++)
 				{
-					Graphics.DrawTextureWithPixBorder(new Rect(this.rect_3.x, this.rect_3.y + num, this.rect_3.width, this.rect_3.height), this.guiRes.images[7], 30);
+					Graphics.DrawTextureWithPixBorder(new Rect(this.rect_3.x, this.rect_3.y + rowY, this.rect_3.width, this.rect_3.height), this.guiRes.images[7], 30);
 					// Packs with several suits label each row with its 1-based option number so
 					// the player can tell the alternatives apart.
 					if (this.act.packs[i].suits.Count > 1)
 					{
-						MyGUI.Label(new Rect(this.rect_2.x, this.rect_2.y + num, this.rect_2.width, this.rect_2.height), string.Format(S.@_("{0}<color=lime>[可选套餐{1}]</color>"), this.act.packs[i].name, j + 1), CommonText.str22leftStyles[0], 1f, default(Color));
+						MyGUI.Label(new Rect(this.rect_2.x, this.rect_2.y + rowY, this.rect_2.width, this.rect_2.height), string.Format(S.@_("{0}<color=lime>[可选套餐{1}]</color>"), this.act.packs[i].name, j + 1), CommonText.str22leftStyles[0], 1f, default(Color));
 					}
 					else
 					{
-						MyGUI.Label(new Rect(this.rect_2.x, this.rect_2.y + num, this.rect_2.width, this.rect_2.height), this.act.packs[i].name, CommonText.str22leftStyles[0], 1f, default(Color));
+						MyGUI.Label(new Rect(this.rect_2.x, this.rect_2.y + rowY, this.rect_2.width, this.rect_2.height), this.act.packs[i].name, CommonText.str22leftStyles[0], 1f, default(Color));
 					}
-					float num3 = 0f;
+					float rewardsWidth = 0f;
 					if (this.act.packs[i].suits[j].pas != null)
 					{
-						num3 += (float)this.act.packs[i].suits[j].pas.Length * this.widthSpace;
+						rewardsWidth += this.act.packs[i].suits[j].pas.Length * this.widthSpace;
 					}
-					int num4 = 0;
+					int rewardCount = 0;
 					if (this.act.packs[i].suits[j].pas != null)
 					{
 						for (int k = 0; k < this.act.packs[i].suits[j].pas.Length; k++)
 						{
-							Rect rect = new Rect(this.rect_1.x + (float)k * this.widthSpace, this.rect_1.y + num, this.rect_1.width, this.rect_1.height);
-							Graphics.DrawRewardInfo(rect, this.act.packs[i].suits[j].pas[k], false);
+							Rect rewardRect = new Rect(this.rect_1.x + k * this.widthSpace, this.rect_1.y + rowY, this.rect_1.width, this.rect_1.height);
+							Graphics.DrawRewardInfo(rewardRect, this.act.packs[i].suits[j].pas[k], false);
 							// Requiring IsClick stops the release at the end of a scroll drag from
 							// opening a reward preview.
-							if (GUI.Button(rect, string.Empty, CommonStyle.rectEmptyButtonStyle) && this.sliderControl.IsClick)
+							if (GUI.Button(rewardRect, string.Empty, CommonStyle.rectEmptyButtonStyle) && this.sliderControl.IsClick)
 							{
 								this.selectReward = this.act.packs[i].suits[j].pas[k];
 								this.GUIEvent(2);
 							}
 						}
-						num4 = this.act.packs[i].suits[j].pas.Length;
+						rewardCount = this.act.packs[i].suits[j].pas.Length;
 					}
-					Rect rect2 = new Rect(this.rect_8.x, this.rect_8.y + num, this.rect_8.width, this.rect_8.height);
+					Rect claimButtonRect = new Rect(this.rect_8.x, this.rect_8.y + rowY, this.rect_8.width, this.rect_8.height);
 					// times of 0 shows a disabled claim button, a negative value shows it as
 					// already claimed, and only a positive value gives a live button.
 					if (this.act.packs[i].times == 0)
 					{
-						Graphics.DrawGrayTexture(rect2, CommonStyle.buttonStyle.normal.background);
-						MyGUI.Label(rect2, S.@_("领取"), CommonText.str24middleStyles[10], 1f, default(Color));
+						Graphics.DrawGrayTexture(claimButtonRect, CommonStyle.buttonStyle.normal.background);
+						MyGUI.Label(claimButtonRect, S.@_("领取"), CommonText.str24middleStyles[10], 1f, default(Color));
 					}
 					else if (this.act.packs[i].times < 0)
 					{
-						Graphics.DrawGrayTexture(rect2, CommonStyle.buttonStyle.normal.background);
-						MyGUI.Label(rect2, S.@_("已领取"), CommonText.str24middleStyles[10], 1f, default(Color));
+						Graphics.DrawGrayTexture(claimButtonRect, CommonStyle.buttonStyle.normal.background);
+						MyGUI.Label(claimButtonRect, S.@_("已领取"), CommonText.str24middleStyles[10], 1f, default(Color));
 					}
-					else if (MyGUI.Button(rect2, S.@_("领取"), CommonStyle.buttonStyle, CommonText.outLineColors[1]))
+					else if (MyGUI.Button(claimButtonRect, S.@_("领取"), CommonStyle.buttonStyle, CommonText.outLineColors[1]))
 					{
 						// The ids are cached because GUIEvent runs without the loop indices and
 						// sends exactly these three to the server request.
@@ -210,8 +210,8 @@ public class AccumulatedPayGUI : IGUI
 						this.set_id = this.act.packs[i].suits[j].id;
 						this.GUIEvent(1);
 					}
-					num += this.heightSpace;
-					num2++;
+					rowY += this.heightSpace;
+					rowIndex++;
 				}
 			}
 		}
