@@ -87,14 +87,14 @@ public class RewardInviteGUI : IGUI
 	/// </summary>
 	public void InitToShow()
 	{
-		int num = 0;
+		int rewardCount = 0;
 		if (DailyLoginManager.aInviteReward != null)
 		{
-			num = DailyLoginManager.aInviteReward.Length;
+			rewardCount = DailyLoginManager.aInviteReward.Length;
 		}
 		// Scroll extent is one row height per milestone, e.g. 4 milestones with a 120-pixel row
 		// give 480. An empty or null list gives 0.
-		this.fTotalHeight_Reward = (float)num * this.guiRes.rects[36].height;
+		this.fTotalHeight_Reward = rewardCount * this.guiRes.rects[36].height;
 		if (DailyLoginManager.aInviteReward != null)
 		{
 			for (int i = 0; i < DailyLoginManager.aInviteReward.Length; i++)
@@ -130,14 +130,14 @@ public class RewardInviteGUI : IGUI
 				}
 			}
 		}
-		int num2 = 0;
+		int friendCount = 0;
 		if (DailyLoginManager.listInviteFriends != null)
 		{
-			num2 = DailyLoginManager.listInviteFriends.Count;
+			friendCount = DailyLoginManager.listInviteFriends.Count;
 		}
 		// Friend list height follows the same rule as the reward list: count × row height
 		// (rects[18]).
-		this.fTotalHeight_Friend = (float)num2 * this.guiRes.rects[18].height;
+		this.fTotalHeight_Friend = friendCount * this.guiRes.rects[18].height;
 		Debuger.LogError(string.Concat(new object[]
 		{
 			"fTotalHeight_Reward =  ",
@@ -207,27 +207,27 @@ public class RewardInviteGUI : IGUI
 				// Layout rectangles are in whole-window coordinates. Subtracting the list area's
 				// origin makes them local to the group, and each row is shifted down by one row
 				// height.
-				float x = -this.guiRes.rects[37].x;
-				float num = (float)i * this.guiRes.rects[36].height - this.guiRes.rects[37].y;
+				float offsetX = -this.guiRes.rects[37].x;
+				float rowY = i * this.guiRes.rects[36].height - this.guiRes.rects[37].y;
 				if (DailyLoginManager.aInviteReward[i] != null)
 				{
-					Graphics.DrawTextureWithPixBorder(new Rect(this.guiRes.rects[52].x + x, this.guiRes.rects[52].y + num, this.guiRes.rects[52].width, this.guiRes.rects[52].height), this.guiRes.images[6], 40);
-					GUI.DrawTexture(new Rect(this.guiRes.rects[55].x + x, this.guiRes.rects[55].y + num, this.guiRes.rects[55].width, this.guiRes.rects[55].height), this.guiRes.images[55]);
-					MyGUI.Label(new Rect(this.guiRes.rects[25].x + x, this.guiRes.rects[25].y + num, this.guiRes.rects[25].width, this.guiRes.rects[25].height), DailyLoginManager.aInviteReward[i].strTitle, CommonText.str22middleStyles[0], 1f, default(Color));
-					string text = string.Empty;
+					Graphics.DrawTextureWithPixBorder(new Rect(this.guiRes.rects[52].x + offsetX, this.guiRes.rects[52].y + rowY, this.guiRes.rects[52].width, this.guiRes.rects[52].height), this.guiRes.images[6], 40);
+					GUI.DrawTexture(new Rect(this.guiRes.rects[55].x + offsetX, this.guiRes.rects[55].y + rowY, this.guiRes.rects[55].width, this.guiRes.rects[55].height), this.guiRes.images[55]);
+					MyGUI.Label(new Rect(this.guiRes.rects[25].x + offsetX, this.guiRes.rects[25].y + rowY, this.guiRes.rects[25].width, this.guiRes.rects[25].height), DailyLoginManager.aInviteReward[i].strTitle, CommonText.str22middleStyles[0], 1f, default(Color));
+					string progressText = string.Empty;
 					if (DailyLoginManager.aInviteReward[i].iCurComplete >= DailyLoginManager.aInviteReward[i].iNeedComplete)
 					{
 						// Progress is capped at the requirement and drawn in a different colour
 						// once met, e.g. 5 of 3 shows as 3/3.
-						text = string.Format(S._("进度：<color={0}>{1}/{2}</color>"), CommonText.strTextColors[1], DailyLoginManager.aInviteReward[i].iNeedComplete, DailyLoginManager.aInviteReward[i].iNeedComplete);
+						progressText = string.Format(S._("进度：<color={0}>{1}/{2}</color>"), CommonText.strTextColors[1], DailyLoginManager.aInviteReward[i].iNeedComplete, DailyLoginManager.aInviteReward[i].iNeedComplete);
 					}
 					else
 					{
-						text = string.Format(S._("进度：<color={0}>{1}/{2}</color>"), CommonText.strTextColors[7], DailyLoginManager.aInviteReward[i].iCurComplete, DailyLoginManager.aInviteReward[i].iNeedComplete);
+						progressText = string.Format(S._("进度：<color={0}>{1}/{2}</color>"), CommonText.strTextColors[7], DailyLoginManager.aInviteReward[i].iCurComplete, DailyLoginManager.aInviteReward[i].iNeedComplete);
 					}
-					GUI.Label(new Rect(this.guiRes.rects[29].x + x, this.guiRes.rects[29].y + num, this.guiRes.rects[29].width, this.guiRes.rects[29].height), text, CommonText.str20middleStyles[0]);
-					Rect rect = new Rect(this.guiRes.rects[48].x + x, this.guiRes.rects[48].y + num, this.guiRes.rects[48].width, this.guiRes.rects[48].height);
-					Rect position = new Rect(this.guiRes.rects[12].x + x, this.guiRes.rects[12].y + num, this.guiRes.rects[12].width, this.guiRes.rects[12].height);
+					GUI.Label(new Rect(this.guiRes.rects[29].x + offsetX, this.guiRes.rects[29].y + rowY, this.guiRes.rects[29].width, this.guiRes.rects[29].height), progressText, CommonText.str20middleStyles[0]);
+					Rect rewardRect = new Rect(this.guiRes.rects[48].x + offsetX, this.guiRes.rects[48].y + rowY, this.guiRes.rects[48].width, this.guiRes.rects[48].height);
+					Rect position = new Rect(this.guiRes.rects[12].x + offsetX, this.guiRes.rects[12].y + rowY, this.guiRes.rects[12].width, this.guiRes.rects[12].height);
 					if (DailyLoginManager.aInviteReward[i].aRewards != null && DailyLoginManager.aInviteReward[i].aRewards.Length > 0)
 					{
 						for (int j = 0; j < DailyLoginManager.aInviteReward[i].aRewards.Length; j++)
@@ -236,12 +236,12 @@ public class RewardInviteGUI : IGUI
 							{
 								// The reward icons in a row are laid out left to right, one
 								// rects[19] width apart.
-								float num2 = (float)j * this.guiRes.rects[19].width;
-								Graphics.DrawRewardInfo(new Rect(rect.x + num2, rect.y, rect.width, rect.height), DailyLoginManager.aInviteReward[i].aRewards[j], false);
+								float iconX = j * this.guiRes.rects[19].width;
+								Graphics.DrawRewardInfo(new Rect(rewardRect.x + iconX, rewardRect.y, rewardRect.width, rewardRect.height), DailyLoginManager.aInviteReward[i].aRewards[j], false);
 								// IsClick gates the press so that releasing a drag-scroll over an
 								// icon does not count as a tap. The same gate is used on the claim
 								// and friend buttons.
-								if (GUI.Button(new Rect(rect.x + num2, rect.y, rect.width, rect.height), string.Empty, CommonStyle.rectEmptyButtonStyle) && this.sliderControl_Reward.IsClick)
+								if (GUI.Button(new Rect(rewardRect.x + iconX, rewardRect.y, rewardRect.width, rewardRect.height), string.Empty, CommonStyle.rectEmptyButtonStyle) && this.sliderControl_Reward.IsClick)
 								{
 									this.selectReward = DailyLoginManager.aInviteReward[i].aRewards[j];
 									this.GUIEvent(1);
@@ -252,12 +252,12 @@ public class RewardInviteGUI : IGUI
 						// greyed claim label. Any other value draws no button.
 						if (DailyLoginManager.aInviteReward[i].iFlag == 0)
 						{
-							Graphics.DrawGrayTexture(new Rect(this.guiRes.rects[53].x + x, this.guiRes.rects[53].y + num, this.guiRes.rects[53].width, this.guiRes.rects[53].height), CommonStyle.buttonStyle.normal.background);
-							MyGUI.Label(new Rect(this.guiRes.rects[53].x + x, this.guiRes.rects[53].y + num, this.guiRes.rects[53].width, this.guiRes.rects[53].height), S._("已领取"), CommonText.str24middleStyles[10], 1f, default(Color));
+							Graphics.DrawGrayTexture(new Rect(this.guiRes.rects[53].x + offsetX, this.guiRes.rects[53].y + rowY, this.guiRes.rects[53].width, this.guiRes.rects[53].height), CommonStyle.buttonStyle.normal.background);
+							MyGUI.Label(new Rect(this.guiRes.rects[53].x + offsetX, this.guiRes.rects[53].y + rowY, this.guiRes.rects[53].width, this.guiRes.rects[53].height), S._("已领取"), CommonText.str24middleStyles[10], 1f, default(Color));
 						}
 						else if (DailyLoginManager.aInviteReward[i].iFlag == 1)
 						{
-							if (MyGUI.Button(new Rect(this.guiRes.rects[53].x + x, this.guiRes.rects[53].y + num, this.guiRes.rects[53].width, this.guiRes.rects[53].height), S._("领取"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.sliderControl_Reward.IsClick)
+							if (MyGUI.Button(new Rect(this.guiRes.rects[53].x + offsetX, this.guiRes.rects[53].y + rowY, this.guiRes.rects[53].width, this.guiRes.rects[53].height), S._("领取"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.sliderControl_Reward.IsClick)
 							{
 								// Only the milestone's iBianHao is stored; GUIEvent sends it with
 								// the claim request.
@@ -267,8 +267,8 @@ public class RewardInviteGUI : IGUI
 						}
 						else if (DailyLoginManager.aInviteReward[i].iFlag == 2)
 						{
-							Graphics.DrawGrayTexture(new Rect(this.guiRes.rects[53].x + x, this.guiRes.rects[53].y + num, this.guiRes.rects[53].width, this.guiRes.rects[53].height), CommonStyle.buttonStyle.normal.background);
-							MyGUI.Label(new Rect(this.guiRes.rects[53].x + x, this.guiRes.rects[53].y + num, this.guiRes.rects[53].width, this.guiRes.rects[53].height), S._("领取"), CommonText.str24middleStyles[10], 1f, default(Color));
+							Graphics.DrawGrayTexture(new Rect(this.guiRes.rects[53].x + offsetX, this.guiRes.rects[53].y + rowY, this.guiRes.rects[53].width, this.guiRes.rects[53].height), CommonStyle.buttonStyle.normal.background);
+							MyGUI.Label(new Rect(this.guiRes.rects[53].x + offsetX, this.guiRes.rects[53].y + rowY, this.guiRes.rects[53].width, this.guiRes.rects[53].height), S._("领取"), CommonText.str24middleStyles[10], 1f, default(Color));
 						}
 					}
 				}
@@ -332,18 +332,18 @@ public class RewardInviteGUI : IGUI
 			GUI.BeginGroup(new Rect(0f, this.fSliderY_Friend, this.guiRes.rects[38].width, this.fTotalHeight_Friend));
 			for (int k = 0; k < DailyLoginManager.listInviteFriends.Count; k++)
 			{
-				float x2 = -this.guiRes.rects[38].x;
-				float num3 = (float)k * this.guiRes.rects[18].height - this.guiRes.rects[38].y;
+				float offsetX = -this.guiRes.rects[38].x;
+				float rowY = k * this.guiRes.rects[18].height - this.guiRes.rects[38].y;
 				if (DailyLoginManager.listInviteFriends[k] != null)
 				{
-					GUI.DrawTexture(new Rect(this.guiRes.rects[43].x + x2, this.guiRes.rects[43].y + num3, this.guiRes.rects[43].width, this.guiRes.rects[43].height), this.guiRes.images[43]);
+					GUI.DrawTexture(new Rect(this.guiRes.rects[43].x + offsetX, this.guiRes.rects[43].y + rowY, this.guiRes.rects[43].width, this.guiRes.rects[43].height), this.guiRes.images[43]);
 					int iPropfession = DailyLoginManager.listInviteFriends[k].iPropfession;
 					// The profession value indexes the icon array directly, so it must lie within
 					// ProfessorIcon's range.
-					GUI.DrawTexture(new Rect(this.guiRes.rects[14].x + x2, this.guiRes.rects[14].y + num3, this.guiRes.rects[14].width, this.guiRes.rects[14].height), CommonIcon.ProfessorIcon[iPropfession]);
-					GUI.Label(new Rect(this.guiRes.rects[33].x + x2, this.guiRes.rects[33].y + num3, this.guiRes.rects[33].width, this.guiRes.rects[33].height), DailyLoginManager.listInviteFriends[k].strName, CommonText.str20middleStyles[10]);
-					GUI.Label(new Rect(this.guiRes.rects[34].x + x2, this.guiRes.rects[34].y + num3, this.guiRes.rects[34].width, this.guiRes.rects[34].height), "Lv." + DailyLoginManager.listInviteFriends[k].iLevel, CommonText.str16middleStyles[10]);
-					if (GUI.Button(new Rect(this.guiRes.rects[43].x + x2, this.guiRes.rects[43].y + num3, this.guiRes.rects[43].width, this.guiRes.rects[43].height), string.Empty, CommonStyle.rectEmptyButtonStyle) && this.sliderControl_Friend.IsClick)
+					GUI.DrawTexture(new Rect(this.guiRes.rects[14].x + offsetX, this.guiRes.rects[14].y + rowY, this.guiRes.rects[14].width, this.guiRes.rects[14].height), CommonIcon.ProfessorIcon[iPropfession]);
+					GUI.Label(new Rect(this.guiRes.rects[33].x + offsetX, this.guiRes.rects[33].y + rowY, this.guiRes.rects[33].width, this.guiRes.rects[33].height), DailyLoginManager.listInviteFriends[k].strName, CommonText.str20middleStyles[10]);
+					GUI.Label(new Rect(this.guiRes.rects[34].x + offsetX, this.guiRes.rects[34].y + rowY, this.guiRes.rects[34].width, this.guiRes.rects[34].height), "Lv." + DailyLoginManager.listInviteFriends[k].iLevel, CommonText.str16middleStyles[10]);
+					if (GUI.Button(new Rect(this.guiRes.rects[43].x + offsetX, this.guiRes.rects[43].y + rowY, this.guiRes.rects[43].width, this.guiRes.rects[43].height), string.Empty, CommonStyle.rectEmptyButtonStyle) && this.sliderControl_Friend.IsClick)
 					{
 						this.iSelectFriendID = DailyLoginManager.listInviteFriends[k].iPlayerId;
 						this.GUIEvent(10);
