@@ -337,67 +337,67 @@ public class RewardMainGUI : IGUI
 		bool isNeedShowOnLineSin = Control.dailyLoginManager.IsNeedShowOnLineSin;
 		bool isNeedShowSevenDayReward = Control.dailyLoginManager.IsNeedShowSevenDayReward;
 		bool isNeedShowCDKeyReward = Control.dailyLoginManager.IsNeedShowCDKeyReward;
-		bool flag = Utils.CheckEnable(1);
-		bool flag2 = VIPManager.iCanGetRewardCount > 0;
-		bool flag3 = Utils.CheckEnable(2);
-		int num = 0;
-		List<string> list = new List<string>();
+		bool isInviteEnabled = Utils.CheckEnable(1);
+		bool hasVipRewardToGet = VIPManager.iCanGetRewardCount > 0;
+		bool isResourceEnabled = Utils.CheckEnable(2);
+		int tabCount = 0;
+		List<string> tabNames = new List<string>();
 		// Tab positions follow the order of these checks, not the enum order. Invite comes before
 		// the code tab and VIP before resource, and each shown tab takes the next free position. A
 		// type that is not shown has no entry in dicSonGUIIndex.
 		if (isNeedShowDailySin)
 		{
-			this.dicSonGUIIndex.Add(RewardMainGUI.enumSonGUIType.T_rewardDailySign, num);
-			list.Add(S._("签到"));
-			num++;
+			this.dicSonGUIIndex.Add(RewardMainGUI.enumSonGUIType.T_rewardDailySign, tabCount);
+			tabNames.Add(S._("签到"));
+			tabCount++;
 		}
 		if (isNeedShowOnLineSin)
 		{
-			this.dicSonGUIIndex.Add(RewardMainGUI.enumSonGUIType.T_rewardOnline, num);
-			list.Add(S._("在线"));
-			num++;
+			this.dicSonGUIIndex.Add(RewardMainGUI.enumSonGUIType.T_rewardOnline, tabCount);
+			tabNames.Add(S._("在线"));
+			tabCount++;
 		}
 		if (isNeedShowSevenDayReward)
 		{
-			this.dicSonGUIIndex.Add(RewardMainGUI.enumSonGUIType.T_rewardSevenDay, num);
-			list.Add(S._("七日"));
-			num++;
+			this.dicSonGUIIndex.Add(RewardMainGUI.enumSonGUIType.T_rewardSevenDay, tabCount);
+			tabNames.Add(S._("七日"));
+			tabCount++;
 		}
-		if (flag)
+		if (isInviteEnabled)
 		{
-			this.dicSonGUIIndex.Add(RewardMainGUI.enumSonGUIType.T_rewardInvite, num);
-			list.Add(S._("邀请"));
-			num++;
+			this.dicSonGUIIndex.Add(RewardMainGUI.enumSonGUIType.T_rewardInvite, tabCount);
+			tabNames.Add(S._("邀请"));
+			tabCount++;
 		}
 		if (isNeedShowCDKeyReward)
 		{
-			this.dicSonGUIIndex.Add(RewardMainGUI.enumSonGUIType.T_rewardCDKEY, num);
-			list.Add(S._("兑换"));
-			num++;
+			this.dicSonGUIIndex.Add(RewardMainGUI.enumSonGUIType.T_rewardCDKEY, tabCount);
+			tabNames.Add(S._("兑换"));
+			tabCount++;
 		}
-		if (flag2)
+		if (hasVipRewardToGet)
 		{
-			this.dicSonGUIIndex.Add(RewardMainGUI.enumSonGUIType.T_rewardVIP, num);
-			list.Add(S._("VIP"));
-			num++;
+			this.dicSonGUIIndex.Add(RewardMainGUI.enumSonGUIType.T_rewardVIP, tabCount);
+			tabNames.Add(S._("VIP"));
+			tabCount++;
 		}
-		if (flag3)
+		if (isResourceEnabled)
 		{
-			this.dicSonGUIIndex.Add(RewardMainGUI.enumSonGUIType.T_rewardResource, num);
-			list.Add(S._("资源"));
-			num++;
+			this.dicSonGUIIndex.Add(RewardMainGUI.enumSonGUIType.T_rewardResource, tabCount);
+			tabNames.Add(S._("资源"));
+			tabCount++;
 		}
 		// The grid width is one tab width times the number of visible tabs. For example, 4 tabs at
 		// 100 each give 400. When no tab is visible, the width is 0.
-		this.rectGrid = new Rect(this.guiRes.rects[39].x, this.guiRes.rects[39].y, this.guiRes.rects[39].width * (float)num, this.guiRes.rects[39].height);
+		this.rectGrid = new Rect(this.guiRes.rects[39].x, this.guiRes.rects[39].y, this.guiRes.rects[39].width * tabCount, this.guiRes.rects[39].height);
 		// With no visible tab, a single placeholder entry keeps the selection grid from getting an
 		// empty array.
-		if (list.Count > 0)
+		if (tabNames.Count > 0)
 		{
-			this.selectStrings = new string[list.Count];
-			for (int i = 0; i < list.Count; i++)
+			this.selectStrings = new string[tabNames.Count];
+			for (int i = 0; i < tabNames.Count; i++)
 			{
-				this.selectStrings[i] = list[i];
+				this.selectStrings[i] = tabNames[i];
 			}
 		}
 		else
@@ -410,7 +410,7 @@ public class RewardMainGUI : IGUI
 		this.InitSonGUI();
 		// Invite rewards are requested here when the invite tab is enabled and no reward data is
 		// loaded yet. Switching to that tab checks again.
-		if (flag && (DailyLoginManager.aInviteReward == null || DailyLoginManager.aInviteReward.Length <= 0))
+		if (isInviteEnabled && (DailyLoginManager.aInviteReward == null || DailyLoginManager.aInviteReward.Length <= 0))
 		{
 			Control.dailyLoginManager.InitInviteReward(true, null);
 		}
@@ -490,46 +490,46 @@ public class RewardMainGUI : IGUI
 			// Each badge is shifted by the tab's position times one tab width. For example, with a
 			// tab width of 100, the tab at position 2 gets its badge 200 to the right of
 			// rects[53].
-			float num = (float)current.Value * this.guiRes.rects[39].width;
-			Rect position = new Rect(this.guiRes.rects[53].x + num, this.guiRes.rects[53].y, this.guiRes.rects[53].width, this.guiRes.rects[53].height);
+			float badgeX = current.Value * this.guiRes.rects[39].width;
+			Rect badgeRect = new Rect(this.guiRes.rects[53].x + badgeX, this.guiRes.rects[53].y, this.guiRes.rects[53].width, this.guiRes.rects[53].height);
 			// Badges are drawn only for daily sign-in, online, seven-day, invite and VIP, and only
 			// when their count is above zero. The code and resource tabs never show a badge.
 			if (current.Key == RewardMainGUI.enumSonGUIType.T_rewardDailySign)
 			{
 				if (DailyLoginManager.isDailySignCanGetReward > 0)
 				{
-					GUI.DrawTexture(position, this.guiRes.images[53]);
-					MyGUI.Label(position, DailyLoginManager.isDailySignCanGetReward.ToString(), CommonText.str18middleStyles[12], 1f, default(Color));
+					GUI.DrawTexture(badgeRect, this.guiRes.images[53]);
+					MyGUI.Label(badgeRect, DailyLoginManager.isDailySignCanGetReward.ToString(), CommonText.str18middleStyles[12], 1f, default(Color));
 				}
 			}
 			else if (current.Key == RewardMainGUI.enumSonGUIType.T_rewardOnline)
 			{
 				if (DailyLoginManager.isOnLineCanGetReward > 0)
 				{
-					GUI.DrawTexture(position, this.guiRes.images[53]);
-					MyGUI.Label(position, DailyLoginManager.isOnLineCanGetReward.ToString(), CommonText.str18middleStyles[12], 1f, default(Color));
+					GUI.DrawTexture(badgeRect, this.guiRes.images[53]);
+					MyGUI.Label(badgeRect, DailyLoginManager.isOnLineCanGetReward.ToString(), CommonText.str18middleStyles[12], 1f, default(Color));
 				}
 			}
 			else if (current.Key == RewardMainGUI.enumSonGUIType.T_rewardSevenDay)
 			{
 				if (DailyLoginManager.isSevenDayCanGetReward > 0)
 				{
-					GUI.DrawTexture(position, this.guiRes.images[53]);
-					MyGUI.Label(position, DailyLoginManager.isSevenDayCanGetReward.ToString(), CommonText.str18middleStyles[12], 1f, default(Color));
+					GUI.DrawTexture(badgeRect, this.guiRes.images[53]);
+					MyGUI.Label(badgeRect, DailyLoginManager.isSevenDayCanGetReward.ToString(), CommonText.str18middleStyles[12], 1f, default(Color));
 				}
 			}
 			else if (current.Key == RewardMainGUI.enumSonGUIType.T_rewardInvite)
 			{
 				if (DailyLoginManager.isInviteCanGetReward > 0)
 				{
-					GUI.DrawTexture(position, this.guiRes.images[53]);
-					MyGUI.Label(position, DailyLoginManager.isInviteCanGetReward.ToString(), CommonText.str18middleStyles[12], 1f, default(Color));
+					GUI.DrawTexture(badgeRect, this.guiRes.images[53]);
+					MyGUI.Label(badgeRect, DailyLoginManager.isInviteCanGetReward.ToString(), CommonText.str18middleStyles[12], 1f, default(Color));
 				}
 			}
 			else if (current.Key == RewardMainGUI.enumSonGUIType.T_rewardVIP && VIPManager.iCanGetRewardCount > 0)
 			{
-				GUI.DrawTexture(position, this.guiRes.images[53]);
-				MyGUI.Label(position, VIPManager.iCanGetRewardCount.ToString(), CommonText.str18middleStyles[12], 1f, default(Color));
+				GUI.DrawTexture(badgeRect, this.guiRes.images[53]);
+				MyGUI.Label(badgeRect, VIPManager.iCanGetRewardCount.ToString(), CommonText.str18middleStyles[12], 1f, default(Color));
 			}
 		}
 		this.DrawSonGUI(this.iSelectSonType);
