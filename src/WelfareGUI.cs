@@ -98,12 +98,12 @@ public class WelfareGUI : IGUI
     {
         Rect rect = guiRes.rects[26];
 
-        Rect rect2 = new Rect(rect.x + (offset * rect.width), rect.y, rect.width, rect.height);
+        Rect tabRect = new Rect(rect.x + (offset * rect.width), rect.y, rect.width, rect.height);
         // The active tab is drawn without a button, so clicking it again raises no event.
         if (offset != Control.welfareManager.SelectTabIndex)
         {
-            GUI.DrawTexture(rect2, guiRes.images[26]);
-            if (GUI.Button(rect2, string.Empty, GUIStyle.none))
+            GUI.DrawTexture(tabRect, guiRes.images[26]);
+            if (GUI.Button(tabRect, string.Empty, GUIStyle.none))
             {
                 GUIEvent(event_id);
                 // Stop drawing this frame once an event has fired, since the handler may have
@@ -113,10 +113,10 @@ public class WelfareGUI : IGUI
         }
         else
         {
-            GUI.DrawTexture(rect2, guiRes.images[4]);
+            GUI.DrawTexture(tabRect, guiRes.images[4]);
         }
 
-        MyGUI.Label(rect2, name, CommonText.str24middleStyles[5]);
+        MyGUI.Label(tabRect, name, CommonText.str24middleStyles[5]);
     }
 
     void Window(int windowId)
