@@ -22,7 +22,7 @@ public class KillMonstersGUI : IGUI
     private int fontSize;
     private int TEMP_X;
     private int TEMP_Y;
-    private Rect rect1, rect2, rect3, rect4, rect5, rect6, rect7, rect8, rect9, rect10, rect11, rect12, rect13;
+    private Rect taskBgRect, titleRect, iconRect, stoneIconRect, goldIconRect, countBarRect, countRect, serverCountRect, conditionLabelRect, monsterRect, goButtonRect, claimButtonRect, dailyCountRect;
     /// <summary>
     /// gap1 is the column stride between tasks; gap2 is the row stride between monster
     /// requirements.
@@ -61,19 +61,19 @@ public class KillMonstersGUI : IGUI
         // Per-task rects are stored relative to rects[27], the scroll viewport, because Window
         // draws them inside a group opened at rects[27]. Each column is then shifted right by i *
         // gap1.
-        rect1 = new Rect(guiRes.rects[18].x - guiRes.rects[27].x, guiRes.rects[18].y - guiRes.rects[27].y, guiRes.rects[18].width, guiRes.rects[18].height);
-        rect2 = new Rect(guiRes.rects[10].x - guiRes.rects[27].x, guiRes.rects[10].y - guiRes.rects[27].y, guiRes.rects[10].width, guiRes.rects[10].height);
-        rect3 = new Rect(guiRes.rects[4].x - guiRes.rects[27].x, guiRes.rects[4].y - guiRes.rects[27].y, guiRes.rects[4].width, guiRes.rects[4].height);
-        rect4 = new Rect(guiRes.rects[53].x - guiRes.rects[27].x, guiRes.rects[53].y - guiRes.rects[27].y, guiRes.rects[53].width, guiRes.rects[53].height);
-        rect5 = new Rect(guiRes.rects[30].x - guiRes.rects[27].x, guiRes.rects[30].y - guiRes.rects[27].y, guiRes.rects[30].width, guiRes.rects[30].height);
-        rect6 = new Rect(guiRes.rects[28].x - guiRes.rects[27].x, guiRes.rects[28].y - guiRes.rects[27].y, guiRes.rects[28].width, guiRes.rects[28].height);
-        rect7 = new Rect(guiRes.rects[29].x - guiRes.rects[27].x, guiRes.rects[29].y - guiRes.rects[27].y, guiRes.rects[29].width, guiRes.rects[29].height);
-        rect8 = new Rect(guiRes.rects[33].x - guiRes.rects[27].x, guiRes.rects[33].y - guiRes.rects[27].y, guiRes.rects[33].width, guiRes.rects[33].height);
-        rect9 = new Rect(guiRes.rects[12].x - guiRes.rects[27].x, guiRes.rects[12].y - guiRes.rects[27].y, guiRes.rects[12].width, guiRes.rects[12].height);
-        rect10 = new Rect(guiRes.rects[14].x - guiRes.rects[27].x, guiRes.rects[14].y - guiRes.rects[27].y, guiRes.rects[14].width, guiRes.rects[14].height);
-        rect11 = new Rect(guiRes.rects[11].x - guiRes.rects[27].x, guiRes.rects[11].y - guiRes.rects[27].y, guiRes.rects[11].width, guiRes.rects[11].height);
-        rect12 = new Rect(guiRes.rects[5].x - guiRes.rects[27].x, guiRes.rects[5].y - guiRes.rects[27].y, guiRes.rects[5].width, guiRes.rects[5].height);
-        rect13 = new Rect(guiRes.rects[23].x - guiRes.rects[27].x, guiRes.rects[23].y - guiRes.rects[27].y, guiRes.rects[23].width, guiRes.rects[23].height);
+        taskBgRect = new Rect(guiRes.rects[18].x - guiRes.rects[27].x, guiRes.rects[18].y - guiRes.rects[27].y, guiRes.rects[18].width, guiRes.rects[18].height);
+        titleRect = new Rect(guiRes.rects[10].x - guiRes.rects[27].x, guiRes.rects[10].y - guiRes.rects[27].y, guiRes.rects[10].width, guiRes.rects[10].height);
+        iconRect = new Rect(guiRes.rects[4].x - guiRes.rects[27].x, guiRes.rects[4].y - guiRes.rects[27].y, guiRes.rects[4].width, guiRes.rects[4].height);
+        stoneIconRect = new Rect(guiRes.rects[53].x - guiRes.rects[27].x, guiRes.rects[53].y - guiRes.rects[27].y, guiRes.rects[53].width, guiRes.rects[53].height);
+        goldIconRect = new Rect(guiRes.rects[30].x - guiRes.rects[27].x, guiRes.rects[30].y - guiRes.rects[27].y, guiRes.rects[30].width, guiRes.rects[30].height);
+        countBarRect = new Rect(guiRes.rects[28].x - guiRes.rects[27].x, guiRes.rects[28].y - guiRes.rects[27].y, guiRes.rects[28].width, guiRes.rects[28].height);
+        countRect = new Rect(guiRes.rects[29].x - guiRes.rects[27].x, guiRes.rects[29].y - guiRes.rects[27].y, guiRes.rects[29].width, guiRes.rects[29].height);
+        serverCountRect = new Rect(guiRes.rects[33].x - guiRes.rects[27].x, guiRes.rects[33].y - guiRes.rects[27].y, guiRes.rects[33].width, guiRes.rects[33].height);
+        conditionLabelRect = new Rect(guiRes.rects[12].x - guiRes.rects[27].x, guiRes.rects[12].y - guiRes.rects[27].y, guiRes.rects[12].width, guiRes.rects[12].height);
+        monsterRect = new Rect(guiRes.rects[14].x - guiRes.rects[27].x, guiRes.rects[14].y - guiRes.rects[27].y, guiRes.rects[14].width, guiRes.rects[14].height);
+        goButtonRect = new Rect(guiRes.rects[11].x - guiRes.rects[27].x, guiRes.rects[11].y - guiRes.rects[27].y, guiRes.rects[11].width, guiRes.rects[11].height);
+        claimButtonRect = new Rect(guiRes.rects[5].x - guiRes.rects[27].x, guiRes.rects[5].y - guiRes.rects[27].y, guiRes.rects[5].width, guiRes.rects[5].height);
+        dailyCountRect = new Rect(guiRes.rects[23].x - guiRes.rects[27].x, guiRes.rects[23].y - guiRes.rects[27].y, guiRes.rects[23].width, guiRes.rects[23].height);
 
         gap1 = guiRes.rects[13].width;
         gap2 = guiRes.rects[32].height;
@@ -240,11 +240,11 @@ public class KillMonstersGUI : IGUI
                     if (killMonster.killMonsterTasks[i] == null)
                         continue;
 
-                    Graphics.DrawTextureWithPixBorder(new Rect(rect1.x + i * gap1, rect1.y, rect1.width, rect1.height), guiRes.images[18], 50);//背景
-                    MyGUI.Label(new Rect(rect2.x + i * gap1, rect2.y, rect2.width, rect2.height), killMonster.killMonsterTasks[i].title, CommonText.str24middleStyles[5]);//标题
-                    GUI.DrawTexture(new Rect(rect3.x + i * gap1, rect3.y, rect3.width, rect3.height), guiRes.images[4]);//框
-                    GUI.DrawTexture(new Rect(rect3.x + i * gap1, rect3.y, rect3.width, rect3.height), killMonster.killMonsterTasks[i].iconTex); //icon
-                    if (GUI.Button(new Rect(rect3.x + i * gap1, rect3.y, rect3.width, rect3.height), "", CommonStyle.rectEmptyButtonStyle))//icon
+                    Graphics.DrawTextureWithPixBorder(new Rect(taskBgRect.x + i * gap1, taskBgRect.y, taskBgRect.width, taskBgRect.height), guiRes.images[18], 50);//背景
+                    MyGUI.Label(new Rect(titleRect.x + i * gap1, titleRect.y, titleRect.width, titleRect.height), killMonster.killMonsterTasks[i].title, CommonText.str24middleStyles[5]);//标题
+                    GUI.DrawTexture(new Rect(iconRect.x + i * gap1, iconRect.y, iconRect.width, iconRect.height), guiRes.images[4]);//框
+                    GUI.DrawTexture(new Rect(iconRect.x + i * gap1, iconRect.y, iconRect.width, iconRect.height), killMonster.killMonsterTasks[i].iconTex); //icon
+                    if (GUI.Button(new Rect(iconRect.x + i * gap1, iconRect.y, iconRect.width, iconRect.height), "", CommonStyle.rectEmptyButtonStyle))//icon
                     {
                         // Clicks only count when the slider reports a click rather than a drag, so
                         // releasing a scroll over a button does not trigger it.
@@ -258,26 +258,26 @@ public class KillMonstersGUI : IGUI
                     // no badge.
                     if (killMonster.killMonsterTasks[i].type == 1)//金币
                     {
-                        GUI.DrawTexture(new Rect(rect5.x + i * gap1, rect5.y, rect5.width, rect5.height), guiRes.images[30]);//金币icon
+                        GUI.DrawTexture(new Rect(goldIconRect.x + i * gap1, goldIconRect.y, goldIconRect.width, goldIconRect.height), guiRes.images[30]);//金币icon
                     }
                     else if (killMonster.killMonsterTasks[i].type == 2)
                     {
-                        GUI.DrawTexture(new Rect(rect4.x + i * gap1, rect4.y, rect4.width, rect4.height), guiRes.images[53]);//魔石
+                        GUI.DrawTexture(new Rect(stoneIconRect.x + i * gap1, stoneIconRect.y, stoneIconRect.width, stoneIconRect.height), guiRes.images[53]);//魔石
 
                     }
 
-                    GUI.DrawTexture(new Rect(rect6.x + i * gap1, rect6.y, rect6.width, rect6.height), guiRes.images[28]);//条
-                    GUI.Label(new Rect(rect7.x + i * gap1, rect7.y, rect7.width, rect7.height), "x1", CommonText.str16middleStyles[4]);//数量
+                    GUI.DrawTexture(new Rect(countBarRect.x + i * gap1, countBarRect.y, countBarRect.width, countBarRect.height), guiRes.images[28]);//条
+                    GUI.Label(new Rect(countRect.x + i * gap1, countRect.y, countRect.width, countRect.height), "x1", CommonText.str16middleStyles[4]);//数量
 
                     // serverLeftCount > 0 means a server-wide quota remains. -1 means no server
                     // quota and the daily count decides. Any other value draws a greyed button.
                     if (killMonster.killMonsterTasks[i].serverLeftCount > 0)//全服限量
                     {
-                        GUI.Label(new Rect(rect8.x + i * gap1, rect8.y, rect8.width, rect8.height), string.Format("{0}{1}", S._("全服："), killMonster.killMonsterTasks[i].serverLeftCount), CommonText.str18middleStyles[0]);
+                        GUI.Label(new Rect(serverCountRect.x + i * gap1, serverCountRect.y, serverCountRect.width, serverCountRect.height), string.Format("{0}{1}", S._("全服："), killMonster.killMonsterTasks[i].serverLeftCount), CommonText.str18middleStyles[0]);
                         
                         if (isCanGet(killMonster.killMonsterTasks[i]))
                         {
-                            if (MyGUI.Button(new Rect(rect12.x + i * gap1, rect12.y, rect12.width, rect12.height), S._("领取"), CommonStyle.buttonStyle, CommonText.outLineColors[1]))
+                            if (MyGUI.Button(new Rect(claimButtonRect.x + i * gap1, claimButtonRect.y, claimButtonRect.width, claimButtonRect.height), S._("领取"), CommonStyle.buttonStyle, CommonText.outLineColors[1]))
                             {
                                 if (sliderControl.IsClick)
                                 {
@@ -288,8 +288,8 @@ public class KillMonstersGUI : IGUI
                         }
                         else
                         {
-                            Graphics.DrawGrayTexture(new Rect(rect12.x + i * gap1, rect12.y, rect12.width, rect12.height), CommonStyle.buttonStyle.normal.background);//背景
-                            MyGUI.Label(new Rect(rect12.x + i * gap1, rect12.y, rect12.width, rect12.height), S._("领取"), CommonText.str24middleStyles[10]);//领取
+                            Graphics.DrawGrayTexture(new Rect(claimButtonRect.x + i * gap1, claimButtonRect.y, claimButtonRect.width, claimButtonRect.height), CommonStyle.buttonStyle.normal.background);//背景
+                            MyGUI.Label(new Rect(claimButtonRect.x + i * gap1, claimButtonRect.y, claimButtonRect.width, claimButtonRect.height), S._("领取"), CommonText.str24middleStyles[10]);//领取
                         }
                     }
                     else
@@ -298,11 +298,11 @@ public class KillMonstersGUI : IGUI
                         // today.
                         if (killMonster.killMonsterTasks[i].leftCount>0)
                         {
-                            GUI.Label(new Rect(rect13.x + i * gap1, rect13.y, rect13.width, rect13.height), string.Format(S._("每天({0}/{1})"), killMonster.killMonsterTasks[i].leftCount, killMonster.killMonsterTasks[i].totalCount), CommonText.str18middleStyles[1]);
+                            GUI.Label(new Rect(dailyCountRect.x + i * gap1, dailyCountRect.y, dailyCountRect.width, dailyCountRect.height), string.Format(S._("每天({0}/{1})"), killMonster.killMonsterTasks[i].leftCount, killMonster.killMonsterTasks[i].totalCount), CommonText.str18middleStyles[1]);
                         }
                         else
                         {
-                            GUI.Label(new Rect(rect13.x + i * gap1, rect13.y, rect13.width, rect13.height), string.Format(S._("每天({0}/{1})"), killMonster.killMonsterTasks[i].leftCount, killMonster.killMonsterTasks[i].totalCount), CommonText.str18middleStyles[7]);
+                            GUI.Label(new Rect(dailyCountRect.x + i * gap1, dailyCountRect.y, dailyCountRect.width, dailyCountRect.height), string.Format(S._("每天({0}/{1})"), killMonster.killMonsterTasks[i].leftCount, killMonster.killMonsterTasks[i].totalCount), CommonText.str18middleStyles[7]);
                         }
                         //全服无限量,判断每日次数
                         if (killMonster.killMonsterTasks[i].serverLeftCount == -1)
@@ -313,7 +313,7 @@ public class KillMonstersGUI : IGUI
                             {
                                 if (isCanGet(killMonster.killMonsterTasks[i]))
                                 {
-                                    if (MyGUI.Button(new Rect(rect12.x + i * gap1, rect12.y, rect12.width, rect12.height), S._("领取"), CommonStyle.buttonStyle, CommonText.outLineColors[1]))
+                                    if (MyGUI.Button(new Rect(claimButtonRect.x + i * gap1, claimButtonRect.y, claimButtonRect.width, claimButtonRect.height), S._("领取"), CommonStyle.buttonStyle, CommonText.outLineColors[1]))
                                     {
                                         if (sliderControl.IsClick)
                                         {
@@ -324,25 +324,25 @@ public class KillMonstersGUI : IGUI
                                 }
                                 else
                                 {
-                                    Graphics.DrawGrayTexture(new Rect(rect12.x + i * gap1, rect12.y, rect12.width, rect12.height), CommonStyle.buttonStyle.normal.background);//背景
-                                    MyGUI.Label(new Rect(rect12.x + i * gap1, rect12.y, rect12.width, rect12.height), S._("领取"), CommonText.str24middleStyles[10]);//领取
+                                    Graphics.DrawGrayTexture(new Rect(claimButtonRect.x + i * gap1, claimButtonRect.y, claimButtonRect.width, claimButtonRect.height), CommonStyle.buttonStyle.normal.background);//背景
+                                    MyGUI.Label(new Rect(claimButtonRect.x + i * gap1, claimButtonRect.y, claimButtonRect.width, claimButtonRect.height), S._("领取"), CommonText.str24middleStyles[10]);//领取
                                 }
                             }
                             else
                             {
-                                Graphics.DrawGrayTexture(new Rect(rect12.x + i * gap1, rect12.y, rect12.width, rect12.height), CommonStyle.buttonStyle.normal.background);//背景
-                                MyGUI.Label(new Rect(rect12.x + i * gap1, rect12.y, rect12.width, rect12.height), S._("领取"), CommonText.str24middleStyles[10]);//领取
+                                Graphics.DrawGrayTexture(new Rect(claimButtonRect.x + i * gap1, claimButtonRect.y, claimButtonRect.width, claimButtonRect.height), CommonStyle.buttonStyle.normal.background);//背景
+                                MyGUI.Label(new Rect(claimButtonRect.x + i * gap1, claimButtonRect.y, claimButtonRect.width, claimButtonRect.height), S._("领取"), CommonText.str24middleStyles[10]);//领取
                             }
                         }
                         else
                         {
-                            Graphics.DrawGrayTexture(new Rect(rect12.x + i * gap1, rect12.y, rect12.width, rect12.height), CommonStyle.buttonStyle.normal.background);//背景
-                            MyGUI.Label(new Rect(rect12.x + i * gap1, rect12.y, rect12.width, rect12.height), S._("领取"), CommonText.str24middleStyles[10]);//领取
+                            Graphics.DrawGrayTexture(new Rect(claimButtonRect.x + i * gap1, claimButtonRect.y, claimButtonRect.width, claimButtonRect.height), CommonStyle.buttonStyle.normal.background);//背景
+                            MyGUI.Label(new Rect(claimButtonRect.x + i * gap1, claimButtonRect.y, claimButtonRect.width, claimButtonRect.height), S._("领取"), CommonText.str24middleStyles[10]);//领取
                         }
 
                     }
 
-                    MyGUI.Label(new Rect(rect9.x + i * gap1, rect9.y, rect9.width, rect9.height), S._("所需条件:"), CommonText.str20leftStyles[0]);
+                    MyGUI.Label(new Rect(conditionLabelRect.x + i * gap1, conditionLabelRect.y, conditionLabelRect.width, conditionLabelRect.height), S._("所需条件:"), CommonText.str20leftStyles[0]);
 
                     if (killMonster.killMonsterTasks[i].monsters != null && killMonster.killMonsterTasks[i].monsters.Length > 0)
                     {
@@ -357,13 +357,13 @@ public class KillMonstersGUI : IGUI
                             {
                                 // Each monster requirement takes its own row, gap2 apart, inside
                                 // the task's column.
-                                MyGUI.Label(new Rect(rect10.x + i * gap1, rect10.y + j * gap2, rect10.width, rect10.height), string.Format("{0}<color={1}>({2}/{3})</color>", killMonster.killMonsterTasks[i].monsters[j].des, CommonText.strTextColors[1], killMonster.killMonsterTasks[i].monsters[j].currentCount, killMonster.killMonsterTasks[i].monsters[j].totalCount), CommonText.str18leftStyles[0]);
+                                MyGUI.Label(new Rect(monsterRect.x + i * gap1, monsterRect.y + j * gap2, monsterRect.width, monsterRect.height), string.Format("{0}<color={1}>({2}/{3})</color>", killMonster.killMonsterTasks[i].monsters[j].des, CommonText.strTextColors[1], killMonster.killMonsterTasks[i].monsters[j].currentCount, killMonster.killMonsterTasks[i].monsters[j].totalCount), CommonText.str18leftStyles[0]);
                             }
                             else
                             {
-                                MyGUI.Label(new Rect(rect10.x + i * gap1, rect10.y + j * gap2, rect10.width, rect10.height), string.Format("{0}<color={1}>({2}/{3})</color>", killMonster.killMonsterTasks[i].monsters[j].des, CommonText.strTextColors[7], killMonster.killMonsterTasks[i].monsters[j].currentCount, killMonster.killMonsterTasks[i].monsters[j].totalCount), CommonText.str18leftStyles[0]);
+                                MyGUI.Label(new Rect(monsterRect.x + i * gap1, monsterRect.y + j * gap2, monsterRect.width, monsterRect.height), string.Format("{0}<color={1}>({2}/{3})</color>", killMonster.killMonsterTasks[i].monsters[j].des, CommonText.strTextColors[7], killMonster.killMonsterTasks[i].monsters[j].currentCount, killMonster.killMonsterTasks[i].monsters[j].totalCount), CommonText.str18leftStyles[0]);
                             }
-                            if (MyGUI.Button(new Rect(rect11.x + i * gap1, rect11.y + j * gap2, rect11.width, rect11.height), S._("前往"), CommonStyle.buttonStyle26))
+                            if (MyGUI.Button(new Rect(goButtonRect.x + i * gap1, goButtonRect.y + j * gap2, goButtonRect.width, goButtonRect.height), S._("前往"), CommonStyle.buttonStyle26))
                             {
                                 if (sliderControl.IsClick)
                                 {
