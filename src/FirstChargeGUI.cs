@@ -11,8 +11,8 @@ public class FirstChargeGUI : IGUI {
     private Activity act;
     private Suit suit;
 
-    private Rect rect1;
-    private Rect rect2;
+    private Rect featuredRewardRect;
+    private Rect rewardSlotRect;
     private float rectGap;
 
     private Rect rectClose;
@@ -100,8 +100,8 @@ public class FirstChargeGUI : IGUI {
 
         // These rects stay in window-local coordinates, because they are drawn inside the
         // BeginGroup in Draw.
-        rect1 = guiRes.rects[3];
-        rect2 = guiRes.rects[23];
+        featuredRewardRect = guiRes.rects[3];
+        rewardSlotRect = guiRes.rects[23];
         rectGap = guiRes.rects[11].width;
     }
 
@@ -174,24 +174,24 @@ public class FirstChargeGUI : IGUI {
 
         if (suit != null && suit.pas != null)
         {
-            Graphics.DrawRewardInfo(rect1, suit.pas[specialReward], false);
-            if (GUI.Button(rect1, string.Empty, CommonStyle.rectEmptyButtonStyle))
+            Graphics.DrawRewardInfo(featuredRewardRect, suit.pas[specialReward], false);
+            if (GUI.Button(featuredRewardRect, string.Empty, CommonStyle.rectEmptyButtonStyle))
             {
                 tempReward = suit.pas[specialReward];
                 GUIEvent((int)GUIEventType.VIEW);
             }
             Graphics.DrawFrameTexture(guiRes.rects[6], CommonTexture2.rewardTex, 4, 4, (int)(Time.time * 15));
             int index = 0;
-            // The featured reward is drawn in rect1. The rest fill slots from rect2, stepping
-            // right by rectGap. For example, with specialReward 1 and three rewards, items 0 and 2
-            // go in slots 0 and 1.
+            // The featured reward is drawn in featuredRewardRect. The rest fill slots from
+            // rewardSlotRect, stepping right by rectGap. For example, with specialReward 1 and three
+            // rewards, items 0 and 2 go in slots 0 and 1.
             for (int i = 0; i < suit.pas.Length; i++)
             {
                 if (i == specialReward)
                 {
                     continue;
                 }
-                Rect rect = new Rect(rect2.x + index * rectGap, rect2.y, rect2.width, rect2.height);
+                Rect rect = new Rect(rewardSlotRect.x + index * rectGap, rewardSlotRect.y, rewardSlotRect.width, rewardSlotRect.height);
                 Graphics.DrawRewardInfo(rect, suit.pas[i], false);
                 if (GUI.Button(rect, string.Empty, CommonStyle.rectEmptyButtonStyle))
                 {
