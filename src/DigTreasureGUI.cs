@@ -106,8 +106,8 @@ public class DigTreasureGUI : IGUI
         gdata.isShow = false;
         gdata.id = GUIDef.GUI_DigTreasureGUI;
         guiRes = new GUIResource("DigTreasureGUI", true, 0, 0);
-        gdata.width = (float)guiRes.width;
-        gdata.height = (float)guiRes.height;
+        gdata.width = guiRes.width;
+        gdata.height = guiRes.height;
         gdata.x = guiRes.ox;
         gdata.y = guiRes.oy;
         TEMP_X = (int)pam.GetGUIData().x + (int)pam.SonGUIRect.x;
@@ -500,9 +500,9 @@ public class DigTreasureGUI : IGUI
             }
             // Cell offset in the 8-column grid, minus the area origin, because the drawing is
             // inside the group. For example, index 10 lands at column 2, row 1.
-            float num = ((float)(i % 8 * (double)guiRes.rects[47].width) - guiRes.rects[46].x);
-            float num2 = ((float)((i - i % 8) / 8 * (double)guiRes.rects[47].height) - guiRes.rects[46].y);
-            Rect rect = new Rect(guiRes.rects[1].x + num, guiRes.rects[1].y + num2, guiRes.rects[1].width, guiRes.rects[1].height);
+            float cellX = ((float)(i % 8 * (double)guiRes.rects[47].width) - guiRes.rects[46].x);
+            float cellY = ((float)((i - i % 8) / 8 * (double)guiRes.rects[47].height) - guiRes.rects[46].y);
+            Rect rect = new Rect(guiRes.rects[1].x + cellX, guiRes.rects[1].y + cellY, guiRes.rects[1].width, guiRes.rects[1].height);
             GUI.DrawTexture(rect, CommonTexture2.PropsColorBGSquare[digProps[i].iPropQuality]);
             if (digProps[i].icon != null)
             {
@@ -515,8 +515,8 @@ public class DigTreasureGUI : IGUI
                 iClickPropId = digProps[i].iPropId;
                 GUIEvent(105);
             }
-            GUI.DrawTexture(new Rect(guiRes.rects[55].x + num, guiRes.rects[55].y + num2, guiRes.rects[55].width, guiRes.rects[55].height), guiRes.images[55]);
-            GUI.Label(new Rect(guiRes.rects[50].x + num, guiRes.rects[50].y + num2, guiRes.rects[50].width, guiRes.rects[50].height), digProps[i].strPropName, CommonText.str14middleStyles[digProps[i].iPropQuality]);
+            GUI.DrawTexture(new Rect(guiRes.rects[55].x + cellX, guiRes.rects[55].y + cellY, guiRes.rects[55].width, guiRes.rects[55].height), guiRes.images[55]);
+            GUI.Label(new Rect(guiRes.rects[50].x + cellX, guiRes.rects[50].y + cellY, guiRes.rects[50].width, guiRes.rects[50].height), digProps[i].strPropName, CommonText.str14middleStyles[digProps[i].iPropQuality]);
             if (fDigTime > 0f)
             {
                 if (bDigType == 2)
@@ -537,7 +537,7 @@ public class DigTreasureGUI : IGUI
             }
             if (digProps[i].isNonsuch)
             {
-                GUI.DrawTexture(new Rect(guiRes.rects[53].x + num, guiRes.rects[53].y + num2, guiRes.rects[53].width, guiRes.rects[53].height), guiRes.images[53]);
+                GUI.DrawTexture(new Rect(guiRes.rects[53].x + cellX, guiRes.rects[53].y + cellY, guiRes.rects[53].width, guiRes.rects[53].height), guiRes.images[53]);
             }
         }
         GUI.EndGroup();
@@ -607,16 +607,16 @@ public class DigTreasureGUI : IGUI
                 bDigType = (byte)(eventType - 1);
                 // Bag space is checked on the client before the request: 10 free slots for a ten
                 // dig, 1 for a single.
-                int num2 = Control.packageManager.PackageEmptyCount(1);
+                int emptySlotCount = Control.packageManager.PackageEmptyCount(1);
                 if (bDigType == 2)
                 {
-                    if (num2 < 10)
+                    if (emptySlotCount < 10)
                     {
                         Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S._("背包剩余空格数不足10个，无法进行挖宝"), false));
                         return;
                     }
                 }
-                else if (num2 < 1)
+                else if (emptySlotCount < 1)
                 {
                     Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S._("背包剩余空格数不足1个，无法进行挖宝"), false));
                     return;
@@ -688,26 +688,26 @@ public class DigTreasureGUI : IGUI
         iTenDigIngot = reMsg.GetShort();
         iCurrRound = reMsg.GetInt();
         fLeftCurrRoundTime = reMsg.GetInt();
-        short num2 = reMsg.GetShort();
+        short otherNoticeCount = reMsg.GetShort();
         // A flag of 1 appends the incoming notices to the existing lists. Any other value replaces
         // the lists.
         if (!flag)
         {
             otherDigNotice.Clear();
         }
-        Debuger.LogError("挖宝公告数组长度: " + num2);
-        for (int i = 0; i < num2; i++)
+        Debuger.LogError("挖宝公告数组长度: " + otherNoticeCount);
+        for (int i = 0; i < otherNoticeCount; i++)
         {
             DigNotice notice = new DigNotice();
             notice.roleID = reMsg.GetInt();
             notice.roleName = reMsg.GetString();
             notice.digFlag = reMsg.GetByte();
-            short num3 = reMsg.GetShort();
-            Debuger.Log("物品数组长度: " + num3);
-            notice.wupinId = new int[num3];
-            notice.wupinName = new string[num3];
-            notice.wupinPinZhi = new byte[num3];
-            for (int j = 0; j < num3; j++)
+            short itemCount = reMsg.GetShort();
+            Debuger.Log("物品数组长度: " + itemCount);
+            notice.wupinId = new int[itemCount];
+            notice.wupinName = new string[itemCount];
+            notice.wupinPinZhi = new byte[itemCount];
+            for (int j = 0; j < itemCount; j++)
             {
                 notice.wupinId[j] = reMsg.GetInt();
                 notice.wupinName[j] = reMsg.GetString();
@@ -731,40 +731,40 @@ public class DigTreasureGUI : IGUI
             notice.BuildTextView(fDigNoticeWidth);
             otherDigNotice.Add(notice);
         }
-        short num4 = reMsg.GetShort();
+        short selfNoticeCount = reMsg.GetShort();
         if (!flag)
         {
             selfDigNotice.Clear();
         }
-        for (int i = 0; i < num4; i++)
+        for (int i = 0; i < selfNoticeCount; i++)
         {
-            DigNotice notice2 = new DigNotice();
+            DigNotice selfNotice = new DigNotice();
             // Own-log entries carry no role id or name on the wire, so the local player's id and a
             // fixed label are filled in.
-            notice2.roleID = (int)PlayerManager.player.id;
-            notice2.roleName = S._("我");
-            notice2.digFlag = reMsg.GetByte();
-            short num3 = reMsg.GetShort();
-            notice2.wupinId = new int[num3];
-            notice2.wupinName = new string[num3];
-            notice2.wupinPinZhi = new byte[num3];
-            for (int j = 0; j < num3; j++)
+            selfNotice.roleID = (int)PlayerManager.player.id;
+            selfNotice.roleName = S._("我");
+            selfNotice.digFlag = reMsg.GetByte();
+            short itemCount = reMsg.GetShort();
+            selfNotice.wupinId = new int[itemCount];
+            selfNotice.wupinName = new string[itemCount];
+            selfNotice.wupinPinZhi = new byte[itemCount];
+            for (int j = 0; j < itemCount; j++)
             {
-                notice2.wupinId[j] = reMsg.GetInt();
-                notice2.wupinName[j] = reMsg.GetString();
-                notice2.wupinPinZhi[j] = reMsg.GetByte();
-                notice2.wupinPinZhi[j] = (byte)Mathf.Clamp(notice2.wupinPinZhi[j], 1, 7);
+                selfNotice.wupinId[j] = reMsg.GetInt();
+                selfNotice.wupinName[j] = reMsg.GetString();
+                selfNotice.wupinPinZhi[j] = reMsg.GetByte();
+                selfNotice.wupinPinZhi[j] = (byte)Mathf.Clamp(selfNotice.wupinPinZhi[j], 1, 7);
             }
-            if (notice2.wupinId == null || notice2.wupinId.Length < 1)
+            if (selfNotice.wupinId == null || selfNotice.wupinId.Length < 1)
             {
                 continue;
             }
-            notice2.BuildTextView(fDigNoticeWidth);
-            selfDigNotice.Add(notice2);
+            selfNotice.BuildTextView(fDigNoticeWidth);
+            selfDigNotice.Add(selfNotice);
         }
-        short num5 = reMsg.GetShort();
+        short propCount = reMsg.GetShort();
         digProps.Clear();
-        for (int i = 0; i < num5; i++)
+        for (int i = 0; i < propCount; i++)
         {
             DigWuPin wp = new DigWuPin();
             wp.iPropId = reMsg.GetInt();
@@ -789,20 +789,20 @@ public class DigTreasureGUI : IGUI
         selfDigNoticeSlide.SlideToBottom();
         // Row count for the 8-column prize grid, rounding up and never below 1. For example, 8
         // items give 1 row, 17 give 3 rows, and 0 still give 1 row.
-        int num6 = 0;
+        int rowCount = 0;
         if (digProps.Count < 8)
         {
-            num6 = 1;
+            rowCount = 1;
         }
         else
         {
-            num6 = digProps.Count / 8;
+            rowCount = digProps.Count / 8;
             if (digProps.Count % 8 != 0)
             {
-                num6++;
+                rowCount++;
             }
         }
-        propTotalHeight = num6 * guiRes.rects[47].height;
+        propTotalHeight = rowCount * guiRes.rects[47].height;
         // Icons are loaded after the pool list is rebuilt. The old entries were cleared without
         // freeing their icons.
         LoadPropIcon(false);
@@ -821,11 +821,11 @@ public class DigTreasureGUI : IGUI
         notice.roleID = reMsg.GetInt();
         notice.roleName = reMsg.GetString();
         notice.digFlag = reMsg.GetByte();
-        short num = reMsg.GetShort();
-        notice.wupinId = new int[num];
-        notice.wupinName = new string[num];
-        notice.wupinPinZhi = new byte[num];
-        for (int i = 0; i < num; i++)
+        short itemCount = reMsg.GetShort();
+        notice.wupinId = new int[itemCount];
+        notice.wupinName = new string[itemCount];
+        notice.wupinPinZhi = new byte[itemCount];
+        for (int i = 0; i < itemCount; i++)
         {
             notice.wupinId[i] = reMsg.GetInt();
             notice.wupinName[i] = reMsg.GetString();
@@ -884,11 +884,11 @@ public class DigTreasureGUI : IGUI
                             {
                                 lisGetPropsIndexs.Add(j);
                             }
-                            float num4 = (j % 8 * guiRes.rects[47].width);
+                            float cellX = (j % 8 * guiRes.rects[47].width);
                             // Uses the same 8-column layout as ShowDigWuPin, plus the current
                             // scroll offset, so the icon starts where the cell is drawn.
-                            float num5 = ((j - j % 8) / 8 * guiRes.rects[47].height + propY);
-                            Rect fromRect = new Rect(guiRes.rects[1].x + num4, guiRes.rects[1].y + num5, guiRes.rects[1].width, guiRes.rects[1].height);
+                            float cellY = ((j - j % 8) / 8 * guiRes.rects[47].height + propY);
+                            Rect fromRect = new Rect(guiRes.rects[1].x + cellX, guiRes.rects[1].y + cellY, guiRes.rects[1].width, guiRes.rects[1].height);
                             Graphics.AddIconReadyToFly(fromRect, guiRes.rects[30], digProps[j].strIcon, null, 0.5f, 0.7f, 0f, 1.3f);
                             break;
                         }
