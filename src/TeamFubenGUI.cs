@@ -69,13 +69,13 @@ public class TeamFubenGUI : IGUI
         {
             return -1;
         }
-        foreach (TeamFubenGUI.ZoneData current in TeamFubenGUI.zoneDatas)
+        foreach (TeamFubenGUI.ZoneData zone in TeamFubenGUI.zoneDatas)
         {
-            foreach (CheckpointData current2 in current.datas)
+            foreach (CheckpointData entry in zone.datas)
             {
-                if (current2.iCheckPointId == checkpoint)
+                if (entry.iCheckPointId == checkpoint)
                 {
-                    return current2.iFighting;
+                    return entry.iFighting;
                 }
             }
         }
@@ -93,10 +93,10 @@ public class TeamFubenGUI : IGUI
         this.gData.y = (int)this.guiRes.oy;
         this.gData.width = this.guiRes.width;
         this.gData.height = this.guiRes.height;
-        Rect rClipInRect = new Rect((float)this.gData.x + this.guiRes.rects[36].x, (float)this.gData.y + this.guiRes.rects[36].y, this.guiRes.rects[36].width, this.guiRes.rects[36].height);
+        Rect rClipInRect = new Rect(this.gData.x + this.guiRes.rects[36].x, this.gData.y + this.guiRes.rects[36].y, this.guiRes.rects[36].width, this.guiRes.rects[36].height);
         this.zoneSlide = new SliderControl(rClipInRect, Control.inputManager, this.gData);
         this.zoneSlide.SlideToTop();
-        rClipInRect = new Rect((float)this.gData.x + this.guiRes.rects[7].x, (float)this.gData.y + this.guiRes.rects[7].y, this.guiRes.rects[7].width, this.guiRes.rects[7].height);
+        rClipInRect = new Rect(this.gData.x + this.guiRes.rects[7].x, this.gData.y + this.guiRes.rects[7].y, this.guiRes.rects[7].width, this.guiRes.rects[7].height);
         this.awardSlide = new SliderControl(rClipInRect, Control.inputManager, this.gData);
         this.awardSlide.SlideToTop();
         // On first open there is no data yet, so it is requested from the server; otherwise the
@@ -141,13 +141,13 @@ public class TeamFubenGUI : IGUI
         }
         // The content height is the row count times the row height, so the slider limit follows
         // the size of the list.
-        TeamFubenGUI.zoneDatas[TeamFubenGUI.iSelTab].fStartY = this.zoneSlide.SliderUpDown((float)TeamFubenGUI.zoneDatas[TeamFubenGUI.iSelTab].datas.Count * this.guiRes.rects[31].height, this.guiRes.rects[31].height, true);
+        TeamFubenGUI.zoneDatas[TeamFubenGUI.iSelTab].fStartY = this.zoneSlide.SliderUpDown(TeamFubenGUI.zoneDatas[TeamFubenGUI.iSelTab].datas.Count * this.guiRes.rects[31].height, this.guiRes.rects[31].height, true);
         TeamFubenGUI.ZoneData zoneData = TeamFubenGUI.zoneDatas[TeamFubenGUI.iSelTab];
         // The award strip scrolls only once the detail reply has arrived and there is at least one
         // random reward.
         if (zoneData.datas[zoneData.iSel] != null && zoneData.datas[zoneData.iSel].hadGetIndetailInfo && zoneData.datas[zoneData.iSel].finishAward.Length > 0)
         {
-            this.fawardStartX = this.awardSlide.SliderLeftRight((float)zoneData.datas[zoneData.iSel].finishAward.Length * this.guiRes.rects[60].width, this.guiRes.rects[60].width, true);
+            this.fawardStartX = this.awardSlide.SliderLeftRight(zoneData.datas[zoneData.iSel].finishAward.Length * this.guiRes.rects[60].width, this.guiRes.rects[60].width, true);
         }
     }
 	
@@ -157,7 +157,7 @@ public class TeamFubenGUI : IGUI
         {
             return;
         }
-        GUI.BeginGroup(new Rect((float)this.gData.x, (float)this.gData.y, (float)this.gData.width, (float)this.gData.height));
+        GUI.BeginGroup(new Rect(this.gData.x, this.gData.y, this.gData.width, this.gData.height));
         this.Window(this.gData.id);
         GUI.EndGroup();
     }
@@ -182,7 +182,7 @@ public class TeamFubenGUI : IGUI
         }
         // The grid is one row tall per zone and has a single column, so the tabs are stacked
         // vertically.
-        int num = MyGUI.SelectionGrid(new Rect(this.guiRes.rects[68].x, this.guiRes.rects[68].y, this.guiRes.rects[68].width, this.guiRes.rects[68].height * (float)TeamFubenGUI.zoneDatas.Count), TeamFubenGUI.iSelTab, TeamFubenGUI.ShowNames, 1, CommonStyle.buttonStyle3, default(Color));
+        int num = MyGUI.SelectionGrid(new Rect(this.guiRes.rects[68].x, this.guiRes.rects[68].y, this.guiRes.rects[68].width, this.guiRes.rects[68].height * TeamFubenGUI.zoneDatas.Count), TeamFubenGUI.iSelTab, TeamFubenGUI.ShowNames, 1, CommonStyle.buttonStyle3, default(Color));
         if (num != TeamFubenGUI.iSelTab)
         {
             // The award strip is reset before the tab changes, so the new selection starts with
@@ -247,13 +247,13 @@ public class TeamFubenGUI : IGUI
         if (checkpointData.finishAward != null && checkpointData.finishAward.Length > 0)
         {
             GUI.BeginGroup(this.guiRes.rects[7]);
-            GUI.BeginGroup(new Rect(this.fawardStartX, 0f, this.guiRes.rects[60].width * (float)checkpointData.finishAward.Length, this.guiRes.rects[60].height));
+            GUI.BeginGroup(new Rect(this.fawardStartX, 0f, this.guiRes.rects[60].width * checkpointData.finishAward.Length, this.guiRes.rects[60].height));
             for (int i = 0; i < checkpointData.finishAward.Length; i++)
             {
                 // The x position subtracts the origin of the clip group, so
                 // each item is placed relative to the scrolled strip and spaced one slot width
                 // apart.
-                Rect rect = new Rect(this.guiRes.rects[60].x - this.guiRes.rects[7].x + (float)i * this.guiRes.rects[60].width, this.guiRes.rects[60].y - this.guiRes.rects[7].y, this.guiRes.rects[60].width, this.guiRes.rects[60].height);
+                Rect rect = new Rect(this.guiRes.rects[60].x - this.guiRes.rects[7].x + i * this.guiRes.rects[60].width, this.guiRes.rects[60].y - this.guiRes.rects[7].y, this.guiRes.rects[60].width, this.guiRes.rects[60].height);
                 Graphics.DrawRewardInfo(rect, checkpointData.finishAward[i], true);
                 // A click counts only when the slider reports a tap rather than a drag.
                 if (GUI.Button(rect, string.Empty, GUIStyle.none) && this.awardSlide.IsClick)
@@ -290,14 +290,14 @@ public class TeamFubenGUI : IGUI
     /// </summary>
     private Rect ZoneItemRect(Rect item, int index)
     {
-        return new Rect(item.x - this.guiRes.rects[36].x, item.y - this.guiRes.rects[36].y + this.guiRes.rects[31].height * (float)index, item.width, item.height);
+        return new Rect(item.x - this.guiRes.rects[36].x, item.y - this.guiRes.rects[36].y + this.guiRes.rects[31].height * index, item.width, item.height);
     }
 	
     private void DrawCrossings()
     {
         GUI.DrawTexture(this.guiRes.rects[74], this.guiRes.images[74]);
         GUI.BeginGroup(this.guiRes.rects[36]);
-        GUI.BeginGroup(new Rect(0f, TeamFubenGUI.zoneDatas[TeamFubenGUI.iSelTab].fStartY, this.guiRes.rects[36].width, this.guiRes.rects[31].height * (float)TeamFubenGUI.zoneDatas[TeamFubenGUI.iSelTab].datas.Count));
+        GUI.BeginGroup(new Rect(0f, TeamFubenGUI.zoneDatas[TeamFubenGUI.iSelTab].fStartY, this.guiRes.rects[36].width, this.guiRes.rects[31].height * TeamFubenGUI.zoneDatas[TeamFubenGUI.iSelTab].datas.Count));
         for (int i = 0; i < TeamFubenGUI.zoneDatas[TeamFubenGUI.iSelTab].datas.Count; i++)
         {
             CheckpointData checkpointData = TeamFubenGUI.zoneDatas[TeamFubenGUI.iSelTab].datas[i];
@@ -523,9 +523,9 @@ public class TeamFubenGUI : IGUI
     {
         // iHadEnterTime and iHadBuyTime are raw counts; the remaining totals are only derived when
         // InitEnterTime runs.
-        TeamFubenGUI.iHadEnterTime = (int)msg.GetByte();
-        TeamFubenGUI.iHadBuyTime = (int)msg.GetByte();
-        TeamFubenGUI.bTypeForBuyTime = (int)msg.GetByte();
+        TeamFubenGUI.iHadEnterTime = msg.GetByte();
+        TeamFubenGUI.iHadBuyTime = msg.GetByte();
+        TeamFubenGUI.bTypeForBuyTime = msg.GetByte();
         TeamFubenGUI.iValueForBuyTime = msg.GetInt();
         // The byte reads are cast to int and should never be negative; the clamp guards the
         // subtraction in InitEnterTime.
@@ -535,13 +535,13 @@ public class TeamFubenGUI : IGUI
         TeamFubenGUI.zoneDatas = new List<TeamFubenGUI.ZoneData>();
         // A zone with zero checkpoints is never added, so every ZoneData in the list has at least
         // one entry and iSel = 0 is always a valid index.
-        int num = (int)msg.GetShort();
-        if (num > 0)
+        int eliteCount = msg.GetShort();
+        if (eliteCount > 0)
         {
             TeamFubenGUI.ZoneData zoneData = new TeamFubenGUI.ZoneData();
             zoneData.zt = TeamFubenGUI.ZoneType.elite;
             zoneData.datas = new List<CheckpointData>();
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < eliteCount; i++)
             {
                 CheckpointData checkpointData = new CheckpointData();
                 checkpointData.iCheckPointId = msg.GetInt();
@@ -549,7 +549,7 @@ public class TeamFubenGUI : IGUI
                 checkpointData.strMonsterIcon = msg.GetString();
                 checkpointData.strFubenIcon = msg.GetString();
                 checkpointData.iBlindFuben = msg.GetInt();
-                checkpointData.iAppraisal = (int)msg.GetByte();
+                checkpointData.iAppraisal = msg.GetByte();
                 checkpointData.strDes = msg.GetString();
                 checkpointData.strDifficult = S._("精英");
                 checkpointData.isTeamZone = true;
@@ -561,31 +561,31 @@ public class TeamFubenGUI : IGUI
         }
         // The message layout is fixed: header bytes and int, elite count and records, then hard
         // count and records. The reads must stay in this order or every later field is misread.
-        int num2 = (int)msg.GetShort();
-        if (num2 > 0)
+        int hardCount = msg.GetShort();
+        if (hardCount > 0)
         {
-            TeamFubenGUI.ZoneData zoneData2 = new TeamFubenGUI.ZoneData();
-            zoneData2.zt = TeamFubenGUI.ZoneType.diffic;
-            zoneData2.datas = new List<CheckpointData>();
-            for (int j = 0; j < num2; j++)
+            TeamFubenGUI.ZoneData zoneData = new TeamFubenGUI.ZoneData();
+            zoneData.zt = TeamFubenGUI.ZoneType.diffic;
+            zoneData.datas = new List<CheckpointData>();
+            for (int j = 0; j < hardCount; j++)
             {
-                CheckpointData checkpointData2 = new CheckpointData();
-                checkpointData2.iCheckPointId = msg.GetInt();
-                checkpointData2.strName = msg.GetString();
-                checkpointData2.strMonsterIcon = msg.GetString();
-                checkpointData2.strFubenIcon = msg.GetString();
-                checkpointData2.iBlindFuben = msg.GetInt();
-                checkpointData2.iAppraisal = (int)msg.GetByte();
-                checkpointData2.strDes = msg.GetString();
-                checkpointData2.strDifficult = S._("困难");
-                checkpointData2.isTeamZone = true;
-                FubenManager.CheckTeamFubenState(ref checkpointData2);
-                zoneData2.datas.Add(checkpointData2);
+                CheckpointData checkpointData = new CheckpointData();
+                checkpointData.iCheckPointId = msg.GetInt();
+                checkpointData.strName = msg.GetString();
+                checkpointData.strMonsterIcon = msg.GetString();
+                checkpointData.strFubenIcon = msg.GetString();
+                checkpointData.iBlindFuben = msg.GetInt();
+                checkpointData.iAppraisal = msg.GetByte();
+                checkpointData.strDes = msg.GetString();
+                checkpointData.strDifficult = S._("困难");
+                checkpointData.isTeamZone = true;
+                FubenManager.CheckTeamFubenState(ref checkpointData);
+                zoneData.datas.Add(checkpointData);
             }
             // The hard zone is inserted at index 0, so when both zones exist the tab order is hard
             // then elite, and ShowNames is kept in the same order so tab index i names
             // zoneDatas[i].
-            TeamFubenGUI.zoneDatas.Insert(0, zoneData2);
+            TeamFubenGUI.zoneDatas.Insert(0, zoneData);
             list.Insert(0, S._("困难"));
         }
         TeamFubenGUI.ShowNames = list.ToArray();
@@ -602,13 +602,13 @@ public class TeamFubenGUI : IGUI
         {
             return false;
         }
-        foreach (TeamFubenGUI.ZoneData current in TeamFubenGUI.zoneDatas)
+        foreach (TeamFubenGUI.ZoneData zone in TeamFubenGUI.zoneDatas)
         {
-            foreach (CheckpointData current2 in current.datas)
+            foreach (CheckpointData entry in zone.datas)
             {
-                if (current2.iCheckPointId == crossing)
+                if (entry.iCheckPointId == crossing)
                 {
-                    if (current2.state == 2)
+                    if (entry.state == 2)
                     {
                         if (showWrongTip)
                         {
@@ -643,16 +643,16 @@ public class TeamFubenGUI : IGUI
             return false;
         }
         CheckpointData checkpointData = null;
-        foreach (TeamFubenGUI.ZoneData current in TeamFubenGUI.zoneDatas)
+        foreach (TeamFubenGUI.ZoneData zone in TeamFubenGUI.zoneDatas)
         {
-            foreach (CheckpointData current2 in current.datas)
+            foreach (CheckpointData entry in zone.datas)
             {
-                if (current2.iCheckPointId == data)
+                if (entry.iCheckPointId == data)
                 {
-                    checkpointData = current2;
+                    checkpointData = entry;
                     // The flag is set before the fields are read; if the reply is shorter than
                     // expected, the draw code still treats the entry as loaded.
-                    current2.hadGetIndetailInfo = true;
+                    entry.hadGetIndetailInfo = true;
                     break;
                 }
             }
@@ -664,54 +664,54 @@ public class TeamFubenGUI : IGUI
         if (checkpointData != null)
         {
             checkpointData.iFighting = reMsg.GetInt();
-            checkpointData.iSpentTili = (int)reMsg.GetShort();
+            checkpointData.iSpentTili = reMsg.GetShort();
             checkpointData.LimitTime = reMsg.GetShort();
             // A zero byte means team play is allowed; any other value forbids it.
             checkpointData.isCanTeam = (reMsg.GetByte() == 0);
-            checkpointData.iMopUpApp = (int)reMsg.GetByte();
+            checkpointData.iMopUpApp = reMsg.GetByte();
             checkpointData.strFinish = reMsg.GetString();
             checkpointData.strDes = reMsg.GetString();
             checkpointData.bTyprForBuy = reMsg.GetByte();
             checkpointData.iValueForBuy = reMsg.GetInt();
             // Each count is a short, and an empty array is valid; the draw code checks Length > 0
             // before showing rewards.
-            int num = (int)reMsg.GetShort();
-            checkpointData.firstFinishAward = new Reward[num];
-            int num2 = 0;
-            while (num2 < num)
+            int firstAwardCount = reMsg.GetShort();
+            checkpointData.firstFinishAward = new Reward[firstAwardCount];
+            int firstAwardIndex = 0;
+            while (firstAwardIndex < firstAwardCount)
             {
-                checkpointData.firstFinishAward[num2] = new Reward();
-                checkpointData.firstFinishAward[num2].iType = (int)reMsg.GetByte();
-                checkpointData.firstFinishAward[num2].id = reMsg.GetInt();
-                checkpointData.firstFinishAward[num2].iNum = reMsg.GetInt();
-                checkpointData.firstFinishAward[num2].strName = reMsg.GetString();
-                checkpointData.firstFinishAward[num2].strIcon = reMsg.GetString();
-                checkpointData.firstFinishAward[num2].iQuality = (int)reMsg.GetByte();
-                checkpointData.firstFinishAward[num2].iPlayerLevel = (int)reMsg.GetShort();
-                checkpointData.firstFinishAward[num2].strDes = reMsg.GetString();
-                num2++;
+                checkpointData.firstFinishAward[firstAwardIndex] = new Reward();
+                checkpointData.firstFinishAward[firstAwardIndex].iType = reMsg.GetByte();
+                checkpointData.firstFinishAward[firstAwardIndex].id = reMsg.GetInt();
+                checkpointData.firstFinishAward[firstAwardIndex].iNum = reMsg.GetInt();
+                checkpointData.firstFinishAward[firstAwardIndex].strName = reMsg.GetString();
+                checkpointData.firstFinishAward[firstAwardIndex].strIcon = reMsg.GetString();
+                checkpointData.firstFinishAward[firstAwardIndex].iQuality = reMsg.GetByte();
+                checkpointData.firstFinishAward[firstAwardIndex].iPlayerLevel = reMsg.GetShort();
+                checkpointData.firstFinishAward[firstAwardIndex].strDes = reMsg.GetString();
+                firstAwardIndex++;
             }
-            int num3 = (int)reMsg.GetShort();
-            checkpointData.finishAward = new Reward[num3];
-            int num4 = 0;
-            while (num4 < num3)
+            int finishAwardCount = reMsg.GetShort();
+            checkpointData.finishAward = new Reward[finishAwardCount];
+            int finishAwardIndex = 0;
+            while (finishAwardIndex < finishAwardCount)
             {
-                checkpointData.finishAward[num4] = new Reward();
-                checkpointData.finishAward[num4].iType = (int)reMsg.GetByte();
-                checkpointData.finishAward[num4].id = reMsg.GetInt();
-                checkpointData.finishAward[num4].iNum = reMsg.GetInt();
-                checkpointData.finishAward[num4].strName = reMsg.GetString();
-                checkpointData.finishAward[num4].strIcon = reMsg.GetString();
-                checkpointData.finishAward[num4].iQuality = (int)reMsg.GetByte();
-                checkpointData.finishAward[num4].iPlayerLevel = (int)reMsg.GetShort();
-                checkpointData.finishAward[num4].strDes = reMsg.GetString();
-                num4++;
+                checkpointData.finishAward[finishAwardIndex] = new Reward();
+                checkpointData.finishAward[finishAwardIndex].iType = reMsg.GetByte();
+                checkpointData.finishAward[finishAwardIndex].id = reMsg.GetInt();
+                checkpointData.finishAward[finishAwardIndex].iNum = reMsg.GetInt();
+                checkpointData.finishAward[finishAwardIndex].strName = reMsg.GetString();
+                checkpointData.finishAward[finishAwardIndex].strIcon = reMsg.GetString();
+                checkpointData.finishAward[finishAwardIndex].iQuality = reMsg.GetByte();
+                checkpointData.finishAward[finishAwardIndex].iPlayerLevel = reMsg.GetShort();
+                checkpointData.finishAward[finishAwardIndex].strDes = reMsg.GetString();
+                finishAwardIndex++;
             }
             // These per-checkpoint counters are stored but do not feed iSurplusTime, which uses
             // the zone-wide counters only.
-            checkpointData.iTotalEnterTime = (int)reMsg.GetShort();
-            checkpointData.iHadEnterTime = (int)reMsg.GetShort();
-            checkpointData.iHadBuyTime = (int)reMsg.GetByte();
+            checkpointData.iTotalEnterTime = reMsg.GetShort();
+            checkpointData.iHadEnterTime = reMsg.GetShort();
+            checkpointData.iHadBuyTime = reMsg.GetByte();
             checkpointData.fFinishTime = reMsg.GetInt();
             return true;
         }
@@ -728,11 +728,11 @@ public class TeamFubenGUI : IGUI
         {
             return;
         }
-        foreach (TeamFubenGUI.ZoneData current in TeamFubenGUI.zoneDatas)
+        foreach (TeamFubenGUI.ZoneData zone in TeamFubenGUI.zoneDatas)
         {
-            foreach (CheckpointData current2 in current.datas)
+            foreach (CheckpointData entry in zone.datas)
             {
-                if (current2.iCheckPointId == crossingID)
+                if (entry.iCheckPointId == crossingID)
                 {
                     TeamFubenGUI.iHadEnterTime++;
                     TeamFubenGUI.InitEnterTime();
@@ -751,15 +751,15 @@ public class TeamFubenGUI : IGUI
         {
             return;
         }
-        foreach (TeamFubenGUI.ZoneData current in TeamFubenGUI.zoneDatas)
+        foreach (TeamFubenGUI.ZoneData zone in TeamFubenGUI.zoneDatas)
         {
-            foreach (CheckpointData current2 in current.datas)
+            foreach (CheckpointData entry in zone.datas)
             {
-                if (current2.iCheckPointId == crossingID)
+                if (entry.iCheckPointId == crossingID)
                 {
-                    if (current2.iAppraisal < (int)app)
+                    if (entry.iAppraisal < app)
                     {
-                        current2.iAppraisal = (int)app;
+                        entry.iAppraisal = app;
                     }
                     return;
                 }
@@ -777,15 +777,15 @@ public class TeamFubenGUI : IGUI
         {
             return;
         }
-        foreach (TeamFubenGUI.ZoneData current in TeamFubenGUI.zoneDatas)
+        foreach (TeamFubenGUI.ZoneData zone in TeamFubenGUI.zoneDatas)
         {
-            foreach (CheckpointData current2 in current.datas)
+            foreach (CheckpointData entry in zone.datas)
             {
-                if (current2.iBlindFuben == crossingID)
+                if (entry.iBlindFuben == crossingID)
                 {
-                    if (current2.state != 0 && app > 0)
+                    if (entry.state != 0 && app > 0)
                     {
-                        current2.state = 0;
+                        entry.state = 0;
                     }
                     return;
                 }
@@ -821,17 +821,17 @@ public class TeamFubenGUI : IGUI
         {
             return;
         }
-        foreach (TeamFubenGUI.ZoneData current in TeamFubenGUI.zoneDatas)
+        foreach (TeamFubenGUI.ZoneData zone in TeamFubenGUI.zoneDatas)
         {
-            foreach (CheckpointData current2 in current.datas)
+            foreach (CheckpointData entry in zone.datas)
             {
-                if (current2.fubenIcon == null)
+                if (entry.fubenIcon == null)
                 {
-                    current2.fubenIcon = Resource.GetIcon(current2.strFubenIcon, 60, 60, false, false);
+                    entry.fubenIcon = Resource.GetIcon(entry.strFubenIcon, 60, 60, false, false);
                 }
-                if (current2.monsterIcon == null)
+                if (entry.monsterIcon == null)
                 {
-                    current2.monsterIcon = Resource.GetIcon(current2.strMonsterIcon, 60, 60, false, false);
+                    entry.monsterIcon = Resource.GetIcon(entry.strMonsterIcon, 60, 60, false, false);
                 }
             }
         }
@@ -879,11 +879,11 @@ public class TeamFubenGUI : IGUI
         {
             return;
         }
-        foreach (TeamFubenGUI.ZoneData current in TeamFubenGUI.zoneDatas)
+        foreach (TeamFubenGUI.ZoneData zone in TeamFubenGUI.zoneDatas)
         {
-            foreach (CheckpointData current2 in current.datas)
+            foreach (CheckpointData entry in zone.datas)
             {
-                this.FreeIcon(current2);
+                this.FreeIcon(entry);
             }
         }
     }
@@ -949,30 +949,30 @@ public class TeamFubenGUI : IGUI
     /// </summary>
     private static void InitEnterTime()
     {
-        int num = 0;
+        int buyLimit = 0;
         // A missing VIP permission entry counts as zero, so without it no purchases are offered.
-        VIPPermission permissonBuyEnum = Control.vipManager.GetPermissonBuyEnum(EnumPermission.TeamFuBenBuyToTalCount);
-        if (permissonBuyEnum != null)
+        VIPPermission buyPermission = Control.vipManager.GetPermissonBuyEnum(EnumPermission.TeamFuBenBuyToTalCount);
+        if (buyPermission != null)
         {
-            num = permissonBuyEnum.iTotalCount;
+            buyLimit = buyPermission.iTotalCount;
         }
-        num = Mathf.Max(0, num);
-        int num2 = 0;
-        VIPPermission permissonBuyEnum2 = Control.vipManager.GetPermissonBuyEnum(EnumPermission.TeamFuBenFreeCount);
-        if (permissonBuyEnum2 != null)
+        buyLimit = Mathf.Max(0, buyLimit);
+        int freeCount = 0;
+        VIPPermission freePermission = Control.vipManager.GetPermissonBuyEnum(EnumPermission.TeamFuBenFreeCount);
+        if (freePermission != null)
         {
-            num2 = permissonBuyEnum2.iTotalCount;
+            freeCount = freePermission.iTotalCount;
         }
-        num2 = Mathf.Max(0, num2);
+        freeCount = Mathf.Max(0, freeCount);
         // Remaining entries = free count from the VIP table + entries bought - entries used; e.g.
         // 3 free + 2 bought - 4 used = 1. It is computed before clamping, so the fight screen
         // badge on the next line can receive a negative number.
-        TeamFubenGUI.iSurplusTime = num2 + TeamFubenGUI.iHadBuyTime - TeamFubenGUI.iHadEnterTime;
+        TeamFubenGUI.iSurplusTime = freeCount + TeamFubenGUI.iHadBuyTime - TeamFubenGUI.iHadEnterTime;
         Control.fightGUI.SetNotifyNum(BtnFunc.zuduifuben, 0, TeamFubenGUI.iSurplusTime);
         // Remaining purchases = VIP purchase cap - purchases already made; e.g. cap 5, bought 2
         // gives 3. Both results are clamped to zero afterwards so the dialogs never show a
         // negative count.
-        TeamFubenGUI.iSurplusBuyTime = num - TeamFubenGUI.iHadBuyTime;
+        TeamFubenGUI.iSurplusBuyTime = buyLimit - TeamFubenGUI.iHadBuyTime;
         TeamFubenGUI.iSurplusTime = Mathf.Max(0, TeamFubenGUI.iSurplusTime);
         TeamFubenGUI.iSurplusBuyTime = Mathf.Max(0, TeamFubenGUI.iSurplusBuyTime);
     }
