@@ -21,17 +21,17 @@ public class PrerogativeFuBenGUI : IGUI
     int TEMP_X;
     int TEMP_Y;
 
-    Rect rect1;
-    Rect rect2;
-    Rect rect3;
-    Rect rect4;
-    Rect rect5;
-    Rect rect6;
-    Rect rect7;
-    Rect rect8;
-    Rect rect9;
-    float gap1;
-    float gap2;
+    Rect cardBgRect;
+    Rect fubenImageRect;
+    Rect desRect;
+    Rect vipRangeRect;
+    Rect rewardTitleBgRect;
+    Rect firstRewardRect;
+    Rect leftCountRect;
+    Rect enterRect;
+    Rect rewardTitleRect;
+    float cardStep;
+    float rewardStep;
 
     Reward selectReward;
 
@@ -63,18 +63,18 @@ public class PrerogativeFuBenGUI : IGUI
         this.sliderControl = new SliderControl(new Rect(guiRes.rects[1].x + TEMP_X, guiRes.rects[1].y + TEMP_Y, guiRes.rects[1].width, guiRes.rects[1].height), Control.inputManager, pam.GetGUIData());
 
         // Card sub-rects are stored relative to rects[17], the first card's origin, so each card
-        // can be placed by adding i * gap1 to x alone.
-        rect1 = new Rect(guiRes.rects[18].x - guiRes.rects[17].x, guiRes.rects[18].y - guiRes.rects[17].y, guiRes.rects[18].width, guiRes.rects[18].height);
-        rect2 = new Rect(guiRes.rects[23].x - guiRes.rects[17].x, guiRes.rects[23].y - guiRes.rects[17].y, guiRes.rects[23].width, guiRes.rects[23].height);
-        rect3 = new Rect(guiRes.rects[8].x - guiRes.rects[17].x, guiRes.rects[8].y - guiRes.rects[17].y, guiRes.rects[8].width, guiRes.rects[8].height);
-        rect4 = new Rect(guiRes.rects[9].x - guiRes.rects[17].x, guiRes.rects[9].y - guiRes.rects[17].y, guiRes.rects[9].width, guiRes.rects[9].height);
-        rect5 = new Rect(guiRes.rects[33].x - guiRes.rects[17].x, guiRes.rects[33].y - guiRes.rects[17].y, guiRes.rects[33].width, guiRes.rects[33].height);
-        rect6 = new Rect(guiRes.rects[10].x - guiRes.rects[17].x, guiRes.rects[10].y - guiRes.rects[17].y, guiRes.rects[10].width, guiRes.rects[10].height);
-        rect7 = new Rect(guiRes.rects[13].x - guiRes.rects[17].x, guiRes.rects[13].y - guiRes.rects[17].y, guiRes.rects[13].width, guiRes.rects[13].height);
-        rect8 = new Rect(guiRes.rects[2].x - guiRes.rects[17].x, guiRes.rects[2].y - guiRes.rects[17].y, guiRes.rects[2].width, guiRes.rects[2].height);
-        rect9 = new Rect(guiRes.rects[16].x - guiRes.rects[17].x, guiRes.rects[16].y - guiRes.rects[17].y, guiRes.rects[16].width, guiRes.rects[16].height);
-        gap1 = guiRes.rects[14].width;
-        gap2 = guiRes.rects[11].width;
+        // can be placed by adding i * cardStep to x alone.
+        cardBgRect = new Rect(guiRes.rects[18].x - guiRes.rects[17].x, guiRes.rects[18].y - guiRes.rects[17].y, guiRes.rects[18].width, guiRes.rects[18].height);
+        fubenImageRect = new Rect(guiRes.rects[23].x - guiRes.rects[17].x, guiRes.rects[23].y - guiRes.rects[17].y, guiRes.rects[23].width, guiRes.rects[23].height);
+        desRect = new Rect(guiRes.rects[8].x - guiRes.rects[17].x, guiRes.rects[8].y - guiRes.rects[17].y, guiRes.rects[8].width, guiRes.rects[8].height);
+        vipRangeRect = new Rect(guiRes.rects[9].x - guiRes.rects[17].x, guiRes.rects[9].y - guiRes.rects[17].y, guiRes.rects[9].width, guiRes.rects[9].height);
+        rewardTitleBgRect = new Rect(guiRes.rects[33].x - guiRes.rects[17].x, guiRes.rects[33].y - guiRes.rects[17].y, guiRes.rects[33].width, guiRes.rects[33].height);
+        firstRewardRect = new Rect(guiRes.rects[10].x - guiRes.rects[17].x, guiRes.rects[10].y - guiRes.rects[17].y, guiRes.rects[10].width, guiRes.rects[10].height);
+        leftCountRect = new Rect(guiRes.rects[13].x - guiRes.rects[17].x, guiRes.rects[13].y - guiRes.rects[17].y, guiRes.rects[13].width, guiRes.rects[13].height);
+        enterRect = new Rect(guiRes.rects[2].x - guiRes.rects[17].x, guiRes.rects[2].y - guiRes.rects[17].y, guiRes.rects[2].width, guiRes.rects[2].height);
+        rewardTitleRect = new Rect(guiRes.rects[16].x - guiRes.rects[17].x, guiRes.rects[16].y - guiRes.rects[17].y, guiRes.rects[16].width, guiRes.rects[16].height);
+        cardStep = guiRes.rects[14].width;
+        rewardStep = guiRes.rects[11].width;
 
         Control.prerogativeActivityManager.HandleInitPrerogativeFuben(true, null);
     }
@@ -86,9 +86,9 @@ public class PrerogativeFuBenGUI : IGUI
             prerogativeFuben = Control.prerogativeActivityManager.prerogativeFuBen;
             if (prerogativeFuben.vipFuBens != null && prerogativeFuben.vipFuBens.Length > 0)
             {
-                // Scroll extent is one card width (gap1) per dungeon; for example, 4 dungeons with
-                // gap1 = 300 give sideWidth = 1200. With no dungeons it keeps its previous value.
-                sideWidth = prerogativeFuben.vipFuBens.Length * gap1;
+                // Scroll extent is one card width (cardStep) per dungeon; for example, 4 dungeons with
+                // cardStep = 300 give sideWidth = 1200. With no dungeons it keeps its previous value.
+                sideWidth = prerogativeFuben.vipFuBens.Length * cardStep;
             }
             // Drawing stays off until the manager has delivered data at least once, even if the
             // panel is already shown.
@@ -128,7 +128,7 @@ public class PrerogativeFuBenGUI : IGUI
         // scroll the cards.
         if (sliderControl != null && gdata != null && gdata.isFocus)
         {
-            this.sliderW = sliderControl.SliderLeftRight(sideWidth, gap1);
+            this.sliderW = sliderControl.SliderLeftRight(sideWidth, cardStep);
         }
         if (prerogativeFuben != null)
         {
@@ -176,33 +176,33 @@ public class PrerogativeFuBenGUI : IGUI
 
         for (int i = 0; i < prerogativeFuben.vipFuBens.Length; i++)
         {
-            Graphics.DrawTextureWithPixBorder(new Rect(rect1.x + i * gap1, rect1.y, rect1.width, rect1.height), guiRes.images[18], 50);
-            GUI.DrawTexture(new Rect(rect2.x + i * gap1, rect2.y, rect2.width, rect2.height), prerogativeFuben.vipFuBens[i].txtFubenBg);
+            Graphics.DrawTextureWithPixBorder(new Rect(cardBgRect.x + i * cardStep, cardBgRect.y, cardBgRect.width, cardBgRect.height), guiRes.images[18], 50);
+            GUI.DrawTexture(new Rect(fubenImageRect.x + i * cardStep, fubenImageRect.y, fubenImageRect.width, fubenImageRect.height), prerogativeFuben.vipFuBens[i].txtFubenBg);
 
-            MyGUI.Label(new Rect(rect3.x + i * gap1, rect3.y, rect3.width, rect3.height), prerogativeFuben.vipFuBens[i].des, CommonText.str26middleStyles[5]);
-            MyGUI.Label(new Rect(rect4.x + i * gap1, rect4.y, rect4.width, rect4.height), string.Format(S._("进入条件：VIP等级V{0}-V{1}"), prerogativeFuben.vipFuBens[i].minVip, prerogativeFuben.vipFuBens[i].maxVip), CommonText.str20middleStyles[0]);
+            MyGUI.Label(new Rect(desRect.x + i * cardStep, desRect.y, desRect.width, desRect.height), prerogativeFuben.vipFuBens[i].des, CommonText.str26middleStyles[5]);
+            MyGUI.Label(new Rect(vipRangeRect.x + i * cardStep, vipRangeRect.y, vipRangeRect.width, vipRangeRect.height), string.Format(S._("进入条件：VIP等级V{0}-V{1}"), prerogativeFuben.vipFuBens[i].minVip, prerogativeFuben.vipFuBens[i].maxVip), CommonText.str20middleStyles[0]);
 
-            GUI.DrawTexture(new Rect(rect5.x + i * gap1, rect5.y, rect5.width, rect5.height), guiRes.images[33]);
-            MyGUI.Label(new Rect(rect9.x + i * gap1, rect9.y, rect9.width, rect9.height), S._("随机奖励"), CommonText.str22middleStyles[0]);
+            GUI.DrawTexture(new Rect(rewardTitleBgRect.x + i * cardStep, rewardTitleBgRect.y, rewardTitleBgRect.width, rewardTitleBgRect.height), guiRes.images[33]);
+            MyGUI.Label(new Rect(rewardTitleRect.x + i * cardStep, rewardTitleRect.y, rewardTitleRect.width, rewardTitleRect.height), S._("随机奖励"), CommonText.str22middleStyles[0]);
             for (int j = 0; j < prerogativeFuben.vipFuBens[i].rewards.Length; j++)
             {
-                Rect rect0 = new Rect(rect6.x + i * gap1 + j * gap2, rect6.y, rect6.width, rect6.height);
-                Graphics.DrawRewardInfo(rect0, prerogativeFuben.vipFuBens[i].rewards[j]);
+                Rect rewardRect = new Rect(firstRewardRect.x + i * cardStep + j * rewardStep, firstRewardRect.y, firstRewardRect.width, firstRewardRect.height);
+                Graphics.DrawRewardInfo(rewardRect, prerogativeFuben.vipFuBens[i].rewards[j]);
                 // The extra IsClick check keeps the end of a drag over a reward icon from counting
                 // as a click.
-                if (GUI.Button(rect0, string.Empty, GUIStyle.none) && sliderControl.IsClick)
+                if (GUI.Button(rewardRect, string.Empty, GUIStyle.none) && sliderControl.IsClick)
                 {
                     selectReward = prerogativeFuben.vipFuBens[i].rewards[j];
                     GUIEvent(2);
                 }
             }
-            MyGUI.Label(new Rect(rect7.x + i * gap1, rect7.y, rect7.width, rect7.height), string.Format(S._("剩余次数：<color={0}>{1}</color><color={2}>/{3}</color>"), prerogativeFuben.vipFuBens[i].leftColor, prerogativeFuben.vipFuBens[i].LeftCount, CommonText.strTextColors[9], prerogativeFuben.vipFuBens[i].totalCount), CommonText.str18leftStyles[0]);
+            MyGUI.Label(new Rect(leftCountRect.x + i * cardStep, leftCountRect.y, leftCountRect.width, leftCountRect.height), string.Format(S._("剩余次数：<color={0}>{1}</color><color={2}>/{3}</color>"), prerogativeFuben.vipFuBens[i].leftColor, prerogativeFuben.vipFuBens[i].LeftCount, CommonText.strTextColors[9], prerogativeFuben.vipFuBens[i].totalCount), CommonText.str18leftStyles[0]);
 
             // When no entries are left, a grey texture and a label replace the enter button, so it
             // cannot be clicked.
             if (prerogativeFuben.vipFuBens[i].LeftCount > 0)
             {
-                if (MyGUI.Button(new Rect(rect8.x + i * gap1, rect8.y, rect8.width, rect8.height), S._("进入"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && sliderControl.IsClick)
+                if (MyGUI.Button(new Rect(enterRect.x + i * cardStep, enterRect.y, enterRect.width, enterRect.height), S._("进入"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && sliderControl.IsClick)
                 {
                     selectFuben = prerogativeFuben.vipFuBens[i];
                     GUIEvent(1);
@@ -210,8 +210,8 @@ public class PrerogativeFuBenGUI : IGUI
             }
             else
             {
-                Graphics.DrawGrayTexture(new Rect(rect8.x + i * gap1, rect8.y, rect8.width, rect8.height), CommonStyle.buttonStyle.normal.background);
-                MyGUI.Label(new Rect(rect8.x + i * gap1, rect8.y, rect8.width, rect8.height), S._("进入"), CommonText.str24middleStyles[10]);
+                Graphics.DrawGrayTexture(new Rect(enterRect.x + i * cardStep, enterRect.y, enterRect.width, enterRect.height), CommonStyle.buttonStyle.normal.background);
+                MyGUI.Label(new Rect(enterRect.x + i * cardStep, enterRect.y, enterRect.width, enterRect.height), S._("进入"), CommonText.str24middleStyles[10]);
             }
         }
         GUI.EndGroup();
