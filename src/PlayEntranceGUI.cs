@@ -220,15 +220,15 @@ public class PlayEntranceGUI : IGUI
 		this.gdata.width = this.guiRes.width;
 		this.gdata.height = this.guiRes.height;
 		this.gdata.isShowBlack = true;
-		this.rectCloseWindow = new Rect((float)this.gdata.x, (float)this.gdata.y, (float)this.gdata.width, (float)this.gdata.height);
+		this.rectCloseWindow = new Rect(this.gdata.x, this.gdata.y, this.gdata.width, this.gdata.height);
 		// The slider rectangles are turned into screen space by adding the window origin, because
 		// SliderControl reads the scaled screen mouse position. The grid drawing uses group-local
 		// rectangles instead.
-		Rect position = new Rect((float)this.gdata.x + this.guiRes.rects[25].x, (float)this.gdata.y + this.guiRes.rects[25].y, this.guiRes.rects[25].width, this.guiRes.rects[25].height);
+		Rect position = new Rect(this.gdata.x + this.guiRes.rects[25].x, this.gdata.y + this.guiRes.rects[25].y, this.guiRes.rects[25].width, this.guiRes.rects[25].height);
 		this.sliderControl = new SliderControl(position, Control.inputManager, this.gdata);
-		this.sliderControl2 = new SliderControl(new Rect(this.guiRes.rects[13].x + (float)this.gdata.x, this.guiRes.rects[13].y + (float)this.gdata.y, this.guiRes.rects[13].width, this.guiRes.rects[13].height), Control.inputManager, this.gdata);
+		this.sliderControl2 = new SliderControl(new Rect(this.guiRes.rects[13].x + this.gdata.x, this.guiRes.rects[13].y + this.gdata.y, this.guiRes.rects[13].width, this.guiRes.rects[13].height), Control.inputManager, this.gdata);
 		this.sliderW = 0f;
-		this.sliderControl3 = new SliderControl(new Rect(this.guiRes.rects[22].x + (float)this.gdata.x, this.guiRes.rects[22].y + (float)this.gdata.y, this.guiRes.rects[22].width, this.guiRes.rects[22].height), Control.inputManager, this.gdata);
+		this.sliderControl3 = new SliderControl(new Rect(this.guiRes.rects[22].x + this.gdata.x, this.guiRes.rects[22].y + this.gdata.y, this.guiRes.rects[22].width, this.guiRes.rects[22].height), Control.inputManager, this.gdata);
 		this.sliderW3 = 0f;
 		this.InitPlayEntrance();
 		this.listPlayEntrance.Sort();
@@ -245,139 +245,139 @@ public class PlayEntranceGUI : IGUI
 	{
 		if (isInit)
 		{
-			FileIO fileIO = Resource.ReadTable("ti_yewai.dat", true);
-			if (fileIO != null)
+			FileIO bossTable = Resource.ReadTable("ti_yewai.dat", true);
+			if (bossTable != null)
 			{
 				// The row count is read as a short. Every unnamed Get call below still has to run,
 				// because the fields are read in sequence and skipping one would shift all the
 				// fields after it.
-				int num = (int)fileIO.GetShort();
-				Debuger.Log("InitBossAndHorseData【野外配置-BOSS表】 = " + num);
-				if (num > 0)
+				int bossCount = bossTable.GetShort();
+				Debuger.Log("InitBossAndHorseData【野外配置-BOSS表】 = " + bossCount);
+				if (bossCount > 0)
 				{
 					this.listBossData = new List<PlayEntranceGUI.BossHorse>();
-					for (int i = 0; i < num; i++)
+					for (int i = 0; i < bossCount; i++)
 					{
-						PlayEntranceGUI.BossHorse bossHorse = new PlayEntranceGUI.BossHorse();
-						fileIO.GetInt();
-						bossHorse.iFuBenID = fileIO.GetInt();
-						bossHorse.strPosName = fileIO.GetString();
-						bossHorse.strTime = fileIO.GetString();
-						fileIO.GetInt();
-						string text = fileIO.GetString();
+						PlayEntranceGUI.BossHorse boss = new PlayEntranceGUI.BossHorse();
+						bossTable.GetInt();
+						boss.iFuBenID = bossTable.GetInt();
+						boss.strPosName = bossTable.GetString();
+						boss.strTime = bossTable.GetString();
+						bossTable.GetInt();
+						string posText = bossTable.GetString();
 						// The position is stored as the text "x,y,z" of integers. If it does not
 						// have exactly three parts, the coordinates stay at 0. int.Parse throws if
 						// any part is not an integer.
-						string[] array = text.Split(new char[]
+						string[] posParts = posText.Split(new char[]
 						{
 							','
 						});
-						if (array.Length == 3)
+						if (posParts.Length == 3)
 						{
-							bossHorse.x = (float)int.Parse(array[0]);
-							bossHorse.y = (float)int.Parse(array[1]);
-							bossHorse.z = (float)int.Parse(array[2]);
+							boss.x = int.Parse(posParts[0]);
+							boss.y = int.Parse(posParts[1]);
+							boss.z = int.Parse(posParts[2]);
 						}
-						fileIO.GetInt();
-						bossHorse.strIcon = fileIO.GetString();
-						bossHorse.texIcon = Resource.GetIcon(bossHorse.strIcon, 1, 1, false, false);
-						bossHorse.iRewardID = fileIO.GetInt();
-						fileIO.GetInt();
-						fileIO.GetInt();
-						fileIO.GetString();
-						this.listBossData.Add(bossHorse);
+						bossTable.GetInt();
+						boss.strIcon = bossTable.GetString();
+						boss.texIcon = Resource.GetIcon(boss.strIcon, 1, 1, false, false);
+						boss.iRewardID = bossTable.GetInt();
+						bossTable.GetInt();
+						bossTable.GetInt();
+						bossTable.GetString();
+						this.listBossData.Add(boss);
 					}
 				}
-				fileIO.Close();
+				bossTable.Close();
 			}
-			FileIO fileIO2 = Resource.ReadTable("ti_yewai_jingying.dat", true);
-			if (fileIO2 != null)
+			FileIO horseTable = Resource.ReadTable("ti_yewai_jingying.dat", true);
+			if (horseTable != null)
 			{
-				int num2 = (int)fileIO2.GetShort();
-				Debuger.Log("InitBossAndHorseData【野外精英-坐骑】 = " + num2);
-				if (num2 > 0)
+				int horseCount = horseTable.GetShort();
+				Debuger.Log("InitBossAndHorseData【野外精英-坐骑】 = " + horseCount);
+				if (horseCount > 0)
 				{
 					this.listHorseData = new List<PlayEntranceGUI.BossHorse>();
-					for (int j = 0; j < num2; j++)
+					for (int j = 0; j < horseCount; j++)
 					{
-						PlayEntranceGUI.BossHorse bossHorse2 = new PlayEntranceGUI.BossHorse();
-						bossHorse2.iFuBenID = fileIO2.GetInt();
-						fileIO2.GetInt();
-						bossHorse2.strPosName = fileIO2.GetString();
-						// num3 is a row type. Only rows with type 3 are kept and get an icon
+						PlayEntranceGUI.BossHorse horse = new PlayEntranceGUI.BossHorse();
+						horse.iFuBenID = horseTable.GetInt();
+						horseTable.GetInt();
+						horse.strPosName = horseTable.GetString();
+						// rowType is the row type. Only rows with type 3 are kept and get an icon
 						// loaded. All other rows are read only so the reader stays aligned.
-						int num3 = (int)fileIO2.GetByte();
-						fileIO2.GetInt();
-						fileIO2.GetString();
-						bossHorse2.strIcon = fileIO2.GetString();
-						bossHorse2.iRewardID = fileIO2.GetInt();
-						bossHorse2.x = fileIO2.GetFloat();
-						bossHorse2.y = fileIO2.GetFloat();
-						bossHorse2.z = fileIO2.GetFloat();
-						fileIO2.GetFloat();
-						fileIO2.GetFloat();
-						fileIO2.GetFloat();
-						fileIO2.GetInt();
-						// b selects a time-of-day label: 0 all day, 1 day, 2 dusk, 3 night. num4
+						int rowType = horseTable.GetByte();
+						horseTable.GetInt();
+						horseTable.GetString();
+						horse.strIcon = horseTable.GetString();
+						horse.iRewardID = horseTable.GetInt();
+						horse.x = horseTable.GetFloat();
+						horse.y = horseTable.GetFloat();
+						horse.z = horseTable.GetFloat();
+						horseTable.GetFloat();
+						horseTable.GetFloat();
+						horseTable.GetFloat();
+						horseTable.GetInt();
+						// dayPart selects a time-of-day label: 0 all day, 1 day, 2 dusk, 3 night. hourRule
 						// selects the hour rule: 0 every full hour, 1 odd hours, 2 even hours, -1
 						// none. Other values add no text.
-						byte b = fileIO2.GetByte();
-						short num4 = fileIO2.GetShort();
-						string text2 = fileIO2.GetString();
-						string text3 = string.Empty;
-						if (b == 1)
+						byte dayPart = horseTable.GetByte();
+						short hourRule = horseTable.GetShort();
+						string freeTimeText = horseTable.GetString();
+						string timeText = string.Empty;
+						if (dayPart == 1)
 						{
-							text3 = S._("白天", null);
+							timeText = S._("白天", null);
 						}
-						else if (b == 2)
+						else if (dayPart == 2)
 						{
-							text3 = S._("黄昏", null);
+							timeText = S._("黄昏", null);
 						}
-						else if (b == 3)
+						else if (dayPart == 3)
 						{
-							text3 = S._("夜晚", null);
+							timeText = S._("夜晚", null);
 						}
-						else if (b == 0)
+						else if (dayPart == 0)
 						{
-							text3 = S._("全天", null);
+							timeText = S._("全天", null);
 						}
-						// For b=1 and num4=1 the text reads "day" + "and" + "odd hours". "And" is
-						// added only when an hour rule follows. With b=0 the "all day" label
-						// stands alone, and num4 is ignored.
-						if (b != 0)
+						// For dayPart=1 and hourRule=1 the text reads "day" + "and" + "odd hours". "And" is
+						// added only when an hour rule follows. With dayPart=0 the "all day" label
+						// stands alone, and hourRule is ignored.
+						if (dayPart != 0)
 						{
-							if (!(text3 == string.Empty) && num4 != -1)
+							if (!(timeText == string.Empty) && hourRule != -1)
 							{
-								text3 = string.Format(S._("{0}且", null), text3);
+								timeText = string.Format(S._("{0}且", null), timeText);
 							}
-							if (num4 == 0)
+							if (hourRule == 0)
 							{
-								text3 = string.Format(S._("{0}每个整点", null), text3);
+								timeText = string.Format(S._("{0}每个整点", null), timeText);
 							}
-							else if (num4 == 1)
+							else if (hourRule == 1)
 							{
-								text3 = string.Format(S._("{0}单整点", null), text3);
+								timeText = string.Format(S._("{0}单整点", null), timeText);
 							}
-							else if (num4 == 2)
+							else if (hourRule == 2)
 							{
-								text3 = string.Format(S._("{0}双整点", null), text3);
+								timeText = string.Format(S._("{0}双整点", null), timeText);
 							}
 						}
-						bossHorse2.strTime = text3;
+						horse.strTime = timeText;
 						// When there is neither a time-of-day nor an hour rule, the free-text time
 						// from the table is used instead.
-						if (b == 0 && num4 == -1)
+						if (dayPart == 0 && hourRule == -1)
 						{
-							bossHorse2.strTime = text2;
+							horse.strTime = freeTimeText;
 						}
-						if (num3 == 3)
+						if (rowType == 3)
 						{
-							bossHorse2.texIcon = Resource.GetIcon(bossHorse2.strIcon, 1, 1, false, false);
-							this.listHorseData.Add(bossHorse2);
+							horse.texIcon = Resource.GetIcon(horse.strIcon, 1, 1, false, false);
+							this.listHorseData.Add(horse);
 						}
 					}
 				}
-				fileIO2.Close();
+				horseTable.Close();
 			}
 		}
 		else
@@ -418,179 +418,179 @@ public class PlayEntranceGUI : IGUI
 	private void InitPlayEntrance()
 	{
 		this.listPlayEntrance = new List<PlayEntranceGUI.PlayEntrance>();
-		PlayEntranceGUI.PlayEntrance playEntrance = new PlayEntranceGUI.PlayEntrance();
-		playEntrance.id = Control.fightGUI.kfs[101].xu_hao;
-		playEntrance.strName = Control.fightGUI.kfs[101].str_xitong_mingcheng;
-		playEntrance.strIcon = Control.fightGUI.kfs[101].str_picture;
-		playEntrance.texIcon = Resource.GetIcon(playEntrance.strIcon, 1, 1, false, false);
-		playEntrance.iNeedLevel = Control.fightGUI.kfs[101].kaifang_dengji;
-		playEntrance.func = BtnFunc.zuduifuben;
-		playEntrance.btnItem = Control.fightGUI.allBtns[playEntrance.func];
-		playEntrance.strDes = Control.fightGUI.kfs[101].str_des;
-		playEntrance.rewardDes = Control.fightGUI.kfs[101].str_jiangli_des;
-		playEntrance.aRewards = null;
-		this.listPlayEntrance.Add(playEntrance);
-		PlayEntranceGUI.PlayEntrance playEntrance2 = new PlayEntranceGUI.PlayEntrance();
-		playEntrance2.id = Control.fightGUI.kfs[105].xu_hao;
-		playEntrance2.strName = Control.fightGUI.kfs[105].str_xitong_mingcheng;
-		playEntrance2.strIcon = Control.fightGUI.kfs[105].str_picture;
-		playEntrance2.texIcon = Resource.GetIcon(playEntrance2.strIcon, 1, 1, false, false);
-		playEntrance2.iNeedLevel = Control.fightGUI.kfs[105].kaifang_dengji;
-		playEntrance2.func = BtnFunc.quanminleitai;
-		playEntrance2.btnItem = Control.fightGUI.allBtns[playEntrance2.func];
-		playEntrance2.strDes = Control.fightGUI.kfs[105].str_des;
-		playEntrance2.rewardDes = Control.fightGUI.kfs[105].str_jiangli_des;
-		playEntrance2.aRewards = null;
-		this.listPlayEntrance.Add(playEntrance2);
-		PlayEntranceGUI.PlayEntrance playEntrance3 = new PlayEntranceGUI.PlayEntrance();
-		playEntrance3.id = Control.fightGUI.kfs[103].xu_hao;
-		playEntrance3.strName = Control.fightGUI.kfs[103].str_xitong_mingcheng;
-		playEntrance3.strIcon = Control.fightGUI.kfs[103].str_picture;
-		playEntrance3.texIcon = Resource.GetIcon(playEntrance3.strIcon, 1, 1, false, false);
-		playEntrance3.iNeedLevel = Control.fightGUI.kfs[103].kaifang_dengji;
-		playEntrance3.func = BtnFunc.jiqingtafang;
-		playEntrance3.btnItem = Control.fightGUI.allBtns[playEntrance3.func];
-		playEntrance3.strDes = Control.fightGUI.kfs[103].str_des;
-		playEntrance3.rewardDes = Control.fightGUI.kfs[103].str_jiangli_des;
-		playEntrance3.aRewards = null;
-		this.listPlayEntrance.Add(playEntrance3);
-		PlayEntranceGUI.PlayEntrance playEntrance4 = new PlayEntranceGUI.PlayEntrance();
-		playEntrance4.id = Control.fightGUI.kfs[104].xu_hao;
-		playEntrance4.strName = Control.fightGUI.kfs[104].str_xitong_mingcheng;
-		playEntrance4.strIcon = Control.fightGUI.kfs[104].str_picture;
-		playEntrance4.texIcon = Resource.GetIcon(playEntrance4.strIcon, 1, 1, false, false);
-		playEntrance4.iNeedLevel = Control.fightGUI.kfs[104].kaifang_dengji;
-		playEntrance4.func = BtnFunc.baguazhenfa;
-		playEntrance4.btnItem = Control.fightGUI.allBtns[playEntrance4.func];
-		playEntrance4.strDes = Control.fightGUI.kfs[104].str_des;
-		playEntrance4.rewardDes = Control.fightGUI.kfs[104].str_jiangli_des;
-		playEntrance4.aRewards = null;
-		this.listPlayEntrance.Add(playEntrance4);
-		PlayEntranceGUI.PlayEntrance playEntrance5 = new PlayEntranceGUI.PlayEntrance();
-		playEntrance5.id = Control.fightGUI.kfs[106].xu_hao;
-		playEntrance5.strName = Control.fightGUI.kfs[106].str_xitong_mingcheng;
-		playEntrance5.strIcon = Control.fightGUI.kfs[106].str_picture;
-		playEntrance5.texIcon = Resource.GetIcon(playEntrance5.strIcon, 1, 1, false, false);
-		playEntrance5.iNeedLevel = Control.fightGUI.kfs[106].kaifang_dengji;
-		playEntrance5.func = BtnFunc.zhanduijingji;
-		playEntrance5.btnItem = Control.fightGUI.allBtns[playEntrance5.func];
-		playEntrance5.strDes = Control.fightGUI.kfs[106].str_des;
-		playEntrance5.rewardDes = Control.fightGUI.kfs[106].str_jiangli_des;
-		playEntrance5.aRewards = null;
-		this.listPlayEntrance.Add(playEntrance5);
-		PlayEntranceGUI.PlayEntrance playEntrance6 = new PlayEntranceGUI.PlayEntrance();
-		playEntrance6.id = Control.fightGUI.kfs[102].xu_hao;
-		playEntrance6.strName = Control.fightGUI.kfs[102].str_xitong_mingcheng;
-		playEntrance6.strIcon = Control.fightGUI.kfs[102].str_picture;
-		playEntrance6.texIcon = Resource.GetIcon(playEntrance6.strIcon, 1, 1, false, false);
-		playEntrance6.iNeedLevel = Control.fightGUI.kfs[102].kaifang_dengji;
-		playEntrance6.func = BtnFunc.yongzheshilian;
-		playEntrance6.btnItem = Control.fightGUI.allBtns[playEntrance6.func];
-		playEntrance6.strDes = Control.fightGUI.kfs[102].str_des;
-		playEntrance6.rewardDes = Control.fightGUI.kfs[102].str_jiangli_des;
-		playEntrance6.aRewards = null;
-		this.listPlayEntrance.Add(playEntrance6);
-		PlayEntranceGUI.PlayEntrance playEntrance7 = new PlayEntranceGUI.PlayEntrance();
-		playEntrance7.id = Control.fightGUI.kfs[107].xu_hao;
-		playEntrance7.strName = Control.fightGUI.kfs[107].str_xitong_mingcheng;
-		playEntrance7.strIcon = Control.fightGUI.kfs[107].str_picture;
-		playEntrance7.texIcon = Resource.GetIcon(playEntrance7.strIcon, 1, 1, false, false);
-		playEntrance7.iNeedLevel = Control.fightGUI.kfs[107].kaifang_dengji;
-		playEntrance7.func = BtnFunc.wuziyayun;
-		playEntrance7.btnItem = Control.fightGUI.allBtns[playEntrance7.func];
-		playEntrance7.strDes = Control.fightGUI.kfs[107].str_des;
-		playEntrance7.rewardDes = Control.fightGUI.kfs[107].str_jiangli_des;
-		playEntrance7.aRewards = null;
-		this.listPlayEntrance.Add(playEntrance7);
-		PlayEntranceGUI.PlayEntrance playEntrance8 = new PlayEntranceGUI.PlayEntrance();
-		playEntrance8.id = Control.fightGUI.kfs[108].xu_hao;
-		playEntrance8.strName = Control.fightGUI.kfs[108].str_xitong_mingcheng;
-		playEntrance8.strIcon = Control.fightGUI.kfs[108].str_picture;
-		playEntrance8.texIcon = Resource.GetIcon(playEntrance8.strIcon, 1, 1, false, false);
-		playEntrance8.iNeedLevel = Control.fightGUI.kfs[108].kaifang_dengji;
-		playEntrance8.func = BtnFunc.shijieboss;
-		playEntrance8.btnItem = Control.fightGUI.allBtns[playEntrance8.func];
-		playEntrance8.strDes = Control.fightGUI.kfs[108].str_des;
-		playEntrance8.rewardDes = Control.fightGUI.kfs[108].str_jiangli_des;
-		playEntrance8.aRewards = null;
-		this.listPlayEntrance.Add(playEntrance8);
-		PlayEntranceGUI.PlayEntrance playEntrance9 = new PlayEntranceGUI.PlayEntrance();
-		playEntrance9.id = Control.fightGUI.kfs[109].xu_hao;
-		playEntrance9.strName = Control.fightGUI.kfs[109].str_xitong_mingcheng;
-		playEntrance9.strIcon = Control.fightGUI.kfs[109].str_picture;
-		playEntrance9.texIcon = Resource.GetIcon(playEntrance9.strIcon, 1, 1, false, false);
-		playEntrance9.iNeedLevel = Control.fightGUI.kfs[109].kaifang_dengji;
-		playEntrance9.func = BtnFunc.jiejiuzuoqi;
-		playEntrance9.btnItem = Control.fightGUI.allBtns[playEntrance9.func];
-		playEntrance9.strDes = Control.fightGUI.kfs[109].str_des;
-		playEntrance9.rewardDes = Control.fightGUI.kfs[109].str_jiangli_des;
-		playEntrance9.aRewards = null;
-		this.listPlayEntrance.Add(playEntrance9);
-		PlayEntranceGUI.PlayEntrance playEntrance10 = new PlayEntranceGUI.PlayEntrance();
-		playEntrance10.id = Control.fightGUI.kfs[110].xu_hao;
-		playEntrance10.strName = Control.fightGUI.kfs[110].str_xitong_mingcheng;
-		playEntrance10.strIcon = Control.fightGUI.kfs[110].str_picture;
-		playEntrance10.texIcon = Resource.GetIcon(playEntrance10.strIcon, 1, 1, false, false);
-		playEntrance10.iNeedLevel = Control.fightGUI.kfs[110].kaifang_dengji;
-		playEntrance10.func = BtnFunc.diaoyudasai;
-		playEntrance10.btnItem = Control.fightGUI.allBtns[playEntrance10.func];
-		playEntrance10.strDes = Control.fightGUI.kfs[110].str_des;
-		playEntrance10.rewardDes = Control.fightGUI.kfs[110].str_jiangli_des;
-		playEntrance10.aRewards = null;
-		this.listPlayEntrance.Add(playEntrance10);
-		PlayEntranceGUI.PlayEntrance playEntrance11 = new PlayEntranceGUI.PlayEntrance();
-		playEntrance11.id = Control.fightGUI.kfs[111].xu_hao;
-		playEntrance11.strName = Control.fightGUI.kfs[111].str_xitong_mingcheng;
-		playEntrance11.strIcon = Control.fightGUI.kfs[111].str_picture;
-		playEntrance11.texIcon = Resource.GetIcon(playEntrance11.strIcon, 1, 1, false, false);
-		playEntrance11.iNeedLevel = Control.fightGUI.kfs[111].kaifang_dengji;
-		playEntrance11.func = BtnFunc.cangbaotu;
-		playEntrance11.btnItem = Control.fightGUI.allBtns[playEntrance11.func];
-		playEntrance11.strDes = Control.fightGUI.kfs[111].str_des;
-		playEntrance11.rewardDes = Control.fightGUI.kfs[111].str_jiangli_des;
-		playEntrance11.aRewards = null;
-		this.listPlayEntrance.Add(playEntrance11);
-		PlayEntranceGUI.PlayEntrance playEntrance12 = new PlayEntranceGUI.PlayEntrance();
-		playEntrance12.id = Control.fightGUI.kfs[112].xu_hao;
-		playEntrance12.strName = Control.fightGUI.kfs[112].str_xitong_mingcheng;
-		playEntrance12.strIcon = Control.fightGUI.kfs[112].str_picture;
-		playEntrance12.texIcon = Resource.GetIcon(playEntrance12.strIcon, 1, 1, false, false);
-		playEntrance12.iNeedLevel = Control.fightGUI.kfs[112].kaifang_dengji;
-		playEntrance12.func = BtnFunc.gonghuihuodong;
-		playEntrance12.btnItem = Control.fightGUI.allBtns[playEntrance12.func];
-		playEntrance12.strDes = Control.fightGUI.kfs[112].str_des;
-		playEntrance12.rewardDes = Control.fightGUI.kfs[112].str_jiangli_des;
-		playEntrance12.aRewards = null;
-		this.listPlayEntrance.Add(playEntrance12);
-		PlayEntranceGUI.PlayEntrance playEntrance13 = new PlayEntranceGUI.PlayEntrance();
-		playEntrance13.id = Control.fightGUI.kfs[113].xu_hao;
-		playEntrance13.strName = Control.fightGUI.kfs[113].str_xitong_mingcheng;
-		playEntrance13.strIcon = Control.fightGUI.kfs[113].str_picture;
-		playEntrance13.texIcon = Resource.GetIcon(playEntrance13.strIcon, 1, 1, false, false);
-		playEntrance13.iNeedLevel = Control.fightGUI.kfs[113].kaifang_dengji;
-		playEntrance13.func = BtnFunc.zhenyinghuodong;
-		playEntrance13.btnItem = Control.fightGUI.allBtns[playEntrance13.func];
-		playEntrance13.strDes = Control.fightGUI.kfs[113].str_des;
-		playEntrance13.rewardDes = Control.fightGUI.kfs[113].str_jiangli_des;
-		playEntrance13.aRewards = null;
-		this.listPlayEntrance.Add(playEntrance13);
-		PlayEntranceGUI.PlayEntrance playEntrance14 = new PlayEntranceGUI.PlayEntrance();
-		playEntrance14.id = Control.fightGUI.kfs[114].xu_hao;
-		playEntrance14.strName = Control.fightGUI.kfs[114].str_xitong_mingcheng;
-		playEntrance14.strIcon = Control.fightGUI.kfs[114].str_picture;
-		playEntrance14.texIcon = Resource.GetIcon(playEntrance14.strIcon, 1, 1, false, false);
-		playEntrance14.iNeedLevel = Control.fightGUI.kfs[114].kaifang_dengji;
-		playEntrance14.func = BtnFunc.fulifuben;
-		playEntrance14.btnItem = Control.fightGUI.allBtns[playEntrance14.func];
-		playEntrance14.strDes = Control.fightGUI.kfs[114].str_des;
-		playEntrance14.rewardDes = Control.fightGUI.kfs[114].str_jiangli_des;
-		playEntrance14.aRewards = null;
-		this.listPlayEntrance.Add(playEntrance14);
+		PlayEntranceGUI.PlayEntrance zuduifubenEntrance = new PlayEntranceGUI.PlayEntrance();
+		zuduifubenEntrance.id = Control.fightGUI.kfs[101].xu_hao;
+		zuduifubenEntrance.strName = Control.fightGUI.kfs[101].str_xitong_mingcheng;
+		zuduifubenEntrance.strIcon = Control.fightGUI.kfs[101].str_picture;
+		zuduifubenEntrance.texIcon = Resource.GetIcon(zuduifubenEntrance.strIcon, 1, 1, false, false);
+		zuduifubenEntrance.iNeedLevel = Control.fightGUI.kfs[101].kaifang_dengji;
+		zuduifubenEntrance.func = BtnFunc.zuduifuben;
+		zuduifubenEntrance.btnItem = Control.fightGUI.allBtns[zuduifubenEntrance.func];
+		zuduifubenEntrance.strDes = Control.fightGUI.kfs[101].str_des;
+		zuduifubenEntrance.rewardDes = Control.fightGUI.kfs[101].str_jiangli_des;
+		zuduifubenEntrance.aRewards = null;
+		this.listPlayEntrance.Add(zuduifubenEntrance);
+		PlayEntranceGUI.PlayEntrance quanminleitaiEntrance = new PlayEntranceGUI.PlayEntrance();
+		quanminleitaiEntrance.id = Control.fightGUI.kfs[105].xu_hao;
+		quanminleitaiEntrance.strName = Control.fightGUI.kfs[105].str_xitong_mingcheng;
+		quanminleitaiEntrance.strIcon = Control.fightGUI.kfs[105].str_picture;
+		quanminleitaiEntrance.texIcon = Resource.GetIcon(quanminleitaiEntrance.strIcon, 1, 1, false, false);
+		quanminleitaiEntrance.iNeedLevel = Control.fightGUI.kfs[105].kaifang_dengji;
+		quanminleitaiEntrance.func = BtnFunc.quanminleitai;
+		quanminleitaiEntrance.btnItem = Control.fightGUI.allBtns[quanminleitaiEntrance.func];
+		quanminleitaiEntrance.strDes = Control.fightGUI.kfs[105].str_des;
+		quanminleitaiEntrance.rewardDes = Control.fightGUI.kfs[105].str_jiangli_des;
+		quanminleitaiEntrance.aRewards = null;
+		this.listPlayEntrance.Add(quanminleitaiEntrance);
+		PlayEntranceGUI.PlayEntrance jiqingtafangEntrance = new PlayEntranceGUI.PlayEntrance();
+		jiqingtafangEntrance.id = Control.fightGUI.kfs[103].xu_hao;
+		jiqingtafangEntrance.strName = Control.fightGUI.kfs[103].str_xitong_mingcheng;
+		jiqingtafangEntrance.strIcon = Control.fightGUI.kfs[103].str_picture;
+		jiqingtafangEntrance.texIcon = Resource.GetIcon(jiqingtafangEntrance.strIcon, 1, 1, false, false);
+		jiqingtafangEntrance.iNeedLevel = Control.fightGUI.kfs[103].kaifang_dengji;
+		jiqingtafangEntrance.func = BtnFunc.jiqingtafang;
+		jiqingtafangEntrance.btnItem = Control.fightGUI.allBtns[jiqingtafangEntrance.func];
+		jiqingtafangEntrance.strDes = Control.fightGUI.kfs[103].str_des;
+		jiqingtafangEntrance.rewardDes = Control.fightGUI.kfs[103].str_jiangli_des;
+		jiqingtafangEntrance.aRewards = null;
+		this.listPlayEntrance.Add(jiqingtafangEntrance);
+		PlayEntranceGUI.PlayEntrance baguazhenfaEntrance = new PlayEntranceGUI.PlayEntrance();
+		baguazhenfaEntrance.id = Control.fightGUI.kfs[104].xu_hao;
+		baguazhenfaEntrance.strName = Control.fightGUI.kfs[104].str_xitong_mingcheng;
+		baguazhenfaEntrance.strIcon = Control.fightGUI.kfs[104].str_picture;
+		baguazhenfaEntrance.texIcon = Resource.GetIcon(baguazhenfaEntrance.strIcon, 1, 1, false, false);
+		baguazhenfaEntrance.iNeedLevel = Control.fightGUI.kfs[104].kaifang_dengji;
+		baguazhenfaEntrance.func = BtnFunc.baguazhenfa;
+		baguazhenfaEntrance.btnItem = Control.fightGUI.allBtns[baguazhenfaEntrance.func];
+		baguazhenfaEntrance.strDes = Control.fightGUI.kfs[104].str_des;
+		baguazhenfaEntrance.rewardDes = Control.fightGUI.kfs[104].str_jiangli_des;
+		baguazhenfaEntrance.aRewards = null;
+		this.listPlayEntrance.Add(baguazhenfaEntrance);
+		PlayEntranceGUI.PlayEntrance zhanduijingjiEntrance = new PlayEntranceGUI.PlayEntrance();
+		zhanduijingjiEntrance.id = Control.fightGUI.kfs[106].xu_hao;
+		zhanduijingjiEntrance.strName = Control.fightGUI.kfs[106].str_xitong_mingcheng;
+		zhanduijingjiEntrance.strIcon = Control.fightGUI.kfs[106].str_picture;
+		zhanduijingjiEntrance.texIcon = Resource.GetIcon(zhanduijingjiEntrance.strIcon, 1, 1, false, false);
+		zhanduijingjiEntrance.iNeedLevel = Control.fightGUI.kfs[106].kaifang_dengji;
+		zhanduijingjiEntrance.func = BtnFunc.zhanduijingji;
+		zhanduijingjiEntrance.btnItem = Control.fightGUI.allBtns[zhanduijingjiEntrance.func];
+		zhanduijingjiEntrance.strDes = Control.fightGUI.kfs[106].str_des;
+		zhanduijingjiEntrance.rewardDes = Control.fightGUI.kfs[106].str_jiangli_des;
+		zhanduijingjiEntrance.aRewards = null;
+		this.listPlayEntrance.Add(zhanduijingjiEntrance);
+		PlayEntranceGUI.PlayEntrance yongzheshilianEntrance = new PlayEntranceGUI.PlayEntrance();
+		yongzheshilianEntrance.id = Control.fightGUI.kfs[102].xu_hao;
+		yongzheshilianEntrance.strName = Control.fightGUI.kfs[102].str_xitong_mingcheng;
+		yongzheshilianEntrance.strIcon = Control.fightGUI.kfs[102].str_picture;
+		yongzheshilianEntrance.texIcon = Resource.GetIcon(yongzheshilianEntrance.strIcon, 1, 1, false, false);
+		yongzheshilianEntrance.iNeedLevel = Control.fightGUI.kfs[102].kaifang_dengji;
+		yongzheshilianEntrance.func = BtnFunc.yongzheshilian;
+		yongzheshilianEntrance.btnItem = Control.fightGUI.allBtns[yongzheshilianEntrance.func];
+		yongzheshilianEntrance.strDes = Control.fightGUI.kfs[102].str_des;
+		yongzheshilianEntrance.rewardDes = Control.fightGUI.kfs[102].str_jiangli_des;
+		yongzheshilianEntrance.aRewards = null;
+		this.listPlayEntrance.Add(yongzheshilianEntrance);
+		PlayEntranceGUI.PlayEntrance wuziyayunEntrance = new PlayEntranceGUI.PlayEntrance();
+		wuziyayunEntrance.id = Control.fightGUI.kfs[107].xu_hao;
+		wuziyayunEntrance.strName = Control.fightGUI.kfs[107].str_xitong_mingcheng;
+		wuziyayunEntrance.strIcon = Control.fightGUI.kfs[107].str_picture;
+		wuziyayunEntrance.texIcon = Resource.GetIcon(wuziyayunEntrance.strIcon, 1, 1, false, false);
+		wuziyayunEntrance.iNeedLevel = Control.fightGUI.kfs[107].kaifang_dengji;
+		wuziyayunEntrance.func = BtnFunc.wuziyayun;
+		wuziyayunEntrance.btnItem = Control.fightGUI.allBtns[wuziyayunEntrance.func];
+		wuziyayunEntrance.strDes = Control.fightGUI.kfs[107].str_des;
+		wuziyayunEntrance.rewardDes = Control.fightGUI.kfs[107].str_jiangli_des;
+		wuziyayunEntrance.aRewards = null;
+		this.listPlayEntrance.Add(wuziyayunEntrance);
+		PlayEntranceGUI.PlayEntrance shijiebossEntrance = new PlayEntranceGUI.PlayEntrance();
+		shijiebossEntrance.id = Control.fightGUI.kfs[108].xu_hao;
+		shijiebossEntrance.strName = Control.fightGUI.kfs[108].str_xitong_mingcheng;
+		shijiebossEntrance.strIcon = Control.fightGUI.kfs[108].str_picture;
+		shijiebossEntrance.texIcon = Resource.GetIcon(shijiebossEntrance.strIcon, 1, 1, false, false);
+		shijiebossEntrance.iNeedLevel = Control.fightGUI.kfs[108].kaifang_dengji;
+		shijiebossEntrance.func = BtnFunc.shijieboss;
+		shijiebossEntrance.btnItem = Control.fightGUI.allBtns[shijiebossEntrance.func];
+		shijiebossEntrance.strDes = Control.fightGUI.kfs[108].str_des;
+		shijiebossEntrance.rewardDes = Control.fightGUI.kfs[108].str_jiangli_des;
+		shijiebossEntrance.aRewards = null;
+		this.listPlayEntrance.Add(shijiebossEntrance);
+		PlayEntranceGUI.PlayEntrance jiejiuzuoqiEntrance = new PlayEntranceGUI.PlayEntrance();
+		jiejiuzuoqiEntrance.id = Control.fightGUI.kfs[109].xu_hao;
+		jiejiuzuoqiEntrance.strName = Control.fightGUI.kfs[109].str_xitong_mingcheng;
+		jiejiuzuoqiEntrance.strIcon = Control.fightGUI.kfs[109].str_picture;
+		jiejiuzuoqiEntrance.texIcon = Resource.GetIcon(jiejiuzuoqiEntrance.strIcon, 1, 1, false, false);
+		jiejiuzuoqiEntrance.iNeedLevel = Control.fightGUI.kfs[109].kaifang_dengji;
+		jiejiuzuoqiEntrance.func = BtnFunc.jiejiuzuoqi;
+		jiejiuzuoqiEntrance.btnItem = Control.fightGUI.allBtns[jiejiuzuoqiEntrance.func];
+		jiejiuzuoqiEntrance.strDes = Control.fightGUI.kfs[109].str_des;
+		jiejiuzuoqiEntrance.rewardDes = Control.fightGUI.kfs[109].str_jiangli_des;
+		jiejiuzuoqiEntrance.aRewards = null;
+		this.listPlayEntrance.Add(jiejiuzuoqiEntrance);
+		PlayEntranceGUI.PlayEntrance diaoyudasaiEntrance = new PlayEntranceGUI.PlayEntrance();
+		diaoyudasaiEntrance.id = Control.fightGUI.kfs[110].xu_hao;
+		diaoyudasaiEntrance.strName = Control.fightGUI.kfs[110].str_xitong_mingcheng;
+		diaoyudasaiEntrance.strIcon = Control.fightGUI.kfs[110].str_picture;
+		diaoyudasaiEntrance.texIcon = Resource.GetIcon(diaoyudasaiEntrance.strIcon, 1, 1, false, false);
+		diaoyudasaiEntrance.iNeedLevel = Control.fightGUI.kfs[110].kaifang_dengji;
+		diaoyudasaiEntrance.func = BtnFunc.diaoyudasai;
+		diaoyudasaiEntrance.btnItem = Control.fightGUI.allBtns[diaoyudasaiEntrance.func];
+		diaoyudasaiEntrance.strDes = Control.fightGUI.kfs[110].str_des;
+		diaoyudasaiEntrance.rewardDes = Control.fightGUI.kfs[110].str_jiangli_des;
+		diaoyudasaiEntrance.aRewards = null;
+		this.listPlayEntrance.Add(diaoyudasaiEntrance);
+		PlayEntranceGUI.PlayEntrance cangbaotuEntrance = new PlayEntranceGUI.PlayEntrance();
+		cangbaotuEntrance.id = Control.fightGUI.kfs[111].xu_hao;
+		cangbaotuEntrance.strName = Control.fightGUI.kfs[111].str_xitong_mingcheng;
+		cangbaotuEntrance.strIcon = Control.fightGUI.kfs[111].str_picture;
+		cangbaotuEntrance.texIcon = Resource.GetIcon(cangbaotuEntrance.strIcon, 1, 1, false, false);
+		cangbaotuEntrance.iNeedLevel = Control.fightGUI.kfs[111].kaifang_dengji;
+		cangbaotuEntrance.func = BtnFunc.cangbaotu;
+		cangbaotuEntrance.btnItem = Control.fightGUI.allBtns[cangbaotuEntrance.func];
+		cangbaotuEntrance.strDes = Control.fightGUI.kfs[111].str_des;
+		cangbaotuEntrance.rewardDes = Control.fightGUI.kfs[111].str_jiangli_des;
+		cangbaotuEntrance.aRewards = null;
+		this.listPlayEntrance.Add(cangbaotuEntrance);
+		PlayEntranceGUI.PlayEntrance gonghuihuodongEntrance = new PlayEntranceGUI.PlayEntrance();
+		gonghuihuodongEntrance.id = Control.fightGUI.kfs[112].xu_hao;
+		gonghuihuodongEntrance.strName = Control.fightGUI.kfs[112].str_xitong_mingcheng;
+		gonghuihuodongEntrance.strIcon = Control.fightGUI.kfs[112].str_picture;
+		gonghuihuodongEntrance.texIcon = Resource.GetIcon(gonghuihuodongEntrance.strIcon, 1, 1, false, false);
+		gonghuihuodongEntrance.iNeedLevel = Control.fightGUI.kfs[112].kaifang_dengji;
+		gonghuihuodongEntrance.func = BtnFunc.gonghuihuodong;
+		gonghuihuodongEntrance.btnItem = Control.fightGUI.allBtns[gonghuihuodongEntrance.func];
+		gonghuihuodongEntrance.strDes = Control.fightGUI.kfs[112].str_des;
+		gonghuihuodongEntrance.rewardDes = Control.fightGUI.kfs[112].str_jiangli_des;
+		gonghuihuodongEntrance.aRewards = null;
+		this.listPlayEntrance.Add(gonghuihuodongEntrance);
+		PlayEntranceGUI.PlayEntrance zhenyinghuodongEntrance = new PlayEntranceGUI.PlayEntrance();
+		zhenyinghuodongEntrance.id = Control.fightGUI.kfs[113].xu_hao;
+		zhenyinghuodongEntrance.strName = Control.fightGUI.kfs[113].str_xitong_mingcheng;
+		zhenyinghuodongEntrance.strIcon = Control.fightGUI.kfs[113].str_picture;
+		zhenyinghuodongEntrance.texIcon = Resource.GetIcon(zhenyinghuodongEntrance.strIcon, 1, 1, false, false);
+		zhenyinghuodongEntrance.iNeedLevel = Control.fightGUI.kfs[113].kaifang_dengji;
+		zhenyinghuodongEntrance.func = BtnFunc.zhenyinghuodong;
+		zhenyinghuodongEntrance.btnItem = Control.fightGUI.allBtns[zhenyinghuodongEntrance.func];
+		zhenyinghuodongEntrance.strDes = Control.fightGUI.kfs[113].str_des;
+		zhenyinghuodongEntrance.rewardDes = Control.fightGUI.kfs[113].str_jiangli_des;
+		zhenyinghuodongEntrance.aRewards = null;
+		this.listPlayEntrance.Add(zhenyinghuodongEntrance);
+		PlayEntranceGUI.PlayEntrance fulifubenEntrance = new PlayEntranceGUI.PlayEntrance();
+		fulifubenEntrance.id = Control.fightGUI.kfs[114].xu_hao;
+		fulifubenEntrance.strName = Control.fightGUI.kfs[114].str_xitong_mingcheng;
+		fulifubenEntrance.strIcon = Control.fightGUI.kfs[114].str_picture;
+		fulifubenEntrance.texIcon = Resource.GetIcon(fulifubenEntrance.strIcon, 1, 1, false, false);
+		fulifubenEntrance.iNeedLevel = Control.fightGUI.kfs[114].kaifang_dengji;
+		fulifubenEntrance.func = BtnFunc.fulifuben;
+		fulifubenEntrance.btnItem = Control.fightGUI.allBtns[fulifubenEntrance.func];
+		fulifubenEntrance.strDes = Control.fightGUI.kfs[114].str_des;
+		fulifubenEntrance.rewardDes = Control.fightGUI.kfs[114].str_jiangli_des;
+		fulifubenEntrance.aRewards = null;
+		this.listPlayEntrance.Add(fulifubenEntrance);
 		// The grid height needs one extra row beyond the filled rows, plus the offset of the first
 		// tile from the scroll area. For example, 14 entries at 3 per line give ceil(14/3)=5 rows,
 		// plus 1, so 6 row heights.
-		int num = (int)Mathf.Ceil((float)this.listPlayEntrance.Count / (float)this.iPerLine) + 1;
-		this.fTotalHeight = (float)num * this.guiRes.rects[11].height + (this.guiRes.rects[11].y - this.guiRes.rects[25].y);
+		int rowCount = (int)Mathf.Ceil((float)this.listPlayEntrance.Count / (float)this.iPerLine) + 1;
+		this.fTotalHeight = rowCount * this.guiRes.rects[11].height + (this.guiRes.rects[11].y - this.guiRes.rects[25].y);
 	}
 
 	/// <summary>
@@ -599,7 +599,7 @@ public class PlayEntranceGUI : IGUI
 	/// </summary>
 	private void SetSideWidth()
 	{
-		this.sideWidth = this.guiRes.rects[18].width * (float)this.showList.Count;
+		this.sideWidth = this.guiRes.rects[18].width * this.showList.Count;
 	}
 
 	/// <summary>
@@ -676,13 +676,13 @@ public class PlayEntranceGUI : IGUI
 					// aRewards must be non-null here, because its Length sets the reward strip
 					// width.
 					this.showList[this.selectBossHorse].aReward = aRewards;
-					this.sideWidth3 = (float)this.showList[this.selectBossHorse].aReward.Length * this.guiRes.rects[57].width;
+					this.sideWidth3 = this.showList[this.selectBossHorse].aReward.Length * this.guiRes.rects[57].width;
 					this.listPlayEntrance[i].aRewards = this.showList[this.selectBossHorse].aReward;
 				}
 				else
 				{
 					this.listPlayEntrance[i].aRewards = aRewards;
-					this.sideWidth3 = (float)this.listPlayEntrance[i].aRewards.Length * this.guiRes.rects[57].width;
+					this.sideWidth3 = this.listPlayEntrance[i].aRewards.Length * this.guiRes.rects[57].width;
 				}
 				break;
 			}
@@ -753,7 +753,7 @@ public class PlayEntranceGUI : IGUI
 	{
 		if (this.gdata != null && this.gdata.isShow)
 		{
-			GUI.BeginGroup(new Rect((float)this.gdata.x, (float)this.gdata.y, (float)this.gdata.width, (float)this.gdata.height));
+			GUI.BeginGroup(new Rect(this.gdata.x, this.gdata.y, this.gdata.width, this.gdata.height));
 			this.ShowWindow(this.gdata.id);
 			GUI.EndGroup();
 		}
@@ -780,10 +780,10 @@ public class PlayEntranceGUI : IGUI
 		{
 			if (this.listPlayEntrance[i] != null)
 			{
-				float x = -this.guiRes.rects[25].x + (float)(i % this.iPerLine) * this.guiRes.rects[11].width;
+				float x = -this.guiRes.rects[25].x + (i % this.iPerLine) * this.guiRes.rects[11].width;
 				// (i - i % n) / n is the row number. For i=7 with 3 per line, that gives row 2 and
 				// column 1.
-				float y = -this.guiRes.rects[25].y + (float)((i - i % this.iPerLine) / this.iPerLine) * this.guiRes.rects[11].height;
+				float y = -this.guiRes.rects[25].y + ((i - i % this.iPerLine) / this.iPerLine) * this.guiRes.rects[11].height;
 				Rect rect = new Rect(this.guiRes.rects[2].x + x, this.guiRes.rects[2].y + y, this.guiRes.rects[2].width, this.guiRes.rects[2].height);
 				if (this.listPlayEntrance[i].texIcon != null)
 				{
@@ -845,14 +845,14 @@ public class PlayEntranceGUI : IGUI
 				GUI.BeginGroup(new Rect(this.sliderW, 0f, this.sideWidth + this.guiRes.rects[13].width, this.guiRes.rects[13].height));
 				for (int j = 0; j < this.showList.Count; j++)
 				{
-					GUI.DrawTexture(new Rect((float)j * this.guiRes.rects[18].width, 0f, this.guiRes.rects[16].width, this.guiRes.rects[16].height), this.showList[j].texIcon);
+					GUI.DrawTexture(new Rect(j * this.guiRes.rects[18].width, 0f, this.guiRes.rects[16].width, this.guiRes.rects[16].height), this.showList[j].texIcon);
 					if (this.selectBossHorse == j)
 					{
-						Graphics.DrawTextureWithPixBorder(new Rect((float)j * this.guiRes.rects[18].width, 0f, this.guiRes.rects[16].width, this.guiRes.rects[16].height), CommonTexture2.SelectFrameWidth, 15);
+						Graphics.DrawTextureWithPixBorder(new Rect(j * this.guiRes.rects[18].width, 0f, this.guiRes.rects[16].width, this.guiRes.rects[16].height), CommonTexture2.SelectFrameWidth, 15);
 					}
 					// Clicking the spot that is already selected does nothing, so the rewards are
 					// not requested again.
-					if (GUI.Button(new Rect((float)j * this.guiRes.rects[18].width, 0f, this.guiRes.rects[16].width, this.guiRes.rects[16].height), string.Empty, GUIStyle.none) && this.sliderControl2.IsClick && this.selectBossHorse != j)
+					if (GUI.Button(new Rect(j * this.guiRes.rects[18].width, 0f, this.guiRes.rects[16].width, this.guiRes.rects[16].height), string.Empty, GUIStyle.none) && this.sliderControl2.IsClick && this.selectBossHorse != j)
 					{
 						this.selectBossHorse = j;
 						this.sliderControl3.SlideToTop();
@@ -882,10 +882,10 @@ public class PlayEntranceGUI : IGUI
 				{
 					if (this.listPlayEntrance[this.iCurSelectIndex].aRewards[k] != null)
 					{
-						float num = (float)k * this.guiRes.rects[57].width;
-						Rect rect2 = new Rect(num, 0f, this.guiRes.rects[27].width, this.guiRes.rects[27].height);
-						Graphics.DrawRewardInfo(rect2, this.listPlayEntrance[this.iCurSelectIndex].aRewards[k], false);
-						if (GUI.Button(rect2, string.Empty, CommonStyle.rectEmptyButtonStyle) && this.sliderControl3.IsClick)
+						float rewardX = k * this.guiRes.rects[57].width;
+						Rect rewardRect = new Rect(rewardX, 0f, this.guiRes.rects[27].width, this.guiRes.rects[27].height);
+						Graphics.DrawRewardInfo(rewardRect, this.listPlayEntrance[this.iCurSelectIndex].aRewards[k], false);
+						if (GUI.Button(rewardRect, string.Empty, CommonStyle.rectEmptyButtonStyle) && this.sliderControl3.IsClick)
 						{
 							this.curSelectReward = this.listPlayEntrance[this.iCurSelectIndex].aRewards[k];
 							this.GUIEvent(5);
@@ -1036,7 +1036,7 @@ public class PlayEntranceGUI : IGUI
 			}
 			else
 			{
-				this.sideWidth3 = (float)this.showList[this.selectBossHorse].aReward.Length * this.guiRes.rects[57].width;
+				this.sideWidth3 = this.showList[this.selectBossHorse].aReward.Length * this.guiRes.rects[57].width;
 				this.curSelectEntrance.aRewards = this.showList[this.selectBossHorse].aReward;
 			}
 		}
@@ -1049,7 +1049,7 @@ public class PlayEntranceGUI : IGUI
 			}
 			else
 			{
-				this.sideWidth3 = (float)this.showList[this.selectBossHorse].aReward.Length * this.guiRes.rects[57].width;
+				this.sideWidth3 = this.showList[this.selectBossHorse].aReward.Length * this.guiRes.rects[57].width;
 				this.curSelectEntrance.aRewards = this.showList[this.selectBossHorse].aReward;
 			}
 		}
@@ -1058,7 +1058,7 @@ public class PlayEntranceGUI : IGUI
 			bool flag = false;
 			if (this.curSelectEntrance.aRewards != null)
 			{
-				this.sideWidth3 = (float)this.curSelectEntrance.aRewards.Length * this.guiRes.rects[57].width;
+				this.sideWidth3 = this.curSelectEntrance.aRewards.Length * this.guiRes.rects[57].width;
 			}
 			else
 			{
