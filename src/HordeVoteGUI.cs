@@ -35,8 +35,8 @@ public class HordeVoteGUI : IGUI
 		this.guiRes = new GUIResource("HordeVoteGUI", true, -1, -1);
 		this.gdata.width = this.guiRes.width;
 		this.gdata.height = this.guiRes.height;
-		this.gdata.x = ((float)Screen.width - this.gdata.width) / 2f;
-		this.gdata.y = ((float)Screen.height - this.gdata.height) / 2f;
+		this.gdata.x = (Screen.width - this.gdata.width) / 2f;
+		this.gdata.y = (Screen.height - this.gdata.height) / 2f;
 		// With no vote, or a vote with no candidates, voteSlider stays null. Window still
 		// dereferences this.vote, so the screen needs a vote before it is drawn.
 		if (Control.hordeManager.vote != null)
@@ -51,7 +51,7 @@ public class HordeVoteGUI : IGUI
 			this.voteSlider = new SliderControl(new Rect(this.guiRes.rects[10].x + this.gdata.x, this.guiRes.rects[10].y + this.gdata.y, this.guiRes.rects[10].width, this.guiRes.rects[10].height), Control.inputManager, this.gdata, this.guiRes.rects[7].width, 0);
 			// Content height is one row height per candidate, so five candidates at 80 px give 400
 			// px to scroll.
-			this.voteTotalHeight = (float)this.vote.candidates.Length * this.guiRes.rects[9].height;
+			this.voteTotalHeight = this.vote.candidates.Length * this.guiRes.rects[9].height;
 		}
 	}
 
@@ -154,32 +154,32 @@ public class HordeVoteGUI : IGUI
 				// Each row is laid out in window coordinates from rects. Subtracting the list
 				// origin converts them to the list group's space, and each row index adds one row
 				// height.
-				float num = -this.guiRes.rects[10].x;
-				float num2 = -this.guiRes.rects[10].y + (float)i * this.guiRes.rects[9].height;
+				float rowX = -this.guiRes.rects[10].x;
+				float rowY = -this.guiRes.rects[10].y + i * this.guiRes.rects[9].height;
 				if (this.vote.candidates[i] != null)
 				{
-					GUI.DrawTexture(new Rect(this.guiRes.rects[8].x + num, this.guiRes.rects[8].y + num2, this.guiRes.rects[8].width, this.guiRes.rects[8].height), this.guiRes.images[8]);
-					GUI.DrawTexture(new Rect(this.guiRes.rects[17].x + num, this.guiRes.rects[17].y + num2, this.guiRes.rects[17].width, this.guiRes.rects[17].height), this.guiRes.images[17]);
+					GUI.DrawTexture(new Rect(this.guiRes.rects[8].x + rowX, this.guiRes.rects[8].y + rowY, this.guiRes.rects[8].width, this.guiRes.rects[8].height), this.guiRes.images[8]);
+					GUI.DrawTexture(new Rect(this.guiRes.rects[17].x + rowX, this.guiRes.rects[17].y + rowY, this.guiRes.rects[17].width, this.guiRes.rects[17].height), this.guiRes.images[17]);
 					// zhiye is used directly as an index into ProfessorIcon, so it has to be
 					// within that array's range.
-					GUI.DrawTexture(new Rect(this.guiRes.rects[29].x + num, this.guiRes.rects[29].y + num2, this.guiRes.rects[29].width, this.guiRes.rects[29].height), CommonIcon.ProfessorIcon[(int)this.vote.candidates[i].zhiye]);
+					GUI.DrawTexture(new Rect(this.guiRes.rects[29].x + rowX, this.guiRes.rects[29].y + rowY, this.guiRes.rects[29].width, this.guiRes.rects[29].height), CommonIcon.ProfessorIcon[this.vote.candidates[i].zhiye]);
 					// A vip of 0 means no icon is drawn. Any other value is used as an index into
 					// VipIcon.
 					if (this.vote.candidates[i].vip > 0)
 					{
-						GUI.DrawTexture(new Rect(this.guiRes.rects[15].x + num, this.guiRes.rects[15].y + num2, this.guiRes.rects[15].width, this.guiRes.rects[15].height), CommonTexture2.VipIcon[this.vote.candidates[i].vip]);
+						GUI.DrawTexture(new Rect(this.guiRes.rects[15].x + rowX, this.guiRes.rects[15].y + rowY, this.guiRes.rects[15].width, this.guiRes.rects[15].height), CommonTexture2.VipIcon[this.vote.candidates[i].vip]);
 					}
-					GUI.Label(new Rect(this.guiRes.rects[14].x + num, this.guiRes.rects[14].y + num2, this.guiRes.rects[14].width, this.guiRes.rects[14].height), this.vote.candidates[i].name, CommonText.str24middleStyles[0]);
-					GUI.Label(new Rect(this.guiRes.rects[3].x + num, this.guiRes.rects[3].y + num2, this.guiRes.rects[3].width, this.guiRes.rects[3].height), this.vote.candidates[i].level.ToString(), CommonText.str22middleStyles[0]);
-					GUI.Label(new Rect(this.guiRes.rects[4].x + num, this.guiRes.rects[4].y + num2, this.guiRes.rects[4].width, this.guiRes.rects[4].height), this.vote.candidates[i].zhanli.ToString(), CommonText.str22middleStyles[0]);
-					GUI.Label(new Rect(this.guiRes.rects[5].x + num, this.guiRes.rects[5].y + num2, this.guiRes.rects[5].width, this.guiRes.rects[5].height), this.vote.candidates[i].zhanliRank.ToString(), CommonText.str24leftStyles[0]);
+					GUI.Label(new Rect(this.guiRes.rects[14].x + rowX, this.guiRes.rects[14].y + rowY, this.guiRes.rects[14].width, this.guiRes.rects[14].height), this.vote.candidates[i].name, CommonText.str24middleStyles[0]);
+					GUI.Label(new Rect(this.guiRes.rects[3].x + rowX, this.guiRes.rects[3].y + rowY, this.guiRes.rects[3].width, this.guiRes.rects[3].height), this.vote.candidates[i].level.ToString(), CommonText.str22middleStyles[0]);
+					GUI.Label(new Rect(this.guiRes.rects[4].x + rowX, this.guiRes.rects[4].y + rowY, this.guiRes.rects[4].width, this.guiRes.rects[4].height), this.vote.candidates[i].zhanli.ToString(), CommonText.str22middleStyles[0]);
+					GUI.Label(new Rect(this.guiRes.rects[5].x + rowX, this.guiRes.rects[5].y + rowY, this.guiRes.rects[5].width, this.guiRes.rects[5].height), this.vote.candidates[i].zhanliRank.ToString(), CommonText.str24leftStyles[0]);
 					if (Control.hordeManager.isInVoteTime)
 					{
-						GUI.DrawTexture(new Rect(this.guiRes.rects[26].x + num, this.guiRes.rects[26].y + num2, this.guiRes.rects[26].width, this.guiRes.rects[26].height), this.guiRes.images[12]);
+						GUI.DrawTexture(new Rect(this.guiRes.rects[26].x + rowX, this.guiRes.rects[26].y + rowY, this.guiRes.rects[26].width, this.guiRes.rects[26].height), this.guiRes.images[12]);
 						// supportRate is a fraction from 0 to 1. It scales the bar width, so 0.25
 						// fills a quarter of the bar and the label below shows "25.00%".
-						GUI.DrawTexture(new Rect(this.guiRes.rects[27].x + num, this.guiRes.rects[27].y + num2, this.guiRes.rects[27].width * this.vote.candidates[i].supportRate, this.guiRes.rects[27].height), this.guiRes.images[13]);
-						GUI.Label(new Rect(this.guiRes.rects[23].x + num, this.guiRes.rects[23].y + num2, this.guiRes.rects[23].width, this.guiRes.rects[23].height), string.Format("{0:F2}", this.vote.candidates[i].supportRate * 100f) + "%", CommonText.str16middleStyles[0]);
+						GUI.DrawTexture(new Rect(this.guiRes.rects[27].x + rowX, this.guiRes.rects[27].y + rowY, this.guiRes.rects[27].width * this.vote.candidates[i].supportRate, this.guiRes.rects[27].height), this.guiRes.images[13]);
+						GUI.Label(new Rect(this.guiRes.rects[23].x + rowX, this.guiRes.rects[23].y + rowY, this.guiRes.rects[23].width, this.guiRes.rects[23].height), string.Format("{0:F2}", this.vote.candidates[i].supportRate * 100f) + "%", CommonText.str16middleStyles[0]);
 						// flag 0 means this player can still vote. flag 1 shows a greyed button,
 						// matching a vote that has already been cast.
 						if (this.vote.flag == 0)
@@ -190,7 +190,7 @@ public class HordeVoteGUI : IGUI
 							{
 								// IsClick is checked so that releasing a drag on the list does not
 								// also count as pressing Vote.
-								if (MyGUI.Button(new Rect(this.guiRes.rects[56].x + num, this.guiRes.rects[56].y + num2, this.guiRes.rects[56].width, this.guiRes.rects[56].height), S._("投票"), CommonStyle.buttonStyle11, default(Color)) && this.voteSlider.IsClick)
+								if (MyGUI.Button(new Rect(this.guiRes.rects[56].x + rowX, this.guiRes.rects[56].y + rowY, this.guiRes.rects[56].width, this.guiRes.rects[56].height), S._("投票"), CommonStyle.buttonStyle11, default(Color)) && this.voteSlider.IsClick)
 								{
 									this.selectCandidate = this.vote.candidates[i];
 									this.GUIEvent(1);
@@ -198,28 +198,28 @@ public class HordeVoteGUI : IGUI
 							}
 							else
 							{
-								Graphics.DrawGrayTexture(new Rect(this.guiRes.rects[56].x + num, this.guiRes.rects[56].y + num2, this.guiRes.rects[56].width, this.guiRes.rects[56].height), CommonStyle.buttonStyle.normal.background);
-								MyGUI.Label(new Rect(this.guiRes.rects[56].x + num, this.guiRes.rects[56].y + num2, this.guiRes.rects[56].width, this.guiRes.rects[56].height), S._("投票"), CommonText.str24middleStyles[10], 1f, default(Color));
+								Graphics.DrawGrayTexture(new Rect(this.guiRes.rects[56].x + rowX, this.guiRes.rects[56].y + rowY, this.guiRes.rects[56].width, this.guiRes.rects[56].height), CommonStyle.buttonStyle.normal.background);
+								MyGUI.Label(new Rect(this.guiRes.rects[56].x + rowX, this.guiRes.rects[56].y + rowY, this.guiRes.rects[56].width, this.guiRes.rects[56].height), S._("投票"), CommonText.str24middleStyles[10], 1f, default(Color));
 							}
 						}
 						else if (this.vote.flag == 1)
 						{
-							Graphics.DrawGrayTexture(new Rect(this.guiRes.rects[56].x + num, this.guiRes.rects[56].y + num2, this.guiRes.rects[56].width, this.guiRes.rects[56].height), CommonStyle.buttonStyle.normal.background);
-							MyGUI.Label(new Rect(this.guiRes.rects[56].x + num, this.guiRes.rects[56].y + num2, this.guiRes.rects[56].width, this.guiRes.rects[56].height), S._("投票"), CommonText.str24middleStyles[10], 1f, default(Color));
+							Graphics.DrawGrayTexture(new Rect(this.guiRes.rects[56].x + rowX, this.guiRes.rects[56].y + rowY, this.guiRes.rects[56].width, this.guiRes.rects[56].height), CommonStyle.buttonStyle.normal.background);
+							MyGUI.Label(new Rect(this.guiRes.rects[56].x + rowX, this.guiRes.rects[56].y + rowY, this.guiRes.rects[56].width, this.guiRes.rects[56].height), S._("投票"), CommonText.str24middleStyles[10], 1f, default(Color));
 						}
 					}
 					else
 					{
 						// Outside the voting period the support bar uses the row's second set of
 						// rects, the layout for the last round's results.
-						GUI.DrawTexture(new Rect(this.guiRes.rects[12].x + num, this.guiRes.rects[12].y + num2, this.guiRes.rects[12].width, this.guiRes.rects[12].height), this.guiRes.images[12]);
-						GUI.DrawTexture(new Rect(this.guiRes.rects[13].x + num, this.guiRes.rects[13].y + num2, this.guiRes.rects[13].width * this.vote.candidates[i].supportRate, this.guiRes.rects[13].height), this.guiRes.images[13]);
-						GUI.Label(new Rect(this.guiRes.rects[16].x + num, this.guiRes.rects[16].y + num2, this.guiRes.rects[16].width, this.guiRes.rects[16].height), string.Format("{0:F2}", this.vote.candidates[i].supportRate * 100f) + "%", CommonText.str16middleStyles[0]);
+						GUI.DrawTexture(new Rect(this.guiRes.rects[12].x + rowX, this.guiRes.rects[12].y + rowY, this.guiRes.rects[12].width, this.guiRes.rects[12].height), this.guiRes.images[12]);
+						GUI.DrawTexture(new Rect(this.guiRes.rects[13].x + rowX, this.guiRes.rects[13].y + rowY, this.guiRes.rects[13].width * this.vote.candidates[i].supportRate, this.guiRes.rects[13].height), this.guiRes.images[13]);
+						GUI.Label(new Rect(this.guiRes.rects[16].x + rowX, this.guiRes.rects[16].y + rowY, this.guiRes.rects[16].width, this.guiRes.rects[16].height), string.Format("{0:F2}", this.vote.candidates[i].supportRate * 100f) + "%", CommonText.str16middleStyles[0]);
 					}
 					// An invisible button covers the whole row and opens the social menu. It is
 					// skipped for the player's own row, and the candidate is passed as the menu's
 					// callback object.
-					if (GUI.Button(new Rect(this.guiRes.rects[9].x + num, this.guiRes.rects[9].y + num2, this.guiRes.rects[9].width, this.guiRes.rects[9].height), string.Empty, CommonStyle.rectEmptyButtonStyle) && this.vote.candidates[i].id != PlayerManager.player.id && this.voteSlider.IsClick)
+					if (GUI.Button(new Rect(this.guiRes.rects[9].x + rowX, this.guiRes.rects[9].y + rowY, this.guiRes.rects[9].width, this.guiRes.rects[9].height), string.Empty, CommonStyle.rectEmptyButtonStyle) && this.vote.candidates[i].id != PlayerManager.player.id && this.voteSlider.IsClick)
 					{
 						Control.guiManager.OpenGUI(new GameMenuGUI(Control.inputManager.ScaledScreenMousePosition, this.vote.candidates[i], new GameMenuGUI.OnCallBack(this.OnMenuCallBack), SocialStaticInfo.AllSocialMenuItemLists[1].ToArray(), string.Format("LV{0} {1}", this.vote.candidates[i].level, this.vote.candidates[i].name)));
 					}
