@@ -51,8 +51,8 @@ public class HordeWelfareGUI : IGUI
 		this.guiRes = new GUIResource("HordeWelfareGUI", true, 0, 0);
 		this.gdata.width = this.guiRes.width;
 		this.gdata.height = this.guiRes.height;
-		this.gdata.x = (float)((int)this.guiRes.ox);
-		this.gdata.y = (float)((int)this.guiRes.oy);
+		this.gdata.x = (int)this.guiRes.ox;
+		this.gdata.y = (int)this.guiRes.oy;
 		// The offset of the parent window plus its child area turns the slider rect into screen
 		// space, which the slider needs for mouse hit tests.
 		this.TEMP_X = (int)this.hordeMainGUI.GetGUIData().x + (int)this.hordeMainGUI.SonGUIRect.x;
@@ -62,9 +62,9 @@ public class HordeWelfareGUI : IGUI
 		Control.hordeManager.HandleHordeWelfareInit(true, null);
 		if (this.hordeWelfare != null)
 		{
-			this.totalHeight = (float)this.hordeWelfare.Length * this.guiRes.rects[48].height;
+			this.totalHeight = this.hordeWelfare.Length * this.guiRes.rects[48].height;
 		}
-		this.slider = new SliderControl(new Rect(this.guiRes.rects[47].x + (float)this.TEMP_X, this.guiRes.rects[47].y + (float)this.TEMP_Y, this.guiRes.rects[47].width, this.guiRes.rects[47].height), Control.inputManager, null);
+		this.slider = new SliderControl(new Rect(this.guiRes.rects[47].x + this.TEMP_X, this.guiRes.rects[47].y + this.TEMP_Y, this.guiRes.rects[47].width, this.guiRes.rects[47].height), Control.inputManager, null);
 	}
 
 	private void LoadIcon()
@@ -150,27 +150,27 @@ public class HordeWelfareGUI : IGUI
 			GUI.BeginGroup(new Rect(0f, this.y, this.guiRes.rects[47].width, Mathf.Max(this.guiRes.rects[47].height, this.totalHeight)));
 			for (int i = 0; i < this.hordeWelfare.Length; i++)
 			{
-				float num = -this.guiRes.rects[47].x;
-				float num2 = -this.guiRes.rects[47].y + (float)i * this.guiRes.rects[48].height;
-				GUI.DrawTexture(new Rect(this.guiRes.rects[35].x + num, this.guiRes.rects[35].y + num2, this.guiRes.rects[35].width, this.guiRes.rects[35].height), this.guiRes.images[35]);
+				float rowX = -this.guiRes.rects[47].x;
+				float rowY = -this.guiRes.rects[47].y + i * this.guiRes.rects[48].height;
+				GUI.DrawTexture(new Rect(this.guiRes.rects[35].x + rowX, this.guiRes.rects[35].y + rowY, this.guiRes.rects[35].width, this.guiRes.rects[35].height), this.guiRes.images[35]);
 				// An icon can be missing if it failed to load. In that case the slot frame is
 				// still drawn and only the icon is skipped.
 				if (this.hordeWelfare[i].icon != null)
 				{
-					GUI.DrawTexture(new Rect(this.guiRes.rects[20].x + num, this.guiRes.rects[20].y + num2, this.guiRes.rects[20].width, this.guiRes.rects[20].height), this.hordeWelfare[i].icon);
+					GUI.DrawTexture(new Rect(this.guiRes.rects[20].x + rowX, this.guiRes.rects[20].y + rowY, this.guiRes.rects[20].width, this.guiRes.rects[20].height), this.hordeWelfare[i].icon);
 				}
-				Graphics.DrawShockTexture(Utils.OffsetRect(this.guiRes.rects[34], num, num2), this.guiRes.images[34], 1.5f, 10f);
-				GUI.Label(new Rect(this.guiRes.rects[13].x + num, this.guiRes.rects[13].y + num2, this.guiRes.rects[13].width, this.guiRes.rects[13].height), this.hordeWelfare[i].desc, CommonText.str22leftStyles[0]);
+				Graphics.DrawShockTexture(Utils.OffsetRect(this.guiRes.rects[34], rowX, rowY), this.guiRes.images[34], 1.5f, 10f);
+				GUI.Label(new Rect(this.guiRes.rects[13].x + rowX, this.guiRes.rects[13].y + rowY, this.guiRes.rects[13].width, this.guiRes.rects[13].height), this.hordeWelfare[i].desc, CommonText.str22leftStyles[0]);
 				// IsClick is checked so that ending a scroll drag on a button does not open a
 				// benefit.
-				if (MyGUI.Button(new Rect(this.guiRes.rects[18].x + num, this.guiRes.rects[18].y + num2, this.guiRes.rects[18].width, this.guiRes.rects[18].height), S._("打开"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.slider.IsClick)
+				if (MyGUI.Button(new Rect(this.guiRes.rects[18].x + rowX, this.guiRes.rects[18].y + rowY, this.guiRes.rects[18].width, this.guiRes.rects[18].height), S._("打开"), CommonStyle.buttonStyle, CommonText.outLineColors[1]) && this.slider.IsClick)
 				{
 					this.currentSelectWelfare = this.hordeWelfare[i];
 					this.GUIEvent(1);
 				}
 				// Clicking the icon area shows the benefit's long description instead of opening
 				// the benefit.
-				if (GUI.Button(Utils.OffsetRect(this.guiRes.rects[20], num, num2), string.Empty, CommonStyle.rectEmptyButtonStyle) && this.slider.IsClick)
+				if (GUI.Button(Utils.OffsetRect(this.guiRes.rects[20], rowX, rowY), string.Empty, CommonStyle.rectEmptyButtonStyle) && this.slider.IsClick)
 				{
 					this.currentSelectWelfare = this.hordeWelfare[i];
 					this.GUIEvent(2);
@@ -247,7 +247,7 @@ public class HordeWelfareGUI : IGUI
 		if (count > 0)
 		{
 			this.hordeWelfare = new HordeManager.HordeWelfare[count];
-			for (int i = 0; i < (int)count; i++)
+			for (int i = 0; i < count; i++)
 			{
 				HordeManager.HordeWelfare hordeWelfare = new HordeManager.HordeWelfare();
 				hordeWelfare.id = reMsg.GetInt();
@@ -263,7 +263,7 @@ public class HordeWelfareGUI : IGUI
 		}
 		if (this.hordeWelfare != null)
 		{
-			this.totalHeight = (float)this.hordeWelfare.Length * this.guiRes.rects[48].height;
+			this.totalHeight = this.hordeWelfare.Length * this.guiRes.rects[48].height;
 		}
 		this.LoadIcon();
 	}
