@@ -50,8 +50,8 @@ public class TeamGUI : IGUI
 		// outRect is moved into screen space by the window origin so Action can test it against
 		// the scaled mouse position; the drawn rects stay group-relative because Draw wraps them
 		// in BeginGroup.
-		this.outRect.x = this.outRect.x + (float)this.guiData.x;
-		this.outRect.y = this.outRect.y + (float)this.guiData.y;
+		this.outRect.x = this.outRect.x + this.guiData.x;
+		this.outRect.y = this.outRect.y + this.guiData.y;
 		this.teamNamesRect = new Rect[3];
 		this.teamLvelRect = new Rect[3];
 		this.teamFightingRect = new Rect[3];
@@ -62,33 +62,33 @@ public class TeamGUI : IGUI
 		// Slot offsets come from the gap between the two background columns (84 to 88) and two
 		// rows (84 to 89). Slot i sits at column i % 2 and row i / 2, so slots 0,1 fill the first
 		// row and slot 2 starts the second, at the left column.
-		float num = this.guiRes.rects[89].y - this.guiRes.rects[84].y;
-		float num2 = this.guiRes.rects[88].x - this.guiRes.rects[84].x;
+		float rowGap = this.guiRes.rects[89].y - this.guiRes.rects[84].y;
+		float columnGap = this.guiRes.rects[88].x - this.guiRes.rects[84].x;
 		// Every slot array holds 3 entries, so DrawMemebers indexes out of range if
 		// FubenTeam.members ever has more than 3 elements.
 		for (int i = 0; i < 3; i++)
 		{
 			this.teamNamesRect[i] = this.guiRes.rects[96];
-			this.teamNamesRect[i].x = this.teamNamesRect[i].x + (float)(i % 2) * num2;
-			this.teamNamesRect[i].y = this.teamNamesRect[i].y + (float)(i / 2) * num;
+			this.teamNamesRect[i].x = this.teamNamesRect[i].x + (i % 2) * columnGap;
+			this.teamNamesRect[i].y = this.teamNamesRect[i].y + (i / 2) * rowGap;
 			this.teamLvelRect[i] = this.guiRes.rects[98];
-			this.teamLvelRect[i].x = this.teamLvelRect[i].x + (float)(i % 2) * num2;
-			this.teamLvelRect[i].y = this.teamLvelRect[i].y + (float)(i / 2) * num;
+			this.teamLvelRect[i].x = this.teamLvelRect[i].x + (i % 2) * columnGap;
+			this.teamLvelRect[i].y = this.teamLvelRect[i].y + (i / 2) * rowGap;
 			this.teamFightingRect[i] = this.guiRes.rects[97];
-			this.teamFightingRect[i].x = this.teamFightingRect[i].x + (float)(i % 2) * num2;
-			this.teamFightingRect[i].y = this.teamFightingRect[i].y + (float)(i / 2) * num;
+			this.teamFightingRect[i].x = this.teamFightingRect[i].x + (i % 2) * columnGap;
+			this.teamFightingRect[i].y = this.teamFightingRect[i].y + (i / 2) * rowGap;
 			this.teamAiTagRect[i] = this.guiRes.rects[1];
-			this.teamAiTagRect[i].x = this.teamAiTagRect[i].x + (float)(i % 2) * num2;
-			this.teamAiTagRect[i].y = this.teamAiTagRect[i].y + (float)(i / 2) * num;
+			this.teamAiTagRect[i].x = this.teamAiTagRect[i].x + (i % 2) * columnGap;
+			this.teamAiTagRect[i].y = this.teamAiTagRect[i].y + (i / 2) * rowGap;
 			this.teamActionRect[i] = this.guiRes.rects[2];
-			this.teamActionRect[i].x = this.teamActionRect[i].x + (float)(i % 2) * num2;
-			this.teamActionRect[i].y = this.teamActionRect[i].y + (float)(i / 2) * num;
+			this.teamActionRect[i].x = this.teamActionRect[i].x + (i % 2) * columnGap;
+			this.teamActionRect[i].y = this.teamActionRect[i].y + (i / 2) * rowGap;
 			this.teamIconRect[i] = this.guiRes.rects[3];
-			this.teamIconRect[i].x = this.teamIconRect[i].x + (float)(i % 2) * num2;
-			this.teamIconRect[i].y = this.teamIconRect[i].y + (float)(i / 2) * num;
+			this.teamIconRect[i].x = this.teamIconRect[i].x + (i % 2) * columnGap;
+			this.teamIconRect[i].y = this.teamIconRect[i].y + (i / 2) * rowGap;
 			this.teamAddRect[i] = this.guiRes.rects[39];
-			this.teamAddRect[i].x = this.teamAddRect[i].x + (float)(i % 2) * num2;
-			this.teamAddRect[i].y = this.teamAddRect[i].y + (float)(i / 2) * num;
+			this.teamAddRect[i].x = this.teamAddRect[i].x + (i % 2) * columnGap;
+			this.teamAddRect[i].y = this.teamAddRect[i].y + (i / 2) * rowGap;
 		}
 		this.chatStyle = new GUIStyle();
 		this.chatStyle.normal.background = Resource.LoadUI("ui_fuben_liaotian", typeof(Texture2D));
@@ -138,7 +138,7 @@ public class TeamGUI : IGUI
 		{
 			return;
 		}
-		GUI.BeginGroup(new Rect((float)this.guiData.x, (float)this.guiData.y, (float)this.guiData.width, (float)this.guiData.height));
+		GUI.BeginGroup(new Rect(this.guiData.x, this.guiData.y, this.guiData.width, this.guiData.height));
 		this.Window(this.guiData.id);
 		GUI.EndGroup();
 	}
@@ -375,8 +375,8 @@ public class TeamGUI : IGUI
 			}
 			else if (this.isLowFighting)
 			{
-				QuestionGUI gui2 = new QuestionGUI(S._("当前战力低于推荐战力,确定一个人前往挑战?"), new EnterTeamFubenQuestion(TeamGUI.iCheckpointId), false, -1f, true);
-				Control.guiManager.OpenGUI(gui2);
+				QuestionGUI gui = new QuestionGUI(S._("当前战力低于推荐战力,确定一个人前往挑战?"), new EnterTeamFubenQuestion(TeamGUI.iCheckpointId), false, -1f, true);
+				Control.guiManager.OpenGUI(gui);
 				return;
 			}
 			FubenManager.HandleLoginCheckpoint(true, TeamGUI.iCheckpointId, null);
@@ -396,8 +396,8 @@ public class TeamGUI : IGUI
 			// recruit message.
 			if (TeamManager.FubenTeam.iTeamId < 1)
 			{
-				TipsInfoGUI gui3 = new TipsInfoGUI(2f, S._("请先创建个队伍!!"), false);
-				Control.guiManager.OpenGUI(gui3);
+				TipsInfoGUI tipsGUI = new TipsInfoGUI(2f, S._("请先创建个队伍!!"), false);
+				Control.guiManager.OpenGUI(tipsGUI);
 				break;
 			}
 			// The message is only prefilled into the world channel input; the chat window opens
@@ -449,16 +449,16 @@ public class TeamGUI : IGUI
 		// how OnSelectPlayer decides whether to ask for confirmation.
 		if (inviteNeed != null && inviteNeed.iNeed > 0)
 		{
-			Rect position = this.guiRes.rects[6];
-			position.x = rect.x;
+			Rect iconRect = this.guiRes.rects[6];
+			iconRect.x = rect.x;
 			// The currency icon is aligned to the bottom-left of the row, and the amount is placed
 			// directly to its right, starting at the row top.
-			position.y = rect.y + rect.height - position.height;
-			Rect position2 = this.guiRes.rects[36];
-			position2.y = rect.y;
-			position2.x = position.x + position.width;
-			GUI.DrawTexture(position, CommonTexture2.EconomicIcon[(int)inviteNeed.iType]);
-			GUI.Label(position2, inviteNeed.iNeed.ToString(), CommonText.str20leftStyles[4]);
+			iconRect.y = rect.y + rect.height - iconRect.height;
+			Rect amountRect = this.guiRes.rects[36];
+			amountRect.y = rect.y;
+			amountRect.x = iconRect.x + iconRect.width;
+			GUI.DrawTexture(iconRect, CommonTexture2.EconomicIcon[inviteNeed.iType]);
+			GUI.Label(amountRect, inviteNeed.iNeed.ToString(), CommonText.str20leftStyles[4]);
 		}
 		else
 		{
@@ -486,7 +486,7 @@ public class TeamGUI : IGUI
 				AiInviteNeed inviteNeed = TeamManager.GetInviteNeed(this.iSelectedFriend);
 				if (inviteNeed != null && inviteNeed.iNeed > 0)
 				{
-					string text = string.Format(S._("邀请好友助战将消耗<color=yellow>{0}X{1}</color>,确定邀请?"), EnumManager.strEnumEconomicValue[(int)inviteNeed.iType], inviteNeed.iNeed);
+					string text = string.Format(S._("邀请好友助战将消耗<color=yellow>{0}X{1}</color>,确定邀请?"), EnumManager.strEnumEconomicValue[inviteNeed.iType], inviteNeed.iNeed);
 					QuestionGUI gui = new QuestionGUI(text, new TeamInvitationAiQuestion(this.iSelectedFriend, TeamGUI.iCheckpointId), false, -1f, true);
 					Control.guiManager.OpenGUI(gui);
 				}
