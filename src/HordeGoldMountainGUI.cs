@@ -69,9 +69,9 @@ public class HordeGoldMountainGUI : IGUI
 			// The rect is in scaled screen space built from the resource offsets, matching the
 			// scaled mouse position used for the hit test.
 			Rect rect = new Rect (this.gdata.x, this.gdata.y, this.gdata.width, this.gdata.height);
-			bool flag = rect.Contains (screenMousePosition);
-			bool flag2 = !flag;
-			if (flag2) {
+			bool isInside = rect.Contains (screenMousePosition);
+			bool isOutside = !isInside;
+			if (isOutside) {
 				this.GUIEvent ((int)GUIEventType.EXIT);
 				return;
 			}
