@@ -28,8 +28,8 @@ public class GameStoryGUI:IGUI   // 游戏剧情界面类
 
     float        currentColorRate;            // 当前头像颜色因子
 
-    GameObject obj1;    // 玩家
-    GameObject obj2;    // npc
+    GameObject playerModel;    // 玩家
+    GameObject npcModel;    // npc
 
     string npcName;     // init传递来的NPC的名字，可能为空(Task，NPCFunction系统没有用传来的)，这里主要用于还原NPC名字(从显示的Target到对应的UnitName) 
     string npcModle;    // init传递来的NPC的模型，可能为空(Task，NPCFunction系统没有用传来的)，这里主要用于显示NPC模型
@@ -380,9 +380,9 @@ public class GameStoryGUI:IGUI   // 游戏剧情界面类
                 // The player model is a copy of the live player object. Its AudioListener is
                 // removed so the scene does not end up with a second listener. Free destroys the
                 // copy.
-                obj1                        = GameObject.Instantiate( PlayerManager.playerGameObject ) as GameObject;
-                GameObject.DestroyImmediate( obj1.GetComponent<AudioListener>() );
-                Utils.PlayAniamtion(obj1,"daiji1",WrapMode.Loop);
+                playerModel                        = GameObject.Instantiate( PlayerManager.playerGameObject ) as GameObject;
+                GameObject.DestroyImmediate( playerModel.GetComponent<AudioListener>() );
+                Utils.PlayAniamtion(playerModel,"daiji1",WrapMode.Loop);
 
                 if( initType == 4 ) //  如果是策划特殊设定的initType,用于在某个动作时播放Dialog
                 {
@@ -391,9 +391,9 @@ public class GameStoryGUI:IGUI   // 游戏剧情界面类
                 else if( initType == 5 )
                 {
                     if(npcName.Equals("Player")){
-                        obj2=null;
+                        npcModel=null;
                     }else{
-                        obj2                    = Control.sceneManager.GetUnitGameObjectByName(npcName);
+                        npcModel                    = Control.sceneManager.GetUnitGameObjectByName(npcName);
                     }
                 }
                 else
@@ -401,19 +401,19 @@ public class GameStoryGUI:IGUI   // 游戏剧情界面类
                     // The copied NPC has its NPCState removed and its task flag hidden, so the
                     // portrait does not act as a second working NPC. This path needs
                     // npcManager.currentNPC to be set.
-                    obj2                        = GameObject.Instantiate( Control.npcManager.currentNPC.npcState.gameObject ) as GameObject;
-                    Utils.PlayAniamtion(obj2,"jiaotan",WrapMode.Loop);
-                    obj2.GetComponent<NPCState>().taskFlag.SetActive(false);
-                    GameObject.Destroy( obj2.GetComponent<NPCState>() );
-                    Utils.ChangeCharacterSkinShader(obj2);
+                    npcModel                        = GameObject.Instantiate( Control.npcManager.currentNPC.npcState.gameObject ) as GameObject;
+                    Utils.PlayAniamtion(npcModel,"jiaotan",WrapMode.Loop);
+                    npcModel.GetComponent<NPCState>().taskFlag.SetActive(false);
+                    GameObject.Destroy( npcModel.GetComponent<NPCState>() );
+                    Utils.ChangeCharacterSkinShader(npcModel);
                 }
 
-                modelView_1.SetModel( obj1 );
+                modelView_1.SetModel( playerModel );
                 // With initType 4 the NPC view is filled later by the asynchronous load that
                 // Action starts from npcModle.
                 if( initType != 4 ) 
                 {
-                    modelView_2.SetModel( obj2 );
+                    modelView_2.SetModel( npcModel );
                 }
                 
             }
@@ -453,7 +453,7 @@ public class GameStoryGUI:IGUI   // 游戏剧情界面类
         str22leftStyles = null;
 
         // Only dialog stories own copied models and changed text, so only they restore their
-        // entries and destroy obj1 and obj2. Picture stories instead release the icons they loaded
+        // entries and destroy playerModel and npcModel. Picture stories instead release the icons they loaded
         // by name.
         if( storyInfo.storyType == EnumStoryType.Dialog && storyInfo.dialogInfos != null )       // 如果对话系统持有的纹理需要自己释放(对话系统传进来的数据持有的纹理并不属于策划表，所以无法被Preload和unLoad)
         {   
@@ -462,14 +462,14 @@ public class GameStoryGUI:IGUI   // 游戏剧情界面类
                 ResetDialogInfo( storyInfo.dialogInfos[i] );    // 确保在创建的时候被替换的的Target、Player都被还原
             }
 
-            if( obj1 != null )
+            if( playerModel != null )
             {
-                GameObject.DestroyImmediate( obj1 );
+                GameObject.DestroyImmediate( playerModel );
             }
 
-            if( obj2 != null )
+            if( npcModel != null )
             {
-                GameObject.DestroyImmediate( obj2 );
+                GameObject.DestroyImmediate( npcModel );
             }
         }
         else if( storyInfo.storyType == EnumStoryType.Picture ) // 图片系统需要自己释放图片数据
