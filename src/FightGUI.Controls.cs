@@ -301,11 +301,11 @@ public partial class FightGUI : MonoBehaviour
                 Task task;
                 if (Control.taskManager.tasks.TryGetValue(Control.taskManager.taskIndicator[i], out task))
                 {
-                    float num3 = i * this.leftRects[0x22].height;
-                    Graphics.DrawTextureWithPixBorder(new Rect(this.leftRects[0x22].x, num3 + this.leftRects[0x22].y, this.leftRects[0x22].width, this.leftRects[0x22].height), this.leftTextures[0x26], 15);
+                    float rowY = i * this.leftRects[0x22].height;
+                    Graphics.DrawTextureWithPixBorder(new Rect(this.leftRects[0x22].x, rowY + this.leftRects[0x22].y, this.leftRects[0x22].width, this.leftRects[0x22].height), this.leftTextures[0x26], 15);
                     // A click counts only when grow_2 is not set and the slider reports a click
                     // rather than a drag.
-                    if ((GUI.Button(new Rect(this.leftRects[0x22].x, num3 + this.leftRects[0x22].y, this.leftRects[0x22].width, this.leftRects[0x22].height), string.Empty, CommonStyle.fightGUIBtnStyle7) && (!this.grow_2)) && this.sliderControl.IsClick)
+                    if ((GUI.Button(new Rect(this.leftRects[0x22].x, rowY + this.leftRects[0x22].y, this.leftRects[0x22].width, this.leftRects[0x22].height), string.Empty, CommonStyle.fightGUIBtnStyle7) && (!this.grow_2)) && this.sliderControl.IsClick)
                     {
                         this.clickTask = task;
                         this.GUIEvent(0xd5);
@@ -314,26 +314,26 @@ public partial class FightGUI : MonoBehaviour
                     // title.
                     if ((task.state == Task.STATE_CANT_ACCEPT) && (task.type == Task.TYPE_MAIN))
                     {
-                        GUI.Label(new Rect(this.leftRects[0x17].x, num3 + this.leftRects[0x17].y, this.leftRects[0x17].width, this.leftRects[0x17].height), string.Format(S.@_("【主-{0}级】{1}"), task.min_dengji, task.name), CommonText.str16leftStyles[0x13]);
+                        GUI.Label(new Rect(this.leftRects[0x17].x, rowY + this.leftRects[0x17].y, this.leftRects[0x17].width, this.leftRects[0x17].height), string.Format(S.@_("【主-{0}级】{1}"), task.min_dengji, task.name), CommonText.str16leftStyles[0x13]);
                     }
                     else if (task.show_type == Task.TYPE_MAIN_BRANCH)
                     {
                         // TYPE_STRING is indexed by type minus 1, so a task type must be 1 or
                         // higher.
-                        GUI.Label(new Rect(this.leftRects[0x17].x, num3 + this.leftRects[0x17].y, this.leftRects[0x17].width, this.leftRects[0x17].height), string.Format("{0}{1} (Lv.{2})", Task.TYPE_STRING[task.type - 1], task.name, task.min_dengji), CommonText.str16leftStyles[0x13]);
+                        GUI.Label(new Rect(this.leftRects[0x17].x, rowY + this.leftRects[0x17].y, this.leftRects[0x17].width, this.leftRects[0x17].height), string.Format("{0}{1} (Lv.{2})", Task.TYPE_STRING[task.type - 1], task.name, task.min_dengji), CommonText.str16leftStyles[0x13]);
                     }
                     else
                     {
-                        GUI.Label(new Rect(this.leftRects[0x17].x, num3 + this.leftRects[0x17].y, this.leftRects[0x17].width, this.leftRects[0x17].height), Task.TYPE_STRING[task.type - 1] + task.name, CommonText.str16leftStyles[0x13]);
+                        GUI.Label(new Rect(this.leftRects[0x17].x, rowY + this.leftRects[0x17].y, this.leftRects[0x17].width, this.leftRects[0x17].height), Task.TYPE_STRING[task.type - 1] + task.name, CommonText.str16leftStyles[0x13]);
                     }
-                    GUI.Label(new Rect(this.leftRects[0x18].x, num3 + this.leftRects[0x18].y, this.leftRects[0x18].width, this.leftRects[0x18].height), task.mini_desc, CommonText.str16leftStyles[0]);
+                    GUI.Label(new Rect(this.leftRects[0x18].x, rowY + this.leftRects[0x18].y, this.leftRects[0x18].width, this.leftRects[0x18].height), task.mini_desc, CommonText.str16leftStyles[0]);
                     if (task.state == Task.STATE_FINISHED)
                     {
-                        GUI.Label(new Rect(this.leftRects[0x19].x, num3 + this.leftRects[0x19].y, this.leftRects[0x19].width, this.leftRects[0x19].height), S.@_("已完成"), CommonText.str16rightStyles[11]);
+                        GUI.Label(new Rect(this.leftRects[0x19].x, rowY + this.leftRects[0x19].y, this.leftRects[0x19].width, this.leftRects[0x19].height), S.@_("已完成"), CommonText.str16rightStyles[11]);
                     }
                     else
                     {
-                        GUI.Label(new Rect(this.leftRects[0x19].x, num3 + this.leftRects[0x19].y, this.leftRects[0x19].width, this.leftRects[0x19].height), task.mini_count, CommonText.str16rightStyles[11]);
+                        GUI.Label(new Rect(this.leftRects[0x19].x, rowY + this.leftRects[0x19].y, this.leftRects[0x19].width, this.leftRects[0x19].height), task.mini_count, CommonText.str16rightStyles[11]);
                     }
                 }
             }
@@ -342,26 +342,26 @@ public partial class FightGUI : MonoBehaviour
         {
             for (int j = 0; j < Control.taskManager.fuBenTaskTrackList.Count; j++)
             {
-                Task task2;
-                if (Control.taskManager.tasks.TryGetValue(Control.taskManager.fuBenTaskTrackList[j], out task2))
+                Task task;
+                if (Control.taskManager.tasks.TryGetValue(Control.taskManager.fuBenTaskTrackList[j], out task))
                 {
-                    float num6 = j * this.leftRects[0x22].height;
-                    GUI.DrawTexture(new Rect(this.leftRects[0x22].x, num6 + this.leftRects[0x22].y, this.leftRects[0x22].width, this.leftRects[0x22].height), this.leftTextures[0x26]);
+                    float rowY = j * this.leftRects[0x22].height;
+                    GUI.DrawTexture(new Rect(this.leftRects[0x22].x, rowY + this.leftRects[0x22].y, this.leftRects[0x22].width, this.leftRects[0x22].height), this.leftTextures[0x26]);
                     // In the other list, clicks only act while the scene type is wild.
-                    if (((GUI.Button(new Rect(this.leftRects[0x22].x, num6 + this.leftRects[0x22].y, this.leftRects[0x22].width, this.leftRects[0x22].height), string.Empty, CommonStyle.fightGUIBtnStyle7) && (!this.grow_2)) && this.sliderControl.IsClick) && (SceneManager.sceneCore.eSceneType == ESceneType.EWild))
+                    if (((GUI.Button(new Rect(this.leftRects[0x22].x, rowY + this.leftRects[0x22].y, this.leftRects[0x22].width, this.leftRects[0x22].height), string.Empty, CommonStyle.fightGUIBtnStyle7) && (!this.grow_2)) && this.sliderControl.IsClick) && (SceneManager.sceneCore.eSceneType == ESceneType.EWild))
                     {
-                        this.clickTask = task2;
+                        this.clickTask = task;
                         this.GUIEvent(0xd5);
                     }
-                    GUI.Label(new Rect(this.leftRects[0x17].x, num6 + this.leftRects[0x17].y, this.leftRects[0x17].width, this.leftRects[0x17].height), Task.TYPE_STRING[task2.type - 1] + task2.name, CommonText.str16leftStyles[0x13]);
-                    GUI.Label(new Rect(this.leftRects[0x18].x, num6 + this.leftRects[0x18].y, this.leftRects[0x18].width, this.leftRects[0x18].height), task2.mini_desc, CommonText.str16leftStyles[0]);
-                    if (task2.state == Task.STATE_FINISHED)
+                    GUI.Label(new Rect(this.leftRects[0x17].x, rowY + this.leftRects[0x17].y, this.leftRects[0x17].width, this.leftRects[0x17].height), Task.TYPE_STRING[task.type - 1] + task.name, CommonText.str16leftStyles[0x13]);
+                    GUI.Label(new Rect(this.leftRects[0x18].x, rowY + this.leftRects[0x18].y, this.leftRects[0x18].width, this.leftRects[0x18].height), task.mini_desc, CommonText.str16leftStyles[0]);
+                    if (task.state == Task.STATE_FINISHED)
                     {
-                        GUI.Label(new Rect(this.leftRects[0x19].x, num6 + this.leftRects[0x19].y, this.leftRects[0x19].width, this.leftRects[0x19].height), S.@_("已完成"), CommonText.str16rightStyles[11]);
+                        GUI.Label(new Rect(this.leftRects[0x19].x, rowY + this.leftRects[0x19].y, this.leftRects[0x19].width, this.leftRects[0x19].height), S.@_("已完成"), CommonText.str16rightStyles[11]);
                     }
                     else
                     {
-                        GUI.Label(new Rect(this.leftRects[0x19].x, num6 + this.leftRects[0x19].y, this.leftRects[0x19].width, this.leftRects[0x19].height), task2.mini_count, CommonText.str16rightStyles[11]);
+                        GUI.Label(new Rect(this.leftRects[0x19].x, rowY + this.leftRects[0x19].y, this.leftRects[0x19].width, this.leftRects[0x19].height), task.mini_count, CommonText.str16rightStyles[11]);
                     }
                 }
             }
