@@ -178,7 +178,7 @@ public class PlayerManager
             Control.npcManager.targetNPCID = -1; //防止找路失败又自动去找路
             Control.npcManager.targetNPC = npcState.npc;
             npcState.npc.checkFindroad = true; //找到npc
-            WaypontToGoal(((Component)npcState).transform.position);
+            WaypontToGoal(npcState.transform.position);
         }
     }
 
@@ -2155,10 +2155,10 @@ public class PlayerManager
 					playerSkills[i].iEquipPos = i;
 					
 					playerSkills[i].iUpNeedLevel = reMsg.GetShort();
-					int num2 = reMsg.GetShort();
-					playerSkills[i].iUpNeedType = new int[num2];
-					playerSkills[i].iUpNeedValue = new int[num2];
-					for(int j = 0; j < num2; j++)
+					int upNeedCount = reMsg.GetShort();
+					playerSkills[i].iUpNeedType = new int[upNeedCount];
+					playerSkills[i].iUpNeedValue = new int[upNeedCount];
+					for(int j = 0; j < upNeedCount; j++)
 					{
 						playerSkills[i].iUpNeedType[j] = reMsg.GetByte();
 						playerSkills[i].iUpNeedValue[j] = reMsg.GetInt();
@@ -2421,10 +2421,10 @@ public class PlayerManager
                         playerSkills[i].iNextRealSkill = reMsg.GetInt();
                         playerSkills[i].strNextDes = reMsg.GetString();
                         playerSkills[i].iUpNeedLevel = reMsg.GetShort();
-                        int num2 = reMsg.GetShort();
-                        playerSkills[i].iUpNeedType = new int[num2];
-                        playerSkills[i].iUpNeedValue = new int[num2];
-                        for (int j = 0; j < num2; j++)
+                        int upNeedCount = reMsg.GetShort();
+                        playerSkills[i].iUpNeedType = new int[upNeedCount];
+                        playerSkills[i].iUpNeedValue = new int[upNeedCount];
+                        for (int j = 0; j < upNeedCount; j++)
 						{
 							playerSkills[i].iUpNeedType[j] = reMsg.GetByte();
 							playerSkills[i].iUpNeedValue[j] = reMsg.GetInt();
