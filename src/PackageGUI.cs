@@ -194,14 +194,14 @@ public class PackageGUI : IGUI
 		GUI.BeginGroup(new Rect(0f, this.fSliderY, this.guiRes.rects[37].width, this.fTotalHeight));
 		for (int i = 0; i < this.iTotalFrameCount; i++)
 		{
-			float num = (float)(i % this.iPerRow) * this.rectFrameSpace.width;
+			float frameX = (i % this.iPerRow) * this.rectFrameSpace.width;
 			// Row index by integer division; frame 5 with 4 per row lands in row 1, column 1.
-			float num2 = (float)((i - i % this.iPerRow) / this.iPerRow) * this.rectFrameSpace.height;
+			float frameY = ((i - i % this.iPerRow) / this.iPerRow) * this.rectFrameSpace.height;
 			// Frame rects are stored in window space, so the scroll area's origin is subtracted to
 			// place them inside the nested group.
-			Rect rect = new Rect(this.rectFirstFrame.x - this.guiRes.rects[37].x + num, this.rectFirstFrame.y - this.guiRes.rects[37].y + num2, this.rectFirstFrame.width, this.rectFirstFrame.height);
-			Rect rect2 = new Rect(this.rectFirstNum.x - this.guiRes.rects[37].x + num, this.rectFirstNum.y - this.guiRes.rects[37].y + num2, this.rectFirstNum.width, this.rectFirstNum.height);
-			GUI.DrawTexture(rect, CommonTexture2.PropsBGSquare);
+			Rect frameRect = new Rect(this.rectFirstFrame.x - this.guiRes.rects[37].x + frameX, this.rectFirstFrame.y - this.guiRes.rects[37].y + frameY, this.rectFirstFrame.width, this.rectFirstFrame.height);
+			Rect numRect = new Rect(this.rectFirstNum.x - this.guiRes.rects[37].x + frameX, this.rectFirstNum.y - this.guiRes.rects[37].y + frameY, this.rectFirstNum.width, this.rectFirstNum.height);
+			GUI.DrawTexture(frameRect, CommonTexture2.PropsBGSquare);
 			if (i < this.curShowProps.Length)
 			{
 				// Entries with id of zero or less are drawn as empty background only and cannot be
@@ -210,23 +210,23 @@ public class PackageGUI : IGUI
 				{
 					continue;
 				}
-				Graphics.DrawPropsInfo(rect, this.curShowProps[i], false);
+				Graphics.DrawPropsInfo(frameRect, this.curShowProps[i], false);
 				// A click counts only when the slider reports a tap, so a drag that scrolls the
 				// grid does not open item details.
-				if (GUI.Button(rect, string.Empty, CommonStyle.rectEmptyButtonStyle) && this.sliderControl.IsClick)
+				if (GUI.Button(frameRect, string.Empty, CommonStyle.rectEmptyButtonStyle) && this.sliderControl.IsClick)
 				{
 					this.iSelectIndex = i;
 					this.GUIEvent(0);
 				}
 				if (i == this.iSelectIndex)
 				{
-					GUI.DrawTexture(rect, CommonTexture2.SelectFrameSquare);
+					GUI.DrawTexture(frameRect, CommonTexture2.SelectFrameSquare);
 				}
 			}
 			else if (this.isShowWholePackage)
 			{
-				GUI.DrawTexture(rect, CommonTexture2.PropsBGLockSquare);
-				if (GUI.Button(rect, string.Empty, CommonStyle.rectEmptyButtonStyle))
+				GUI.DrawTexture(frameRect, CommonTexture2.PropsBGLockSquare);
+				if (GUI.Button(frameRect, string.Empty, CommonStyle.rectEmptyButtonStyle))
 				{
 					this.iSelectIndex = i;
 					if (this.sliderControl.IsClick)
@@ -238,7 +238,7 @@ public class PackageGUI : IGUI
 				// slot also unlocks the slots before it.
 				if (i <= this.iSelectIndex)
 				{
-					GUI.DrawTexture(rect, CommonTexture2.SelectFrameSquare);
+					GUI.DrawTexture(frameRect, CommonTexture2.SelectFrameSquare);
 				}
 			}
 		}
@@ -295,7 +295,7 @@ public class PackageGUI : IGUI
 				// GUI.enabled is restored right after.
 				GUI.enabled = (enabled && this.gdata.isFocus && Control.inputManager.GetState());
 			}
-			Rect position = new Rect(this.guiRes.rects[17].x, this.guiRes.rects[17].y, this.guiRes.rects[17].width, this.guiRes.rects[17].height * (float)this.strGridNames.Length);
+			Rect position = new Rect(this.guiRes.rects[17].x, this.guiRes.rects[17].y, this.guiRes.rects[17].width, this.guiRes.rects[17].height * this.strGridNames.Length);
 			this.iGridIndex = MyGUI.SelectionGrid(position, this.iGridIndex, this.strGridNames, 1, CommonStyle.buttonStyle3, default(Color));
 			GUI.enabled = enabled;
 			// A tab change is handled through GUIEvent(7), and drawing stops for this frame
@@ -479,18 +479,18 @@ public class PackageGUI : IGUI
 			this.curShowProps = aProps;
 		}
 		this.isShowWholePackage = false;
-		int num = this.curShowProps.Length;
+		int frameCount = this.curShowProps.Length;
 		// Only a list as long as PackageManager.PackageProps counts as the whole bag, and only
 		// then are locked slots drawn past the last item.
-		if (PackageManager.PackageProps != null && num == PackageManager.PackageProps.Length)
+		if (PackageManager.PackageProps != null && frameCount == PackageManager.PackageProps.Length)
 		{
 			this.isShowWholePackage = true;
 			// Whole bag: pad to the next full row of locked slots, capped at PackageMaxSize. When
 			// the count is already a multiple of iPerRow this adds a whole extra row, e.g. 8 items
 			// with 4 per row gives 12 frames.
-			int num2 = this.iPerRow - this.curShowProps.Length % this.iPerRow;
-			num += num2;
-			this.iTotalFrameCount = ((num >= PackageManager.PackageMaxSize) ? PackageManager.PackageMaxSize : num);
+			int rowPadding = this.iPerRow - this.curShowProps.Length % this.iPerRow;
+			frameCount += rowPadding;
+			this.iTotalFrameCount = ((frameCount >= PackageManager.PackageMaxSize) ? PackageManager.PackageMaxSize : frameCount);
 		}
 		else
 		{
@@ -506,11 +506,11 @@ public class PackageGUI : IGUI
 				this.iTotalFrameCount += this.iPerRow - this.iTotalFrameCount % this.iPerRow;
 			}
 		}
-		int num3 = 0;
-		num3 = (int)Mathf.Ceil((float)this.iTotalFrameCount / (float)this.iPerRow);
+		int rowCount = 0;
+		rowCount = (int)Mathf.Ceil((float)this.iTotalFrameCount / (float)this.iPerRow);
 		// Scroll height covers every row plus the first frame's offset inside the scroll area, so
 		// the last row is not clipped when scrolled to the bottom.
-		this.fTotalHeight = this.rectFrameSpace.height * (float)num3 + this.rectFirstFrame.y - this.guiRes.rects[37].y;
+		this.fTotalHeight = this.rectFrameSpace.height * rowCount + this.rectFirstFrame.y - this.guiRes.rects[37].y;
 	}
 
 	public void GetPropsByType(int iGrid)
@@ -525,22 +525,22 @@ public class PackageGUI : IGUI
 		{
 			this.iStoreSelectGrid = iGrid;
 			this.iGridIndex = iGrid;
-			List<int> list = new List<int>();
-			list.Add(EnumManager.iEnumPropsBigType[1]);
-			Props[] propsWithBigType = Control.packageManager.GetPropsWithBigType(list);
+			List<int> bigTypes = new List<int>();
+			bigTypes.Add(EnumManager.iEnumPropsBigType[1]);
+			Props[] propsWithBigType = Control.packageManager.GetPropsWithBigType(bigTypes);
 			this.SetProps(propsWithBigType);
 		}
 		else if (iGrid == 2)
 		{
 			this.iStoreSelectGrid = iGrid;
 			this.iGridIndex = iGrid;
-			List<int> list2 = new List<int>();
-			list2.Add(EnumManager.iEnumPropsBigType[2]);
-			list2.Add(EnumManager.iEnumPropsBigType[3]);
-			list2.Add(EnumManager.iEnumPropsBigType[4]);
-			list2.Add(EnumManager.iEnumPropsBigType[5]);
-			Props[] propsWithBigType2 = Control.packageManager.GetPropsWithBigType(list2);
-			this.SetProps(propsWithBigType2);
+			List<int> bigTypes = new List<int>();
+			bigTypes.Add(EnumManager.iEnumPropsBigType[2]);
+			bigTypes.Add(EnumManager.iEnumPropsBigType[3]);
+			bigTypes.Add(EnumManager.iEnumPropsBigType[4]);
+			bigTypes.Add(EnumManager.iEnumPropsBigType[5]);
+			Props[] propsWithBigType = Control.packageManager.GetPropsWithBigType(bigTypes);
+			this.SetProps(propsWithBigType);
 		}
 	}
 
