@@ -15,7 +15,7 @@ public class NPCFunctionGUI : IGUI
     private float x_1, y_1;
     private Rect rectClose;
     private List<FunctionBtn> fbs = new List<FunctionBtn>();
-    private GameObject obj1; //npc模型
+    private GameObject npcModel; //npc模型
     private ModelView modelView_1;
     private FunctionBtn selectedFB;
     public NPCFunctionGUI(NPC npc)
@@ -61,13 +61,13 @@ public class NPCFunctionGUI : IGUI
 
         // The preview uses a copy of the NPC's scene object, so the live NPC is never moved or
         // re-animated by this window.
-        obj1 = GameObject.Instantiate(npc.npcState.gameObject) as GameObject;
-        Utils.PlayAniamtion(obj1, "jiaotan", WrapMode.Loop);
+        npcModel = GameObject.Instantiate(npc.npcState.gameObject) as GameObject;
+        Utils.PlayAniamtion(npcModel, "jiaotan", WrapMode.Loop);
 
         // Removes the state component from the copy so it does not behave as a second live NPC.
-        GameObject.Destroy(obj1.GetComponent<NPCState>());
-        Utils.ChangeCharacterSkinShader(obj1);
-        modelView_1.SetModel(obj1);
+        GameObject.Destroy(npcModel.GetComponent<NPCState>());
+        Utils.ChangeCharacterSkinShader(npcModel);
+        modelView_1.SetModel(npcModel);
     }
     void InitUIIDS()
     {
@@ -112,9 +112,9 @@ public class NPCFunctionGUI : IGUI
         fbs = null;
         sliderControl = null;
         npc = null;
-        if (obj1 != null)
+        if (npcModel != null)
         {
-            GameObject.DestroyImmediate(obj1);
+            GameObject.DestroyImmediate(npcModel);
         }
         modelView_1.Free();
         ChatMiniGUI.Instance.Open();
