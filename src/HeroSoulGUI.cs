@@ -40,8 +40,8 @@ public class HeroSoulGUI : IGUI
     private float sideHeight = 0;
     private float sideHeight2 = 0;
 
-    private Slide slide1;
-    private Rect rect1;
+    private Slide slotDesSlide;
+    private Rect slotDesRect;
     private PlayerSkill selectedPS;
 
 
@@ -176,10 +176,10 @@ public class HeroSoulGUI : IGUI
             Control.playerManager.HandleGetSkillList(true, null);
         }
 
-        this.slide1 = new Slide(guiRes1.rects[111], Control.inputManager, -1, SlideType.UpDown, 1000f);
-        this.rect1 = guiRes1.rects[111];
-        this.rect1.y = 0;
-        this.rect1.x = 0;
+        this.slotDesSlide = new Slide(guiRes1.rects[111], Control.inputManager, -1, SlideType.UpDown, 1000f);
+        this.slotDesRect = guiRes1.rects[111];
+        this.slotDesRect.y = 0;
+        this.slotDesRect.x = 0;
 
         // Each slot rectangle is a square as wide as rects[25], centred on the anchor point in
         // rects[104]. For example, with a width of 80 and an anchor at (300, 200), the square
@@ -202,9 +202,9 @@ public class HeroSoulGUI : IGUI
             index++;
         }
 
-        twinkleTex = (Texture2D)Resource.LoadUI("ui_guangxiao11", typeof(Texture2D));
-        slotBg = (Texture2D)Resource.LoadUI("ui_jineng_up", typeof(Texture2D));
-        lockTex = (Texture2D)Resource.LoadUI("ui_suo", typeof(Texture2D));
+        twinkleTex = Resource.LoadUI("ui_guangxiao11", typeof(Texture2D));
+        slotBg = Resource.LoadUI("ui_jineng_up", typeof(Texture2D));
+        lockTex = Resource.LoadUI("ui_suo", typeof(Texture2D));
 
         // The first skill icon is centred on its anchor in the same way as the slots. The name,
         // level and effect rectangles are used as they are. Each later row is moved down by the
@@ -360,8 +360,8 @@ public class HeroSoulGUI : IGUI
     {
         // This resizes the slot description's scroll range for the skill in the selected slot. It
         // needs selectedPS to be set, so callers run it only after a skill has been found.
-        rect1.height = CommonText.str24uppercenterStyles[10].CalcHeight(new GUIContent(this.selectedPS.strDes), rect1.width);
-        slide1.MaxLength = rect1.height;
+        slotDesRect.height = CommonText.str24uppercenterStyles[10].CalcHeight(new GUIContent(this.selectedPS.strDes), slotDesRect.width);
+        slotDesSlide.MaxLength = slotDesRect.height;
     }
 
 
@@ -412,7 +412,7 @@ public class HeroSoulGUI : IGUI
             {
                 DragCheck();
                 if (preTabSelectIndex == 2)
-                    slide1.Update();
+                    slotDesSlide.Update();
             }
             else if (preTabSelectIndex == 1)
             {
@@ -524,7 +524,7 @@ public class HeroSoulGUI : IGUI
             }
             for (int i = 0; i < keyList.Count; i++)
             {
-                PlayerSkill ps = (PlayerSkill)Control.heroSoulManager.skillDic[keyList[i]];
+                PlayerSkill ps = Control.heroSoulManager.skillDic[keyList[i]];
                 GUI.DrawTexture(new Rect(skillPos[0].x, skillPos[0].y + this.guiRes1.rects[100].height * i, skillPos[0].width, skillPos[0].height), guiRes1.images[25]);
                 GUI.DrawTexture(new Rect(skillPos[0].x, skillPos[0].y + this.guiRes1.rects[100].height * i, skillPos[0].width, skillPos[0].height), ps.texPicture);
                 if (moving)
@@ -547,8 +547,8 @@ public class HeroSoulGUI : IGUI
                 if (this.selectedPS != null)
                 {
                     GUI.BeginGroup(guiRes1.rects[111]);
-                    this.rect1.y = this.slide1.CurrSlidePos;
-                    GUI.Label(this.rect1, selectedPS.strDes, CommonText.str18upperleftStyles[10]);
+                    this.slotDesRect.y = this.slotDesSlide.CurrSlidePos;
+                    GUI.Label(this.slotDesRect, selectedPS.strDes, CommonText.str18upperleftStyles[10]);
                     GUI.EndGroup();
                 }
                 else
@@ -638,7 +638,7 @@ public class HeroSoulGUI : IGUI
             {
                 for (int i = 0; i < 6; i++)
                 {
-                    if (Control.heroSoulManager.slotDic[(int)slotIds[i]].slotLock == 1)
+                    if (Control.heroSoulManager.slotDic[slotIds[i]].slotLock == 1)
                     {
                         GUI.DrawTexture(slotRect[i], twinkleTex);
                     }
@@ -1264,7 +1264,7 @@ public class HeroSoulGUI : IGUI
             if (new Rect(skillPos[0].x, skillPos[0].y + i * guiRes1.rects[100].height, skillPos[0].width, skillPos[0].height).Contains(position))
             {
                 result = true;
-                dragSkill = (PlayerSkill)Control.heroSoulManager.skillDic[(int)skillIds[i]];
+                dragSkill = Control.heroSoulManager.skillDic[skillIds[i]];
                 break;
             }
         }
@@ -1298,7 +1298,7 @@ public class HeroSoulGUI : IGUI
                 if (slotRect[i].Contains(position))
                 {
                     int id = slotIds[i];
-                    if ((int)Control.heroSoulManager.slotDic[(int)id].slotLock == 1)
+                    if (Control.heroSoulManager.slotDic[id].slotLock == 1)
                     {
                         // A skill is placed only when the press really started on a skill icon. A
                         // plain click on a slot does not send anything.
@@ -1310,7 +1310,7 @@ public class HeroSoulGUI : IGUI
                     }
                     else
                     {
-                        Control.guiManager.OpenGUI(new TipsInfoGUI(2f, string.Format(S._("武魂等级达到{0}级解锁"), Control.heroSoulManager.slotDic[(int)id].unlock_level), Color.red, false));
+                        Control.guiManager.OpenGUI(new TipsInfoGUI(2f, string.Format(S._("武魂等级达到{0}级解锁"), Control.heroSoulManager.slotDic[id].unlock_level), Color.red, false));
                     }
                     break;
                 }
