@@ -1621,23 +1621,23 @@ public class TaskManager
                     }
                     finish_huoyue += t.huo_yue;
 
-                    string str2 = string.Empty;
+                    string huoYueTip = string.Empty;
                     if (finish_huoyue < taskDaily[0].huo_yue)
                     {
-                        str2 = string.Format(S.@_("获得日常活跃度【{0}】，距离初级活跃度奖励还差【{1}】"), t.huo_yue, taskDaily[0].huo_yue - finish_huoyue);
+                        huoYueTip = string.Format(S.@_("获得日常活跃度【{0}】，距离初级活跃度奖励还差【{1}】"), t.huo_yue, taskDaily[0].huo_yue - finish_huoyue);
                     }
                     else if (finish_huoyue < taskDaily[1].huo_yue)
                     {
-                        str2 = string.Format(S.@_("获得日常活跃度【{0}】，距离中级活跃度奖励还差【{1}】"), t.huo_yue, taskDaily[1].huo_yue - finish_huoyue);
+                        huoYueTip = string.Format(S.@_("获得日常活跃度【{0}】，距离中级活跃度奖励还差【{1}】"), t.huo_yue, taskDaily[1].huo_yue - finish_huoyue);
                     }
                     else if (finish_huoyue < taskDaily[2].huo_yue)
                     {
-                        str2 = string.Format(S.@_("获得日常活跃度【{0}】，距离高级活跃度奖励还差【{1}】"), t.huo_yue, taskDaily[2].huo_yue - finish_huoyue);
+                        huoYueTip = string.Format(S.@_("获得日常活跃度【{0}】，距离高级活跃度奖励还差【{1}】"), t.huo_yue, taskDaily[2].huo_yue - finish_huoyue);
                     }
 
-                    if (str2 != string.Empty)
+                    if (huoYueTip != string.Empty)
                     {
-                        ChatSystemManager.HandleLoaclMessage(str2);
+                        ChatSystemManager.HandleLoaclMessage(huoYueTip);
                     }
                     UpdateTaskDailyRewardState();
 
