@@ -83,7 +83,7 @@ public class OtherPlayerEquipGUI : IGUI
 		this.FashionBtnStyle.active.background = Resource.LoadUI("ui_renwu_shizhuang_down", typeof(Texture2D)) as Texture2D;
 		this.FashionBtnStyle.alignment = TextAnchor.MiddleCenter;
 		this.FashionBtnStyle.font = CommonFont.commonFont;
-		this.FashionBtnStyle.fontSize = (int)CommonFont.Size24;
+		this.FashionBtnStyle.fontSize = CommonFont.Size24;
 		this.AttrBtnStyle = new GUIStyle();
 		this.AttrBtnStyle.normal.textColor = CommonText.textColors[0];
 		this.AttrBtnStyle.normal.background = Resource.LoadUI("ui_renwu_shuxing_up", typeof(Texture2D)) as Texture2D;
@@ -91,7 +91,7 @@ public class OtherPlayerEquipGUI : IGUI
 		this.AttrBtnStyle.active.background = Resource.LoadUI("ui_renwu_shuxing_down", typeof(Texture2D)) as Texture2D;
 		this.AttrBtnStyle.alignment = TextAnchor.MiddleCenter;
 		this.AttrBtnStyle.font = CommonFont.commonFont;
-		this.AttrBtnStyle.fontSize = (int)CommonFont.Size22;
+		this.AttrBtnStyle.fontSize = CommonFont.Size22;
 		this.EquipRects = new Rect[8];
 		this.EquipGrayTexture = new Texture2D[8];
 		this.EquipStonesRect = new Rect[8][];
@@ -130,9 +130,9 @@ public class OtherPlayerEquipGUI : IGUI
 		// 2.
 		for (int j = 0; j < 5; j++)
 		{
-			float num7 = (j % 2) * this.guiRes.rects[0x2f].width;
-			float num8 = ((j - (j % 2)) / 2) * this.guiRes.rects[0x2f].height;
-			this.FashionRects[j] = new Rect(this.guiRes.rects[0x29].x + num7, this.guiRes.rects[0x29].y + num8, this.guiRes.rects[0x29].width, this.guiRes.rects[0x29].height);
+			float x = (j % 2) * this.guiRes.rects[0x2f].width;
+			float y = ((j - (j % 2)) / 2) * this.guiRes.rects[0x2f].height;
+			this.FashionRects[j] = new Rect(this.guiRes.rects[0x29].x + x, this.guiRes.rects[0x29].y + y, this.guiRes.rects[0x29].width, this.guiRes.rects[0x29].height);
 		}
 	}
 
@@ -156,7 +156,7 @@ public class OtherPlayerEquipGUI : IGUI
 			item.elements = new Dictionary<string, CharacterElement>();
 			string strCloth = PlayerManager.targetPlayerData.strBaseModle_TouBu;
 			string body = PlayerManager.targetPlayerData.strBaseModle_ShenTi;
-			string str4 = PlayerManager.targetPlayerData.strBaseModle_WuQi;
+			string weapon = PlayerManager.targetPlayerData.strBaseModle_WuQi;
 			if (PlayerManager.targetPlayerData.dressFashion != null)
 			{
 				for (int i = 0; i < PlayerManager.targetPlayerData.dressFashion.Length; i++)
@@ -186,9 +186,9 @@ public class OtherPlayerEquipGUI : IGUI
 						{
 							if (PlayerManager.targetPlayerData.dressFashion[i].iPropsId > 0)
 							{
-								str4 = PlayerManager.targetPlayerData.dressFashion[i].strModel;
+								weapon = PlayerManager.targetPlayerData.dressFashion[i].strModel;
 							}
-							CharacterDownloader.ModifyCharacterElement(ref item.elements, str4, string.Empty);
+							CharacterDownloader.ModifyCharacterElement(ref item.elements, weapon, string.Empty);
 						}
 						// Positions 3 and 5 have no base part, so they are added only when a
 						// fashion item is actually worn.
