@@ -99,12 +99,12 @@ public class CreateRoleGUI : IGUI
 			{
 				// Row rects are rebased into the scroll group rects[8] and stacked one row height
 				// (rects[9]) apart: row 2 with an 80-high row sits 160 lower.
-				float num2 = -this.guiRes.rects[8].x;
-				float num3 = -this.guiRes.rects[8].y + (float)i * this.guiRes.rects[9].height;
-				this.rectSelect[i] = new Rect(this.guiRes.rects[2].x + num2, this.guiRes.rects[2].y + num3, this.guiRes.rects[2].width, this.guiRes.rects[2].height);
-				this.rectUnSelect[i] = new Rect(this.guiRes.rects[9].x + num2, this.guiRes.rects[9].y + num3, this.guiRes.rects[9].width, this.guiRes.rects[9].height);
-				this.rectName[i] = new Rect(this.guiRes.rects[7].x + num2, this.guiRes.rects[7].y + num3, this.guiRes.rects[7].width, this.guiRes.rects[7].height);
-				this.rectIcon[i] = new Rect(this.guiRes.rects[24].x + num2, this.guiRes.rects[24].y + num3, this.guiRes.rects[24].width, this.guiRes.rects[24].height);
+				float rowOffsetX = -this.guiRes.rects[8].x;
+				float rowOffsetY = -this.guiRes.rects[8].y + i * this.guiRes.rects[9].height;
+				this.rectSelect[i] = new Rect(this.guiRes.rects[2].x + rowOffsetX, this.guiRes.rects[2].y + rowOffsetY, this.guiRes.rects[2].width, this.guiRes.rects[2].height);
+				this.rectUnSelect[i] = new Rect(this.guiRes.rects[9].x + rowOffsetX, this.guiRes.rects[9].y + rowOffsetY, this.guiRes.rects[9].width, this.guiRes.rects[9].height);
+				this.rectName[i] = new Rect(this.guiRes.rects[7].x + rowOffsetX, this.guiRes.rects[7].y + rowOffsetY, this.guiRes.rects[7].width, this.guiRes.rects[7].height);
+				this.rectIcon[i] = new Rect(this.guiRes.rects[24].x + rowOffsetX, this.guiRes.rects[24].y + rowOffsetY, this.guiRes.rects[24].width, this.guiRes.rects[24].height);
 			}
 		}
 		this.LoadOrFreeIcon(true);
@@ -118,8 +118,8 @@ public class CreateRoleGUI : IGUI
 			this.rotateY = PlayerManager.CanCreateRoleList[0].dir.y;
 		}
 		// The drag area uses the screen width for both sides.
-		this.rectSliderArea = new Rect(0f, 0f, (float)Screen.width, (float)Screen.width);
-		this.fTotalHeight = (float)num * this.guiRes.rects[9].height;
+		this.rectSliderArea = new Rect(0f, 0f, Screen.width, Screen.width);
+		this.fTotalHeight = num * this.guiRes.rects[9].height;
 		this.slider = new SliderControl(new Rect((float)this.gdata.x + this.guiRes.rects[8].x, (float)this.gdata.y + this.guiRes.rects[8].y, this.guiRes.rects[8].width, this.guiRes.rects[8].height), Control.inputManager, null);
 	}
 
@@ -251,7 +251,7 @@ public class CreateRoleGUI : IGUI
 		if (this.gdata != null && this.gdata.isShow)
 		{
 			// The window is centred on the screen rather than placed at the resource origin.
-			GUI.BeginGroup(new Rect(((float)Screen.width - this.gdata.width) / 2f, ((float)Screen.height - this.gdata.height) / 2f, this.gdata.width, this.gdata.height));
+			GUI.BeginGroup(new Rect((Screen.width - this.gdata.width) / 2f, (Screen.height - this.gdata.height) / 2f, this.gdata.width, this.gdata.height));
 			this.ShowWindow(this.gdata.id);
 			GUI.EndGroup();
 		}
