@@ -1229,9 +1229,9 @@ public class TaskGUI : IGUI
                     int count = 0;
                     for (int j = 0; j < task.jiangli.Length; j++)
                     {
-                        Rect rect2 = new Rect(achieveRect_4.x + count * achieveRewardGap, achieveRect_4.y + i * achieveItemGap, achieveRect_4.width, achieveRect_4.height);
-                        Graphics.DrawRewardInfo(rect2, task.jiangli[j], false);
-                        if (GUI.Button(rect2, string.Empty, CommonStyle.rectEmptyButtonStyle) && sliderControl4.IsClick)
+                        Rect rewardRect = new Rect(achieveRect_4.x + count * achieveRewardGap, achieveRect_4.y + i * achieveItemGap, achieveRect_4.width, achieveRect_4.height);
+                        Graphics.DrawRewardInfo(rewardRect, task.jiangli[j], false);
+                        if (GUI.Button(rewardRect, string.Empty, CommonStyle.rectEmptyButtonStyle) && sliderControl4.IsClick)
                         {
                             selectReward = task.jiangli[j];
                             GUIEvent((int)manager_event_type.Manager_Gui_Open);
@@ -1454,12 +1454,12 @@ public class TaskGUI : IGUI
                 }
                 break;
             case (int)manager_event_type.RequestAcceptTask:
-                Task task2;
-                if (Control.taskManager.tasks.TryGetValue(taskIndicator, out task2))
+                Task taskToAccept;
+                if (Control.taskManager.tasks.TryGetValue(taskIndicator, out taskToAccept))
                 {
                     // Bounty tasks limit how many can be accepted, so players below level 35
                     // confirm before accepting. Everyone else accepts directly.
-                    if (PlayerManager.player.iLevel < 35 && task2.show_type == Task.TYPE_REWARD)
+                    if (PlayerManager.player.iLevel < 35 && taskToAccept.show_type == Task.TYPE_REWARD)
                     {
                         Control.guiManager.OpenGUI(new QuestionGUI(S._("此类任务限制接受次数，请确认能完成后再接取！"), new AcceptTaskQuestion(taskIndicator), true));
                     }
