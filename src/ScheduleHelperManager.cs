@@ -175,8 +175,8 @@ public class ScheduleHelperManager {
                 // replaces the previous attempt counts and time windows.
                 cishu_list.Clear();
                 sys_time = msg.GetInt();
-                short num=msg.GetShort();
-                for (int i = 0; i < num; i++)
+                short cishuCount=msg.GetShort();
+                for (int i = 0; i < cishuCount; i++)
 			    {
 			        CiShu c = new CiShu ();
                     c.id = msg.GetInt();
@@ -185,17 +185,17 @@ public class ScheduleHelperManager {
                     cishu_list.Add(c);
 			    }
                 shijian_list.Clear();
-                short num2 = msg.GetShort();
-                for (int i = 0; i < num2; i++)
+                short shijianCount = msg.GetShort();
+                for (int i = 0; i < shijianCount; i++)
                 {
                     ShiJian s = new ShiJian();
                     s.id = msg.GetInt();
 
                     // The item count is a short, so each entry carries at most 32767 time windows;
                     // zero gives an empty array rather than null.
-                    short num3 = msg.GetShort();
-                    s.sji = new ShiJianItem[num3];
-                    for (int j = 0; j < num3; j++)
+                    short windowCount = msg.GetShort();
+                    s.sji = new ShiJianItem[windowCount];
+                    for (int j = 0; j < windowCount; j++)
                     {
                         ShiJianItem sj = new ShiJianItem();
                         sj.kaishi_shijian = msg.GetInt();
