@@ -138,10 +138,10 @@ public class GuideManager
 	private GuideData GetGuideData(FileIO file)
 	{
 		GuideData guideData = new GuideData();
-		guideData.guiID = (int)file.GetShort();
-		guideData.eventID = (int)file.GetShort();
-		guideData.aniType = (int)file.GetByte();
-		guideData.rectType = (int)file.GetByte();
+		guideData.guiID = file.GetShort();
+		guideData.eventID = file.GetShort();
+		guideData.aniType = file.GetByte();
+		guideData.rectType = file.GetByte();
 		// rectType 0 gives two "resIndex,rectID" pairs into the GUI resources. Any other value
 		// gives two literal "x,y,w,h" rects.
 		if (guideData.rectType == 0)
@@ -165,12 +165,12 @@ public class GuideManager
 			{
 				','
 			});
-			guideData.rect1 = new Rect((float)int.Parse(firstRect[0]), (float)int.Parse(firstRect[1]), (float)int.Parse(firstRect[2]), (float)int.Parse(firstRect[3]));
+			guideData.rect1 = new Rect(int.Parse(firstRect[0]), int.Parse(firstRect[1]), int.Parse(firstRect[2]), int.Parse(firstRect[3]));
 			string[] secondRect = file.GetString().Split(new char[]
 			{
 				','
 			});
-			guideData.rect2 = new Rect((float)int.Parse(secondRect[0]), (float)int.Parse(secondRect[1]), (float)int.Parse(secondRect[2]), (float)int.Parse(secondRect[3]));
+			guideData.rect2 = new Rect(int.Parse(secondRect[0]), int.Parse(secondRect[1]), int.Parse(secondRect[2]), int.Parse(secondRect[3]));
 		}
 		string menuText = file.GetString();
 		string[] menus = menuText.Split(new char[]
@@ -180,7 +180,7 @@ public class GuideManager
 		guideData.openMenu_1 = int.Parse(menus[0]);
 		guideData.openMenu_2 = int.Parse(menus[1]);
 		guideData.info = file.GetString();
-		guideData.delayTime = (float)file.GetInt();
+		guideData.delayTime = file.GetInt();
 		string flagText = file.GetString();
 		string[] flags = flagText.Split(new char[]
 		{
@@ -292,15 +292,15 @@ public class GuideManager
 				int fromRectID = this.currentGuideData[step].rectID1;
 				GUIResource toResource = Control.guiManager.guiResources[this.currentGuideData[step].resIndex2];
 				int toRectID = this.currentGuideData[step].rectID2;
-				IGUI currentGUI2 = Control.guiManager.GetCurrentGUI();
-				GuiData guiData2 = currentGUI2.GetGUIData();
-				Vector2 from = new Vector2(guiData2.x + fromResource.rects[fromRectID].x + fromResource.rects[fromRectID].width / 2f, guiData2.y + fromResource.rects[fromRectID].y + fromResource.rects[fromRectID].height / 2f);
-				Vector2 to = new Vector2(guiData2.x + toResource.rects[toRectID].x + toResource.rects[toRectID].width / 2f, guiData2.y + toResource.rects[toRectID].y + toResource.rects[toRectID].height / 2f);
+				IGUI currentGUI = Control.guiManager.GetCurrentGUI();
+				GuiData guiData = currentGUI.GetGUIData();
+				Vector2 from = new Vector2(guiData.x + fromResource.rects[fromRectID].x + fromResource.rects[fromRectID].width / 2f, guiData.y + fromResource.rects[fromRectID].y + fromResource.rects[fromRectID].height / 2f);
+				Vector2 to = new Vector2(guiData.x + toResource.rects[toRectID].x + toResource.rects[toRectID].width / 2f, guiData.y + toResource.rects[toRectID].y + toResource.rects[toRectID].height / 2f);
 			}
 			else
 			{
-				Vector2 from2 = new Vector2(this.currentGuideData[step].rect1.x + this.currentGuideData[step].rect1.width / 2f, this.currentGuideData[step].rect1.y + this.currentGuideData[step].rect1.height / 2f);
-				Vector2 to2 = new Vector2(this.currentGuideData[step].rect2.x + this.currentGuideData[step].rect2.width / 2f, this.currentGuideData[step].rect2.y + this.currentGuideData[step].rect2.height / 2f);
+				Vector2 from = new Vector2(this.currentGuideData[step].rect1.x + this.currentGuideData[step].rect1.width / 2f, this.currentGuideData[step].rect1.y + this.currentGuideData[step].rect1.height / 2f);
+				Vector2 to = new Vector2(this.currentGuideData[step].rect2.x + this.currentGuideData[step].rect2.width / 2f, this.currentGuideData[step].rect2.y + this.currentGuideData[step].rect2.height / 2f);
 			}
 		}
 		// Restricts GUI events to the one this step expects. Player input is enabled only if the
