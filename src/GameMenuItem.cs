@@ -88,17 +88,17 @@ public class GameMenuItem : IMenuItem {
                 Control.guiManager.OpenGUI(new PropsDropInfoGUI(targetProps));
                 break;
             case MENUITEM_SPLIT_PROPS://拆分
-                InputSplitNum i1 = new InputSplitNum();
-                i1.SetProps(targetProps);
-                NumberPadGUI np1 = new NumberPadGUI(i1, S._("输入拆分数量"));
-                Control.guiManager.OpenGUI(np1);
+                InputSplitNum splitInput = new InputSplitNum();
+                splitInput.SetProps(targetProps);
+                NumberPadGUI splitPad = new NumberPadGUI(splitInput, S._("输入拆分数量"));
+                Control.guiManager.OpenGUI(splitPad);
                 break;
             case MENUITEM_THROW_PROPS://丢弃
                 ThrowPropsQuestion q = new ThrowPropsQuestion();
                 q.SetData(targetProps);
-                string str2 = string.Format(S._("是否销毁<color={0}>[{1}]</color>x{2}?"), CommonText.strTextColors[targetProps.iQuality], targetProps.strName, targetProps.iCurStack);
-                QuestionGUI gui2 = new QuestionGUI(str2, q, false, -1f, true);
-                Control.guiManager.OpenGUI(gui2);
+                string throwText = string.Format(S._("是否销毁<color={0}>[{1}]</color>x{2}?"), CommonText.strTextColors[targetProps.iQuality], targetProps.strName, targetProps.iCurStack);
+                QuestionGUI throwGui = new QuestionGUI(throwText, q, false, -1f, true);
+                Control.guiManager.OpenGUI(throwGui);
                 break;
             case MENUITEM_SHOW_PROPS://展示
                 ChatMainGUI.Instance.InputContent += ChatSystemGUI.RegistPropInfo(targetProps);
