@@ -235,13 +235,13 @@ public class MountVisualize
 		List<string> boneList = new List<string>();
 		foreach (string str in strs)
 		{
-			string[] str2 = str.Split(',');
-			if (str2 == null || str2.Length < 2)
+			string[] parts = str.Split(',');
+			if (parts == null || parts.Length < 2)
 				continue;
 			try
 			{
-				nameList.Add(str2[0]);
-				boneList.Add(str2[1]);
+				nameList.Add(parts[0]);
+				boneList.Add(parts[1]);
 			}
 			catch (Exception)
 			{
