@@ -431,8 +431,8 @@ public class AuctionMainGUI : IGUI
             // row 2 ((5 - 1) / 2).
             for (int i = 0; i < listSerchLevels.Count; i++)
             {
-                float posx = ((float)(i % 2)) * guiRes.rects[(int)E_Sale.E_DENGJI_LEVEL_BIAO_BG].width;
-                float posy = ((float)(i - i % 2) / 2f) * guiRes.rects[(int)E_Sale.E_DENGJI_LEVEL_BIAO_BG].height;
+                float posx = (i % 2) * guiRes.rects[(int)E_Sale.E_DENGJI_LEVEL_BIAO_BG].width;
+                float posy = ((i - i % 2) / 2f) * guiRes.rects[(int)E_Sale.E_DENGJI_LEVEL_BIAO_BG].height;
                 if (MyGUI.Button(new Rect(guiRes.rects[(int)E_Sale.E_DENGJI_LEVEL_BIAO_BG].x + posx,
                                           guiRes.rects[(int)E_Sale.E_DENGJI_LEVEL_BIAO_BG].y + posy,
                                           guiRes.rects[(int)E_Sale.E_DENGJI_LEVEL_BIAO_BG].width,
@@ -565,7 +565,7 @@ public class AuctionMainGUI : IGUI
             GUI.Label(new Rect(guiRes.rects[(int)E_Sale.E_AUCTION_LIST_NAME].x + posx,
                                guiRes.rects[(int)E_Sale.E_AUCTION_LIST_NAME].y + posy,
                                guiRes.rects[(int)E_Sale.E_AUCTION_LIST_NAME].width,
-                               guiRes.rects[(int)E_Sale.E_AUCTION_LIST_NAME].height), pair.Value.strName, CommonText.str22leftStyles[(int)pair.Value.iQuality]);
+                               guiRes.rects[(int)E_Sale.E_AUCTION_LIST_NAME].height), pair.Value.strName, CommonText.str22leftStyles[pair.Value.iQuality]);
             //领取者
             if (isShowSelf && BusinessManager.auctionParm.isOpenExchangeSystem)
             {
@@ -786,7 +786,7 @@ public class AuctionMainGUI : IGUI
         if (mainProps != null)
         {
             Graphics.DrawPropsInfo(guiRes_PutOn.rects[(int)E_PutOnShelf.E_PROPS_ICON], mainProps, true);
-            GUI.Label(guiRes_PutOn.rects[(int)E_PutOnShelf.E_PROPS_NAME], mainProps.strName, CommonText.str26leftStyles[(int)mainProps.iQuality]);
+            GUI.Label(guiRes_PutOn.rects[(int)E_PutOnShelf.E_PROPS_NAME], mainProps.strName, CommonText.str26leftStyles[mainProps.iQuality]);
             if (GUI.Button(guiRes_PutOn.rects[(int)E_PutOnShelf.E_PROPS_ICON],
                            "", CommonStyle.rectEmptyButtonStyle))
             {
@@ -972,7 +972,7 @@ public class AuctionMainGUI : IGUI
             GUI.Label(new Rect(guiRes_PutOn.rects[(int)E_PutOnShelf.E_LIST_NAME].x + posx,
                                         guiRes_PutOn.rects[(int)E_PutOnShelf.E_LIST_NAME].y + posy,
                                         guiRes_PutOn.rects[(int)E_PutOnShelf.E_LIST_NAME].width,
-                                        guiRes_PutOn.rects[(int)E_PutOnShelf.E_LIST_NAME].height), playerSellList[i].strName, CommonText.str26leftStyles[(int)playerSellList[i].iQuality]);
+                                        guiRes_PutOn.rects[(int)E_PutOnShelf.E_LIST_NAME].height), playerSellList[i].strName, CommonText.str26leftStyles[playerSellList[i].iQuality]);
             //等级
             GUI.Label(new Rect(guiRes_PutOn.rects[(int)E_PutOnShelf.E_LIST_LEVEL].x + posx,
                                         guiRes_PutOn.rects[(int)E_PutOnShelf.E_LIST_LEVEL].y + posy,
@@ -1120,19 +1120,19 @@ public class AuctionMainGUI : IGUI
                 {
                     continue;
                 }
-                int i2 = BusinessManager.auctionParm.listExchangeOrder.Count - 1 - i;
+                int rowIndex = BusinessManager.auctionParm.listExchangeOrder.Count - 1 - i;
                 float posx = -guiRes_Exchange.rects[(int)E_Exchange.E_EXCHANGE_ORDER_LIST].x;
-                float posy = -guiRes_Exchange.rects[(int)E_Exchange.E_EXCHANGE_ORDER_LIST].y + i2 * guiRes_Exchange.rects[(int)E_Exchange.E_ORDER_LIST_ONE].height;
+                float posy = -guiRes_Exchange.rects[(int)E_Exchange.E_EXCHANGE_ORDER_LIST].y + rowIndex * guiRes_Exchange.rects[(int)E_Exchange.E_ORDER_LIST_ONE].height;
                 string strInfo = "~";
                 // A phone number takes precedence over an Alipay account. With neither, the row
                 // shows "~".
                 if (BusinessManager.auctionParm.listExchangeOrder[i].strPhone != null && BusinessManager.auctionParm.listExchangeOrder[i].strPhone.Length > 0)
                 {
-                    strInfo = string.Format("{0}）{1}    {2}", i2 + 1, BusinessManager.auctionParm.listExchangeOrder[i].strPropsName, BusinessManager.auctionParm.listExchangeOrder[i].strPhone );
+                    strInfo = string.Format("{0}）{1}    {2}", rowIndex + 1, BusinessManager.auctionParm.listExchangeOrder[i].strPropsName, BusinessManager.auctionParm.listExchangeOrder[i].strPhone );
                 }
                 else if (BusinessManager.auctionParm.listExchangeOrder[i].strZhiFuBao != null)
                 {
-                    strInfo = string.Format("{0}）{1}    {2}", i2 + 1, BusinessManager.auctionParm.listExchangeOrder[i].strPropsName,BusinessManager.auctionParm.listExchangeOrder[i].strZhiFuBao);
+                    strInfo = string.Format("{0}）{1}    {2}", rowIndex + 1, BusinessManager.auctionParm.listExchangeOrder[i].strPropsName,BusinessManager.auctionParm.listExchangeOrder[i].strZhiFuBao);
                 }
                 GUI.Label(new Rect(guiRes_Exchange.rects[(int)E_Exchange.E_ORDER_LIST_INFO].x + posx,
                                     guiRes_Exchange.rects[(int)E_Exchange.E_ORDER_LIST_INFO].y + posy,
