@@ -67,9 +67,9 @@ public class StoryManager : MonoBehaviour {
 				// Parameters are parsed only when the parentheses enclose some text, so a line
 				// like Func() leaves parmList null.
 				if (vars[i].IndexOf("(") >= 0 && vars[i].IndexOf(")") > vars[i].IndexOf("(") + 1) {
-					int index1 = vars[i].IndexOf("(");
-					int index2 = vars[i].IndexOf(")");
-					string parmStr = vars[i].Substring(index1 + 1, index2 - index1 - 1);
+					int openParen = vars[i].IndexOf("(");
+					int closeParen = vars[i].IndexOf(")");
+					string parmStr = vars[i].Substring(openParen + 1, closeParen - openParen - 1);
 	
 					string[] parms = parmStr.Split( new char[] {','} );
 					if (parms != null) {
