@@ -202,14 +202,14 @@ public class StonesComposeGUI : IGUI
 				GUI.DrawTexture(this.guiRes.rects[7], this.guiRes.images[6]);
 				// A cost of zero or less means the level was not found in the cost table, and it
 				// is shown as "???".
-				string text = (this.iReplaceNeedDiamond <= 0) ? "???" : this.iReplaceNeedDiamond.ToString();
+				string costText = (this.iReplaceNeedDiamond <= 0) ? "???" : this.iReplaceNeedDiamond.ToString();
 				if (PlayerManager.player.iDiamond >= this.iReplaceNeedDiamond)
 				{
-					MyGUI.Label(new Rect(this.guiRes.rects[7].x, this.guiRes.rects[7].y + this.guiRes.rects[7].height - 28f * Utils.scaleY, this.guiRes.rects[7].width, 20f * Utils.scaleY), text, CommonText.str20middleStyles[4]);
+					MyGUI.Label(new Rect(this.guiRes.rects[7].x, this.guiRes.rects[7].y + this.guiRes.rects[7].height - 28f * Utils.scaleY, this.guiRes.rects[7].width, 20f * Utils.scaleY), costText, CommonText.str20middleStyles[4]);
 				}
 				else
 				{
-					MyGUI.Label(new Rect(this.guiRes.rects[7].x, this.guiRes.rects[7].y + this.guiRes.rects[7].height - 28f * Utils.scaleY, this.guiRes.rects[7].width, 20f * Utils.scaleY), text, CommonText.str20middleStyles[7]);
+					MyGUI.Label(new Rect(this.guiRes.rects[7].x, this.guiRes.rects[7].y + this.guiRes.rects[7].height - 28f * Utils.scaleY, this.guiRes.rects[7].width, 20f * Utils.scaleY), costText, CommonText.str20middleStyles[7]);
 				}
 			}
 		}
@@ -238,14 +238,14 @@ public class StonesComposeGUI : IGUI
 			{
 				GUI.DrawTexture(this.guiRes.rects[8], CommonTexture2.EconomicIcon[11]);
 				GUI.DrawTexture(this.guiRes.rects[8], this.guiRes.images[6]);
-				string text2 = (this.iReplaceNeedDiamond <= 0) ? "???" : this.iReplaceNeedDiamond.ToString();
+				string costText = (this.iReplaceNeedDiamond <= 0) ? "???" : this.iReplaceNeedDiamond.ToString();
 				if (PlayerManager.player.iDiamond >= this.iReplaceNeedDiamond)
 				{
-					MyGUI.Label(new Rect(this.guiRes.rects[8].x, this.guiRes.rects[8].y + this.guiRes.rects[8].height - 28f * Utils.scaleY, this.guiRes.rects[8].width, 20f * Utils.scaleY), text2, CommonText.str20middleStyles[4]);
+					MyGUI.Label(new Rect(this.guiRes.rects[8].x, this.guiRes.rects[8].y + this.guiRes.rects[8].height - 28f * Utils.scaleY, this.guiRes.rects[8].width, 20f * Utils.scaleY), costText, CommonText.str20middleStyles[4]);
 				}
 				else
 				{
-					MyGUI.Label(new Rect(this.guiRes.rects[8].x, this.guiRes.rects[8].y + this.guiRes.rects[8].height - 28f * Utils.scaleY, this.guiRes.rects[8].width, 20f * Utils.scaleY), text2, CommonText.str20middleStyles[7]);
+					MyGUI.Label(new Rect(this.guiRes.rects[8].x, this.guiRes.rects[8].y + this.guiRes.rects[8].height - 28f * Utils.scaleY, this.guiRes.rects[8].width, 20f * Utils.scaleY), costText, CommonText.str20middleStyles[7]);
 				}
 			}
 		}
@@ -420,14 +420,14 @@ public class StonesComposeGUI : IGUI
 			int level = 1;
 			while (level <= maxLevel && this.stone_one == null)
 			{
-				using (List<Props>.Enumerator enumerator2 = stoneList.GetEnumerator())
+				using (List<Props>.Enumerator enumerator = stoneList.GetEnumerator())
 				{
-					while (enumerator2.MoveNext())
+					while (enumerator.MoveNext())
 					{
-						Props current2 = enumerator2.Current;
-						if (current2.iPropsLevel == level)
+						Props current = enumerator.Current;
+						if (current.iPropsLevel == level)
 						{
-							this.stone_one = current2;
+							this.stone_one = current;
 							// MainStoneChanged calls this method again. stone_one is already set
 							// by then, so the nested call only fills the helper slots and does not
 							// recurse further.
@@ -447,25 +447,25 @@ public class StonesComposeGUI : IGUI
 			// because one of its gems is already the main gem. For example, a main stack of 2 plus
 			// another same-level stack of 1 gives [main, other].
 			List<Props> candidates = new List<Props>();
-			using (List<Props>.Enumerator enumerator3 = stoneList.GetEnumerator())
+			using (List<Props>.Enumerator enumerator = stoneList.GetEnumerator())
 			{
-				while (enumerator3.MoveNext())
+				while (enumerator.MoveNext())
 				{
-					Props current3 = enumerator3.Current;
-					if (current3.iPropsLevel == this.stone_one.iPropsLevel)
+					Props current = enumerator.Current;
+					if (current.iPropsLevel == this.stone_one.iPropsLevel)
 					{
 						int count = 0;
-						if (current3.id != this.stone_one.id)
+						if (current.id != this.stone_one.id)
 						{
-							count = current3.iCurStack;
+							count = current.iCurStack;
 						}
 						else
 						{
-							count = current3.iCurStack - 1;
+							count = current.iCurStack - 1;
 						}
 						for (int i = 0; i < count; i++)
 						{
-							candidates.Add(current3);
+							candidates.Add(current);
 						}
 					}
 				}
