@@ -51,10 +51,10 @@ public class ForceChangeGUI
 		this.guiRes = new GUIResource("ForceChangeGUI", true, 0, 0);
 		this.gdata.width = (float)this.guiRes.width;
 		this.gdata.height = (float)this.guiRes.height;
-		this.gdata.x = ((float)Screen.width - this.gdata.width) * 0.5f;
+		this.gdata.x = (Screen.width - this.gdata.width) * 0.5f;
 		// Centred horizontally and raised two heights above centre. A 720 screen and 100 height
 		// give y = 110.
-		this.gdata.y = ((float)Screen.height - this.gdata.height) * 0.5f - 2f * this.gdata.height;
+		this.gdata.y = (Screen.height - this.gdata.height) * 0.5f - 2f * this.gdata.height;
 	}
 
 	public void Open()
@@ -94,15 +94,15 @@ public class ForceChangeGUI
 		GUI.DrawTexture(this.guiRes.rects[7], this.guiRes.images[7]);
 		if (this.iStoreZhanLiChange > 0)
 		{
-			if (this.fZhanLiChange < (float)this.iStoreZhanLiChange)
+			if (this.fZhanLiChange < this.iStoreZhanLiChange)
 			{
 				// Advances at |change| / fCalculateTime per second, so the count reaches its
 				// target in about 2 s. For example, +500 climbs by 250 per second.
-				this.fZhanLiChange += Time.deltaTime * (float)this.iStoreZhanLiChange / this.fCalculateTime;
+				this.fZhanLiChange += Time.deltaTime * this.iStoreZhanLiChange / this.fCalculateTime;
 			}
 			else
 			{
-				this.fZhanLiChange = (float)this.iStoreZhanLiChange;
+				this.fZhanLiChange = this.iStoreZhanLiChange;
 				// Records the new total as seen on every hold frame, so it stays recorded even if
 				// closing happens early.
 				PlayerManager.player.iPlayerStoreZhanLi = PlayerManager.player.iPlayerTotalZhanLi;
@@ -120,8 +120,8 @@ public class ForceChangeGUI
 			GUI.DrawTexture(this.guiRes.rects[10], this.guiRes.images[10]);
 			// Shifts the number right by its digit count times one digit width. For example, 1234
 			// shifts by 4 widths.
-			float num = (float)((int)this.fZhanLiChange).ToString().Length * (float)this.guiRes.rects[3].width;
-			Graphics.DrawBattleNumber((int)this.fZhanLiChange, 1f, (float)this.guiRes.rects[3].x + num, (float)this.guiRes.rects[3].y, (float)this.guiRes.rects[3].width, (float)this.guiRes.rects[3].height, CommonTexture2.NumberStyle7);
+			float numberOffset = ((int)this.fZhanLiChange).ToString().Length * (float)this.guiRes.rects[3].width;
+			Graphics.DrawBattleNumber((int)this.fZhanLiChange, 1f, (float)this.guiRes.rects[3].x + numberOffset, (float)this.guiRes.rects[3].y, (float)this.guiRes.rects[3].width, (float)this.guiRes.rects[3].height, CommonTexture2.NumberStyle7);
 			return;
 		}
 		else if (this.iStoreZhanLiChange < 0)
@@ -134,7 +134,7 @@ public class ForceChangeGUI
 			}
 			else
 			{
-				this.fZhanLiChange = (float)Mathf.Abs(this.iStoreZhanLiChange);
+				this.fZhanLiChange = Mathf.Abs(this.iStoreZhanLiChange);
 				PlayerManager.player.iPlayerStoreZhanLi = PlayerManager.player.iPlayerTotalZhanLi;
 				this.fZhanLiShowTime += Time.deltaTime;
 			}
@@ -146,8 +146,8 @@ public class ForceChangeGUI
 			}
 			GUI.DrawTexture(this.guiRes.rects[1], this.guiRes.images[1]);
 			GUI.DrawTexture(this.guiRes.rects[8], this.guiRes.images[8]);
-			float num2 = (float)((int)this.fZhanLiChange).ToString().Length * (float)this.guiRes.rects[3].width;
-			Graphics.DrawBattleNumber((int)this.fZhanLiChange, 1f, (float)this.guiRes.rects[3].x + num2, (float)this.guiRes.rects[3].y, (float)this.guiRes.rects[3].width, (float)this.guiRes.rects[3].height, CommonTexture2.NumberStyle6);
+			float numberOffset = ((int)this.fZhanLiChange).ToString().Length * (float)this.guiRes.rects[3].width;
+			Graphics.DrawBattleNumber((int)this.fZhanLiChange, 1f, (float)this.guiRes.rects[3].x + numberOffset, (float)this.guiRes.rects[3].y, (float)this.guiRes.rects[3].width, (float)this.guiRes.rects[3].height, CommonTexture2.NumberStyle6);
 			return;
 		}
 		else if (this.iStoreZhanLiChange == 0)
