@@ -156,12 +156,12 @@ namespace ComponentEngine
             Vector3 vDiff = nav_path_points.Peek() - trans.position;
             Vector3 to = new Vector3(vDiff.x, 0.0f, vDiff.z);
             float distance = to.magnitude;
-            float num2 = fMoveSpeed * Time.deltaTime;
+            float moveStep = fMoveSpeed * Time.deltaTime;
             if (distance != 0.0f)
             {
                 to = to / distance;             
                 trans.rotation = Quaternion.LookRotation(to);
-                controller.Move(to * num2);
+                controller.Move(to * moveStep);
                                   
                 // A non-positive dot means this step passed the corner, so it is dropped instead
                 // of oscillating around it.
