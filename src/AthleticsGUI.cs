@@ -410,7 +410,7 @@ public class AthleticsGUI : IGUI
 	{
 		Rect position = new Rect(guiRes.rects[43]);
 		// The info cells sit side by side, and cell n is shifted right by n cell widths.
-		position.x += guiRes.rects[43].width * (float)index;
+		position.x += guiRes.rects[43].width * index;
 		GUI.DrawTexture(position, guiRes.images[43]);
 		GUI.Label(position, strInfo, CommonText.str20middleStyles[0]);
 	}
@@ -590,12 +590,12 @@ public class AthleticsGUI : IGUI
 					Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S._("请先移交队长！"), CommonText.textColors[7]));
 					break;
 				}
-				QuestionGUI window4 = new QuestionGUI(S._("队伍里无其它成员，您的退出将使竞技队伍被解散，确定退出吗？"), new LeaveTeamQuestion());
-				Control.guiManager.OpenGUI(window4);
+				QuestionGUI disbandQuestion = new QuestionGUI(S._("队伍里无其它成员，您的退出将使竞技队伍被解散，确定退出吗？"), new LeaveTeamQuestion());
+				Control.guiManager.OpenGUI(disbandQuestion);
 				break;
 			}
-			QuestionGUI window5 = new QuestionGUI(string.Format(S._("确定退出竞技队伍{0}吗？"), athleticsTeam.teamName), new LeaveTeamQuestion());
-			Control.guiManager.OpenGUI(window5);
+			QuestionGUI leaveQuestion = new QuestionGUI(string.Format(S._("确定退出竞技队伍{0}吗？"), athleticsTeam.teamName), new LeaveTeamQuestion());
+			Control.guiManager.OpenGUI(leaveQuestion);
 			break;
 		}
 		case 4:
@@ -627,14 +627,14 @@ public class AthleticsGUI : IGUI
 			break;
 		case 15:
 		{
-			QuestionGUI window6 = new QuestionGUI(string.Format(S._("确定将{0}移出竞技队伍吗？"), MemberName(iSelectedMember)), new MoveOutTeamQuestion(iSelectedMember));
-			Control.guiManager.OpenGUI(window6);
+			QuestionGUI kickQuestion = new QuestionGUI(string.Format(S._("确定将{0}移出竞技队伍吗？"), MemberName(iSelectedMember)), new MoveOutTeamQuestion(iSelectedMember));
+			Control.guiManager.OpenGUI(kickQuestion);
 			break;
 		}
 		case 16:
 		{
-			QuestionGUI window3 = new QuestionGUI(string.Format(S._("确定将竞技队伍队长移交{0}吗？"), MemberName(iSelectedMember)), new TransTeamLeaderQuestion(iSelectedMember));
-			Control.guiManager.OpenGUI(window3);
+			QuestionGUI handOverQuestion = new QuestionGUI(string.Format(S._("确定将竞技队伍队长移交{0}吗？"), MemberName(iSelectedMember)), new TransTeamLeaderQuestion(iSelectedMember));
+			Control.guiManager.OpenGUI(handOverQuestion);
 			break;
 		}
 		case 17:
@@ -703,16 +703,16 @@ public class AthleticsGUI : IGUI
 			break;
 		case SocialMenuItem.changeCaptain:
 		{
-			TransTeamLeaderQuestion confirmCallBack3 = new TransTeamLeaderQuestion(member.id);
-			string t3 = string.Format(S._("确定将竞技队伍队长移交{0}吗？"), member.name);
-			Control.guiManager.OpenGUI(new QuestionGUI(t3, confirmCallBack3));
+			TransTeamLeaderQuestion confirmCallBack = new TransTeamLeaderQuestion(member.id);
+			string questionText = string.Format(S._("确定将竞技队伍队长移交{0}吗？"), member.name);
+			Control.guiManager.OpenGUI(new QuestionGUI(questionText, confirmCallBack));
 			break;
 		}
 		case SocialMenuItem.kickoutAthletic:
 		{
 			MoveOutTeamQuestion confirmCallBack = new MoveOutTeamQuestion(member.id);
-			string t2 = string.Format(S._("确定将{0}移出竞技队伍吗？"), member.name);
-			Control.guiManager.OpenGUI(new QuestionGUI(t2, confirmCallBack));
+			string questionText = string.Format(S._("确定将{0}移出竞技队伍吗？"), member.name);
+			Control.guiManager.OpenGUI(new QuestionGUI(questionText, confirmCallBack));
 			break;
 		}
 		case SocialMenuItem.copyName:
@@ -918,19 +918,19 @@ public class AthleticsGUI : IGUI
 			{
 				athleticsTeam.matchFlag = 0;
 			}
-			int int2 = reMsg.GetInt();
-			int int3 = reMsg.GetInt();
-			athleticsTeam.team_currentWinCount = int2;
-			athleticsTeam.team_currentTotalCount = int3;
+			int currentWinCount = reMsg.GetInt();
+			int currentTotalCount = reMsg.GetInt();
+			athleticsTeam.team_currentWinCount = currentWinCount;
+			athleticsTeam.team_currentTotalCount = currentTotalCount;
 			athleticsTeam.week_jifen = reMsg.GetInt();
-			int short2 = reMsg.GetShort();
-			Debuger.Log("成员数量: " + short2);
-			if (short2 > 0)
+			int memberCount = reMsg.GetShort();
+			Debuger.Log("成员数量: " + memberCount);
+			if (memberCount > 0)
 			{
 				// The array is sized to maxMembersNum, not to the member count, so the slots after
-				// short2 stay null. Every loop over teamMembers has to skip nulls.
+				// memberCount stay null. Every loop over teamMembers has to skip nulls.
 				Member[] array = new Member[staticInfo.maxMembersNum];
-				for (int i = 0; i < short2; i++)
+				for (int i = 0; i < memberCount; i++)
 				{
 					int @int = reMsg.GetInt();
 					Member member = new Member(@int);
@@ -976,14 +976,13 @@ public class AthleticsGUI : IGUI
 		string text = number.ToString();
 		float width = rect.width;
 		float height = rect.height;
-		float num = rect.x;
-		string text2 = text;
+		float digitX = rect.x;
 		// Digits are drawn left to right, each one rect.width after the last. For example, -305
 		// draws 3, 0, 5 at x, x+w, x+2w.
-		foreach (char c in text2)
+		foreach (char c in text)
 		{
-			GUI.DrawTexture(new Rect(num, rect.y, width, height), texs[int.Parse(c.ToString())]);
-			num += width;
+			GUI.DrawTexture(new Rect(digitX, rect.y, width, height), texs[int.Parse(c.ToString())]);
+			digitX += width;
 		}
 	}
 }
