@@ -436,9 +436,9 @@ public class ArenaGUI : IGUI
         this.gdata.width = this.guiRes.width;
         this.gdata.height = this.guiRes.height;
 
-        string str = S._("　　星辰界密云暗涌，府院相争，为发掘战力，设下擂台大赛，引星辰界勇士热血武战！要在界内崛起，勇士们需竭力而战，战绩越好，奖励越高！\n");
-        string str2 = S._("　　擂台活动举行当天，只要在比赛开始之前上线且满足参赛需求等级，系统就会自动为您报名。已报名的玩家才拥有参赛资格。若上线前，比赛已经开始，则无法报名和参赛。");
-        this.strDesc = string.Format("<color={0}>{1}</color><color={2}>{3}</color>", new object[] { CommonText.strTextColors[14], str, CommonText.strTextColors[7], str2 });
+        string introText = S._("　　星辰界密云暗涌，府院相争，为发掘战力，设下擂台大赛，引星辰界勇士热血武战！要在界内崛起，勇士们需竭力而战，战绩越好，奖励越高！\n");
+        string signUpText = S._("　　擂台活动举行当天，只要在比赛开始之前上线且满足参赛需求等级，系统就会自动为您报名。已报名的玩家才拥有参赛资格。若上线前，比赛已经开始，则无法报名和参赛。");
+        this.strDesc = string.Format("<color={0}>{1}</color><color={2}>{3}</color>", new object[] { CommonText.strTextColors[14], introText, CommonText.strTextColors[7], signUpText });
         colorGrey = Utils.ColorToHex(CommonText.textColors[4]);
         // The first character of the hex colour is dropped because the Attr tag takes the colour
         // directly after "C".
