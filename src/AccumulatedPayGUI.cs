@@ -55,7 +55,7 @@ public class AccumulatedPayGUI : IGUI
 			int suitCount = 0;
 			if (this.act.packs != null)
 			{
-				this.actTimeDes = string.Format(S.@_("活动时间：{0}至{1}"), this.act.start_time, this.act.end_time);
+				this.actTimeDes = string.Format(S._("活动时间：{0}至{1}"), this.act.start_time, this.act.end_time);
 				foreach (Pack current in this.act.packs)
 				{
 					suitCount += current.suits.Count;
@@ -160,7 +160,7 @@ public class AccumulatedPayGUI : IGUI
 					// the player can tell the alternatives apart.
 					if (this.act.packs[i].suits.Count > 1)
 					{
-						MyGUI.Label(new Rect(this.rect_2.x, this.rect_2.y + rowY, this.rect_2.width, this.rect_2.height), string.Format(S.@_("{0}<color=lime>[可选套餐{1}]</color>"), this.act.packs[i].name, j + 1), CommonText.str22leftStyles[0], 1f, default(Color));
+						MyGUI.Label(new Rect(this.rect_2.x, this.rect_2.y + rowY, this.rect_2.width, this.rect_2.height), string.Format(S._("{0}<color=lime>[可选套餐{1}]</color>"), this.act.packs[i].name, j + 1), CommonText.str22leftStyles[0], 1f, default(Color));
 					}
 					else
 					{
@@ -194,14 +194,14 @@ public class AccumulatedPayGUI : IGUI
 					if (this.act.packs[i].times == 0)
 					{
 						Graphics.DrawGrayTexture(claimButtonRect, CommonStyle.buttonStyle.normal.background);
-						MyGUI.Label(claimButtonRect, S.@_("领取"), CommonText.str24middleStyles[10], 1f, default(Color));
+						MyGUI.Label(claimButtonRect, S._("领取"), CommonText.str24middleStyles[10], 1f, default(Color));
 					}
 					else if (this.act.packs[i].times < 0)
 					{
 						Graphics.DrawGrayTexture(claimButtonRect, CommonStyle.buttonStyle.normal.background);
-						MyGUI.Label(claimButtonRect, S.@_("已领取"), CommonText.str24middleStyles[10], 1f, default(Color));
+						MyGUI.Label(claimButtonRect, S._("已领取"), CommonText.str24middleStyles[10], 1f, default(Color));
 					}
-					else if (MyGUI.Button(claimButtonRect, S.@_("领取"), CommonStyle.buttonStyle, CommonText.outLineColors[1]))
+					else if (MyGUI.Button(claimButtonRect, S._("领取"), CommonStyle.buttonStyle, CommonText.outLineColors[1]))
 					{
 						// The ids are cached because GUIEvent runs without the loop indices and
 						// sends exactly these three to the server request.

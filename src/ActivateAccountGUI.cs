@@ -88,10 +88,10 @@ public class ActivateAccountGUI : IGUI
 		// Placeholder hint appears only when the field is empty.
 		if (this.strCDKey == string.Empty)
 		{
-			GUI.Label(this.guiRes.rects[5], S.@_("请输入激活码激活账号"), CommonText.str24middleStyles[9]);
+			GUI.Label(this.guiRes.rects[5], S._("请输入激活码激活账号"), CommonText.str24middleStyles[9]);
 		}
-		GUI.Label(this.guiRes.rects[6], S.@_("温馨提示：本次测试为限号精英测试，请留意论坛或QQ群的发码活动哦！O(∩_∩)O"), CommonText.str16upperleftStyles[16]);
-		if (MyGUI.Button(this.guiRes.rects[8], S.@_("激活"), CommonStyle.buttonStyle, CommonText.outLineColors[1]))
+		GUI.Label(this.guiRes.rects[6], S._("温馨提示：本次测试为限号精英测试，请留意论坛或QQ群的发码活动哦！O(∩_∩)O"), CommonText.str16upperleftStyles[16]);
+		if (MyGUI.Button(this.guiRes.rects[8], S._("激活"), CommonStyle.buttonStyle, CommonText.outLineColors[1]))
 		{
 			this.GUIEvent(1);
 		}
@@ -116,7 +116,7 @@ public class ActivateAccountGUI : IGUI
 		// Codes that fail the local format check show a tip and are never sent.
 		if (!Utils.CheckActiveKey(this.strCDKey))
 		{
-			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S.@_("请输入正确的激活码"), CommonText.textColors[7], false));
+			Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S._("请输入正确的激活码"), CommonText.textColors[7], false));
 			return;
 		}
 		Control.messageHandler.LoginActive(this.strCDKey);

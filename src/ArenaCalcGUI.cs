@@ -78,8 +78,8 @@ public class ArenaCalcGUI : IGUI
 			// rect.
 			GUI.DrawTexture(this.guiRes.rects[2], this.guiRes.images[6]);
 		}
-		GUI.Label(this.guiRes.rects[34], S.@_("擂台奖励将在擂台比赛结束后统一发放"), CommonText.str24middleStyles[16]);
-		if (MyGUI.Button(this.guiRes.rects[4], S.@_("确定"), CommonStyle.buttonStyle, CommonText.outLineColors[1]))
+		GUI.Label(this.guiRes.rects[34], S._("擂台奖励将在擂台比赛结束后统一发放"), CommonText.str24middleStyles[16]);
+		if (MyGUI.Button(this.guiRes.rects[4], S._("确定"), CommonStyle.buttonStyle, CommonText.outLineColors[1]))
 		{
 			this.GUIEvent(1);
 		}

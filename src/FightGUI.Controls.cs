@@ -46,7 +46,7 @@ public partial class FightGUI : MonoBehaviour
                     {
                         Graphics.DrawGrayTexture(this.attackBtnRects[i], quickItems[i].texPicture);
                         GUI.DrawTexture(this.attackBtnRects[i], this.texSkillUnLock);
-                        MyGUI.Label(this.attackBtnRects[i], string.Format(S.@_("{0}级解锁"), quickItems[i].iUpNeedLevel), CommonText.str16lowerrightStyles[7], 1f, new Color());
+                        MyGUI.Label(this.attackBtnRects[i], string.Format(S._("{0}级解锁"), quickItems[i].iUpNeedLevel), CommonText.str16lowerrightStyles[7], 1f, new Color());
                     }
                     else
                     {
@@ -141,7 +141,7 @@ public partial class FightGUI : MonoBehaviour
             this.TaskBtnClick(this.taskStyle);
         }
         GUI.DrawTexture(new Rect(this.leftRects[0x15].x + this.taskShiftH, this.leftRects[0x15].y, this.leftRects[0x15].width, this.leftRects[0x15].height), this.leftTextures[0x10]);
-        MyGUI.Label(new Rect(this.leftRects[70].x + this.taskShiftH, this.leftRects[70].y, this.leftRects[70].width, this.leftRects[70].height), S.@_("任务"), CommonText.str22middleStyles[0x13], 1f, new Color());
+        MyGUI.Label(new Rect(this.leftRects[70].x + this.taskShiftH, this.leftRects[70].y, this.leftRects[70].width, this.leftRects[70].height), S._("任务"), CommonText.str22middleStyles[0x13], 1f, new Color());
         if (!this.isShowTaskBlock)
         {
             this.TeamBtnClick(this.teamStyle2);
@@ -152,7 +152,7 @@ public partial class FightGUI : MonoBehaviour
             this.TeamBtnClick(this.teamStyle);
         }
         GUI.DrawTexture(new Rect(this.leftRects[0x16].x + this.taskShiftH, this.leftRects[0x16].y, this.leftRects[0x16].width, this.leftRects[0x16].height), this.leftTextures[0x11]);
-        MyGUI.Label(new Rect(this.leftRects[0x47].x + this.taskShiftH, this.leftRects[0x47].y, this.leftRects[0x47].width, this.leftRects[0x47].height), S.@_("组队"), CommonText.str22middleStyles[0x13], 1f, new Color());
+        MyGUI.Label(new Rect(this.leftRects[0x47].x + this.taskShiftH, this.leftRects[0x47].y, this.leftRects[0x47].width, this.leftRects[0x47].height), S._("组队"), CommonText.str22middleStyles[0x13], 1f, new Color());
         GUI.DrawTexture(new Rect(this.leftRects[0x25].x + this.taskShiftH, this.leftRects[0x25].y, this.leftRects[0x25].width, this.leftRects[0x25].height), this.leftTextures[0x18]);
         // The rotate button is invisible, with GUIStyle.none, over the texture drawn just before
         // it.
@@ -254,7 +254,7 @@ public partial class FightGUI : MonoBehaviour
             if ((PetManager.iCurrPetCount > 0) && Control.sceneManager.SceneLimit(SceneManager.EnumSceneLimitType.TakePet) && (this.kfs[2].kaifang_dengji < PlayerManager.player.iLevel))
             {
                 Graphics.DrawFrameTexture(this.leftRects[14], CommonTexture2.frameTex, 8, 8, (int) (Time.time * 80f), Graphics.addtiveTextureMaterial);
-                MyGUI.Label(this.leftRects[14], S.@_("召唤"), CommonText.str14middleStyles[0], 1f, new Color());
+                MyGUI.Label(this.leftRects[14], S._("召唤"), CommonText.str14middleStyles[0], 1f, new Color());
             }
         }
         else
@@ -314,7 +314,7 @@ public partial class FightGUI : MonoBehaviour
                     // title.
                     if ((task.state == Task.STATE_CANT_ACCEPT) && (task.type == Task.TYPE_MAIN))
                     {
-                        GUI.Label(new Rect(this.leftRects[0x17].x, rowY + this.leftRects[0x17].y, this.leftRects[0x17].width, this.leftRects[0x17].height), string.Format(S.@_("【主-{0}级】{1}"), task.min_dengji, task.name), CommonText.str16leftStyles[0x13]);
+                        GUI.Label(new Rect(this.leftRects[0x17].x, rowY + this.leftRects[0x17].y, this.leftRects[0x17].width, this.leftRects[0x17].height), string.Format(S._("【主-{0}级】{1}"), task.min_dengji, task.name), CommonText.str16leftStyles[0x13]);
                     }
                     else if (task.show_type == Task.TYPE_MAIN_BRANCH)
                     {
@@ -329,7 +329,7 @@ public partial class FightGUI : MonoBehaviour
                     GUI.Label(new Rect(this.leftRects[0x18].x, rowY + this.leftRects[0x18].y, this.leftRects[0x18].width, this.leftRects[0x18].height), task.mini_desc, CommonText.str16leftStyles[0]);
                     if (task.state == Task.STATE_FINISHED)
                     {
-                        GUI.Label(new Rect(this.leftRects[0x19].x, rowY + this.leftRects[0x19].y, this.leftRects[0x19].width, this.leftRects[0x19].height), S.@_("已完成"), CommonText.str16rightStyles[11]);
+                        GUI.Label(new Rect(this.leftRects[0x19].x, rowY + this.leftRects[0x19].y, this.leftRects[0x19].width, this.leftRects[0x19].height), S._("已完成"), CommonText.str16rightStyles[11]);
                     }
                     else
                     {
@@ -357,7 +357,7 @@ public partial class FightGUI : MonoBehaviour
                     GUI.Label(new Rect(this.leftRects[0x18].x, rowY + this.leftRects[0x18].y, this.leftRects[0x18].width, this.leftRects[0x18].height), task.mini_desc, CommonText.str16leftStyles[0]);
                     if (task.state == Task.STATE_FINISHED)
                     {
-                        GUI.Label(new Rect(this.leftRects[0x19].x, rowY + this.leftRects[0x19].y, this.leftRects[0x19].width, this.leftRects[0x19].height), S.@_("已完成"), CommonText.str16rightStyles[11]);
+                        GUI.Label(new Rect(this.leftRects[0x19].x, rowY + this.leftRects[0x19].y, this.leftRects[0x19].width, this.leftRects[0x19].height), S._("已完成"), CommonText.str16rightStyles[11]);
                     }
                     else
                     {
@@ -431,7 +431,7 @@ public partial class FightGUI : MonoBehaviour
             GUI.DrawTexture(new Rect(this.leftRects[0x20].x, this.leftRects[0x20].y + (teamIndex * this.leftRects[0x22].height), this.leftRects[0x20].width, this.leftRects[0x20].height), this.leftTextures[0x11]);
         }
         // Flags 0 and 3 show the member's line number. Any other flag shows strFlag instead.
-        GUI.Label(new Rect(this.leftRects[0x21].x, this.leftRects[0x21].y + (teamIndex * this.leftRects[0x22].height), this.leftRects[0x21].width, this.leftRects[0x21].height), (data.Flag == 0) || (data.Flag == 3) ? string.Format(S.@_("{0}线"), data.iLine) : data.strFlag, CommonText.str14middleStyles[0]);
+        GUI.Label(new Rect(this.leftRects[0x21].x, this.leftRects[0x21].y + (teamIndex * this.leftRects[0x22].height), this.leftRects[0x21].width, this.leftRects[0x21].height), (data.Flag == 0) || (data.Flag == 3) ? string.Format(S._("{0}线"), data.iLine) : data.strFlag, CommonText.str14middleStyles[0]);
         // When the member's live object is loaded, its combat values are copied into data. This
         // keeps the cached numbers current for when the object is gone, and the else branch draws
         // from that cache. Bars are skipped when the maximum is 0, to avoid dividing by zero.
@@ -513,7 +513,7 @@ public partial class FightGUI : MonoBehaviour
     {
         if (TeamManager.FieldTeam.IsInTeam(role.id))
         {
-            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S.@_("邀请对象已经在队伍中了"), false));
+            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S._("邀请对象已经在队伍中了"), false));
         }
         else
         {
@@ -522,7 +522,7 @@ public partial class FightGUI : MonoBehaviour
             {
                 if (!role.online)
                 {
-                    Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S.@_("无法邀请不在线的玩家!"), false));
+                    Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S._("无法邀请不在线的玩家!"), false));
                 }
                 else
                 {
@@ -712,12 +712,12 @@ public partial class FightGUI : MonoBehaviour
         }
         if (this.kfs[(int) func].kaifang_dengji == -1)
         {
-            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S.@_("系统暂未开放！"), Color.green, false));
+            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S._("系统暂未开放！"), Color.green, false));
             flag = false;
         }
         else if (this.kfs[(int) func].kaifang_dengji > PlayerManager.player.iLevel)
         {
-            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, string.Format(S.@_("{0}级开放！"), this.kfs[(int) func].kaifang_dengji), Color.green, false));
+            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, string.Format(S._("{0}级开放！"), this.kfs[(int) func].kaifang_dengji), Color.green, false));
             flag = false;
         }
         if (flag)

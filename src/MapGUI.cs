@@ -128,19 +128,19 @@ public class MapGUI : IGUI
 
         button = new TwoLevelBtn();
         button.iFirstLevelID = 2;
-        button.strFirstLevelName = S.@_("停泊点");
+        button.strFirstLevelName = S._("停泊点");
         button.dicSecondLevelBtn = GetFlightTransmitPoint();
         result.Add(button);
 
         button = new TwoLevelBtn();
         button.iFirstLevelID = 3;
-        button.strFirstLevelName = S.@_("跳转点");
+        button.strFirstLevelName = S._("跳转点");
         button.dicSecondLevelBtn = GetJumpTransmitPoint();
         result.Add(button);
 
         button = new TwoLevelBtn();
         button.iFirstLevelID = 4;
-        button.strFirstLevelName = S.@_("怪物");
+        button.strFirstLevelName = S._("怪物");
         button.dicSecondLevelBtn = GetMonsters();
         result.Add(button); 
 
@@ -334,35 +334,35 @@ public class MapGUI : IGUI
         if (isShowDes)
         {
             GUI.DrawTexture(guiRes.rects[26], CommonTexture2.playerLogo);
-            MyGUI.Label(guiRes.rects[29], S.@_("玩家"), CommonText.str20leftStyles[0]);
+            MyGUI.Label(guiRes.rects[29], S._("玩家"), CommonText.str20leftStyles[0]);
             GUI.DrawTexture(guiRes.rects[25], CommonTexture2.normalNpcLogo);
             MyGUI.Label(guiRes.rects[30], "NPC", CommonText.str20leftStyles[0]);
             GUI.DrawTexture(guiRes.rects[13], CommonTexture2.eliteMonsterLogo);
-            MyGUI.Label(guiRes.rects[31], S.@_("精英怪物"), CommonText.str20leftStyles[0]);
+            MyGUI.Label(guiRes.rects[31], S._("精英怪物"), CommonText.str20leftStyles[0]);
             GUI.DrawTexture(guiRes.rects[17], CommonTexture2.normalMonsterLogo);
-            MyGUI.Label(guiRes.rects[32], S.@_("普通怪物"), CommonText.str20leftStyles[0]);
+            MyGUI.Label(guiRes.rects[32], S._("普通怪物"), CommonText.str20leftStyles[0]);
             GUI.DrawTexture(guiRes.rects[24], CommonTexture2.teamLogo);
-            MyGUI.Label(guiRes.rects[33], S.@_("非敌方玩家、非敌对阵营"), CommonText.str20leftStyles[0]);
+            MyGUI.Label(guiRes.rects[33], S._("非敌方玩家、非敌对阵营"), CommonText.str20leftStyles[0]);
             GUI.DrawTexture(guiRes.rects[23], CommonTexture2.enemyLogo);
-            MyGUI.Label(guiRes.rects[34], S.@_("敌方玩家、敌对阵营"), CommonText.str20leftStyles[0]);
+            MyGUI.Label(guiRes.rects[34], S._("敌方玩家、敌对阵营"), CommonText.str20leftStyles[0]);
             GUI.DrawTexture(guiRes.rects[11], CommonTexture2.bossLogo);
             MyGUI.Label(guiRes.rects[35], "BOSS", CommonText.str20leftStyles[0]);
             GUI.DrawTexture(guiRes.rects[15], CommonTexture2.taskNpcLogo[0]);
-            MyGUI.Label(guiRes.rects[36], S.@_("任务NPC"), CommonText.str20leftStyles[0]);
+            MyGUI.Label(guiRes.rects[36], S._("任务NPC"), CommonText.str20leftStyles[0]);
             GUI.DrawTexture(guiRes.rects[14], CommonTexture2.taskNpcLogo[1]);
-            MyGUI.Label(guiRes.rects[37], S.@_("任务NPC"), CommonText.str20leftStyles[0]);
+            MyGUI.Label(guiRes.rects[37], S._("任务NPC"), CommonText.str20leftStyles[0]);
             GUI.DrawTexture(guiRes.rects[18], CommonTexture2.collectLogo);
-            MyGUI.Label(guiRes.rects[38], S.@_("采集物"), CommonText.str20leftStyles[0]);
+            MyGUI.Label(guiRes.rects[38], S._("采集物"), CommonText.str20leftStyles[0]);
             GUI.DrawTexture(guiRes.rects[28], CommonTexture2.worldBossLogo);
-            MyGUI.Label(guiRes.rects[39], S.@_("世界BOSS"), CommonText.str20leftStyles[0]);
+            MyGUI.Label(guiRes.rects[39], S._("世界BOSS"), CommonText.str20leftStyles[0]);
             GUI.DrawTexture(guiRes.rects[16], CommonTexture2.migrateLogo);
-            MyGUI.Label(guiRes.rects[40], S.@_("停泊点、跳转点"), CommonText.str20leftStyles[0]);
+            MyGUI.Label(guiRes.rects[40], S._("停泊点、跳转点"), CommonText.str20leftStyles[0]);
             GUI.DrawTexture(guiRes.rects[27], CommonTexture2.towerLogo);
-            MyGUI.Label(guiRes.rects[41], S.@_("防御塔"), CommonText.str20leftStyles[0]);
+            MyGUI.Label(guiRes.rects[41], S._("防御塔"), CommonText.str20leftStyles[0]);
             GUI.DrawTexture(guiRes.rects[22], CommonTexture2.fishingSpotLogo);
-            MyGUI.Label(guiRes.rects[42], S.@_("钓鱼点"), CommonText.str20leftStyles[0]);
-            MyGUI.Label(guiRes.rects[9], S.@_("领航员："), CommonText.str20uppercenterStyles[0]);
-            GUI.Label(guiRes.rects[19], S.@_("这些就是地图上各种标识的含义，要记住哦！再次点击<color=yellow>[?]</color>可退出查看。"), CommonText.str20upperleftStyles[0]);
+            MyGUI.Label(guiRes.rects[42], S._("钓鱼点"), CommonText.str20leftStyles[0]);
+            MyGUI.Label(guiRes.rects[9], S._("领航员："), CommonText.str20uppercenterStyles[0]);
+            GUI.Label(guiRes.rects[19], S._("这些就是地图上各种标识的含义，要记住哦！再次点击<color=yellow>[?]</color>可退出查看。"), CommonText.str20upperleftStyles[0]);
         }
         else
         {
@@ -378,8 +378,8 @@ public class MapGUI : IGUI
             DrawObject();//地图物件
             GUI.EndGroup();
 
-            MyGUI.Label(guiRes.rects[9], S.@_("领航员："), CommonText.str20uppercenterStyles[0]);
-            GUI.Label(guiRes.rects[19], S.@_("你可以点击展开右侧菜单，选择目标进行追踪；也可以直接点击地图上的位置进行追踪。"), CommonText.str20upperleftStyles[0]);
+            MyGUI.Label(guiRes.rects[9], S._("领航员："), CommonText.str20uppercenterStyles[0]);
+            GUI.Label(guiRes.rects[19], S._("你可以点击展开右侧菜单，选择目标进行追踪；也可以直接点击地图上的位置进行追踪。"), CommonText.str20upperleftStyles[0]);
         }
         // Returning right after the close event stops the rest of the window from drawing against
         // freed resources, because Close nulls gdata and guiRes.
@@ -401,7 +401,7 @@ public class MapGUI : IGUI
         {
             GUI.DrawTexture(guiRes.rects[48], guiRes.images[48]);
 
-            if (MyGUI.Button(guiRes.rects[21], S.@_("世界"), CommonStyle.buttonStyle, CommonText.outLineColors[1]))
+            if (MyGUI.Button(guiRes.rects[21], S._("世界"), CommonStyle.buttonStyle, CommonText.outLineColors[1]))
             {
                 GUIEvent(1);
                 return;
@@ -409,7 +409,7 @@ public class MapGUI : IGUI
         }
         if (PlayerManager.isInScene || SceneManager.sceneCore.eSceneType == ESceneType.EWild)
         {
-            if (MyGUI.Button(guiRes.rects[44], S.@_("发送坐标"), CommonStyle.buttonStyle))
+            if (MyGUI.Button(guiRes.rects[44], S._("发送坐标"), CommonStyle.buttonStyle))
             {
                 GUIEvent(3);
             }

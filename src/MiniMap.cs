@@ -573,7 +573,7 @@ public class MiniMap : MonoBehaviour {
                 // playerPos is read without a null check here, so SetPlayer must have been called
                 // before any scene name is shown.
                 Utils.CoordinateConversion(playerPos.position.x, playerPos.position.z, out playerX, out playerY);
-                MyGUI.Label(new Rect(nameX2, stepHeight2, 142 * Utils.fightGUIScale, nameHeight2), string.Format(S.@_("<color={0}>{1}线</color><color={2}>({3},{4})</color>"), CommonText.strTextColors[19], DomeSceneCore.Instance.iLine, CommonText.strTextColors[1], (int)playerX, (int)playerY), CommonText.str16middleStyles[0], 1f, new Color());
+                MyGUI.Label(new Rect(nameX2, stepHeight2, 142 * Utils.fightGUIScale, nameHeight2), string.Format(S._("<color={0}>{1}线</color><color={2}>({3},{4})</color>"), CommonText.strTextColors[19], DomeSceneCore.Instance.iLine, CommonText.strTextColors[1], (int)playerX, (int)playerY), CommonText.str16middleStyles[0], 1f, new Color());
             }
             #endregion
         }

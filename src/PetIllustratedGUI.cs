@@ -294,28 +294,28 @@ public class PetIllustratedGUI : IGUI
             this.GUIEvent(EVENT_CLOSE);
             return;
         }
-        GUI.Label(guiRes.rects[(int)ui.pi.titleTxt], S.@_("宠物图鉴"), CommonText.str30leftStyles[(int)Quality.silver]);
+        GUI.Label(guiRes.rects[(int)ui.pi.titleTxt], S._("宠物图鉴"), CommonText.str30leftStyles[(int)Quality.silver]);
         GUI.DrawTexture(guiRes.rects[(int)ui.pi.normalPropsIconBlack], guiRes.images[(int)ui.pi.normalPropsIconBlack]);
         GUI.DrawTexture(guiRes.rects[(int)ui.pi.modelBg], guiRes.images[(int)ui.pi.modelBg]);
         GUI.DrawTexture(guiRes.rects[(int)ui.pi.reviewNameBg], guiRes.images[(int)ui.pi.reviewNameBg]);
         // Index 14 is used directly rather than through a ui.pi name.
         GUI.DrawTexture(guiRes.rects[14], guiRes.images[14]);
         GUI.DrawTexture(guiRes.rects[(int)ui.pi.nameTxtBlack], guiRes.images[(int)ui.pi.nameTxtBlack]);
-        GUI.Label(guiRes.rects[(int)ui.pi.skillsTitleTxt], S.@_("专属技能"), CommonText.str24middleStyles[(int)Quality.oringe]);
+        GUI.Label(guiRes.rects[(int)ui.pi.skillsTitleTxt], S._("专属技能"), CommonText.str24middleStyles[(int)Quality.oringe]);
         Graphics.DrawTextureWithPixBorder(guiRes.rects[(int)ui.pi.skillBorder], guiRes.images[(int)ui.pi.skillBorder],30);
         //属性背景
         GUI.DrawTexture(guiRes.rects[(int)ui.pi.normalNameTxtBlack], guiRes.images[(int)ui.pi.nameTxtBlack]);
-        GUI.Label(guiRes.rects[(int)ui.pi.normalTitleTxt], S.@_("普通"), CommonText.str24middleStyles[(int)Quality.silver]);
+        GUI.Label(guiRes.rects[(int)ui.pi.normalTitleTxt], S._("普通"), CommonText.str24middleStyles[(int)Quality.silver]);
         GUI.DrawTexture(guiRes.rects[(int)ui.pi.reviewNameBg2], guiRes.images[(int)ui.pi.nameTxtBlack]);
-        GUI.Label(guiRes.rects[(int)ui.pi.modelTitleTxt], S.@_("变异"), CommonText.str24middleStyles[(int)Quality.oringe]);
+        GUI.Label(guiRes.rects[(int)ui.pi.modelTitleTxt], S._("变异"), CommonText.str24middleStyles[(int)Quality.oringe]);
         Graphics.DrawTextureWithPixBorder(guiRes.rects[(int)ui.pi.attributesBoard], guiRes.images[(int)ui.pi.skillBorder],30);
         //--------------普通属性-------------------
         //成长     
-        GUI.Label(guiRes.rects[(int)ui.pi.normalNameTxt1], S.@_("成  长  值:"), CommonText.str16leftStyles[(int)Quality.silver]);
-        GUI.Label(guiRes.rects[(int)ui.pi.normalNameTxt2], S.@_("攻击资质:"), CommonText.str16leftStyles[(int)Quality.silver]);
-        GUI.Label(guiRes.rects[(int)ui.pi.normalNameTxt3], S.@_("防御资质:"), CommonText.str16leftStyles[(int)Quality.silver]);
-        GUI.Label(guiRes.rects[(int)ui.pi.normalNameTxt4], S.@_("体力资质:"), CommonText.str16leftStyles[(int)Quality.silver]);
-        GUI.Label(guiRes.rects[(int)ui.pi.normalNameTxt5], S.@_("敏捷资质:"), CommonText.str16leftStyles[(int)Quality.silver]);
+        GUI.Label(guiRes.rects[(int)ui.pi.normalNameTxt1], S._("成  长  值:"), CommonText.str16leftStyles[(int)Quality.silver]);
+        GUI.Label(guiRes.rects[(int)ui.pi.normalNameTxt2], S._("攻击资质:"), CommonText.str16leftStyles[(int)Quality.silver]);
+        GUI.Label(guiRes.rects[(int)ui.pi.normalNameTxt3], S._("防御资质:"), CommonText.str16leftStyles[(int)Quality.silver]);
+        GUI.Label(guiRes.rects[(int)ui.pi.normalNameTxt4], S._("体力资质:"), CommonText.str16leftStyles[(int)Quality.silver]);
+        GUI.Label(guiRes.rects[(int)ui.pi.normalNameTxt5], S._("敏捷资质:"), CommonText.str16leftStyles[(int)Quality.silver]);
 
         // The dashes are drawn every frame between the min and max labels of each stat.
         GUI.Label(guiRes.rects[(int)ui.pi.normalTxt1_1], "—", CommonText.str18middleStyles[(int)Quality.silver]);
@@ -327,11 +327,11 @@ public class PetIllustratedGUI : IGUI
         Graphics.DrawTextureWithPixBorder(guiRes.rects[(int)ui.pi.attributesBoard2], guiRes.images[(int)ui.pi.skillBorder],30);
         //--------------变异属性-------------------
         //成长     
-        GUI.Label(guiRes.rects[(int)ui.pi.modelTeatxt1], S.@_("成  长  值:"), CommonText.str16leftStyles[(int)Quality.silver]);
-        GUI.Label(guiRes.rects[(int)ui.pi.modelTeatxt2], S.@_("攻击资质:"), CommonText.str16leftStyles[(int)Quality.silver]);
-        GUI.Label(guiRes.rects[(int)ui.pi.modelTeatxt3], S.@_("防御资质:"), CommonText.str16leftStyles[(int)Quality.silver]);
-        GUI.Label(guiRes.rects[(int)ui.pi.modelTeatxt4], S.@_("体力资质:"), CommonText.str16leftStyles[(int)Quality.silver]);
-        GUI.Label(guiRes.rects[(int)ui.pi.modelTeatxt5], S.@_("敏捷资质:"), CommonText.str16leftStyles[(int)Quality.silver]);
+        GUI.Label(guiRes.rects[(int)ui.pi.modelTeatxt1], S._("成  长  值:"), CommonText.str16leftStyles[(int)Quality.silver]);
+        GUI.Label(guiRes.rects[(int)ui.pi.modelTeatxt2], S._("攻击资质:"), CommonText.str16leftStyles[(int)Quality.silver]);
+        GUI.Label(guiRes.rects[(int)ui.pi.modelTeatxt3], S._("防御资质:"), CommonText.str16leftStyles[(int)Quality.silver]);
+        GUI.Label(guiRes.rects[(int)ui.pi.modelTeatxt4], S._("体力资质:"), CommonText.str16leftStyles[(int)Quality.silver]);
+        GUI.Label(guiRes.rects[(int)ui.pi.modelTeatxt5], S._("敏捷资质:"), CommonText.str16leftStyles[(int)Quality.silver]);
 
         GUI.Label(guiRes.rects[(int)ui.pi.modelText1_2], "—", CommonText.str18middleStyles[(int)Quality.silver]);
         GUI.Label(guiRes.rects[(int)ui.pi.modelText2_2], "—", CommonText.str18middleStyles[(int)Quality.silver]);
@@ -373,7 +373,7 @@ public class PetIllustratedGUI : IGUI
             // label are drawn and nothing can be clicked.
             if (selectedIllustrated.iSpecialGetId > 0)
             {
-                if (MyGUI.Button(guiRes.rects[(int)ui.pi.btnModelGetAway], S.@_("获取"), CommonStyle.buttonStyle,
+                if (MyGUI.Button(guiRes.rects[(int)ui.pi.btnModelGetAway], S._("获取"), CommonStyle.buttonStyle,
                     CommonText.outLineColors[1]))
                 {
                     this.GUIEvent(EVENT_MODEL_GET);
@@ -382,11 +382,11 @@ public class PetIllustratedGUI : IGUI
             else
             {
                 Graphics.DrawGrayTexture(guiRes.rects[(int)ui.pi.btnModelGetAway], CommonStyle.buttonStyle.normal.background);
-                MyGUI.Label(guiRes.rects[(int)ui.pi.btnModelGetAway], S.@_("获取"), CommonText.str24middleStyles[(int)Quality.pink]);
+                MyGUI.Label(guiRes.rects[(int)ui.pi.btnModelGetAway], S._("获取"), CommonText.str24middleStyles[(int)Quality.pink]);
             }
             if (selectedIllustrated.iNormalGetId > 0)
             {
-                if (MyGUI.Button(guiRes.rects[(int)ui.pi.btnNormalGetAway], S.@_("获取"), CommonStyle.buttonStyle,
+                if (MyGUI.Button(guiRes.rects[(int)ui.pi.btnNormalGetAway], S._("获取"), CommonStyle.buttonStyle,
                     CommonText.outLineColors[1]))
                 {
                     this.GUIEvent(EVENT_NORMAL_GET);
@@ -395,17 +395,17 @@ public class PetIllustratedGUI : IGUI
             else
             {
                 Graphics.DrawGrayTexture(guiRes.rects[(int)ui.pi.btnNormalGetAway], CommonStyle.buttonStyle.normal.background);
-                MyGUI.Label(guiRes.rects[(int)ui.pi.btnNormalGetAway], S.@_("获取"), CommonText.str24middleStyles[(int)Quality.pink]);
+                MyGUI.Label(guiRes.rects[(int)ui.pi.btnNormalGetAway], S._("获取"), CommonText.str24middleStyles[(int)Quality.pink]);
             }
         }
         else
         {
             //变异
             Graphics.DrawGrayTexture(guiRes.rects[(int)ui.pi.btnModelGetAway], CommonStyle.buttonStyle.normal.background);
-            MyGUI.Label(guiRes.rects[(int)ui.pi.btnModelGetAway], S.@_("获取"), CommonText.str24middleStyles[(int)Quality.pink]);
+            MyGUI.Label(guiRes.rects[(int)ui.pi.btnModelGetAway], S._("获取"), CommonText.str24middleStyles[(int)Quality.pink]);
             //普通
             Graphics.DrawGrayTexture(guiRes.rects[(int)ui.pi.btnNormalGetAway], CommonStyle.buttonStyle.normal.background);
-            MyGUI.Label(guiRes.rects[(int)ui.pi.btnNormalGetAway], S.@_("获取"), CommonText.str24middleStyles[(int)Quality.pink]);
+            MyGUI.Label(guiRes.rects[(int)ui.pi.btnNormalGetAway], S._("获取"), CommonText.str24middleStyles[(int)Quality.pink]);
         }
         DrawAllPet();
 

@@ -454,12 +454,12 @@ public class TaskManager
         }
         else if (flag == -1)
         {
-            TipsInfoGUI tInfo1 = new TipsInfoGUI(2f, S.@_("任务初始化请求失败！（错误码：-1）"), Color.red);
+            TipsInfoGUI tInfo1 = new TipsInfoGUI(2f, S._("任务初始化请求失败！（错误码：-1）"), Color.red);
             Control.guiManager.OpenGUI(tInfo1);
         }
         else if (flag == -2)
         {
-            TipsInfoGUI tInfo2 = new TipsInfoGUI(2f, S.@_("任务初始化服务器错误！（错误码：-2）"), Color.red);
+            TipsInfoGUI tInfo2 = new TipsInfoGUI(2f, S._("任务初始化服务器错误！（错误码：-2）"), Color.red);
             Control.guiManager.OpenGUI(tInfo2);
         }
     }
@@ -992,7 +992,7 @@ public class TaskManager
     {
         if (te.guide == null || te.guide.Equals(string.Empty) || te.guide.Equals("~"))
         {
-            TipsInfoGUI tInfo = new TipsInfoGUI(2f, S.@_("无法追踪，请自行摸索！"), Color.red);
+            TipsInfoGUI tInfo = new TipsInfoGUI(2f, S._("无法追踪，请自行摸索！"), Color.red);
             Control.guiManager.OpenGUI(tInfo);
             return;
         }
@@ -1159,7 +1159,7 @@ public class TaskManager
                     }
                     else
                     {
-                        TipsInfoGUI tInfo = new TipsInfoGUI(2f, S.@_("没有身着装备"), Color.red);
+                        TipsInfoGUI tInfo = new TipsInfoGUI(2f, S._("没有身着装备"), Color.red);
                         Control.guiManager.OpenGUI(tInfo);
                     }
                     break;
@@ -1171,7 +1171,7 @@ public class TaskManager
                     }
                     else
                     {
-                        TipsInfoGUI tInfo = new TipsInfoGUI(2f, S.@_("没有身着装备"), Color.red);
+                        TipsInfoGUI tInfo = new TipsInfoGUI(2f, S._("没有身着装备"), Color.red);
                         Control.guiManager.OpenGUI(tInfo);
                     }
                     break;
@@ -1183,7 +1183,7 @@ public class TaskManager
                     }
                     else
                     {
-                        TipsInfoGUI tInfo = new TipsInfoGUI(2f, S.@_("没有身着装备"), Color.red);
+                        TipsInfoGUI tInfo = new TipsInfoGUI(2f, S._("没有身着装备"), Color.red);
                         Control.guiManager.OpenGUI(tInfo);
                     }
                     break;
@@ -1194,7 +1194,7 @@ public class TaskManager
         }
         else
         {
-            TipsInfoGUI tInfo = new TipsInfoGUI(2f, S.@_("引导标识错误！"), Color.red);
+            TipsInfoGUI tInfo = new TipsInfoGUI(2f, S._("引导标识错误！"), Color.red);
             Control.guiManager.OpenGUI(tInfo);
             return;
         }
@@ -1206,13 +1206,13 @@ public class TaskManager
 
         if (task == null)
         {
-            var tInfo = new TipsInfoGUI(2f, S.@_("等级不足，你可以通过以下途径提升等级或战力！"), Color.green);
+            var tInfo = new TipsInfoGUI(2f, S._("等级不足，你可以通过以下途径提升等级或战力！"), Color.green);
             Control.guiManager.OpenGUI(tInfo);
         }
 
         else
         {
-            var tInfo = new TipsInfoGUI(2f, string.Format(S.@_("需求等级【{0}】，你可以通过以下途径提升等级或战力！"), task.min_dengji), Color.green);
+            var tInfo = new TipsInfoGUI(2f, string.Format(S._("需求等级【{0}】，你可以通过以下途径提升等级或战力！"), task.min_dengji), Color.green);
             Control.guiManager.OpenGUI(tInfo);
         }
     }
@@ -1287,7 +1287,7 @@ public class TaskManager
                 }
 
 
-                string ts = string.Format(S.@_("接受任务【{0}】"), t.name);
+                string ts = string.Format(S._("接受任务【{0}】"), t.name);
                 Control.guiManager.OpenGUI(new TipsInfoGUI(2f, ts, Color.green));
                 ChatSystemManager.HandleLoaclMessage(ts);
                 TaskSelect();
@@ -1297,15 +1297,15 @@ public class TaskManager
         }
         else if (flag == -1)
         {
-            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S.@_("接任务请求失败！（错误码：-1）"), Color.red));
+            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S._("接任务请求失败！（错误码：-1）"), Color.red));
         }
         else if (flag == -2)
         {
-            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S.@_("接任务服务器错误！（错误码：-2）"), Color.red));
+            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S._("接任务服务器错误！（错误码：-2）"), Color.red));
         }
         else if (flag == -3)
         {
-            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S.@_("该类任务接取次数已达到上限！"), Color.red));
+            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S._("该类任务接取次数已达到上限！"), Color.red));
         }
     }
 
@@ -1327,22 +1327,22 @@ public class TaskManager
 
         if (state == -1)
         {
-            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S.@_("任务条件未达成！"), Color.red));
+            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S._("任务条件未达成！"), Color.red));
             int id = msg.GetInt();
             byte index = msg.GetByte();
         }
 
         else if (state == -2)
         {
-            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S.@_("任务事件服务器错误！（错误码：-2）"), Color.red));
+            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S._("任务事件服务器错误！（错误码：-2）"), Color.red));
         }
         else if (state == -3)
         {
-            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S.@_("任务事件已领取！（错误码：-3）"), Color.red));
+            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S._("任务事件已领取！（错误码：-3）"), Color.red));
         }
         else if (state == -5)
         {
-            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S.@_("任务事件未领取！（错误码：-5）"), Color.red));
+            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S._("任务事件未领取！（错误码：-5）"), Color.red));
         }
         else if (state == -6)
         {
@@ -1361,7 +1361,7 @@ public class TaskManager
                         int playerHold = Control.packageManager.GetPropsMoneyCountByID(reward.id);//背包中拥有的数量
                         if (reward.iNum > playerHold)
                         {
-                            tips += string.Format(S.@_("缺少{0}个[{1}]\n"), reward.iNum - playerHold, reward.strName);
+                            tips += string.Format(S._("缺少{0}个[{1}]\n"), reward.iNum - playerHold, reward.strName);
                         }
                     }
 
@@ -1369,7 +1369,7 @@ public class TaskManager
                 }
                 else
                 {
-                    Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S.@_("任务需求物品数量不足！（错误码：-6）"), Color.red));
+                    Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S._("任务需求物品数量不足！（错误码：-6）"), Color.red));
                 }
             }
         }
@@ -1437,7 +1437,7 @@ public class TaskManager
                                     //跳出提示框
                                     t.state = Task.STATE_FINISHED;
                                     GenerateTaskInfoString(t);
-                                    ChatSystemManager.HandleLoaclMessage(string.Format(S.@_("成就任务【{0}】已达成，请到任务管理器中提交！"), t.name));
+                                    ChatSystemManager.HandleLoaclMessage(string.Format(S._("成就任务【{0}】已达成，请到任务管理器中提交！"), t.name));
                                     //更新登陆提示成就未完成数量
                                     UpdateMisionSystemNotice();
                                 }
@@ -1457,7 +1457,7 @@ public class TaskManager
 
                             if (te.isNewGet)
                             {
-                                string[] strs = new string[] { S.@_("接下来，"), S.@_("新的命令："), S.@_("别停下！"), S.@_("继续冒险：") };
+                                string[] strs = new string[] { S._("接下来，"), S._("新的命令："), S._("别停下！"), S._("继续冒险：") };
                                 int j = UnityEngine.Random.Range(0, strs.Length);
                                 string tips = string.Format("<color=yellow>{0}</color>{1}", strs[j], te.show_desc);
                                 var tInfo = new TipsInfoGUI(3f, tips, Color.green);
@@ -1480,11 +1480,11 @@ public class TaskManager
         }
         else if (state == -1)
         {
-            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S.@_("任务事件同步请求失败！（错误码：-1）"), Color.red));
+            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S._("任务事件同步请求失败！（错误码：-1）"), Color.red));
         }
         else if (state == -2)
         {
-            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S.@_("任务事件同步服务器错误！（错误码：-2）"), Color.red));
+            Control.guiManager.OpenGUI(new TipsInfoGUI(2f, S._("任务事件同步服务器错误！（错误码：-2）"), Color.red));
         }
     }
 
@@ -1541,31 +1541,31 @@ public class TaskManager
 
                 }
             
-                string txt = S.@_("完成任务【");
+                string txt = S._("完成任务【");
 
                 if (t.type == Task.TYPE_MAIN)
                 {
-                    txt = S.@_("完成主线任务【");
+                    txt = S._("完成主线任务【");
                 }
                 else if (t.type == Task.TYPE_BRANCH)
                 {
-                    txt = S.@_("完成支线任务【");
+                    txt = S._("完成支线任务【");
                 }
                 else if (t.type == Task.TYPE_DAILY)
                 {
-                    txt = S.@_("完成日常任务【");
+                    txt = S._("完成日常任务【");
                 }
                 else if (t.type == Task.TYPE_BUSINESS)
                 {
-                    txt = S.@_("完成武盟赏金任务【");
+                    txt = S._("完成武盟赏金任务【");
                 }
                 else if (t.type == Task.TYPE_CAMP)
                 {
-                    txt = S.@_("完成阵营赏金任务【");
+                    txt = S._("完成阵营赏金任务【");
                 }
                 else if (t.type == Task.TYPE_ACHIEVEMENT)
                 {
-                    txt = S.@_("完成成就任务【");
+                    txt = S._("完成成就任务【");
                 }
 
                 ChatSystemManager.HandleLoaclMessage(string.Format("{0}{1}】", txt, t.name));
@@ -1624,15 +1624,15 @@ public class TaskManager
                     string huoYueTip = string.Empty;
                     if (finish_huoyue < taskDaily[0].huo_yue)
                     {
-                        huoYueTip = string.Format(S.@_("获得日常活跃度【{0}】，距离初级活跃度奖励还差【{1}】"), t.huo_yue, taskDaily[0].huo_yue - finish_huoyue);
+                        huoYueTip = string.Format(S._("获得日常活跃度【{0}】，距离初级活跃度奖励还差【{1}】"), t.huo_yue, taskDaily[0].huo_yue - finish_huoyue);
                     }
                     else if (finish_huoyue < taskDaily[1].huo_yue)
                     {
-                        huoYueTip = string.Format(S.@_("获得日常活跃度【{0}】，距离中级活跃度奖励还差【{1}】"), t.huo_yue, taskDaily[1].huo_yue - finish_huoyue);
+                        huoYueTip = string.Format(S._("获得日常活跃度【{0}】，距离中级活跃度奖励还差【{1}】"), t.huo_yue, taskDaily[1].huo_yue - finish_huoyue);
                     }
                     else if (finish_huoyue < taskDaily[2].huo_yue)
                     {
-                        huoYueTip = string.Format(S.@_("获得日常活跃度【{0}】，距离高级活跃度奖励还差【{1}】"), t.huo_yue, taskDaily[2].huo_yue - finish_huoyue);
+                        huoYueTip = string.Format(S._("获得日常活跃度【{0}】，距离高级活跃度奖励还差【{1}】"), t.huo_yue, taskDaily[2].huo_yue - finish_huoyue);
                     }
 
                     if (huoYueTip != string.Empty)
@@ -1643,7 +1643,7 @@ public class TaskManager
 
                     if (isHaveReward) //存在未领取的奖励，显示提示信息
                     {
-                        ChatSystemManager.HandleLoaclMessage(S.@_("您有未领取的日常活跃度奖励！"));
+                        ChatSystemManager.HandleLoaclMessage(S._("您有未领取的日常活跃度奖励！"));
                     }
 
                     DelTask(id);
@@ -1674,22 +1674,22 @@ public class TaskManager
         }
         else if (flag == -1)
         {
-            var tInfo = new TipsInfoGUI(2f, S.@_("完成任务请求失败！（错误码：-1）"), Color.red);
+            var tInfo = new TipsInfoGUI(2f, S._("完成任务请求失败！（错误码：-1）"), Color.red);
             Control.guiManager.OpenGUI(tInfo);
         }
         else if (flag == -2)
         {
-            var tInfo = new TipsInfoGUI(2f, S.@_("完成任务服务器错误！（错误码：-2）"), Color.red);
+            var tInfo = new TipsInfoGUI(2f, S._("完成任务服务器错误！（错误码：-2）"), Color.red);
             Control.guiManager.OpenGUI(tInfo);
         }
         else if (flag == -3)
         {
-            var tInfo = new TipsInfoGUI(2f, S.@_("背包空间不足，无法提交任务！"), Color.red);
+            var tInfo = new TipsInfoGUI(2f, S._("背包空间不足，无法提交任务！"), Color.red);
             Control.guiManager.OpenGUI(tInfo);
         }
         else if (flag == -4)
         {
-            var tInfo = new TipsInfoGUI(2f, S.@_("货币不足，无法自动完成！"), Color.red);
+            var tInfo = new TipsInfoGUI(2f, S._("货币不足，无法自动完成！"), Color.red);
             Control.guiManager.OpenGUI(tInfo);
         }
     }
@@ -1854,27 +1854,27 @@ public class TaskManager
         }
         else if (flag == -1)
         {
-            var tInfo = new TipsInfoGUI(2f, S.@_("领取活跃奖励请求失败！（错误码：-1）"), Color.red);
+            var tInfo = new TipsInfoGUI(2f, S._("领取活跃奖励请求失败！（错误码：-1）"), Color.red);
             Control.guiManager.OpenGUI(tInfo);
         }
         else if (flag == -2)
         {
-            var tInfo = new TipsInfoGUI(2f, S.@_("领取活跃奖励服务器错误！（错误码：-2）"), Color.red);
+            var tInfo = new TipsInfoGUI(2f, S._("领取活跃奖励服务器错误！（错误码：-2）"), Color.red);
             Control.guiManager.OpenGUI(tInfo);
         }
         else if (flag == -3)
         {
-            var tInfo = new TipsInfoGUI(2f, S.@_("背包空间不足，无法领取！"), Color.red);
+            var tInfo = new TipsInfoGUI(2f, S._("背包空间不足，无法领取！"), Color.red);
             Control.guiManager.OpenGUI(tInfo);
         }
         else if (flag == -4)
         {
-            var tInfo = new TipsInfoGUI(2f, S.@_("该奖励已经领取！"), Color.red);
+            var tInfo = new TipsInfoGUI(2f, S._("该奖励已经领取！"), Color.red);
             Control.guiManager.OpenGUI(tInfo);
         }
         else if (flag == -5)
         {
-            var tInfo = new TipsInfoGUI(2f, S.@_("该奖励不可领取！"), Color.red);
+            var tInfo = new TipsInfoGUI(2f, S._("该奖励不可领取！"), Color.red);
             Control.guiManager.OpenGUI(tInfo);
         }
     }
@@ -1910,12 +1910,12 @@ public class TaskManager
         }
         else if (flag == -1)
         {
-            var tInfo = new TipsInfoGUI(2f, S.@_("刷新竞争任务请求失败！（错误码：-1）"), Color.red);
+            var tInfo = new TipsInfoGUI(2f, S._("刷新竞争任务请求失败！（错误码：-1）"), Color.red);
             Control.guiManager.OpenGUI(tInfo);
         }
         else if (flag == -2)
         {
-            var tInfo = new TipsInfoGUI(2f, S.@_("刷新竞争任务服务器错误！（错误码：-2）"), Color.red);
+            var tInfo = new TipsInfoGUI(2f, S._("刷新竞争任务服务器错误！（错误码：-2）"), Color.red);
             Control.guiManager.OpenGUI(tInfo);
         }
     }
@@ -1981,7 +1981,7 @@ public class TaskManager
                 {
                     te.isNewGet = false;
                 }
-                te.mini_count = S.@_("交谈");
+                te.mini_count = S._("交谈");
                 txt = te.desc;
                 break;
             case 2://部分击杀
@@ -2007,7 +2007,7 @@ public class TaskManager
                 te.mini_count = "(" + te.cur_count + "/" + te.total_count + ")";
                 if (te.cur_count == te.total_count || te.state == TaskEvent.STATE_FINISHED)
                 {
-                    txt = string.Format(S.@_("{0}: (已完成)"), te.desc);
+                    txt = string.Format(S._("{0}: (已完成)"), te.desc);
                 }
                 else
                 {
@@ -2025,7 +2025,7 @@ public class TaskManager
                     {
                         if (te.state == TaskEvent.STATE_FINISHED)
                         {
-                            cc = S.@_("已完成");
+                            cc = S._("已完成");
                             txt += "\n    " + te.item_names[total_monsters[i].Split(',')[0]] + " (" + cc + ")";
                         }
                         else
@@ -2048,7 +2048,7 @@ public class TaskManager
                             {
                                 if (int.Parse(cur_monsters[j].Split(',')[1]) >= int.Parse(total_monsters[i].Split(',')[1]) || te.state == TaskEvent.STATE_FINISHED)
                                 {
-                                    cc = S.@_("已完成");
+                                    cc = S._("已完成");
                                 }
                                 else
                                 {
@@ -2091,7 +2091,7 @@ public class TaskManager
                     int needNum = int.Parse(total_items2[i].Split(',')[1]);
                     if (te.state == TaskEvent.STATE_FINISHED)
                     {
-                        cc3 = S.@_("已完成");
+                        cc3 = S._("已完成");
                         txt += "\n    " + name + " (" + cc3 + ")";
                     }
                     else
@@ -2099,7 +2099,7 @@ public class TaskManager
                         int quantity = Control.packageManager.GetPropsMoneyCountByID(int.Parse(total_items2[i].Split(',')[0]));
                         if (quantity >= needNum)
                         {
-                            cc3 = S.@_("已完成");
+                            cc3 = S._("已完成");
                         }
                         else
                         {
@@ -2133,7 +2133,7 @@ public class TaskManager
 
                 if (te.state == TaskEvent.STATE_FINISHED)
                 {
-                    cc2 = S.@_("已完成");
+                    cc2 = S._("已完成");
                     txt += "\n    " + itemName + " (" + cc2 + ")";
                 }
                 else
@@ -2141,7 +2141,7 @@ public class TaskManager
                     int quantity = Control.packageManager.GetPropsMoneyCountByID(int.Parse(total_items[0]));
                     if (quantity >= needNum2)
                     {
-                        cc2 = S.@_("已完成");
+                        cc2 = S._("已完成");
                     }
                     else
                     {
@@ -2181,7 +2181,7 @@ public class TaskManager
                             {
                                 if (int.Parse(cur_items3[j].Split(',')[1]) >= int.Parse(total_items3[i].Split(',')[1]) || te.state == TaskEvent.STATE_FINISHED)
                                 {
-                                    cc4 = S.@_("已完成");
+                                    cc4 = S._("已完成");
                                 }
                                 else
                                 {
@@ -2221,7 +2221,7 @@ public class TaskManager
                     {
                         if (te.state == TaskEvent.STATE_FINISHED)
                         {
-                            cc5 = S.@_("已完成");
+                            cc5 = S._("已完成");
                             txt += "\n    " + te.item_names[total_items4[i].Split(',')[0]] + " (" + cc5 + ")";
                         }
                         else
@@ -2244,7 +2244,7 @@ public class TaskManager
                             {
                                 if (int.Parse(cur_items4[j].Split(',')[1]) >= int.Parse(total_items4[i].Split(',')[1]) || te.state == TaskEvent.STATE_FINISHED)
                                 {
-                                    cc5 = S.@_("已完成");
+                                    cc5 = S._("已完成");
                                 }
                                 else
                                 {
@@ -2285,8 +2285,8 @@ public class TaskManager
                     {
                         if (te.state == TaskEvent.STATE_FINISHED)
                         {
-                            count = S.@_("已完成");
-                            txt += string.Format(S.@_("\n    需求道具类型{0} ({1})"), i + 1, count);
+                            count = S._("已完成");
+                            txt += string.Format(S._("\n    需求道具类型{0} ({1})"), i + 1, count);
                         }
                         else
                         {
@@ -2306,7 +2306,7 @@ public class TaskManager
                         {
                             if (int.Parse(hasconds2[j].Split(',')[3]) >= int.Parse(conds2[i].Split(',')[3]) || te.state == TaskEvent.STATE_FINISHED)
                             {
-                                count = S.@_("已完成");
+                                count = S._("已完成");
                             }
                             else
                             {
@@ -2354,7 +2354,7 @@ public class TaskManager
                 te.mini_count = "(" + te.cur_count + "/" + te.total_count + ")";
                 if (te.cur_count == te.total_count || te.state == TaskEvent.STATE_FINISHED)
                 {
-                    txt = string.Format(S.@_("{0}: (已完成)"), te.desc);
+                    txt = string.Format(S._("{0}: (已完成)"), te.desc);
                 }
                 else
                 {
@@ -2380,7 +2380,7 @@ public class TaskManager
                 te.mini_count = "(" + te.cur_count + "/" + te.total_count + ")";
                 if (te.cur_count == te.total_count || te.state == TaskEvent.STATE_FINISHED)
                 {
-                    txt = string.Format(S.@_("{0}: (已完成)"), te.desc);
+                    txt = string.Format(S._("{0}: (已完成)"), te.desc);
                 }
                 else
                 {
@@ -2407,7 +2407,7 @@ public class TaskManager
         {
             if (task.jiangli[i].iType == 1)
             {
-                temp += string.Format(S.@_("获得：{0} x {1}"), EnumManager.strEnumEconomicValue[task.jiangli[i].id], task.jiangli[i].iNum);
+                temp += string.Format(S._("获得：{0} x {1}"), EnumManager.strEnumEconomicValue[task.jiangli[i].id], task.jiangli[i].iNum);
                 temp += "\n";
             }
         }

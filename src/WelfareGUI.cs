@@ -152,21 +152,21 @@ public class WelfareGUI : IGUI
                 status_name = string.Format("{0}", wzinfo.sum_count - wzinfo.count);
             }
 
-        MyGUI.Label(guiRes.rects[12], S.@_("当日可进入次数：") + status_name, CommonText.str22rightStyles[5]);
+        MyGUI.Label(guiRes.rects[12], S._("当日可进入次数：") + status_name, CommonText.str22rightStyles[5]);
         if (GUI.Button(guiRes.rects[15],string.Empty,CommonStyle.buttonStyle))
             {
                 // Event 10 sweeps (login type 1) and event 11 enters (login type 0).
                 GUIEvent(10);
                 return;
             }
-            GUI.Label(guiRes.rects[15],S.@_("扫荡"),CommonText.str28middleStyles[5]);
+            GUI.Label(guiRes.rects[15],S._("扫荡"),CommonText.str28middleStyles[5]);
         //guiRes.rects[14]按钮
         if (GUI.Button(guiRes.rects[14], string.Empty, CommonStyle.buttonStyle))
             {
                 GUIEvent(11);
                 return;
             }
-            GUI.Label(guiRes.rects[14], S.@_("进入"), CommonText.str28middleStyles[5]);
+            GUI.Label(guiRes.rects[14], S._("进入"), CommonText.str28middleStyles[5]);
 
         //滚动副本
 
@@ -224,7 +224,7 @@ public class WelfareGUI : IGUI
                 break;
             }
             
-            MyGUI.Label(OffsetRect(guiRes.rects[8], pos), S.@_("单个怪物掉落:"), CommonText.str18leftStyles[5]);
+            MyGUI.Label(OffsetRect(guiRes.rects[8], pos), S._("单个怪物掉落:"), CommonText.str18leftStyles[5]);
             // Each zone must carry at least two rewardShows. Index 0 is the monster drop and index
             // 1 is the best record.
             Graphics.DrawRewardInfo(OffsetRect(guiRes.rects[18], pos), pair.rewardShows[0],true);
@@ -234,7 +234,7 @@ public class WelfareGUI : IGUI
                 break;
             }
 
-            MyGUI.Label(OffsetRect(guiRes.rects[9], pos), S.@_("最佳记录:"), CommonText.str18leftStyles[5]);
+            MyGUI.Label(OffsetRect(guiRes.rects[9], pos), S._("最佳记录:"), CommonText.str18leftStyles[5]);
 
             // A best record with a count of 0 counts as none yet and shows "无".
             if (pair.rewardShows[1].iNum > 0)
@@ -249,10 +249,10 @@ public class WelfareGUI : IGUI
             }
             else
             {
-                MyGUI.Label(OffsetRect(guiRes.rects[20], pos), S.@_("无"), CommonText.str18middleStyles[5]);
+                MyGUI.Label(OffsetRect(guiRes.rects[20], pos), S._("无"), CommonText.str18middleStyles[5]);
             }
 
-            MyGUI.Label(OffsetRect(guiRes.rects[10], pos), S.@_("推荐战力:"), CommonText.str18leftStyles[5]);
+            MyGUI.Label(OffsetRect(guiRes.rects[10], pos), S._("推荐战力:"), CommonText.str18leftStyles[5]);
             MyGUI.Label(OffsetRect(guiRes.rects[11], pos), string.Format("{0}", pair.fighting), CommonText.str18leftStyles[1]);
             
             // Each card sits one card width (rects[17]) to the right of the previous one, the same
@@ -270,7 +270,7 @@ public class WelfareGUI : IGUI
         // 2-second tip is shown and the index is left as it was.
         if (wdata.level > PlayerManager.player.iLevel)
         {
-            Control.guiManager.OpenGUI(new TipsInfoGUI(2.0f, string.Format(S.@_("需要角色等级达到{0}级"), wdata.level), CommonText.textColors[7], false));
+            Control.guiManager.OpenGUI(new TipsInfoGUI(2.0f, string.Format(S._("需要角色等级达到{0}级"), wdata.level), CommonText.textColors[7], false));
             return false;
         }
         return true;
@@ -309,14 +309,14 @@ public class WelfareGUI : IGUI
                 break;
             case 30:
                 string rules = string.Format("{0}{1}{2}{3}{4}{5}{6}",
-                    S.@_("1.福利副本包含金币、银币副本等\n"),
-                    S.@_("2.每个福利副本均具有等级\n"),
-                    S.@_("3.每个福利副本的单日完成次数相互独立\n"),
-                    S.@_("4.于限定时间内击杀尽可能多的怪物，击杀的越多，角色所能获得的奖励越丰厚\n"),
-                    S.@_("5.一次通关后，角色将可通过扫荡完成该等级的福利副本\n"),
-                    S.@_("6.扫荡奖励将等于角色通关该副本的最好成绩\n"),
-                    S.@_("7.进入副本攻略副本将有一定概率获得额外的掉落奖励"));
-                Control.guiManager.OpenGUI(new ExplainGUI(rules, S.@_("福利副本规则"), 1f));
+                    S._("1.福利副本包含金币、银币副本等\n"),
+                    S._("2.每个福利副本均具有等级\n"),
+                    S._("3.每个福利副本的单日完成次数相互独立\n"),
+                    S._("4.于限定时间内击杀尽可能多的怪物，击杀的越多，角色所能获得的奖励越丰厚\n"),
+                    S._("5.一次通关后，角色将可通过扫荡完成该等级的福利副本\n"),
+                    S._("6.扫荡奖励将等于角色通关该副本的最好成绩\n"),
+                    S._("7.进入副本攻略副本将有一定概率获得额外的掉落奖励"));
+                Control.guiManager.OpenGUI(new ExplainGUI(rules, S._("福利副本规则"), 1f));
                 break;
             default:
                 break;

@@ -195,7 +195,7 @@ public class WulinPartyCelebrateGUI : IGUI
 
         GUI.DrawTexture(guiRes.rects[68], guiRes.images[68]);
 
-        MyGUI.Label(guiRes.rects[55], S.@_("酒会助兴"), CommonText.str24middleStyles[19]);
+        MyGUI.Label(guiRes.rects[55], S._("酒会助兴"), CommonText.str24middleStyles[19]);
 
         GUI.Label(guiRes.rects[54], wulinPartyRecharge != null ? wulinPartyRecharge.des : string.Empty, CommonText.str22middleStyles[10]);
 
@@ -231,12 +231,12 @@ public class WulinPartyCelebrateGUI : IGUI
                     GUI.Label(new Rect(guiRes.rects[31].x + x1,
                                            guiRes.rects[31].y + y1,
                                            guiRes.rects[31].width,
-                                           guiRes.rects[31].height), S.@_("我能获得的礼品包"), CommonText.str16leftStyles[19]);
+                                           guiRes.rects[31].height), S._("我能获得的礼品包"), CommonText.str16leftStyles[19]);
 
                     GUI.Label(new Rect(guiRes.rects[1].x + x1,
                                                        guiRes.rects[1].y + y1,
                                                        guiRes.rects[1].width,
-                                                       guiRes.rects[1].height), S.@_("公会成员酒会助兴礼包"), CommonText.str16leftStyles[19]);
+                                                       guiRes.rects[1].height), S._("公会成员酒会助兴礼包"), CommonText.str16leftStyles[19]);
 
                     if (wulinPartyRecharge.awards[i].selfRewards != null && wulinPartyRecharge.awards[i].selfRewards.Length > 0)
                     {
@@ -296,7 +296,7 @@ public class WulinPartyCelebrateGUI : IGUI
                                                     guiRes.rects[8].y + y1,
                                                     guiRes.rects[8].width,
                                                     guiRes.rects[8].height),
-                                                    S.@_("领取"), CommonStyle.buttonStyle32) && sliderControl1.IsClick)
+                                                    S._("领取"), CommonStyle.buttonStyle32) && sliderControl1.IsClick)
                         {
                             // The award is stored before the event, because GUIEvent(1) reads
                             // selectPartyAward.
@@ -314,7 +314,7 @@ public class WulinPartyCelebrateGUI : IGUI
                         MyGUI.Label(new Rect(guiRes.rects[8].x + x1,
                                                     guiRes.rects[8].y + y1,
                                                     guiRes.rects[8].width,
-                                                    guiRes.rects[8].height), S.@_("已领取"), CommonText.str20middleStyles[10]);
+                                                    guiRes.rects[8].height), S._("已领取"), CommonText.str20middleStyles[10]);
                     }
                     else if (wulinPartyRecharge.awards[i].getFlag == (int)EActivityReward.CanNotGet)
                     {
@@ -326,7 +326,7 @@ public class WulinPartyCelebrateGUI : IGUI
                         MyGUI.Label(new Rect(guiRes.rects[8].x + x1,
                                                     guiRes.rects[8].y + y1,
                                                     guiRes.rects[8].width,
-                                                    guiRes.rects[8].height), S.@_("领取"), CommonText.str20middleStyles[10]);
+                                                    guiRes.rects[8].height), S._("领取"), CommonText.str20middleStyles[10]);
                     }
 
                     if (wulinPartyRecharge.awards[i].juntuanRewards != null && wulinPartyRecharge.awards[i].juntuanRewards.Length > 0)
