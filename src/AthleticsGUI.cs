@@ -822,23 +822,23 @@ public class AthleticsGUI : IGUI
 		// Flag 0 carries static info followed by dynamic info. Flag 1 carries dynamic info only
 		// and reuses the staticInfo kept from an earlier reply. Init and Action ask for 1 once
 		// AthleticsTeamManager.isHadGetInfo is set.
-		byte @byte = reMsg.GetByte();
-		Debuger.Log("数据请求标志： " + @byte);
+		byte requestFlag = reMsg.GetByte();
+		Debuger.Log("数据请求标志： " + requestFlag);
 		// A fresh team object is made on every reply, so a reply without a team leaves the
 		// teamMembers array null.
 		athleticsTeam = null;
 		athleticsTeam = new AthleticsTeam();
-		if (@byte == 0)
+		if (requestFlag == 0)
 		{
 			staticInfo = new Info();
-			int @short = reMsg.GetShort();
-			if (@short == 1)
+			int staticInfoCount = reMsg.GetShort();
+			if (staticInfoCount == 1)
 			{
 				ReadStaticInfo(staticInfo, reMsg);
 				ReadDynamicInfo(reMsg);
 			}
 		}
-		else if (@byte == 1)
+		else if (requestFlag == 1)
 		{
 			int short2 = reMsg.GetShort();
 			ReadDynamicInfo(reMsg);
@@ -864,12 +864,12 @@ public class AthleticsGUI : IGUI
 		Debuger.Log("开放时间: " + myInfo.openTime);
 		// Fields are read in the exact order the server writes them. Reordering any read shifts
 		// every field after it.
-		int @short = msg.GetShort();
-		Debuger.Log("段位信息长度: " + @short);
-		if (@short > 0)
+		int duanweiCount = msg.GetShort();
+		Debuger.Log("段位信息长度: " + duanweiCount);
+		if (duanweiCount > 0)
 		{
 			Dictionary<int, DuanWei> dictionary = new Dictionary<int, DuanWei>();
-			for (int i = 0; i < @short; i++)
+			for (int i = 0; i < duanweiCount; i++)
 			{
 				DuanWei duanWei = new DuanWei();
 				duanWei.duanwei_dengJi = msg.GetByte();
@@ -894,9 +894,9 @@ public class AthleticsGUI : IGUI
 		Debuger.Log("fightFlag: " + fightFlag);
 		remainTime = reMsg.GetInt();
 		Debuger.Log("remainTime: " + remainTime);
-		int @short = reMsg.GetShort();
-		Debuger.Log("teamCount: " + @short);
-		if (@short == 1)
+		int teamCount = reMsg.GetShort();
+		Debuger.Log("teamCount: " + teamCount);
+		if (teamCount == 1)
 		{
 			isInAClan = true;
 			athleticsTeam.teamID = reMsg.GetLong();
@@ -907,12 +907,12 @@ public class AthleticsGUI : IGUI
 			athleticsTeam.leader_id = reMsg.GetInt();
 			athleticsTeam.team_winCount = reMsg.GetInt();
 			athleticsTeam.team_loseCount = reMsg.GetInt();
-			byte @byte = reMsg.GetByte();
+			byte matchFlag = reMsg.GetByte();
 			// The match state is kept only while fightFlag is 1. In any other phase the team
 			// always shows as idle (teamState 0).
 			if (fightFlag == 1)
 			{
-				athleticsTeam.matchFlag = @byte;
+				athleticsTeam.matchFlag = matchFlag;
 			}
 			else
 			{
@@ -932,9 +932,9 @@ public class AthleticsGUI : IGUI
 				Member[] array = new Member[staticInfo.maxMembersNum];
 				for (int i = 0; i < memberCount; i++)
 				{
-					int @int = reMsg.GetInt();
-					Member member = new Member(@int);
-					member.id = @int;
+					int memberId = reMsg.GetInt();
+					Member member = new Member(memberId);
+					member.id = memberId;
 					member.name = reMsg.GetString();
 					Debuger.Log("角色名称: " + member.name);
 					member.zhiye = reMsg.GetInt();
