@@ -9,6 +9,7 @@
 //   c.Reply(msgs)             sends replies (or unprompted pushes) and runs the frames that handle them
 //   ClientFixture.Msg(type, fields...)  a Message with fields put by their C# type: byte, short, int, long,
 //                             float, string, byte[] (PutArray)
+//   c.Wait(seconds, done)     runs frames for that much game time, or until done() (optional)
 //   c.Frames(n), c.Drawn(text), c.Click(text)   run frames; the last Repaint drew text; click the
 //                             last-drawn control with exactly that text (else containing it) and run
 //                             the frames the click takes
@@ -225,6 +226,14 @@ public class ClientFixture
 	{
 		for (int i = 0; i < n; i++)
 			EngineHost.Frame();
+	}
+
+	// Runs frames for seconds of game time, or until done: slides and countdowns follow the game clock,
+	// which slow frames hold back.
+	public void Wait(float seconds, Func<bool> done = null)
+	{
+		for (float end = Time.time + seconds; Time.time < end && (done == null || !done());)
+			Frames(1);
 	}
 
 	public bool Drawn(string text)

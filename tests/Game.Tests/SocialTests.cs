@@ -227,9 +227,7 @@ public class SocialTests : System.IDisposable
 		Assert.True(c.Drawn("@Buddy:"));
 		Rect button = GUIHost.LastRepaint.FindLast(d => d.Kind == "repeatbutton").Rect;
 		EngineHost.Press(button.center.x, button.center.y);
-		float end = Time.time + 2.5f;
-		while (Time.time < end)
-			c.Frames(1);
+		c.Wait(2.5f);
 		Assert.True(c.Drawn("7s"));
 		EngineHost.Release();
 		c.Frames(2);

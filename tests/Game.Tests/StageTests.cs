@@ -31,8 +31,7 @@ public class StageTests
 			(short)1, "山贼营地", 101, "", "", (byte)0, "400,300", "", "", 0, "",
 			(short)1, 1, "第一章", "", (short)1, (byte)1, "", "101", (short)0));
 		Assert.True(c.Drawn("山贼营地"));
-		for (float t = Time.time + 0.8f; Time.time < t;) // the clouds part first
-			c.Frames(1);
+		c.Wait(0.8f); // the clouds part first
 		c.ClickAt(410, 310);
 		Assert.Equal(101, c.Expect(2015, 600).GetInt());
 		c.Reply(ClientFixture.Msg(Protocol.TEAM_ZONE_QUERY, (short)0, 101, 500, (short)5, (short)300, (byte)0, (byte)1, "击败山贼头目", "山贼盘踞之地",
@@ -54,8 +53,7 @@ public class StageTests
 		Message m = c.Expect(8103);
 		Assert.Equal((0, 0), (m.GetByte(), m.GetByte()));
 		c.Reply(ClientFixture.Msg(Protocol.CHECKPOINT_FAN_PAI, (short)0, (byte)0, (byte)0, (byte)2, 2001, 3, "小还丹", "", (byte)1, (short)1, "回复生命"));
-		for (float t = Time.time + 0.6f; Time.time < t;) // the card turns over first
-			c.Frames(1);
+		c.Wait(0.6f); // the card turns over first
 		Assert.True(c.Drawn("小还丹"));
 		c.Click("退出");
 		c.Expect(2011);

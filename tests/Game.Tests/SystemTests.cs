@@ -26,8 +26,7 @@ public class SystemTests
 	{
 		c.EnterGame();
 		Control.gmSystemManager.ClearGM();
-		for (float t = Time.time + 2f; Time.time < t && !GUIHost.LastRepaint.Any(d => d.Kind == "button" && d.Rect.x == 300 && d.Rect.y == 590);)
-			c.Frames(1);
+		c.Wait(2f, () => GUIHost.LastRepaint.Any(d => d.Kind == "button" && d.Rect.x == 300 && d.Rect.y == 590));
 		c.ClickAt(520, 642);
 		c.Click("输入消息");
 		EngineHost.TypeText(text);

@@ -139,9 +139,7 @@ public class WorldTests
 		c.EnterGame();
 		// Entering a scene with no tasks slides the task panel shut, and a slide runs to its end
 		// before the next can start: the list arrives once it has.
-		float settled = Time.time + 0.5f;
-		while (Time.time < settled)
-			c.Frames(1);
+		c.Wait(0.5f);
 		c.Reply(ClientFixture.Msg(Protocol.TASK_INIT, (short)0, (short)5, (short)0, (short)5, (short)0, (short)100, (short)0, (short)1,
 			301, "初入江湖", (byte)1, (byte)1, (byte)0, (byte)0, 1, (byte)0, (short)1, (short)99, (short)-1, -1, (short)1, (short)0, "", (short)0,
 			(short)0, (short)1, (short)2, (byte)0, "~", "收集狼皮", (short)1, 9001, "狼皮", 5, (byte)1, (byte)1, "5", (short)0, "0", (short)0));
@@ -154,13 +152,10 @@ public class WorldTests
 		Assert.Equal(Task.STATE_ACCEPTED, Control.taskManager.tasks[301].state);
 	}
 
-	// Runs frames (up to 2 s of game time) until text is drawn: sliding panels move with the game
-	// clock, which slow frames hold back.
+	// Runs frames (up to 2 s of game time) until text is drawn: sliding panels move with the game clock.
 	bool Shows(string text)
 	{
-		float end = Time.time + 2f;
-		while (!c.Drawn(text) && Time.time < end)
-			c.Frames(1);
+		c.Wait(2f, () => c.Drawn(text));
 		return c.Drawn(text);
 	}
 }
