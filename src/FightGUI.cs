@@ -24,10 +24,10 @@ public partial class FightGUI : MonoBehaviour
     public bool isShowTaskBlock = true;
 
     /// <summary>
-    /// A constructor on a MonoBehaviour runs whenever Unity creates the instance, possibly off the
-    /// main thread and more than once, so Init runs on each of those.
+    /// Unity calls Awake once, on the main thread, when AddComponent creates the overlay; Init reads
+    /// the screen and loads textures, which a MonoBehaviour constructor may not do.
     /// </summary>
-    public FightGUI()
+    void Awake()
     {
         Init();
     }
