@@ -234,12 +234,14 @@ namespace ComponentEngine
         }
 
         /// <summary>
-        /// Re-scans renderers, then reapplies the settled state; Init leaves state as EMERGE.
+        /// Re-scans renderers, then reapplies the settled state: Init leaves state as EMERGE, so a
+        /// unit hidden before the scan is hidden again.
         /// </summary>
         public void Reset(Transform trans)
         {
+            int lastState = state;
             Init(trans);
-            if(state == STATE_HIDE)
+            if(lastState == STATE_HIDE)
             {
                 ChangeState(true);
             }
