@@ -486,6 +486,10 @@ public class MultipleButton
                             // This only sets the flag that is already true whenever Update reaches
                             // here, so it has no effect on this path.
                             isEnable = true;//恢复允许点击状态
+                            // A choice button toggles when the touch is lifted over it, as UpdatePc
+                            // does on a mouse release.
+                            if (type == TYPE_CHOICE)
+                                status = status == STATUS_OPEN ? STATUS_CLOSE : STATUS_OPEN;
                             break;
                         case TouchPhase.Moved:
                         case TouchPhase.Stationary://按住不放
@@ -507,13 +511,9 @@ public class MultipleButton
                     }
                 }
             }
-            // A choice button toggles on every frame in which touches exist but none is inside the
-            // rect, and not on release over the button.
             if (noTouch)
             {//检测都不点击
                 isClick = false;
-                if (type == TYPE_CHOICE)
-                    status = status == STATUS_OPEN ? STATUS_CLOSE : STATUS_OPEN;
             }
         }
         else
