@@ -439,8 +439,8 @@ public class Slide
 	}
 
 	/// <summary>
-	/// Absolute remainder by repeated subtraction. A value below mod is reduced once and comes out
-	/// negative, and a mod of 0 never ends the loop.
+	/// Absolute remainder by repeated subtraction; a value below mod is its own remainder. A mod of 0
+	/// never ends the loop.
 	/// </summary>
 	public static float Modf(float value, float mod)
 	{
@@ -448,9 +448,9 @@ public class Slide
 		mod = Mathf.Abs(mod);
 		while (true)
 		{
-			value -= mod;
 			if (value < mod)
 				return value;
+			value -= mod;
 		}
 	}
 };
