@@ -30,18 +30,17 @@ public class CommonFont
 				}
 			}
 
-			// Each Load(true) multiplies the current sizes again, e.g. scaleX 1.5 turns 30 into
-			// 45, and a second call turns that into 67. Load(false) does not restore the base
-			// sizes.
-			Size30 = (int)(Utils.scaleX * Size30);
-			Size28 = (int)(Utils.scaleX * Size28);
-			Size26 = (int)(Utils.scaleX * Size26);
-			Size24 = (int)(Utils.scaleX * Size24);
-			Size22 = (int)(Utils.scaleX * Size22);
-			Size20 = (int)(Utils.scaleX * Size20);
-			Size18 = (int)(Utils.scaleX * Size18);
-			Size16 = (int)(Utils.scaleX * Size16);
-			Size14 = (int)(Utils.scaleX * Size14);
+			// The sizes are scaled from their design values, so a second Load(true) gives the same
+			// sizes, e.g. scaleX 1.5 turns 30 into 45 each time.
+			Size30 = (int)(Utils.scaleX * 30);
+			Size28 = (int)(Utils.scaleX * 28);
+			Size26 = (int)(Utils.scaleX * 26);
+			Size24 = (int)(Utils.scaleX * 24);
+			Size22 = (int)(Utils.scaleX * 22);
+			Size20 = (int)(Utils.scaleX * 20);
+			Size18 = (int)(Utils.scaleX * 18);
+			Size16 = (int)(Utils.scaleX * 16);
+			Size14 = (int)(Utils.scaleX * 14);
 			Debuger.Log(String.Format("Size30:{0}, Size28:{1}, Size26:{2}, Size24:{3}, Size22:{4}, Size20:{5}, Size18:{6}, Size16:{7}, Size14:{8}", Size30,Size28,Size26,Size24,Size22,Size20,Size18,Size16,Size14));
 		}
 		else
