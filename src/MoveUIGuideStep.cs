@@ -75,10 +75,9 @@ public class MoveUIGuideStep : BaseGuideStep
 
 		autoMove = true;
 
-		// The input area spans from the start area's top-left corner to the end area's
-		// bottom-right corner, so it only covers both when the end lies below and right of the
-		// start.
-		canReciveInputRect = new Rect( startRect.x, startRect.y, endRect.x + endRect.width - startRect.x, endRect.height + endRect.y - startRect.y );
+		// The input area is the smallest rect that covers both the start and the end area,
+		// wherever the end lies.
+		canReciveInputRect = Rect.MinMaxRect( Mathf.Min( startRect.xMin, endRect.xMin ), Mathf.Min( startRect.yMin, endRect.yMin ), Mathf.Max( startRect.xMax, endRect.xMax ), Mathf.Max( startRect.yMax, endRect.yMax ) );
 
 		// The exit button only reacts after these 5 seconds have run down in Action.
 		fCurStepDuration = 5.0f;

@@ -297,6 +297,7 @@ namespace UnityEngine
 		public Rect(float x, float y, float width, float height) { m_x = x; m_y = y; m_w = width; m_h = height; }
 		public Rect(Rect source) : this(source.m_x, source.m_y, source.m_w, source.m_h) { }
 		public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y) { }
+		public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax) => new Rect(xmin, ymin, xmax - xmin, ymax - ymin);
 		public float x { get => m_x; set => m_x = value; }
 		public float y { get => m_y; set => m_y = value; }
 		public float width { get => m_w; set => m_w = value; }
