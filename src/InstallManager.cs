@@ -465,8 +465,8 @@ public class UpdateClientResourceQuestion : IGUIEvent
         Control.guiManager.CloseGUI();
 
         // Client prompts with the tips type quit, and with the URL type they open the remote URL
-        // and quit. The enableAnySDK branch is reached only when neither of those matched.
-        // Non-client prompts always go to DoUpdate.
+        // and quit. The enableAnySDK branch is reached only when neither of those matched, and
+        // then downloads like every other prompt, which goes to DoUpdate.
         if (UpdateManager.clientUpdateType == UpdateUtil.UPDATE_TIPS && isClient)
         {
             Control.QuitGame();
@@ -485,6 +485,10 @@ public class UpdateClientResourceQuestion : IGUIEvent
             else if (UpdateManager.clientUpdateType == UpdateUtil.UPDATE_URL)
             {
                 DeviceInterface.CallURL(UpdateManager.clientUpdateURL);
+            }
+            else
+            {
+                Control.updateManager.DoUpdate(isClient);
             }
         }
         else
