@@ -1072,10 +1072,10 @@ namespace ComponentEngine
             action.goalPos = dis;
             dis = action.goalPos - Entity.Position.CurrPosition;
             dis.y = 0;
-            // Travel time is squared distance over squared speed, so this value is the square of
-            // the seconds needed, not the seconds. For example, 4 units at speed 2 gives 16 / 4 =
-            // 4, which becomes 40 expected frames after the ceiling.
-            float sqrt = dis.sqrMagnitude / (action.fSpeed * action.fSpeed);
+            // Travel time in seconds is the root of squared distance over squared speed. For
+            // example, 4 units at speed 2 gives the root of 16 / 4 = 2, which becomes 20 expected
+            // frames after the ceiling.
+            float sqrt = Mathf.Sqrt(dis.sqrMagnitude / (action.fSpeed * action.fSpeed));
             // The expected end frame is what Follow, Wander, Flee, Dodge and BackToBorn compare
             // against the current frame to decide whether the move is still running.
             action.iExpectedFrameno = action.iBeginFrameno + (uint)Mathf.CeilToInt(sqrt * 10f);
