@@ -12,9 +12,9 @@ using LitJson;
 
 public class UpdateManager : MonoBehaviour {
 
-    public static string REMOTE_URL = "http://203.0.113.10/downloads/clients/";
+    public static string REMOTE_URL = "https://203.0.113.10/downloads/clients/";
     
-    public static string REMOTE_CLIENT_URL = "http://203.0.113.10/downloads/clients/";
+    public static string REMOTE_CLIENT_URL = "https://203.0.113.10/downloads/clients/";
 
     public static string DOWNLOAD_URL;
 
