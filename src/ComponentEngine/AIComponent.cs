@@ -1072,13 +1072,12 @@ namespace ComponentEngine
             action.goalPos = dis;
             dis = action.goalPos - Entity.Position.CurrPosition;
             dis.y = 0;
-            // Travel time in seconds is the root of squared distance over squared speed. For
-            // example, 4 units at speed 2 gives the root of 16 / 4 = 2, which becomes 20 expected
-            // frames after the ceiling.
-            float sqrt = Mathf.Sqrt(dis.sqrMagnitude / (action.fSpeed * action.fSpeed));
+            // Travel time in seconds is distance over speed. For example, 4 units at speed 2 gives
+            // 2 seconds, which becomes 20 expected frames after the ceiling.
+            float seconds = dis.magnitude / action.fSpeed;
             // The expected end frame is what Follow, Wander, Flee, Dodge and BackToBorn compare
             // against the current frame to decide whether the move is still running.
-            action.iExpectedFrameno = action.iBeginFrameno + (uint)Mathf.CeilToInt(sqrt * 10f);
+            action.iExpectedFrameno = action.iBeginFrameno + (uint)Mathf.CeilToInt(seconds * 10f);
 
             currUnitCore.AttachAction(action, action.iBeginFrameno, action.iExpectedFrameno);
             // This always returns false, even after the move is attached. A movement node
